@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using qtOBsWhi3IXbQDEMgkF;
+using CompositeFilters;
+
+namespace AllFilters
+{
+    public class AllFilter: CompositeFilter
+    {
+        public AllFilter(List<Filter> filters)
+            :base(filters)
+        {
+        }
+
+        /// <summary>
+        /// Returns true at the first filter that matches, so one match is enough; later filters are
+        /// not called after that.
+        /// </summary>
+        public override bool Evaluate(object obj)
+        {
+            Filter filter;
+            foreach (var item in this.Filters)
+            {
+                filter = item;
+                if (filter.Matches(obj))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+}

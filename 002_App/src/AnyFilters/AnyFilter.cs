@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using qtOBsWhi3IXbQDEMgkF;
+using CompositeFilters;
+
+namespace AnyFilters
+{
+    public class AnyFilter: CompositeFilter
+    {
+        public AnyFilter(List<Filter> filters)
+            :base(filters)
+        {
+        }
+
+        /// <summary>
+        /// Returns false at the first filter that fails, so every filter must match; later filters
+        /// are not called after a failure.
+        /// </summary>
+        public override bool Evaluate(object obj)
+        {
+            Filter filter;
+            foreach (var item in this.Filters)
+            {
+                filter = item;
+                if (filter.Matches(obj) == false)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+    }
+
+}

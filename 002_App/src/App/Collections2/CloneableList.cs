@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace App.Collections2
+{
+	[Serializable]
+	public partial class CloneableList : List<iQD2exVGH1n1r9otTMh.CellValue>, ICloneable
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public object Clone() {
+			// The copy is built from new clones, so editing it never touches this list's items.
+			CloneableList result = new CloneableList();
+			foreach (iQD2exVGH1n1r9otTMh.CellValue item in this)
+			{
+				// Each item must implement ICloneable or the cast in CloneItem throws
+				// InvalidCastException.
+				result.Add((iQD2exVGH1n1r9otTMh.CellValue)CloneItem(item));
+			}
+			return result;
+		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public CloneableList() {
+			Initialize();
+			S6QTvUXiTvP7mLAa1vt4(this);
+		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static object CloneItem(object item) {
+			return ((ICloneable)item).Clone();
+		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void Initialize() {
+			Diagnostics2.Bootstrapper.Initialize();
+		}
+	}
+}

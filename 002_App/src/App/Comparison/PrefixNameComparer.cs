@@ -1,0 +1,17 @@
+namespace App.Comparison {
+
+    /// <summary>
+    /// Defines a StartsWith comparer.
+    /// </summary>
+    public sealed class PrefixNameComparer : ryiqcINHQKRTaQQd24.INameComparer {
+
+        /// <summary>
+        /// Determines whether the beginning of a value matches a specified prefix.
+        /// </summary>
+        public bool Matches(string prefix, string value) {
+            // A null value throws here. The comparison uses the current culture, not an ordinal
+            // match.
+            return value.StartsWith(prefix);
+        }
+    }
+}

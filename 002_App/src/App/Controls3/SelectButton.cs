@@ -1,0 +1,21 @@
+using System;
+using CellEvents;
+using GridBase;
+using GridControls;
+using zsZehs253EpXNZfKTst;
+
+namespace App.Controls3
+{
+    public class SelectButton : InteractiveControlBase
+    {
+    	public override void OnClick(CellReference cell, EventArgs e)
+    	{
+            // Base click handling runs first, before the host is asked to change the selection.
+            base.OnClick(cell, e);
+
+            // Both casts throw InvalidCastException if the grid or host is another type.
+            var tviChildren = (CellHost)((GridBase2)cell.Grid).uHvQRzZI3uG;
+            tviChildren.MJogOHttEmv(cell.Position.wRpQ4YyBvMV(), true);
+    	}
+    }
+}

@@ -1,0 +1,187 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace App.Drawing
+{
+	public partial class ChartBridge: RUC1EmRskY5W7c8koo7.xxipwTREZ0CetypRA6P<App.Graphing.Bindings.MapPresenter>
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void InitializeOverlay (WsAFvCrdByZte09jJ0.IClickable a)
+		{
+			ChartBridge.LayoutState b;
+			
+			b = new ChartBridge.LayoutState ();
+			
+			b.agv = this;
+			b.ed = new s94tSnVRSunHA2kUMqe.ValueEncoder ((Contexts2.ObjectLink)GetControlledTarget (GetStorage (GetCurrentItem (Parent))),(App.Graphing.Formatting.DataFormatAdapter)GetHostControl (GetParent (GetFirstItem (Parent))));
+			b.map = (App.Graphing.Data.PageNavigator)GetOwner (GetFirstItem (Parent));
+			App.Graphing.Selections.PointCollection c=(App.Graphing.Selections.PointCollection)GetPrimaryItem (GetDispatcher ());
+			b.rect = GetBounds (c);
+			// An empty or inverted selection has nothing to lay out, so the method stops before
+			// any work is queued on the session.
+			if (b.rect.Width<=0 || b.rect.Height<=0)
+				return;
+
+			((ProjectWorkspace.ProjectSession)GetNextItem(Parent)).ExecuteAction (
+				new Action (b.agw), 
+				qw4LIpWXyYlAV1clRWW.StringTable.GetFormatName(37694), false, false);
+			this.J5nSUnWafa ();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void DetachHandlers()
+		{
+			// Each panel is updated only if it is present in the control map, so a viewer missing
+			// some panels still gets settings for the rest.
+			bool b=controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid]==null;
+			if(!b)
+				SetDataSource((object)controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid] as tBDFTO5hGAwyW5wUjc5.MatrixGridPanel, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[U3tiuAiVrJ8nPDd0cBp.ResourceIndex.DiffColors] as DiffViewer.DiffColorSettings);
+			
+			b=controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler]==null;
+			if(!b)
+				ApplyStyle((object)controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler] as Charting.AddressRulerControl, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[U3tiuAiVrJ8nPDd0cBp.ResourceIndex.GridColors] as App.Grid5.GridColorScheme);
+
+			b=controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixEditor]==null;
+			if(!b)
+				Initialize((object)controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixEditor] as App.Graphing.Plotting.MatrixEditor, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[U3tiuAiVrJ8nPDd0cBp.ResourceIndex.ViewerSettings] as App.Graphing.Styling.ViewerSettings);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void PaintFrame (WsAFvCrdByZte09jJ0.IClickable a)
+		{
+			ChartBridge.PaintState b;
+			
+			b = new ChartBridge.PaintState();
+			
+			b.agx = this;
+			
+			Rectangle c=GetBounds (GetPrimaryItem (GetDispatcher ()));
+			
+			b.m = new App.Graphing.Matrices.MatrixWrapper ((App.Graphing.Matrices.MatrixWrapper)GetElement (cacheKey));
+			
+			// The matrix copy above is made even when the component is disabled; only painting and
+			// queuing are skipped.
+			if (!IsEnabled ())
+				return;
+			
+			GetSession ();
+			
+			// Height and width are passed one larger than the bounds, so a 3 by 2 rectangle paints
+			// 4 rows by 3 columns; the same widening is used by the background, selection and
+			// highlight passes, which keeps all regions the same size.
+			PaintRegion (b.m, c.Y, c.X, c.Height+1, c.Width+1);
+				
+			((ProjectWorkspace.ProjectSession)GetNextItem(Parent)).ExecuteAction (
+				new Action (b.agy), 
+				qw4LIpWXyYlAV1clRWW.StringTable.GetFormatName(37756), false, false);
+			// Selection is validated only after the paint action has been queued.
+			this.ValidateSelection ();
+			this.J5nSUnWafa ();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void PaintBackground (WsAFvCrdByZte09jJ0.IClickable a)
+		{
+			Rectangle b=GetBounds (GetPrimaryItem (GetDispatcher ()));
+			ArrayMatrices.ArrayMatrix c=(ArrayMatrices.ArrayMatrix)ComputeLayout (GetValue (GetContent (cacheKey)), b.Y, b.X, b.Height+1, b.Width+1);
+			SetOwner (yoAcXY3IldtxvF9X0hN.ChunkKind.Background, c);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void PaintSelection (WsAFvCrdByZte09jJ0.IClickable a)
+		{
+			Rectangle b=GetBounds (GetPrimaryItem (GetDispatcher ()));
+			ArrayMatrices.ArrayMatrix d=(ArrayMatrices.ArrayMatrix)ComputeLayout (GetValue (GetContent (cacheKey)), b.Y, b.X, b.Height+1, b.Width+1);
+			ArrayMatrices.ArrayMatrix e=(ArrayMatrices.ArrayMatrix)ComputeLayout (GetValue (GetElement (cacheKey)), b.Y, b.X, b.Height+1, b.Width+1);
+			// Selection and highlight read the same two layouts and differ only in combining them,
+			// Remainder here and Subtract in the highlight pass, so both results match in size and
+			// origin.
+			Matrices2.MatrixBase f=(Matrices2.MatrixBase)Remainder (d, e);
+			SetOwner (yoAcXY3IldtxvF9X0hN.ChunkKind.Selection, GetCount (f));
+		}
+	
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void PaintHighlight (WsAFvCrdByZte09jJ0.IClickable a)
+		{
+			Rectangle b=GetBounds (GetPrimaryItem (GetDispatcher ()));
+			ArrayMatrices.ArrayMatrix d=(ArrayMatrices.ArrayMatrix)ComputeLayout (GetValue (GetContent (cacheKey)), b.Y, b.X, b.Height+1, b.Width+1);
+			ArrayMatrices.ArrayMatrix e=(ArrayMatrices.ArrayMatrix)ComputeLayout (GetValue (GetElement (cacheKey)), b.Y, b.X, b.Height+1, b.Width+1);
+			Matrices2.MatrixBase f=(Matrices2.MatrixBase)Subtract (d, e);
+			SetOwner (yoAcXY3IldtxvF9X0hN.ChunkKind.Highlight, GetCount (f));
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void ShowTooltip (WsAFvCrdByZte09jJ0.IClickable a)
+		{
+			bool b = IsVisible (GetControlled (Parent));
+			// With the controlled view hidden, pending work is flushed and nothing new is queued.
+			if (!b) {
+				FlushPending ();
+				return;
+			}
+				
+			string d = (string)FormatText (qw4LIpWXyYlAV1clRWW.StringTable.GetFormatName(37780), T68Vc0Zhxjlf9j81uf0b(GetOwner(GetFirstItem(Parent))));
+			((ProjectWorkspace.ProjectSession)GetNextItem(Parent)).ExecuteAction (
+				new Action (QueueRefresh), d, false, false);
+			this.ValidateSelection ();
+			this.J5nSUnWafa ();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void InvokeWhenReady (Action a)
+		{
+			DumpDiffBytes.DiffRom b = GetRoot (GetCurrentState (GetDefaultValue (GetController (GetCurrentItem (Parent))))) as DumpDiffBytes.DiffRom;
+			// The callback runs only when the current state's root is a DiffRom; otherwise it is
+			// dropped without notice.
+			if (b == null)
+				return;
+			InvokeCallback (a);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void AccumulateOffsets ()
+		{
+			App.Graphing.Selections.PointCollection a = (App.Graphing.Selections.PointCollection)cachedRegion;
+			s94tSnVRSunHA2kUMqe.ValueEncoder b = new s94tSnVRSunHA2kUMqe.ValueEncoder ((Contexts2.ObjectLink)GetDefaultValue (GetController (GetCurrentItem (Parent))), (App.Graphing.Formatting.DataFormatAdapter)GetLabel (GetOwner (GetFirstItem (Parent))));
+			IEnumerator<Point> e = a.GetEnumerator ();
+			try {
+				while (MoveNextItem (e)) {
+					Point c = e.Current;
+					// The base is read again for every point rather than once before the loop.
+					int d = GetPort (GetOwner (GetFirstItem (Parent)));
+					// The index is the base from GetPort plus the row-major cell number times a
+					// per-cell step. With base 100, row size 16, step 2 and point (3, 1), the
+					// index is 100 + (1 * 16 + 3) * 2 = 138.
+					d += (c.Y * GetSize (GetSelectedItem (GetOwner (GetFirstItem (Parent)))) + c.X) * GetIndex (GetLabel (GetOwner (GetFirstItem (Parent))));
+					SelectIndex (b, d);
+				}
+			} finally {
+				if (e != null)
+					DisposeResource (e);
+			}
+		}
+		
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void ApplyFormattedValue (WsAFvCrdByZte09jJ0.IClickable a)
+		{
+			string c;
+			ChartBridge.BoolProbes probes;
+			probes = new ChartBridge.BoolProbes();
+			probes.agz = this;
+			if (!IsVisible (GetControlled (Parent))) {
+				FlushPending ();
+				return;
+			}
+			// The value is kept on the probes object so the queued action sees the same number
+			// that went into the action's label.
+			probes.val=(double)GetItems (this.GetTertiaryStyle());
+			c = (string)FormatMessage (qw4LIpWXyYlAV1clRWW.StringTable.GetFormatName(37836), T68Vc0Zhxjlf9j81uf0b(GetOwner(GetFirstItem(Parent))), (object)probes.val);
+			((ProjectWorkspace.ProjectSession)GetNextItem(Parent)).ExecuteAction (
+				new Action (probes.aha), c, false, false);
+			this.ValidateSelection ();
+			this.J5nSUnWafa ();
+		}
+	}
+}

@@ -1,0 +1,298 @@
+namespace App.DynamicBinding
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Diagnostics;
+    using System.Drawing;
+    using System.Runtime.CompilerServices;
+    using System.Threading.Tasks;
+    using System.Windows.Forms;
+    using FentaNia;
+    using Selralin;
+    using App.Delegates;
+    using Automation.Switching;
+    using Controls2;
+    using Docking.Contracts;
+    using Docking.Handles;
+    using Docking.Hotkeys;
+    using Docking.Items;
+    using Docking.Native;
+    using Docking.Panels;
+
+    public partial class AsyncSnapshotHost : HotkeyForm
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void RunLayoutSteps()
+        {
+            hq5IvkyzjEdI1xckGDl(JvoU4h5K9To91EIh6I7(si0fk65gwPAB88KmHt6(RFeFst5SW2cAmM7qXGi(this.dockPanel))), this.sideBar);
+            hq5IvkyzjEdI1xckGDl(DjnxY75jfGyqGLoYFAP(si0fk65gwPAB88KmHt6(RFeFst5SW2cAmM7qXGi(this.dockPanel))), this.captionState);
+            hq5IvkyzjEdI1xckGDl(aDCOYO5cEjR1DC3nhFS(si0fk65gwPAB88KmHt6(RFeFst5SW2cAmM7qXGi(this.dockPanel))), this.resizeState);
+            ImvQRpyo6ZKwDOMrKNg(nSBMgO5dwLuVgDYHwJj(si0fk65gwPAB88KmHt6(RFeFst5SW2cAmM7qXGi(this.dockPanel))), this.bottomSplitter);
+            ImvQRpyo6ZKwDOMrKNg(nSBMgO5dwLuVgDYHwJj(si0fk65gwPAB88KmHt6(RFeFst5SW2cAmM7qXGi(this.dockPanel))), this.linkState);
+            ImvQRpyo6ZKwDOMrKNg(kbo6tl5qUP7gMFEgnIW(si0fk65gwPAB88KmHt6(RFeFst5SW2cAmM7qXGi(this.dockPanel))), this.dropState);
+            ImvQRpyo6ZKwDOMrKNg(kbo6tl5qUP7gMFEgnIW(si0fk65gwPAB88KmHt6(RFeFst5SW2cAmM7qXGi(this.dockPanel))), this.MCUKOenBuf);
+
+            // This switch is built and attached to the dock panel before its own collections are
+            // filled, so the five pairs below go onto an object the panel already holds.
+            RelaySwitch relaySwitch = new RelaySwitch();
+            JS3mHD5EKHwv4W6iDHt(si0fk65gwPAB88KmHt6(RFeFst5SW2cAmM7qXGi(this.dockPanel)), relaySwitch);
+            ImvQRpyo6ZKwDOMrKNg(iWvhsW5WXsiiEjAUSxa(relaySwitch), this.anchorState);
+            ImvQRpyo6ZKwDOMrKNg(iWvhsW5WXsiiEjAUSxa(relaySwitch), this.hostState);
+            ImvQRpyo6ZKwDOMrKNg(rnPtCv56DBb8yuBC6Yf(relaySwitch), this.autoHideState);
+            ImvQRpyo6ZKwDOMrKNg(rnPtCv56DBb8yuBC6Yf(relaySwitch), this.adapterState);
+            ImvQRpyo6ZKwDOMrKNg(DWjXMr5ClbYI2AJjujm(relaySwitch), this.contextState);
+            ImvQRpyo6ZKwDOMrKNg(DWjXMr5ClbYI2AJjujm(relaySwitch), this.proxyState);
+            ImvQRpyo6ZKwDOMrKNg(lmR3Tu5PbdNvWF52aZE(relaySwitch), this.focusState);
+            ImvQRpyo6ZKwDOMrKNg(lmR3Tu5PbdNvWF52aZE(relaySwitch), this.bridgeState);
+            ImvQRpyo6ZKwDOMrKNg(exYHhI5wgqxlxh0TGEU(relaySwitch), this.rightSplitter);
+            ImvQRpyo6ZKwDOMrKNg(exYHhI5wgqxlxh0TGEU(relaySwitch), this.closeButton);
+
+            // The adapter is configured first and attached to the dock panel last, so every
+            // setting below is in place before the panel holds it.
+            ScrollBarAdapter scrollAdapter = new ScrollBarAdapter();
+            WM1G5O5fNhAMxLr9ffk(scrollAdapter, this.clipboardState);
+            x5jCkHy1mByDSoaFqqo(DSCHne5NSkP2ZTnvIJK(scrollAdapter), this.gridState);
+            x5jCkHy1mByDSoaFqqo(DSCHne5NSkP2ZTnvIJK(scrollAdapter), this.contentPane);
+            x5jCkHy1mByDSoaFqqo(uCNtiy5atOgk7SwKrN6(scrollAdapter), this.footerHost);
+            x5jCkHy1mByDSoaFqqo(uCNtiy5atOgk7SwKrN6(scrollAdapter), this.nodeState);
+            Nxke0J5VBZfVswuckmn(scrollAdapter, this.docRegion);
+            ev812X5DIErEFfe7Zy9(scrollAdapter, this.dragOverlay);
+            M7VxEI5yZTtwPCHt7ki(scrollAdapter, QFoDbq5eAorA4PBUVXd(si0fk65gwPAB88KmHt6(RFeFst5SW2cAmM7qXGi(this.dockPanel))));
+            ImvQRpyo6ZKwDOMrKNg(tfOBF455XisuSTG0ZYV(scrollAdapter), this.dockAnchor);
+            zXU73i5FpsIJ8mrqCPJ(HbYZaN5H1paAK9MWdC5(RFeFst5SW2cAmM7qXGi(this.dockPanel)), scrollAdapter);
+
+            // These steps come after the adapter is added to the same collection, so the right
+            // dock follows the adapter there.
+            zXU73i5FpsIJ8mrqCPJ(HbYZaN5H1paAK9MWdC5(RFeFst5SW2cAmM7qXGi(this.dockPanel)), this.rightDock);
+            zXU73i5FpsIJ8mrqCPJ(gqHhC25vFW8ga4iglAE(RFeFst5SW2cAmM7qXGi(this.dockPanel)), this.redoState);
+            zXU73i5FpsIJ8mrqCPJ(uxdRXK5xK3S3nGLH79q(RFeFst5SW2cAmM7qXGi(this.dockPanel)), this.autoHideStrip);
+            // The drag overlay and the content host are each set on a different sub-object of the
+            // dock panel. Both values take the same call, so swapping the two lines swaps their
+            // targets.
+            U2pRii5G1VHb3egNCZ8(dPF5Gc5LyeeBq5RGvGS(esUjOH5IWP7CXVZDH2n(RFeFst5SW2cAmM7qXGi(this.dockPanel))), this.dragOverlay);
+            U2pRii5G1VHb3egNCZ8(dPF5Gc5LyeeBq5RGvGS(IPTo935ulRw6QpN0mwL(RFeFst5SW2cAmM7qXGi(this.dockPanel))), this.contentHost);
+            ImvQRpyo6ZKwDOMrKNg(v8oOKo5b00dRuvkTL7b(esUjOH5IWP7CXVZDH2n(RFeFst5SW2cAmM7qXGi(this.dockPanel))), this.activeTab);
+            ImvQRpyo6ZKwDOMrKNg(v8oOKo5b00dRuvkTL7b(IPTo935ulRw6QpN0mwL(RFeFst5SW2cAmM7qXGi(this.dockPanel))), this.poolState);
+            x5jCkHy1mByDSoaFqqo(q7a4Rj5YQliBXjsxn0b(RFeFst5SW2cAmM7qXGi(this.dockPanel)), this.indexState);
+            ImvQRpyo6ZKwDOMrKNg(PyiOcr5T4IlWc9n5n95(RFeFst5SW2cAmM7qXGi(this.dockPanel)), this.iconPath);
+            x5jCkHy1mByDSoaFqqo(qPNKdA5Q2Upo2lssnAa(RFeFst5SW2cAmM7qXGi(this.dockPanel)), this.cacheState);
+            x5jCkHy1mByDSoaFqqo(VkZHKo53hOqth2r2oXs(RFeFst5SW2cAmM7qXGi(this.dockPanel)), this.previewPane);
+            x5jCkHy1mByDSoaFqqo(BvVSPU5rtNW0qJZ4HAF(RFeFst5SW2cAmM7qXGi(this.dockPanel)), this.frameState);
+            x5jCkHy1mByDSoaFqqo(vusgdX5RacjhG2J3jdX(RFeFst5SW2cAmM7qXGi(this.dockPanel)), this.cellState);
+            x5jCkHy1mByDSoaFqqo(N0HBfx5UsWowcGYOIqr(RFeFst5SW2cAmM7qXGi(this.dockPanel)), this.columnState);
+            x5jCkHy1mByDSoaFqqo(TGf7bJ5miYr8SxDVenH(RFeFst5SW2cAmM7qXGi(this.dockPanel)), this.leftDock);
+            x5jCkHy1mByDSoaFqqo(uYohPp5ks0bIsQELL11(RFeFst5SW2cAmM7qXGi(this.dockPanel)), this.floatingPane);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void RegisterHotkeys(pi7fOOAq7cvbUFj45Gu.IHotkeyTarget mainForm)
+        {
+            x5jCkHy1mByDSoaFqqo(GetFirstItem(mainForm), this.firstTarget);
+            x5jCkHy1mByDSoaFqqo(InvokeAdvance(mainForm), this.easingState);
+            x5jCkHy1mByDSoaFqqo(InvokeReset(mainForm), this.durationState);
+            x5jCkHy1mByDSoaFqqo(GetLastItem(mainForm), this.delayState);
+            x5jCkHy1mByDSoaFqqo(InvokeFinish(mainForm), this.loopState);
+            // Home, End, Next and Prior use Keys.None as the modifier, so they fire only with no
+            // modifier held. Finishing needs Alt+Enter, so a plain Enter is left free for the
+            // focused control.
+            RegisterHotkey(new KeyCombination(Keys.None, Keys.Home), new Action(GetFirstItem(mainForm).RaiseAction));
+            RegisterHotkey(new KeyCombination(Keys.None, Keys.End), new Action(GetLastItem(mainForm).RaiseAction));
+            // In Windows Forms, Keys.Next is Page Down and Keys.Prior is Page Up.
+            RegisterHotkey(new KeyCombination(Keys.None, Keys.Next), new Action(InvokeAdvance(mainForm).RaiseAction));
+            RegisterHotkey(new KeyCombination(Keys.None, Keys.Prior), new Action(InvokeReset(mainForm).RaiseAction));
+            RegisterHotkey(new KeyCombination(Keys.Alt, Keys.Return), new Action(InvokeFinish(mainForm).RaiseAction));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void BuildDockMenu(IEnumerable<DockableForm> forms)
+        {
+            foreach (DockableForm form in forms)
+            {
+                FormActivatorClosure closure = new FormActivatorClosure();
+                closure.form = form;
+                ControlGroup CheckboxPanel = new ControlGroup();
+                CheckboxPanel.Action += new SenderEventHandler<WsAFvCrdByZte09jJ0.IClickable>(closure.ActivateForm);
+                CheckableMenuItem item = new CheckableMenuItem();
+                item.Text = closure.form.Text;
+                // The item text is drawn light grey, (224, 224, 224), the same shade as the tab
+                // fore colour.
+                item.ForeColor = Color.FromArgb(0xe0, 0xe0, 0xe0);
+                CheckableMenuItem CheckboxLabel = item;
+                CheckboxPanel.AddControl(CheckboxLabel);
+                // This cast throws InvalidCastException if automationState is not a
+                // ToolStripDropDownItem.
+                ToolStripDropDownItem dropDownItem = (ToolStripDropDownItem) this.automationState;
+                dropDownItem.DropDownItems.Add((ToolStripItem) CheckboxLabel);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public TabPage GetTabPage()
+        {
+            // This cast throws InvalidCastException if the selected tab is not a TabPage.
+            return (TabPage) GetSelectedTab(this.L5QKRmWONT);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ShowMessage(int time, string title, string message)
+        {
+            SetToolTipTitle(this.OTID0ci50P, title);
+            // For example, if the two heights are 24 and 25, the tip is drawn at (10, 49) relative
+            // to this form.
+            ShowToolTip(this.OTID0ci50P, message, this, 10, (GetControlHeight(this.titlePrefix) + GetControlHeight(this.layerState)), time);
+        }
+
+        [DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining)]
+        [Kot427Cgqa51E0TBWf9.AsyncStateMachine(typeof(AsyncWorkState))]
+        private Task A8m3zHstee()
+        {
+            // The state starts at -1, meaning the method has not started. Start runs the body at
+            // once, up to its first await, and the returned Task completes when the body does.
+            AsyncWorkState stateMachine = default(AsyncWorkState);
+            stateMachine.owner = this;
+            stateMachine.builder = e9qCjVyGmtjPJucs6qN();
+            stateMachine.state = -1;
+            UXNFCBC6GxM6tHrK9NO.AsyncTaskBuilder builder = stateMachine.builder;
+            builder.yE0Udyk21js<AsyncWorkState>(ref stateMachine);
+            return stateMachine.builder.iuKUd23xTf5();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ConfigureTabControl(object sender, EventArgs e)
+        {
+            Selralin.cTabControl cTabControl = new Selralin.cTabControl(GetControlHandle(this.L5QKRmWONT));
+            cTabControl.TabBorderColor = MakeColorFromRgb(0x5c, 0x5c, 0x5c);
+            cTabControl.TabDrawingStyle = TabRenderStyle.Custom;
+            // The focused tab is orange (255, 125, 50). The selected tab is a lighter orange (255,
+            // 165, 80) with black text, so the two states can be told apart.
+            cTabControl.TabFocusedColor = MakeColorFromRgb(0xff, 0x7d, 50);
+            cTabControl.TabFocusedForeColor = MakeColorFromRgb(0xe0, 0xe0, 0xe0);
+            cTabControl.TabSelectedColor = MakeColorFromRgb(0xff, 0xa5, 80);
+            cTabControl.TabGradientBegin = GetDimGrayColor();
+            cTabControl.TabGradientEnd = GetGrayColor();
+            cTabControl.TabSelectedForeColor = MakeColorFromRgb(0, 0, 0);
+            cTabControl.TabForeColor = MakeColorFromRgb(0xe0, 0xe0, 0xe0);
+            this.tabControl = cTabControl;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private SolutionCatalog CreateHandleWrapper()
+        {
+            return new SolutionCatalog((ProjectService) this.hostContext);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnHostLoad(object sender, EventArgs e)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnTabPaint(object sender, PaintEventArgs e)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnFormClosing(object sender, FormClosingEventArgs e)
+        {
+            bool flag = this.dockPanel != null;
+            if (!flag)
+            {
+                InvokeStartup();
+            }
+            InvokeRefresh(this.dockPanel);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnHostShown(object sender, EventArgs e)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnMenuItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnMenuPaint(object sender, PaintEventArgs e)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnHostActivated(object sender, EventArgs e)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnDockLayout(object sender, EventArgs e)
+        {
+            if (this.dockPanel == null)
+            {
+                return;
+            }
+            InvokeFlush(N3UcqTyuGeh9Nq4S20J(this.dockPanel));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnHostEnter(object sender, EventArgs e)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnHeaderPaint(object sender, PaintEventArgs e)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnHostLeave(object sender, EventArgs e)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnHostResize(object sender, EventArgs e)
+        {
+            if (!GetChecked(this.hiddenTarget))
+            {
+                return;
+            }
+            SetChecked(this.valueState, false);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnHostMove(object sender, EventArgs e)
+        {
+            if (!GetChecked(this.valueState))
+            {
+                return;
+            }
+            SetChecked(this.hiddenTarget, false);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnHostValidated(object sender, EventArgs e)
+        {
+            // This has the same null guard and flush as OnDockLayout.
+            bool flag = this.dockPanel == null;
+            if (flag)
+            {
+                return;
+            }
+            InvokeFlush(N3UcqTyuGeh9Nq4S20J(this.dockPanel));
+        }
+
+        [DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining)]
+        [Kot427Cgqa51E0TBWf9.AsyncStateMachine(typeof(FormEventStateMachine))]
+        private void OnHostCommandAsync(object sender, EventArgs e)
+        {
+            // The sender and args are copied into the state machine so the body can use them after
+            // an await. The method returns void, so its caller cannot await it.
+            FormEventStateMachine stateMachine = default(FormEventStateMachine);
+            stateMachine.owner = this;
+            stateMachine.sender = sender;
+            stateMachine.args = e;
+            stateMachine.builder = CreateDefaultState();
+            stateMachine.state = -1;
+            XHRoNJC3ufZtoC6EFSV.AsyncVoidBuilder builder = stateMachine.builder;
+            builder.HfMUxKLqeFG<FormEventStateMachine>(ref stateMachine);
+        }
+    }
+}

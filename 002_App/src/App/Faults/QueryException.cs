@@ -1,0 +1,19 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace App.Faults
+{
+    /// <summary>
+    /// Serializable fault raised for query errors; it declares only the deserialization
+    /// constructor.
+    /// </summary>
+    [System.Serializable]
+    public class QueryException : FaultBase.BaseFault
+    {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        protected QueryException(SerializationInfo info, StreamingContext context) : base(info, context) => InitializeQuery();
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void InitializeQuery() => Diagnostics2.Bootstrapper.Initialize();
+    }
+}

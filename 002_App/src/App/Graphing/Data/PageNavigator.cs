@@ -1,0 +1,134 @@
+using System;
+using System.Collections;
+using System.Linq;
+using Axes;
+using Addressing;
+using App.Dumps;
+using DeviceMessages;
+using gvvABlSF9dqBAsW4a0d;
+using App.Graphing.Matrices;
+using AxisDisplay;
+using PURrxQ3f11OqcfCDTuv;
+using gtWugIiGfLjZgck570E;
+using FileBuffers;
+using App.Graphing.Formatting;
+using App.Graphing.Addressing;
+
+namespace App.Graphing.Data
+{
+    public class PageNavigator : lpPtNhihcHSuekew8lI
+    {
+        private object page;
+        private object pendingPage;
+        private BlockStartKey context;
+
+        public Axis Page
+        {
+            get
+            {
+                // The wrapper is rebuilt on every read, so changes made through SetXAxis are
+                // picked up the next time the property is read.
+                page = DataRecord.CreateWrapper(((MapEntity)(object)Context).GetXAxis());
+                // Device-backed axes read their values from the first DumpBuffer in the document,
+                // or from null if there is none.
+                if (page is DeviceRecord)
+                {
+                    (((Axis)page).GetRecord() as AxisValueView).SetSource(((IEnumerable)Document).OfType<DumpBuffer>().FirstOrDefault());
+                }
+                return (Axis)page;
+            }
+            set
+            {
+                ((MapEntity)(object)Context).SetXAxis((AxisWrapper)value.GetRecord());
+            }
+        }
+
+        public Axis PendingPage
+        {
+            get
+            {
+                pendingPage = DataRecord.CreateWrapper(((MapEntity)(object)Context).GetYAxis());
+                if (pendingPage is DeviceRecord)
+                {
+                    (((Axis)pendingPage).GetRecord() as AxisValueView).SetSource(((IEnumerable)Document).OfType<DumpBuffer>().FirstOrDefault());
+                }
+                return (Axis)pendingPage;
+            }
+            set
+            {
+                ((MapEntity)(object)Context).SetYAxis((AxisWrapper)value.GetRecord());
+            }
+        }
+
+        public bool IsEnabled
+        {
+            get { return Context.U5o8MR7TSZc(); }
+            set { Context.gmY8MUhaKQQ(value); }
+        }
+
+        public BlockStartKey Context
+        {
+            get { return context; }
+            private set { context = value; }
+        }
+
+        public override PageNavigator whOgcZ5delw()
+        {
+            return this;
+        }
+
+        public override byte[] Save()
+        {
+            return null;
+        }
+
+        public static PageNavigator Create(object data, int offset, out int length, object owner)
+        {
+            length = 0;
+            return null;
+        }
+
+        public static double ComputeStandardDeviation(object buffer, object first, object second)
+        {
+            PageNavigator firstNavigator = (PageNavigator)first;
+            PageNavigator secondNavigator = (PageNavigator)second;
+            DataFormatAdapter firstFormat = (DataFormatAdapter)((DataRecord)first).GetFormatCode();
+
+            // Both axis sizes must match, otherwise the cell-by-cell comparison is meaningless and
+            // the fallback value is returned instead.
+            if (firstNavigator.Page.Size == secondNavigator.Page.Size
+                && firstNavigator.PendingPage.Size == secondNavigator.PendingPage.Size)
+            {
+                // Using the second map's Y size here is equivalent to the first's because the
+                // sizes were just checked equal. Example: 16 X by 12 Y gives 192 cells.
+                int count = firstNavigator.Page.Size * secondNavigator.PendingPage.Size;
+                if (buffer != null)
+                {
+                    // The view takes the Y size as rows and the X size as columns, matching the
+                    // [row, column] indexing below.
+                    MatrixWrapper firstMatrix = (MatrixWrapper)((BufferedFile)buffer).CreateView(((DataRecord)first).Address, firstNavigator.PendingPage.Size, firstNavigator.Page.Size, firstFormat);
+                    MatrixWrapper secondMatrix = (MatrixWrapper)((BufferedFile)buffer).CreateView(((DataRecord)second).Address, secondNavigator.PendingPage.Size, secondNavigator.Page.Size, (DataFormatAdapter)((DataRecord)second).GetFormatCode());
+
+                    double sum = 0.0;
+                    for (int column = 0; column < firstNavigator.Page.Size; column++)
+                    {
+                        for (int row = 0; row < firstNavigator.PendingPage.Size; row++)
+                        {
+                            sum += Math.Pow(secondMatrix[row, column] - firstMatrix[row, column], 2.0);
+                        }
+                    }
+                    sum /= count;
+                    sum = Math.Sqrt(sum);
+                    // The root-mean-square difference is scaled to a percentage of the first map's
+                    // range. Example: an RMS of 2 over a range of 0 to 200 gives 1.0. A flat first
+                    // map makes the range zero, and the division then yields infinity or NaN.
+                    sum = sum / (firstMatrix.GetMaximum() - firstMatrix.GetMinimum()) * 100.0;
+                    return sum;
+                }
+            }
+            // With mismatched sizes or no buffer, the first map's format maximum is returned in
+            // place of a percentage.
+            return firstFormat.Maximum;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace App.Kinds
+{
+    /// <summary>
+    /// Chooses which adapter a control falls back to while it is not device-backed.
+    /// </summary>
+    public enum ControlKind
+    {
+        List = 0,
+        Range = 1
+    }
+}

@@ -1,0 +1,62 @@
+namespace ArrayMatrices
+{
+    /// <summary>
+    /// Represents a double dimension matrix.
+    /// </summary>
+    public partial class ArrayMatrix : Matrices2.MatrixBase
+    {
+        private readonly object m_array;
+
+        /// <summary>
+        /// Gets or sets the element at the specified index.
+        /// </summary>
+        /// <param name="row">Row to get or set the specified element.</param>
+        /// <param name="column">Column to get or set the specified element.</param>
+        /// <returns>The element at the specified index.</returns>
+        public override double this[int row, int column]
+        {
+            get
+            {
+                // An out-of-range read returns 0 instead of throwing, so a smaller matrix used as
+                // the second operand reads as zeros beyond its edges.
+                try
+                {
+                    return GetElement(m_array, row, column);
+                }
+                catch (System.IndexOutOfRangeException)
+                {
+                    return 0;
+                }
+            }
+            
+            set
+            {
+                // An out-of-range write is dropped without any error.
+                try
+                {
+                    SetElement(m_array, row, column, value);
+                }
+                catch (System.IndexOutOfRangeException)
+                {
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns the current matrix as an array matrix.
+        /// </summary>
+        /// <returns>The current matrix.</returns>
+        public override ArrayMatrix ToArrayMatrix() => this;
+
+        internal static void ReportError2()
+        {
+            Diagnostics2.Bootstrapper.Initialize();
+        }
+
+        internal static bool ReturnsTrue2() => true;
+
+        internal static bool ReturnsFalse2() => false;
+
+        internal static int GetDimensionLength(object a, int b) => ((System.Array)a).GetLength(b);
+    }
+}

@@ -1,0 +1,5 @@
+using System.Reflection;
+using System.Runtime.Versioning;
+using System.Resources;
+
+[assembly: AssemblyVersion("1.1.*")]

@@ -1,0 +1,25 @@
+namespace BVhlSbo4RNXS6a55rgX {
+    public partial class RangeHolder : cyoP0uofSIGDLZmLqmV.GridRangeBase {
+        private RangeModel.TextRange range;
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public RangeHolder(RangeModel.TextRange range) {
+            InitializeBase();
+            InitializeInstance(this);
+            this.range = range;
+        }
+        public RangeModel.TextRange Range {
+            get {
+                return range;
+            }
+            set {
+                range = value;
+            }
+        }
+        public virtual RangeModel.TextRange GetCurrentRange(GridControls.GridBase2 grid) {
+            return range;
+        }
+        internal static void InitializeBase() {
+            Diagnostics2.Bootstrapper.Initialize();
+        }
+    }
+}

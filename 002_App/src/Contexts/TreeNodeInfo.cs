@@ -1,0 +1,24 @@
+using l0JlBtq73w91ym2jOYT;
+using System;
+using System.Windows.Forms;
+using App.Graphing.Data;
+namespace Contexts {
+public struct TreeNodeInfo {
+    public l0JlBtq73w91ym2jOYT.DrawPhase Key;
+    public int Index;
+    public int Level;
+    public string DisplayName;
+    public string Tag;
+    public App.Graphing.Data.PageNavigator Kind;
+    public System.Windows.Forms.TreeNode Node;
+    /// <summary>
+    /// Clearing the whole struct first lets the fields not passed here start as null or zero.
+    /// </summary>
+    public TreeNodeInfo(l0JlBtq73w91ym2jOYT.DrawPhase key, int index, int level) {
+        this = default (TreeNodeInfo);
+        Key = key;
+        Index = index;
+        Level = level;
+    }
+}
+}

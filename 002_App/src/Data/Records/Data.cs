@@ -1,0 +1,240 @@
+namespace Data.Records
+{
+    /// <summary>
+    /// This is a value type, so assigning or passing it copies all four fields. In
+    /// default(LabelSet) every field is null.
+    /// </summary>
+    public struct LabelSet
+    {
+        public string Title;
+        public string Subtitle;
+        public string Caption;
+        public string Footer;
+    }
+}
+
+namespace Reflection.Types
+{
+    public interface ITypeProvider
+    {
+        System.Collections.Generic.IEnumerable<System.Type> GetTypes();
+    }
+}
+
+namespace Serialization.Writers
+{
+    public interface IItemSource
+    {
+        void WriteTo(global::Filters.Rules.Filter filter, global::IEnumerableTransformer transformer);
+    }
+}
+
+namespace Core.Disposal
+{
+    public interface IDisposableTracker : System.IDisposable
+    {
+        bool IsDisposed { get; }
+    }
+}
+
+namespace Async.Completion
+{
+    public interface ICompletionSource
+    {
+        void OnCompleted(System.Action continuation);
+    }
+}
+
+namespace Async.Loading
+{
+    public interface DownloaderBase
+    {
+        System.Threading.Tasks.Task<bool> HasChangesAsync();
+        /// <summary>
+        /// The status callback is optional and defaults to null, so implementations must accept a
+        /// call with no progress reporting. The default is compiled into each call site.
+        /// </summary>
+        System.Threading.Tasks.Task ProcessAsync(System.Action<int> status = null);
+    }
+}
+
+namespace Domain.Entities
+{
+    public interface IPlugin
+    {
+        int Id { get; }
+        string Name { get; }
+        bool Accepts(global::FileBuffers.BufferedFile file);
+        global::Geometry4.Dimensions Describe(global::FileBuffers.BufferedFile file);
+        bool IsVisibleTo(global::FileBuffers.BufferedFile file);
+    }
+}
+
+namespace Persistence.Storage
+{
+    public interface IPersistable
+    {
+        void Load();
+        void Save();
+        void Reset();
+    }
+}
+
+namespace Buffers.Bytes
+{
+    public interface ByteBuffer : System.Collections.Generic.IEnumerable<byte>, System.Collections.IEnumerable
+    {
+        byte this[int index] { get; set; }
+        int Size { get; }
+    }
+}
+
+namespace Filters.Rules
+{
+    public interface Filter
+    {
+        bool Matches(object item);
+    }
+}
+
+namespace Values.Lookup
+{
+    public interface ConverterBase
+    {
+        bool Exists(global::ContentNode node);
+        global::Content.ContentEntry Find(global::ContentNode node);
+    }
+}
+
+namespace Values.Store
+{
+    public interface IMessageHandler
+    {
+        bool Contains(global::ContentNode node);
+        void Assign(global::ContentNode node, global::DocumentViewer.DocumentPresenter presenter);
+    }
+}
+
+namespace Conversion.Values
+{
+    public interface IValidator
+    {
+        bool IsValidString(string text);
+        object ToValue(object obj);
+        object ConvertTo(object value, System.Type type);
+        string ToDisplayString(object value);
+        object FromString(string text);
+        bool SupportsNull();
+        string ToText(object value);
+        bool IsDefault(object value);
+        bool CanConvertObject(object obj);
+        /// <summary>
+        /// These are try-style overloads. Every implementation must assign the out value on every
+        /// return path, including when it returns false.
+        /// </summary>
+        bool CanConvertObject(object obj, out object value);
+        bool CanParse(string text);
+        bool CanParse(string text, out object value);
+        System.Type ValueType { get; }
+        event global::Conversion.Events.ConversionHandler ConvertingObjectToValue;
+        event global::Conversion.Events.ConversionHandler ConvertingValueToObject;
+        event global::Conversion.Events.ConversionHandler ConvertingValueToDisplayString;
+        object DefaultValue { get; }
+        bool IsValid(object value);
+        object FromIndex(int index);
+        int IndexOf(object value);
+        event System.EventHandler Changed;
+    }
+}
+
+namespace Text.Comparison
+{
+    public interface INameComparer
+    {
+        bool AreEqual(string first, string second);
+    }
+}
+
+namespace Collections.Nodes
+{
+    public interface ITypedNodeList : global::App.Persistence2.IDataStore<global::App.Graphing.ProjectModels.DocumentModel2>
+    {
+        global::App.Persistence2.IDataStore<global::FileBuffers.BufferedFile> GetFiles();
+        global::App.Persistence2.IDataStore<global::ProjectModels2.ProjectModelWrapper> GetProjects(global::App.Graphing.ProjectModels.DocumentModel2 document);
+        global::App.Persistence2.IDataStore<global::Controls4.TreeSynchronizer> GetSynchronizers();
+        global::App.Graphing.ProjectModels.DocumentModel2 FindDocument(global::FileBuffers.BufferedFile file);
+        System.Collections.Generic.IEnumerable<global::App.Graphing.ProjectModels.DocumentModel2> GetDocuments();
+    }
+}
+
+namespace Core.Runnable
+{
+    public interface IRunnable
+    {
+        void Start();
+        void Stop();
+    }
+}
+
+namespace Core.Observation
+{
+    public interface ActivityScheduler
+    {
+        void OnStarted(global::App.Tasks.Activity activity);
+        void OnFinished(global::App.Tasks.Activity activity);
+        void OnFailed(global::App.Tasks.Activity activity, System.Exception exception);
+    }
+}
+
+namespace Xml.Model
+{
+    /// <summary>
+    /// Internal, so no public member of a public type in this assembly may expose IXmlNode in its
+    /// signature.
+    /// </summary>
+    internal interface IXmlNode
+    {
+        System.Xml.XmlNodeType NodeType { get; }
+        string GetLocalName();
+        System.Collections.Generic.IList<IXmlNode> GetChildNodes();
+        System.Collections.Generic.IList<IXmlNode> GetAttributes();
+        IXmlNode GetParent();
+        string Value { get; set; }
+        IXmlNode AppendChild(IXmlNode newChild);
+        string GetPrefix();
+        object GetNamespace();
+    }
+}
+
+namespace Persistence.Snapshots
+{
+    public interface IEntrySource
+    {
+        /// <summary>
+        /// Returns a concrete List, so callers can add, remove or reorder entries on the returned
+        /// object.
+        /// </summary>
+        System.Collections.Generic.List<global::Addressing.MapEntity> GetEntries();
+    }
+}
+
+namespace Values.Holders2
+{
+    public interface IValueHolder
+    {
+        /// <summary>
+        /// Typed as object, so value types are boxed when stored and need an unboxing cast to the
+        /// exact type when read.
+        /// </summary>
+        object Value { get; set; }
+    }
+}
+
+namespace Async.StateMachines
+{
+    public interface IAsyncStateMachine
+    {
+        void MoveNext();
+        void SetStateMachine(IAsyncStateMachine stateMachine);
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using axDGoPHMK7kuLFBOndt;
+using DocumentViewer;
+using ro6koLAdl6ayBIOA117;
+
+namespace Dispatching
+{
+    public class EventDispatcher
+    {
+        private readonly object presenter;
+        private readonly List<IMessageHandler> messageHandlers;
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public EventDispatcher(IEnumerable<IMessageHandler> handlers, DocumentPresenter notifier)
+        {
+            presenter = notifier;
+            messageHandlers = handlers.ToList();
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Dispatch(ContentNode node)
+        {
+            // Handlers are tried in the order given to the constructor; only the first that
+            // accepts the node handles it.
+            IMessageHandler handler = messageHandlers.FirstOrDefault((el) => el.Lq6gQ4DJUj6(node));
+            // A node that no handler accepts is dropped without error.
+            if (handler == null)
+                return;
+            // The presenter is stored as object and cast back here; it always holds the
+            // DocumentPresenter passed to the constructor.
+            handler.F9TgQ2sT6Um(node, (DocumentPresenter)presenter);
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Runtime.CompilerServices;
+using App.Dumps;
+using axDGoPHMK7kuLFBOndt;
+using Common;
+using Documents;
+using Od3MJTSesa7OH0AOYkl;
+using xFLImYHtPwnPqLiCseY;
+
+namespace DumpEntities
+{
+	public partial class DumpEntityFactory : UX8qUcSbj2rqbRS1Yjr
+	{
+		#region Instance Constructor
+
+		public DumpEntityFactory()
+		{
+			gaamirpXEIYNY7IqpS3o(this);
+		}
+
+		#endregion
+
+		#region Entity Factory
+
+		/// <summary>
+		/// Matches only the shared identifier of dump data blocks.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool IsTypeGuidSupported(Guid a)
+		{
+			return a.Equals(GuidIdentified<SollaBex.Core.DumpData>.SharedGuid);
+		}
+
+		/// <summary>
+		/// Dumps are unpacked immediately rather than on demand.
+		/// </summary>
+		public bool IsDefferedUnpack { [MethodImpl(MethodImplOptions.NoInlining)] get { return false; } }
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public ContentNode GetEntity(DataBlock a, EntityCollection b)
+		{
+			// The entity collection is not passed on; a wrongly typed block arrives as null.
+			return new DumpBuffer(a as SollaBex.Core.DumpData);
+		}
+
+		#endregion
+
+	}
+}

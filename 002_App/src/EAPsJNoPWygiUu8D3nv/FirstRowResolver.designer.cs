@@ -1,0 +1,14 @@
+namespace EAPsJNoPWygiUu8D3nv {
+    public partial class FirstRowResolver : cyoP0uofSIGDLZmLqmV.GridRangeBase {
+        public FirstRowResolver() {
+            InitializeBase();
+            InitializeInstance(this);
+        }
+        public RangeModel.TextRange ResolveRange(GridControls.GridBase2 grid) {
+            return grid.CurrentRange;
+        }
+        internal static void InitializeBase() {
+            Diagnostics2.Bootstrapper.Initialize();
+        }
+    }
+}

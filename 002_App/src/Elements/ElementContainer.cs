@@ -1,0 +1,73 @@
+namespace Elements
+{
+    using System.Collections.Generic;
+    
+    
+    public partial class ElementContainer : lDaswhVQ6TosrbykPWK.LabelElement
+    {
+        
+        public static readonly object Instance4 = new ElementContainer();
+        
+        private object host;
+        
+        protected override void PrepareView(CellEvents.CellReference reference)
+        {
+            base.PrepareView(reference);
+            this.PrepareElements(reference);
+        }
+        
+        /// <summary>
+        /// The attached Host is listed before the base elements so it comes first. A null Host is
+        /// skipped rather than yielded.
+        /// </summary>
+        protected override IEnumerable<iQD2exVGH1n1r9otTMh.CellValue> GetElements()
+        {
+            if ((this.Host != null))
+            {
+                // Host is typed as IStyleHolder, so this cast to CellValue fails at run time if
+                // the assigned object is not also a CellValue.
+                yield return ((iQD2exVGH1n1r9otTMh.CellValue)(this.Host));
+            }
+            foreach (iQD2exVGH1n1r9otTMh.CellValue element in base.GetElements())
+            {
+                yield return element;
+            }
+        }
+        
+        public V4JhthaY672PG0HNZkJ.IStyleHolder Host
+        {
+            get
+            {
+                return ((V4JhthaY672PG0HNZkJ.IStyleHolder)(this.host));
+            }
+            set
+            {
+                this.host = value;
+            }
+        }
+        
+        /// <summary>
+        /// Only Vj4QUv67KSp is tested here, so this view has just two states, Outside and Inside.
+        /// Host must be non-null when this runs.
+        /// </summary>
+        protected virtual void PrepareElements(CellEvents.CellReference reference)
+        {
+            RangeModel.TextRange range = reference.GetCellRange();
+            if ((range.ContainsPosition(((GridControls.GridBase2)(reference.Grid)).Vj4QUv67KSp) 
+                        == false))
+            {
+                this.Host.Style = GyfQWN4MXM7yPAHEg52.ButtonState2.Outside;
+                return;
+            }
+            this.Host.Style = GyfQWN4MXM7yPAHEg52.ButtonState2.Inside;
+        }
+        
+        /// <summary>
+        /// Creates a duplicate of this object.
+        /// </summary>
+        public override object Clone()
+        {
+            return new ElementContainer(this);
+        }
+    }
+}

@@ -1,0 +1,221 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+
+using Addressing;
+using App.Delegates;
+using App.Graphing.Projects;
+using Controls2;
+using DocumentViewer;
+using esJUlE5z48CSSGCq55o;
+using pi7fOOAq7cvbUFj45Gu;
+using tqXDU850NlQ1S2WjPwj;
+using WsAFvCrdByZte09jJ0;
+
+namespace Eventing
+{
+  public partial class EventRelay : IHotkeyTarget
+  {
+    /// <summary>
+    /// This is stored as object, but the constructor only ever assigns a PresenterBase, which is
+    /// what the Signal casts rely on.
+    /// </summary>
+    private readonly object presenter;
+    private ControlGroup first;
+    private ControlGroup head;
+    private ControlGroup tail;
+    private ControlGroup last;
+    private ControlGroup latest;
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public EventRelay(PresenterBase assist)
+    {
+      sNLG6K6SGVCoGtsPUi6(this);
+      presenter = assist;
+
+      First = new ControlGroup();
+      // This lambda uses the constructor argument directly, not the presenter field. Both hold the
+      // same object, so either gives the same result.
+      First.Action += new SenderEventHandler<IClickable>(clickable => ForwardToAssistant(assist));
+
+      SetHead(new ControlGroup());
+      GetHead().Action += new SenderEventHandler<IClickable>(OnHeadAction);
+
+      SetTail(new ControlGroup());
+      GetTail().Action += new SenderEventHandler<IClickable>(OnTailAction);
+
+      Last = new ControlGroup();
+      Last.Action += new SenderEventHandler<IClickable>(OnLastAction);
+
+      SetLatest(new ControlGroup());
+      GetLatest().Action += new SenderEventHandler<IClickable>(OnLatestAction);
+    }
+
+    public ControlGroup First
+    {
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      get { return first; }
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      private set { first = value; }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public ControlGroup GetHead()
+    {
+      return head;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void SetHead(ControlGroup value)
+    {
+      head = value;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public ControlGroup GetTail()
+    {
+      return tail;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void SetTail(ControlGroup value)
+    {
+      tail = value;
+    }
+
+    public ControlGroup Last
+    {
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      get { return last; }
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      private set { last = value; }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public ControlGroup GetLatest()
+    {
+      return latest;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void SetLatest(ControlGroup value)
+    {
+      latest = value;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    void OnHeadAction(IClickable clickable)
+    {
+      // The Head group calls SignalFirst. The group named First is wired to ForwardToAssistant
+      // instead.
+      SignalFirst(presenter);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    void OnTailAction(IClickable clickable)
+    {
+      SignalTail(presenter);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    void OnLastAction(IClickable clickable)
+    {
+      // The Last group calls SignalHead, not a method named after itself. The group names and the
+      // presenter methods do not pair up by name, so check this table before renaming anything.
+      SignalHead(presenter);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    void OnLatestAction(IClickable clickable)
+    {
+      SignalLatest(presenter);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    internal static void SignalFirst(object target)
+    {
+      ((PresenterBase)target).MrlgQQV0Eem();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    internal static void SignalTail(object target)
+    {
+      ((PresenterBase)target).ea8gQ8wyMhR();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    internal static void SignalHead(object target)
+    {
+      ((PresenterBase)target).aoWgQZajtmY();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    internal static void SignalLatest(object target)
+    {
+      ((PresenterBase)target).NuAgQscMDE4();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    internal static void ForwardToAssistant(object target)
+    {
+      ((PresenterBase)target).eTCgQ7jM2Le();
+    }
+  }
+}
+
+namespace Documents2
+{
+  public partial class ProjectDocuments : IEntrySource
+  {
+    readonly object presenter;
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public ProjectDocuments(DocumentPresenter a)
+    {
+      XGE5iK6fRHDI8Fd6BOG(this);
+      presenter = a;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public List<MapEntity> GetEntities()
+    {
+      // Throws NullReferenceException if Controlled, Project or Document is null.
+      return ((IEnumerable)((DocumentPresenter)presenter).Controlled.Project.Document)
+          .OfType<MapEntity>()
+          .ToList<MapEntity>();
+    }
+  }
+}
+
+namespace Payloads
+{
+  public partial class ValueEventArgs : EventArgs
+  {
+    /// <summary>
+    /// Set only through the constructor, so it stays fixed for the life of the event data. It is
+    /// null if the constructor was given null.
+    /// </summary>
+    ProjectPresenter payload;
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public ProjectPresenter GetPayload()
+    {
+      return payload;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void SetPayload(ProjectPresenter value)
+    {
+      payload = value;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public ValueEventArgs(ProjectPresenter a)
+    {
+      aY7H0b6Dw6L0EHyt6dC(this);
+      SetPayload(a);
+    }
+  }
+}

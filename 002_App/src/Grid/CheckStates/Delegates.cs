@@ -1,0 +1,115 @@
+namespace Grid.CheckStates
+{
+    /// <summary>
+    /// Indeterminate is a legal answer besides Checked and Unchecked, so callers must handle all
+    /// three CheckState values.
+    /// </summary>
+    public delegate System.Windows.Forms.CheckState RowCheckStateGetter(object rowObject);
+}
+
+namespace Events.Item2
+{
+    public delegate void ListChangedEventHandler(object sender, global::Events.Item.ItemEventArgs e);
+}
+
+namespace Events.Dialog
+{
+    public delegate void DialogEventHandler(object sender, global::DialogEventArgs e);
+}
+
+namespace Ui.DragDrop
+{
+    /// <summary>
+    /// The sender is typed as GridBase2 rather than object, so handlers reach the grid without a
+    /// cast.
+    /// </summary>
+    public delegate void DragDropHandler(global::GridControls.GridBase2 sender, System.Windows.Forms.DragEventArgs e);
+}
+
+namespace Events.Tokens
+{
+    public delegate void ClickHandler(object sender, global::MenuItemEventArgs e);
+}
+
+namespace Conversion.Events
+{
+    public delegate void ConversionHandler(object sender, global::ChangeEvents.ConversionEventArgs e);
+}
+
+namespace Collections.Selectors
+{
+    public delegate System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<object, object>> ChildSelector(object o);
+}
+
+namespace Invocation.Dynamic
+{
+    /// <summary>
+    /// With params, a call passing a single null hands the delegate a null array rather than an
+    /// array holding null. A call with no arguments gives an empty array.
+    /// </summary>
+    public delegate object DynamicInvoker<T>(params object[] args);
+}
+
+namespace Ui.Dialogs
+{
+    /// <summary>
+    /// Core.Callbacks also declares an ActionHandler, taking no arguments. A file importing both
+    /// namespaces must qualify the name.
+    /// </summary>
+    public delegate void ActionHandler(object dialogData);
+}
+
+namespace Ui.Editing
+{
+    public delegate void EditedEventHandler(object sender, global::ErrorEvents.ExceptionEventArgs e);
+}
+
+namespace Core.Callbacks
+{
+    public delegate void ActionHandler();
+}
+
+namespace Serialization.Hooks
+{
+    public delegate void DeserializationHook(object o, System.Runtime.Serialization.StreamingContext context);
+}
+
+namespace Ui.Reporting
+{
+    public delegate void CellPaintEventHandler(object sender, global::ExceptionEvents.ExceptionEventArgs e);
+}
+
+namespace Events.Notification
+{
+    public delegate void ChangeHandler(object sender, global::RegionSwapEvents.RegionSwapEventArgs e);
+}
+
+namespace Ui.EditEvents
+{
+    public delegate void DragEditHandler(object sender, global::App.Graphing.Matrices.MatrixWrapper edited);
+}
+
+namespace Invocation.Targets
+{
+    public delegate void TargetInvokeHandler(object target, params object[] arguments);
+}
+
+namespace Ui.StatusEvents
+{
+    public delegate void StatusChangedHandler(object sender, global::EventPayloads.ObjectEventArgs e);
+}
+
+namespace Ui.Totals
+{
+    public delegate void TotalCountHandler(int total);
+}
+
+namespace Collections.Mapping
+{
+    public delegate global::MappedCollection CollectionMapper(global::App.Sequences.ItemCollection collection);
+}
+
+namespace Ui.ChangeEvents
+{
+    public delegate void RangeRowsEventHandler(object sender, global::SortEvents.SortEventArgs e);
+}

@@ -1,0 +1,51 @@
+using cIRiLg7X8VCKnTllsG6;
+using DataGridBinding;
+using lUy9Ps2iuMfLou3ZGQp;
+
+namespace Grid.Filtering
+{
+	public partial class RowFilterHost : ColorScheme
+	{
+		public object Filter;
+
+		private object owner;
+
+		public RowFilterHost(GridCell cell)
+		{
+			Dk8RNaX0153wxs5bQaDw(this);
+			owner = cell;
+		}
+
+		public GridCell Owner()
+		{
+			return (GridCell)owner;
+		}
+
+		/// <summary>
+		/// With no filter set, every row fails the match.
+		/// </summary>
+		public bool MatchesFilter(GridPropertyDescriptor column, int preRow, object itemRow)
+		{
+			if (Filter != null)
+			{
+				return InvokeFilter(Filter, column, preRow, itemRow);
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// The argument is ignored, and the owner given at construction is always returned.
+		/// </summary>
+		public GridCell ResolveOwner(GridCell cell)
+		{
+			return Owner();
+		}
+
+		internal static bool InvokeFilter(object filter, object column, int gridRow, object itemRow)
+		{
+			return ((RowFilterCallback)filter).Invoke((GridPropertyDescriptor)column, gridRow, itemRow);
+		}
+
+		public delegate bool RowFilterCallback(GridPropertyDescriptor column, int gridRow, object itemRow);
+	}
+}

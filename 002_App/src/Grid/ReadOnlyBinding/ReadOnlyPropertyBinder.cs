@@ -1,0 +1,62 @@
+using System;
+using CellEvents;
+using ColumnCollections;
+using nuff4R29wgH2b33urqs;
+using qw4LIpWXyYlAV1clRWW;
+using Y3kC1pVoNv4fhQmBGYn;
+
+namespace Grid.ReadOnlyBinding
+{
+	public partial class ReadOnlyPropertyBinder : PropertyAccessor, IEventArgs
+	{
+		public ReadOnlyPropertyBinder()
+		{
+			MXS1AuX0y682dyZeUckR(this);
+		}
+
+		/// <summary>
+		/// The placeholder text shows only on the last row, and only when the view allows new rows;
+		/// every other cell reads as null.
+		/// </summary>
+		public object GetValue(CellReference a)
+		{
+			sCoA2G2IeCrBBQd2pyp.GridView gridView = (sCoA2G2IeCrBBQd2pyp.GridView)(object)a.Grid;
+			if (GetPropertyValue(gridView) != null && GetAllowNew(GetPropertyValue(gridView)))
+			{
+				if (a.Position.wRpQ4YyBvMV() == GetItemCount(GetRowSource(gridView)) - 1)
+				{
+					return StringTable.GetFormatName(213910);
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Every write attempt throws, which makes this binder read-only.
+		/// </summary>
+		public void SetValue(CellReference a, object b)
+		{
+			throw new ApplicationException(StringTable.GetFormatName(213916));
+		}
+
+		internal static object GetPropertyValue(object grid)
+		{
+			return ((sCoA2G2IeCrBBQd2pyp.GridView)grid).PhSQBLiXVD0;
+		}
+
+		internal static bool GetAllowNew(object view)
+		{
+			return ((YU3BXcQjkKykw1l8s6x.GridView)view).AllowNew;
+		}
+
+		internal static object GetRowSource(object grid)
+		{
+			return ((sCoA2G2IeCrBBQd2pyp.GridView)grid).gLnQBbP3RSw();
+		}
+
+		internal static int GetItemCount(object rows)
+		{
+			return ((GridRowModel)rows).Count;
+		}
+	}
+}

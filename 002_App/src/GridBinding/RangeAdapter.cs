@@ -1,0 +1,104 @@
+using PURrxQ3f11OqcfCDTuv;
+using AxisViews;
+using Axes;
+
+namespace GridBinding
+{
+    public class RangeAdapter : Axis
+    {
+        private readonly object source;
+
+        public AxisWrapper GetRangeHandle()
+        {
+            return (AxisWrapper)source;
+        }
+
+        public RangeAdapter(AxisSeries a)
+        {
+            source = a;
+        }
+
+        public new int GetAddress()
+        {
+            return ReadAddress(source);
+        }
+
+        public new void SetAddress(int a)
+        {
+            WriteAddress(source, a);
+        }
+
+        public new int Columns
+        {
+            get
+            {
+                return ReadColumns(source);
+            }
+            set
+            {
+                WriteColumns(source, value);
+            }
+        }
+
+        public new int Size
+        {
+            get
+            {
+                return ReadSize(source);
+            }
+        }
+
+        public void ResizeTo(int a)
+        {
+            WriteSize(source, a);
+        }
+
+        public new string this[int a]
+        {
+            get
+            {
+                return (string)ReadItem(source, a);
+            }
+        }
+
+        public new bool IsReadOnly()
+        {
+            return false;
+        }
+
+        internal static int ReadAddress(object a)
+        {
+            return ((AxisSeries)a).Address;
+        }
+
+        internal static void WriteAddress(object a, int b)
+        {
+            ((AxisSeries)a).Address = b;
+        }
+
+        internal static int ReadColumns(object a)
+        {
+            return ((AxisSeries)a).Columns;
+        }
+
+        internal static void WriteColumns(object a, int b)
+        {
+            ((AxisSeries)a).Columns = b;
+        }
+
+        internal static int ReadSize(object a)
+        {
+            return ((AxisWrapper)a).GetSize();
+        }
+
+        internal static void WriteSize(object a, int b)
+        {
+            ((AxisWrapper)a).SetSize(b);
+        }
+
+        internal static object ReadItem(object a, int b)
+        {
+            return ((AxisWrapper)a)[b];
+        }
+    }
+}

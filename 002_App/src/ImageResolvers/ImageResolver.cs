@@ -1,0 +1,25 @@
+using CellEvents;
+using Design.Converters;
+using System.Drawing;
+using ValueConversion;
+using vbL0mp4Bw3BKjsDZ482;
+using Y3kC1pVoNv4fhQmBGYn;
+
+namespace ImageResolvers
+{
+	/// <summary>
+	/// Converts each cell's current value to an image on every request rather than caching it.
+	/// </summary>
+	public class ImageResolver : CellImageProvider, IEventArgs
+	{
+		public static readonly object Instance = new ImageResolver();
+
+		private ValueConverter converter = new ValueTypeConverter(typeof(Image));
+
+		public Image GetImage(CellReference cell)
+		{
+			object value = cell.Element.Model.CurrentPage.GetValue(cell);
+			return (Image)converter.ConvertToValue(value);
+		}
+	}
+}

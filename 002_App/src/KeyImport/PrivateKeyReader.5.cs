@@ -1,0 +1,680 @@
+using System;
+using System.Security.Cryptography;
+using System.IO;
+using System.Text;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+namespace KeyImport
+{
+    public partial class PrivateKeyReader : System.ICloneable
+    {
+        /// <summary>
+        /// Every helper in this file takes and returns System.Object and does a single cast plus
+        /// one member access. A wrong argument type therefore fails only at run time, with
+        /// InvalidCastException, not at compile time. Callers must pass exactly the type named in
+        /// each cast.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetBinaryValue(System.Object buffer)
+        {
+            // Returns the buffer's stored array as is. Any later clearing or editing of the result
+            // changes the buffer's contents too, since nothing here copies it.
+            return ((Encoding2.ByteBuffer)buffer).Value;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetPrivateKey(System.Object container)
+        {
+            // Gives back whatever the container holds, so the result may be null when no private
+            // key has been set. SetPrivateKey writes the same property.
+            return ((Security2.Pkcs.DsaKeyContainer)container).PrivateKey;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object ImportDsaParameters(System.Object container, System.Security.Cryptography.DSAParameters parameters)
+        {
+            // The DSAParameters struct is passed by value. Changes the callee makes to its fields
+            // do not reach the caller's copy.
+            return Security2.Pkcs.DsaKeyContainer.FWgUtQAYD15(container, parameters);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Int32 ListAdd(System.Object list, System.Object item)
+        {
+            // ArrayList.Add returns the index at which the item was stored, which is the count
+            // before the add. For example, adding to a list of 3 items returns 3.
+            return ((System.Collections.ArrayList)list).Add(item);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object CopyKeyMaterial(System.Object container)
+        {
+            return Security2.Pkcs.DsaKeyContainer.RGvUtBPvt8i(container);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void ClearArray(System.Object array, System.Int32 index, System.Int32 length)
+        {
+            // Array.Clear sets each element in the range to its default value, so a byte array
+            // becomes zeros. It throws if index or length falls outside the array. Wiping key
+            // material in place only works when nothing else needs the original values afterwards.
+            System.Array.Clear((System.Array)array, index, length);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetDerivedBytes(System.Object keyInfo)
+        {
+            return ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).HmiUte1QaFA();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetSecretBytes(System.Object keyInfo)
+        {
+            return ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).z6gUtp6ME7v();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Int32 GetIterationCount(System.Object keyInfo)
+        {
+            return ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).IterationCount;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetSalt(System.Object keyInfo)
+        {
+            return ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).gUYUtA68MTU();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Boolean AdvanceEnumerator(System.Object enumerator)
+        {
+            // Returns false once the sequence is exhausted. After that, Current must not be read.
+            // If the underlying collection was changed during enumeration, MoveNext throws
+            // InvalidOperationException.
+            return ((System.Collections.IEnumerator)enumerator).MoveNext();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void DisposeObject(System.Object disposable)
+        {
+            ((System.IDisposable)disposable).Dispose();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object MakeReadOnlyList(System.Object list)
+        {
+            // ArrayList.ReadOnly returns a wrapper over the same list, not a copy. Later changes
+            // made through the original list stay visible through the wrapper, while writes
+            // through the wrapper throw NotSupportedException.
+            return System.Collections.ArrayList.ReadOnly((System.Collections.ArrayList)list);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void ClearCollection(System.Object collection)
+        {
+            ((System.Collections.CollectionBase)collection).Clear();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetCertificateData(System.Object attributes)
+        {
+            return ((X5O3xMvzgAlxxB1cPQ5.kTwD1wvnlX0RnHCr7GZ.AttributeSet)attributes).Q0eUTni2I2s();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Int32 CompareKeys(System.Object collection, System.Object keyData)
+        {
+            return ((App.Sequences.ItemCollection)collection).Add4((uUHQUhNTNPKdAg3XnMc.AsnKeyData)keyData);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object CreateRandomGenerator()
+        {
+            return System.Security.Cryptography.RandomNumberGenerator.Create();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Byte GetByteValue(System.Object buffer)
+        {
+            return ((Encoding2.ByteBuffer)buffer).uUtUnnfUtHZ();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetKeyParameters(System.Object attributes)
+        {
+            return ((X5O3xMvzgAlxxB1cPQ5.kTwD1wvnlX0RnHCr7GZ.AttributeSet)attributes).TkNUTin3JvD();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Boolean NotEqualStrings(System.Object left, System.Object right)
+        {
+            // Both strings are compared by value with the string != operator, not by reference.
+            // Two null arguments count as equal, and null against "" counts as not equal.
+            return (System.String)left != (System.String)right;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Int32 GetValueLength(System.Object buffer)
+        {
+            return ((Encoding2.ByteBuffer)buffer).IICUnQjEtIA();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object WrapAsObject(System.Object value)
+        {
+            return NPajS1vD0EdiBobV3cG.ValueConverter.aaVUn5Ps08N(value);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Int32 GetLength(System.Object value)
+        {
+            return NPajS1vD0EdiBobV3cG.ValueConverter.qIQUnK0vV06(value);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Boolean EqualStrings(System.Object left, System.Object right)
+        {
+            // This is the same ordinal value comparison as NotEqualStrings, and null == null gives
+            // true. The comparison is case-sensitive and does no culture handling.
+            return (System.String)left == (System.String)right;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void FinalizeObject(System.Object target)
+        {
+            // Finalize is protected on System.Object, so it is reached through reflection with
+            // NonPublic | Instance binding flags. Any exception the finalizer throws comes back
+            // wrapped in a TargetInvocationException.
+            typeof(System.Object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(target, null);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void SetSaltBytes(System.Object state, System.Object salt)
+        {
+            ((PrivateKeyReader.DerivationState)state).MRBUDMNiYuS((System.Byte[])salt);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void SetPasswordBytes(System.Object state, System.Object password)
+        {
+            ((PrivateKeyReader.DerivationState)state).cUXUDOaJ11T((System.Byte[])password);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void SetIterationCount(System.Object state, System.Int32 count)
+        {
+            ((PrivateKeyReader.DerivationState)state).IterationCount = count;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void SetPassword(System.Object state, System.Object password)
+        {
+            ((PrivateKeyReader.DerivationState)state).SetPassword((System.String)password);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object ConcatStrings(System.Object first, System.Object second)
+        {
+            // String concatenation treats a null operand as empty, so null + null gives "" rather
+            // than null.
+            return ((System.String)first + (System.String)second);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object CreateSymmetricAlgorithm(System.Object algorithmName)
+        {
+            // SymmetricAlgorithm.Create returns null when the name is not registered with
+            // CryptoConfig. Every caller then fails on the first property set, such as Key, with a
+            // NullReferenceException. The name must be one CryptoConfig knows.
+            return System.Security.Cryptography.SymmetricAlgorithm.Create((System.String)algorithmName);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetRandomBytes(System.Object state, System.Int32 length)
+        {
+            return ((PrivateKeyReader.DerivationState)state).pqOUD3wh5D8(length);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void SetSymmetricKey(System.Object algorithm, System.Object key)
+        {
+            ((System.Security.Cryptography.SymmetricAlgorithm)algorithm).Key = (System.Byte[])key;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetKeyBytes(System.Object state, System.Int32 length)
+        {
+            return ((PrivateKeyReader.DerivationState)state).QOLUDDdIKxv(length);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void SetIV(System.Object algorithm, System.Object iv)
+        {
+            ((System.Security.Cryptography.SymmetricAlgorithm)algorithm).IV = (System.Byte[])iv;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void SetCipherMode(System.Object algorithm, System.Security.Cryptography.CipherMode mode)
+        {
+            ((System.Security.Cryptography.SymmetricAlgorithm)algorithm).Mode = mode;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetDecryptor(System.Object algorithm)
+        {
+            // The decryptor captures the current Key, IV, Mode and Padding. Change any of these
+            // afterwards and you must create a new transform.
+            return ((System.Security.Cryptography.SymmetricAlgorithm)algorithm).CreateDecryptor();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object FinishTransform(System.Object transform, System.Object data, System.Int32 offset, System.Int32 count)
+        {
+            // With the default PKCS7 padding, data whose length is not a whole number of blocks,
+            // or a wrong key, normally throws CryptographicException here. The returned array can
+            // be shorter than count, because the padding is removed.
+            return ((System.Security.Cryptography.ICryptoTransform)transform).TransformFinalBlock((System.Byte[])data, offset, count);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void ClearAlgorithm(System.Object algorithm)
+        {
+            ((System.Security.Cryptography.SymmetricAlgorithm)algorithm).Clear();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetEncodedKey(System.Object certificate)
+        {
+            return ((X5O3xMvzgAlxxB1cPQ5.kTwD1wvnlX0RnHCr7GZ.CertificateInfo)certificate).WifUTKFaejP();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetPublicKey(System.Object certificate)
+        {
+            return ((X5O3xMvzgAlxxB1cPQ5.kTwD1wvnlX0RnHCr7GZ.CertificateInfo)certificate).OB9UTeCSkjZ();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetEncryptor(System.Object algorithm)
+        {
+            return ((System.Security.Cryptography.SymmetricAlgorithm)algorithm).CreateEncryptor();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetParameters(System.Object collection)
+        {
+            return ((App.Sequences.ItemCollection)collection).GetEnumerator4();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetSignatureData(System.Object enumerator)
+        {
+            return ((App.Sequences.ItemCollection.Enumerator2)enumerator).GetCurrent();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetAlgorithmParameters(System.Object keyData)
+        {
+            return ((uUHQUhNTNPKdAg3XnMc.AsnKeyData)keyData).KeyAlgorithmParameters;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetEncodedData(System.Object keyData)
+        {
+            return ((uUHQUhNTNPKdAg3XnMc.AsnKeyData)keyData).QQmUk5blFd8();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Security.Cryptography.DSAParameters ExportDsaParameters(System.Object dsa, System.Boolean includePrivateParameters)
+        {
+            // Passing includePrivateParameters as true exports X as well. If the key holds only
+            // public parameters, this throws CryptographicException.
+            return ((System.Security.Cryptography.DSA)dsa).ExportParameters(includePrivateParameters);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Boolean IsValid(System.Object enumerator)
+        {
+            return ((App.Sequences.ItemCollection.Enumerator2)enumerator).Advance();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void SetKeyName(System.Object container, System.Object name)
+        {
+            ((Security2.Pkcs.DsaKeyContainer)container).qpQUtPHE64M((System.String)name);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object ParseKey(System.Object data)
+        {
+            return Security2.Pkcs.DsaKeyContainer.wCIUt8sk9cq(data);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void SetPrivateKey(System.Object container, System.Object key)
+        {
+            ((Security2.Pkcs.DsaKeyContainer)container).PrivateKey = (System.Byte[])key;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object LoadKey(System.Object data)
+        {
+            return Security2.Pkcs.DsaKeyContainer.fv8Utvu8IC8(data);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void SetEncryptedKeyName(System.Object keyInfo, System.Object name)
+        {
+            ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).FG4UtabS3qx((System.String)name);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void SetDerivedIterations(System.Object keyInfo, System.Int32 count)
+        {
+            ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).IterationCount = count;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetKeyMaterial(System.Object container)
+        {
+            return ((Security2.Pkcs.DsaKeyContainer)container).Gh1UczyJH5u();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void SetSecretBytes(System.Object keyInfo, System.Object secret)
+        {
+            ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).NXvUtMZhUMo((System.Byte[])secret);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object ToBinaryObject(System.Object value)
+        {
+            return NPajS1vD0EdiBobV3cG.ValueConverter.h4UUnD2uA48(value);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object CombineValues(System.Object first, System.Object second)
+        {
+            return ((Encoding2.ByteBuffer)first).UxZUvzw0d7a((Encoding2.ByteBuffer)second);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetSecretKey(System.Object keyInfo)
+        {
+            return ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).x2XUt5Qiw5Y();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetDictionaryEnumerator(System.Object dictionary)
+        {
+            return ((System.Collections.IDictionary)dictionary).GetEnumerator();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetEntryKey(System.Object enumerator)
+        {
+            return ((System.Collections.IDictionaryEnumerator)enumerator).Key;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetEntryValue(System.Object enumerator)
+        {
+            return ((System.Collections.IDictionaryEnumerator)enumerator).Value;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Int32 GetListCount(System.Object list)
+        {
+            return ((System.Collections.ArrayList)list).Count;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void SetBinaryValue(System.Object buffer, System.Object value)
+        {
+            ((Encoding2.ByteBuffer)buffer).Value = (System.Byte[])value;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetRawData(System.Object keyData)
+        {
+            return ((uUHQUhNTNPKdAg3XnMc.AsnKeyData)keyData).RawData;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void SetCertificateName(System.Object attributes, System.Object name)
+        {
+            ((X5O3xMvzgAlxxB1cPQ5.kTwD1wvnlX0RnHCr7GZ.AttributeSet)attributes).XdYUTqHbQn8((System.String)name);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetCertificateName(System.Object attributes)
+        {
+            return ((X5O3xMvzgAlxxB1cPQ5.kTwD1wvnlX0RnHCr7GZ.AttributeSet)attributes).jsGUTQo0vQZ();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object CreateHmac()
+        {
+            // HMAC.Create with no arguments returns the algorithm that CryptoConfig maps to the
+            // default "System.Security.Cryptography.HMAC" name. Its output length follows that
+            // choice, not a length fixed in this file.
+            return System.Security.Cryptography.HMAC.Create();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetPseudoRandomBytes(System.Object state, System.Int32 length)
+        {
+            return ((PrivateKeyReader.DerivationState)state).jEkUDkpADUI(length);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void SetHashKey(System.Object hash, System.Object key)
+        {
+            ((System.Security.Cryptography.KeyedHashAlgorithm)hash).Key = (System.Byte[])key;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object ComputeHashBytes(System.Object hash, System.Object data, System.Int32 offset, System.Int32 count)
+        {
+            return ((System.Security.Cryptography.HashAlgorithm)hash).ComputeHash((System.Byte[])data, offset, count);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetSignature(System.Object buffer)
+        {
+            return ((Encoding2.ByteBuffer)buffer).kL7gZopKVhe();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void AddCertificate(System.Object attributes, System.Object buffer)
+        {
+            ((X5O3xMvzgAlxxB1cPQ5.kTwD1wvnlX0RnHCr7GZ.AttributeSet)attributes).ikNUTT0n31r((Encoding2.ByteBuffer)buffer);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void FillRandomBytes(System.Object generator, System.Object data)
+        {
+            ((System.Security.Cryptography.RandomNumberGenerator)generator).GetBytes((System.Byte[])data);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object CreateBuffer(System.Int32 size)
+        {
+            return NPajS1vD0EdiBobV3cG.ValueConverter.JH1Un354TlS(size);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetListItem(System.Object list, System.Int32 index)
+        {
+            // ArrayList indexing throws ArgumentOutOfRangeException when the index is below zero
+            // or not below Count.
+            return ((System.Collections.ArrayList)list)[index];
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object GetDictionaryItem(System.Object dictionary, System.Object key)
+        {
+            // A Hashtable-style IDictionary returns null for a key it does not hold. Some other
+            // IDictionary implementations throw instead, so a null result does not always mean the
+            // key is missing.
+            return ((System.Collections.IDictionary)dictionary)[key];
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void RemoveListItem(System.Object list, System.Int32 index)
+        {
+            ((System.Collections.ArrayList)list).RemoveAt(index);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Int32 GetKeySize(System.Object algorithm)
+        {
+            return ((System.Security.Cryptography.AsymmetricAlgorithm)algorithm).KeySize;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object ExportXmlKey(System.Object algorithm, System.Boolean includePrivateParameters)
+        {
+            return ((System.Security.Cryptography.AsymmetricAlgorithm)algorithm).ToXmlString(includePrivateParameters);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void AddDictionaryEntry(System.Object dictionary, System.Object key, System.Object value)
+        {
+            ((System.Collections.IDictionary)dictionary).Add(key, value);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object CreateFileStream(System.Object path)
+        {
+            // File.Create truncates any existing file at the path. It returns a stream that the
+            // caller must close, and CloseStream does that.
+            return System.IO.File.Create((System.String)path);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void WriteBytes(System.Object stream, System.Object data, System.Int32 offset, System.Int32 count)
+        {
+            ((System.IO.Stream)stream).Write((System.Byte[])data, offset, count);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object DecodeBytes(System.Object encoding, System.Object data)
+        {
+            // The result depends on the Encoding passed in. Bytes that are not valid in that
+            // encoding are replaced, not rejected.
+            return ((System.Text.Encoding)encoding).GetString((System.Byte[])data);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void SetIterations(System.Object reader, System.Int32 count)
+        {
+            ((PrivateKeyReader)reader).IterationCount = count;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object OpenFileForRead(System.Object path)
+        {
+            return System.IO.File.OpenRead((System.String)path);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Int64 GetStreamLength(System.Object stream)
+        {
+            // Length is a long. A file larger than int.MaxValue bytes cannot be read into a single
+            // byte array with ReadBytes, whose count is an int.
+            return ((System.IO.Stream)stream).Length;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Int32 ReadBytes(System.Object stream, System.Object data, System.Int32 offset, System.Int32 count)
+        {
+            // Read may return fewer bytes than asked for, and returns 0 only at end of stream.
+            // Reading a whole file needs a loop that adds up the returned counts until the total
+            // matches the length.
+            return ((System.IO.Stream)stream).Read((System.Byte[])data, offset, count);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void CloseStream(System.Object stream)
+        {
+            ((System.IO.Stream)stream).Close();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static System.Object ToObject(System.Object value)
+        {
+            return eIBU3ZNl9nI(value);
+        }
+
+        public partial class DerivationState
+        {
+            /// <summary>
+            /// These static fields are shared by every DerivationState instance. Anything stored in
+            /// them is visible across all readers and all threads.
+            /// </summary>
+            private static System.Object sharedState;
+            private static System.Object sharedBuffer;
+            private static System.Object cachedState;
+
+            /// <summary>
+            /// The password is stored as a plain string, so it stays in memory until garbage
+            /// collection and cannot be wiped.
+            /// </summary>
+            private System.Object password;
+            private System.Int32 iterationCount;
+            private System.Object salt;
+            private System.Object extraState;
+
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            public DerivationState()
+            {
+                // Both calls run before any field is set by a caller. Keep this order, because the
+                // second call receives the new instance.
+                aZd4jTOJvFEpNW1p71a9();
+                s16fJeOJx0SrQHF8fdsy(this);
+            }
+            
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            [System.Runtime.CompilerServices.SpecialName]
+            public System.String GetPassword()
+            {
+                return (System.String)this.password;
+            }
+
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            [System.Runtime.CompilerServices.SpecialName]
+            public void SetPassword(System.String value)
+            {
+                this.password = (System.Object)value;
+            }
+            
+            public System.Int32 IterationCount
+            {
+                [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+                get
+                {
+                    return this.iterationCount;
+                }
+
+                [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+                set
+                {
+                    // No range check is made here. Zero or a negative count is accepted as is, and
+                    // any limits are left to the code that performs the derivation.
+                    this.iterationCount = value;
+                }
+            }
+
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            [System.Runtime.CompilerServices.SpecialName]
+            public System.Byte[] GetSalt()
+            {
+                // The salt goes through a conversion helper rather than being returned directly.
+                // Whether the result is a copy of the stored salt depends on that helper.
+                return (System.Byte[])TevBklOJIqfI6Y0yariv(this.salt);
+            }
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using MenuRendering;
+using QfyQjkSF5u0Jcfes0G;
+using ToolStripRendering;
+using ahSoaf5qgwea5gNEDdl;
+using ContextMenus2;
+using Docking.Items;
+using Menus3;
+using ToolStripStyling;
+using LabelStyling;
+
+using System.Windows.Forms;
+using System.Drawing;
+using NGit;
+using Sharpen;
+
+namespace LabelStyling
+{
+	public class LightGrayToolLabel : System.Windows.Forms.ToolStripLabel
+	{
+		private void ApplyForeColor()
+		{
+			// This is the same Gainsboro grey the menu items and labels use.
+			this.ForeColor = Color.Gainsboro;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace MUViUmkE3k4PNmLPWuB
+{
+    using Addressing;
+
+    /// <summary>
+    /// IExtension receives these as hotkey handlers, each one getting the map.
+    /// </summary>
+    public delegate void MapEntityCallback(MapEntity map);
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Runtime.CompilerServices;
+using axDGoPHMK7kuLFBOndt;
+using Blocks;
+using Common;
+using Documents;
+using Od3MJTSesa7OH0AOYkl;
+using xFLImYHtPwnPqLiCseY;
+
+namespace MapTreeEntities
+{
+	public partial class MapTreeNodeEntityFactory : UX8qUcSbj2rqbRS1Yjr
+	{
+		#region Instance Constructor
+
+		public MapTreeNodeEntityFactory()
+		{
+			EToCNApXfg2gW77R5P18(this);
+		}
+
+		#endregion
+
+		#region Entity Factory
+
+		/// <summary>
+		/// Matches only the shared identifier of map tree node blocks.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool IsTypeGuidSupported(Guid a)
+		{
+			return a.Equals(GuidIdentified<SollaBex.Core.Metadata.MapTreeNode>.SharedGuid);
+		}
+
+		/// <summary>
+		/// Tree nodes are unpacked on demand rather than immediately.
+		/// </summary>
+		public bool IsDefferedUnpack { [MethodImpl(MethodImplOptions.NoInlining)] get { return true; } }
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public ContentNode GetEntity(DataBlock a, EntityCollection b)
+		{
+			// A block of another type becomes null here.
+			return new ArchiveEntry(a as SollaBex.Core.Metadata.MapTreeNode, b);
+		}
+
+		#endregion
+
+	}
+}

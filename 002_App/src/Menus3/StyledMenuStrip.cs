@@ -1,0 +1,31 @@
+using MenuRendering;
+using QfyQjkSF5u0Jcfes0G;
+using ToolStripRendering;
+using ahSoaf5qgwea5gNEDdl;
+using ContextMenus2;
+using Docking.Items;
+using Menus3;
+using ToolStripStyling;
+using LabelStyling;
+
+using System.Windows.Forms;
+using NGit;
+using Sharpen;
+
+namespace Menus3
+{
+	public partial class StyledMenuStrip : System.Windows.Forms.MenuStrip
+	{
+		/// <summary>
+		/// The renderer is set last, so it replaces any renderer that the style call or the
+		/// RenderMode line installed.
+		/// </summary>
+		public StyledMenuStrip()
+		{
+			ApplyMenuStripStyle(this);
+			this.RenderMode = ToolStripRenderMode.Professional;
+			// The menu colour table reads its colours from a fresh ThemePalette instance.
+			this.Renderer = new ToolStripProfessionalRenderer(new MenuColorTable(new ThemePalette()));
+		}
+	}
+}

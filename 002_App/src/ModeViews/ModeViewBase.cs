@@ -1,0 +1,33 @@
+namespace ModeViews
+{
+    /// <summary>
+    /// Tracks only the final flag, stored as a ViewState binding like idle and done.
+    /// </summary>
+    public abstract class ModeViewBase : Bindings2.ModelViewBinding
+    {
+        public bool IsFinalState()
+        {
+            return (object)FindBinding(typeof(nuPC4FbuQT5ftkJtBRF.ViewState)) ==
+                   nuPC4FbuQT5ftkJtBRF.ViewState.Final;
+        }
+
+        /// <summary>
+        /// Skips redundant calls so the final binding is subscribed at most once.
+        /// </summary>
+        public void ProcessState(bool value)
+        {
+            if (value == IsFinalState())
+            {
+                return;
+            }
+            if (value)
+            {
+                Subscribe((Models5.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Final);
+            }
+            else
+            {
+                Unsubscribe((Models5.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Final);
+            }
+        }
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+
+namespace PluginHost
+{
+    public class PluginRegistry
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public PluginRegistry()
+        {
+        }
+
+        private List<pA0JUi3tRDhgHvpS2do.IPlugin> plugins;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public List<pA0JUi3tRDhgHvpS2do.IPlugin> GetPlugins() { return plugins; }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void SetPlugins(List<pA0JUi3tRDhgHvpS2do.IPlugin> value) { plugins = value; }
+
+        pA0JUi3tRDhgHvpS2do.IPlugin currentPlugin;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public pA0JUi3tRDhgHvpS2do.IPlugin GetCurrentPlugin() { return currentPlugin; }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetCurrentPlugin(pA0JUi3tRDhgHvpS2do.IPlugin plugin) {  currentPlugin = plugin; }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void LoadPlugins()
+        {
+            SetPlugins(new List<pA0JUi3tRDhgHvpS2do.IPlugin>());
+            // The folder is resolved against the current directory, not the executable's location,
+            // and a missing folder throws.
+            String[] files = Directory.GetFiles(Environment.CurrentDirectory + @"\plugins", @"*.dll");
+            foreach (string file in files)
+            {
+                // Assembly.LoadFile loads each file by exact path into its own load context, so
+                // two copies of one library in the folder give two distinct assemblies whose types
+                // never compare equal.
+                Assembly assembly = Assembly.LoadFile(file);
+                foreach (Type type in assembly.GetExportedTypes()) 
+                {
+                    // Matching is by Type identity, so a plugin compiled against a separately
+                    // loaded copy of the interface's assembly is not detected.
+                    if (ImplementsInterface(type, typeof(pA0JUi3tRDhgHvpS2do.IPlugin))) 
+                    {
+                        // Activator.CreateInstance needs a public parameterless constructor; an
+                        // abstract or constructorless plugin type throws here and stops the whole
+                        // load.
+                        GetPlugins().Add(Activator.CreateInstance(type) as pA0JUi3tRDhgHvpS2do.IPlugin);
+                    }
+                }
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public pA0JUi3tRDhgHvpS2do.IPlugin FindAcceptingPlugin(FileBuffers.BufferedFile file) 
+        {
+            // Plugins are tried in load order and the first acceptor wins; null is returned when
+            // none accepts or the list is empty.
+            foreach (pA0JUi3tRDhgHvpS2do.IPlugin plugin in GetPlugins()) 
+            {
+                // Calling this before LoadPlugins throws, because the list is still null.
+                if (plugin.NQsgcnDTlaq(file)) { return plugin; }
+            }
+            return null;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        bool ImplementsInterface(Type type, Type interfaceType)
+        {
+            Type[] interfaces = type.GetInterfaces();
+            return interfaces.Contains(interfaceType);
+        }
+
+    }
+}

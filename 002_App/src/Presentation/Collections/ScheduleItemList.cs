@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using xCn7PP7ga0ACvvnnSqc;
+
+namespace Presentation.Collections {
+	public partial class ScheduleItemList : List<CellTitle> {
+		/// <summary>
+		/// Runs the bootstrap and Attach before the list is used, the same pattern as the other
+		/// types.
+		/// </summary>
+		public ScheduleItemList() {
+			InitializeList();
+			Attach(this);
+		}
+
+		internal static void InitializeList() {
+			Diagnostics2.Bootstrapper.Initialize();
+		}
+	}
+}

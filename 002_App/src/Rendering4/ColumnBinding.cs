@@ -1,0 +1,41 @@
+namespace Rendering4
+{
+    public class ColumnBinding : t2Q6B7gm1N6PwZydqQ6.kjXtFrgvuj8PS8nF2Xp
+    {
+        private SKAXLsG1Ql5LgqULwhe.w3sDH7GdWEmMLoXmG1S _valueGetter;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ColumnBinding(meuJE89zH1wWYX20MLs.CheckedListBase list) : base(list)
+        { }
+
+        /// <summary>
+        /// The getter receives the row index and its result is returned unchanged as the cell
+        /// value.
+        /// </summary>
+        public SKAXLsG1Ql5LgqULwhe.w3sDH7GdWEmMLoXmG1S ValueGetter
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get => _valueGetter;
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            set => _valueGetter = value;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public override object GetValue(int rowIndex)
+        {
+            object cellValue = null;
+            // With no getter assigned, every cell value is null rather than an error.
+            if (ValueGetter != null)
+                cellValue = ValueGetter(rowIndex);
+            return cellValue;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public override int Evaluate(string searchString, int startIndex, int searchFlags, oKRBQLGQJLqsgjF9pVR.ListColumn searchColumns)
+        {
+            // Searching is handed to the base type's shared routine with this column, so matching
+            // follows GetValue and the getter.
+            return t2Q6B7gm1N6PwZydqQ6.kjXtFrgvuj8PS8nF2Xp.kfO8RFU1qRG(searchString, startIndex, searchFlags, searchColumns, this);
+        }
+    }
+}

@@ -1,0 +1,89 @@
+namespace Sorting.Columns {
+    using System;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Grid column that can be sorted.
+    /// </summary>
+    [Serializable()]
+    public partial class SortableColumn : Views.StyledView {
+        /// <summary>
+        /// Empty dummy object.
+        /// </summary>
+        public static readonly object Empty = new SortableColumn();
+
+        /// <summary>
+        /// Sort style item.
+        /// </summary>
+        object _SortStyle;
+
+        /// <summary>
+        /// Returns a copy built from this column rather than this instance.
+        /// </summary>
+        public override object Clone() {
+            return new SortableColumn(this);
+        }
+
+        /// <summary>
+        /// Data source that hosts the column.
+        /// </summary>
+        public vhru5gFOWedTdXGga0I.DataSource DataSource {
+            get {
+                // Hard cast: a Host that is set and is not a DataSource throws
+                // InvalidCastException here.
+                return (vhru5gFOWedTdXGga0I.DataSource)this.Host;
+            }
+            set {
+                this.Host = value;
+            }
+        }
+
+        protected override void PrepareView(CellEvents.CellReference propertyGridEditorForm) {
+            // Base preparation runs first, so ApplySorting sees the cell as the base view left it.
+            base.PrepareView(propertyGridEditorForm);
+            this.ApplySorting(propertyGridEditorForm);
+        }
+
+        protected override IEnumerable<iQD2exVGH1n1r9otTMh.CellValue> GetElements() {
+            // The sort style item, when set, is always yielded ahead of the base elements; when
+            // null, only the base elements are listed.
+            if (_SortStyle != null) {
+                yield return (iQD2exVGH1n1r9otTMh.CellValue)_SortStyle;
+            }
+            foreach (iQD2exVGH1n1r9otTMh.CellValue item in base.GetElements()) {
+                yield return item;
+            }
+        }
+
+        /// <summary>
+        /// Item that carries the sort direction of the column.
+        /// </summary>
+        public ggjrcbQgYINrXRC2b1l.SortableItem SortStyle {
+            get {
+                return (ggjrcbQgYINrXRC2b1l.SortableItem)_SortStyle;
+            }
+            set {
+                _SortStyle = value;
+            }
+        }
+
+        protected virtual void ApplySorting(CellEvents.CellReference propertyGridEditorForm) {
+            App.Sorting2.SortSpec result;
+            // The cell's model must be a PageCache and its element a GridCell, or the casts throw
+            // before the page lookup.
+            dFQllbrdwFiRIilxVaN.SortProcessor projectProperty = (dFQllbrdwFiRIilxVaN.SortProcessor)((PageCaching.PageCache)((Metrics.GridCell)propertyGridEditorForm.Element).Model).FindPage(typeof(dFQllbrdwFiRIilxVaN.SortProcessor));
+            if (projectProperty == null) {
+                // No sort processor on the page: reset the sort direction.
+                this.SortStyle.SortStyle = default(KL70Go4wa7lWDfjZIPi.SortDirection);
+                // Returning here skips the processor, so the column keeps the default direction
+                // until a processor is found.
+                return;
+            }
+            // The processor computes the sort spec for this cell; only its sortKey is kept.
+            result = projectProperty.PrepareView(propertyGridEditorForm);
+
+            // Changing the sorting style
+            this.SortStyle.SortStyle = result.sortKey;
+        }
+    }
+}

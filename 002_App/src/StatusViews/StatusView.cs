@@ -1,0 +1,33 @@
+namespace StatusViews
+{
+    /// <summary>
+    /// Tracks only the done flag, stored as a ViewState binding like idle.
+    /// </summary>
+    public class StatusView : Bindings2.ModelViewBinding
+    {
+        public bool IsDoneState()
+        {
+            return (object)FindBinding(typeof(nuPC4FbuQT5ftkJtBRF.ViewState)) ==
+                   nuPC4FbuQT5ftkJtBRF.ViewState.Done;
+        }
+
+        /// <summary>
+        /// Returning early when the flag already matches keeps Subscribe and Unsubscribe paired.
+        /// </summary>
+        public void UpdateStatus(bool value)
+        {
+            if (value == IsDoneState())
+            {
+                return;
+            }
+            if (value)
+            {
+                Subscribe((Models5.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Done);
+            }
+            else
+            {
+                Unsubscribe((Models5.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Done);
+            }
+        }
+    }
+}

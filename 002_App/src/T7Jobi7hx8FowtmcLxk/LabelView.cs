@@ -1,0 +1,16 @@
+using Presentation.Widgets;
+
+namespace T7Jobi7hx8FowtmcLxk {
+	public class LabelView : WidgetBase {
+		/// <summary>
+		/// Runs the shared bootstrap after the base constructor has finished.
+		/// </summary>
+		public LabelView(object data) : base(data) {
+			InitializeLabel();
+		}
+
+		internal static void InitializeLabel() {
+			Diagnostics2.Bootstrapper.Initialize();
+		}
+	}
+}

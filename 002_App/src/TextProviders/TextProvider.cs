@@ -1,0 +1,33 @@
+using CellEvents;
+using RidEMa2D9RUl2A5B0mp;
+using Y3kC1pVoNv4fhQmBGYn;
+
+namespace TextProviders
+{
+	public class TextProvider : TooltipTextFormatter, IEventArgs
+	{
+		private string text;
+
+		public string Text
+		{
+			get
+			{
+				return text;
+			}
+			set
+			{
+				text = value;
+			}
+		}
+
+		public string GetText(CellReference cell)
+		{
+			// A non-empty Text wins; an empty cell returns Text even when it is null or empty.
+			if (!string.IsNullOrEmpty(text) || cell.IsEmpty())
+			{
+				return text;
+			}
+			return cell.GetDisplayText();
+		}
+	}
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using irgeFfSqkP5bUIeuKvt;
+
+namespace TypeExtensions 
+{
+	/// <summary>
+	/// Filters the types listed by the given object, which must cast to sta0kWSlv9hXSjmh7wU or an
+	/// InvalidCastException follows.
+	/// </summary>
+	public static class TypeExtensions2
+	{
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static IEnumerable<Type> GetAssignableTypes<T>(this object a)
+		{
+			// Includes T itself and anything deriving from or implementing it.
+			return ((sta0kWSlv9hXSjmh7wU)a).odHgcwi7MsA().Where(typeof(T).IsAssignableFrom);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static IEnumerable<Type> GetDirectSubtypes<T>(this object a)
+		{
+			// Only types whose immediate base class is T; interfaces and deeper descendants are
+			// excluded.
+			return ((sta0kWSlv9hXSjmh7wU)a).odHgcwi7MsA().Where(HasBaseType<T>);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static bool HasBaseType<T>(Type a)
+		{
+			return a.BaseType == typeof(T);
+		}
+
+	}
+}

@@ -1,0 +1,65 @@
+using App.Checking;
+using CellEvents;
+using Exceptions;
+using Localization3;
+using mvF6Ih4KQpHIUXSe8sV;
+using TriStateSettings;
+using Y3kC1pVoNv4fhQmBGYn;
+
+namespace ValidationRules
+{
+	/// <summary>
+	/// Reports a cell's boolean value as a check setting and writes it back only through an active
+	/// editor.
+	/// </summary>
+	public class ValidationRule : ICheckable, IEventArgs
+	{
+		private string name;
+
+		public string Name
+		{
+			get
+			{
+				return name;
+			}
+			set
+			{
+				name = value;
+			}
+		}
+
+		public Setting GetCheckState(CellReference cell)
+		{
+			bool enabled = false;
+			if (cell.Element.GetEditor() != null)
+			{
+				enabled = cell.Element.GetEditor().GetIsActive();
+			}
+
+			object value = cell.Element.Model.CurrentPage.GetValue(cell);
+			// A null value yields the default check state rather than an error; any other non-bool
+			// value throws.
+			if (value == null)
+			{
+				return new Setting(enabled, default(CheckState2), name);
+			}
+			if (!(value is bool))
+			{
+				throw new ProcessingException(StringTable.GetFormatName(221334));
+			}
+			return new Setting(enabled, new bool?((bool)value), name);
+		}
+
+		public void SetChecked(CellReference cell, bool? pChecked)
+		{
+			if (cell.Element.GetEditor() != null)
+			{
+				// Without an active editor the call does nothing, so the value stays unchanged.
+				if (cell.Element.GetEditor().GetIsActive())
+				{
+					cell.Element.GetEditor().SetValue(cell, pChecked);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,68 @@
+namespace Views
+{
+    using System;
+    
+    
+    [System.SerializableAttribute()]
+    public partial class StyledView : lDaswhVQ6TosrbykPWK.LabelElement
+    {
+        
+        public static App.Borders.CellBorder DefaultStyle;
+        
+        public static readonly object Instance2;
+        
+        static StyledView()
+        {
+            DefaultStyle = App.Borders.CellBorder.None;
+            // Runs after DefaultStyle is assigned, so the shared instance is built once that
+            // static is set.
+            Instance2 = new StyledView();
+        }
+        
+        public override object Clone()
+        {
+            return new StyledView(this);
+        }
+        
+        public ivS47jFm4yFUhv61odG.IRenderable Host
+        {
+            get
+            {
+                return ((ivS47jFm4yFUhv61odG.IRenderable)((object)(base.GetValue())));
+            }
+            set
+            {
+                base.SetValue(value);
+            }
+        }
+        
+        /// <summary>
+        /// Sets Host.Style from where the grid's positions fall in this cell's range, checking
+        /// xWvQU88ReBR before Vj4QUv67KSp. Host must be set before this runs, or the style
+        /// assignment throws.
+        /// </summary>
+        protected override void PrepareView(CellEvents.CellReference reference)
+        {
+            base.PrepareView(reference);
+            RangeModel.TextRange range = reference.GetCellRange();
+            // Outside only when the range holds neither position, Partial when it holds
+            // Vj4QUv67KSp but not xWvQU88ReBR, Inside whenever it holds xWvQU88ReBR.
+            if ((range.ContainsPosition(((GridControls.GridBase2)(reference.Grid)).xWvQU88ReBR) 
+                        == false))
+            {
+                range = reference.GetCellRange();
+                if ((range.ContainsPosition(((GridControls.GridBase2)(reference.Grid)).Vj4QUv67KSp) 
+                            == false))
+                {
+                    this.Host.Style = sD9NUF4bK47Dqa5NHuv.ButtonStyle.Outside;
+                }
+                else
+                {
+                    this.Host.Style = sD9NUF4bK47Dqa5NHuv.ButtonStyle.Partial;
+                }
+                return;
+            }
+            this.Host.Style = sD9NUF4bK47Dqa5NHuv.ButtonStyle.Inside;
+        }
+    }
+}

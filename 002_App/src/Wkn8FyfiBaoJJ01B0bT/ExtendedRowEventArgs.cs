@@ -1,0 +1,56 @@
+using App.Grid.Rows;
+using oKRBQLGQJLqsgjF9pVR;
+using vIu89YGGX85TyaCOQDl;
+
+namespace Wkn8FyfiBaoJJ01B0bT
+{
+    /// <summary>
+    /// Adds a sequence number, column and cell to the row event data.
+    /// </summary>
+    public class ExtendedRowEventArgs : RowEventArgs
+    {
+        int sequence;
+        public int GetSequence()
+    {
+        return sequence;
+    }
+
+    internal  void SetSequence(int a)
+    {
+        sequence = a;
+    }
+
+        ListColumn column;
+        public ListColumn Column
+    {
+        get
+        {
+            return column;
+        }
+    
+        internal set
+        {
+            column = value;
+        }
+    }
+
+        Sp6R5LGhWvkNmUikqpu cell;
+        public Sp6R5LGhWvkNmUikqpu GetCell()
+    {
+        return cell;
+    }
+
+    internal  void SetCell(Sp6R5LGhWvkNmUikqpu a)
+    {
+        cell = a;
+    }
+
+        /// <summary>
+        /// Null when no cell is set, so handlers need not test GetCell() themselves.
+        /// </summary>
+        public object GetCellValue()
+        {
+            return GetCell() == null ? null : GetCell().FC2B0z9Dlr1();
+        }
+    }
+}

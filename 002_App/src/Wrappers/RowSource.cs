@@ -1,0 +1,87 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Wrappers
+{
+    /// <summary>
+    /// The fixed Guid identifies this type to native callers, so it must stay unchanged.
+    /// </summary>
+    [Guid("6FC61F50-80E8-49b4-B200-3F38D3865ABD")]
+    class RowSource : URYSRG6ZROFIMQptTHK.x0f6Qe6DpIheMKUbOmk
+    {
+        /// <summary>
+        /// Held as object and cast at each use, so a list of the wrong type fails only when a
+        /// callback runs.
+        /// </summary>
+        private object _list;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public RowSource(meuJE89zH1wWYX20MLs.CheckedListBase list)
+        {
+            _list = list;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void GetItem(int itemIndex, out Interop.NativeMethods.IvX6eLPSy8kJJGZvUob color)
+        {
+            // Reading item colors is not supported; callers must not rely on this method.
+            throw new NotSupportedException();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void SetItem(int itemIndex, Interop.NativeMethods.IvX6eLPSy8kJJGZvUob color)
+        {
+            // Setting item colors is likewise rejected with an exception.
+            throw new NotSupportedException();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void LookupIndex(int itemIndex, int record, out int value)
+        {
+            // The field is cast to two different list types, so the object passed to the
+            // constructor must be usable as both.
+            value = MeasureItem(((meuJE89zH1wWYX20MLs.CheckedListBase)_list).stoBH9hrxKC, ((Platform.ObjectListView)_list).a7JBZhdn8cU[itemIndex], record);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void ReadCount(int itemIndex, int record, out int virtualIndex)
+        {
+            // The item's own index is passed on; the record argument is not used here.
+            virtualIndex = CountItems(((meuJE89zH1wWYX20MLs.CheckedListBase)_list).stoBH9hrxKC, itemIndex);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void GetVirtualRecordCount(int itemIndex, out int recordCount)
+        {
+            // Every item reports exactly one record, so record numbers passed to LookupIndex are 0
+            // when callers stay within this count.
+            recordCount = 1;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void CopyRegion(Interop.NativeMethods.tsg8oHPHZucoJMyR02i newOrder, Interop.NativeMethods.tsg8oHPHZucoJMyR02i oldOrder)
+        {
+            // Both orders are unpacked into their two fields and forwarded in new-then-old order;
+            // swapping the pairs would change which order the source applies.
+            ApplyRegion(((meuJE89zH1wWYX20MLs.CheckedListBase)_list).stoBH9hrxKC, newOrder.erB84aJmjM5, newOrder.vO284ebvXiP, oldOrder.erB84aJmjM5, oldOrder.vO284ebvXiP);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static int MeasureItem(object source, object element, int record)
+        {
+            return ((HYDEFR6MfkQCghYjT5F.Qrnh6y6eOUEbhRT1r1h)source).CJNgHVh25F0((LYL1lPgwBqQ1FPSPp0J.Element)element, record);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static int CountItems(object source, int itemIndex)
+        {
+            return ((HYDEFR6MfkQCghYjT5F.Qrnh6y6eOUEbhRT1r1h)source).nrYgHU2rTHI(itemIndex);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void ApplyRegion(object source, int newFirst, int newSecond, int oldFirst, int oldSecond)
+        {
+            ((HYDEFR6MfkQCghYjT5F.Qrnh6y6eOUEbhRT1r1h)source).kL6gHOANQaH(newFirst, newSecond, oldFirst, oldSecond);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace aLBYEEoQoeUC6pny1VG {
+    public partial class OffsetResolver : cyoP0uofSIGDLZmLqmV.GridRangeBase {
+        public OffsetResolver() {
+            InitializeBase();
+            InitializeInstance(this);
+        }
+        public RangeModel.TextRange ResolveRange(GridControls.GridBase2 grid) {
+            return grid.Columns.Count < grid.TopRow ? RangeModel.TextRange.Empty : new RangeModel.TextRange(0, 0, checked(grid.Rows.Count - 1), grid.TopRow);
+        }
+        internal static void InitializeBase() {
+            Diagnostics2.Bootstrapper.Initialize();
+        }
+    }
+}

@@ -1,0 +1,91 @@
+using MenuRendering;
+using QfyQjkSF5u0Jcfes0G;
+using ToolStripRendering;
+using ahSoaf5qgwea5gNEDdl;
+using ContextMenus2;
+using Docking.Items;
+using Menus3;
+using ToolStripStyling;
+using LabelStyling;
+
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+using NGit;
+using Sharpen;
+
+namespace ahSoaf5qgwea5gNEDdl
+{
+	/// <summary>
+	/// Each interface member forwards to the inherited Label member, so state and events are shared
+	/// with normal WinForms use.
+	/// </summary>
+	public class InteractiveLabel : System.Windows.Forms.Label, WsAFvCrdByZte09jJ0.IClickable, J9hLj1hJ3KWSWoy5DV.IEnableVisible
+	{
+		public InteractiveLabel()
+		{
+			// With AutoSize on, the label grows or shrinks to fit its text.
+			this.AutoSize = true;
+			ForeColor = Color.Gainsboro;
+		}
+		event System.EventHandler WsAFvCrdByZte09jJ0.IClickable.Click
+		{
+			add
+			{
+				base.Click += value;
+			}
+			remove
+			{
+				base.Click -= value;
+			}
+		}
+		/// <summary>
+		/// Setting Enabled or Visible here raises the base change events exposed through the same
+		/// interface.
+		/// </summary>
+		bool J9hLj1hJ3KWSWoy5DV.IEnableVisible.Enabled
+		{
+			get
+			{
+				return base.Enabled;
+			}
+			set
+			{
+				base.Enabled = value;
+			}
+		}
+		bool J9hLj1hJ3KWSWoy5DV.IEnableVisible.Visible
+		{
+			get
+			{
+				return base.Visible;
+			}
+			set
+			{
+				base.Visible = value;
+			}
+		}
+		event System.EventHandler J9hLj1hJ3KWSWoy5DV.IEnableVisible.EnabledChanged
+		{
+			add
+			{
+				base.EnabledChanged += value;
+			}
+			remove
+			{
+				base.EnabledChanged -= value;
+			}
+		}
+		event System.EventHandler J9hLj1hJ3KWSWoy5DV.IEnableVisible.VisibleChanged
+		{
+			add
+			{
+				base.VisibleChanged += value;
+			}
+			remove
+			{
+				base.VisibleChanged -= value;
+			}
+		}
+	}
+}

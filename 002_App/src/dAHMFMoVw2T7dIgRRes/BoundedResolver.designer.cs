@@ -1,0 +1,14 @@
+namespace dAHMFMoVw2T7dIgRRes {
+    public partial class BoundedResolver : cyoP0uofSIGDLZmLqmV.GridRangeBase {
+        public BoundedResolver() {
+            InitializeBase();
+            InitializeInstance(this);
+        }
+        public RangeModel.TextRange ResolveRange(GridControls.GridBase2 grid) {
+            return grid.Rows.Count < grid.LeftColumn ? RangeModel.TextRange.Empty : new RangeModel.TextRange(0, 0, grid.LeftColumn, checked(grid.Columns.Count - 1));
+        }
+        internal static void InitializeBase() {
+            Diagnostics2.Bootstrapper.Initialize();
+        }
+    }
+}
