@@ -128,7 +128,7 @@ namespace GridControls
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static void RunCleanup()
 			{
-				dHyJF6WuLtvG5xxfQoP.Bootstrapper.Initialize();
+				Diagnostics2.Bootstrapper.Initialize();
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]

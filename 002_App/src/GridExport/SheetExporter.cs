@@ -16,7 +16,7 @@ using ColumnCollections;
 using ColumnVisibility;
 using Diagnostics2;
 using ExportSettings;
-using Graphics.Strokes;
+using GraphicsStrokes;
 using GridControls;
 using Localization3;
 using Metrics;

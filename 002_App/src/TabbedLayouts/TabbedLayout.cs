@@ -82,24 +82,24 @@ namespace TabbedLayouts
 			AddControl(GetControls(tabControl), footerPage);
 			SetDock(tabControl, DockStyle.Fill);
 			SetControlLocation(tabControl, new System.Drawing.Point(0, 0)); 
-			SetControlName(tabControl, qw4LIpWXyYlAV1clRWW.StringTable.GetFormatName(2088)); 
+			SetControlName(tabControl, Localization3.StringTable.GetFormatName(2088)); 
 			SetSelectedIndex(tabControl, 0);
 			SetControlSize(tabControl, new System.Drawing.Size(200, 100)); 
 			SetTabIndex(tabControl, 0);
 			AddSelectedIndexChanged(tabControl, new EventHandler(OnSelectedIndexChanged));
-			SetTabPageLocation(headerPage, new System.Drawing.Point(4, 22)); SetControlName(headerPage, qw4LIpWXyYlAV1clRWW.StringTable.GetFormatName(2102));
+			SetTabPageLocation(headerPage, new System.Drawing.Point(4, 22)); SetControlName(headerPage, Localization3.StringTable.GetFormatName(2102));
 			SetPadding(headerPage, new System.Windows.Forms.Padding(3)); SetControlSize(headerPage, new System.Drawing.Size(192, 74));
-			SetPageTabIndex(headerPage, 0); SetText(headerPage, qw4LIpWXyYlAV1clRWW.StringTable.GetFormatName(2124));
+			SetPageTabIndex(headerPage, 0); SetText(headerPage, Localization3.StringTable.GetFormatName(2124));
 			SetUseVisualStyleBackColor(headerPage, true);
 			if (GetHeaderControl() != null) { SetDock(GetHeaderControl(), DockStyle.Fill); AddControl(GetControls(headerPage), GetHeaderControl()); }
-			SetTabPageLocation(bodyPage, new System.Drawing.Point(4, 22)); SetControlName(bodyPage, qw4LIpWXyYlAV1clRWW.StringTable.GetFormatName(2136));
+			SetTabPageLocation(bodyPage, new System.Drawing.Point(4, 22)); SetControlName(bodyPage, Localization3.StringTable.GetFormatName(2136));
 			SetPadding(bodyPage, new System.Windows.Forms.Padding(3)); SetControlSize(bodyPage, new System.Drawing.Size(192, 74));
-			SetPageTabIndex(bodyPage, 1); SetText(bodyPage, qw4LIpWXyYlAV1clRWW.StringTable.GetFormatName(2154));
+			SetPageTabIndex(bodyPage, 1); SetText(bodyPage, Localization3.StringTable.GetFormatName(2154));
 			SetUseVisualStyleBackColor(bodyPage, true);
 			if (GetBodyControl() != null) { SetDock(GetBodyControl(), DockStyle.Fill); AddControl(GetControls(bodyPage), GetBodyControl()); }
-			SetTabPageLocation(footerPage, new System.Drawing.Point(4, 22)); SetControlName(footerPage, qw4LIpWXyYlAV1clRWW.StringTable.GetFormatName(2162));
+			SetTabPageLocation(footerPage, new System.Drawing.Point(4, 22)); SetControlName(footerPage, Localization3.StringTable.GetFormatName(2162));
 			SetPadding(footerPage, new System.Windows.Forms.Padding(3)); SetControlSize(footerPage, new System.Drawing.Size(192, 74));
-			SetPageTabIndex(footerPage, 2); SetText(footerPage, qw4LIpWXyYlAV1clRWW.StringTable.GetFormatName(2180));
+			SetPageTabIndex(footerPage, 2); SetText(footerPage, Localization3.StringTable.GetFormatName(2180));
 			SetUseVisualStyleBackColor(footerPage, true);
 			if (GetFooterControl() != null) { SetDock(GetFooterControl(), DockStyle.Fill); AddControl(GetControls(footerPage), GetFooterControl()); }
 			ResumeControlLayout(tabControl, false); 
@@ -135,7 +135,7 @@ namespace TabbedLayouts
         /// body control is any other type.
         /// </summary>
         internal static bool IsPageEnabled(object a) { return ((Charting.AddressRulerControl)a).GetActive(); }
-        internal static void ResetSharedResources() { dHyJF6WuLtvG5xxfQoP.Bootstrapper.Initialize(); }
+        internal static void ResetSharedResources() { Diagnostics2.Bootstrapper.Initialize(); }
         internal static void SetControlFont(object a, object b) { ((Control)a).Font = (Font)b; }
         internal static void SetItemSize(object a, System.Drawing.Size b) { ((TabControl)a).ItemSize = b; }
         internal static IntPtr GetHandle(object a) { return ((Control)a).Handle; }

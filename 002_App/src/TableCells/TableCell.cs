@@ -13,7 +13,7 @@ using l6XKKNwykTYXjLBIW9T;
 using CellEvents;
 using lBtisUQXAFmpOQBD36S;
 using GridControls;
-using Graphics.Strokes;
+using GraphicsStrokes;
 using c3PviOVH9fkoaAu7lkO;
 using wSQsW2ViwOCS1KS5Xla;
 using Widgets;

@@ -7,7 +7,7 @@ namespace ViewBinding
     /// <summary>
     /// Abstract base with no members of its own; all behaviour comes from ModelViewBinding.
     /// </summary>
-    public abstract class ViewBinder : global::Bindings2.ModelViewBinding
+    public abstract partial class ViewBinder : global::Bindings2.ModelViewBinding
     {
     }
 }

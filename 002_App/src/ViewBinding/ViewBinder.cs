@@ -2,7 +2,7 @@ using System;
 
 namespace ViewBinding
 {
-    public class ViewBinder : Bindings2.ModelViewBinding
+    public partial class ViewBinder : Bindings2.ModelViewBinding
     {
         internal static void Bootstrap() { Diagnostics2.Bootstrapper.Initialize(); }
         /// <summary>

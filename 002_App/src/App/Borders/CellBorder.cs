@@ -7,7 +7,7 @@ namespace App.Borders
     using System;
     using System.Drawing;
     using System.Drawing.Drawing2D;
-    using Graphics.Strokes;
+    using GraphicsStrokes;
     
     /// <summary>
     /// 表示区域边框。不声明潜在的虚拟成员。

@@ -74,15 +74,15 @@ namespace App.Drawing
 
 		private ControlManager tertiaryStyle;
 
-		private Controls2.ControlGroup firstGroup;
+		private global::Controls2.ControlGroup firstGroup;
 
-		private Controls2.ControlGroup secondGroup;
+		private global::Controls2.ControlGroup secondGroup;
 
-		private Controls2.ControlGroup thirdGroup;
+		private global::Controls2.ControlGroup thirdGroup;
 
-		private Controls2.ControlGroup fourthGroup;
+		private global::Controls2.ControlGroup fourthGroup;
 
-		private Controls2.ControlGroup fifthGroup;
+		private global::Controls2.ControlGroup fifthGroup;
 
 		private uVEw3rX4fuE8JaHjr6v.ControlGroup firstSharedGroup;
 
@@ -92,11 +92,11 @@ namespace App.Drawing
 
 		private uVEw3rX4fuE8JaHjr6v.ControlGroup fourthSharedGroup;
 
-		private Controls2.ControlGroup sixthGroup;
+		private global::Controls2.ControlGroup sixthGroup;
 
-		private Controls2.ControlGroup seventhGroup;
+		private global::Controls2.ControlGroup seventhGroup;
 
-		private Controls2.ControlGroup eighthGroup;
+		private global::Controls2.ControlGroup eighthGroup;
 
 		private bool isPending;
 

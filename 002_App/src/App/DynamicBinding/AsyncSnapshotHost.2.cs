@@ -12,12 +12,12 @@ namespace App.DynamicBinding
     using App.Delegates;
     using Automation.Switching;
     using Controls2;
-    using Docking.Contracts;
-    using Docking.Handles;
-    using Docking.Hotkeys;
-    using Docking.Items;
-    using Docking.Native;
-    using Docking.Panels;
+    using global::Docking.Contracts;
+    using global::Docking.Handles;
+    using global::Docking.Hotkeys;
+    using global::Docking.Items;
+    using global::Docking.Native;
+    using global::Docking.Panels;
 
     public partial class AsyncSnapshotHost : HotkeyForm
     {

@@ -12,7 +12,7 @@ using XHRoNJC3ufZtoC6EFSV;
 
 namespace App.DynamicBinding
 {
-    public partial class AsyncSnapshotHost : Docking.Contracts.HotkeyForm
+    public partial class AsyncSnapshotHost : global::Docking.Contracts.HotkeyForm
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OpenSession(object a, System.EventArgs b)

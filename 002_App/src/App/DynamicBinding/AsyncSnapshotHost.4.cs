@@ -7,7 +7,7 @@ namespace App.DynamicBinding
     using System.Windows.Forms;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
-    public partial class AsyncSnapshotHost : Docking.Contracts.HotkeyForm
+    public partial class AsyncSnapshotHost : global::Docking.Contracts.HotkeyForm
     {
         [StructLayout(LayoutKind.Auto)]
         private partial struct LayoutRestoreState : Async.StateMachines.IAsyncStateMachine

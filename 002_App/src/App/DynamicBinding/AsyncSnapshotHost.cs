@@ -10,7 +10,7 @@ using cpKLAPXvqJYpRDcHxSN;
 namespace App.DynamicBinding
 {
     public partial class AsyncSnapshotHost : 
-        Docking.Contracts.HotkeyForm
+        global::Docking.Contracts.HotkeyForm
     {
         private readonly object hostContext =             new object();
         private readonly object loadLock =             new object();

@@ -87,7 +87,7 @@ namespace App.Grid2
             // nothing.
             if (behavior == null)
             {
-                throw new Exceptions.ProcessingException(Localization3.StringTable.GetFormatName(222376));
+                throw new global::Exceptions.ProcessingException(Localization3.StringTable.GetFormatName(222376));
             }
 
             // The sort starts at the first cell of this cell's range and uses the comparer

@@ -36,9 +36,9 @@ namespace App.MapTree
             dropLineTimer = new ToolStripMenuItem();
             cursorCache = new ToolStripMenuItem();
             initialNode = new ImageList(imageCache);
-            ContextMenuHandler = new Docking.Items.CheckableMenuItem();
-            DataBindingSource = new Docking.Items.CheckableMenuItem();
-            ColumnWidths = new Docking.Items.CheckableMenuItem();
+            ContextMenuHandler = new global::Docking.Items.CheckableMenuItem();
+            DataBindingSource = new global::Docking.Items.CheckableMenuItem();
+            ColumnWidths = new global::Docking.Items.CheckableMenuItem();
             SuspendControlLayout(Context);
             SuspendControlLayout(Filter);
             SuspendControlLayout(ExpandOnDrag);

@@ -22,7 +22,7 @@ namespace App.MapTree
             /// The map gets its parent link to the project document before it is added to the data
             /// source, so the new entry already carries its parent.
             /// </summary>
-            public void AttachMapDocument() { ((Addressing.MapEntity)mapAdapter.GetInnerHandle()).SetParentNode(new Nodes.DocumentLink((Addressing.MapEntity)mapAdapter.GetInnerHandle(), (Documents.EntityCollection)((App.Graphing.ProjectModels.DocumentModel2)((App.Graphing.Projects.ProjectPresenter)Owner.provider).Project).Document)); ((Items.NodeCollection)Owner.dataSource).AddEntry(mapAdapter); }
+            public void AttachMapDocument() { ((global::Addressing.MapEntity)mapAdapter.GetInnerHandle()).SetParentNode(new Nodes.DocumentLink((global::Addressing.MapEntity)mapAdapter.GetInnerHandle(), (Documents.EntityCollection)((App.Graphing.ProjectModels.DocumentModel2)((App.Graphing.Projects.ProjectPresenter)Owner.provider).Project).Document)); ((Items.NodeCollection)Owner.dataSource).AddEntry(mapAdapter); }
         }
         class NodeHolder
         {

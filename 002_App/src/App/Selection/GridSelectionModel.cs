@@ -7,7 +7,7 @@ using ColumnCollections;
 using ColumnVisibility;
 using GridControls;
 using GridPainting;
-using qw4LIpWXyYlAV1clRWW;
+using Localization3;
 using RangeModel;
 using RegionSwapEvents;
 using zsZehs253EpXNZfKTst;

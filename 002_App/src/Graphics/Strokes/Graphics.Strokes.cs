@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using Localization3;
 
-namespace Graphics.Strokes
+namespace GraphicsStrokes
 {
     [Serializable]
     public struct StrokeStyle

@@ -2,7 +2,7 @@ using System;
 using CellEvents;
 using ColumnCollections;
 using nuff4R29wgH2b33urqs;
-using qw4LIpWXyYlAV1clRWW;
+using Localization3;
 using Y3kC1pVoNv4fhQmBGYn;
 
 namespace Grid.ReadOnlyBinding

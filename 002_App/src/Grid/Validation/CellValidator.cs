@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using sCoA2G2IeCrBBQd2pyp;
 using CellEvents;
-using qw4LIpWXyYlAV1clRWW;
+using Localization3;
 using Exceptions;
 using ValueEvents2;
 using GridBase;

@@ -1,0 +1,14 @@
+using System;
+using System.Windows.Forms;
+
+/// <summary>
+/// The obfuscator's runtime reporter that its callers reach after a fatal message: it ends the program.
+/// </summary>
+internal static class ErrorReporter
+{
+	internal static void UHYLJksFBb()
+	{
+		Application.Exit();
+		Environment.Exit(1);
+	}
+}
