@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using qtOBsWhi3IXbQDEMgkF;
+using Filters.Rules;
 using CompositeFilters;
 
 namespace AllFilters

@@ -65,5 +65,6 @@ namespace AppDataStorage
             // Path.Combine throws on null, and returns the second part alone if it is rooted.
             return Path.Combine((string)obj, (string)obj2);
         }
+        internal static void PrepareInstance(object a) { }
     }
 }

@@ -261,5 +261,6 @@ namespace Archive
 		private Object extraList;
 		private Object data;
 		#endregion
+		internal static void BHcsrWOc9nrNw1fy4mR2(object a) { }
 	}
 }

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
 using AsyncTimers;
-using JFgEipChYWt5UiZ7OpL;
 using Kw4cC1CBkamaySZSvQF;
 using Localization3;
 
@@ -130,6 +129,16 @@ namespace AsyncStreams
         internal static System.Threading.CancellationToken GetNoCancellationToken()
         {
             return System.Threading.CancellationToken.None;
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static System.Threading.Tasks.Task<System.Int32> ReadAsync(System.Object stream, System.Byte[] buffer, System.Int32 offset, System.Int32 count)
+        {
+            return ((System.IO.Stream)stream).ReadAsync(buffer, offset, count);
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static System.Threading.Tasks.Task WriteAsync(System.Object stream, System.Byte[] buffer, System.Int32 offset, System.Int32 count)
+        {
+            return ((System.IO.Stream)stream).WriteAsync(buffer, offset, count);
         }
     }
 }

@@ -5,6 +5,9 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.Collections.Generic;
+using iC0yLLtlrKMMZWikm0J;
+using Kw4cC1CBkamaySZSvQF;
+using XHRoNJC3ufZtoC6EFSV;
 namespace AsyncTimers {
 public static partial class TaskDelay {
 [MethodImpl(MethodImplOptions.NoInlining)]
@@ -77,7 +80,10 @@ public void OnTimerElapsed(object param0){DisposeTimer(timer);Completion.SetResu
  internal static void EnsureLoaded(){Diagnostics2.Bootstrapper.Initialize();}
 
 [MethodImpl(MethodImplOptions.NoInlining)]
- internal static void DisposeTimer(object a)=>((Timer)a).Dispose();}
+ internal static void DisposeTimer(object a)=>((Timer)a).Dispose();
+
+[MethodImpl(MethodImplOptions.NoInlining)]
+ internal static void RegisterInstance(object a){}}
 
 private sealed class WhenAnyState<T>{public TaskCompletionSource<Task<T>> Completion;
 [MethodImpl(MethodImplOptions.NoInlining)]

@@ -10,7 +10,7 @@ namespace Attachments
     using App.Delegates;
     using Controls2;
 
-    public partial class AttachableBehavior : RUC1EmRskY5W7c8koo7.xxipwTREZ0CetypRA6P<ObjectLink>
+    public partial class AttachableBehavior : Controllers.IController<ObjectLink>
     {
         private EventHandler changed;
         private CarReportController leftAttachment;
@@ -148,5 +148,6 @@ namespace Attachments
                 changed.Invoke(this, null);
             }
         }
+        internal static void jaGH5aZ9Qiyw2vrxGkit(object a) { }
     }
 }

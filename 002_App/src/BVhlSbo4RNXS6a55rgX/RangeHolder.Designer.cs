@@ -21,5 +21,6 @@ namespace BVhlSbo4RNXS6a55rgX {
         internal static void InitializeBase() {
             Diagnostics2.Bootstrapper.Initialize();
         }
+        internal static void InitializeInstance(object a) { }
     }
 }

@@ -177,5 +177,6 @@ namespace Bindings2
 		{
 			return ((ModelViewBinding)source).MemberwiseClone();
 		}
+		internal static void lFyl4apfGysT3KArpXOB(object a) { }
 	}
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Windows.Forms;
+using Visibility;
+using WsAFvCrdByZte09jJ0;
 
 namespace ButtonControls
 {
@@ -73,6 +75,25 @@ namespace ButtonControls
         internal static void RemoveEnabledChangedHandler(object control, object handler)
         {
             ((Control)control).EnabledChanged -= (EventHandler)handler;
+        }
+
+        internal static void InitializeControl(object control)
+        {
+        }
+
+        internal static void AddClickHandler(object control, object handler)
+        {
+            ((Control)control).Click += (EventHandler)handler;
+        }
+
+        internal static void AddVisibleChangedHandler(object control, object handler)
+        {
+            ((Control)control).VisibleChanged += (EventHandler)handler;
+        }
+
+        internal static void RemoveVisibleChangedHandler(object control, object handler)
+        {
+            ((Control)control).VisibleChanged -= (EventHandler)handler;
         }
     }
 }

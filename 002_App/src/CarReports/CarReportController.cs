@@ -12,13 +12,12 @@ using Localization2;
 using Localization3;
 using SollaBex2;
 using ProjectData;
-using RUC1EmRskY5W7c8koo7;
 using VehicleDiagnostics;
 using WsAFvCrdByZte09jJ0;
 namespace CarReports
 {
 
-    public partial class CarReportController: xxipwTREZ0CetypRA6P<BufferedFile>
+    public partial class CarReportController: Controllers.IController<BufferedFile>
     {
         private object controlled;
 

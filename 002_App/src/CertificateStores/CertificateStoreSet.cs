@@ -43,6 +43,7 @@ namespace CertificateStores
 			{
 				return false;
 			}
+			internal static void Register(object a) { }
 		}
 
 		/// <summary>

@@ -7,10 +7,10 @@ namespace ChangeEvents
     {
         private System.Object value;
         private System.Type valueType;
-        private XJ4a4M7Lyl1AUCjbDJ3.ChangeKind kind;
+        private ChangeTracking.ChangeKind kind;
         public ChangeEventArgs(System.Object value, System.Type valueType) {
             // The kind starts at the enum default until SetKind is called.
-            kind = default(XJ4a4M7Lyl1AUCjbDJ3.ChangeKind);
+            kind = default(ChangeTracking.ChangeKind);
             this.value = value;
             this.valueType = valueType;
         }
@@ -26,10 +26,10 @@ namespace ChangeEvents
         public System.Type GetValueType() {
             return valueType;
         }
-        public XJ4a4M7Lyl1AUCjbDJ3.ChangeKind GetKind() {
+        public ChangeTracking.ChangeKind GetKind() {
             return kind;
         }
-        public void SetKind(XJ4a4M7Lyl1AUCjbDJ3.ChangeKind value) {
+        public void SetKind(ChangeTracking.ChangeKind value) {
             kind = value;
         }
     }

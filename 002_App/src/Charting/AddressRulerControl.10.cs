@@ -12,7 +12,7 @@ using Contexts;
 
 namespace Charting
 {
-   public partial class AddressRulerControl : UserControl, aNyefq0rwxVjn1JDUe.IAxisBound, Ra33jmW4HTUiEKenrZ.IZoomable, YIurf7qAClkGr16w2V9.IColorScheme, pi1kb1qqSNCwSPONwrp.Control2, x6yXO7qX3rinh4XlCfR.ControlEntry, GqEY5eDO8Lt6TAtDt4.IRenderable, Yfjqyiz25uU9NbKByn.DraggableControl
+   public partial class AddressRulerControl : UserControl, aNyefq0rwxVjn1JDUe.IAxisBound, Ra33jmW4HTUiEKenrZ.IZoomable, YIurf7qAClkGr16w2V9.IColorScheme, global::Mapping.Offsets.Control2, global::ControlEntry, GqEY5eDO8Lt6TAtDt4.IRenderable, Yfjqyiz25uU9NbKByn.DraggableControl
    {
       [MethodImpl(MethodImplOptions.NoInlining)]
       static AddressRulerControl()

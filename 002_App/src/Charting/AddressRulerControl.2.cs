@@ -15,10 +15,9 @@ namespace Charting
     using Docking.Items;
     using App.Addressing;
     using MenuRendering;
-    using pi1kb1qqSNCwSPONwrp;
-    using QfyQjkSF5u0Jcfes0G;
+    using Mapping.Offsets;
+    using Theming;
     using Ra33jmW4HTUiEKenrZ;
-    using x6yXO7qX3rinh4XlCfR;
     using YIurf7qAClkGr16w2V9;
     using aNyefq0rwxVjn1JDUe;
 

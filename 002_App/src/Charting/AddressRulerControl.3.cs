@@ -4,8 +4,7 @@ using System.Windows.Forms;
 using App.Graphing.Matrices;
 using Yfjqyiz25uU9NbKByn;
 using GqEY5eDO8Lt6TAtDt4;
-using x6yXO7qX3rinh4XlCfR;
-using pi1kb1qqSNCwSPONwrp;
+using Mapping.Offsets;
 using App.Graphing.Selections;
 using YIurf7qAClkGr16w2V9;
 using EgbYPC5dLTrmSKmlZ7o;
@@ -15,7 +14,7 @@ using App.Graphing.Formatting;
 using GradientRendering;
 namespace Charting
 {
-    public partial class AddressRulerControl : UserControl, DraggableControl, IRenderable, ControlEntry, pi1kb1qqSNCwSPONwrp.Control2, YIurf7qAClkGr16w2V9.IColorScheme, Ra33jmW4HTUiEKenrZ.IZoomable, aNyefq0rwxVjn1JDUe.IAxisBound
+    public partial class AddressRulerControl : UserControl, DraggableControl, IRenderable, ControlEntry, global::Mapping.Offsets.Control2, YIurf7qAClkGr16w2V9.IColorScheme, Ra33jmW4HTUiEKenrZ.IZoomable, aNyefq0rwxVjn1JDUe.IAxisBound
     {
 
         public MatrixWrapper ModifierMatrix

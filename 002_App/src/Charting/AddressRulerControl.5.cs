@@ -11,7 +11,7 @@ using ypjQ15i85WgDewIZ3MB;
 namespace Charting
 {
 	public partial class AddressRulerControl : UserControl, Yfjqyiz25uU9NbKByn.DraggableControl, GqEY5eDO8Lt6TAtDt4.IRenderable,
-		x6yXO7qX3rinh4XlCfR.ControlEntry, pi1kb1qqSNCwSPONwrp.Control2, YIurf7qAClkGr16w2V9.IColorScheme,
+		global::ControlEntry, global::Mapping.Offsets.Control2, YIurf7qAClkGr16w2V9.IColorScheme,
 		Ra33jmW4HTUiEKenrZ.IZoomable, aNyefq0rwxVjn1JDUe.IAxisBound
 	{
 		/// <summary>

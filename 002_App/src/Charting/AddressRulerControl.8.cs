@@ -10,8 +10,7 @@ using Contexts;
 using Yfjqyiz25uU9NbKByn;
 using App.Graphing.Formatting;
 using YIurf7qAClkGr16w2V9;
-using pi1kb1qqSNCwSPONwrp;
-using x6yXO7qX3rinh4XlCfR;
+using Mapping.Offsets;
 using Ra33jmW4HTUiEKenrZ;
 using aNyefq0rwxVjn1JDUe;
 #pragma warning disable CS0108

@@ -7,8 +7,7 @@ namespace Charting {
     using System.Windows.Forms;
     using Yfjqyiz25uU9NbKByn;
     using GqEY5eDO8Lt6TAtDt4;
-    using x6yXO7qX3rinh4XlCfR;
-    using pi1kb1qqSNCwSPONwrp;
+    using Mapping.Offsets;
     using YIurf7qAClkGr16w2V9;
     using Ra33jmW4HTUiEKenrZ;
     using aNyefq0rwxVjn1JDUe;

@@ -1,5 +1,8 @@
 using System;
 using System.Windows.Forms;
+using Controls.Checkable;
+using Visibility;
+using WsAFvCrdByZte09jJ0;
 
 namespace CheckBoxControls
 {
@@ -129,6 +132,25 @@ namespace CheckBoxControls
         internal static void RemoveEnabledChangedHandler(object control, object handler)
         {
             ((Control)control).EnabledChanged -= (EventHandler)handler;
+        }
+
+        internal static void InitializeControl(object control)
+        {
+        }
+
+        internal static void AddClickHandler(object control, object handler)
+        {
+            ((Control)control).Click += (EventHandler)handler;
+        }
+
+        internal static void AddVisibleChangedHandler(object control, object handler)
+        {
+            ((Control)control).VisibleChanged += (EventHandler)handler;
+        }
+
+        internal static void RemoveVisibleChangedHandler(object control, object handler)
+        {
+            ((Control)control).VisibleChanged -= (EventHandler)handler;
         }
     }
 }

@@ -112,5 +112,6 @@ namespace Children
 
 		#endregion
 
+		internal static void SmiX89pXGEZ5e4ISVqmq(object a) { }
 	}
 }

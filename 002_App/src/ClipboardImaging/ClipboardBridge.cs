@@ -195,5 +195,6 @@ namespace ClipboardImaging
 		{
 			Diagnostics2.Bootstrapper.Initialize();
 		}
+		internal static void InitializeInstance(object a) { }
 	}
 }

@@ -605,5 +605,6 @@ namespace ColumnCollections
 		{
 			return ((GridBase2)owner).ScrollStep;
 		}
+		internal static void InitializeInstance(object a) { }
 	}
 }

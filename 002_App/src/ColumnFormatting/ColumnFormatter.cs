@@ -64,7 +64,7 @@ namespace ColumnFormatting
             return FormatWithPattern(record, text);
         }
 
-        public virtual qtOBsWhi3IXbQDEMgkF.Filter CreateRecordSource(IList items)
+        public virtual Filters.Rules.Filter CreateRecordSource(IList items)
         {
             return new SelectorFilters.SelectorFilter(new App.Grid.RowValueGetter(GetValue), (ICollection)items);
         }

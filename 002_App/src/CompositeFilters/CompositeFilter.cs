@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using qtOBsWhi3IXbQDEMgkF;
+using Filters.Rules;
 
 namespace CompositeFilters
 {
@@ -20,7 +20,7 @@ namespace CompositeFilters
         /// </summary>
         public CompositeFilter(IEnumerable<Filter> filters)
         {
-            this.Filters = new List<qtOBsWhi3IXbQDEMgkF.Filter>();
+            this.Filters = new List<Filters.Rules.Filter>();
             foreach (var item in filters)
             {
                 if (item != null)

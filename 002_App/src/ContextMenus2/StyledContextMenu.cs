@@ -1,5 +1,5 @@
 using MenuRendering;
-using QfyQjkSF5u0Jcfes0G;
+using Theming;
 using ToolStripRendering;
 using ahSoaf5qgwea5gNEDdl;
 using ContextMenus2;
@@ -9,8 +9,6 @@ using ToolStripStyling;
 using LabelStyling;
 
 using System.Windows.Forms;
-using NGit;
-using Sharpen;
 
 namespace ContextMenus2
 {
@@ -34,5 +32,6 @@ namespace ContextMenus2
 			this.RenderMode = ToolStripRenderMode.Professional;
 			this.Renderer = new ToolStripProfessionalRenderer(new MenuColorTable(new ThemePalette()));
 		}
+		internal static void PrepareContextMenu(object menu) { }
 	}
 }

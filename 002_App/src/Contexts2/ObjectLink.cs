@@ -296,5 +296,6 @@ namespace Contexts2
 		private object target;
 		private object targetChanged;
 		private bool enabled;
+		internal static void wcr8NQpqLycjh8Q44twh(object a) { }
 	}
 }

@@ -85,5 +85,6 @@ namespace ControlItems
 			// The text shown for an item is its grid position, not its control.
 			return Key().ToString();
 		}
+		internal static void InitializeInstance(object a) { }
 	}
 }

@@ -4,7 +4,7 @@ using App.Delegates;
 using EgbYPC5dLTrmSKmlZ7o;
 using Ra33jmW4HTUiEKenrZ;
 using V4fakRRxjxrQXuW7B32;
-using pi1kb1qqSNCwSPONwrp;
+using Mapping.Offsets;
 namespace ControlRegistry
 {
     /// <summary>

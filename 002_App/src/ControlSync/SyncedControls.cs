@@ -89,5 +89,6 @@ namespace ControlSync
 		internal static void AddToControls(object controls, object control) => ((Control.ControlCollection)controls).Add((Control)control);
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		internal static int GetCount(object list) => ((List<ControlItem>)list).Count;
+		internal static void InitializeInstance(object a) { }
 	}
 }

@@ -1,6 +1,8 @@
 using System;
 
 using System.Collections.Generic;
+using V4fakRRxjxrQXuW7B32;
+using WsAFvCrdByZte09jJ0;
 
 namespace Controls2
 {

@@ -435,5 +435,6 @@ namespace Core2
 		{
 			return ResultCode.InvalidCall;
 		}
+		internal static void PrepareHost(object a) { }
 	}
 }

@@ -38,5 +38,6 @@ namespace CredentialLoading
             // never signed in.
             return new ProjectService(authenticator, "", "");
         }
+        internal static void Register(object a) { }
     }
 }

@@ -137,6 +137,8 @@ namespace Resolution2
 			{
 				return false;
 			}
+			internal static void WcNylfNnySTjXHkJI4k(object a) { }
 		}
+		internal static void xrilENNUKPrXB0pEMsS(object a) { }
 	}
 }

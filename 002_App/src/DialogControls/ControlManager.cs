@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using App.Delegates;
+using V4fakRRxjxrQXuW7B32;
 using App.Dialogs;
 
 namespace DialogControls

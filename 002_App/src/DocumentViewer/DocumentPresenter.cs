@@ -40,7 +40,7 @@ using MapSettingsForm = App.MapSettings.MainForm;
 
 namespace DocumentViewer
 {
-    public class DocumentPresenter : IPresenter<ProjectPresenter>
+    public class DocumentPresenter : Controllers.IController<ProjectPresenter>
     {
         private readonly ILazyValue<EntityMappingPresenter> documentSearchPresenter;
         public object UserData;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using App.Delegates;
+using V4fakRRxjxrQXuW7B32;
 using App.Graphing.Matrices;
 
 namespace DragEditing

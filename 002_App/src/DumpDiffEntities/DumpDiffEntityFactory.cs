@@ -45,6 +45,7 @@ namespace DumpDiffEntities
 
 		#endregion
 
+		internal static void Y4xL2GpXjY2eAckXx2if(object a) { }
 	}
 
 }

@@ -51,7 +51,7 @@ using gtWugIiGfLjZgck570E;
 
 namespace DumpDiffView
 {
-    public class DiffNodeController : ControllerBase<PageNavigator>
+    public class DiffNodeController : Controllers.IController<PageNavigator>
     {
         private object controlled;
         private readonly object findForm;

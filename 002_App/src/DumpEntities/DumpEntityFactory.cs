@@ -45,5 +45,6 @@ namespace DumpEntities
 
 		#endregion
 
+		internal static void gaamirpXEIYNY7IqpS3o(object a) { }
 	}
 }

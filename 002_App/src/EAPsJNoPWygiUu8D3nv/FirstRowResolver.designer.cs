@@ -10,5 +10,6 @@ namespace EAPsJNoPWygiUu8D3nv {
         internal static void InitializeBase() {
             Diagnostics2.Bootstrapper.Initialize();
         }
+        internal static void InitializeInstance(object a) { }
     }
 }

@@ -162,6 +162,7 @@ namespace Eventing
     {
       ((PresenterBase)target).eTCgQ7jM2Le();
     }
+      internal static void sNLG6K6SGVCoGtsPUi6(object a) { }
   }
 }
 
@@ -186,6 +187,7 @@ namespace Documents2
           .OfType<MapEntity>()
           .ToList<MapEntity>();
     }
+      internal static void XGE5iK6fRHDI8Fd6BOG(object a) { }
   }
 }
 
@@ -217,5 +219,6 @@ namespace Payloads
       aY7H0b6Dw6L0EHyt6dC(this);
       SetPayload(a);
     }
+      internal static void aY7H0b6Dw6L0EHyt6dC(object a) { }
   }
 }

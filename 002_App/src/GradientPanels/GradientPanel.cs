@@ -70,5 +70,6 @@ namespace GradientPanels
         private Color gradientUpperColor;
         private Color gradientBottomColor;
         private string bottomText;
+        internal static void ApplyPanelStyle(object a) { }
     }
 }

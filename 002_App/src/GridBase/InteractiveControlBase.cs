@@ -166,5 +166,6 @@ namespace GridBase
 		{
 			Diagnostics2.Bootstrapper.Initialize();
 		}
+		internal static void TikbEhpfHEIrL4SMotq6(object a) { }
 	}
 }

@@ -7,7 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using App.Borders;
-using App.Checking;
+using Controls.Checkable;
 using CellAddressing;
 using CellEvents;
 using CellImaging;

@@ -78,5 +78,6 @@ namespace GridLayout
 			}
 		}
 
+        internal static void InitializeBase(object a) { }
     }//class GridLayoutEngine
 }//namespace GridLayout

@@ -140,5 +140,6 @@ namespace GroupMenu
 
             return result;
         }
+        internal static void InitializeInstance(object a) { }
     }
 }

@@ -491,5 +491,6 @@ namespace ImageControls
 
             this.ValueChanged(this, new System.EventArgs());
         }
+        internal static void InitializeControl(object a) { }
     }
 }

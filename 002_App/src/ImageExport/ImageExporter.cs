@@ -257,4 +257,5 @@ public partial class ImageExporter : IExporter
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static bool IsSigned(object a) => ((DataFormatAdapter) a).Signed;
+    internal static void lekEgZnuWpLuiYnI3TQ(object a) { }
 }

@@ -136,5 +136,6 @@ namespace Injection
         {
             ArgumentGuards.ThrowIfNull(value, name);
         }
+        internal static void AKI60GikGDvFr64Le9EF(object a) { }
     }
 }

@@ -460,5 +460,6 @@ namespace InputPrompts
 		{
 			((System.Windows.Forms.Control)control).Show();
 		}
+		internal static void PrepareForm(object a) { }
 	}
 }

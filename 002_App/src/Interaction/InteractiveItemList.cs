@@ -421,6 +421,8 @@ namespace Interaction {
             internal static void PrepareRuntime() {
                 Bootstrapper.Initialize();
             }
+            internal static void InitializeListBase(object a) { }
         }
+        internal static void InitializeBase(object a) { }
     }
 }

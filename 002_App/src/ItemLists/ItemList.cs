@@ -28,5 +28,6 @@ namespace ItemLists
 		{
 			InitializeInstance(this);
 		}
+		internal static void InitializeInstance(object a) { }
 	}
 }

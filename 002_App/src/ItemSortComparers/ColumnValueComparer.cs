@@ -161,6 +161,7 @@ namespace ItemSortComparers
                 {
                         return ((System.IComparable)left).CompareTo(right);
                 }
+            internal static void HsQ4vPtR7TkqCHKtGbZ1(object a) { }
         }
 }
 namespace TextSortComparers
@@ -233,6 +234,7 @@ namespace TextSortComparers
                 {
                         return System.String.Compare((System.String)left, (System.String)right, comparison);
                 }
+            internal static void B8q40HtRjypjan3y0OVj(object a) { }
         }
 }
 namespace ObjectSortComparers
@@ -353,5 +355,6 @@ namespace ObjectSortComparers
                 {
                         return ((System.IComparable)left).CompareTo(right);
                 }
+            internal static void ynuntatRPHTyT89OQhaY(object a) { }
         }
 }

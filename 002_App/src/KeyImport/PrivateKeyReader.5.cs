@@ -675,6 +675,7 @@ namespace KeyImport
                 // Whether the result is a copy of the stored salt depends on that helper.
                 return (System.Byte[])TevBklOJIqfI6Y0yariv(this.salt);
             }
+            internal static void s16fJeOJx0SrQHF8fdsy(object a) { }
         }
     }
 }

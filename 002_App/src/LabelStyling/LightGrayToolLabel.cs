@@ -1,5 +1,5 @@
 using MenuRendering;
-using QfyQjkSF5u0Jcfes0G;
+using Theming;
 using ToolStripRendering;
 using ahSoaf5qgwea5gNEDdl;
 using ContextMenus2;
@@ -10,8 +10,6 @@ using LabelStyling;
 
 using System.Windows.Forms;
 using System.Drawing;
-using NGit;
-using Sharpen;
 
 namespace LabelStyling
 {

@@ -47,5 +47,6 @@ public abstract partial class LayoutPanelBase : System.Windows.Forms.Panel, ILay
     protected LayoutPanelBase() {
         InitializeInstance(this);
     }
+    internal static void InitializeInstance(object a) { }
 }
 }

@@ -142,5 +142,6 @@ namespace Localization
         {
             Bootstrapper.Initialize();
         }
+        internal static void PrepareInstance(object a) { }
     }
 }

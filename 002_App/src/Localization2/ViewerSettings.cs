@@ -260,4 +260,5 @@ public partial class ViewerSettings : IPersistable
 	{
 		((IniFile)store).WriteValue((string)section, (string)key, (string)value);
 	}
+	internal static void ConstructBase(object a) { }
 }

@@ -539,5 +539,6 @@ namespace LoginDialogApp
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ResumeControlLayout(object control, bool performLayout) => ((Control)control).ResumeLayout(performLayout);
+        internal static void InitializeBase(object a) { }
     }
 }

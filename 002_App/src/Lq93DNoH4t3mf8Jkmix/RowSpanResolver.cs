@@ -14,5 +14,6 @@ namespace Lq93DNoH4t3mf8Jkmix {
         internal static void InitializeBase() {
             Diagnostics2.Bootstrapper.Initialize();
         }
+        internal static void InitializeInstance(object a) { }
     }
 }

@@ -60,5 +60,6 @@ namespace MapEntities
 
 		#endregion
 
+		internal static void f73oj3pXDWsBojGS2SL7(object a) { }
 	}
 }

@@ -45,5 +45,6 @@ namespace MapTreeEntities
 
 		#endregion
 
+		internal static void EToCNApXfg2gW77R5P18(object a) { }
 	}
 }

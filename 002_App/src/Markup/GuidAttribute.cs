@@ -32,5 +32,6 @@ namespace Markup {
         internal static System.Guid ParseGuid(object text) {
             return System.Guid.Parse(((string)(text)));
         }
+        internal static void InitializeInstance(object a) { }
     }
 }

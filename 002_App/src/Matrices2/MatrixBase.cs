@@ -170,5 +170,6 @@ namespace Matrices2
 		{
 			Diagnostics2.Bootstrapper.Initialize();
 		}
+		internal static void RegisterInstance(object a) { }
 	}
 }

@@ -26,5 +26,6 @@ namespace MenuEvents
             InitializeBase(this);
             this.ownerMenu = a;
         }
+        internal static void InitializeBase(object a) { }
     }
 }

@@ -183,5 +183,6 @@ namespace MenuRendering
         {
             return ((ThemePalette)a).GetMenuItemSelectedEndColor();
         }
+        internal static void InitializeInstance(object a) { }
     }
 }

@@ -107,5 +107,6 @@ namespace MenuWrappers
 
 			this.parent.RaiseOnClick(new MenuEvents.MenuItemEventArgs(this));
 		}
+		internal static void InitializeBase(object a) { }
 	}
 }

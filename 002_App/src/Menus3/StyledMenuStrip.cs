@@ -1,5 +1,5 @@
 using MenuRendering;
-using QfyQjkSF5u0Jcfes0G;
+using Theming;
 using ToolStripRendering;
 using ahSoaf5qgwea5gNEDdl;
 using ContextMenus2;
@@ -9,8 +9,6 @@ using ToolStripStyling;
 using LabelStyling;
 
 using System.Windows.Forms;
-using NGit;
-using Sharpen;
 
 namespace Menus3
 {
@@ -27,5 +25,6 @@ namespace Menus3
 			// The menu colour table reads its colours from a fresh ThemePalette instance.
 			this.Renderer = new ToolStripProfessionalRenderer(new MenuColorTable(new ThemePalette()));
 		}
+		internal static void ApplyMenuStripStyle(object menu) { }
 	}
 }

@@ -847,5 +847,6 @@ namespace MyHBuXg2vKaQpXjLpCc
         {
             return (IntPtr)value;
         }
+        internal static void dKhi9ntbtnmQTrUZkkkE(object a) { }
     }
 }

@@ -186,5 +186,6 @@ namespace PasswordDialog{
     /// The name parameter carries the typed password text.
     /// </summary>
     public delegate void PasswordSubmitHandler(string name);
+      internal static void PrepareForm(object a) { }
   }
 }

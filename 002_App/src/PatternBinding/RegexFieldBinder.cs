@@ -185,5 +185,6 @@ namespace PatternBinding
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetPropertyValue(object property, object target, object value, object index) => ((PropertyInfo)property).SetValue(target, value, (object[])index);
+        internal static void InitializeInstance(object a) { }
     }
 }

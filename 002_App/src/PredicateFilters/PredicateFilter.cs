@@ -1,5 +1,5 @@
 using System;
-using qtOBsWhi3IXbQDEMgkF;
+using Filters.Rules;
 
 namespace PredicateFilters
 {

@@ -664,5 +664,6 @@ namespace ProgressBarControls
         {
             return System.Convert.ToInt32(a);
         } 
+        internal static void ApplyControlStyles(object a) { }
     }
 }

@@ -345,4 +345,5 @@ public partial class GradientProgressBar : Panel
 	{
 		return string.Format((string)a, b);
 	}
+	internal static void ApplyControlStyles(object a) { }
 }

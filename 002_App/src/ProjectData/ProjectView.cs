@@ -178,5 +178,6 @@ namespace ProjectData
 		internal static bool IsReady() { return true; }
 
 		internal static bool IsDisabled() { return false; }
+		internal static void RegisterInstance(object a) { }
 	}
 }

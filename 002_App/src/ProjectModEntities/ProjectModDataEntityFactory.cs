@@ -44,5 +44,6 @@ namespace ProjectModEntities
 
 		#endregion
 
+		internal static void xLIX1lpXHNhVyyinMQ0x(object a) { }
 	}
 }

@@ -178,5 +178,6 @@ namespace Ranges {
         }
 
         internal static void PrepareTracer() => Diagnostics2.Bootstrapper.Initialize();
+        internal static void eGqvT0pRznf9CJoSG7K5(object a) { }
     }
 }

@@ -51,6 +51,7 @@ namespace Registry {
             public void Store(DumpSerializer serializer) {
                 ((TypeRegistry)(registry)).serializers[guid] = serializer;
             }
+            internal static void InitializeInstance(object a) { }
         }
         
         public partial class TypedRegistration<T> : TypeRegistry.RegistrationSlot

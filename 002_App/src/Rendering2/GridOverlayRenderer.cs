@@ -319,5 +319,6 @@ namespace Rendering2
         {
             ((SlimDX.ComObject)value).Dispose();
         }
+        internal static void InitializeInstance(object a) { }
     }
 }

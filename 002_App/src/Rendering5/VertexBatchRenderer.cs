@@ -92,5 +92,6 @@ namespace Rendering5 {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ClearVertices(object a) => ((List<ColoredVertex>)a).Clear();
+        internal static void InitializeInstance(object a) { }
     }
 }

@@ -7,8 +7,8 @@ using System.Drawing.Imaging;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using WsAFvCrdByZte09jJ0;
-using J9hLj1hJ3KWSWoy5DV;
-using eQdsZLan2mNW5Q1kMs;
+using Visibility;
+using Controls.Checkable;
 using m2lg8QFSOJC9Qh8ui5;
 
 namespace RepeatGradientButtons
@@ -621,6 +621,41 @@ namespace RepeatGradientButtons
         internal static void RemoveEnabledChangedHandler(object a, object b)
         {
           ((Control) a).EnabledChanged -= (EventHandler) b;
+        }
+
+        public event EventHandler CheckedChanged
+        {
+          [MethodImpl(MethodImplOptions.NoInlining)] add => checkedChanged = (EventHandler) checkedChanged + value;
+          [MethodImpl(MethodImplOptions.NoInlining)] remove => checkedChanged = (EventHandler) checkedChanged - value;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void InitializeButton(object a)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void AddTickHandler(object a, object b)
+        {
+            ((Timer) a).Tick += (EventHandler) b;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void AddClickHandler(object a, object b)
+        {
+            ((Control) a).Click += (EventHandler) b;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void AddVisibleChangedHandler(object a, object b)
+        {
+            ((Control) a).VisibleChanged += (EventHandler) b;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void RemoveVisibleChangedHandler(object a, object b)
+        {
+            ((Control) a).VisibleChanged -= (EventHandler) b;
         }
     }
 }

@@ -647,5 +647,6 @@ namespace ScrollDialogs
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     internal static void ResumeFormLayout(object a, bool b) => ((Control) a).ResumeLayout(b);
+        internal static void InitializeBase(object a) { }
     }
 }

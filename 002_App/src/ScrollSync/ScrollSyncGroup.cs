@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using erwQx3c6IxQhiLOoVL;
+using Controls.Numeric;
 using V4fakRRxjxrQXuW7B32;
 using App.Scrolling;
 using App.Delegates;

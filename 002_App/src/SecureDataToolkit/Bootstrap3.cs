@@ -17,6 +17,7 @@ namespace SecureDataToolkit
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void Initialize() => Diagnostics2.Bootstrapper.Initialize();
+		internal static void InitializeInstance(object a) { }
 		public partial class DesCodec
 		{
 

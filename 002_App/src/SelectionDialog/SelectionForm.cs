@@ -594,5 +594,6 @@ namespace SelectionDialog
         public delegate void ItemSelectedHandler(string name, Actions.ItemKind type);
 
         public event ItemSelectedHandler ItemSelected;
+        internal static void lZ0NOIZawQS9pCVPvIEM(object a) { }
     }
 }

@@ -1,5 +1,5 @@
 using App.Grid;
-using qtOBsWhi3IXbQDEMgkF;
+using Filters.Rules;
 using System;
 using System.Collections.Generic;
 using System.Collections;

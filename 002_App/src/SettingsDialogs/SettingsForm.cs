@@ -48,23 +48,23 @@ namespace SettingsDialogs {
       // Each call makes a fresh RelaySwitch; the five state controls are attached to it before it
       // is handed to the binding as its controller.
       var relay = new RelaySwitch();
-      ((CheckGroup)relay.ReadOpened()).AddControl((eQdsZLan2mNW5Q1kMs.ICheckable)rightOpenedRadio);
-      ((CheckGroup)relay.ReadClosed()).AddControl((eQdsZLan2mNW5Q1kMs.ICheckable)rightClosedRadio);
-      ((CheckGroup)relay.ReadLatched()).AddControl((eQdsZLan2mNW5Q1kMs.ICheckable)rightLatchedRadio);
-      ((CheckGroup)relay.ReadEnergized()).AddControl((eQdsZLan2mNW5Q1kMs.ICheckable)rightEnergizedRadio);
-      ((CheckGroup)relay.ReadReleased()).AddControl((eQdsZLan2mNW5Q1kMs.ICheckable)rightReleasedCheckBox);
+      ((CheckGroup)relay.ReadOpened()).AddControl((global::Controls.Checkable.ICheckable)rightOpenedRadio);
+      ((CheckGroup)relay.ReadClosed()).AddControl((global::Controls.Checkable.ICheckable)rightClosedRadio);
+      ((CheckGroup)relay.ReadLatched()).AddControl((global::Controls.Checkable.ICheckable)rightLatchedRadio);
+      ((CheckGroup)relay.ReadEnergized()).AddControl((global::Controls.Checkable.ICheckable)rightEnergizedRadio);
+      ((CheckGroup)relay.ReadReleased()).AddControl((global::Controls.Checkable.ICheckable)rightReleasedCheckBox);
       var binding = (ToggleBinding)node.GetObservable();
       // The binding takes the relay only after all its state groups have their controls, so the
       // controller it receives is already wired to the radios and the released check box.
       binding.SetController(relay);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetAmountLabel()).AddControl((yjsru5q3jjdfnQFUZLF.TextChangedArgs)rightAmountTextBox);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetTotalLabel()).AddControl((yjsru5q3jjdfnQFUZLF.TextChangedArgs)rightTotalTextBox);
-      ((CheckGroup)binding.Signed).AddControl((eQdsZLan2mNW5Q1kMs.ICheckable)rightSignedCheckBox);
-      ((CheckGroup)binding.Reciprocal).AddControl((eQdsZLan2mNW5Q1kMs.ICheckable)rightReciprocalCheckBox);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetCodeLabel()).AddControl((yjsru5q3jjdfnQFUZLF.TextChangedArgs)rightCodeTextBox);
-      ((CheckGroup)node.GetSecondarySwitch()).AddControl((eQdsZLan2mNW5Q1kMs.ICheckable)rightSecondaryCheckBox);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)node.GetValueLabel()).AddControl((yjsru5q3jjdfnQFUZLF.TextChangedArgs)rightValueTextBox);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)node.GetText()).AddControl((yjsru5q3jjdfnQFUZLF.TextChangedArgs)rightCaptionTextBox);
+      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetAmountLabel()).AddControl((global::TextChangedArgs)rightAmountTextBox);
+      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetTotalLabel()).AddControl((global::TextChangedArgs)rightTotalTextBox);
+      ((CheckGroup)binding.Signed).AddControl((global::Controls.Checkable.ICheckable)rightSignedCheckBox);
+      ((CheckGroup)binding.Reciprocal).AddControl((global::Controls.Checkable.ICheckable)rightReciprocalCheckBox);
+      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetCodeLabel()).AddControl((global::TextChangedArgs)rightCodeTextBox);
+      ((CheckGroup)node.GetSecondarySwitch()).AddControl((global::Controls.Checkable.ICheckable)rightSecondaryCheckBox);
+      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)node.GetValueLabel()).AddControl((global::TextChangedArgs)rightValueTextBox);
+      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)node.GetText()).AddControl((global::TextChangedArgs)rightCaptionTextBox);
     }
 
     /// <summary>
@@ -82,21 +82,21 @@ namespace SettingsDialogs {
       // node's address as the current value.
       scroll.Value = (node.Controlled as DeviceRecord).Address;
       var relay = new RelaySwitch();
-      ((CheckGroup)relay.ReadOpened()).AddControl((eQdsZLan2mNW5Q1kMs.ICheckable)leftOpenedRadio);
-      ((CheckGroup)relay.ReadClosed()).AddControl((eQdsZLan2mNW5Q1kMs.ICheckable)leftClosedRadio);
-      ((CheckGroup)relay.ReadLatched()).AddControl((eQdsZLan2mNW5Q1kMs.ICheckable)leftLatchedRadio);
-      ((CheckGroup)relay.ReadEnergized()).AddControl((eQdsZLan2mNW5Q1kMs.ICheckable)leftEnergizedRadio);
-      ((CheckGroup)relay.ReadReleased()).AddControl((eQdsZLan2mNW5Q1kMs.ICheckable)leftReleasedCheckBox);
+      ((CheckGroup)relay.ReadOpened()).AddControl((global::Controls.Checkable.ICheckable)leftOpenedRadio);
+      ((CheckGroup)relay.ReadClosed()).AddControl((global::Controls.Checkable.ICheckable)leftClosedRadio);
+      ((CheckGroup)relay.ReadLatched()).AddControl((global::Controls.Checkable.ICheckable)leftLatchedRadio);
+      ((CheckGroup)relay.ReadEnergized()).AddControl((global::Controls.Checkable.ICheckable)leftEnergizedRadio);
+      ((CheckGroup)relay.ReadReleased()).AddControl((global::Controls.Checkable.ICheckable)leftReleasedCheckBox);
       var binding = (ToggleBinding)node.GetObservable();
       binding.SetController(relay);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetAmountLabel()).AddControl((yjsru5q3jjdfnQFUZLF.TextChangedArgs)leftAmountTextBox);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetTotalLabel()).AddControl((yjsru5q3jjdfnQFUZLF.TextChangedArgs)leftTotalTextBox);
-      ((CheckGroup)binding.Signed).AddControl((eQdsZLan2mNW5Q1kMs.ICheckable)leftSignedCheckBox);
-      ((CheckGroup)binding.Reciprocal).AddControl((eQdsZLan2mNW5Q1kMs.ICheckable)leftReciprocalCheckBox);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetCodeLabel()).AddControl((yjsru5q3jjdfnQFUZLF.TextChangedArgs)leftCodeTextBox);
-      ((CheckGroup)node.GetSecondarySwitch()).AddControl((eQdsZLan2mNW5Q1kMs.ICheckable)leftSecondaryCheckBox);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)node.GetValueLabel()).AddControl((yjsru5q3jjdfnQFUZLF.TextChangedArgs)leftValueTextBox);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)node.GetText()).AddControl((yjsru5q3jjdfnQFUZLF.TextChangedArgs)leftCaptionTextBox);
+      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetAmountLabel()).AddControl((global::TextChangedArgs)leftAmountTextBox);
+      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetTotalLabel()).AddControl((global::TextChangedArgs)leftTotalTextBox);
+      ((CheckGroup)binding.Signed).AddControl((global::Controls.Checkable.ICheckable)leftSignedCheckBox);
+      ((CheckGroup)binding.Reciprocal).AddControl((global::Controls.Checkable.ICheckable)leftReciprocalCheckBox);
+      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetCodeLabel()).AddControl((global::TextChangedArgs)leftCodeTextBox);
+      ((CheckGroup)node.GetSecondarySwitch()).AddControl((global::Controls.Checkable.ICheckable)leftSecondaryCheckBox);
+      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)node.GetValueLabel()).AddControl((global::TextChangedArgs)leftValueTextBox);
+      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)node.GetText()).AddControl((global::TextChangedArgs)leftCaptionTextBox);
     }
 
     /// <summary>
@@ -186,5 +186,6 @@ namespace SettingsDialogs {
       rightCodeTextBox.Text = Localization3.StringTable.GetFormatName(20958);
       rightCaptionTextBox.Text = "";
     }
+      internal static void PrepareForm(object a) { }
   }
 }

@@ -287,5 +287,6 @@ namespace SettingsDialogs2
                 this.dismissedHandler = (System.EventHandler)global::System.Delegate.Remove(this.dismissedHandler, value);
             }
         }
+        internal static void PrepareForm(object a) { }
     }
 }

@@ -93,4 +93,5 @@ public partial class SheetBitmapRenderer {
  [MethodImpl(MethodImplOptions.NoInlining)] internal static Object GetView(Object a){return ((GridCell)a).View;}
  [MethodImpl(MethodImplOptions.NoInlining)] internal static RectangleF ToRectangleF(System.Drawing.Rectangle a){return ((RectangleF)a);}
  [MethodImpl(MethodImplOptions.NoInlining)] internal static void RenderCell(Object a,CellReference b,Object c,System.Drawing.RectangleF d){((ViewElement)a).DrawCell(b,((GraphicsScope)c),d);}
+    internal static void OnConstructed(object a) { }
 }}

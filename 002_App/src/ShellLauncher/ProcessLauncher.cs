@@ -43,5 +43,6 @@ namespace ShellLauncher
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void InitializeRuntime() => Diagnostics2.Bootstrapper.Initialize();
+		internal static void InitializeInstance(object a) { }
 	}
 }

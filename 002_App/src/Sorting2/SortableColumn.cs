@@ -236,5 +236,6 @@ namespace Sorting2
     {
       Bootstrapper.Initialize();
     }
+      internal static void PrepareInstance(object a) { }
   }
 }

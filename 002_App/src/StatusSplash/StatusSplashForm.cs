@@ -114,5 +114,6 @@ namespace StatusSplash
             this.panel.ResumeLayout(false);
             this.ResumeLayout(false);
         }
+        internal static void PL9T7jZ6YlwBq8KsUsPK(object a) { }
     }
 }

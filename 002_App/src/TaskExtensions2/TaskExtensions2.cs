@@ -5,7 +5,7 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ArrayMatrices;
-using J9hLj1hJ3KWSWoy5DV;
+using Visibility;
 using Localization3;
 using Matrices2;
 using SOUa3Kkiih41bnxJVQn;

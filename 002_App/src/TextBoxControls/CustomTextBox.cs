@@ -152,5 +152,6 @@ namespace TextBoxControls
         {
             ((Control)control).EnabledChanged -= (EventHandler)handler;
         }
+        internal static void InitializeControl(object a) { }
     }
 }

@@ -266,5 +266,6 @@ namespace TextInputDialogs
             panel.PerformLayout();
             ResumeLayout(false);
         }
+        internal static void PrepareForm(object a) { }
     }
 }

@@ -400,6 +400,7 @@ namespace TextOverlay
         {
             ((DirectXText.TextRenderer)renderer).DrawText((string)text, x, y, color);
         }
+        internal static void InitializeInstance(object a) { }
     }
 }
 

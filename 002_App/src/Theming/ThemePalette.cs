@@ -128,5 +128,6 @@ namespace Theming
         {
             return Color.FromArgb(a, b, c);
         }
+        internal static void InitializeInstance(object a) { }
     }
 }

@@ -173,5 +173,6 @@ namespace ToolStripRendering
         {
             return ((ThemePalette)a).GetGripLightColor();
         }
+        internal static void InitializeInstance(object a) { }
     }
 }

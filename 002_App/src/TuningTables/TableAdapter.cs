@@ -110,5 +110,6 @@ namespace TuningTables
         internal static object GetMatrixArray(object a) => ((Matrices2.MatrixBase)a).ToArrayMatrix();
 
         internal static void SetRow(object a, int b, object c) => ((ValueEncoding.MatrixEncoder)a).WriteMatrix(b, (ArrayMatrices.ArrayMatrix)c);
+        internal static void RegisterInstance(object a) { }
     }
 }

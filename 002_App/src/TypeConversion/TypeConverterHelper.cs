@@ -329,5 +329,7 @@ namespace TypeConversion
 		internal static void Initialize() {
 			Bootstrapper.Initialize();
 		}
+
+		internal static void RegisterInstance(object a) { }
     }
 }

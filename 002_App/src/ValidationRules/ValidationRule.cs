@@ -1,4 +1,4 @@
-using App.Checking;
+using Controls.Checkable;
 using CellEvents;
 using Exceptions;
 using Localization3;

@@ -6,8 +6,8 @@ using App.Graphing.Bindings;
 using App.Graphing.ProjectModels;
 using DocumentViewer;
 using DumpDiffView;
-using erwQx3c6IxQhiLOoVL;
-using J9hLj1hJ3KWSWoy5DV;
+using Controls.Numeric;
+using Visibility;
 
 namespace ValueControls
 {
@@ -135,7 +135,7 @@ namespace ValueControls
 
 namespace ControlHosting
 {
-    public class ControlHost : RUC1EmRskY5W7c8koo7.xxipwTREZ0CetypRA6P<MapPresenter>
+    public class ControlHost : Controllers.IController<MapPresenter>
     {
         private object controlled;
         private object changed;

@@ -9,7 +9,7 @@ using lgdjcU7ajZieobENRNM;
 using rwLjsC7Fytyb8kDE0wg;
 using SiteComponents;
 using StringArrayJoining;
-using XJ4a4M7Lyl1AUCjbDJ3;
+using ChangeTracking;
 
 namespace ValueConversion
 {

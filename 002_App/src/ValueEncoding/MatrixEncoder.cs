@@ -231,5 +231,6 @@ namespace ValueEncoding
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static int GetRowCount(object matrix) { return ((Matrices2.MatrixBase)matrix).GetRows(); }
+        internal static void RegisterInstance(object a) { }
     }
 }

@@ -833,5 +833,6 @@ namespace ValueEncoding2
 
         #endregion
 
+        internal static void InitializeInstance(object a) { }
     }
 }

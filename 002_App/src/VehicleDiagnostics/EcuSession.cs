@@ -7,7 +7,7 @@ namespace VehicleDiagnostics
     /// Binds one ProjectView to nine text control groups; each edit is written to the view and then
     /// raises the change notification, so AttachTo must run before any group fires.
     /// </summary>
-    public class EcuSession : ControllerBase<ProjectData.ProjectView>
+    public class EcuSession : Controllers.IController<ProjectData.ProjectView>
     {
         /// <summary>
         /// Held as object and cast back in Controlled.

@@ -10,5 +10,6 @@ namespace aLBYEEoQoeUC6pny1VG {
         internal static void InitializeBase() {
             Diagnostics2.Bootstrapper.Initialize();
         }
+        internal static void InitializeInstance(object a) { }
     }
 }

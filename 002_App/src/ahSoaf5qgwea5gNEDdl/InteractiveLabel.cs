@@ -1,5 +1,5 @@
 using MenuRendering;
-using QfyQjkSF5u0Jcfes0G;
+using Theming;
 using ToolStripRendering;
 using ahSoaf5qgwea5gNEDdl;
 using ContextMenus2;
@@ -11,8 +11,6 @@ using LabelStyling;
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using NGit;
-using Sharpen;
 
 namespace ahSoaf5qgwea5gNEDdl
 {
@@ -20,7 +18,7 @@ namespace ahSoaf5qgwea5gNEDdl
 	/// Each interface member forwards to the inherited Label member, so state and events are shared
 	/// with normal WinForms use.
 	/// </summary>
-	public class InteractiveLabel : System.Windows.Forms.Label, WsAFvCrdByZte09jJ0.IClickable, J9hLj1hJ3KWSWoy5DV.IEnableVisible
+	public class InteractiveLabel : System.Windows.Forms.Label, WsAFvCrdByZte09jJ0.IClickable, Visibility.IEnableVisible
 	{
 		public InteractiveLabel()
 		{
@@ -43,7 +41,7 @@ namespace ahSoaf5qgwea5gNEDdl
 		/// Setting Enabled or Visible here raises the base change events exposed through the same
 		/// interface.
 		/// </summary>
-		bool J9hLj1hJ3KWSWoy5DV.IEnableVisible.Enabled
+		bool Visibility.IEnableVisible.Enabled
 		{
 			get
 			{
@@ -54,7 +52,7 @@ namespace ahSoaf5qgwea5gNEDdl
 				base.Enabled = value;
 			}
 		}
-		bool J9hLj1hJ3KWSWoy5DV.IEnableVisible.Visible
+		bool Visibility.IEnableVisible.Visible
 		{
 			get
 			{
@@ -65,7 +63,7 @@ namespace ahSoaf5qgwea5gNEDdl
 				base.Visible = value;
 			}
 		}
-		event System.EventHandler J9hLj1hJ3KWSWoy5DV.IEnableVisible.EnabledChanged
+		event System.EventHandler Visibility.IEnableVisible.EnabledChanged
 		{
 			add
 			{
@@ -76,7 +74,7 @@ namespace ahSoaf5qgwea5gNEDdl
 				base.EnabledChanged -= value;
 			}
 		}
-		event System.EventHandler J9hLj1hJ3KWSWoy5DV.IEnableVisible.VisibleChanged
+		event System.EventHandler Visibility.IEnableVisible.VisibleChanged
 		{
 			add
 			{

@@ -10,5 +10,6 @@ namespace dAHMFMoVw2T7dIgRRes {
         internal static void InitializeBase() {
             Diagnostics2.Bootstrapper.Initialize();
         }
+        internal static void InitializeInstance(object a) { }
     }
 }

@@ -10,5 +10,6 @@ namespace nkLOxpoi0xnkiTKsDj6 {
         internal static void InitializeBase() {
             Diagnostics2.Bootstrapper.Initialize();
         }
+        internal static void InitializeInstance(object a) { }
     }
 }

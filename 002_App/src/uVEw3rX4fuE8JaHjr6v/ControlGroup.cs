@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using V4fakRRxjxrQXuW7B32;
 using App.Delegates;
-using eQdsZLan2mNW5Q1kMs;
-using J9hLj1hJ3KWSWoy5DV;
-using yjsru5q3jjdfnQFUZLF;
+using Controls.Checkable;
+using Visibility;
 
 namespace uVEw3rX4fuE8JaHjr6v
 {

@@ -46,4 +46,5 @@ public partial class IniFile
 	{
 		Diagnostics2.Bootstrapper.Initialize();
 	}
+	internal static void ConstructBase(object a) { }
 }

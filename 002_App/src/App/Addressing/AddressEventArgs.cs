@@ -19,5 +19,6 @@ namespace App.Addressing
 		{
 			Diagnostics2.Bootstrapper.Initialize();
 		}
+		internal static void InitializeInstance(object a) { }
 	}
 }

@@ -302,5 +302,6 @@ namespace App.Binding2 {
         {
             return ((ChangeEvents.ConvertEventArgs)(e)).GetDesiredType();
         }
+        internal static void RegisterInstance(object a) { }
     }
 }

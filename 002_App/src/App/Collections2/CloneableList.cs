@@ -32,5 +32,6 @@ namespace App.Collections2
 		internal static void Initialize() {
 			Diagnostics2.Bootstrapper.Initialize();
 		}
+		internal static void S6QTvUXiTvP7mLAa1vt4(object a) { }
 	}
 }

@@ -20,5 +20,6 @@ namespace App.Comparison2 {
 		internal static void InitializeRuntime() {
 			Diagnostics2.Bootstrapper.Initialize();
 		}
+		internal static void RegisterInstance(object a) { }
 	}
 }

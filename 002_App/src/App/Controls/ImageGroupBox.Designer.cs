@@ -178,5 +178,6 @@ namespace App.Controls
     
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void DisposePen(object pen) => ((System.Drawing.Pen)pen).Dispose();
+        internal static void InitializeInstance(object a) { }
     }
 }

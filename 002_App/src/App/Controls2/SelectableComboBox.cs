@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
-using J9hLj1hJ3KWSWoy5DV;
-using yjsru5q3jjdfnQFUZLF;
+using Visibility;
 
 namespace App.Controls2
 {
@@ -54,5 +53,6 @@ namespace App.Controls2
 		{
 			Diagnostics2.Bootstrapper.Initialize();
 		}
+		internal static void InitializeInstance(object a) { }
 	}
 }

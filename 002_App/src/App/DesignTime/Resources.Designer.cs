@@ -58,6 +58,7 @@ namespace App.DesignTime {
             this.container = new App.Components.ComponentContainer();
             InitializeInstance(this);
         }
+        internal static void InitializeInstance(object a) { }
     }
 }
 namespace App.Components
@@ -105,5 +106,6 @@ namespace App.Components
         {
             InitializeInstance(this);
         }
+        internal static void InitializeInstance(object a) { }
     }
 }

@@ -3,7 +3,7 @@ using Checking;
 
 namespace App.Docking
 {
-    public partial class DockPanelHost : Controllers.ControllerBase<AiTabJqa0kyiXD3wQHo.ILayout>
+    public partial class DockPanelHost : Controllers.IController<AiTabJqa0kyiXD3wQHo.ILayout>
     {
         /// <summary>
         /// Holds the value exposed as Controlled; it is set by AttachTo and replaced on every
@@ -474,5 +474,6 @@ namespace App.Docking
             // The layout exposes its own current layout, which becomes the host's controlled item.
             return ((LayoutControls.LayoutPanelBase)layout).CurrentLayout;
         }
+        internal static void InitializeBase(object a) { }
     }
 }

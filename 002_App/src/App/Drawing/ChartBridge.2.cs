@@ -27,7 +27,7 @@ using DragRegistry = DragEditing.ControlRegistry2;
 
 namespace App.Drawing
 {
-	public partial class ChartBridge : PresenterBase<MapPresenter>
+	public partial class ChartBridge : Controllers.IController<MapPresenter>
 	{
 		private void SetLastState(ControlManager value)
 		{
@@ -268,5 +268,6 @@ namespace App.Drawing
 			session.ExecuteAction(refresh.Run, StringTable.GetFormatName(37632), false, false);
 			RefreshView();
 		}
+		internal static void RegisterInstance(object a) { }
 	}
 }

@@ -5,7 +5,7 @@ using System.Drawing;
 
 namespace App.Drawing
 {
-	public partial class ChartBridge: RUC1EmRskY5W7c8koo7.xxipwTREZ0CetypRA6P<App.Graphing.Bindings.MapPresenter>
+	public partial class ChartBridge: Controllers.IController<App.Graphing.Bindings.MapPresenter>
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		void InitializeOverlay (WsAFvCrdByZte09jJ0.IClickable a)

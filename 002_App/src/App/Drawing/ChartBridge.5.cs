@@ -5,7 +5,7 @@ using EgbYPC5dLTrmSKmlZ7o;
 
 namespace App.Drawing
 {
-	public partial class ChartBridge : PresenterBridge<MapPresenter>
+	public partial class ChartBridge : Controllers.IController<MapPresenter>
 	{
 		/// <summary>
 		/// Each linked panel that passes its check is refreshed from the current map view, so more

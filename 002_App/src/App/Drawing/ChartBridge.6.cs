@@ -10,14 +10,12 @@ using EgbYPC5dLTrmSKmlZ7o;
 using GdwhBDjqTHS6p81IBYV;
 using GqEY5eDO8Lt6TAtDt4;
 using l0JlBtq73w91ym2jOYT;
-using pi1kb1qqSNCwSPONwrp;
-using RUC1EmRskY5W7c8koo7;
-using x6yXO7qX3rinh4XlCfR;
+using Mapping.Offsets;
 using Yfjqyiz25uU9NbKByn;
 
   namespace App.Drawing
 {
-  public partial class ChartBridge : MicroWF<MapPresenter>
+  public partial class ChartBridge : Controllers.IController<MapPresenter>
     {
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using RUC1EmRskY5W7c8koo7;
 using App.Docking;
 using DialogControls;
 using Charting;
@@ -19,12 +18,11 @@ using ControlGroups;
 using MapCallbacks;
 using ControlRegistry;
 using Dragging;
-using x6yXO7qX3rinh4XlCfR;
 using App.Maps2;
 
 namespace App.Drawing
 {
-	public partial class ChartBridge : xxipwTREZ0CetypRA6P<MapPresenter>
+	public partial class ChartBridge : Controllers.IController<MapPresenter>
 	{
 		#region CRegion Fields 
 

@@ -37,8 +37,8 @@ namespace App.DynamicBinding
 							((global::App.Pages.PageEditor)this.GetNode().Maps).ObjectChanged += new global::System.EventHandler(this.owner.OnWorkspaceChanged);
 							((global::Controls2.ControlGroup)this.GetNode().GetExportAction()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.vectorState);
 							((global::Controls2.ControlGroup)this.GetNode().GetExportAction()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.gestureState);
-							((global::uVEw3rX4fuE8JaHjr6v.ControlGroup)((global::CarReports.CarReportController)((global::Attachments.AttachableBehavior)this.GetNode().Storage).GetLeftAttachment()).GetEditor()).AddControl((global::yjsru5q3jjdfnQFUZLF.TextChangedArgs)this.owner.sidebarState);
-							((global::uVEw3rX4fuE8JaHjr6v.ControlGroup)((global::CarReports.CarReportController)((global::Attachments.AttachableBehavior)this.GetNode().Storage).GetRightAttachment()).GetEditor()).AddControl((global::yjsru5q3jjdfnQFUZLF.TextChangedArgs)this.owner.menuState);
+							((global::uVEw3rX4fuE8JaHjr6v.ControlGroup)((global::CarReports.CarReportController)((global::Attachments.AttachableBehavior)this.GetNode().Storage).GetLeftAttachment()).GetEditor()).AddControl((global::TextChangedArgs)this.owner.sidebarState);
+							((global::uVEw3rX4fuE8JaHjr6v.ControlGroup)((global::CarReports.CarReportController)((global::Attachments.AttachableBehavior)this.GetNode().Storage).GetRightAttachment()).GetEditor()).AddControl((global::TextChangedArgs)this.owner.menuState);
 							((global::Controls2.ControlGroup)this.GetNode().GetValidateAction()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.clipState);
 							((global::Controls2.ControlGroup)this.GetNode().GetImportAction()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.maskState);
 							((global::Controls2.ControlGroup)this.GetNode().GetClearAction()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.keyboardState);
@@ -92,9 +92,9 @@ namespace App.DynamicBinding
 						// the chart binding below follows them.
 						this.owner.RunLayoutSteps();
 						this.GetPresenter().nNNYtHaZtd(new global::App.Drawing.ChartBridge(global::AqAncN9cRtItbh7UNxY.uh4L8d9GXB7FEQUJK7h.tvKBMdB6NQS<global::App.Graphing.GraphForm>(this.container, new global::yv91dDIO4wsN8hThnKY.Sg8r8lIs34FFhXP0Hre[0]), global::AqAncN9cRtItbh7UNxY.uh4L8d9GXB7FEQUJK7h.tvKBMdB6NQS<global::EGco2xkO3BFVM7qQiwF.ICanvas>(this.container, new global::yv91dDIO4wsN8hThnKY.Sg8r8lIs34FFhXP0Hre[0])));
-						((global::App.Drawing.ChartBridge)this.GetPresenter().Document()).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid, (global::x6yXO7qX3rinh4XlCfR.ControlEntry)this.owner.tabStripModel);
-						((global::App.Drawing.ChartBridge)this.GetPresenter().Document()).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler, (global::x6yXO7qX3rinh4XlCfR.ControlEntry)this.owner.pinnedPanelModel);
-						((global::App.Drawing.ChartBridge)this.GetPresenter().Document()).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixEditor, (global::x6yXO7qX3rinh4XlCfR.ControlEntry)this.owner.gridModel);
+						((global::App.Drawing.ChartBridge)this.GetPresenter().Document()).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid, (global::ControlEntry)this.owner.tabStripModel);
+						((global::App.Drawing.ChartBridge)this.GetPresenter().Document()).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler, (global::ControlEntry)this.owner.pinnedPanelModel);
+						((global::App.Drawing.ChartBridge)this.GetPresenter().Document()).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixEditor, (global::ControlEntry)this.owner.gridModel);
 						// Panels are refreshed only after all three chart controls are bound to
 						// the document.
 						this.owner.RefreshPanels();

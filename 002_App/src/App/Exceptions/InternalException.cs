@@ -9,5 +9,6 @@ namespace App.Exceptions
 			// Initialisation runs for every instance built through this constructor.
 			InitializeInstance(this);
 		}
+		internal static void InitializeInstance(object a) { }
 	}
 }

@@ -168,5 +168,6 @@ namespace App.Grid4
 			}
 		}
 		#endregion
+		internal static void RegisterInstance(object a) { }
 	}
 }

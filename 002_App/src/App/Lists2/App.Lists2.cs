@@ -200,5 +200,6 @@ namespace App.Lists2
 			((NodeTree.TreeNode2)this.tree).VisitAll(a);
 		}
 		#endregion
+		internal static void RegisterInstance(object a) { }
 	}
 }

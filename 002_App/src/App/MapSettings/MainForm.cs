@@ -178,5 +178,6 @@ namespace App.MapSettings
                 case CacheMode.DataTypeKind.UnsignedLong: SetRadioChecked(renameEnabled, false); SetRadioChecked(deleteEnabled, false); SetRadioChecked(pendingFlagSource, false); SetRadioChecked(longTypeOption, true); SetControlEnabled(enabledFlagSource, true); SetCheckBoxChecked(enabledFlagSource, false); break;
             }
         }
+        internal static void PrepareForm(object a) { }
     }
 }

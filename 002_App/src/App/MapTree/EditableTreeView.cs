@@ -352,5 +352,6 @@ namespace App.MapTree
                     (DocumentModel.DocumentNode)GetInnerItem(projectNode));
             }
         }
+        internal static void PrepareControl(object a) { }
     }
 }

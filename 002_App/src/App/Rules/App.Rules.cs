@@ -33,5 +33,6 @@ namespace App.Rules
 		#region Draw
 		public abstract void Draw(Events.GridSelection.GridSelectionEventArgs p0);
 		#endregion
+		internal static void RegisterInstance(object a) { }
 	}
 }

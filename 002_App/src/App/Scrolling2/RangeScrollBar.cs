@@ -2,8 +2,8 @@ using System;
 using System.Windows.Forms;
 using App.Scrolling;
 using ImageControls;
-using J9hLj1hJ3KWSWoy5DV;
-using erwQx3c6IxQhiLOoVL;
+using Visibility;
+using Controls.Numeric;
 
 namespace App.Scrolling2
 {

@@ -8,7 +8,7 @@ using System.Security.Permissions;
 using System.Security;
 using App.Controllers;
 using App.Controls;
-using App.Checking;
+using Controls.Checkable;
 using App.Events;
 using App.Delegates;
 using App.Graphing.Formatting;
@@ -23,7 +23,7 @@ namespace App.Toggling
 	/// Binds the editing controls of a data format to a DataFormatAdapter and raises the change
 	/// handler after each edit that succeeds.
 	/// </summary>
-	public class ToggleBinding : ControllerBase<DataFormatAdapter>
+	public class ToggleBinding : Controllers.IController<DataFormatAdapter>
 	{
 		private object model;
 		private bool enabled;

@@ -1,5 +1,5 @@
 using MenuRendering;
-using QfyQjkSF5u0Jcfes0G;
+using Theming;
 using ToolStripRendering;
 using ahSoaf5qgwea5gNEDdl;
 using ContextMenus2;
@@ -11,8 +11,6 @@ using LabelStyling;
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using NGit;
-using Sharpen;
 
 namespace Docking.Items
 {
@@ -20,7 +18,7 @@ namespace Docking.Items
 	/// Every interface member forwards to the inherited ToolStripMenuItem member, so interface
 	/// callers and WinForms share one state and one set of events.
 	/// </summary>
-	public class CheckableMenuItem : System.Windows.Forms.ToolStripMenuItem, WsAFvCrdByZte09jJ0.IClickable, eQdsZLan2mNW5Q1kMs.ICheckable, J9hLj1hJ3KWSWoy5DV.IEnableVisible
+	public class CheckableMenuItem : System.Windows.Forms.ToolStripMenuItem, WsAFvCrdByZte09jJ0.IClickable, global::Controls.Checkable.ICheckable, Visibility.IEnableVisible
 	{
 		public CheckableMenuItem()
 		{
@@ -44,7 +42,7 @@ namespace Docking.Items
 				base.Click -= value;
 			}
 		}
-		event System.EventHandler eQdsZLan2mNW5Q1kMs.ICheckable.CheckedChanged
+		event System.EventHandler global::Controls.Checkable.ICheckable.CheckedChanged
 		{
 			add
 			{
@@ -59,7 +57,7 @@ namespace Docking.Items
 		/// Setting Checked here raises the base CheckedChanged event, which reaches subscribers
 		/// added through the interface.
 		/// </summary>
-		bool eQdsZLan2mNW5Q1kMs.ICheckable.Checked
+		bool global::Controls.Checkable.ICheckable.Checked
 		{
 			get
 			{
@@ -70,7 +68,7 @@ namespace Docking.Items
 				base.Checked = value;
 			}
 		}
-		bool J9hLj1hJ3KWSWoy5DV.IEnableVisible.Visible
+		bool Visibility.IEnableVisible.Visible
 		{
 			get
 			{
@@ -81,7 +79,7 @@ namespace Docking.Items
 				base.Visible = value;
 			}
 		}
-		event System.EventHandler J9hLj1hJ3KWSWoy5DV.IEnableVisible.EnabledChanged
+		event System.EventHandler Visibility.IEnableVisible.EnabledChanged
 		{
 			add
 			{
@@ -92,7 +90,7 @@ namespace Docking.Items
 				base.EnabledChanged -= value;
 			}
 		}
-		event System.EventHandler J9hLj1hJ3KWSWoy5DV.IEnableVisible.VisibleChanged
+		event System.EventHandler Visibility.IEnableVisible.VisibleChanged
 		{
 			add
 			{

@@ -20,5 +20,6 @@ namespace Events.Base
         public CellEvents.CellReference Source() {
             return source;
         }
+        internal static void InitializeBase(object a) { }
     }
 }

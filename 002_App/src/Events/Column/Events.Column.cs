@@ -15,5 +15,6 @@ namespace Events.Column
             InitializeBase(this);
             this.column = column;
         }
+        internal static void InitializeBase(object a) { }
     }
 }

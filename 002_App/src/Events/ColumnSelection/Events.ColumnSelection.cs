@@ -24,5 +24,6 @@ namespace Events.ColumnSelection
                 return (Grid.Selection.GridCursor)column;
             }
         }
+        internal static void InitializeBase(object a) { }
     }
 }

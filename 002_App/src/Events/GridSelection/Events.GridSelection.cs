@@ -51,5 +51,6 @@ namespace Events.GridSelection
         public void SetRange(RangeModel.TextRange range) {
             this.range = range;
         }
+        internal static void InitializeBase(object a) { }
     }
 }

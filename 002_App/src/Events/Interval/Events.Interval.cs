@@ -27,5 +27,6 @@ namespace Events.Interval
         public int End() {
             return end;
         }
+        internal static void InitializeBase(object a) { }
     }
 }

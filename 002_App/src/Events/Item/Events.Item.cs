@@ -20,5 +20,6 @@ namespace Events.Item
             // A null item gives null back, because casting null does not throw.
             return (App.Grid4.GridSelection2)item;
         }
+        internal static void InitializeBase(object a) { }
     }
 }

@@ -35,5 +35,6 @@ namespace Events.Range
             this.start = start;
             this.end = end;
         }
+        internal static void InitializeBase(object a) { }
     }
 }

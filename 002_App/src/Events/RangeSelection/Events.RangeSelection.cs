@@ -23,5 +23,6 @@ namespace Events.RangeSelection
                 return range;
             }
         }
+        internal static void InitializeBase(object a) { }
     }
 }

@@ -24,5 +24,6 @@ namespace Events.Value
             InitializeBase(this);
             this.value = value;
         }
+        internal static void InitializeBase(object a) { }
     }
 }

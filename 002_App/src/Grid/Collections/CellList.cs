@@ -34,5 +34,6 @@ namespace Grid.Collections
 		{
 			return false;
 		}
+		internal static void IQQVUfpvyTlsWbwJrZ26(object a) { }
 	}
 }

@@ -47,5 +47,6 @@ namespace Grid.Filtering
 		}
 
 		public delegate bool RowFilterCallback(GridPropertyDescriptor column, int gridRow, object itemRow);
+		internal static void Dk8RNaX0153wxs5bQaDw(object a) { }
 	}
 }

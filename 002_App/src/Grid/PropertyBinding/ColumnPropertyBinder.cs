@@ -126,5 +126,6 @@ namespace Grid.PropertyBinding
 		{
 			((InteractiveItemList)list).OnValueChanged(cell, (EventArgs)args);
 		}
+		internal static void XoFBaQX0KcuUNldt0VtE(object a) { }
 	}
 }

@@ -58,5 +58,6 @@ namespace Grid.ReadOnlyBinding
 		{
 			return ((GridRowModel)rows).Count;
 		}
+		internal static void MXS1AuX0y682dyZeUckR(object a) { }
 	}
 }

@@ -20,6 +20,7 @@ namespace Hashing.Constants
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InitializeArrayFromField(object array, RuntimeFieldHandle fieldHandle) => RuntimeHelpers.InitializeArray((Array)array, fieldHandle);
+        internal static void A0m3BsOXzb3SqOwwN2XR(object a) { }
     }
 }
 
@@ -290,5 +291,6 @@ namespace Hashing
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object CreateFromName(object name) => CryptoConfig.CreateFromName((string)name);
+        internal static void o5AmttO2tMI6uMv3wvaE(object a) { }
     }
 }

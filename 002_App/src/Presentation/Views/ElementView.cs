@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using App.Checking;
+using Controls.Checkable;
 using CellEvents;
 using GridControls;
 using Layout2;

@@ -1,6 +1,6 @@
 using System;
 using App.Axes;
-using App.Checking;
+using Controls.Checkable;
 using App.Delegates;
 using App.Graphing.Addressing;
 using App.Graphing.Formatting;

@@ -332,6 +332,7 @@ namespace Sorting
         internal static object GetGrid(object item) => ((GridItem)item).Grid;
         internal static RangeModel.TextRange GetRange(object item) => ((GridItem)item).Range;
         internal static object GetCell2(object grid, int row, int column) => ((GridControls.GridBase2)grid).GetCell(row, column);
+        internal static void InitializeInstance(object a) { }
     }
 }
 
@@ -357,6 +358,7 @@ namespace Comparers
         internal static bool AlwaysTrue() => true;
         internal static bool AlwaysFalse() => false;
         internal static void Unreachable() => Diagnostics2.Bootstrapper.Initialize();
+        internal static void InitializeInstance(object a) { }
     }
 }
 

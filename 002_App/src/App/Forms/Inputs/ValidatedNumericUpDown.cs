@@ -92,5 +92,6 @@ namespace App.Forms.Inputs
             Diagnostics2.Bootstrapper.Initialize();
         }
         #endregion
+        internal static void InitializeBase(object a) { }
     }
 }

@@ -294,5 +294,6 @@ namespace App.Graphing.Addressing
 		{
 			return ((AxisWrapper)axis).GetIsSourceDump();
 		}
+		internal static void IeF6VWp4QhJSKgVOrf0y(object a) { }
 	}
 }

@@ -161,5 +161,6 @@ namespace App.Graphing.ProjectModels
 		internal static void BindAction(object link, object file) => ((Contexts2.ObjectLink)link).SetSource((FileBuffers.BufferedFile)file);
 
 		internal static void InvokeAction(object link, object file) => ((Contexts2.ObjectLink)link).SetTarget((FileBuffers.BufferedFile)file);
+		internal static void RegisterInstance(object a) { }
 	}
 }

@@ -156,5 +156,6 @@ public partial class PointCollection : System.Collections.Generic.IEnumerable<Sy
     internal static int MinOf(int first, int second) {
         return System.Math.Min(first, second);
     }
+    internal static void InitializeInstance(object a) { }
 }
 }

@@ -86,5 +86,6 @@ namespace App.Grid.Presentation
         }
         #endregion
         public delegate bool CellFilter(DataGridBinding.GridPropertyDescriptor column, int gridRow, object itemRow);
+        internal static void InitializeBase(object a) { }
     }
 }

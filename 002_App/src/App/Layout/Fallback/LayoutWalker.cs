@@ -82,5 +82,6 @@ namespace App.Layout.Fallback
         {
             Diagnostics2.Bootstrapper.Initialize();
         }
+        internal static void oLtrYEXgQLZkl0NrEt88(object a) { }
     }
 }

@@ -53,5 +53,6 @@ namespace Grid.Sorting.Comparers
 		{
 			global::Diagnostics2.Bootstrapper.Initialize();
 		}
+		internal static void wsDhaqpvatWlf5n3BkRY(object a) { }
 	}
 }

@@ -1,0 +1,24 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace FaultBase
+{
+	/// <summary>
+	/// The base of the program's own faults.
+	/// </summary>
+	[Serializable]
+	public class BaseFault : Exception
+	{
+		public BaseFault()
+		{
+		}
+
+		public BaseFault(string message) : base(message)
+		{
+		}
+
+		protected BaseFault(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using iC0yLLtlrKMMZWikm0J;
+
+namespace Kw4cC1CBkamaySZSvQF
+{
+	/// <summary>
+	/// Gives the awaiters that the hand-written state machines wait on.
+	/// </summary>
+	public static class AwaiterFactory
+	{
+		public static ValueAwaiter<T> ToValueAwaiter<T>(object task)
+		{
+			return new ValueAwaiter<T>(((Task<T>)task).GetAwaiter());
+		}
+
+		public static TaskAwaiter ToTaskAwaiter(object task)
+		{
+			return ((Task)task).GetAwaiter();
+		}
+	}
+}

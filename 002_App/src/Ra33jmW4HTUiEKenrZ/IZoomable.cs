@@ -1,0 +1,12 @@
+using EgbYPC5dLTrmSKmlZ7o;
+
+namespace Ra33jmW4HTUiEKenrZ
+{
+	/// <summary>
+	/// A map view that tells which of the three views it is; registries key their views by it.
+	/// </summary>
+	public interface IZoomable
+	{
+		ControlKey Type { get; }
+	}
+}

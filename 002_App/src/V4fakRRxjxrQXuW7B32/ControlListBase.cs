@@ -1,0 +1,16 @@
+using App.Delegates;
+
+namespace V4fakRRxjxrQXuW7B32
+{
+	/// <summary>
+	/// A group of controls kept in step, which raises Action with the member that changed.
+	/// </summary>
+	public interface ControlListBase<T>
+	{
+		event SenderEventHandler<T> Action;
+
+		void AddControl(T control);
+
+		void RemoveControl(T control);
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+using Visibility;
+
+namespace WsAFvCrdByZte09jJ0
+{
+	/// <summary>
+	/// A control that can be clicked, enabled and shown or hidden, as a control group drives it.
+	/// </summary>
+	public interface IClickable : IEnableVisible
+	{
+		event EventHandler Click;
+	}
+}

@@ -1,0 +1,12 @@
+using Ui.EditEvents;
+
+namespace Yfjqyiz25uU9NbKByn
+{
+	/// <summary>
+	/// A map view whose values can be edited by dragging; DragEdit hands on the edited matrix.
+	/// </summary>
+	public interface DraggableControl
+	{
+		event DragEditHandler DragEdit;
+	}
+}
