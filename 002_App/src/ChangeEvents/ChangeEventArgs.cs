@@ -32,5 +32,9 @@ namespace ChangeEvents
         public void SetKind(ChangeTracking.ChangeKind value) {
             kind = value;
         }
+        public System.Type GetDesiredType() => GetValueType();
+        public System.Type pRE80ZJSpMp() => GetValueType();
+        public ChangeTracking.ChangeKind Bg480m2KwKf() => GetKind();
+        public void SetStatus(ChangeTracking.ChangeKind value) => SetKind(value);
     }
 }

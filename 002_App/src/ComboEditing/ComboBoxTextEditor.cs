@@ -94,7 +94,7 @@ namespace ComboEditing
 
         internal static bool IsComboDisabled() => false;
 
-        internal static void SetComboValidator(object a, object b) => ((ValidatingComboBox)a).Validator = (rwLjsC7Fytyb8kDE0wg.IValidator)b;
+        internal static void SetComboValidator(object a, object b) => ((ValidatingComboBox)a).Validator = (Conversion.Values.IValidator)b;
         /// <summary>
         /// The cast makes this editor usable only when it is also a ValueConverter.
         /// </summary>

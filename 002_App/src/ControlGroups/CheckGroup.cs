@@ -63,6 +63,12 @@ namespace ControlGroups
             ApplyVisible(a);
         }
 
+        public bool IsChecked() => IsFirstChecked();
+
+        public void SetChecked(bool a) => SetAllChecked(a);
+
+        public void SetEnabled(bool a) => SetAllEnabled(a);
+
         /// <summary>
         /// Ends its nested VisibleChanged calls the same way as ApplyEnabled.
         /// </summary>

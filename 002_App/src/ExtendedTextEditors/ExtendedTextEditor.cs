@@ -28,7 +28,7 @@ namespace ExtendedTextEditors
             App.Validation.ValidatingTextBox textBox = new App.Validation.ValidatingTextBox();
             ApplyBorderStyle(textBox, System.Windows.Forms.BorderStyle.None);
             ApplyAutoSize(textBox, false);
-            // As in the base class, the editor must implement Validators.IValidator or the cast in
+            // As in the base class, the editor must implement Conversion.Values.IValidator or the cast in
             // ApplyValidator throws.
             ApplyValidator(textBox, this);
             return textBox;
@@ -63,7 +63,7 @@ namespace ExtendedTextEditors
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void ApplyValidator(object control, object validator)
         {
-            ((App.Validation.ValidatingTextBox)control).Validator = (Validators.IValidator)validator;
+            ((App.Validation.ValidatingTextBox)control).Validator = (Conversion.Values.IValidator)validator;
         }
     }
 }

@@ -10,12 +10,12 @@ namespace FixedWidthFormat
         private System.String name;
         private System.Int32 length;
         private System.Boolean required;
-        private rwLjsC7Fytyb8kDE0wg.IValidator validator;
+        private Conversion.Values.IValidator validator;
         /// <summary>
         /// The validator must not be null and length must be positive; a bad length throws before
         /// the validator is assigned.
         /// </summary>
-        public FixedWidthField(System.Int32 position, System.String name, System.Int32 length, rwLjsC7Fytyb8kDE0wg.IValidator validator) {
+        public FixedWidthField(System.Int32 position, System.String name, System.Int32 length, Conversion.Values.IValidator validator) {
             required = true;
             this.position = position;
             this.name = name;
@@ -49,7 +49,7 @@ namespace FixedWidthFormat
         public void SetRequired(System.Boolean value) {
             required = value;
         }
-        public rwLjsC7Fytyb8kDE0wg.IValidator Validator {
+        public Conversion.Values.IValidator Validator {
             get {
                 return validator;
             }

@@ -28,7 +28,7 @@ namespace Hosts
             // itself to its font.
             SetAutoSize(textBox, false);
             // The editor itself becomes the box's validator, so the cast inside SetValidator
-            // throws InvalidCastException unless this type implements Validators.IValidator.
+            // throws InvalidCastException unless this type implements Conversion.Values.IValidator.
             SetValidator(textBox, this);
             return textBox;
         }
@@ -114,7 +114,7 @@ namespace Hosts
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetValidator(object control, object validator)
         {
-            ((App.Validation.ValidatingTextBox)control).Validator = (Validators.IValidator)validator;
+            ((App.Validation.ValidatingTextBox)control).Validator = (Conversion.Values.IValidator)validator;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

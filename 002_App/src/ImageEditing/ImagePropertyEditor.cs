@@ -94,7 +94,7 @@ namespace ImageEditing
         internal static bool IsImageDisabled() => false;
 
         internal static void SetEditorStyle(object a, djo8ur4Zl56qfEmnskO.EditorStyle b) => ((BorderedPanel)a).BorderStyle = b;
-        internal static void SetValidator(object a, object b) => ((ValidatedInputDialog)a).Validator = (rwLjsC7Fytyb8kDE0wg.IValidator)b;
+        internal static void SetValidator(object a, object b) => ((ValidatedInputDialog)a).Validator = (Conversion.Values.IValidator)b;
         internal static object GetHolderValue(object a) => ((ValidatedInputDialog)a).Value;
         internal static object ConvertValue(object a, object b, Type c) => ((ValueConverter)a).ConvertToType(b, c);
         internal static void SetHolderValue(object a, object b) => ((ValidatedInputDialog)a).Value = b;

@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
+using Visibility;
+using WsAFvCrdByZte09jJ0;
 namespace TextBoxControls
 {
     public partial class CustomTextBox : TextBox, TextChangedArgs, IClickable, IEnableVisible
@@ -153,5 +155,20 @@ namespace TextBoxControls
             ((Control)control).EnabledChanged -= (EventHandler)handler;
         }
         internal static void InitializeControl(object a) { }
+
+        internal static void AddTextChangedHandler(object control, object handler)
+        {
+            ((Control)control).TextChanged += (EventHandler)handler;
+        }
+
+        internal static void AddVisibleChangedHandler(object control, object handler)
+        {
+            ((Control)control).VisibleChanged += (EventHandler)handler;
+        }
+
+        internal static void RemoveVisibleChangedHandler(object control, object handler)
+        {
+            ((Control)control).VisibleChanged -= (EventHandler)handler;
+        }
     }
 }

@@ -83,7 +83,7 @@ namespace TextEditing
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetValidator(object a, object b)
 		{
-			((ValidatedInputDialogs.ValidatedInputDialog)a).Validator = (rwLjsC7Fytyb8kDE0wg.IValidator)b;
+			((ValidatedInputDialogs.ValidatedInputDialog)a).Validator = (Conversion.Values.IValidator)b;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using ItemStorage;
-using rwLjsC7Fytyb8kDE0wg;
+using Conversion.Values;
 using ValueConversion;
 using Design.Converters;
 using rXgFOoaq4XdxG7PZa6a;

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Collections;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using rwLjsC7Fytyb8kDE0wg;
+using Conversion.Values;
 using Localization3;
 
 namespace ValidatedComboBoxes

@@ -68,9 +68,9 @@ this.Size = new System.Drawing.Size(160, 20);
 this.ResumeLayout(false);
 		}
 
-		private rwLjsC7Fytyb8kDE0wg.IValidator _validator = null;
+		private Conversion.Values.IValidator _validator = null;
 		[DefaultValue(null)]
-		public rwLjsC7Fytyb8kDE0wg.IValidator Validator
+		public Conversion.Values.IValidator Validator
 		{
 			get { return _validator; }
 			set

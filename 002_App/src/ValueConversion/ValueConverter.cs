@@ -6,7 +6,7 @@ using System.Reflection;
 using ChangeEvents;
 using FaultBase;
 using lgdjcU7ajZieobENRNM;
-using rwLjsC7Fytyb8kDE0wg;
+using Conversion.Values;
 using SiteComponents;
 using StringArrayJoining;
 using ChangeTracking;
@@ -150,7 +150,7 @@ namespace ValueConversion
             {
                 type = value.GetType();
             }
-            HLaBeE749X1S0PoNhUX args = new HLaBeE749X1S0PoNhUX(value, type);
+            ChangeEvents.ChangeEventArgs args = new ChangeEvents.ChangeEventArgs(value, type);
             ApplyValueConversion(args);
             // ApplyValueConversion already throws on Failed. This second check covers overrides
             // that return without throwing.
@@ -173,7 +173,7 @@ namespace ValueConversion
             {
                 throw new BaseFault(Localization3.StringTable.GetFormatName(207160));
             }
-            HLaBeE749X1S0PoNhUX args = new HLaBeE749X1S0PoNhUX(value, type);
+            ChangeEvents.ChangeEventArgs args = new ChangeEvents.ChangeEventArgs(value, type);
             ApplyValueToObjectConversion(args);
             if (args.Bg480m2KwKf() == ChangeKind.Failed)
             {
@@ -231,7 +231,7 @@ namespace ValueConversion
 
         public virtual string GetDisplayString(object value)
         {
-            HLaBeE749X1S0PoNhUX args = new HLaBeE749X1S0PoNhUX(value, typeof(string));
+            ChangeEvents.ChangeEventArgs args = new ChangeEvents.ChangeEventArgs(value, typeof(string));
             ApplyValueToDisplayConversion(args);
             if (args.Bg480m2KwKf() == ChangeKind.Failed)
             {
@@ -249,55 +249,55 @@ namespace ValueConversion
             return (string)args.Value;
         }
 
-        public event sBaKQo72H72cbKr6gRH ConvertingObjectToValue
+        public event Conversion.Events.ConversionHandler ConvertingObjectToValue
         {
             add
             {
-                convertingObjectToValue = (sBaKQo72H72cbKr6gRH)Delegate.Combine(
+                convertingObjectToValue = (Conversion.Events.ConversionHandler)Delegate.Combine(
                     ((Delegate)convertingObjectToValue), (Delegate)value);
             }
             remove
             {
-                convertingObjectToValue = (sBaKQo72H72cbKr6gRH)Delegate.Remove((Delegate)convertingObjectToValue,
+                convertingObjectToValue = (Conversion.Events.ConversionHandler)Delegate.Remove((Delegate)convertingObjectToValue,
                     ((Delegate)value));
             }
         }
 
-        public event sBaKQo72H72cbKr6gRH ConvertingValueToObject
+        public event Conversion.Events.ConversionHandler ConvertingValueToObject
         {
             add
             {
-                convertingValueToObject = (sBaKQo72H72cbKr6gRH) Delegate.Combine(
+                convertingValueToObject = (Conversion.Events.ConversionHandler) Delegate.Combine(
                     ((Delegate) convertingValueToObject), (Delegate) value);
             }
             remove
             {
-                convertingValueToObject = (sBaKQo72H72cbKr6gRH) Delegate.Remove((Delegate) convertingValueToObject,
+                convertingValueToObject = (Conversion.Events.ConversionHandler) Delegate.Remove((Delegate) convertingValueToObject,
                     ((Delegate) value));
             }
         }
 
-        public event sBaKQo72H72cbKr6gRH ConvertingValueToDisplayString
+        public event Conversion.Events.ConversionHandler ConvertingValueToDisplayString
         {
             add
             {
-                convertingValueToDisplayString = (sBaKQo72H72cbKr6gRH) Delegate.Combine(
+                convertingValueToDisplayString = (Conversion.Events.ConversionHandler) Delegate.Combine(
                     ((Delegate) convertingValueToDisplayString), (Delegate) value);
             }
             remove
             {
-                convertingValueToDisplayString = (sBaKQo72H72cbKr6gRH) Delegate.Remove((Delegate) convertingValueToDisplayString,
+                convertingValueToDisplayString = (Conversion.Events.ConversionHandler) Delegate.Remove((Delegate) convertingValueToDisplayString,
                     ((Delegate) value));
             }
         }
 
-        protected virtual void ApplyValueConversion(HLaBeE749X1S0PoNhUX args)
+        protected virtual void ApplyValueConversion(ChangeEvents.ChangeEventArgs args)
         {
             // Handlers run before the built-in step and can change args.Value, mark the args as
             // Handled to skip the default, or mark them as Failed to make the conversion throw.
             if (convertingObjectToValue != null)
             {
-                ((sBaKQo72H72cbKr6gRH)convertingObjectToValue)(this, args);
+                ((Conversion.Events.ConversionHandler)convertingObjectToValue)(this, args);
             }
             if (args.Bg480m2KwKf() == ChangeKind.Failed)
             {
@@ -320,11 +320,11 @@ namespace ValueConversion
             }
         }
 
-        protected virtual void ApplyValueToObjectConversion(HLaBeE749X1S0PoNhUX args)
+        protected virtual void ApplyValueToObjectConversion(ChangeEvents.ChangeEventArgs args)
         {
             if (convertingValueToObject != null)
             {
-                ((sBaKQo72H72cbKr6gRH)convertingValueToObject)(this, args);
+                ((Conversion.Events.ConversionHandler)convertingValueToObject)(this, args);
             }
             if (args.Bg480m2KwKf() == ChangeKind.Failed)
             {
@@ -332,11 +332,11 @@ namespace ValueConversion
             }
         }
 
-        protected virtual void ApplyValueToDisplayConversion(HLaBeE749X1S0PoNhUX args)
+        protected virtual void ApplyValueToDisplayConversion(ChangeEvents.ChangeEventArgs args)
         {
             if (convertingValueToDisplayString != null)
             {
-                ((sBaKQo72H72cbKr6gRH)convertingValueToDisplayString)(this, args);
+                ((Conversion.Events.ConversionHandler)convertingValueToDisplayString)(this, args);
             }
             if (args.Bg480m2KwKf() == ChangeKind.Failed)
             {

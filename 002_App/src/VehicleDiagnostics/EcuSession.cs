@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using uVEw3rX4fuE8JaHjr6v;
 
 namespace VehicleDiagnostics
 {
@@ -172,6 +173,12 @@ namespace VehicleDiagnostics
         {
             Controlled.Customer = a.Text;
             if (changed != null) changed(this, null);
+        }
+
+        public event EventHandler ObjectChanged
+        {
+            add { changed += value; }
+            remove { changed -= value; }
         }
     }
 

@@ -23,7 +23,7 @@ namespace App.Binding2 {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public ValueBinder(Validation.IValidator provider, System.Collections.IList keysList, System.Collections.IList valuesList, System.Collections.IList displayList, System.Type targetType)
+        public ValueBinder(Conversion.Values.IValidator provider, System.Collections.IList keysList, System.Collections.IList valuesList, System.Collections.IList displayList, System.Type targetType)
         {
             Prepare();
             this.targetType = ResolveType(typeof(string).TypeHandle);
@@ -42,21 +42,21 @@ namespace App.Binding2 {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void AttachHandlers(Validation.IValidator provider)
+        public void AttachHandlers(Conversion.Values.IValidator provider)
         {
-            AddDisplayStringHandler(provider, new ConvertEvents.ConvertEventHandler(this.OnValueToDisplayString));
-            AddObjectToValueHandler(provider, new ConvertEvents.ConvertEventHandler(this.OnObjectToValue));
-            AddValueToObjectHandler(provider, new ConvertEvents.ConvertEventHandler(this.OnValueToObject));
+            AddDisplayStringHandler(provider, new Conversion.Events.ConversionHandler(this.OnValueToDisplayString));
+            AddObjectToValueHandler(provider, new Conversion.Events.ConversionHandler(this.OnObjectToValue));
+            AddValueToObjectHandler(provider, new Conversion.Events.ConversionHandler(this.OnValueToObject));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void DetachHandlers(Validation.IValidator provider)
+        public void DetachHandlers(Conversion.Values.IValidator provider)
         {
             // Removal matches delegates by target and method, so these fresh delegates detach the
             // ones added in AttachHandlers; calling Attach twice needs Detach twice.
-            RemoveDisplayStringHandler(provider, new ConvertEvents.ConvertEventHandler(this.OnValueToDisplayString));
-            RemoveObjectToValueHandler(provider, new ConvertEvents.ConvertEventHandler(this.OnObjectToValue));
-            RemoveValueToObjectHandler(provider, new ConvertEvents.ConvertEventHandler(this.OnValueToObject));
+            RemoveDisplayStringHandler(provider, new Conversion.Events.ConversionHandler(this.OnValueToDisplayString));
+            RemoveObjectToValueHandler(provider, new Conversion.Events.ConversionHandler(this.OnObjectToValue));
+            RemoveValueToObjectHandler(provider, new Conversion.Events.ConversionHandler(this.OnValueToObject));
         }
 
         public System.Collections.IList SourceList
@@ -126,7 +126,7 @@ namespace App.Binding2 {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void OnValueToDisplayString(object sender, ChangeEvents.ConvertEventArgs e)
+        private void OnValueToDisplayString(object sender, ChangeEvents.ChangeEventArgs e)
         {
             // Without a value list there is nothing to translate to, so the event is left for
             // other handlers.
@@ -159,7 +159,7 @@ namespace App.Binding2 {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void OnObjectToValue(object sender, ChangeEvents.ConvertEventArgs e)
+        private void OnObjectToValue(object sender, ChangeEvents.ChangeEventArgs e)
         {
             // Values of any other type than TargetType, and null values, pass through untouched
             // and keep whatever status the component gave them.
@@ -192,7 +192,7 @@ namespace App.Binding2 {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void OnValueToObject(object sender, ChangeEvents.ConvertEventArgs e)
+        private void OnValueToObject(object sender, ChangeEvents.ChangeEventArgs e)
         {
             // Here the requested result type, not the type of the value, must equal TargetType
             // before a key is turned into its display text.
@@ -234,43 +234,43 @@ namespace App.Binding2 {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void AddDisplayStringHandler(object validator, object handler)
         {
-            ((Validation.IValidator)(validator)).ConvertingValueToDisplayString += ((ConvertEvents.ConvertEventHandler)(handler));
+            ((Conversion.Values.IValidator)(validator)).ConvertingValueToDisplayString += ((Conversion.Events.ConversionHandler)(handler));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void AddObjectToValueHandler(object validator, object handler)
         {
-            ((Validation.IValidator)(validator)).ConvertingObjectToValue += ((ConvertEvents.ConvertEventHandler)(handler));
+            ((Conversion.Values.IValidator)(validator)).ConvertingObjectToValue += ((Conversion.Events.ConversionHandler)(handler));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void AddValueToObjectHandler(object validator, object handler)
         {
-            ((Validation.IValidator)(validator)).ConvertingValueToObject += ((ConvertEvents.ConvertEventHandler)(handler));
+            ((Conversion.Values.IValidator)(validator)).ConvertingValueToObject += ((Conversion.Events.ConversionHandler)(handler));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void RemoveDisplayStringHandler(object validator, object handler)
         {
-            ((Validation.IValidator)(validator)).ConvertingValueToDisplayString -= ((ConvertEvents.ConvertEventHandler)(handler));
+            ((Conversion.Values.IValidator)(validator)).ConvertingValueToDisplayString -= ((Conversion.Events.ConversionHandler)(handler));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void RemoveObjectToValueHandler(object validator, object handler)
         {
-            ((Validation.IValidator)(validator)).ConvertingObjectToValue -= ((ConvertEvents.ConvertEventHandler)(handler));
+            ((Conversion.Values.IValidator)(validator)).ConvertingObjectToValue -= ((Conversion.Events.ConversionHandler)(handler));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void RemoveValueToObjectHandler(object validator, object handler)
         {
-            ((Validation.IValidator)(validator)).ConvertingValueToObject -= ((ConvertEvents.ConvertEventHandler)(handler));
+            ((Conversion.Values.IValidator)(validator)).ConvertingValueToObject -= ((Conversion.Events.ConversionHandler)(handler));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetEntryValue(object e)
         {
-            return ((ChangeEvents.ConvertEventArgs)(e)).Value;
+            return ((ChangeEvents.ChangeEventArgs)(e)).Value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -288,19 +288,19 @@ namespace App.Binding2 {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetEntryValue(object e, object value)
         {
-            ((ChangeEvents.ConvertEventArgs)(e)).Value = value;
+            ((ChangeEvents.ChangeEventArgs)(e)).Value = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetEntryStatus(object e, ChangeTracking.ChangeKind kind)
         {
-            ((ChangeEvents.ConvertEventArgs)(e)).SetStatus(kind);
+            ((ChangeEvents.ChangeEventArgs)(e)).SetStatus(kind);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Type GetEntryType(object e)
         {
-            return ((ChangeEvents.ConvertEventArgs)(e)).GetDesiredType();
+            return ((ChangeEvents.ChangeEventArgs)(e)).GetDesiredType();
         }
         internal static void RegisterInstance(object a) { }
     }

@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using Design.Converters;
-using rwLjsC7Fytyb8kDE0wg;
+using Conversion.Values;
 
 namespace App.Binding3
 {

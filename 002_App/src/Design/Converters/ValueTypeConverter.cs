@@ -10,7 +10,8 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using App.DesignTime;
 using ChangeEvents;
-using ChangeTypes;
+using ChangeEvents;
+using ChangeTracking;
 using ValueConversion;
 
 namespace Design.Converters
@@ -47,7 +48,7 @@ namespace Design.Converters
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		protected override void ApplyValueConversion(ValueConvertEventArgs args)
+		protected override void ApplyValueConversion(ChangeEventArgs args)
 		{
 			base.ApplyValueConversion(args);
 			if (args.GetKind() == ChangeKind.Failed)
@@ -84,7 +85,7 @@ namespace Design.Converters
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		protected override void ApplyValueToObjectConversion(ValueConvertEventArgs args)
+		protected override void ApplyValueToObjectConversion(ChangeEventArgs args)
 		{
 			base.ApplyValueToObjectConversion(args);
 			if (args.GetKind() == ChangeKind.Failed)

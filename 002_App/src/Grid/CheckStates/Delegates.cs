@@ -33,7 +33,7 @@ namespace Events.Tokens
 
 namespace Conversion.Events
 {
-    public delegate void ConversionHandler(object sender, global::ChangeEvents.ConversionEventArgs e);
+    public delegate void ConversionHandler(object sender, global::ChangeEvents.ChangeEventArgs e);
 }
 
 namespace Collections.Selectors
