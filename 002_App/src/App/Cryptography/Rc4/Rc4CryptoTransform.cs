@@ -2,9 +2,9 @@ using System; using System.Collections.Generic; using System.Linq; using System.
 
 namespace App.Cryptography.Rc4
 {
-    public class Rc4CryptoTransform : dik9vumZkaQqdc1hxOw.SymmetricBase, ICryptoTransform
+    public class Rc4CryptoTransform : SymmetricAlgorithm, ICryptoTransform
     {
-        private object keyBytes = null; private object state = null; private byte index1 = 0; private byte index2 = 0; private bool isDisposed = false;
+        private object keyBytes = null; private object state = new byte[256]; private byte index1 = 0; private byte index2 = 0; private bool isDisposed = false;
 
         public override byte[] Key
         {

@@ -1,0 +1,20 @@
+using System.Security.Cryptography;
+
+namespace jYiF6HmhYtMXlmdavAG
+{
+	/// <summary>
+	/// Cryptographically strong random bytes, as key generation asks for them.
+	/// </summary>
+	internal static class RandomNumberSource
+	{
+		internal static byte[] sb7U4SKjRjU(int count)
+		{
+			byte[] bytes = new byte[count];
+			using (RandomNumberGenerator generator = RandomNumberGenerator.Create())
+			{
+				generator.GetBytes(bytes);
+			}
+			return bytes;
+		}
+	}
+}
