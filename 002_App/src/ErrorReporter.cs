@@ -11,4 +11,11 @@ internal static class ErrorReporter
 		Application.Exit();
 		Environment.Exit(1);
 	}
+
+	/// <summary>
+	/// Reached after the renderer's "no device" prompt; the construction goes on afterwards, so it does nothing.
+	/// </summary>
+	internal static void Start()
+	{
+	}
 }

@@ -11,6 +11,11 @@ namespace DirectXText
         public object Tag = null;
         private SlimDX.Direct3D9.Font font;
 
+        public TextRenderer(System.Windows.Forms.Control control)
+            : base(control)
+        {
+        }
+
         public SlimDX.Direct3D9.Font Font
         {
             get { return font; }

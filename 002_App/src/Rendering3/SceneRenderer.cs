@@ -24,6 +24,15 @@ namespace Rendering3 {
 
         #endregion
 
+        /// <summary>
+        /// The camera is made here: only this class can set it, and every frame reads it.
+        /// </summary>
+        public SceneRenderer(Control control)
+            : base(control) {
+
+            SetModel(new ViewCamera(GetDevice()));
+        }
+
         #region 属性
 
         [MethodImpl(MethodImplOptions.NoInlining), SpecialName]

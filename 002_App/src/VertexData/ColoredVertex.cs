@@ -15,5 +15,7 @@ namespace VertexData
             // 32-bit diffuse colour.
             get { return VertexFormat.Position | VertexFormat.Diffuse; }
         }
+
+        public static VertexFormat GetFormat() => Format;
     }
 }

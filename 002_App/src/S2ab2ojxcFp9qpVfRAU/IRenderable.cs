@@ -1,0 +1,10 @@
+namespace S2ab2ojxcFp9qpVfRAU
+{
+    /// <summary>
+    /// A job in Core2.RenderHost's render queue: drawn once by RenderFrame, which then disposes it.
+    /// </summary>
+    public interface IRenderable
+    {
+        void Render();
+    }
+}
