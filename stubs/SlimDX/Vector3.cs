@@ -76,8 +76,6 @@ namespace SlimDX
 
         public static Vector3 operator -(Vector3 left, Vector3 right) => new Vector3(left.X - right.X, left.Y - right.Y, left.Z - right.Z);
 
-        public static Vector3 operator -(Vector3 value) => new Vector3(-value.X, -value.Y, -value.Z);
-
         public static Vector3 operator *(Vector3 value, float scale) => new Vector3(value.X * scale, value.Y * scale, value.Z * scale);
 
         public static Vector3 operator *(float scale, Vector3 value) => value * scale;
