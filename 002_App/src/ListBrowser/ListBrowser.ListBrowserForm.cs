@@ -23,6 +23,11 @@ namespace ListBrowser
         private ColumnHeader numberColumn;
         private ColumnHeader descriptionColumn;
 
+        public ListBrowserForm()
+            : base("ListBrowserForm")
+        {
+            InitializeComponent();
+        }
 
         public void SetHistory(ChangeHistory history)
         {
@@ -50,7 +55,7 @@ namespace ListBrowser
                 ListViewItem item = new ListViewItem(i.ToString());
                 // The row keeps the change's identifier in Tag, since the number shown is only a
                 // position.
-                item.Tag = entry.GetId();
+                item.Tag = entry.GetId;
                 item.SubItems.Add((string)entry.Description);
                 this.listView.Items.Add(item);
             }

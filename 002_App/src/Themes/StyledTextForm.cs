@@ -7,5 +7,9 @@ namespace Themes
 	/// </summary>
 	public class StyledTextForm : DockableForm
 	{
+		public StyledTextForm()
+			: base("StyledTextForm")
+		{
+		}
 	}
 }

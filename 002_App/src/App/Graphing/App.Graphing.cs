@@ -23,6 +23,12 @@ namespace App.Graphing
 
 		private MatrixEditor panel1;
 
+		public GraphForm()
+			: base("GraphForm")
+		{
+			InitializeComponent();
+		}
+
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void GraphForm_Load(object sender, EventArgs e)
 		{
