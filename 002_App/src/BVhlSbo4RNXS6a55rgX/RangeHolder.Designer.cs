@@ -1,5 +1,5 @@
 namespace BVhlSbo4RNXS6a55rgX {
-    public partial class RangeHolder : cyoP0uofSIGDLZmLqmV.GridRangeBase {
+    public partial class RangeHolder : global::Services.Scripting.GridRangeBase {
         private RangeModel.TextRange range;
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public RangeHolder(RangeModel.TextRange range) {

@@ -26,7 +26,7 @@ namespace Binding
                 return;
             // The current page must be a PropertyAccessor; its value for the sender cell is
             // written into the bound property.
-            object value = ((nuff4R29wgH2b33urqs.PropertyAccessor)((PageCaching.PageCache)((Metrics.GridCell)sender.Element).Model).CurrentPage).GetValue(sender);
+            object value = ((global::Reflection.Accessors.PropertyAccessor)((PageCaching.PageCache)((global::Controls.Views.GridCell)sender.Element).Model).CurrentPage).GetValue(sender);
             ((PropertyInfo)member).SetValue(member2, value, null);
         }
 

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace Bindings2
 {
-	public partial class ModelViewBinding : Metrics.GridCell
+	public partial class ModelViewBinding : global::Controls.Views.GridCell
 	{
 		/// <summary>
 		/// The backing fields are typed object and cast in each accessor, so a wrong type shows up
@@ -78,7 +78,7 @@ namespace Bindings2
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Subscribe(Models5.ComponentBase component)
+		public void Subscribe(global::Controls.Events.ComponentBase component)
 		{
 			// The list is created on the first Subscribe.
 			if (subscriptions == null) {
@@ -88,7 +88,7 @@ namespace Bindings2
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Unsubscribe(Models5.ComponentBase component)
+		public void Unsubscribe(global::Controls.Events.ComponentBase component)
 		{
 			// With no subscriptions yet there is nothing to remove, so the call does nothing.
 			if (subscriptions == null) {
@@ -98,17 +98,17 @@ namespace Bindings2
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public Models5.ComponentBase FindBinding(System.Type type)
+		public global::Controls.Events.ComponentBase FindBinding(System.Type type)
 		{
 			// With no subscriptions yet, every lookup returns null.
 			if (subscriptions == null) {
 				return null;
 			}
-			return (Models5.ComponentBase)FindBindingHelper(subscriptions, type);
+			return (global::Controls.Events.ComponentBase)FindBindingHelper(subscriptions, type);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public T FindBinding<T>() where T : class, Models5.ComponentBase
+		public T FindBinding<T>() where T : class, global::Controls.Events.ComponentBase
 		{
 			// Returns null both when nothing matches and when the match is not a T.
 			return (object)FindBinding(typeof(T)) as T;
@@ -129,11 +129,11 @@ namespace Bindings2
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public Metrics.GridCell CreateCopy()
+		public global::Controls.Views.GridCell CreateCopy()
 		{
 			// MemberwiseClone shares the model, view, subscription list and controller references;
 			// subscribing on the copy changes the original's list too, once that list exists.
-			return (Metrics.GridCell)ShallowCopy(this);
+			return (global::Controls.Views.GridCell)ShallowCopy(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -151,19 +151,19 @@ namespace Bindings2
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object ExecuteQuery(object cache, object page)
 		{
-			return ((PageCaching.PageCache)cache).AddPage((Y3kC1pVoNv4fhQmBGYn.IEventArgs)page);
+			return ((PageCaching.PageCache)cache).AddPage((global::IEventArgs)page);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SubscribeHelper(object list, object component)
 		{
-			((Interaction.InteractiveItemList)list).AddItem((Models5.ComponentBase)component);
+			((Interaction.InteractiveItemList)list).AddItem((global::Controls.Events.ComponentBase)component);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void UnsubscribeHelper(object list, object component)
 		{
-			((Interaction.InteractiveItemList)list).RemoveItem((Models5.ComponentBase)component);
+			((Interaction.InteractiveItemList)list).RemoveItem((global::Controls.Events.ComponentBase)component);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -3,12 +3,11 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
-using jiR1ilVfxuEk6Fl8FoP;
 using GraphicsScopes;
-using DCiPfSFyHKEwJaa8nJl;
-using lBtisUQXAFmpOQBD36S;
+using GraphicsScopes;
+using BackgroundLayout2;
+using Measuring;
 using StyledControls;
-using GyfQWN4MXM7yPAHEg52;
 
 namespace ButtonRendering {
 	[Serializable()]

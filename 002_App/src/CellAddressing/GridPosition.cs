@@ -1,4 +1,5 @@
 using System;
+using Localization3;
 
 namespace CellAddressing
 {

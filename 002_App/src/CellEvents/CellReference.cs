@@ -9,7 +9,7 @@ using Exceptions;
 using GridControls;
 using Interaction;
 using Localization3;
-using Metrics;
+using Controls.Views;
 using PageCaching;
 using RangeModel;
 using ValueConversion;
@@ -77,8 +77,8 @@ namespace CellEvents
             // comes out smaller than the measured size; a width of 100 over a span of 3 gives 34
             // per column, and 34 times 3 is 102. A span of zero would make the float division
             // infinite and the checked cast would then throw.
-            result.Width = checked((int)Ceil((float)result.Width / (float)range.ColumnSpan()));
-            result.Height = checked((int)Ceil((float)result.Height / (float)range.LineSpan()));
+            result.Width = checked((int)Ceil((float)result.Width / (float)range.ColumnSpan));
+            result.Height = checked((int)Ceil((float)result.Height / (float)range.LineSpan));
             return result;
         }
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
-using Metrics;
+using Controls.Views;
 using CellAddressing;
 using CellEvents;
 using RangeModel;

@@ -94,7 +94,7 @@ namespace ColumnVisibility
 
 			for(int y = firstRow; y <= lastRow; y++)
 			{
-				Metrics.GridCell cell = (Metrics.GridCell)Grid.GetCell(y, column);
+				global::Controls.Views.GridCell cell = (global::Controls.Views.GridCell)Grid.GetCell(y, column);
 
 				// Empty cells do not affect the width.
 				if (cell == null)

@@ -7,7 +7,7 @@ using Grid.Selection;
 using lUy9Ps2iuMfLou3ZGQp;
 using OwnerGridView = sCoA2G2IeCrBBQd2pyp.GridView;
 using ItemView = YU3BXcQjkKykw1l8s6x.GridView;
-using GridCell = Metrics.GridCell;
+using GridCell = global::Controls.Views.GridCell;
 
 namespace DataGridBinding
 {

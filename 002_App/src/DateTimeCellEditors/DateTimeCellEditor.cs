@@ -5,7 +5,7 @@ using CellEvents;
 using Exceptions;
 using GridEditing;
 using Localization3;
-using Metrics;
+using Controls.Views;
 using Views2;
 
 namespace DateTimeCellEditors

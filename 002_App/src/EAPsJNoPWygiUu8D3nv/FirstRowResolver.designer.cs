@@ -1,5 +1,5 @@
 namespace EAPsJNoPWygiUu8D3nv {
-    public partial class FirstRowResolver : cyoP0uofSIGDLZmLqmV.GridRangeBase {
+    public partial class FirstRowResolver : global::Services.Scripting.GridRangeBase {
         public FirstRowResolver() {
             InitializeBase();
             InitializeInstance(this);

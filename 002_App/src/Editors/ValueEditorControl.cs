@@ -13,7 +13,7 @@ namespace Editors
     using Formatting;
     using GridControls;
     using Localization3;
-    using Metrics;
+    using Controls.Views;
     using PageCaching;
     using PropertyAccess;
     using Validation;

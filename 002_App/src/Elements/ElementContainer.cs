@@ -3,7 +3,7 @@ namespace Elements
     using System.Collections.Generic;
     
     
-    public partial class ElementContainer : lDaswhVQ6TosrbykPWK.LabelElement
+    public partial class ElementContainer : global::Styles2.LabelElement
     {
         
         public static readonly object Instance4 = new ElementContainer();
@@ -20,15 +20,15 @@ namespace Elements
         /// The attached Host is listed before the base elements so it comes first. A null Host is
         /// skipped rather than yielded.
         /// </summary>
-        protected override IEnumerable<iQD2exVGH1n1r9otTMh.CellValue> GetElements()
+        protected override IEnumerable<global::Drawing.Anchoring.CellValue> GetElements()
         {
             if ((this.Host != null))
             {
                 // Host is typed as IStyleHolder, so this cast to CellValue fails at run time if
                 // the assigned object is not also a CellValue.
-                yield return ((iQD2exVGH1n1r9otTMh.CellValue)(this.Host));
+                yield return ((global::Drawing.Anchoring.CellValue)(this.Host));
             }
-            foreach (iQD2exVGH1n1r9otTMh.CellValue element in base.GetElements())
+            foreach (global::Drawing.Anchoring.CellValue element in base.GetElements())
             {
                 yield return element;
             }
@@ -56,10 +56,10 @@ namespace Elements
             if ((range.ContainsPosition(((GridControls.GridBase2)(reference.Grid)).Vj4QUv67KSp) 
                         == false))
             {
-                this.Host.Style = GyfQWN4MXM7yPAHEg52.ButtonState2.Outside;
+                this.Host.Style = global::ButtonState2.Outside;
                 return;
             }
-            this.Host.Style = GyfQWN4MXM7yPAHEg52.ButtonState2.Inside;
+            this.Host.Style = global::ButtonState2.Inside;
         }
         
         /// <summary>

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace GridBase
 {
-	public abstract partial class InteractiveControlBase : Models5.ComponentBase
+	public abstract partial class InteractiveControlBase : global::Controls.Events.ComponentBase
 	{
 		/// <summary>
 		/// Every hook here is an empty virtual, so a derived control overrides only the events it

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using CellEvents;
 using GridBase;
 using GridControls;
-using zsZehs253EpXNZfKTst;
+using CellHosting;
 
 namespace GridCellClick
 {

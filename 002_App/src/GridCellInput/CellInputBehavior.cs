@@ -10,7 +10,7 @@ using ColumnVisibility;
 using Editors;
 using GridBase;
 using GridControls;
-using zsZehs253EpXNZfKTst;
+using CellHosting;
 
 namespace GridCellInput
 {
@@ -237,7 +237,7 @@ namespace GridCellInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetCellValueSource(object cell)
 		{
-			return ((Metrics.GridCell)cell).GetEditor();
+			return ((global::Controls.Views.GridCell)cell).GetEditor();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -126,9 +126,9 @@ namespace GridColumns
 		#region · Events ·
 
 		public event dwRHAPeHGBY9mfH8UMG.LayoutEventHandler LayoutChanged;
-		public event vHNU9QeVSGjS7c07r6D.ColumnsEventHandler ColumnsRemoved;
-		public event vHNU9QeVSGjS7c07r6D.ColumnsEventHandler ColumnsAdded;
-		public event vHNU9QeVSGjS7c07r6D.ColumnsEventHandler ColumnsRemoving;
+		public event global::ColumnsEventHandler ColumnsRemoved;
+		public event global::ColumnsEventHandler ColumnsAdded;
+		public event global::ColumnsEventHandler ColumnsRemoving;
 
 		#endregion
 

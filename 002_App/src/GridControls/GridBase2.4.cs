@@ -174,12 +174,12 @@ namespace GridControls
             // extent. Example: target (2,3)-(2,3) with source (0,0)-(1,2) gives (2,3)-(3,5).
             // checked makes an int overflow throw instead of wrapping to a negative row or column.
             RangeModel.TextRange merged = new RangeModel.TextRange(
-                new CellAddressing.GridPosition(target.Start().GetRow(), target.Start().Column),
+                new CellAddressing.GridPosition(target.Start.GetRow(), target.Start.Column),
                 new CellAddressing.GridPosition(
-                    checked(target.End().GetRow() + (source.End().GetRow() - source.Start().GetRow())),
-                    checked(target.End().Column + (source.End().Column - source.Start().Column))));
+                    checked(target.End.GetRow() + (source.End.GetRow() - source.Start.GetRow())),
+                    checked(target.End.Column + (source.End.Column - source.Start.Column))));
 
-            RegisterCell(view, this, target.Start());
+            RegisterCell(view, this, target.Start);
             // The paste is registered first, then the grid's selection is set to the pasted block.
             SetSelectionFlag(GridModel, true);
             SetSelectionRange(GridModel, merged, true);

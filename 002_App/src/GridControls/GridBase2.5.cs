@@ -20,7 +20,7 @@ namespace GridControls
             {
                 return;
             }
-            Metrics.GridCell cell = FindCell(position);
+            global::Controls.Views.GridCell cell = FindCell(position);
             if (cell == null)
             {
                 return;
@@ -56,7 +56,7 @@ namespace GridControls
             activeCell = InvokeGetCurrentCell(uHvQRzZI3uG);
             if (!activeCell.IsEmpty())
             {
-                Metrics.GridCell cell = FindCell(activeCell);
+                global::Controls.Views.GridCell cell = FindCell(activeCell);
                 if (cell != null)
                 {
                     ForwardCellKeyDown(GetSelectionModel(), new CellEvents.CellReference(this, activeCell, cell), e);
@@ -79,7 +79,7 @@ namespace GridControls
             {
                 return;
             }
-            Metrics.GridCell cell = FindCell(activeCell);
+            global::Controls.Views.GridCell cell = FindCell(activeCell);
             if (cell == null)
             {
                 return;
@@ -102,7 +102,7 @@ namespace GridControls
             {
                 return;
             }
-            Metrics.GridCell cell = FindCell(activeCell);
+            global::Controls.Views.GridCell cell = FindCell(activeCell);
             if (cell == null)
             {
                 return;
@@ -216,7 +216,7 @@ namespace GridControls
                         continue;
                     }
                     var control = (Control)GetCurrentValue(item);
-                    Metrics.GridCell cell = FindCell(GetCurrentCell(item));
+                    global::Controls.Views.GridCell cell = FindCell(GetCurrentCell(item));
                     Rectangle bounds = GetCellBounds(GetCurrentCell(item));
                     // Only a hosted control whose cell exists and has pending changes is shrunk to
                     // the cell's content area inside its border. Every other control takes the
@@ -303,7 +303,7 @@ namespace GridControls
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void SortColumn(cyoP0uofSIGDLZmLqmV.GridRangeBase range, int column, bool ascending, System.Collections.IComparer comparer)
+        public void SortColumn(global::Services.Scripting.GridRangeBase range, int column, bool ascending, System.Collections.IComparer comparer)
         {
             RangeModel.TextRange textRange = ResolveColumnItem(range, this);
             SortRangeRows(textRange, column, ascending, comparer);

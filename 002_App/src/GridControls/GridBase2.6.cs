@@ -14,7 +14,7 @@ namespace GridControls
     using CellLayout;
     using Localization3;
     using CellAddressing;
-    using Metrics;
+    using Controls.Views;
     using DrawingModel;
     using RangeEvents;
     using PaintEvents;

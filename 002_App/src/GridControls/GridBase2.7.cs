@@ -104,8 +104,8 @@ namespace GridControls
 			}
 			int firstRow = rows[ ComputeFirstVisibleColumn() ];
 			int lastRow = rows[ checked( GetListCount( rows ) - 1 ) ];
-			if( !IsWithinLineRange( range.Start().GetRow() ) ){
-				topRow = range.Start().GetRow();
+			if( !IsWithinLineRange( range.Start.GetRow() ) ){
+				topRow = range.Start.GetRow();
 				int pageEnd = FindWordStart( topRow );
 				bottomRow = FindColumnBetween( topRow, pageEnd );
 			} else {

@@ -9,7 +9,7 @@ using System.Threading;
 
 namespace GridControls
 {
-	public abstract partial class GridBase2 : Ml1dnL2O30a9gFwEBd1.ScrollHostControl
+	public abstract partial class GridBase2 : global::DrawingModel.ScrollHostControl
 	{
 		private sealed partial class CellEnumerator : IEnumerable, IEnumerable<RangeModel.TextRange>, IEnumerator<RangeModel.TextRange>, IDisposable, IEnumerator
 		{

@@ -350,7 +350,7 @@ namespace GridControls {
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void ForwardToEventHandler(object a, object b) {
-            ((Interaction.InteractiveItemList)a).AddItem((Models5.ComponentBase)b);
+            ((Interaction.InteractiveItemList)a).AddItem((global::Controls.Events.ComponentBase)b);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void InvokeDispose(object a, bool b) {

@@ -10,9 +10,9 @@ using DrawingModel;
 using Editing;
 using EditingOptions;
 using Localization3;
-using Metrics;
+using Controls.Views;
 using RangeModel;
-using RangeSets;
+using Ranges;
 
 namespace GridControls
 {
@@ -141,14 +141,14 @@ namespace GridControls
         InvokeColumnsRelease(this.Columns);
         try
         {
-          for (int column = range.End().Column; column >= range.Start().Column; column--)
+          for (int column = range.End.Column; column >= range.Start.Column; column--)
           {
             // Each column is sized only against the rows inside the range, not the whole grid.
-            InvokeColumnsSetRange(this.Columns, column, false, range.Start().GetRow(), range.End().GetRow());
+            InvokeColumnsSetRange(this.Columns, column, false, range.Start.GetRow(), range.End.GetRow());
           }
-          for (int row = range.End().GetRow(); row >= range.Start().GetRow(); row--)
+          for (int row = range.End.GetRow(); row >= range.Start.GetRow(); row--)
           {
-            InvokeRowsSetRange(this.Rows, row, false, range.Start().Column, range.End().Column);
+            InvokeRowsSetRange(this.Rows, row, false, range.Start.Column, range.End.Column);
           }
         }
         finally
@@ -281,12 +281,12 @@ namespace GridControls
         return Size.Empty;
       }
       int width = 0;
-      for (int column = range.Start().Column; column <= range.End().Column; column++)
+      for (int column = range.Start.Column; column <= range.End.Column; column++)
       {
         width += GetColumnWidth(this.Columns, column);
       }
       int height = 0;
-      for (int row = range.Start().GetRow(); row <= range.End().GetRow(); row++)
+      for (int row = range.Start.GetRow(); row <= range.End.GetRow(); row++)
       {
         height += GetRowHeight(this.Rows, row);
       }
@@ -301,16 +301,16 @@ namespace GridControls
       }
       // A negative start column or row throws, because it has no offset on screen. The range's end
       // is not checked here.
-      if (range.Start().Column < 0)
+      if (range.Start.Column < 0)
       {
-        throw new ArgumentOutOfRangeException((string)FormatText(StringTable.GetFormatName(213458), range.Start().Column));
+        throw new ArgumentOutOfRangeException((string)FormatText(StringTable.GetFormatName(213458), range.Start.Column));
       }
-      int left = GetColumnStart(this.Columns, range.Start().Column);
-      if (range.Start().GetRow() < 0)
+      int left = GetColumnStart(this.Columns, range.Start.Column);
+      if (range.Start.GetRow() < 0)
       {
-        throw new ArgumentOutOfRangeException((string)FormatText(StringTable.GetFormatName(213546), range.Start().GetRow()));
+        throw new ArgumentOutOfRangeException((string)FormatText(StringTable.GetFormatName(213546), range.Start.GetRow()));
       }
-      int top = GetRowOffset(this.Rows, range.Start().GetRow());
+      int top = GetRowOffset(this.Rows, range.Start.GetRow());
       Size gridSize = this.GetRangeSize(range);
       // Returns Empty, not a zero-size rectangle at the offset, when every column or row in the
       // range has zero size.

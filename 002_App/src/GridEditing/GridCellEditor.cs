@@ -14,8 +14,8 @@ using Exceptions;
 using Exceptions.Serializable;
 using GridControls;
 using Localization3;
-using Metrics;
-using nuff4R29wgH2b33urqs;
+using Controls.Views;
+using Reflection.Accessors;
 using PageCaching;
 using Views2;
 

@@ -19,7 +19,7 @@ using ExportSettings;
 using GraphicsStrokes;
 using GridControls;
 using Localization3;
-using Metrics;
+using Controls.Views;
 using PageCaching;
 using Presentation.Views;
 using RangeModel;
@@ -293,17 +293,17 @@ namespace GridExport
 			TextRange range = GetCellRange(reference.Grid, reference.Position);
 			// Only the top-left position of a merged range emits the cell. The other positions it
 			// covers return here so the merged content appears once.
-			if (AreDifferent(range.Start(), reference.Position))
+			if (AreDifferent(range.Start, reference.Position))
 			{
 				return;
 			}
 			StartElement(writer, StringTable.GetFormatName(220906));
 			// Both spans are written together whenever either exceeds one. For example, a range
 			// two columns wide and one line high writes 2 and 1.
-			if (range.ColumnSpan() > 1 || range.LineSpan() > 1)
+			if (range.ColumnSpan > 1 || range.LineSpan > 1)
 			{
-				WriteAttribute(writer, StringTable.GetFormatName(220914), range.ColumnSpan().ToString());
-				WriteAttribute(writer, StringTable.GetFormatName(220932), range.LineSpan().ToString());
+				WriteAttribute(writer, StringTable.GetFormatName(220914), range.ColumnSpan.ToString());
+				WriteAttribute(writer, StringTable.GetFormatName(220932), range.LineSpan.ToString());
 			}
 			if (GetView(reference.Element) is LabelElement)
 			{

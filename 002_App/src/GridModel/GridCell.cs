@@ -13,7 +13,7 @@ using TextProviders;
 
 namespace GridModel {
 	public partial class GridCell:
-		ModelViewBinding, GridItem, Metrics.GridCell {
+		ModelViewBinding, GridItem, global::Controls.Views.GridCell {
 		
 		/// <summary>
 		/// Fields are typed object and cast back in the Grid, Column and Row properties, so a value
@@ -92,7 +92,7 @@ namespace GridModel {
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected CellReference CreateReference() {
-			return new CellReference(((GridBase2)(this.Grid)), this.Range.Start(), ((Metrics.GridCell)(this)));
+			return new CellReference(((GridBase2)(this.Grid)), this.Range.Start, ((global::Controls.Views.GridCell)(this)));
 		}
 		
 		public virtual string DisplayText {

@@ -21,7 +21,7 @@ namespace GridPainting
 		public override void Draw(Events.GridSelection.GridSelectionEventArgs a)
 		{
 			// A selection with no ranges paints nothing, not even the active cell fill.
-			BL1Yig4x51r8JyW2AKf.RangeSet ranges = (BL1Yig4x51r8JyW2AKf.RangeSet)GetCellBuffer(cellHost);
+			global::Ranges.RangeSet ranges = (global::Ranges.RangeSet)GetCellBuffer(cellHost);
 			if (IsEmptyBuffer(ranges))
 			{
 				return;
@@ -33,7 +33,7 @@ namespace GridPainting
 			// The active cell as a one-cell range, clipped to the visible area; its rectangle is
 			// filled last in the foreground color.
 			RangeModel.TextRange currentRange = visibleRange.IntersectWith(new RangeModel.TextRange(GetCellIndex(cellHost), GetCellIndex(cellHost)));
-			global::System.Drawing.Rectangle cellRectangle = GetCellRectangle(GetPaintGrid(a), currentRange.Start());
+			global::System.Drawing.Rectangle cellRectangle = GetCellRectangle(GetPaintGrid(a), currentRange.Start);
 			global::System.Collections.Generic.IEnumerator<RangeModel.TextRange> enumerator = ranges.GetEnumerator();
 			try
 			{
@@ -89,25 +89,25 @@ namespace GridPainting
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static bool IntersectsCell(object a, RangeModel.TextRange b)
 		{
-			return ((zsZehs253EpXNZfKTst.CellHost)a).IntersectsWith(b);
+			return ((global::CellHosting.CellHost)a).IntersectsWith(b);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetCellBuffer(object a)
 		{
-			return ((zsZehs253EpXNZfKTst.CellHost)a).kVEgOOxKNIo();
+			return ((global::CellHosting.CellHost)a).kVEgOOxKNIo();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static bool IsEmptyBuffer(object a)
 		{
-			return ((BL1Yig4x51r8JyW2AKf.RangeSet)a).IsEmpty();
+			return ((global::Ranges.RangeSet)a).IsEmpty();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetGrid(object a)
 		{
-			return ((zsZehs253EpXNZfKTst.CellHost)a).Grid;
+			return ((global::CellHosting.CellHost)a).Grid;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -131,7 +131,7 @@ namespace GridPainting
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static global::System.Drawing.Color GetBackColor(object a)
 		{
-			return ((zsZehs253EpXNZfKTst.CellHost)a).BackColor;
+			return ((global::CellHosting.CellHost)a).BackColor;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -149,7 +149,7 @@ namespace GridPainting
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static CellAddressing.GridPosition GetCellIndex(object a)
 		{
-			return ((zsZehs253EpXNZfKTst.CellHost)a).Cjs8XJtfXTv();
+			return ((global::CellHosting.CellHost)a).Cjs8XJtfXTv();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -191,13 +191,13 @@ namespace GridPainting
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static int GetCount(object a)
 		{
-			return ((BL1Yig4x51r8JyW2AKf.RangeSet)a).Count;
+			return ((global::Ranges.RangeSet)a).Count;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static App.Borders.CellBorder GetRowState(object a)
 		{
-			return ((zsZehs253EpXNZfKTst.CellHost)a).dy58Xj4xPmb();
+			return ((global::CellHosting.CellHost)a).dy58Xj4xPmb();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -221,7 +221,7 @@ namespace GridPainting
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static global::System.Drawing.Color GetForeColor(object a)
 		{
-			return ((zsZehs253EpXNZfKTst.CellHost)a).Rdw8X0linj1();
+			return ((global::CellHosting.CellHost)a).Rdw8X0linj1();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -125,19 +125,19 @@ namespace GridRows
       PerformDeferredLayout();
     }
 
-    public event vHNU9QeVSGjS7c07r6D.ColumnsEventHandler RowsAdded
+    public event global::ColumnsEventHandler RowsAdded
     {
       // Accessors lock the instance so concurrent add and remove do not lose a handler.
       [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
       add
       {
-        rowsAdded = (vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)
+        rowsAdded = (global::ColumnsEventHandler)
         Delegate.Combine((Delegate)rowsAdded, value);
       }
       [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
       remove
       {
-        rowsAdded = (vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)
+        rowsAdded = (global::ColumnsEventHandler)
         Delegate.Remove((Delegate)rowsAdded, value);
       }
     }
@@ -148,24 +148,24 @@ namespace GridRows
       // Handlers run before the layout refresh, so they see the old layout.
       if (rowsAdded != null)
       {
-        ((vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)rowsAdded)(this, cols);
+        ((global::ColumnsEventHandler)rowsAdded)(this, cols);
       }
 
       RefreshLayout();
     }
 
-    public event vHNU9QeVSGjS7c07r6D.ColumnsEventHandler RowsRemoved
+    public event global::ColumnsEventHandler RowsRemoved
     {
       [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
       add
       {
-        rowsRemoved = (vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)
+        rowsRemoved = (global::ColumnsEventHandler)
         Delegate.Combine((Delegate)rowsRemoved, value);
       }
       [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
       remove
       {
-        rowsRemoved = (vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)
+        rowsRemoved = (global::ColumnsEventHandler)
         Delegate.Remove((Delegate)rowsRemoved, value);
       }
     }
@@ -175,24 +175,24 @@ namespace GridRows
     {
       if (rowsRemoved != null)
       {
-        ((vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)rowsRemoved)(this, cols);
+        ((global::ColumnsEventHandler)rowsRemoved)(this, cols);
       }
 
       RefreshLayout();
     }
 
-    public event vHNU9QeVSGjS7c07r6D.ColumnsEventHandler RowsRemoving
+    public event global::ColumnsEventHandler RowsRemoving
     {
       [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
       add
       {
-        rowsRemoving = (vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)
+        rowsRemoving = (global::ColumnsEventHandler)
         Delegate.Combine((Delegate)rowsRemoving, value);
       }
       [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
       remove
       {
-        rowsRemoving = (vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)
+        rowsRemoving = (global::ColumnsEventHandler)
         Delegate.Remove((Delegate)rowsRemoving, value);
       }
     }
@@ -207,7 +207,7 @@ namespace GridRows
         return;
       }
 
-      ((vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)rowsRemoving)(this, cols);
+      ((global::ColumnsEventHandler)rowsRemoving)(this, cols);
     }
 
     public App.Grid4.GridSelection2 this[int index]

@@ -120,8 +120,8 @@ namespace Hosts
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetView(object cell)
         {
-            // Throws InvalidCastException if cell.Element is not a Metrics.GridCell.
-            return ((Metrics.GridCell)cell).View;
+            // Throws InvalidCastException if cell.Element is not a global::Controls.Views.GridCell.
+            return ((global::Controls.Views.GridCell)cell).View;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

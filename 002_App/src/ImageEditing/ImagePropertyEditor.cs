@@ -26,7 +26,7 @@ namespace ImageEditing
         {
             Control control;
             Owners.EditorDescriptor editorDescriptor = new Owners.EditorDescriptor();
-            SetEditorStyle(editorDescriptor, default(djo8ur4Zl56qfEmnskO.EditorStyle));
+            SetEditorStyle(editorDescriptor, default(global::EditorStyles.EditorStyle));
             // The validator is bound to Image, so the dialog only accepts picture values.
             SetValidator(editorDescriptor, new ValueTypeConverter(TypeOf(typeof(Image).TypeHandle)));
             control = editorDescriptor;
@@ -93,7 +93,7 @@ namespace ImageEditing
 
         internal static bool IsImageDisabled() => false;
 
-        internal static void SetEditorStyle(object a, djo8ur4Zl56qfEmnskO.EditorStyle b) => ((BorderedPanel)a).BorderStyle = b;
+        internal static void SetEditorStyle(object a, global::EditorStyles.EditorStyle b) => ((BorderedPanel)a).BorderStyle = b;
         internal static void SetValidator(object a, object b) => ((ValidatedInputDialog)a).Validator = (Conversion.Values.IValidator)b;
         internal static object GetHolderValue(object a) => ((ValidatedInputDialog)a).Value;
         internal static object ConvertValue(object a, object b, Type c) => ((ValueConverter)a).ConvertToType(b, c);

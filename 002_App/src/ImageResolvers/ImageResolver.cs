@@ -2,8 +2,6 @@ using CellEvents;
 using Design.Converters;
 using System.Drawing;
 using ValueConversion;
-using vbL0mp4Bw3BKjsDZ482;
-using Y3kC1pVoNv4fhQmBGYn;
 
 namespace ImageResolvers
 {

@@ -1,7 +1,5 @@
 using CellEvents;
 using System.Drawing;
-using vbL0mp4Bw3BKjsDZ482;
-using Y3kC1pVoNv4fhQmBGYn;
 
 namespace ImageWrappers
 {

@@ -1,7 +1,7 @@
 using Abstractions;
 using CellEvents;
 using Diagnostics2;
-using Models5;
+using Controls.Events;
 using ValueEvents2;
 using System;
 using System.Collections.Generic;

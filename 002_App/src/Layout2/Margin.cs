@@ -80,7 +80,7 @@ namespace Layout2
 		/// </summary>
 		/// <param name="a">The alignment to convert.</param>
 		/// <param name="b">Whether to set all four sides to zero regardless of the alignment.</param>
-		public Margin(Um2deh4Qf9OMoHqdxtW.CellAlignment a, bool b)
+		public Margin(global::GraphicsScopes.CellAlignment a, bool b)
 		{
 			// The flag b forces all four sides to zero and suppresses both centring flags,
 			// whatever the alignment is.
@@ -100,7 +100,7 @@ namespace Layout2
 			{
 				this.TopMargin=0;
 			}
-			if(GraphicsHelpers.IsFloatingEdge(a)&&!b)
+			if(GraphicsHelpers.IsCenterEdge(a)&&!b)
 			{
 				this.IsVisible=true;
 			}

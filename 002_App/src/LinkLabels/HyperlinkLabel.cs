@@ -10,8 +10,8 @@ using Layout2;
 using PictureControls;
 using Rendering;
 using TextControls.Styled;
-using Um2deh4Qf9OMoHqdxtW;
-using jiR1ilVfxuEk6Fl8FoP;
+using GraphicsScopes;
+using GraphicsScopes;
 namespace LinkLabels
 {
     [DefaultEvent("Click")]

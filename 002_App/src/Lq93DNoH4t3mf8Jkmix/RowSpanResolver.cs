@@ -1,5 +1,5 @@
 namespace Lq93DNoH4t3mf8Jkmix {
-    public partial class RowSpanResolver : cyoP0uofSIGDLZmLqmV.GridRangeBase {
+    public partial class RowSpanResolver : global::Services.Scripting.GridRangeBase {
         public RowSpanResolver() {
             InitializeBase();
             InitializeInstance(this);

@@ -22,11 +22,11 @@ namespace ModeViews
             }
             if (value)
             {
-                Subscribe((Models5.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Final);
+                Subscribe((global::Controls.Events.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Final);
             }
             else
             {
-                Unsubscribe((Models5.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Final);
+                Unsubscribe((global::Controls.Events.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Final);
             }
         }
     }

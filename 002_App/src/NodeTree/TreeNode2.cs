@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using App.Lists2;
 using CellAddressing;
 using RangeModel;
-using Hp8om6LjHqPecYiy30w;
+using Transforms;
 
 namespace NodeTree
 {
@@ -72,6 +72,12 @@ namespace NodeTree
             m_elements = new List<TextRange>();
             m_subProviders = new List<TreeNode2>(4);
             m_item = range;
+        }
+
+        public TreeNode2(TextRange range, int depth, FluentList visitor) : this(range)
+        {
+            m_depth = depth;
+            m_visitor = visitor;
         }
         #endregion
         #region 方法
@@ -273,7 +279,7 @@ namespace NodeTree
             for (int i = 0; i < m_elements.Count; i++)
             {
                 // Only the first equal element is removed, so a range added twice needs two calls.
-                if (m_elements[i].IsSameAs(range))
+                if (m_elements[i].Equals(range))
                 {
                     m_elements.RemoveAt(i);
                     return true;
@@ -293,7 +299,7 @@ namespace NodeTree
                 throw new ArgumentException(Localization3.StringTable.GetFormatName(217748));
             //没有子节点时交给容器处理当前节点
             if (m_subProviders.Count == 0)
-                ((ContainerHandle)GetVisitor().GetHandle()).SplitNode(this);
+                ((ContainerHandle)GetVisitor().GetHandle()).Arrange(this);
             foreach (TreeNode2 subProvider in m_subProviders)
             {
                 if (subProvider.GetItem().ContainsRange(range))

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Abstractions;
-using nuff4R29wgH2b33urqs;
-using Y3kC1pVoNv4fhQmBGYn;
+using Reflection.Accessors;
 
 namespace PageCaching;
 

@@ -1,6 +1,6 @@
 using RangeModel;
 using R3gtsnoZxvfp6TID50G;
-using BL1Yig4x51r8JyW2AKf;
+using Ranges;
 
 namespace RangeChangeEvents {
     /// <summary>

@@ -1,7 +1,10 @@
 using System;
 
 using CellAddressing;
+using Localization3;
 using Exceptions;
+using Ranges;
+using Grid.Collections;
 
 namespace RangeModel
 {

@@ -22,9 +22,9 @@ namespace Ranges {
             eGqvT0pRznf9CJoSG7K5(this);
         }
 
-        private void SortRanges() => _ranges.Sort(new P6GXlnQFpl2qDNFpvSY.SpanComparer());
+        private void SortRanges() => _ranges.Sort(new global::Grid.Sorting.Comparers.SpanComparer());
 
-        private void AddRanges(BL1Yig4x51r8JyW2AKf.RangeSet ranges) {
+        private void AddRanges(global::Ranges.RangeSet ranges) {
             foreach (var odsek in ranges) {
                 _ranges.Add(odsek);
             }
@@ -39,7 +39,7 @@ namespace Ranges {
                 throw new ArgumentException(Localization3.StringTable.GetFormatName(211408));
             var result = new List<TextRange>();
             foreach (var range in _ranges)
-                result.Add(new TextRange(range.Start().GetRow(), firstColumn, range.End().GetRow(), lastColumn));
+                result.Add(new TextRange(range.Start.GetRow(), firstColumn, range.End.GetRow(), lastColumn));
             return result;
         }
 
@@ -76,8 +76,8 @@ namespace Ranges {
                 var current = _ranges[i];
                 var next = _ranges[i + 1];
                 // The + 1 also joins spans that only touch: rows 2–4 and 5–7 become 2–7.
-                if (current.End().GetRow() + 1 >= next.Start().GetRow()) {
-                    var merged = new TextRange(current.Start().GetRow(), _firstColumn, next.End().GetRow(), _lastColumn);
+                if (current.End.GetRow() + 1 >= next.Start.GetRow()) {
+                    var merged = new TextRange(current.Start.GetRow(), _firstColumn, next.End.GetRow(), _lastColumn);
                     _ranges.Remove(current);
                     _ranges.Remove(next);
                     _ranges.Add(merged);
@@ -95,7 +95,7 @@ namespace Ranges {
             while (MergeAdjacentOnce()) ;
         }
 
-        private TextRange NormalizeColumns(TextRange range) => new(range.Start().GetRow(), _firstColumn, range.End().GetRow(), _lastColumn);
+        private TextRange NormalizeColumns(TextRange range) => new(range.Start.GetRow(), _firstColumn, range.End.GetRow(), _lastColumn);
 
         /// <summary>
         /// Columns are reset to the set's own column range first, so only rows matter; overlapping
@@ -109,13 +109,13 @@ namespace Ranges {
         }
 
         private TextRange MergeSpans(TextRange first, TextRange second) {
-            int start = first.Start().GetRow();
-            if (start > second.Start().GetRow()) {
-                start = second.Start().GetRow();
+            int start = first.Start.GetRow();
+            if (start > second.Start.GetRow()) {
+                start = second.Start.GetRow();
             }
-            int end = first.End().GetRow();
-            if (end < second.End().GetRow()) {
-                end = second.End().GetRow();
+            int end = first.End.GetRow();
+            if (end < second.End.GetRow()) {
+                end = second.End.GetRow();
             }
             return new TextRange(start, _firstColumn, end, _lastColumn);
         }
@@ -153,8 +153,8 @@ namespace Ranges {
         public IList<int> ToIndexList() {
             IList<int> n = new List<int>();
             foreach (var o in _ranges) {
-                int p = o.Start().GetRow();
-                while (p <= o.End().GetRow()) {
+                int p = o.Start.GetRow();
+                while (p <= o.End.GetRow()) {
                     n.Add(p);
                     p += 1;
                 }

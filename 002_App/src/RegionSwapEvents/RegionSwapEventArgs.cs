@@ -1,4 +1,4 @@
-using BL1Yig4x51r8JyW2AKf;
+using Ranges;
 using RangeModel;
 
 namespace RegionSwapEvents {

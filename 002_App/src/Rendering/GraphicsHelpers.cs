@@ -7,9 +7,8 @@ using System.Runtime.CompilerServices;
 using Math = System.Math;
 using System.Drawing.Imaging;
 using Geometry;
-using Um2deh4Qf9OMoHqdxtW;
+using GraphicsScopes;
 using System.Windows.Forms;
-using GRvbed42IkeNBeOKkjM;
 
 namespace Rendering
 {
@@ -625,6 +624,20 @@ namespace Rendering
         internal static double CeilingValue(double a)
         {
             return Math.Ceiling(a);
+        }
+        /// <summary>
+        /// A new image of the same size: the colour with the image drawn over it.
+        /// </summary>
+        public static Image FKZ8lOrD0bM(object image, Color color)
+        {
+            Image source = (Image)image;
+            Bitmap result = new Bitmap(source.Width, source.Height);
+            using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(result))
+            {
+                graphics.Clear(color);
+                graphics.DrawImage(source, 0, 0, source.Width, source.Height);
+            }
+            return result;
         }
     }
 }

@@ -5,7 +5,7 @@ using GridControls;
 using GraphicsScopes;
 using ColumnVisibility;
 using Views2;
-using Metrics;
+using Controls.Views;
 using ColumnCollections;
 using CellAddressing;
 using RangeModel;
@@ -42,9 +42,9 @@ public partial class SheetBitmapRenderer {
   GraphicsScope scope=new GraphicsScope(graphics);
   try{
    // The checked steps make an overflowing index or offset throw instead of wrapping.
-   for(int row=range.Start().GetRow();row <= range.End().GetRow();row=checked(row + 1)){
+   for(int row=range.Start.GetRow();row <= range.End.GetRow();row=checked(row + 1)){
     int height=GetRowHeight(GetRowMetrics(grid),row);
-    for(int column=range.Start().Column;column <= range.End().Column;column=checked(column + 1)){
+    for(int column=range.Start.Column;column <= range.End.Column;column=checked(column + 1)){
      GridPosition position=new GridPosition(row,column);
      Size cellSize=new Size(GetColumnWidth(GetColumnCount(grid),column),height);
      TextRange cellRange=GetCellRange(grid,position);
@@ -52,8 +52,8 @@ public partial class SheetBitmapRenderer {
      // A cell spanning one row and one column is drawn at its own slot; a merged block is drawn
      // only from its start position and sized by the whole range, so later positions inside it get
      // an empty rectangle and draw nothing.
-     if(cellRange.ColumnSpan() <= 1 && cellRange.LineSpan() <= 1)bounds=new Rectangle(location,cellSize);
-     else if(!PositionsEqual(cellRange.Start(),position))bounds=Rectangle.Empty;
+     if(cellRange.ColumnSpan <= 1 && cellRange.LineSpan <= 1)bounds=new Rectangle(location,cellSize);
+     else if(!PositionsEqual(cellRange.Start,position))bounds=Rectangle.Empty;
      else bounds=new Rectangle(location,GetRangeSize(grid,cellRange));
      if(!bounds.IsEmpty){
       GridCell cell=(GridCell)GetViewAt(grid,position);

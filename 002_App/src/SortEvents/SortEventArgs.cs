@@ -3,7 +3,7 @@ using System.Collections;
 
 using RangeModel;
 using R3gtsnoZxvfp6TID50G;
-using BL1Yig4x51r8JyW2AKf;
+using Ranges;
 
 namespace SortEvents {
     /// <summary>

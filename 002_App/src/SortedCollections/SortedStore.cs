@@ -1,9 +1,8 @@
 using App.Sorting2;
 using CellEvents;
-using dFQllbrdwFiRIilxVaN;
-using KL70Go4wa7lWDfjZIPi;
+using Controls.Drawing;
+using SortingTypes;
 using System.Collections;
-using Y3kC1pVoNv4fhQmBGYn;
 
 namespace SortedCollections
 {

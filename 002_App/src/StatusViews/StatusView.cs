@@ -22,11 +22,11 @@ namespace StatusViews
             }
             if (value)
             {
-                Subscribe((Models5.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Done);
+                Subscribe((global::Controls.Events.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Done);
             }
             else
             {
-                Unsubscribe((Models5.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Done);
+                Unsubscribe((global::Controls.Events.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Done);
             }
         }
     }

@@ -26,15 +26,15 @@ namespace Styles2
         /// Yields the picture before the text cell and skips whichever of them is null, so an
         /// element with neither yields an empty sequence.
         /// </summary>
-        protected override IEnumerable<iQD2exVGH1n1r9otTMh.CellValue> GetElements()
+        protected override IEnumerable<global::Drawing.Anchoring.CellValue> GetElements()
         {
             if (GetImageOf(this) != null)
             {
-                yield return (iQD2exVGH1n1r9otTMh.CellValue)GetImageOf(this);
+                yield return (global::Drawing.Anchoring.CellValue)GetImageOf(this);
             }
             if (GetCellOf(this) != null)
             {
-                yield return (iQD2exVGH1n1r9otTMh.CellValue)GetCellOf(this);
+                yield return (global::Drawing.Anchoring.CellValue)GetCellOf(this);
             }
         }
 
@@ -47,12 +47,12 @@ namespace Styles2
             LabelElement.LoadImageOf(this, context);
         }
 
-        public cnV5Cx70EF7NnYqsxO8.TextCell Cell
+        public global::Styling.Text.TextCell Cell
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (cnV5Cx70EF7NnYqsxO8.TextCell)cell;
+                return (global::Styling.Text.TextCell)cell;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
@@ -67,12 +67,12 @@ namespace Styles2
         /// </summary>
         protected virtual void ApplyTextLayout(CellEvents.CellReference a)
         {
-            eRIhyr4VqoK2ZQYhqAc.TextDrawing b = null;
+            global::TextDrawing2.TextDrawing b = null;
             TextControls.Styled.FormattedTextControl c = null;
 
-            if (Cell is eRIhyr4VqoK2ZQYhqAc.TextDrawing)
+            if (Cell is global::TextDrawing2.TextDrawing)
             {
-                b = (eRIhyr4VqoK2ZQYhqAc.TextDrawing)Cell;
+                b = (global::TextDrawing2.TextDrawing)Cell;
                 // Assigning instead of OR-ing resets the flags left by the previous preparation,
                 // so wrapping, ellipsis and alignment never carry over from an earlier pass; the
                 // following steps only add bits on top of NoPrefix.
@@ -162,7 +162,7 @@ namespace Styles2
             // current alignment and selection even when no image is found.
             LabelElement.SetAnchorArea(Image, new Layout2.Margin(GetAlignment(), GetSelected()));
             Image image = null;
-            vbL0mp4Bw3BKjsDZ482.CellImageProvider provider = (vbL0mp4Bw3BKjsDZ482.CellImageProvider)LabelElement.ResolveService(LabelElement.GetModel(a.Element), typeof(vbL0mp4Bw3BKjsDZ482.CellImageProvider));
+            global::CellImageProvider provider = (global::CellImageProvider)LabelElement.ResolveService(LabelElement.GetModel(a.Element), typeof(global::CellImageProvider));
             // Without a registered image provider the picture is set to null, which clears any
             // image loaded by an earlier preparation rather than leaving it in place.
             if (provider != null)
@@ -209,13 +209,13 @@ namespace Styles2
         /// throws InvalidCastException instead of being ignored.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetTextFormatFlags(object a, TextFormatFlags b) => ((eRIhyr4VqoK2ZQYhqAc.TextDrawing)a).pKrgO6yL9mD(b);
+        internal static void SetTextFormatFlags(object a, TextFormatFlags b) => ((global::TextDrawing2.TextDrawing)a).pKrgO6yL9mD(b);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static TextFormatFlags GetTextFormatFlags(object a) => ((eRIhyr4VqoK2ZQYhqAc.TextDrawing)a).yrjgOll2j3i();
+        internal static TextFormatFlags GetTextFormatFlags(object a) => ((global::TextDrawing2.TextDrawing)a).yrjgOll2j3i();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static TextFormatFlags ToTextFormatFlags(Um2deh4Qf9OMoHqdxtW.CellAlignment a)
+        internal static TextFormatFlags ToTextFormatFlags(global::GraphicsScopes.CellAlignment a)
             => TextAlignmentMapping.AlignmentConverter.ToTextFormatFlags(a);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -228,25 +228,25 @@ namespace Styles2
         internal static void SetTrimming(object a, StringTrimming b) => ((StringFormat)a).Trimming = b;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetAlignment(object a, Um2deh4Qf9OMoHqdxtW.CellAlignment b) => ((TextControls.Styled.FormattedTextControl)a).SetDataBinding(b);
+        internal static void SetAlignment(object a, global::GraphicsScopes.CellAlignment b) => ((TextControls.Styled.FormattedTextControl)a).SetDataBinding(b);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object ResolveFont(object a, object b) => ((TableCells.TableCell)a).GetDrawingFont((GridControls.GridBase2)b);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetFont(object a, object b) => ((cnV5Cx70EF7NnYqsxO8.TextCell)a).Font = (Font)b;
+        internal static void SetFont(object a, object b) => ((global::Styling.Text.TextCell)a).Font = (Font)b;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetForeColor(object a, Color b) => ((cnV5Cx70EF7NnYqsxO8.TextCell)a).ForeColor = b;
+        internal static void SetForeColor(object a, Color b) => ((global::Styling.Text.TextCell)a).ForeColor = b;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetText(object a, object b) => ((cnV5Cx70EF7NnYqsxO8.TextCell)a).Value = (string)b;
+        internal static void SetText(object a, object b) => ((global::Styling.Text.TextCell)a).Value = (string)b;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetAnchorArea(object a, object b) => ((iQD2exVGH1n1r9otTMh.CellValue)a).AnchorArea = (Layout2.Margin)b;
+        internal static void SetAnchorArea(object a, object b) => ((global::Drawing.Anchoring.CellValue)a).AnchorArea = (Layout2.Margin)b;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetModel(object a) => ((Metrics.GridCell)a).Model;
+        internal static object GetModel(object a) => ((global::Controls.Views.GridCell)a).Model;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static Type GetTypeOf(RuntimeTypeHandle a)
@@ -258,7 +258,7 @@ namespace Styles2
         internal static object ResolveService(object a, Type b) => ((PageCaching.PageCache)a).FindPage(b);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object CreateImage(object a, CellEvents.CellReference b) => ((vbL0mp4Bw3BKjsDZ482.CellImageProvider)a).cNKgIWJIRJM(b);
+        internal static object CreateImage(object a, CellEvents.CellReference b) => ((global::CellImageProvider)a).cNKgIWJIRJM(b);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetImage(object a, object b) => ((l2pfYhMnxjYyoFK4XJX.ILayoutItem)a).Value = (Image)b;

@@ -5,7 +5,7 @@ using CellAddressing;
 using CellEvents;
 using GridControls;
 using Localization3;
-using Metrics;
+using Controls.Views;
 
 namespace TableFormatting
 {

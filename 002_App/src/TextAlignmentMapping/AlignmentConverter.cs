@@ -12,7 +12,7 @@ public AlignmentConverter ()
 InitializeLayoutState ();
 InitializeInstance (this);
 }
-public static global::System.Windows.Forms.HorizontalAlignment ToHorizontalAlignment (global::Um2deh4Qf9OMoHqdxtW.CellAlignment alignment)
+public static global::System.Windows.Forms.HorizontalAlignment ToHorizontalAlignment (global::GraphicsScopes.CellAlignment alignment)
 {
 // The branches are tested in order and the first match wins, so an alignment passing IsRightToLeft
 // gives Left whatever IsCentered says.
@@ -22,7 +22,7 @@ if (!IsCentered (alignment))
 return global::System.Windows.Forms.HorizontalAlignment.Center;
 return global::System.Windows.Forms.HorizontalAlignment.Right;
 }
-public static global::System.Windows.Forms.TextFormatFlags ToTextFormatFlags (global::Um2deh4Qf9OMoHqdxtW.CellAlignment alignment)
+public static global::System.Windows.Forms.TextFormatFlags ToTextFormatFlags (global::GraphicsScopes.CellAlignment alignment)
 {
 global::System.Windows.Forms.TextFormatFlags flags = global::System.Windows.Forms.TextFormatFlags.Default;
 // HasEllipsis is checked before IsTopAligned and takes priority; vertical placement gets exactly
@@ -45,19 +45,19 @@ internal static void InitializeLayoutState ()
 {
 global::Diagnostics2.Bootstrapper.Initialize ();
 }
-internal static bool IsRightToLeft (global::Um2deh4Qf9OMoHqdxtW.CellAlignment alignment)
+internal static bool IsRightToLeft (global::GraphicsScopes.CellAlignment alignment)
 {
 return global::Rendering.GraphicsHelpers.IsInnerEdge (alignment);
 }
-internal static bool IsCentered (global::Um2deh4Qf9OMoHqdxtW.CellAlignment alignment)
+internal static bool IsCentered (global::GraphicsScopes.CellAlignment alignment)
 {
 return global::Rendering.GraphicsHelpers.IsCornerEdge (alignment);
 }
-internal static bool HasEllipsis (global::Um2deh4Qf9OMoHqdxtW.CellAlignment alignment)
+internal static bool HasEllipsis (global::GraphicsScopes.CellAlignment alignment)
 {
 return global::Rendering.GraphicsHelpers.IsWideEdge (alignment);
 }
-internal static bool IsTopAligned (global::Um2deh4Qf9OMoHqdxtW.CellAlignment alignment)
+internal static bool IsTopAligned (global::GraphicsScopes.CellAlignment alignment)
 {
 return global::Rendering.GraphicsHelpers.IsNarrowEdge (alignment);
 }

@@ -9,7 +9,7 @@ namespace TextControls {
 	
 	[Serializable()]
 	public partial class TextControlBase
-	: jiR1ilVfxuEk6Fl8FoP.IDrawable, cnV5Cx70EF7NnYqsxO8.TextCell, iQD2exVGH1n1r9otTMh.CellValue, System.ICloneable {
+	: global::GraphicsScopes.IDrawable, global::Styling.Text.TextCell, global::Drawing.Anchoring.CellValue, System.ICloneable {
 		
 		/// <summary>
 		/// Stored as object and cast back to Font on read, so a value of any other type would fail
@@ -84,7 +84,7 @@ namespace TextControls {
 		/// An Empty available size means no bound, and the text is measured on one unwrapped line;
 		/// any other size is passed on as the layout area, so wrapping can make the result taller.
 		/// </summary>
-		protected override SizeF OnMeasureContent(lBtisUQXAFmpOQBD36S.MeasureContext context, SizeF available) {
+		protected override SizeF OnMeasureContent(global::Measuring.MeasureContext context, SizeF available) {
 			SizeF size;
 			bool unbounded = !AreSizesDifferent(available, SizeF.Empty);
 			if (unbounded) {
@@ -184,7 +184,7 @@ namespace TextControls {
 		}
 		
 		internal static object GetMeasureGraphics(object context) {
-			return ((lBtisUQXAFmpOQBD36S.MeasureContext)(context)).hiL8l7Yb6DE();
+			return ((global::Measuring.MeasureContext)(context)).hiL8l7Yb6DE();
 		}
 		
 		internal static SizeF MeasureTextWithSize(object graphics, object value, object font, SizeF layoutArea) {

@@ -94,7 +94,7 @@ namespace TextDrawing2
 		/// Measures the size of the text area.
 		/// </summary>
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		protected override global::System.Drawing.SizeF OnMeasureContent(lBtisUQXAFmpOQBD36S.MeasureContext context, global::System.Drawing.SizeF availableSize)
+		protected override global::System.Drawing.SizeF OnMeasureContent(global::Measuring.MeasureContext context, global::System.Drawing.SizeF availableSize)
 		{
 			global::System.Drawing.Size proposedSize;
 			// SizeF.Empty is (0, 0), so an empty available size leaves both dimensions unlimited.
@@ -193,7 +193,7 @@ namespace TextDrawing2
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		internal static object GetLayoutDeviceContext(object a) => ((lBtisUQXAFmpOQBD36S.MeasureContext)a).hiL8l7Yb6DE();
+		internal static object GetLayoutDeviceContext(object a) => ((global::Measuring.MeasureContext)a).hiL8l7Yb6DE();
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		internal static global::System.Drawing.Size MeasureTextSize(object a, object b, object c, global::System.Drawing.Size d, global::System.Windows.Forms.TextFormatFlags e)

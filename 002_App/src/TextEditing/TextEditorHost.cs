@@ -19,7 +19,7 @@ namespace TextEditing
 			// The editor is a validated input box with this editor as its validator, so entered
 			// text is checked through this instance.
 			ValidatedInputDialogs.ValidatedInputDialog dialog = new ValidatedInputDialogs.ValidatedInputDialog();
-			SetHorizontalAlignment(dialog, djo8ur4Zl56qfEmnskO.EditorStyle.None);
+			SetHorizontalAlignment(dialog, global::EditorStyles.EditorStyle.None);
 			SetValidator(dialog, this);
 			return dialog;
 		}
@@ -75,7 +75,7 @@ namespace TextEditing
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetHorizontalAlignment(object a, djo8ur4Zl56qfEmnskO.EditorStyle b)
+		internal static void SetHorizontalAlignment(object a, global::EditorStyles.EditorStyle b)
 		{
 			((BorderedContainers.BorderedPanel)a).BorderStyle = b;
 		}

@@ -1,6 +1,5 @@
 using CellEvents;
 using RidEMa2D9RUl2A5B0mp;
-using Y3kC1pVoNv4fhQmBGYn;
 
 namespace TextProviders
 {

@@ -1,14 +1,13 @@
 using GraphicsScopes;
-using jiR1ilVfxuEk6Fl8FoP;
-using lBtisUQXAFmpOQBD36S;
+using GraphicsScopes;
+using Measuring;
 using Styling3;
-using DCiPfSFyHKEwJaa8nJl;
+using BackgroundLayout2;
 using System;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
-using sD9NUF4bK47Dqa5NHuv;
 namespace ThemedControls
 {
 [Serializable()]
@@ -187,7 +186,7 @@ public partial class VisualStyleItem : ContentElement
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void DrawItem(object a, object b, RectangleF c)
 		{
-			((jiR1ilVfxuEk6Fl8FoP.IDrawable)a).Draw((GraphicsScope)b, c);
+			((global::GraphicsScopes.IDrawable)a).Draw((GraphicsScope)b, c);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -211,7 +210,7 @@ public partial class VisualStyleItem : ContentElement
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static RectangleF GetBaseContentRectangle(object a, object b, RectangleF c)
 		{
-			return ((DCiPfSFyHKEwJaa8nJl.BackgroundLayout)a).GetBackgroundContentRectangle((lBtisUQXAFmpOQBD36S.MeasureContext)b, c);
+			return ((global::BackgroundLayout2.BackgroundLayout)a).GetBackgroundContentRectangle((global::Measuring.MeasureContext)b, c);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -235,7 +234,7 @@ public partial class VisualStyleItem : ContentElement
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static SizeF GetBaseExtent(object a, object b, SizeF c)
 		{
-			return ((DCiPfSFyHKEwJaa8nJl.BackgroundLayout)a).GetBackgroundExtent((MeasureContext)b, c);
+			return ((global::BackgroundLayout2.BackgroundLayout)a).GetBackgroundExtent((MeasureContext)b, c);
 		}
 		#endregion
 	}

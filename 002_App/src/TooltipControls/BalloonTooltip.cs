@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using CellEvents;
 using GridBase;
 using GridControls;
-using Metrics;
+using Controls.Views;
 using PageCaching;
 
 namespace TooltipControls

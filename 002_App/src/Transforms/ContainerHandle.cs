@@ -4,11 +4,11 @@ namespace Transforms
 
     public interface ContainerHandle
     {
-        void Apply(TreeNode2 node);
+        void Arrange(TreeNode2 node);
 
         /// <summary>
-        /// Apply returns nothing, while Reverse hands back a TreeNode2 the caller must use.
+        /// Arrange returns nothing, while Layout hands back a TreeNode2 the caller must use.
         /// </summary>
-        TreeNode2 Reverse(TreeNode2 node);
+        TreeNode2 Layout(TreeNode2 node);
     }
 }

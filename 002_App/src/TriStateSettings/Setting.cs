@@ -1,4 +1,3 @@
-using mvF6Ih4KQpHIUXSe8sV;
 
 namespace TriStateSettings;
 

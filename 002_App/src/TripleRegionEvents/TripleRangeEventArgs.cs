@@ -1,5 +1,5 @@
 using TripleRegionEvents;
-using BL1Yig4x51r8JyW2AKf;
+using Ranges;
 
 namespace TripleRegionEvents {
     /// <summary>

@@ -20,7 +20,7 @@ namespace TypedCollections
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining
         )]
-        public ItemCollection(Metrics.GridCell[] value)
+        public ItemCollection(global::Controls.Views.GridCell[] value)
         {
             Touch();
             // Items are appended in array order; an empty array leaves the list empty.
@@ -41,14 +41,14 @@ namespace TypedCollections
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining
         )]
-        public virtual void AddRange(Metrics.GridCell[] value)
+        public virtual void AddRange(global::Controls.Views.GridCell[] value)
         {
             // A null array throws NullReferenceException at items.Length before anything is added.
             // If an element is rejected part way, the cells already added stay in the list.
-            Metrics.GridCell[] items = value;
+            global::Controls.Views.GridCell[] items = value;
             for (int index = 0; index < items.Length; index++)
             {
-                Metrics.GridCell item = items[index];
+                global::Controls.Views.GridCell item = items[index];
                 InnerAdd(GetInnerList(this), item);
             }
         }
@@ -67,7 +67,7 @@ namespace TypedCollections
             {
                 while (InvokeMoveNext(enumerator))
                 {
-                    Metrics.GridCell item = (Metrics.GridCell)GetCurrentItemOf(enumerator);
+                    global::Controls.Views.GridCell item = (global::Controls.Views.GridCell)GetCurrentItemOf(enumerator);
                     InnerAdd(GetInnerList(this), item);
                 }
             }
@@ -86,7 +86,7 @@ namespace TypedCollections
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining
         )]
-        public virtual void Add(Metrics.GridCell value)
+        public virtual void Add(global::Controls.Views.GridCell value)
         {
             // Duplicates and nulls are accepted; CollectionBase performs no uniqueness check here.
             InnerAdd(GetInnerList(this), value);
@@ -95,7 +95,7 @@ namespace TypedCollections
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining
         )]
-        public virtual bool Contains(Metrics.GridCell value)
+        public virtual bool Contains(global::Controls.Views.GridCell value)
         {
             // Equality follows GridCell's Equals, falling back to reference identity if it is not
             // overridden.
@@ -105,7 +105,7 @@ namespace TypedCollections
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining
         )]
-        public virtual int IndexOf(Metrics.GridCell value)
+        public virtual int IndexOf(global::Controls.Views.GridCell value)
         {
             // Returns -1 when the cell is absent, and the first position when it appears more than
             // once.
@@ -115,14 +115,14 @@ namespace TypedCollections
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining
         )]
-        public virtual void Insert(int index, Metrics.GridCell value)
+        public virtual void Insert(int index, global::Controls.Views.GridCell value)
         {
             // Index may equal Count to append; a negative index or one above Count throws
             // ArgumentOutOfRangeException.
             InnerInsert(GetInnerList(this), index, value);
         }
 
-        public virtual Metrics.GridCell this[int index]
+        public virtual global::Controls.Views.GridCell this[int index]
         {
             [System.Runtime.CompilerServices.MethodImpl(
                 System.Runtime.CompilerServices.MethodImplOptions.NoInlining
@@ -130,7 +130,7 @@ namespace TypedCollections
             get
             {
                 // Index must be in 0..Count-1; the stored object is cast back to GridCell.
-                return (Metrics.GridCell)
+                return (global::Controls.Views.GridCell)
                     InnerGetItem(GetInnerList(this), index);
             }
 
@@ -148,7 +148,7 @@ namespace TypedCollections
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining
         )]
-        public virtual void Remove(Metrics.GridCell value)
+        public virtual void Remove(global::Controls.Views.GridCell value)
         {
             // Removes only the first matching cell. Through CollectionBase's List, a value that is
             // not present raises ArgumentException rather than being ignored.
@@ -180,7 +180,7 @@ namespace TypedCollections
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining
         )]
         internal static void InvokeAddRangeFromArray(object collection, object items) =>
-            ((ItemCollection)collection).AddRange((Metrics.GridCell[])items);
+            ((ItemCollection)collection).AddRange((global::Controls.Views.GridCell[])items);
 
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining
@@ -280,9 +280,9 @@ namespace TypedCollections
             [System.Runtime.CompilerServices.MethodImpl(
                 System.Runtime.CompilerServices.MethodImplOptions.NoInlining
             )]
-            public Metrics.GridCell CurrentItem()
+            public global::Controls.Views.GridCell CurrentItem()
             {
-                return (Metrics.GridCell)
+                return (global::Controls.Views.GridCell)
                     GetCurrentValue(innerEnumerator);
             }
 
@@ -293,7 +293,7 @@ namespace TypedCollections
                 )]
                 get
                 {
-                    return (Metrics.GridCell)
+                    return (global::Controls.Views.GridCell)
                         GetCurrentValue(innerEnumerator);
                 }
             }

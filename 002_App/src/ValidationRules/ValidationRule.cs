@@ -2,9 +2,7 @@ using Controls.Checkable;
 using CellEvents;
 using Exceptions;
 using Localization3;
-using mvF6Ih4KQpHIUXSe8sV;
 using TriStateSettings;
-using Y3kC1pVoNv4fhQmBGYn;
 
 namespace ValidationRules
 {

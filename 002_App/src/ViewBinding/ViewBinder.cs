@@ -16,7 +16,7 @@ namespace ViewBinding
         /// formatter.
         /// </summary>
         internal static void AddChild(object editor, Cells.CellFlags flags) => ((Editors.ValueEditorControl)editor).SetFormatter(flags);
-        internal static object Invoke(object cache, object args) => ((PageCaching.PageCache)cache).AddPage((Events.IEventArgs)args);
+        internal static object Invoke(object cache, object args) => ((PageCaching.PageCache)cache).AddPage((global::IEventArgs)args);
         internal static bool AlwaysTrue() => true;
         internal static bool AlwaysFalse() => false;
     }

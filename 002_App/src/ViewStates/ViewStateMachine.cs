@@ -23,11 +23,11 @@ namespace ViewStates
             }
             if (value)
             {
-                Subscribe((Models5.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Idle);
+                Subscribe((global::Controls.Events.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Idle);
             }
             else
             {
-                Unsubscribe((Models5.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Idle);
+                Unsubscribe((global::Controls.Events.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Idle);
             }
         }
 
@@ -48,11 +48,11 @@ namespace ViewStates
             }
             if (value)
             {
-                Subscribe((Models5.ComponentBase)NbusM1bp1lZilxnl6G6.BusyState.Busy);
+                Subscribe((global::Controls.Events.ComponentBase)NbusM1bp1lZilxnl6G6.BusyState.Busy);
             }
             else
             {
-                Unsubscribe((Models5.ComponentBase)NbusM1bp1lZilxnl6G6.BusyState.Busy);
+                Unsubscribe((global::Controls.Events.ComponentBase)NbusM1bp1lZilxnl6G6.BusyState.Busy);
             }
         }
     }

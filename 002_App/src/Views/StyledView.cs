@@ -4,7 +4,7 @@ namespace Views
     
     
     [System.SerializableAttribute()]
-    public partial class StyledView : lDaswhVQ6TosrbykPWK.LabelElement
+    public partial class StyledView : global::Styles2.LabelElement
     {
         
         public static App.Borders.CellBorder DefaultStyle;
@@ -24,11 +24,11 @@ namespace Views
             return new StyledView(this);
         }
         
-        public ivS47jFm4yFUhv61odG.IRenderable Host
+        public global::Styling.Items.IRenderable Host
         {
             get
             {
-                return ((ivS47jFm4yFUhv61odG.IRenderable)((object)(base.GetValue())));
+                return ((global::Styling.Items.IRenderable)((object)(base.GetValue())));
             }
             set
             {
@@ -54,15 +54,15 @@ namespace Views
                 if ((range.ContainsPosition(((GridControls.GridBase2)(reference.Grid)).Vj4QUv67KSp) 
                             == false))
                 {
-                    this.Host.Style = sD9NUF4bK47Dqa5NHuv.ButtonStyle.Outside;
+                    this.Host.Style = global::ButtonStyle.Outside;
                 }
                 else
                 {
-                    this.Host.Style = sD9NUF4bK47Dqa5NHuv.ButtonStyle.Partial;
+                    this.Host.Style = global::ButtonStyle.Partial;
                 }
                 return;
             }
-            this.Host.Style = sD9NUF4bK47Dqa5NHuv.ButtonStyle.Inside;
+            this.Host.Style = global::ButtonStyle.Inside;
         }
     }
 }

@@ -1,13 +1,12 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using DCiPfSFyHKEwJaa8nJl;
+using BackgroundLayout2;
 using GraphicsScopes;
-using jiR1ilVfxuEk6Fl8FoP;
-using lBtisUQXAFmpOQBD36S;
+using GraphicsScopes;
+using Measuring;
 using Rendering.Core;
-using sD9NUF4bK47Dqa5NHuv;
-using wMnCdIFpjyMmVGEZGMb;
+using Styling3;
 
 namespace VisualStyleButtons
 {

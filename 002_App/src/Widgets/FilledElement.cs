@@ -7,7 +7,7 @@ using GraphicsScopes;
 namespace Widgets
 {
 	[Serializable]
-	public partial class FilledElement : jiR1ilVfxuEk6Fl8FoP.IDrawable
+	public partial class FilledElement : global::GraphicsScopes.IDrawable
 	{
 		private Color backColor;
 
@@ -44,7 +44,7 @@ namespace Widgets
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		protected override SizeF OnMeasureContent(lBtisUQXAFmpOQBD36S.MeasureContext context, SizeF available)
+		protected override SizeF OnMeasureContent(global::Measuring.MeasureContext context, SizeF available)
 		{
 			// The element adds no size of its own when measured.
 			return SizeF.Empty;

@@ -4,9 +4,8 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 using V4JhthaY672PG0HNZkJ;
-using lBtisUQXAFmpOQBD36S;
-using GyfQWN4MXM7yPAHEg52;
-using jiR1ilVfxuEk6Fl8FoP;
+using Measuring;
+using GraphicsScopes;
 using GraphicsScopes;
 
 namespace a7dKdOadHsApU9a1dEe

@@ -1,5 +1,5 @@
 namespace aLBYEEoQoeUC6pny1VG {
-    public partial class OffsetResolver : cyoP0uofSIGDLZmLqmV.GridRangeBase {
+    public partial class OffsetResolver : global::Services.Scripting.GridRangeBase {
         public OffsetResolver() {
             InitializeBase();
             InitializeInstance(this);

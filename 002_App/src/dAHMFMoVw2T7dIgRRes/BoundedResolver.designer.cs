@@ -1,5 +1,5 @@
 namespace dAHMFMoVw2T7dIgRRes {
-    public partial class BoundedResolver : cyoP0uofSIGDLZmLqmV.GridRangeBase {
+    public partial class BoundedResolver : global::Services.Scripting.GridRangeBase {
         public BoundedResolver() {
             InitializeBase();
             InitializeInstance(this);

@@ -11,11 +11,11 @@ namespace gJWtgf2lJrN7kCiNacO
 		private List<TextRange> paths;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private bool RemoveFirstOverlap(BL1Yig4x51r8JyW2AKf.RangeSet candidates)
+		private bool RemoveFirstOverlap(global::Ranges.RangeSet candidates)
 		{
 			foreach (TextRange existing in paths)
 			{
-				BL1Yig4x51r8JyW2AKf.RangeSet remainder = null;
+				global::Ranges.RangeSet remainder = null;
 				TextRange overlapping = TextRange.Empty;
 				bool found = false;
 				foreach (TextRange candidate in candidates)
@@ -41,7 +41,7 @@ namespace gJWtgf2lJrN7kCiNacO
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private BL1Yig4x51r8JyW2AKf.RangeSet RemoveOverlaps(BL1Yig4x51r8JyW2AKf.RangeSet candidates)
+		private global::Ranges.RangeSet RemoveOverlaps(global::Ranges.RangeSet candidates)
 		{
 			// Repeats until no candidate overlaps any stored path. Each pass restarts the scan
 			// because the previous pass replaced a candidate in the set.
@@ -57,7 +57,7 @@ namespace gJWtgf2lJrN7kCiNacO
 		{
 			// The trimmed path may come back as several pieces or as none. Every piece that is
 			// left is stored.
-			foreach (TextRange c in RemoveOverlaps(new BL1Yig4x51r8JyW2AKf.RangeSet(path)))
+			foreach (TextRange c in RemoveOverlaps(new global::Ranges.RangeSet(path)))
 			{
 				paths.Add(c);
 			}
@@ -99,22 +99,22 @@ namespace gJWtgf2lJrN7kCiNacO
 			{
 				foreach (TextRange c in paths)
 				{
-					if (c.T5nQeUrik5m(b))
+					if (c.Equals(b))
 					{
 						continue;
 					}
 					// The paths share both end rows, and one starts a column next to where the
 					// other ends.
-					if (c.Start().GetRow() == b.Start().GetRow()
-						&& c.End().GetRow() == b.End().GetRow()
-						&& Math.Abs(checked(c.Start().Column - b.End().Column)) == 1)
+					if (c.Start.GetRow() == b.Start.GetRow()
+						&& c.End.GetRow() == b.End.GetRow()
+						&& Math.Abs(checked(c.Start.Column - b.End.Column)) == 1)
 					{
 						MergePaths(c, b);
 						return true;
 					}
-					if (c.Start().Column == b.Start().Column
-						&& c.End().Column == b.End().Column
-						&& Math.Abs(checked(c.Start().GetRow() - b.End().GetRow())) == 1)
+					if (c.Start.Column == b.Start.Column
+						&& c.End.Column == b.End.Column
+						&& Math.Abs(checked(c.Start.GetRow() - b.End.GetRow())) == 1)
 					{
 						MergePaths(c, b);
 						return true;

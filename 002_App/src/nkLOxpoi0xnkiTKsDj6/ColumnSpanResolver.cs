@@ -1,5 +1,5 @@
 namespace nkLOxpoi0xnkiTKsDj6 {
-    public partial class ColumnSpanResolver : cyoP0uofSIGDLZmLqmV.GridRangeBase {
+    public partial class ColumnSpanResolver : global::Services.Scripting.GridRangeBase {
         public ColumnSpanResolver() {
             InitializeBase();
             InitializeInstance(this);

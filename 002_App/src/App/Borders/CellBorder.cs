@@ -1,7 +1,7 @@
 namespace App.Borders
 {
-    using pTplsE44812rdLe2D8s;
-    using gRakyZQ7yRewQ3m9c1q;
+    using Drawing.Regions;
+    using Drawing.Elements;
     using GraphicsScopes;
     using PenCaching;
     using System;

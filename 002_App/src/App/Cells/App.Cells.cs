@@ -2,7 +2,7 @@ namespace App.Cells
 {
 	using Events.GridSelection;
 	using RangeModel;
-	using Hp8om6LjHqPecYiy30w;
+	using Transforms;
 	using App.Rules;
 	using System;
 	using System.Runtime.CompilerServices;

@@ -5,17 +5,17 @@ using System.Runtime.CompilerServices;
 namespace App.Collections2
 {
 	[Serializable]
-	public partial class CloneableList : List<iQD2exVGH1n1r9otTMh.CellValue>, ICloneable
+	public partial class CloneableList : List<global::Drawing.Anchoring.CellValue>, ICloneable
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public object Clone() {
 			// The copy is built from new clones, so editing it never touches this list's items.
 			CloneableList result = new CloneableList();
-			foreach (iQD2exVGH1n1r9otTMh.CellValue item in this)
+			foreach (global::Drawing.Anchoring.CellValue item in this)
 			{
 				// Each item must implement ICloneable or the cast in CloneItem throws
 				// InvalidCastException.
-				result.Add((iQD2exVGH1n1r9otTMh.CellValue)CloneItem(item));
+				result.Add((global::Drawing.Anchoring.CellValue)CloneItem(item));
 			}
 			return result;
 		}

@@ -2,7 +2,7 @@ using System;
 using CellEvents;
 using GridBase;
 using GridControls;
-using zsZehs253EpXNZfKTst;
+using CellHosting;
 
 namespace App.Controls3
 {

@@ -71,10 +71,10 @@ namespace App.Grid2
         public void SetComparer(System.Collections.IComparer value) => SetSortState(new App.Sorting2.SortSpec(GetSortState().sortKey, value));
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public Sorting.SortDirection GetSortKey() => GetSortState().sortKey;
+        public SortingTypes.SortDirection GetSortKey() => GetSortState().sortKey;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void SetSortKey(Sorting.SortDirection value) => SetSortState(new App.Sorting2.SortSpec(value, GetSortState().comparer));
+        public void SetSortKey(SortingTypes.SortDirection value) => SetSortState(new App.Sorting2.SortSpec(value, GetSortState().comparer));
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RefreshGrid(bool value)
@@ -92,7 +92,7 @@ namespace App.Grid2
 
             // The sort starts at the first cell of this cell's range and uses the comparer
             // currently in the sort store.
-            BindGrid(behavior, new CellEvents.CellReference((GridControls.GridBase2)Grid, Range.GetStart(), (Metrics.GridCell)this), value, GetComparer());
+            BindGrid(behavior, new CellEvents.CellReference((GridControls.GridBase2)Grid, Range.GetStart(), (global::Controls.Views.GridCell)this), value, GetComparer());
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

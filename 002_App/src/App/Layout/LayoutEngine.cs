@@ -1,7 +1,7 @@
 using App.Layout.Fallback;
 using App.Lists2;
 using CellAddressing;
-using Hp8om6LjHqPecYiy30w;
+using Transforms;
 using NodeTree;
 using RangeModel;
 using System.Runtime.CompilerServices;
@@ -29,11 +29,11 @@ namespace App.Layout
             // For example, a 3-by-2 box at row 4, column 6 gets a 6-by-4 parent at the same
             // origin.
             TextRange source = GetBox(a);
-            GridPosition position = source.Start();
+            GridPosition position = source.Start;
             int num = position.GetRow();
-            int column = source.Start().Column;
-            int num2 = source.ColumnSpan();
-            int num3 = source.LineSpan();
+            int column = source.Start.Column;
+            int num2 = source.ColumnSpan;
+            int num3 = source.LineSpan;
             int num4 = GetSpan(a);
             FluentList style = (FluentList)GetStyle(a);
             // The parent reuses the depth and style of the node it wraps, so growing a region does
@@ -59,8 +59,8 @@ namespace App.Layout
             // Returns true when twice the width is at least the height. For example, 4 columns by
             // 6 lines gives 8 >= 6, so it splits into quarters. 2 columns by 6 lines gives 4 < 6,
             // so it splits in half by lines.
-            int num = checked(source.ColumnSpan() * 2);
-            if (num >= GetBox(a).LineSpan())
+            int num = checked(source.ColumnSpan * 2);
+            if (num >= GetBox(a).LineSpan)
             {
                 result = true;
             }
@@ -70,10 +70,10 @@ namespace App.Layout
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Arrange(TreeNode2 a)
         {
-            int num = GetBox(a).ColumnSpan();
+            int num = GetBox(a).ColumnSpan;
             // Only regions with an area above 10 cells are subdivided. A 3-by-3 region (9) stays a
             // leaf, while a 3-by-4 region (12) splits. Each call adds a single level of children.
-            if (checked(num * GetBox(a).LineSpan()) > 10)
+            if (checked(num * GetBox(a).LineSpan) > 10)
             {
                 if (ShouldSplit(a))
                 {
@@ -88,17 +88,17 @@ namespace App.Layout
         private void SplitInHalf(TreeNode2 a)
         {
             TextRange source = GetBox(a);
-            GridPosition position = source.Start();
+            GridPosition position = source.Start;
             int num = position.GetRow();
-            int column = source.Start().Column;
-            int num2 = source.ColumnSpan();
+            int column = source.Start.Column;
+            int num2 = source.ColumnSpan;
             // Integer division rounds down. With 5 lines, both halves get 2 lines and start at
             // offsets 0 and 2, so the fifth line is in neither child.
-            int num3 = source.LineSpan() / 2;
+            int num3 = source.LineSpan / 2;
             // Children inherit the parent's depth value and style object unchanged.
             int num4 = GetSpan(a);
             FluentList style = (FluentList)GetStyle(a);
-            a.GetChildNodes().Add(new TreeNode2(MakeBox(source.Start(), num3, num2), num4, style));
+            a.GetChildNodes().Add(new TreeNode2(MakeBox(source.Start, num3, num2), num4, style));
             a.GetChildNodes().Add(new TreeNode2(MakeBox(new GridPosition(checked(num + num3), column), num3, num2), num4, style));
         }
 
@@ -106,18 +106,18 @@ namespace App.Layout
         private void SplitIntoQuarters(TreeNode2 a)
         {
             TextRange source = GetBox(a);
-            GridPosition position = source.Start();
+            GridPosition position = source.Start;
             int num = position.GetRow();
-            int column = source.Start().Column;
+            int column = source.Start.Column;
             // Both spans are halved with rounding down. A 5-by-7 region yields four 2-by-3
             // children, so the last column and line fall outside them.
-            int num2 = source.ColumnSpan() / 2;
-            int num3 = source.LineSpan() / 2;
+            int num2 = source.ColumnSpan / 2;
+            int num3 = source.LineSpan / 2;
             int num4 = GetSpan(a);
             FluentList style = (FluentList)GetStyle(a);
             // Children are added in row-major order: top-left, top-right, bottom-left,
             // bottom-right.
-            a.GetChildNodes().Add(new TreeNode2(MakeBox(source.Start(), num3, num2), num4, style));
+            a.GetChildNodes().Add(new TreeNode2(MakeBox(source.Start, num3, num2), num4, style));
             a.GetChildNodes().Add(new TreeNode2(MakeBox(new GridPosition(num, checked(column + num2)), num3, num2), num4, style));
             a.GetChildNodes().Add(new TreeNode2(MakeBox(new GridPosition(checked(num + num3), column), num3, num2), num4, style));
             a.GetChildNodes().Add(new TreeNode2(MakeBox(new GridPosition(checked(num + num3), checked(column + num2)), num3, num2), num4, style));
@@ -152,5 +152,6 @@ namespace App.Layout
         {
             Diagnostics2.Bootstrapper.Initialize();
         }
+        internal static void VQwKOQXgxfDwaregkEYV(object a) { }
     }
 }

@@ -2,7 +2,7 @@ namespace App.Lists2
 {
 	using CellAddressing;
 	using NodeTree;
-	using Hp8om6LjHqPecYiy30w;
+	using Transforms;
 	using RangeModel;
 	using App.Layout;
 	using System.Collections.Generic;
@@ -19,13 +19,13 @@ namespace App.Lists2
 		#endregion
 
 		#region handle
-		private Hp8om6LjHqPecYiy30w.ContainerHandle handle;
+		private global::Transforms.ContainerHandle handle;
 		#endregion
 
 		#region GetHandle
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public Hp8om6LjHqPecYiy30w.ContainerHandle GetHandle()
+		public global::Transforms.ContainerHandle GetHandle()
 		{
 			return handle;
 		}
@@ -34,7 +34,7 @@ namespace App.Lists2
 		#region SetHandle
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public void SetHandle(Hp8om6LjHqPecYiy30w.ContainerHandle a)
+		public void SetHandle(global::Transforms.ContainerHandle a)
 		{
 			handle = a;
 		}
@@ -75,7 +75,7 @@ namespace App.Lists2
 		{
 			// Layout returns the tree to keep, so the field is replaced rather than mutated;
 			// lastItem is re-read afterwards because layout may change which item the root holds.
-			this.tree = ((Hp8om6LjHqPecYiy30w.ContainerHandle)this.GetHandle()).Layout((NodeTree.TreeNode2)this.tree);
+			this.tree = ((global::Transforms.ContainerHandle)this.GetHandle()).Layout((NodeTree.TreeNode2)this.tree);
 			this.lastItem = ((NodeTree.TreeNode2)tree).GetItem();
 		}
 		#endregion

@@ -21,14 +21,14 @@ namespace App.Ranges {
 
 			// Refresh repeats until the last item spans more than a lines; the column loop then
 			// starts from whatever item that leaves.
-			while (c.LineSpan() <= a) {
+			while (c.LineSpan <= a) {
 				Refresh();
 				c = GetLastItem();
 			}
 
 			c = GetLastItem();
 
-			while (c.ColumnSpan() <= b) {
+			while (c.ColumnSpan <= b) {
 				Refresh();
 				c = GetLastItem();
 			}
@@ -38,7 +38,7 @@ namespace App.Ranges {
 		{
 			// Throws before changing anything when no range is found at a's start, so the set
 			// stays as it was.
-			System.Nullable<RangeModel.TextRange> range = FindFirst( a.Start() );
+			System.Nullable<RangeModel.TextRange> range = FindFirst( a.Start );
 
 			if (range == null) {
 				throw new App.Exceptions.InternalException();

@@ -2,9 +2,8 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using V4JhthaY672PG0HNZkJ;
-using GyfQWN4MXM7yPAHEg52;
-using iQD2exVGH1n1r9otTMh;
-using jiR1ilVfxuEk6Fl8FoP;
+using Drawing.Anchoring;
+using GraphicsScopes;
 
 namespace App.Rendering
 {

@@ -6,7 +6,7 @@ namespace App.Rules
 	using Events.GridSelection;
 	using App.Cells;
 	using CellAddressing;
-	using Hp8om6LjHqPecYiy30w;
+	using Transforms;
 	using System.Runtime.CompilerServices;
 
 	public abstract partial class RuleBase

@@ -10,8 +10,8 @@ using GridPainting;
 using Localization3;
 using RangeModel;
 using RegionSwapEvents;
-using zsZehs253EpXNZfKTst;
-using CellRangeSet = BL1Yig4x51r8JyW2AKf.RangeSet;
+using CellHosting;
+using CellRangeSet = global::Ranges.RangeSet;
 using RowRangeSet = Ranges.RangeSet;
 
 namespace App.Selection;
@@ -111,7 +111,7 @@ public partial class GridSelectionModel : CellHost
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public override bool IsFullySelected(TextRange range)
 	{
-		for (int row = range.Start().GetRow(); row <= range.End().GetRow(); row++)
+		for (int row = range.Start.GetRow(); row <= range.End.GetRow(); row++)
 		{
 			if (!IsRowSelected(this, row))
 			{
@@ -127,7 +127,7 @@ public partial class GridSelectionModel : CellHost
 		// Widens any range to whole rows: column 0 through the last column. With 5 columns, rows
 		// 2..4 become (2,0)-(4,4). With zero columns the end column is -1; checked arithmetic only
 		// guards against overflow.
-		return new TextRange(range.Start().GetRow(), 0, range.End().GetRow(), checked(GetColumnCount(GetColumns(Grid)) - 1));
+		return new TextRange(range.Start.GetRow(), 0, range.End.GetRow(), checked(GetColumnCount(GetColumns(Grid)) - 1));
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -171,7 +171,7 @@ public partial class GridSelectionModel : CellHost
 		// are selected.
 		if (GetColumnCount(GetColumns(Grid)) != 0)
 		{
-			foreach (TextRange range in ((RowRangeSet)selectedRows).GetRanges(0, GetColumnCount(GetColumns(Grid))))
+			foreach (TextRange range in ((RowRangeSet)selectedRows).GetRangesForColumns(0, GetColumnCount(GetColumns(Grid))))
 			{
 				UnionRange(selection, ToCellRange(range));
 			}
@@ -184,7 +184,7 @@ public partial class GridSelectionModel : CellHost
 	{
 		// Returns true as soon as any row in the range is selected; an inverted range (start after
 		// end) never enters the loop and yields false.
-		for (int row = range.Start().GetRow(); row <= range.End().GetRow(); row++)
+		for (int row = range.Start.GetRow(); row <= range.End.GetRow(); row++)
 		{
 			if (IsRowSelected(this, row))
 			{

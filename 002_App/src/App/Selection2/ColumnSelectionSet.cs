@@ -91,7 +91,7 @@ namespace App.Selection2
 			// The column span is inclusive; for example, columns 2 to 4 test 2, 3 and 4. The
 			// checked increment throws OverflowException instead of wrapping when End is
 			// int.MaxValue.
-			for (int column = a_Range.Start().Column; column <= a_Range.End().Column; column = checked(column + 1))
+			for (int column = a_Range.Start.Column; column <= a_Range.End.Column; column = checked(column + 1))
 			{
 				if (!ContainsColumn(column))
 				{
@@ -105,7 +105,7 @@ namespace App.Selection2
 		{
 			// Each column goes through SetColumnSelected, so one event is raised per column that
 			// actually changes.
-			for (int column = a_Range.Start().Column; column <= a_Range.End().Column; column = checked(column + 1))
+			for (int column = a_Range.Start.Column; column <= a_Range.End.Column; column = checked(column + 1))
 			{
 				SetColumnSelected(column, a_Value);
 			}
@@ -143,7 +143,7 @@ namespace App.Selection2
 		//--------------------------------------------------------------------------
 		public override bool IntersectsWith(TextRange a_Range)
 		{
-			for (int column = a_Range.Start().Column; column <= a_Range.End().Column; column = checked(column + 1))
+			for (int column = a_Range.Start.Column; column <= a_Range.End.Column; column = checked(column + 1))
 			{
 				if (ContainsColumn(column))
 				{

@@ -1,7 +1,7 @@
 namespace App.Sorting2
 {
 	using CellAddressing;
-	using KL70Go4wa7lWDfjZIPi;
+	using SortingTypes;
 	using System.Collections;
 	using System.Runtime.CompilerServices;
 

@@ -9,9 +9,9 @@ namespace App.ViewBuilding
     public class ViewBuilder : Bindings2.ModelViewBinding
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static Metrics.GridCell CreateOrFind(Type valueType, bool editable)
+        public static global::Controls.Views.GridCell CreateOrFind(Type valueType, bool editable)
         {
-            Metrics.GridCell cell;
+            global::Controls.Views.GridCell cell;
             if (valueType == GetBoolType(typeof(bool).TypeHandle))
             {
                 cell = new App.Stubs.Handlers.HandlerStub();
@@ -42,10 +42,10 @@ namespace App.ViewBuilding
         internal static object WrapValue(Type type) => TypeEditing.EditorResolver.ResolveEditor(type);
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void AddChild(object cell, object editor) => ((Metrics.GridCell)cell).SetController((Editors.ValueEditorControl)editor);
+        internal static void AddChild(object cell, object editor) => ((global::Controls.Views.GridCell)cell).SetController((Editors.ValueEditorControl)editor);
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetChildren(object cell) => ((Metrics.GridCell)cell).GetController();
+        internal static object GetChildren(object cell) => ((global::Controls.Views.GridCell)cell).GetController();
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetFlagValue(object converter, bool value) => ((ValueConversion.ValueConverter)converter).IsEnabled = value;

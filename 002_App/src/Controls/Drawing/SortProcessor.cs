@@ -1,6 +1,5 @@
 using CellEvents;
 using SortingTypes;
-using EventContracts;
 namespace Controls.Drawing
 {
 	public interface SortProcessor : IEventArgs

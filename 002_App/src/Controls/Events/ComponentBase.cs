@@ -20,23 +20,23 @@ namespace Controls.Events
 		void OnDoubleClick(CellEvents.CellReference cell, EventArgs e);
 		void OnClick(CellEvents.CellReference cell, EventArgs e);
 		/// <summary>
-		/// A handler vetoes the edit by setting Cancel on the CancelEventArgs. Sort and select use
-		/// the same pattern.
+		/// A handler vetoes the change by setting Cancel on the CancelEventArgs; the other cancelable
+		/// members use the same pattern.
 		/// </summary>
-		void OnBeforeEdit(CellEvents.CellReference cell, CancelEventArgs e);
-		void OnAfterEdit(CellEvents.CellReference cell, EventArgs e);
-		void OnBeforeSort(CellEvents.CellReference cell, CancelEventArgs e);
-		void OnAfterSort(CellEvents.CellReference cell, EventArgs e);
-		void OnFilter(CellEvents.CellReference cell, ValueEvents2.ValueEventArgs e);
+		void HandleValidating(CellEvents.CellReference cell, CancelEventArgs e);
+		void HandleResize(CellEvents.CellReference cell, EventArgs e);
+		void HandleFormClosing(CellEvents.CellReference cell, CancelEventArgs e);
+		void HandleLostFocus(CellEvents.CellReference cell, EventArgs e);
+		void HandleDragPayload(CellEvents.CellReference cell, ValueEvents2.ValueEventArgs e);
 		void OnValueChanged(CellEvents.CellReference cell, EventArgs e);
-		void OnBeforeSelect(CellEvents.CellReference cell, CancelEventArgs e);
-		void OnAfterSelect(CellEvents.CellReference cell, EventArgs e);
-		void OnRefresh(CellEvents.CellReference cell, EventArgs e);
+		void HandleBeforeClose(CellEvents.CellReference cell, CancelEventArgs e);
+		void HandleShown(CellEvents.CellReference cell, EventArgs e);
+		void HandleTick(CellEvents.CellReference cell, EventArgs e);
 		/// <summary>
 		/// This is the only member that returns a value. The others report back, if at all, through
 		/// their event arguments.
 		/// </summary>
-		bool ShouldAcceptEvent(CellEvents.CellReference cell, EventArgs e);
+		bool HandleAnyItem(CellEvents.CellReference cell, EventArgs e);
 		void OnDragDrop(CellEvents.CellReference cell, DragEventArgs e);
 		void OnDragEnter(CellEvents.CellReference cell, DragEventArgs e);
 		void OnDragLeave(CellEvents.CellReference cell, EventArgs e);

@@ -17,7 +17,7 @@ namespace Grid.Dispatch
 		{
 			// Throws InvalidCastException before AddPage runs if cache is not a PageCache or args
 			// not an IEventArgs; the result of AddPage is passed back unchanged.
-			return ((PageCache)cache).AddPage((global::Y3kC1pVoNv4fhQmBGYn.IEventArgs)args);
+			return ((PageCache)cache).AddPage((global::IEventArgs)args);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -5,10 +5,9 @@ using DataGridBinding;
 using Grid.Typed;
 using GridControls;
 using Interaction;
-using nuff4R29wgH2b33urqs;
+using Reflection.Accessors;
 using RowSizing;
 using ValueEvents2;
-using Y3kC1pVoNv4fhQmBGYn;
 
 namespace Grid.PropertyBinding
 {

@@ -1,9 +1,8 @@
 using System;
 using CellEvents;
 using ColumnCollections;
-using nuff4R29wgH2b33urqs;
+using Reflection.Accessors;
 using Localization3;
-using Y3kC1pVoNv4fhQmBGYn;
 
 namespace Grid.ReadOnlyBinding
 {

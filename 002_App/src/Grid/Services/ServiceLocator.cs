@@ -50,7 +50,7 @@ namespace Grid.Services
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object Resolve(object cache, object args)
 		{
-			return ((PageCache)cache).QTEgX05mfly((global::Y3kC1pVoNv4fhQmBGYn.IEventArgs)args);
+			return ((PageCache)cache).QTEgX05mfly((global::IEventArgs)args);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -58,7 +58,7 @@ namespace Grid.Services
 		{
 			// Same cast-then-AddPage step as ItemProcessor.ProcessItem, and wrong argument types
 			// fail the same way.
-			return ((PageCache)cache).AddPage((global::Y3kC1pVoNv4fhQmBGYn.IEventArgs)args);
+			return ((PageCache)cache).AddPage((global::IEventArgs)args);
 		}
 	}
 }

@@ -56,7 +56,7 @@ namespace Input.Controls {
 		}
 
 		private void Toggle(CellEvents.CellReference cell, System.EventArgs e) {
-			global::Controls.Checkable.ICheckable checkable = (global::Controls.Checkable.ICheckable)((PageCaching.PageCache)((Metrics.GridCell)cell.Element).Model).FindPage(typeof(global::Controls.Checkable.ICheckable));
+			global::Controls.Checkable.ICheckable checkable = (global::Controls.Checkable.ICheckable)((PageCaching.PageCache)((global::Controls.Views.GridCell)cell.Element).Model).FindPage(typeof(global::Controls.Checkable.ICheckable));
 			if (checkable == null) {
 				throw new Exceptions.ProcessingException(Localization3.StringTable.GetFormatName(211540));
 			}
@@ -86,9 +86,9 @@ namespace Input.Controls {
 		private void ApplyToSelection(CellEvents.CellReference cell, bool value) {
 			// Only applied to the grid's current range after this cell has changed and the control
 			// reports ready; a failure on this cell stops before any other cell is touched.
-			System.Collections.Generic.List<CellAddressing.GridPosition> positions = (System.Collections.Generic.List<CellAddressing.GridPosition>)((BL1Yig4x51r8JyW2AKf.RangeSet)((zsZehs253EpXNZfKTst.CellHost)((GridControls.GridBase2)cell.Grid).uHvQRzZI3uG).kVEgOOxKNIo()).GetCellsPositions();
+			System.Collections.Generic.List<CellAddressing.GridPosition> positions = (System.Collections.Generic.List<CellAddressing.GridPosition>)((global::Ranges.RangeSet)((global::CellHosting.CellHost)((GridControls.GridBase2)cell.Grid).uHvQRzZI3uG).kVEgOOxKNIo()).GetCellsPositions();
 			foreach (CellAddressing.GridPosition position in positions) {
-				Metrics.GridCell other = (Metrics.GridCell)((GridControls.GridBase2)cell.Grid).FindCell(position);
+				global::Controls.Views.GridCell other = (global::Controls.Views.GridCell)((GridControls.GridBase2)cell.Grid).FindCell(position);
 				// This reference comparison skips a cell that is this control instance, and null
 				// positions are skipped too.
 				if ((object)other == (object)this || other == null) {

@@ -9,7 +9,7 @@ namespace Presentation.Models {
 		private DateTime endTime;
 		private string title;
 		private Views2.ViewElement view;
-		private Models5.ComponentBase border;
+		private global::Controls.Events.ComponentBase border;
 
 		/// <summary>
 		/// The label view gets the default border here. The Border property below is a separate
@@ -76,7 +76,7 @@ namespace Presentation.Models {
 		}
 
 		[Browsable(false)]
-		public Models5.ComponentBase Border {
+		public global::Controls.Events.ComponentBase Border {
 			get {
 				return border;
 			}

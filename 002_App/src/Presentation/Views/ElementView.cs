@@ -59,7 +59,7 @@ public partial class ElementView : Styles2.LabelElement {
 		Control.AnchorArea = new Margin(Alignment, false);
 		// Throws if the cell's model is not a PageCache or FindPage yields no ICheckable; null is
 		// not handled here.
-		ICheckable checkable = (ICheckable) ((PageCaching.PageCache) ((Metrics.GridCell) a.Element).Model).FindPage(typeof(ICheckable));
+		ICheckable checkable = (ICheckable) ((PageCaching.PageCache) ((global::Controls.Views.GridCell) a.Element).Model).FindPage(typeof(ICheckable));
 		var setting = checkable.GetCheckState(a);
 		var range = a.GetCellRange();
 		if (range.ContainsPosition(((GridBase2) a.Grid).CurrentPosition)) {

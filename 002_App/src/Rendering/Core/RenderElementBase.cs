@@ -23,7 +23,7 @@ namespace Rendering.Core
 	/// contract comes entirely from the base element and the interfaces listed here.
 	/// </summary>
 	[System.Serializable]
-	public abstract class RenderElementBase : wMnCdIFpjyMmVGEZGMb.ContentElement, ivS47jFm4yFUhv61odG.IRenderable, vhru5gFOWedTdXGga0I.DataSource, P0jhkTFkg6B99FEOy6m.ILayoutElement, System.ICloneable, iQD2exVGH1n1r9otTMh.CellValue
+	public abstract class RenderElementBase : global::Styling3.ContentElement, global::Styling.Items.IRenderable, vhru5gFOWedTdXGga0I.DataSource, global::BackgroundLayout2.ILayoutElement, System.ICloneable, global::Drawing.Anchoring.CellValue
 	{
 		
 		

@@ -21,7 +21,7 @@ namespace Rendering.Gradients
 	using System.Windows;
 	using System.Drawing;
 	[System.Serializable]
-	public partial class GradientBackground : jiR1ilVfxuEk6Fl8FoP.IDrawable
+	public partial class GradientBackground : global::GraphicsScopes.IDrawable
 	{
 		/// <summary>
 		/// Color.Empty means "not set". Note that == on Color also compares name and state, so
@@ -195,7 +195,7 @@ namespace Rendering.Gradients
 			}
 		}
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		protected override System.Drawing.SizeF OnMeasureContent(lBtisUQXAFmpOQBD36S.MeasureContext context, System.Drawing.SizeF available)
+		protected override System.Drawing.SizeF OnMeasureContent(global::Measuring.MeasureContext context, System.Drawing.SizeF available)
 		{
 			// A background has no size of its own. It adds nothing to the measured content and
 			// only fills the bounds it is given.

@@ -44,7 +44,7 @@ namespace Rendering.Styled
 		
 		#region Properties
 
-		public override sD9NUF4bK47Dqa5NHuv.ButtonStyle Style
+		public override global::ButtonStyle Style
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get {
@@ -115,7 +115,7 @@ namespace Rendering.Styled
 			DrawOn(background, scope, bounds);
 		}
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public override System.Drawing.RectangleF GetBackgroundContentRectangle(lBtisUQXAFmpOQBD36S.MeasureContext context, System.Drawing.RectangleF bounds)
+		public override System.Drawing.RectangleF GetBackgroundContentRectangle(global::Measuring.MeasureContext context, System.Drawing.RectangleF bounds)
 		{
 			// The base shrinks the bounds first, and the background then takes its own inset from
 			// that result. Insets therefore add up, outer first.
@@ -123,7 +123,7 @@ namespace Rendering.Styled
 			return GetContentRectangleOf(background, context, bounds);
 		}
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public override System.Drawing.SizeF GetBackgroundExtent(lBtisUQXAFmpOQBD36S.MeasureContext context, System.Drawing.SizeF extent)
+		public override System.Drawing.SizeF GetBackgroundExtent(global::Measuring.MeasureContext context, System.Drawing.SizeF extent)
 		{
 			// This runs in the reverse order to the content rectangle: the background grows the
 			// extent first and the base then adds its part. Extent and content rectangle stay
@@ -136,12 +136,12 @@ namespace Rendering.Styled
                 {
                         // The cast throws InvalidCastException when the target is not an
                         // IDrawable. The same applies to each cast helper below.
-                        return ((jiR1ilVfxuEk6Fl8FoP.IDrawable)target).Clone();
+                        return ((global::GraphicsScopes.IDrawable)target).Clone();
                 }
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-                internal static void SetStyleOf(object target, sD9NUF4bK47Dqa5NHuv.ButtonStyle style)
+                internal static void SetStyleOf(object target, global::ButtonStyle style)
                 {
-                        ((wMnCdIFpjyMmVGEZGMb.ContentElement)target).Style = style;
+                        ((global::Styling3.ContentElement)target).Style = style;
                 }
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 internal static System.Drawing.Color GetBackColorOf(object target)
@@ -176,19 +176,19 @@ namespace Rendering.Styled
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 internal static void DrawOn(object target, object scope, System.Drawing.RectangleF bounds)
                 {
-                        ((jiR1ilVfxuEk6Fl8FoP.IDrawable)target).Draw((GraphicsScopes.GraphicsScope)scope, bounds);
+                        ((global::GraphicsScopes.IDrawable)target).Draw((GraphicsScopes.GraphicsScope)scope, bounds);
                 }
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 internal static System.Drawing.RectangleF GetContentRectangleOf(object target, object context, System.Drawing.RectangleF bounds)
                 {
                         // The scope and context are passed as object and cast back here, so a
                         // wrong type fails at run time rather than at compile time.
-                        return ((DCiPfSFyHKEwJaa8nJl.BackgroundLayout)target).GetBackgroundContentRectangle((lBtisUQXAFmpOQBD36S.MeasureContext)context, bounds);
+                        return ((global::BackgroundLayout2.BackgroundLayout)target).GetBackgroundContentRectangle((global::Measuring.MeasureContext)context, bounds);
                 }
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 internal static System.Drawing.SizeF GetExtentOf(object target, object context, System.Drawing.SizeF extent)
                 {
-                        return ((DCiPfSFyHKEwJaa8nJl.BackgroundLayout)target).GetBackgroundExtent((lBtisUQXAFmpOQBD36S.MeasureContext)context, extent);
+                        return ((global::BackgroundLayout2.BackgroundLayout)target).GetBackgroundExtent((global::Measuring.MeasureContext)context, extent);
                 }
 }
 }

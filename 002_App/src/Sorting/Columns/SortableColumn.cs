@@ -44,13 +44,13 @@ namespace Sorting.Columns {
             this.ApplySorting(propertyGridEditorForm);
         }
 
-        protected override IEnumerable<iQD2exVGH1n1r9otTMh.CellValue> GetElements() {
+        protected override IEnumerable<global::Drawing.Anchoring.CellValue> GetElements() {
             // The sort style item, when set, is always yielded ahead of the base elements; when
             // null, only the base elements are listed.
             if (_SortStyle != null) {
-                yield return (iQD2exVGH1n1r9otTMh.CellValue)_SortStyle;
+                yield return (global::Drawing.Anchoring.CellValue)_SortStyle;
             }
-            foreach (iQD2exVGH1n1r9otTMh.CellValue item in base.GetElements()) {
+            foreach (global::Drawing.Anchoring.CellValue item in base.GetElements()) {
                 yield return item;
             }
         }
@@ -58,9 +58,9 @@ namespace Sorting.Columns {
         /// <summary>
         /// Item that carries the sort direction of the column.
         /// </summary>
-        public ggjrcbQgYINrXRC2b1l.SortableItem SortStyle {
+        public global::Styling.Sorting.SortableItem SortStyle {
             get {
-                return (ggjrcbQgYINrXRC2b1l.SortableItem)_SortStyle;
+                return (global::Styling.Sorting.SortableItem)_SortStyle;
             }
             set {
                 _SortStyle = value;
@@ -71,10 +71,10 @@ namespace Sorting.Columns {
             App.Sorting2.SortSpec result;
             // The cell's model must be a PageCache and its element a GridCell, or the casts throw
             // before the page lookup.
-            dFQllbrdwFiRIilxVaN.SortProcessor projectProperty = (dFQllbrdwFiRIilxVaN.SortProcessor)((PageCaching.PageCache)((Metrics.GridCell)propertyGridEditorForm.Element).Model).FindPage(typeof(dFQllbrdwFiRIilxVaN.SortProcessor));
+            global::Controls.Drawing.SortProcessor projectProperty = (global::Controls.Drawing.SortProcessor)((PageCaching.PageCache)((global::Controls.Views.GridCell)propertyGridEditorForm.Element).Model).FindPage(typeof(global::Controls.Drawing.SortProcessor));
             if (projectProperty == null) {
                 // No sort processor on the page: reset the sort direction.
-                this.SortStyle.SortStyle = default(KL70Go4wa7lWDfjZIPi.SortDirection);
+                this.SortStyle.SortStyle = default(global::SortingTypes.SortDirection);
                 // Returning here skips the processor, so the column keeps the default direction
                 // until a processor is found.
                 return;

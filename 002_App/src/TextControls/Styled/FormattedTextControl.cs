@@ -25,7 +25,7 @@ namespace TextControls.Styled {
 		/// The alignment is read from the current TextFormat each time, so it always reflects that
 		/// object's present state.
 		/// </summary>
-		public virtual Um2deh4Qf9OMoHqdxtW.CellAlignment GetDataBinding() {
+		public virtual global::GraphicsScopes.CellAlignment GetDataBinding() {
 			return ReadDataBinding(GetTextFormat(this));
 		}
 		
@@ -33,7 +33,7 @@ namespace TextControls.Styled {
 		/// This changes the StringFormat object in place, so every cell sharing the same TextFormat
 		/// instance takes the new alignment.
 		/// </summary>
-		public virtual void SetDataBinding(Um2deh4Qf9OMoHqdxtW.CellAlignment alignment) {
+		public virtual void SetDataBinding(global::GraphicsScopes.CellAlignment alignment) {
 			ApplyDataBinding(alignment, GetTextFormat(this));
 		}
 		
@@ -78,7 +78,7 @@ namespace TextControls.Styled {
 		/// An Empty available size is treated as unbounded: measuring uses a fixed 5000 by 5000
 		/// area so TextFormat still governs wrapping, and text wider than 5000 units wraps there.
 		/// </summary>
-		protected override SizeF OnMeasureContent(lBtisUQXAFmpOQBD36S.MeasureContext context, SizeF available) {
+		protected override SizeF OnMeasureContent(global::Measuring.MeasureContext context, SizeF available) {
 			SizeF size;
 			bool unbounded = !IsSizeChanged(available, SizeF.Empty);
 			if (unbounded) {
@@ -131,11 +131,11 @@ namespace TextControls.Styled {
 			((FormattedTextControl)(target)).TextFormat = ((StringFormat)(format));
 		}
 		
-		internal static Um2deh4Qf9OMoHqdxtW.CellAlignment ReadDataBinding(object format) {
+		internal static global::GraphicsScopes.CellAlignment ReadDataBinding(object format) {
 			return Rendering.GraphicsHelpers.GetEdgeFlags(format);
 		}
 		
-		internal static void ApplyDataBinding(Um2deh4Qf9OMoHqdxtW.CellAlignment alignment, object format) {
+		internal static void ApplyDataBinding(global::GraphicsScopes.CellAlignment alignment, object format) {
 			Rendering.GraphicsHelpers.ApplyTextAlignment(alignment, format);
 		}
 		
@@ -183,7 +183,7 @@ namespace TextControls.Styled {
 		}
 		
 		internal static object GetMeasureSource(object context) {
-			return ((lBtisUQXAFmpOQBD36S.MeasureContext)(context)).hiL8l7Yb6DE();
+			return ((global::Measuring.MeasureContext)(context)).hiL8l7Yb6DE();
 		}
 		
 		internal static SizeF MeasureTextFormatted(object graphics, object value, object font, SizeF layoutArea, object format) {

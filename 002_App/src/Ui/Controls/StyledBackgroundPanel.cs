@@ -296,17 +296,17 @@ namespace Sorting
                 RangeModel.TextRange range1 = GetRange((GridItem)x);
                 // Only the start row of each item's range is used to find the cells in the
                 // secondary columns.
-                int i = range1.Start().GetRow();
+                int i = range1.Start.GetRow();
                 RangeModel.TextRange range2 = GetRange((GridItem)y);
-                int cnt = range2.Start().GetRow();
-                Metrics.GridCell cell1, cell2;
+                int cnt = range2.Start.GetRow();
+                global::Controls.Views.GridCell cell1, cell2;
 
                 // Columns are tried in the order given to the constructor; with no secondary
                 // columns, a tie from the main comparison stays 0.
                 for (int j = 0; j < ((int[])this.secondaryColumns).Length; j++)
                 {
-                    cell1 = (Metrics.GridCell)GetCell2(grid, i, ((int[])this.secondaryColumns)[j]);
-                    cell2 = (Metrics.GridCell)GetCell2(grid, cnt, ((int[])this.secondaryColumns)[j]);
+                    cell1 = (global::Controls.Views.GridCell)GetCell2(grid, i, ((int[])this.secondaryColumns)[j]);
+                    cell2 = (global::Controls.Views.GridCell)GetCell2(grid, cnt, ((int[])this.secondaryColumns)[j]);
 
                     // The same comparer that decides the main order also compares the cells of
                     // each secondary column.

@@ -30,12 +30,12 @@ namespace App.Grid.Presentation
         /// <summary>
         /// The input cell is left untouched; only the clone is repointed at this presenter's view.
         /// </summary>
-        public Metrics.GridCell CreateViewCopy(Metrics.GridCell cell)
+        public global::Controls.Views.GridCell CreateViewCopy(global::Controls.Views.GridCell cell)
         {
-            Metrics.GridCell copy;
+            global::Controls.Views.GridCell copy;
             // Clone returns object, so the cast requires GridCell.Clone to produce a GridCell
             // instance.
-            copy = (Metrics.GridCell)cell.Clone();
+            copy = (global::Controls.Views.GridCell)cell.Clone();
             copy.View = this.View;
             return copy;
         }

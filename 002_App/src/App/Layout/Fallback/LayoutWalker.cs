@@ -1,6 +1,6 @@
 using App.Lists2;
 using CellAddressing;
-using Hp8om6LjHqPecYiy30w;
+using Transforms;
 using NodeTree;
 using RangeModel;
 using System.Runtime.CompilerServices;
@@ -30,23 +30,23 @@ namespace App.Layout.Fallback
         public void Arrange(TreeNode2 a)
         {
             TextRange source = GetBox(a);
-            int num5 = GetBox(a).ColumnSpan();
+            int num5 = GetBox(a).ColumnSpan;
             // The threshold matches LayoutEngine.Arrange (area above 10), but the shape check is
             // skipped, so large regions are always quartered.
-            if (checked(num5 * GetBox(a).LineSpan()) > 10)
+            if (checked(num5 * GetBox(a).LineSpan) > 10)
             {
-                GridPosition position = source.Start();
+                GridPosition position = source.Start;
                 int num = position.GetRow();
-                int column = source.Start().Column;
+                int column = source.Start.Column;
                 // Halving rounds down. A 3-column region gives children 1 column wide at offsets 0
                 // and 1, so the third column is outside them.
-                int num2 = source.ColumnSpan() / 2;
-                int num3 = source.LineSpan() / 2;
+                int num2 = source.ColumnSpan / 2;
+                int num3 = source.LineSpan / 2;
                 int num4 = GetSpan(a);
                 FluentList style = (FluentList)GetStyle(a);
                 // The order is top-left, top-right, bottom-left, bottom-right, each child carrying
                 // the parent's depth and style.
-                a.GetChildNodes().Add(new TreeNode2(MakeBox(source.Start(), num3, num2), num4, style));
+                a.GetChildNodes().Add(new TreeNode2(MakeBox(source.Start, num3, num2), num4, style));
                 a.GetChildNodes().Add(new TreeNode2(MakeBox(new GridPosition(num, checked(column + num2)), num3, num2), num4, style));
                 a.GetChildNodes().Add(new TreeNode2(MakeBox(new GridPosition(checked(num + num3), column), num3, num2), num4, style));
                 a.GetChildNodes().Add(new TreeNode2(MakeBox(new GridPosition(checked(num + num3), checked(column + num2)), num3, num2), num4, style));

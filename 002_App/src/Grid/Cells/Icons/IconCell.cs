@@ -3,10 +3,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using DevAge.Properties;
-using jiR1ilVfxuEk6Fl8FoP;
+using GraphicsScopes;
 using GraphicsScopes;
 using Icons;
-using lBtisUQXAFmpOQBD36S;
+using Measuring;
 
 namespace Grid.Cells.Icons
 {

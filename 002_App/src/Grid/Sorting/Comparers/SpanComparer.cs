@@ -12,8 +12,8 @@ namespace Grid.Sorting.Comparers
 		{
 			// Only the start rows are compared, so ranges starting on the same row are equal
 			// whatever their columns, and a sort may leave them in any order.
-			int rowX = x.Start().GetRow();
-			int rowY = y.Start().GetRow();
+			int rowX = x.Start.GetRow();
+			int rowY = y.Start.GetRow();
 			if (rowX == rowY)
 			{
 				return 0;

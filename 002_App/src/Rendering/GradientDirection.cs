@@ -1,0 +1,8 @@
+namespace Rendering
+{
+    public enum GradientDirection
+    {
+        Horizontal,
+        Vertical,
+    }
+}

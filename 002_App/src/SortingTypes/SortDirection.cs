@@ -1,0 +1,9 @@
+namespace SortingTypes
+{
+    public enum SortDirection
+    {
+        None,
+        Ascending,
+        Descending,
+    }
+}
