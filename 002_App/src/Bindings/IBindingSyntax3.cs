@@ -6,7 +6,6 @@ namespace Bindings
     using Binding.Configuration;
     using Hiding;
     using Plugins.Kernel;
-    using Providers;
     using Services.Container;
     using Syntax;
     using Syntax2;

@@ -26,6 +26,14 @@ namespace Deferred
 		{
 			return false;
 		}
+		/// <summary>
+		/// Resolved from the kernel at the first read of Value (ServiceResolver builds it with
+		/// the requesting context's kernel).
+		/// </summary>
+		public LazyValue(App.Injection.Kernels.IKernel kernel)
+		{
+			lazy = new System.Lazy<T>(() => App.Injection.Resolution.ResolutionExtensions.Get<T>(kernel));
+		}
 	}
 }
 
@@ -52,17 +60,17 @@ namespace Resolution2
 			}
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public IEnumerable<Di.Configuration.ServiceHolder> Resolve(RbNb2exrh1T8iDobyY2.TypeBindings<Type, Di.Configuration.ServiceHolder> bindings, Services.Resolution.ResolutionNode request)
+		public IEnumerable<Di.Configuration.ServiceHolder> Resolve(global::TypeBindings<Type, Di.Configuration.ServiceHolder> bindings, Services.Resolution.ResolutionNode request)
 		{
 			// IsGenericType is checked first because GetGenericTypeDefinition throws on a
 			// non-generic type. Only closed LazyValue<T> requests get a binding; any other request
 			// yields an empty sequence.
 			if (request.Service.IsGenericType && request.Service.GetGenericTypeDefinition() == typeof(Deferred.LazyValue<>))
 			{
-				nnsi2aILUXMeBsMgp0B.ResolutionChain binding = new nnsi2aILUXMeBsMgp0B.ResolutionChain(request.Service);
+				Di.Configuration.ResolutionChain binding = new Di.Configuration.ResolutionChain(request.Service);
 				// The provider keeps the exact closed type that was requested, so Create builds
 				// that LazyValue<T> rather than the open definition.
-				binding.Factory(context => new KernelActivator(request.Service));
+				binding.Factory = context => new KernelActivator(request.Service);
 				yield return binding;
 			}
 		}
@@ -87,7 +95,7 @@ namespace Resolution2
 		{
 			Diagnostics2.Bootstrapper.Initialize();
 		}
-		private partial class KernelActivator : zjTKqrJBDWgtnLpsF0L.TypeInfo
+		private partial class KernelActivator : global::TypeInfo
 		{
 			private Type type;
 			[MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,5 +1,10 @@
 using System;
 using System.Collections.Generic;
+using Data.Binding;
+using Services.Container;
+using Services.Resolution;
+using IBindingMetadata = App.Settings3.ISettingsStore;
+using IParameter = global::IMetadataAttribute;
 
 namespace Injection
 {

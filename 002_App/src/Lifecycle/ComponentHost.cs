@@ -1,9 +1,9 @@
 namespace Lifecycle
 {
     using System;
-    using Registration;
+    using App.Injection.Attributes;
 
-    [Registered]
+    [AutoBind]
     public interface ComponentHost : IDisposable
     {
         void Init(string name);

@@ -1,6 +1,11 @@
 using System;
 using System.IO;
 using System.Reflection;
+using Data.Binding;
+using Di.Configuration;
+using Services.Binding;
+using Services.Container;
+using Services.Resolution;
 
 namespace TypeFormatting
 {
@@ -260,5 +265,16 @@ namespace TypeFormatting
 
             return cleanedName.ToString();
         }
+
+        // ResolutionNode and TraceSource members under the names this formatter reads them by.
+        internal static object GetOwner(this ResolutionNode node) => node.Parent();
+
+        internal static MemberEntry GetMember(this ResolutionNode node) => node.Injection();
+
+        internal static object GetOwner(this TraceSource binding) => binding.Filter;
+
+        internal static bool IsCollection(this TraceSource binding) => binding.IsEnabled;
+
+        internal static FormatStep GetFormatStep(this TraceSource binding) => binding.Descriptor;
     }
 }

@@ -1,5 +1,5 @@
 using Plugins.Kernel;
-using Injection.Core;
+using App.Injection.Kernels;
 namespace djXvSEIpNrv0KtXYUfG
 {
 	public interface IPlugin : IKernelHolder

@@ -19,7 +19,7 @@ namespace App.DynamicBinding
             public int state;
             public UXNFCBC6GxM6tHrK9NO.AsyncTaskBuilder builder;
             public AsyncSnapshotHost owner;
-            public Pwoo0c9QFRJ6k3nn5oF.IKernel container;
+            public App.Injection.Kernels.IKernel container;
             /// <summary>
             /// Holds the awaiter for a pending DocumentHost result while the state machine is
             /// suspended, so the result can be read once it resumes.

@@ -6,7 +6,7 @@ using System.Security.Cryptography;
 using System.Security.Principal;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using AqAncN9cRtItbh7UNxY;
+using App.Injection.Resolution;
 using DebugViewer;
 using DeviationMetrics;
 using Docking.Contracts;

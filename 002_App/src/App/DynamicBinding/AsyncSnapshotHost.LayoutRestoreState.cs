@@ -87,11 +87,11 @@ namespace App.DynamicBinding
 						((global::App.MapTree.EditableTreeView)this.owner.shadowState).SetProvider((global::App.Graphing.Projects.ProjectPresenter)this.GetPresenter().Controlled);
 						// The list and chart panels are built from the container only after the
 						// host is set on the node.
-						this.GetPresenter().PNeYD3e815(new global::DumpDiffView.DiffNodeController(global::AqAncN9cRtItbh7UNxY.uh4L8d9GXB7FEQUJK7h.tvKBMdB6NQS<global::ObjectListForms.ObjectListForm>(this.container, new global::yv91dDIO4wsN8hThnKY.Sg8r8lIs34FFhXP0Hre[0])));
+						this.GetPresenter().PNeYD3e815(new global::DumpDiffView.DiffNodeController(global::App.Injection.Resolution.ResolutionExtensions.Get<global::ObjectListForms.ObjectListForm>(this.container, new global::IMetadataAttribute[0])));
 						// Layout steps run between binding the list panel and the chart bridge;
 						// the chart binding below follows them.
 						this.owner.RunLayoutSteps();
-						this.GetPresenter().nNNYtHaZtd(new global::App.Drawing.ChartBridge(global::AqAncN9cRtItbh7UNxY.uh4L8d9GXB7FEQUJK7h.tvKBMdB6NQS<global::App.Graphing.GraphForm>(this.container, new global::yv91dDIO4wsN8hThnKY.Sg8r8lIs34FFhXP0Hre[0]), global::AqAncN9cRtItbh7UNxY.uh4L8d9GXB7FEQUJK7h.tvKBMdB6NQS<global::EGco2xkO3BFVM7qQiwF.ICanvas>(this.container, new global::yv91dDIO4wsN8hThnKY.Sg8r8lIs34FFhXP0Hre[0])));
+						this.GetPresenter().nNNYtHaZtd(new global::App.Drawing.ChartBridge(global::App.Injection.Resolution.ResolutionExtensions.Get<global::App.Graphing.GraphForm>(this.container, new global::IMetadataAttribute[0]), global::App.Injection.Resolution.ResolutionExtensions.Get<global::EGco2xkO3BFVM7qQiwF.ICanvas>(this.container, new global::IMetadataAttribute[0])));
 						((global::App.Drawing.ChartBridge)this.GetPresenter().Document()).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid, (global::ControlEntry)this.owner.tabStripModel);
 						((global::App.Drawing.ChartBridge)this.GetPresenter().Document()).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler, (global::ControlEntry)this.owner.pinnedPanelModel);
 						((global::App.Drawing.ChartBridge)this.GetPresenter().Document()).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixEditor, (global::ControlEntry)this.owner.gridModel);

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using Charting;
 using App.Graphing.Plotting;
 using tBDFTO5hGAwyW5wUjc5;
-using Pwoo0c9QFRJ6k3nn5oF;
+using App.Injection.Kernels;
 using UXNFCBC6GxM6tHrK9NO;
 using cpKLAPXvqJYpRDcHxSN;
 

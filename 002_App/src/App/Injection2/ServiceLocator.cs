@@ -7,17 +7,15 @@ namespace App.Injection2
    using System.Reflection;
    using System.Windows.Forms;
    using App.Binding;
-   using App.Binding.Resolvers;
+   using Resolution2;
    using App.Comparison;
    using App.Comparison.Contracts;
    using App.Converters;
    using App.Graphing;
-   using App.Injection.Activation;
+   using Services.Container;
    using App.Injection.Attributes;
-   using App.Injection.Building;
    using App.Injection.Defaults;
    using App.Injection.Kernels;
-   using App.Injection.Modules;
    using App.Injection.Resolution;
    using App.Inventory.Ui;
    using App.Messaging;
@@ -40,7 +38,7 @@ namespace App.Injection2
    using Mapping;
    using Models;
    using ObjectListForms;
-   using Oy8FVGAVuMA3B0Komlt2;
+   using EntityMapping;
    using SollaBex;
    using Processing;
    using Themes;
@@ -73,11 +71,11 @@ namespace App.Injection2
 
        private static IKernel CreateKernel()
         {
-            BindingBuilder kernel = new BindingBuilder(new InjectionSettings(), new IInjectionModule[0]);
+            BindingBuilder kernel = new BindingBuilder(new InjectionSettings(), new djXvSEIpNrv0KtXYUfG.IPlugin[0]);
             // The default binding resolver is removed before the custom one is added, so only the
             // custom resolver is registered.
             kernel.Components.RemoveAll<IBindingResolver>();
-            kernel.Components.Add<IBindingResolver, BindingResolver>();
+            kernel.Components.Add<IBindingResolver, ServiceResolver>();
             // GetFiles throws if the folder is missing, and it runs before the add-in condition is
             // checked.
             string[] files = Directory.GetFiles(Application.StartupPath + StringTable.GetFormatName(560),

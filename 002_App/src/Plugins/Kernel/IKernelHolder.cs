@@ -1,4 +1,4 @@
-using Injection.Core;
+using App.Injection.Kernels;
 namespace Plugins.Kernel
 {
 	public interface IKernelHolder

@@ -1,9 +1,7 @@
-using Injection.Core;
+using App.Injection.Kernels;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Metadata;
-using TypeModel;
 namespace Services.Container
 {
 	/// <summary>
@@ -19,7 +17,7 @@ namespace Services.Container
 		Di.Configuration.ServiceHolder Registry();
 		Directives.IDirectiveCollection Owner();
 		void Owner(Directives.IDirectiveCollection owner);
-		ICollection<Metadata.IMetadataAttribute> Dependencies();
+		ICollection<IMetadataAttribute> Dependencies();
 		System.Type[] ParameterTypes();
 		bool Frozen();
 		TypeInfo Lifetime();

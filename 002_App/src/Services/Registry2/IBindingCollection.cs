@@ -1,4 +1,4 @@
-using Injection.Core;
+using App.Injection.Kernels;
 using System;
 using System.Collections.Generic;
 using Configuration3;

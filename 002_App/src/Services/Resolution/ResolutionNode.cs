@@ -1,11 +1,10 @@
 using Services.Container;
-using Injection.Core;
+using App.Injection.Kernels;
 using System;
 using System.Collections.Generic;
 using App.Settings3;
 using Services.Binding;
 using Di.Configuration;
-using Metadata;
 namespace Services.Resolution
 {
 	public interface ResolutionNode

@@ -1,0 +1,9 @@
+namespace Planning
+{
+    /// <summary>
+    /// Marks an entry of a type's activation plan (Directives.IDirectiveCollection).
+    /// </summary>
+    public interface Directive
+    {
+    }
+}

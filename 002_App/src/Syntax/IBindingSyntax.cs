@@ -1,0 +1,9 @@
+namespace Syntax
+{
+    /// <summary>
+    /// Marks the binding syntax interfaces.
+    /// </summary>
+    public interface IBindingSyntax
+    {
+    }
+}
