@@ -3,6 +3,17 @@ using SollaBex.Core.Metadata;
 
 public class AxisSelector : Axes.AxisWrapper
 {
+	public AxisSelector(AxisData data) : base(data)
+	{
+	}
+
+	/// <summary>
+	/// A new axis of the given size whose labels count from 0 (factor 1, offset 0).
+	/// </summary>
+	public AxisSelector(int size) : base(new AxisData { Size = size })
+	{
+	}
+
 	public DataFormat GetFormat()
 	{
 		return ((AxisData)this.axisData).Format;

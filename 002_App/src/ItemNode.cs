@@ -3,6 +3,14 @@
 /// </summary>
 public class ItemNode : Entities.Entity<SollaBex.Core.ProjectModData>
 {
+	/// <summary>
+	/// The modified dump is the collection's DiffRom whose id the modification names.
+	/// </summary>
+	public ItemNode(SollaBex.Core.ProjectModData data, Documents.EntityCollection collection) : base(data, collection)
+	{
+		SetDiffRom(collection.GetEntity<DumpDiffBytes.DiffRom>(data.Dump));
+	}
+
 	public DumpDiffBytes.DiffRom GetDiffRom()
 	{
 		return this.diffRom;

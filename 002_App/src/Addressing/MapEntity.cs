@@ -2,7 +2,7 @@ using System;
 
 namespace Addressing
 {
-    public class MapEntity : axDGoPHMK7kuLFBOndt.ContentNode
+    public class MapEntity : Content.ContentNode
     {
         protected readonly object mapData;
         private object xAxis;
@@ -13,13 +13,13 @@ namespace Addressing
         public SollaBex.Core.Metadata.DataFormat GetFormat() { return ((SollaBex.Core.Metadata.MapData)mapData).Format; }
         public void SetFormat(SollaBex.Core.Metadata.DataFormat format) { ((SollaBex.Core.Metadata.MapData)mapData).Format = format; }
         public Guid EntityGuid { get=>entityGuid; set=>entityGuid=value; }
-        public xFLImYHtPwnPqLiCseY.DataBlock Data { get => (xFLImYHtPwnPqLiCseY.DataBlock)mapData; }
+        public Identity3.DataBlock Data { get => (Identity3.DataBlock)mapData; }
         public Axes.AxisWrapper GetXAxis() { return (Axes.AxisWrapper)xAxis; }
         /// <summary>
         /// A null axis is replaced by a default selector, and the map data's XAxis is rewritten
         /// from whichever axis is kept, so the two never differ after this call.
         /// </summary>
-        public void SetXAxis(Axes.AxisWrapper axis) { xAxis = axis ?? new WQT4x4S3ha4mpA9Xm6o.AxisSelector(1); ((SollaBex.Core.Metadata.MapData)mapData).XAxis = (SollaBex.Core.Metadata.AxisData)ToAxisData(xAxis); }
+        public void SetXAxis(Axes.AxisWrapper axis) { xAxis = axis ?? new global::AxisSelector(1); ((SollaBex.Core.Metadata.MapData)mapData).XAxis = (SollaBex.Core.Metadata.AxisData)ToAxisData(xAxis); }
         public Axes.AxisWrapper GetYAxis() { return (Axes.AxisWrapper)yAxis; }
         /// <summary>
         /// The default Y axis takes its column count from the current X axis, so SetXAxis must run
@@ -49,10 +49,10 @@ namespace Addressing
         public bool System { get => ((SollaBex.Core.Metadata.MapData)mapData).System; set => ((SollaBex.Core.Metadata.MapData)mapData).System = value; }
         public Nodes.DocumentLink GetParentNode() { return parentNode; }
         public void SetParentNode(Nodes.DocumentLink node) { parentNode = node; }
-        public gvvABlSF9dqBAsW4a0d.BlockStartKey GetOrCreateEntity()
+        public global::BlockStartKey GetOrCreateEntity()
         {
             // The new entry always gets a null dump, whatever dump built this map.
-            gvvABlSF9dqBAsW4a0d.BlockStartKey entity = new gvvABlSF9dqBAsW4a0d.BlockStartKey((SollaBex.Core.Metadata.MapData)mapData, (App.Dumps.DumpBuffer)null);
+            global::BlockStartKey entity = new global::BlockStartKey((SollaBex.Core.Metadata.MapData)mapData, (App.Dumps.DumpBuffer)null);
             // The parent link and identifier are copied onto the new entry; the casts require it
             // to be a MapEntity.
             AssignParentNode(entity, GetParentNode());

@@ -7,6 +7,19 @@ namespace ArrayMatrices
     {
         private readonly object m_array;
 
+        public ArrayMatrix(int rows, int columns) : base(rows, columns)
+        {
+            m_array = new double[rows, columns];
+        }
+
+        /// <summary>
+        /// Holds the given array itself, not a copy.
+        /// </summary>
+        public ArrayMatrix(double[,] values) : base(values.GetLength(0), values.GetLength(1))
+        {
+            m_array = values;
+        }
+
         /// <summary>
         /// Gets or sets the element at the specified index.
         /// </summary>
@@ -58,5 +71,9 @@ namespace ArrayMatrices
         internal static bool ReturnsFalse2() => false;
 
         internal static int GetDimensionLength(object a, int b) => ((System.Array)a).GetLength(b);
+
+        internal static double GetElement(object a, int b, int c) => ((double[,])a)[b, c];
+
+        internal static void SetElement(object a, int b, int c, double d) => ((double[,])a)[b, c] = d;
     }
 }

@@ -6,7 +6,6 @@ namespace Axes
 	using AxisDisplay;
 	using SollaBex.Core.Metadata;
 	using AxisViews;
-	using WQT4x4S3ha4mpA9Xm6o;
 
 	/// <summary>
 	/// Represents an axis of a curve, map or 3D map.

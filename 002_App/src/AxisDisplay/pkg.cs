@@ -2,7 +2,9 @@ using App.Dumps;
 using Axes;
 using BinaryDataReading;
 using Children;
+using Content;
 using Documents;
+using Identity3;
 using SollaBex.Core;
 using SollaBex.Core.Metadata;
 using System;
@@ -19,6 +21,12 @@ namespace AxisDisplay
 	{
 		private object context;
 		private object source;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AxisValueView(AxisData a, DumpBuffer b) : base(a)
+		{
+			this.SetSource(b);
+		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DataFormat GetFormat()
@@ -86,7 +94,7 @@ namespace AxisDisplay
 
 namespace DumpDiffBytes
 {
-	public class DiffRom : IEnumerable<byte>, Buffers.ByteBuffer, ContentNode, IEnumerable
+	public class DiffRom : IEnumerable<byte>, Buffers.Bytes.ByteBuffer, ContentNode, IEnumerable
 	{
 		private readonly object diffData;
 		private readonly object source;

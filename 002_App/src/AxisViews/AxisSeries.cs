@@ -3,6 +3,17 @@ namespace AxisViews
     public class AxisSeries : Axes.AxisWrapper
     {
         private int stride;
+
+        public AxisSeries(SollaBex.Core.Metadata.AxisData data) : base(data)
+        {
+        }
+
+        /// <summary>
+        /// A new axis of the given size whose labels are the addresses of rows of the given columns.
+        /// </summary>
+        public AxisSeries(int size, int address, int columns) : base(new SollaBex.Core.Metadata.AxisData { Size = size, Address = address, Columns = columns })
+        {
+        }
         public int Address { get => ((SollaBex.Core.Metadata.AxisData)axisData).Address; set => ((SollaBex.Core.Metadata.AxisData)axisData).Address = value; }
         public int Columns { get => ((SollaBex.Core.Metadata.AxisData)axisData).Columns; set => ((SollaBex.Core.Metadata.AxisData)axisData).Columns = value; }
 

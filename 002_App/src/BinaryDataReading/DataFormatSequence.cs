@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Buffers;
+using Buffers.Bytes;
 using Matrices;
 using SollaBex.Core.Metadata;
 

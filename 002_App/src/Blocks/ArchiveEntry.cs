@@ -1,11 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Content;
+using Identity3;
 
 namespace Blocks
 {
 	public class ArchiveEntry : ElementSets.ContainerNode, ContentNode
 	{
+		public ArchiveEntry(SollaBex.Core.Metadata.MapTreeNode node, Documents.EntityCollection entities) : base(node, entities)
+		{
+		}
+
 		public Guid EntityGuid { get; set; }
 
 		public DataBlock Data
@@ -42,7 +48,7 @@ namespace Blocks
 		public void RemoveEntity(Addressing.MapEntity mapEntity)
 		{
 			mapEntity.GetParentNode().Parent.Remove(mapEntity.GetParentNode());
-			this.document.Detach((ContentNode)mapEntity);
+			((Documents.EntityCollection)this.document).Detach((ContentNode)mapEntity);
 		}
 	}
 }

@@ -19,7 +19,7 @@ using Items;
 using Localization2;
 using Providers;
 using Utilities;
-using PURrxQ3f11OqcfCDTuv;
+using Items3;
 using Yfjqyiz25uU9NbKByn;
 using GqEY5eDO8Lt6TAtDt4;
 using Mapping.Offsets;

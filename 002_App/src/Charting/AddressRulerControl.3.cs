@@ -8,7 +8,7 @@ using Mapping.Offsets;
 using App.Graphing.Selections;
 using YIurf7qAClkGr16w2V9;
 using EgbYPC5dLTrmSKmlZ7o;
-using PURrxQ3f11OqcfCDTuv;
+using Items3;
 using Ra33jmW4HTUiEKenrZ;
 using App.Graphing.Formatting;
 using GradientRendering;

@@ -4,7 +4,7 @@ using Indexing;
 using Localization2;
 using Localization3;
 using SollaBex2;
-using PURrxQ3f11OqcfCDTuv;
+using Items3;
 using Shaders;
 using SlimDX;
 using Sprites;

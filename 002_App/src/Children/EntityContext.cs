@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using App.Dumps;
 using BinaryDataReading;
-using Buffers;
+using Buffers.Bytes;
 using DumpDiffBytes;
 using ValueEncoding;
 

@@ -1,6 +1,6 @@
 namespace Common {
     
-    public abstract class GuidIdentified<T> : DataBlock where T : GuidIdentified<T> {
+    public abstract class GuidIdentified<T> : Identity3.DataBlock where T : GuidIdentified<T> {
         
         public static readonly System.Guid SharedGuid;
         

@@ -13,14 +13,14 @@ namespace Contexts2
 			// buffer stop being forwarded.
 			if (source != null)
 			{
-				RemoveChangedHandler(source, new esREOH3MBQurB7WghSW.BufferChangedHandler(OnSourceItemChanged));
+				RemoveChangedHandler(source, new Events.Arguments.BufferChangedHandler(OnSourceItemChanged));
 			}
 
 			source = buffer;
 
 			if (source != null)
 			{
-				AddChangedHandler(source, new esREOH3MBQurB7WghSW.BufferChangedHandler(OnSourceItemChanged));
+				AddChangedHandler(source, new Events.Arguments.BufferChangedHandler(OnSourceItemChanged));
 			}
 
 			// SourceChanged is raised after every swap, including a swap to null.
@@ -62,7 +62,7 @@ namespace Contexts2
 		{
 			if (target != null)
 			{
-				RemoveChangedHandler(target, new esREOH3MBQurB7WghSW.BufferChangedHandler(OnTargetItemChanged));
+				RemoveChangedHandler(target, new Events.Arguments.BufferChangedHandler(OnTargetItemChanged));
 			}
 
 			target = buffer;
@@ -71,7 +71,7 @@ namespace Contexts2
 
 			if (target != null)
 			{
-				AddChangedHandler(target, new esREOH3MBQurB7WghSW.BufferChangedHandler(OnTargetItemChanged));
+				AddChangedHandler(target, new Events.Arguments.BufferChangedHandler(OnTargetItemChanged));
 			}
 
 			if (targetChanged != null)
@@ -253,12 +253,12 @@ namespace Contexts2
 
 		internal static void RemoveChangedHandler(object buffer, object handler)
 		{
-			((FileBuffers.BufferedFile)buffer).ItemChanged -= (esREOH3MBQurB7WghSW.BufferChangedHandler)handler;
+			((FileBuffers.BufferedFile)buffer).ItemChanged -= (Events.Arguments.BufferChangedHandler)handler;
 		}
 
 		internal static void AddChangedHandler(object buffer, object handler)
 		{
-			((FileBuffers.BufferedFile)buffer).ItemChanged += (esREOH3MBQurB7WghSW.BufferChangedHandler)handler;
+			((FileBuffers.BufferedFile)buffer).ItemChanged += (Events.Arguments.BufferChangedHandler)handler;
 		}
 
 		internal static void RaiseChanged(object handler, object sender, object args)

@@ -1,16 +1,16 @@
 namespace Discovery
 {
-	using Binding4;
+	using Lookup;
 	using CatalogStore;
 	using Documents;
 	using DumpDiffEntities;
 	using DumpEntities;
 	using Extensions;
 	using GenericEntities;
-	using irgeFfSqkP5bUIeuKvt;
+	using Reflection.Types;
 	using MapEntities;
 	using MapTreeEntities;
-	using Od3MJTSesa7OH0AOYkl;
+	using Entities2;
 	using SollaBex.Core;
 	using ProjectModEntities;
 	using System.Collections.Generic;
@@ -23,7 +23,7 @@ namespace Discovery
 	/// <seealso cref="Binder" />
 	public class EntityCollectionFactory : Binder
 	{
-		private readonly IEnumerable<UX8qUcSbj2rqbRS1Yjr> handlers;
+		private readonly IEnumerable<IEntityProvider> handlers;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public EntityCollectionFactory()
@@ -31,7 +31,7 @@ namespace Discovery
 		{
 			// The constructor takes the first handler that supports a type, so the position in
 			// this list sets priority when two handlers accept the same type.
-			this.handlers = new List<UX8qUcSbj2rqbRS1Yjr>
+			this.handlers = new List<IEntityProvider>
 			{
 				new DumpDiffEntityFactory(),
 				new DumpEntityFactory(),
@@ -51,7 +51,9 @@ namespace Discovery
 			return new EntityCollection(catalog, this.handlers);
 		}
 
-		private class AssemblyTypeSource : sta0kWSlv9hXSjmh7wU
+		EntityCollection Binder.Resolve(ItemCatalog catalog) => CreateCollection(catalog);
+
+		private class AssemblyTypeSource : ITypeProvider
 		{
 			/// <summary>
 			/// The type scan is shared by all instances and runs at most once, on the first

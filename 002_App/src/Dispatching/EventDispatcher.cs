@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using axDGoPHMK7kuLFBOndt;
+using Content;
 using DocumentViewer;
 using ro6koLAdl6ayBIOA117;
 

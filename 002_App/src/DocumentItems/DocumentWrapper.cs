@@ -5,7 +5,6 @@ using Addressing;
 using Documents;
 using Model2;
 using Nodes;
-using gvvABlSF9dqBAsW4a0d;
 
 namespace DocumentItems
 {
@@ -13,7 +12,12 @@ namespace DocumentItems
     {
         private readonly object handle;
 
-        public override PageNavigator whOgcZ5delw()
+        public DocumentWrapper(MapViewModels.MapEntityView a) : base(a)
+        {
+            handle = a;
+        }
+
+        public override PageNavigator GetNavigator()
         {
             PageNavigator a;
 

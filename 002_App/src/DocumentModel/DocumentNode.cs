@@ -3,7 +3,6 @@ namespace DocumentModel
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Sharpen;
     using System.IO;
     using System.Collections;
     using System.Runtime.CompilerServices;
@@ -125,7 +124,7 @@ namespace DocumentModel
         public DocumentNode(Lists3.IElement a, Documents.EntityCollection b)
         {
             quWhLRpEoxfdjbZUJddv(this);
-            gtWugIiGfLjZgck570E.lpPtNhihcHSuekew8lI c = (object)a as gtWugIiGfLjZgck570E.lpPtNhihcHSuekew8lI;
+            gtWugIiGfLjZgck570E.MapRecordAdapter c = (object)a as gtWugIiGfLjZgck570E.MapRecordAdapter;
             // The stored item wraps the parent node of the element's inner handle, not the element
             // itself, and binds it to the given collection.
             this.SetItem(new Elements2.BoundItem((Nodes.DocumentLink)GetReferenceTarget(GetItemIdentity(c)), b));
@@ -143,7 +142,7 @@ namespace DocumentModel
         /// </summary>
         public bool TryAddElement(Lists3.IElement a)
         {
-            gtWugIiGfLjZgck570E.lpPtNhihcHSuekew8lI element = (object)a as gtWugIiGfLjZgck570E.lpPtNhihcHSuekew8lI;
+            gtWugIiGfLjZgck570E.MapRecordAdapter element = (object)a as gtWugIiGfLjZgck570E.MapRecordAdapter;
             // The document is assigned before the link is created, so the element and its new link
             // refer to the same collection.
             SetItemDocument(element, this.Document);
@@ -168,7 +167,7 @@ namespace DocumentModel
 
         public void RemoveElement(Lists3.IElement a)
         {
-            RemoveFromCollection(this.GetItem(), GetItemValueOf((object)a as gtWugIiGfLjZgck570E.lpPtNhihcHSuekew8lI));
+            RemoveFromCollection(this.GetItem(), GetItemValueOf((object)a as gtWugIiGfLjZgck570E.MapRecordAdapter));
         }
 
         public string Name
@@ -197,7 +196,7 @@ namespace DocumentModel
             for (e = 0; e < this.GetCount(); e++) {
                 // Each child is resolved again through FindElement, so the count and the positions
                 // must refer to the same DocumentLink ordering.
-                SetItemName((object)this.FindElement(e) as gtWugIiGfLjZgck570E.lpPtNhihcHSuekew8lI, this.Name);
+                SetItemName((object)this.FindElement(e) as gtWugIiGfLjZgck570E.MapRecordAdapter, this.Name);
             }
         }
 
@@ -364,7 +363,7 @@ namespace DocumentModel
 
         internal static object GetInnerValue(object a)
         {
-            return ((Nodes.DocumentLink)a).IkN8A0XW134();
+            return ((Nodes.DocumentLink)a).GetEntity();
         }
 
         internal static object ResolveItem(object a, object b)
@@ -409,12 +408,12 @@ namespace DocumentModel
 
         internal static void InsertIntoItem(object a, int b, object c)
         {
-            ((Elements2.BoundItem)a).ISA8ANhlBVM(b, (Children.EntityContext)c);
+            ((Elements2.BoundItem)a).PropagateChanges(b, (Children.EntityContext)c);
         }
 
         internal static void AttachElement(object a, object b)
         {
-            ((Elements2.BoundItem)a).TGP8AEdPZoa((Children.EntityContext)b);
+            ((Elements2.BoundItem)a).RevertAll((Children.EntityContext)b);
         }
 
         internal static void RemoveFromCollection(object a, object b)
@@ -461,5 +460,6 @@ namespace DocumentModel
         {
             return ((ElementSets.ContainerNode)a).Parent;
         }
+        internal static void quWhLRpEoxfdjbZUJddv(object a) { }
     }
 }

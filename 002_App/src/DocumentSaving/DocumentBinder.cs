@@ -5,16 +5,20 @@ using App.Maps.Derived;
 using Addressing;
 using Axes;
 using Documents;
-using PURrxQ3f11OqcfCDTuv;
+using Items3;
 using gtWugIiGfLjZgck570E;
-using gvvABlSF9dqBAsW4a0d;
 
 namespace DocumentSaving
 {
-    public class DocumentBinder : lpPtNhihcHSuekew8lI
+    public class DocumentBinder : MapRecordAdapter
     {
         private object wrapper;
         private DerivedMapDataProvider state;
+
+        public DocumentBinder(DerivedMapDataProvider a) : base(a)
+        {
+            SetState(a);
+        }
 
         public DerivedMapDataProvider GetState()
         {
@@ -46,7 +50,7 @@ namespace DocumentSaving
             WriteWrapper(GetState(), Unwrap(a));
         }
 
-        public override PageNavigator whOgcZ5delw()
+        public override PageNavigator GetNavigator()
         {
             PageNavigator a;
 
@@ -78,7 +82,7 @@ namespace DocumentSaving
 
         internal static object Unwrap(object a)
         {
-            return ((Axis)a).GetRangeHandle();
+            return ((Axis)a).Cursor();
         }
 
         internal static void WriteWrapper(object a, object b)

@@ -1,8 +1,8 @@
 namespace Documents
 {
-	using axDGoPHMK7kuLFBOndt;
+	using Content;
 	using CatalogStore;
-	using Od3MJTSesa7OH0AOYkl;
+	using Entities2;
 	using System;
 	using System.Collections;
 	using System.Collections.Generic;
@@ -10,7 +10,7 @@ namespace Documents
 	using System.Linq;
 	using System.Runtime.CompilerServices;
 	using Caching.Models;
-	using xFLImYHtPwnPqLiCseY;
+	using Identity3;
 
 	/// <summary>
 	/// Represents the collection of entities loaded from a catalog.
@@ -20,7 +20,7 @@ namespace Documents
 #pragma warning disable  SA1401
 		private readonly object context;
 		private readonly Dictionary<Guid, ContentNode> entities;
-		private readonly IEnumerable<UX8qUcSbj2rqbRS1Yjr> handlers;
+		private readonly IEnumerable<IEntityProvider> handlers;
 #pragma warning restore  SA1401
 
 		/// <summary>
@@ -30,7 +30,7 @@ namespace Documents
 		/// <param name="handlers">The serialization handlers.</param>
 		/// <exception cref="InvalidDataException">Error loading <i>node</i>.</exception>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public EntityCollection(ItemCatalog catalog, IEnumerable<UX8qUcSbj2rqbRS1Yjr> handlers)
+		public EntityCollection(ItemCatalog catalog, IEnumerable<IEntityProvider> handlers)
 		{
 			this.context = catalog;
 			if (handlers == null) throw new ArgumentNullException("handlers");
@@ -40,12 +40,12 @@ namespace Documents
 			// Items whose handler defers unpacking are held here and built only after every other
 			// item has been added, so a deferred handler can look up the non-deferred entities
 			// through this collection.
-			Dictionary<PageEntry, UX8qUcSbj2rqbRS1Yjr> deferred = new Dictionary<PageEntry, UX8qUcSbj2rqbRS1Yjr>();
+			Dictionary<PageEntry, IEntityProvider> deferred = new Dictionary<PageEntry, IEntityProvider>();
 			foreach (var element in catalog)
 			{
 				// The first handler in the list that accepts the item's type wins, so the order of
 				// the handler list decides which one is used.
-				UX8qUcSbj2rqbRS1Yjr handler = this.handlers.FirstOrDefault((UX8qUcSbj2rqbRS1Yjr h) => h.IsTypeGuidSupported(element.Parent()));
+				IEntityProvider handler = this.handlers.FirstOrDefault((IEntityProvider h) => h.IsTypeGuidSupported(element.Parent()));
 
 				// One item with no matching handler aborts the whole load; nothing is skipped.
 				if (handler == null)
@@ -120,7 +120,7 @@ namespace Documents
 		/// <returns>The entity.</returns>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public T GetEntity<T>(Guid guid)
-			where T : ContentNode
+			where T : class, ContentNode
 		{
 			// This scans every entry instead of indexing by key. A node of a different type under
 			// the same identifier gives null, not a cast error.

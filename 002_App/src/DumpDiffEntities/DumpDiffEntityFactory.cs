@@ -1,15 +1,15 @@
 using System;
 using System.Runtime.CompilerServices;
-using axDGoPHMK7kuLFBOndt;
+using Content;
 using Common;
 using Documents;
 using DumpDiffBytes;
-using Od3MJTSesa7OH0AOYkl;
-using xFLImYHtPwnPqLiCseY;
+using Entities2;
+using Identity3;
 
 namespace DumpDiffEntities
 {
-	public partial class DumpDiffEntityFactory : UX8qUcSbj2rqbRS1Yjr
+	public partial class DumpDiffEntityFactory : IEntityProvider
 	{
 		#region Instance Constructor
 

@@ -1,15 +1,15 @@
 using System;
 using System.Runtime.CompilerServices;
 using App.Dumps;
-using axDGoPHMK7kuLFBOndt;
+using Content;
 using Common;
 using Documents;
-using Od3MJTSesa7OH0AOYkl;
-using xFLImYHtPwnPqLiCseY;
+using Entities2;
+using Identity3;
 
 namespace DumpEntities
 {
-	public partial class DumpEntityFactory : UX8qUcSbj2rqbRS1Yjr
+	public partial class DumpEntityFactory : IEntityProvider
 	{
 		#region Instance Constructor
 

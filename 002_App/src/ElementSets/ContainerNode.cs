@@ -55,7 +55,7 @@ namespace ElementSets {
 
         public MapEntity FindByGuid(Guid guid) {
             var found = children.FirstOrDefault(i => i is DocumentLink && i.Node.NodeGuid == guid);
-            if (found != null) return (MapEntity) ((DocumentLink) found).IkN8A0XW134();
+            if (found != null) return (MapEntity) ((DocumentLink) found).GetEntity();
             // Search is depth-first: direct links are checked before any subfolder, and the first
             // subfolder with a match wins.
             return children.Where(item => item is ContainerNode).Cast<ContainerNode>().Select(folder => folder.FindByGuid(guid)).FirstOrDefault(retFile => retFile != null);

@@ -106,7 +106,7 @@ namespace Elements2
 			{
 				// Each table gets its own adapter, so its own original values are written back.
 				TableAdapter adapter = new TableAdapter(context, map);
-				adapter.Apply(adapter.Original);
+				adapter.SetOriginal(adapter.Original);
 			});
 		}
 

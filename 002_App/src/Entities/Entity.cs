@@ -1,6 +1,8 @@
 using System;
 using Common;
 using Documents;
+using Content;
+using Identity3;
 
 namespace Entities
 {

@@ -3,9 +3,9 @@ using System.IO;
 using App.Graphing.Formatting;
 using App.Graphing.Matrices;
 using BinaryDataReading;
-using Buffers;
+using Buffers.Bytes;
 using Events2;
-using Handlers;
+using Events.Arguments;
 using Matrices;
 using Matrices2;
 

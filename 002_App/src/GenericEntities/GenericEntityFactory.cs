@@ -1,28 +1,38 @@
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using axDGoPHMK7kuLFBOndt;
+using Content;
 using Common;
 using Documents;
-using Od3MJTSesa7OH0AOYkl;
-using xFLImYHtPwnPqLiCseY;
+using Entities2;
+using Identity3;
 
 namespace GenericEntities
 {
 	/// <summary>
 	/// Builds entities by reflection for any block type T carrying a shared identifier.
 	/// </summary>
-	public class GenericEntityFactory<T> : UX8qUcSbj2rqbRS1Yjr where T : GuidIdentified<T>
+	public class GenericEntityFactory<T> : IEntityProvider where T : GuidIdentified<T>
 	{
 		#region Fields
 
 		/// <summary>
-		/// Never assigned in the code shown, so GetEntity depends on it being set elsewhere.
+		/// Set by the constructor from the type provider.
 		/// </summary>
 		private readonly Type entityType;
 
 		#endregion
 
+
+		/// <summary>
+		/// The entity type is the first of the provider's types with a property of type T, or
+		/// Entity&lt;T&gt; when none has one.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public GenericEntityFactory(Reflection.Types.ITypeProvider a)
+		{
+			this.entityType = a.GetTypes().FirstOrDefault(HasPropertyOfType) ?? typeof(Entities.Entity<T>);
+		}
 
 		#region Entity Factory
 

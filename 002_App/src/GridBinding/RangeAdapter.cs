@@ -1,4 +1,4 @@
-using PURrxQ3f11OqcfCDTuv;
+using Items3;
 using AxisViews;
 using Axes;
 
@@ -52,6 +52,10 @@ namespace GridBinding
         {
             WriteSize(source, a);
         }
+
+        public void SetSize(int a) => ResizeTo(a);
+
+        public AxisWrapper Cursor() => GetRangeHandle();
 
         public new string this[int a]
         {

@@ -7,7 +7,7 @@ using IRaqmPXX6sOCosUNlwg;
 using App.Graphing.Data;
 using ProjectData;
 using FileBuffers;
-using PURrxQ3f11OqcfCDTuv;
+using Items3;
 using App.Graphing.Formatting;
 using static Localization3.StringTable;
 using App.Graphing.Addressing;

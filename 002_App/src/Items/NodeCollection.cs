@@ -8,9 +8,11 @@ using DocumentModel;
 using Documents;
 using Elements2;
 using ElementSets;
+using Model2;
 using Nodes;
 using ParentRefs;
 using SollaBex.Core.Metadata;
+using XmjGYRiJHNJxeTTB2Pa;
 
 namespace Items
 {
@@ -231,7 +233,7 @@ namespace Items
         /// </summary>
         internal static void SetEntryDocument(object node, object owner) => ((DocumentNode)node).Document = (EntityCollection)owner;
 
-        internal static object ReadValue(object link) => ((DocumentLink)link).IkN8A0XW134();
+        internal static object ReadValue(object link) => ((DocumentLink)link).GetEntity();
 
         internal static object BindHost(object value, object owner) => DataRecord.Create(value, owner);
 

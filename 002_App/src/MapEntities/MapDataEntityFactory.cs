@@ -1,17 +1,16 @@
 using System;
 using System.Runtime.CompilerServices;
 using App.Maps.Derived;
-using axDGoPHMK7kuLFBOndt;
+using Content;
 using Common;
 using Documents;
-using gvvABlSF9dqBAsW4a0d;
 using MapViewModels;
-using Od3MJTSesa7OH0AOYkl;
-using xFLImYHtPwnPqLiCseY;
+using Entities2;
+using Identity3;
 
 namespace MapEntities
 {
-	public partial class MapDataEntityFactory : UX8qUcSbj2rqbRS1Yjr
+	public partial class MapDataEntityFactory : IEntityProvider
 	{
 		/// <summary>
 		/// Only the private setter writes this, so it stays false unless set inside this class.

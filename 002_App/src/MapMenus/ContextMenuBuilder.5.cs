@@ -79,7 +79,7 @@ namespace MapMenus {
                     }
                 }
             }
-            internal static object GetItemValue(object a) => ((lpPtNhihcHSuekew8lI)a).ResolveDocument();
+            internal static object GetItemValue(object a) => ((MapRecordAdapter)a).ResolveDocument();
             internal static bool IsNotEqual(object a, object b) {
                 // Compares via DocumentNode, so both arguments must be DocumentNode or null.
                 return (DocumentNode)a != (DocumentNode)b;
@@ -89,11 +89,11 @@ namespace MapMenus {
             internal static object GetScale(object a) => ((DataRecord)a).GetFormatCode();
             internal static void SetSigned(object a, bool b) => ((DataFormatAdapter)a).Signed = b;
             internal static double ReadAmount(object a) => ((DataFormatAdapter)a).Minimum;
-            internal static void WriteAmount(object a, double b) => ((lpPtNhihcHSuekew8lI)a).SetScale(b);
+            internal static void WriteAmount(object a, double b) => ((MapRecordAdapter)a).SetScale(b);
             internal static double ReadLimit(object a) => ((DataFormatAdapter)a).Maximum;
-            internal static void WriteLimit(object a, double b) => ((lpPtNhihcHSuekew8lI)a).SetOffset(b);
+            internal static void WriteLimit(object a, double b) => ((MapRecordAdapter)a).SetOffset(b);
             internal static int CountChildren(object a) => ((DocumentNode)a).GetCount();
-            internal static object GetLabel(object a) => ((DataRecord)a).whOgcZ5delw();
+            internal static object GetLabel(object a) => ((DataRecord)a).GetNavigator();
             internal static object GetTarget(object a) => ((DocumentPresenter)a).Model();
             internal static object GetStorage(object a) => ((MapDocumentNode)a).Storage;
             internal static object GetControlledItem(object a) => ((AttachableBehavior)a).Controlled;

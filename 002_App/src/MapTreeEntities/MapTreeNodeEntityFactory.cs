@@ -1,15 +1,15 @@
 using System;
 using System.Runtime.CompilerServices;
-using axDGoPHMK7kuLFBOndt;
+using Content;
 using Blocks;
 using Common;
 using Documents;
-using Od3MJTSesa7OH0AOYkl;
-using xFLImYHtPwnPqLiCseY;
+using Entities2;
+using Identity3;
 
 namespace MapTreeEntities
 {
-	public partial class MapTreeNodeEntityFactory : UX8qUcSbj2rqbRS1Yjr
+	public partial class MapTreeNodeEntityFactory : IEntityProvider
 	{
 		#region Instance Constructor
 

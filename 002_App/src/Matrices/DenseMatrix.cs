@@ -12,6 +12,22 @@ namespace Matrices
         private MatrixEncoder encoder;
         private bool isReadOnly;
 
+        /// <summary>
+        /// A rows by columns view of the values that start at byte offset in the source; writes go
+        /// through the encoder, and without one the view is read-only.
+        /// </summary>
+        public DenseMatrix(int offset, int rows, int columns, DataFormatSequence source, MatrixEncoder encoder) : base(rows, columns)
+        {
+            this.offset = offset;
+            this.source = source;
+            Encoder = encoder;
+        }
+
+        public void AttachEncoder(MatrixEncoder encoder)
+        {
+            Encoder = encoder;
+        }
+
         public MatrixEncoder Encoder
         {
             get

@@ -229,6 +229,32 @@ namespace Matrices3
         }
         #endregion
 
+        #region ClearCells
+        /// <summary>
+        /// Sets every cell of the matrix to zero, in place, and returns it.
+        /// </summary>
+        public static object ClearCells(this object source)
+        {
+            for (int row = 0; row < GetRowCount(source); row++)
+                for (int place = 0; place < GetColumnCount(source); place++)
+                    SetCell(source, row, place, 0);
+            return source;
+        }
+        #endregion
+
+        #region InvertCells
+        /// <summary>
+        /// Changes the sign of every cell of the matrix, in place, and returns it.
+        /// </summary>
+        public static object InvertCells(this object source)
+        {
+            for (int row = 0; row < GetRowCount(source); row++)
+                for (int place = 0; place < GetColumnCount(source); place++)
+                    SetCell(source, row, place, -GetCell(source, row, place));
+            return source;
+        }
+        #endregion
+
         #region Rotate180
         /// <summary>
         /// Поворачивает матрицу на 180 градусов
@@ -283,8 +309,8 @@ namespace Matrices3
         /// </summary>
         public static ValueResolver<TIn, TOut> SelectWhere<TIn, TOut>(this object input, Func<TIn, bool> func, object res)
         {
-            var fluent = new ValueResolver<TIn, TOut>(input);
-            return fluent.AddRule(func, res);
+            var fluent = new ValueResolver<TIn, TOut>((TIn)input);
+            return fluent.AddRule(func, (TOut)res);
         }
         #endregion
 
@@ -295,7 +321,7 @@ namespace Matrices3
         /// </summary>
         public static ConditionalResolver<TIn, TOut> SelectWhereMapped<TIn, TOut>(this object input, Func<TIn, bool> func, Func<TIn, TOut> res)
         {
-            var fluent = new ConditionalResolver<TIn, TOut>(input);
+            var fluent = new ConditionalResolver<TIn, TOut>((TIn)input);
             return fluent.AddRule(func, res);
         }
         #endregion

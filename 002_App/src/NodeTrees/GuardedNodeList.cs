@@ -11,6 +11,10 @@ namespace NodeTrees
 	/// </summary>
 	public class GuardedNodeList : ElementSets.ContainerNode
 	{
+		public GuardedNodeList(SollaBex.Core.Metadata.MapTreeNode node, Documents.EntityCollection entities) : base(node, entities)
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Add(Model2.ItemValue a)
 		{

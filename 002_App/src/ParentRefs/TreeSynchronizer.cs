@@ -13,7 +13,7 @@ using ElementSets;
 using Items;
 using Model2;
 using NodeTrees;
-using Views;
+using XmjGYRiJHNJxeTTB2Pa;
 
 namespace ParentRefs {
 	public class TreeSynchronizer:NodeCollection {
@@ -21,12 +21,18 @@ namespace ParentRefs {
 		readonly ArchiveEntry maps;
 		readonly EntityCollection tracks;
 
+		public TreeSynchronizer(ArchiveEntry maps,EntityCollection tracks):base(maps) {
+			this.maps=maps;
+			this.tracks=tracks;
+			Document=tracks;
+		}
+
 		public DocumentModel2 Project {
 			get { return meta; }
 		}
 
 		public int ItemCount() {
-			return maps.GetCount();
+			return maps.GetGuardedListCount();
 		}
 
 		public void RemoveAllChildren() {
@@ -53,11 +59,11 @@ namespace ParentRefs {
 		}
 
 		public void Link(PageNavigator a,NodeCollection b) {
-			maps.Register(a.Context,b.GetNodeList());
+			maps.MoveEntity(a.Context,b.GetNodeList());
 		}
 
 		public bool TryLink(PageNavigator a,DocumentNode b) {
-			maps.Register(a.Context,b.GetItem());
+			maps.MoveEntity(a.Context,b.GetItem());
 			return true;
 		}
 
@@ -125,7 +131,7 @@ namespace ParentRefs {
 		}
 
 		public List<PageNavigator> GetSourceFiles() {
-			return tracks.OfType<MapEntity>().Select(el=>(PageNavigator)DataRecord.Create(el,Document).ResolveTarget()).ToList();
+			return tracks.OfType<MapEntity>().Select(el=>(PageNavigator)DataRecord.Create(el,Document).GetNavigator()).ToList();
 		}
 	}
 }

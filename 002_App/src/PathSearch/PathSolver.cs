@@ -2,7 +2,7 @@ using Diagnostics2;
 using FileBuffers;
 using App.Graphing.Data;
 using DeviceMessages;
-using PURrxQ3f11OqcfCDTuv;
+using Items3;
 using E9Hpsqk0qkDkuE9qX3R;
 using App.Graphing.Addressing;
 using App.Graphing.Formatting;

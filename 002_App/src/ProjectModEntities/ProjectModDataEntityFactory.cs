@@ -1,15 +1,14 @@
 using System;
 using System.Runtime.CompilerServices;
-using axDGoPHMK7kuLFBOndt;
+using Content;
 using Common;
 using Documents;
-using Od3MJTSesa7OH0AOYkl;
-using vZr5gVS77YyNqgMWRL9;
-using xFLImYHtPwnPqLiCseY;
+using Entities2;
+using Identity3;
 
 namespace ProjectModEntities
 {
-	public partial class ProjectModDataEntityFactory : UX8qUcSbj2rqbRS1Yjr
+	public partial class ProjectModDataEntityFactory : IEntityProvider
 	{
 		#region Instance Constructor
 

@@ -2,12 +2,11 @@ namespace ProjectModels2 {
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using axDGoPHMK7kuLFBOndt;
-    using Buffers;
+    using Content;
+    using Buffers.Bytes;
     using Documents;
     using DumpDiffBytes;
     using FileBuffers;
-    using vZr5gVS77YyNqgMWRL9;
 
     /// <summary>Wraps a project modification entry.</summary>
     public class ProjectModelWrapper {
@@ -74,7 +73,7 @@ namespace ProjectModels2 {
             GetInnerModel().GetEntity().Name = name;
         }
 
-        internal static object GetItemData(object a) => ((ItemNode) a).vxs8Ayd4AUV();
+        internal static object GetItemData(object a) => ((ItemNode) a).GetDiffRom();
 
         internal static void AppendChild(object a, object b) => ((EntityCollection) a).Attach((ContentNode) b);
 

@@ -28,7 +28,7 @@ namespace Ranking
                 return null;
             // Keeps only packs whose first element's title equals the navigator's title, which is
             // the current page.
-            var r = _packs.Where(pack => (string)((IElement)pack.FindElement(0)).vp6gcGhZORe() == (string)((lpPtNhihcHSuekew8lI)order).GetTitle2()).ToList();
+            var r = _packs.Where(pack => (string)((IElement)pack.FindElement(0)).vp6gcGhZORe() == (string)((MapRecordAdapter)order).GetTitle2()).ToList();
             // Sorted ascending by score, so the lowest standard deviation comes first.
             if (doSort)
                 r.Sort(new ItemComparer(order, (BufferedFile)_prefsCache));
@@ -40,11 +40,11 @@ namespace Ranking
                 return null;
             // Uses the same page filter and order as GetSortedItems, so the dictionary is built in
             // sorted order.
-            var r = _packs.Where(pack => (string)((IElement)pack.FindElement(0)).vp6gcGhZORe() == (string)((lpPtNhihcHSuekew8lI)order).GetTitle2()).ToList();
+            var r = _packs.Where(pack => (string)((IElement)pack.FindElement(0)).vp6gcGhZORe() == (string)((MapRecordAdapter)order).GetTitle2()).ToList();
             r.Sort(new ItemComparer(order, (BufferedFile)_prefsCache));
             var d = new Dictionary<DocumentNode, double>();
             // Dictionary.Add throws if the same node appears twice in the loaded list.
-            r.ForEach(pack => d.Add(pack, PageNavigator.ComputeStandardDeviation(_prefsCache, order, (pack.FindElement(0) as DataRecord).whOgcZ5delw())));
+            r.ForEach(pack => d.Add(pack, PageNavigator.ComputeStandardDeviation(_prefsCache, order, (pack.FindElement(0) as DataRecord).GetNavigator())));
 		    return d;
 		}
         [Preload]
@@ -83,8 +83,8 @@ namespace Ranking
             {
                 // The score is recomputed on every comparison, so sorting n items costs about
                 // 2·n·log n computations.
-                double first = PageNavigator.ComputeStandardDeviation(_prefsCache, _order, (x.FindElement(0) as DataRecord).whOgcZ5delw());
-                double second = PageNavigator.ComputeStandardDeviation(_prefsCache, _order, (y.FindElement(0) as DataRecord).whOgcZ5delw());
+                double first = PageNavigator.ComputeStandardDeviation(_prefsCache, _order, (x.FindElement(0) as DataRecord).GetNavigator());
+                double second = PageNavigator.ComputeStandardDeviation(_prefsCache, _order, (y.FindElement(0) as DataRecord).GetNavigator());
                 return first.CompareTo(second);
             }
         }

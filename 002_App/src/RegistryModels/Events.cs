@@ -13,6 +13,11 @@ namespace RegistryModels
             entryId = id;
             entryGroupId = groupId;
         }
+
+        public RegistryEntry(Guid id, Guid groupId, BlobData blob) : this(id, groupId)
+        {
+            owner = blob;
+        }
         public BlobData Owner()
         {
             // Callers should check HasOwner first, because an unlinked entry throws here instead
@@ -94,7 +99,7 @@ namespace CatalogStore
             // Keys are unique, so adding an entry whose key is already present throws.
             entries.Add(entry.Key(), entry);
         }
-        public Guid CreateEntry(xFLImYHtPwnPqLiCseY.DataBlock block)
+        public Guid CreateEntry(Identity3.DataBlock block)
         {
             Caching.Models.PageEntry entry = new Caching.Models.PageEntry(block);
             Add(entry);

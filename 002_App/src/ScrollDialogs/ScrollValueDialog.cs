@@ -385,13 +385,13 @@ namespace ScrollDialogs
     internal static void SetControlText(object a, object b) => ((Control) a).Text = (string) b;
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    internal static double ReadSourceValue(object a) => ((gtWugIiGfLjZgck570E.lpPtNhihcHSuekew8lI) a).GetScale();
+    internal static double ReadSourceValue(object a) => ((gtWugIiGfLjZgck570E.MapRecordAdapter) a).GetScale();
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     internal static void SetMinimumLong(object a, long b) => ((SpinnerControls.NumericSpinner) a).Minimum = b;
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    internal static double ReadSourceTotal(object a) => ((gtWugIiGfLjZgck570E.lpPtNhihcHSuekew8lI) a).GetOffset();
+    internal static double ReadSourceTotal(object a) => ((gtWugIiGfLjZgck570E.MapRecordAdapter) a).GetOffset();
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     internal static void SetMaximumLong(object a, long b) => ((SpinnerControls.NumericSpinner) a).Maximum = b;

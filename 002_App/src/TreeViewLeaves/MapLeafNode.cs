@@ -4,7 +4,7 @@ using mDEnaJkbqkb5HIf8P52;
 using Dialogs2;
 using App.Graphing.Data;
 using App.Graphing.Addressing;
-using PURrxQ3f11OqcfCDTuv;
+using Items3;
 
 namespace TreeViewLeaves
 {

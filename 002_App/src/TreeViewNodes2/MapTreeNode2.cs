@@ -8,7 +8,7 @@ using Localization2;
 using Providers;
 using App.Graphing.Data;
 using App.Graphing.Addressing;
-using PURrxQ3f11OqcfCDTuv;
+using Items3;
 
 namespace TreeViewNodes2
 {

@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using irgeFfSqkP5bUIeuKvt;
+using Reflection.Types;
 
 namespace TypeExtensions 
 {
 	/// <summary>
-	/// Filters the types listed by the given object, which must cast to sta0kWSlv9hXSjmh7wU or an
+	/// Filters the types listed by the given object, which must cast to ITypeProvider or an
 	/// InvalidCastException follows.
 	/// </summary>
 	public static class TypeExtensions2
@@ -17,7 +17,7 @@ namespace TypeExtensions
 		public static IEnumerable<Type> GetAssignableTypes<T>(this object a)
 		{
 			// Includes T itself and anything deriving from or implementing it.
-			return ((sta0kWSlv9hXSjmh7wU)a).odHgcwi7MsA().Where(typeof(T).IsAssignableFrom);
+			return ((ITypeProvider)a).GetTypes().Where(typeof(T).IsAssignableFrom);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -25,7 +25,7 @@ namespace TypeExtensions
 		{
 			// Only types whose immediate base class is T; interfaces and deeper descendants are
 			// excluded.
-			return ((sta0kWSlv9hXSjmh7wU)a).odHgcwi7MsA().Where(HasBaseType<T>);
+			return ((ITypeProvider)a).GetTypes().Where(HasBaseType<T>);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

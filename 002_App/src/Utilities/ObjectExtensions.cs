@@ -8,7 +8,7 @@ using CacheMode;
 using Contexts2;
 using FileBuffers;
 using Localization3;
-using PURrxQ3f11OqcfCDTuv;
+using Items3;
 namespace Utilities
 {
 	public static class ObjectExtensions

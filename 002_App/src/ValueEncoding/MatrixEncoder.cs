@@ -13,7 +13,7 @@ namespace ValueEncoding
         readonly object format;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public MatrixEncoder(Buffers.ByteBuffer buffer, DataFormat format)
+        public MatrixEncoder(Buffers.Bytes.ByteBuffer buffer, DataFormat format)
         {
             ReportFault();
             RegisterInstance(this);
@@ -25,7 +25,8 @@ namespace ValueEncoding
         public void WriteValue(int position, double value)
         {
             DataFormat dataFormat = (DataFormat)format;
-            if (position < 0 || !(position < GetBufferSize(buffer) + dataFormat.NumBytes))
+            // The whole value must fit: its last byte is at position + NumBytes - 1.
+            if (position < 0 || !(position + dataFormat.NumBytes <= GetBufferSize(buffer)))
                 throw new ArgumentOutOfRangeException(Localization3.StringTable.GetFormatName(189070));
 
             // Turns an engineering value into a raw stored value. With Offset 10 and Factor 0.5, a
@@ -47,14 +48,15 @@ namespace ValueEncoding
                     case DataType.Byte:
                         // The clamps run before the cast so that out-of-range or infinite values
                         // land on a fixed limit. The cast then truncates toward zero, so 2.9 is
-                        // stored as 2 and -2.9 as -2.
-                        if (d > 128) d = 128;
+                        // stored as 2 and -2.9 as -2. The upper limit is the type's maximum, so the
+                        // cast never wraps to a negative value.
+                        if (d > 127) d = 127;
                         if (d < -127) d = -127;
                         sbyte sb = (sbyte)d;
                         SetByte(buffer, position, (byte)sb);
                         break;
                     case DataType.ShortHL:
-                        if (d > 32768) d = 32768;
+                        if (d > 32767) d = 32767;
                         if (d < -32767) d = -32767;
                         short hl = (short)d;
                         // ShortHL stores the two bytes in the same order that
@@ -64,7 +66,7 @@ namespace ValueEncoding
                         SetByte(buffer, position, gohl[0]);
                         break;
                     case DataType.ShortLH:
-                        if (d > 32768) d = 32768;
+                        if (d > 32767) d = 32767;
                         if (d < -32767) d = -32767;
                         short lh = (short)d;
                         byte[] golh = (byte[])ShortToBytes(lh);
@@ -72,7 +74,7 @@ namespace ValueEncoding
                         SetByte(buffer, position, golh[1]);
                         break;
                     case DataType.IntHL:
-                        if (d > 2.147483648E+09) d = 2.147483648E+09;
+                        if (d > 2.147483647E+09) d = 2.147483647E+09;
                         if (d < -2.147483647E+09) d = -2.147483647E+09;
                         int i = (int)d;
                         // IntHL copies the four BitConverter bytes in their given order, and IntLH
@@ -85,7 +87,7 @@ namespace ValueEncoding
                         SetByte(buffer, position, goi[0]);
                         break;
                     case DataType.IntLH:
-                        if (d > 2.147483648E+09) d = 2.147483648E+09;
+                        if (d > 2.147483647E+09) d = 2.147483647E+09;
                         if (d < -2.147483647E+09) d = -2.147483647E+09;
                         int il = (int)d;
                         byte[] goil = (byte[])IntToBytes(il);
@@ -203,10 +205,10 @@ namespace ValueEncoding
         { Diagnostics2.Bootstrapper.Initialize(); }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static int GetBufferSize(object target) { return ((Buffers.ByteBuffer)target).Size; }
+        internal static int GetBufferSize(object target) { return ((Buffers.Bytes.ByteBuffer)target).Size; }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetByte(object target, int index, byte value) { ((Buffers.ByteBuffer)target)[index] = value; }
+        internal static void SetByte(object target, int index, byte value) { ((Buffers.Bytes.ByteBuffer)target)[index] = value; }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ShortToBytes(short value) { return BitConverter.GetBytes(value); }

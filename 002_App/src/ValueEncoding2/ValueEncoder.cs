@@ -49,7 +49,7 @@ namespace ValueEncoding2
         /// <param name="context">The context used to read the values</param>
         /// <param name="reader">The reader providing the values</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void FillGridRows(App.Graphing.Data.PageNavigator page, int rowOffset, int columnOffset, int rowCount, int columnCount, F6aTKC3EtsbCGGfKV1M.ReadContext context, NffHcJ31BwqLiHveaAQ.CellReader reader)
+        public void FillGridRows(App.Graphing.Data.PageNavigator page, int rowOffset, int columnOffset, int rowCount, int columnCount, Bounds2.ReadContext context, Painting.CellReader reader)
         {
             // Destination grid being operated over
             App.Graphing.Matrices.MatrixWrapper target = (App.Graphing.Matrices.MatrixWrapper)ReadBlock(GetSource(link), GetAddress(page), GetSize(GetValueNode(page)), GetSize(GetChildNode(page)), format);
@@ -95,7 +95,7 @@ namespace ValueEncoding2
         /// <param name="context">The context used to read the values</param>
         /// <param name="reader">The reader providing the percentages</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void FillGridColumns(App.Graphing.Data.PageNavigator page, int rowOffset, int columnOffset, int rowCount, int columnCount, F6aTKC3EtsbCGGfKV1M.ReadContext context, NffHcJ31BwqLiHveaAQ.CellReader reader)
+        public void FillGridColumns(App.Graphing.Data.PageNavigator page, int rowOffset, int columnOffset, int rowCount, int columnCount, Bounds2.ReadContext context, Painting.CellReader reader)
         {
             // Destination grid being operated over
             App.Graphing.Matrices.MatrixWrapper target = (App.Graphing.Matrices.MatrixWrapper)ReadBlock(GetSource(link), GetAddress(page), GetSize(GetValueNode(page)), GetSize(GetChildNode(page)), GetChildAddress(page));
@@ -138,7 +138,7 @@ namespace ValueEncoding2
         /// <param name="context">The context used to read the values</param>
         /// <param name="reader">The reader providing the values</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void FillGridCells(App.Graphing.Data.PageNavigator page, int rowOffset, int columnOffset, int rowCount, int columnCount, F6aTKC3EtsbCGGfKV1M.ReadContext context, NffHcJ31BwqLiHveaAQ.CellReader reader)
+        public void FillGridCells(App.Graphing.Data.PageNavigator page, int rowOffset, int columnOffset, int rowCount, int columnCount, Bounds2.ReadContext context, Painting.CellReader reader)
         {
             // Destination grid being operated over
             App.Graphing.Matrices.MatrixWrapper target = (App.Graphing.Matrices.MatrixWrapper)ReadBlock(GetSource(link), GetAddress(page), GetSize(GetValueNode(page)), GetSize(GetChildNode(page)), GetChildAddress(page));
@@ -643,7 +643,7 @@ namespace ValueEncoding2
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetSize(object a)
         {
-            return ((PURrxQ3f11OqcfCDTuv.Axis)a).Size;
+            return ((Items3.Axis)a).Size;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -659,9 +659,9 @@ namespace ValueEncoding2
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ReadCell(object a, int b, int c, F6aTKC3EtsbCGGfKV1M.ReadContext d)
+        internal static object ReadCell(object a, int b, int c, Bounds2.ReadContext d)
         {
-            return ((NffHcJ31BwqLiHveaAQ.CellReader)a).ReadMatrix(b, c, d);
+            return ((Painting.CellReader)a).Read(b, c, d);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,6 +1,5 @@
 using Axes;
-using PURrxQ3f11OqcfCDTuv;
-using WQT4x4S3ha4mpA9Xm6o;
+using Items3;
 namespace Wrappers2
 {
 	/// <summary>
@@ -37,6 +36,8 @@ namespace Wrappers2
 		{
 			AddToTarget(target, a);
 		}
+		public void SetSize(int a) => AddItem(a);
+		public AxisWrapper Cursor() => GetTarget();
 		public string this[int a]
 		{
 			get { return (string)GetItem(target, a); }

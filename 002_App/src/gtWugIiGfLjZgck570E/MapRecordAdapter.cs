@@ -24,31 +24,36 @@ namespace gtWugIiGfLjZgck570E
     {
         private readonly object source;
 
+        protected MapRecordAdapter(MapDataProvider source) : base(source)
+        {
+            this.source = source;
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public double GetScale()
         {
             // GetScale and SetScale read and write the provider's Minimum bound, not a scale
             // factor.
-            return (double)((MapDataProvider)source).get_Minimum();
+            return (double)((MapDataProvider)source).Minimum;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetScale(double a)
         {
-            ((MapDataProvider)source).set_Minimum((double)a);
+            ((MapDataProvider)source).Minimum = (double)a;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public double GetOffset()
         {
             // GetOffset and SetOffset map to the provider's Maximum bound.
-            return (double)((MapDataProvider)source).get_Maximum();
+            return (double)((MapDataProvider)source).Maximum;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetOffset(double a)
         {
-            ((MapDataProvider)source).set_Maximum((double)a);
+            ((MapDataProvider)source).Maximum = (double)a;
         }
 
         public override ItemValue Item
@@ -73,18 +78,18 @@ namespace gtWugIiGfLjZgck570E
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetTitle2()
         {
-            return (string)((MapDataProvider)source).Label();
+            return (string)((MapDataProvider)source).Label;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DocumentNode ResolveDocument()
         {
             // No owner yields null rather than an empty node.
-            if (((MapDataProvider)source).get_Owner() == null)
+            if (((MapDataProvider)source).Owner == null)
                 return null;
             // Each call wraps the owner in a new DocumentNode, so two calls return distinct
             // instances over the same item.
-            DocumentNode value = new DocumentNode((BoundItem)((MapDataProvider)source).get_Owner());
+            DocumentNode value = new DocumentNode((BoundItem)((MapDataProvider)source).Owner);
             // The new node takes this record's Document so it resolves in the same document.
             value.Document = Document;
             return value;
@@ -95,7 +100,7 @@ namespace gtWugIiGfLjZgck570E
         {
             // A null argument clears the owner instead of dereferencing a.
             bool value = !(a == null);
-            ((MapDataProvider)source).set_Owner((BoundItem)((!value) ? null : a.GetItem()));
+            ((MapDataProvider)source).Owner = (BoundItem)((!value) ? null : a.GetItem());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,5 +1,5 @@
-using NffHcJ31BwqLiHveaAQ;
-using F6aTKC3EtsbCGGfKV1M;
+using Painting;
+using Bounds2;
 using App.Graphing.Matrices;
 
 namespace App.Drawing

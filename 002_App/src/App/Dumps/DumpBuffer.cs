@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using SollaBex.Core;
-using Buffers;
+using Buffers.Bytes;
 using Diagnostics2;
 
 namespace App.Dumps
@@ -10,7 +10,7 @@ namespace App.Dumps
 	/// <summary>
 	/// Wraps dump bytes so that an out-of-range index never throws.
 	/// </summary>
-	public class DumpBuffer : IEnumerable<byte>, ByteBuffer, axDGoPHMK7kuLFBOndt.ContentNode, IEnumerable
+	public class DumpBuffer : IEnumerable<byte>, ByteBuffer, Content.ContentNode, IEnumerable
 	{
 		private readonly object dumpData;
 
@@ -28,11 +28,11 @@ namespace App.Dumps
 			}
 		}
 
-		public xFLImYHtPwnPqLiCseY.DataBlock Data
+		public Identity3.DataBlock Data
 		{
 			get
 			{
-				return (xFLImYHtPwnPqLiCseY.DataBlock)dumpData;
+				return (Identity3.DataBlock)dumpData;
 			}
 		}
 

@@ -14,7 +14,7 @@ using App.Graphing.Projects;
 using App.Graphing.Styling;
 using gtWugIiGfLjZgck570E;
 using Localization3;
-using PURrxQ3f11OqcfCDTuv;
+using Items3;
 namespace App.Graphing
 {
 	public class GraphForm : DockableForm
@@ -36,10 +36,10 @@ namespace App.Graphing
 			// AxisY is taken from PendingPage while AxisX uses Page, so the two axes come from
 			// separate properties of one navigator.
 			this.panel1.AxisY = (Axis)navigator.PendingPage;
-			this.panel1.Minimum = ((lpPtNhihcHSuekew8lI)navigator).GetScale();
+			this.panel1.Minimum = ((MapRecordAdapter)navigator).GetScale();
 			// Maximum is the navigator's GetOffset plus one, so an offset of 4.0 gives a top of
 			// 5.0; Minimum comes from GetScale rather than an offset.
-			this.panel1.Maximum = ((lpPtNhihcHSuekew8lI)navigator).GetOffset() + 1.0;
+			this.panel1.Maximum = ((MapRecordAdapter)navigator).GetOffset() + 1.0;
 			this.panel1.OriginalMatrix = (MatrixWrapper)presenter.GetLocation();
 			this.panel1.ModifierMatrix = (MatrixWrapper)presenter.GetCurrentLocation();
 			this.panel1.FormatAdapter = (DataFormatAdapter)((DataRecord)navigator).GetFormatCode();

@@ -4,7 +4,7 @@ using App.Graphing.Data;
 using App.Renaming;
 using ChildSources;
 using App.Graphing.Addressing;
-using PURrxQ3f11OqcfCDTuv;
+using Items3;
 using gtWugIiGfLjZgck570E;
 using App.Graphing.Formatting;
 using CacheMode;
@@ -233,7 +233,7 @@ namespace App.MapSettings
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetNextToken(object a)
 		{
-			return ((lpPtNhihcHSuekew8lI)a).ResolveDocument();
+			return ((MapRecordAdapter)a).ResolveDocument();
 		}
 
 		/// <summary>
@@ -292,13 +292,13 @@ namespace App.MapSettings
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static double GetElementScale(object a)
 		{
-			return ((lpPtNhihcHSuekew8lI)a).GetScale();
+			return ((MapRecordAdapter)a).GetScale();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static double GetRate(object a)
 		{
-			return ((lpPtNhihcHSuekew8lI)a).GetOffset();
+			return ((MapRecordAdapter)a).GetOffset();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -640,13 +640,13 @@ namespace App.MapSettings
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetElementOffset(object a, double b)
 		{
-			((lpPtNhihcHSuekew8lI)a).SetOffset(b);
+			((MapRecordAdapter)a).SetOffset(b);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetMidValue(object a, double b)
 		{
-			((lpPtNhihcHSuekew8lI)a).SetScale(b);
+			((MapRecordAdapter)a).SetScale(b);
 		}
 
 		/// <summary>

@@ -17,7 +17,7 @@ using Localization3;
 
 namespace App.Maps
 {
-	public class MapDataProvider : MapEntity, kyDPe1SN30dWCOBnZ59.NaurG6Sm3F9P6PrjESd
+	public class MapDataProvider : MapEntity, Mapping.Addresses.IAddressMap
 	{
 		private object state;
 
@@ -147,6 +147,30 @@ namespace App.Maps
 			WriteToAddress(GetFormatted(a, GetFormat()), base.Address, ToPlainValue(original));
 		}
 
+		event EventHandler Mapping.Addresses.IAddressMap.MapChanged
+		{
+			add { state = CombineDelegates(state, value); }
+			remove { state = RemoveDelegate(state, value); }
+		}
+
+		string Mapping.Addresses.IAddressMap.GetLabel() => Label;
+
+		BoundItem Mapping.Addresses.IAddressMap.GetTarget() => Owner;
+
+		void Mapping.Addresses.IAddressMap.SetTarget(BoundItem target) => Owner = target;
+
+		ArrayMatrix Mapping.Addresses.IAddressMap.Lookup(EntityContext context) => ComputeDifference(context);
+
+		ArrayMatrix Mapping.Addresses.IAddressMap.Resolve(EntityContext context) => ComputeRemainder(context);
+
+		void Mapping.Addresses.IAddressMap.Store(EntityContext context, ArrayMatrix values) => WriteValues(context, values);
+
+		void Mapping.Addresses.IAddressMap.Replace(EntityContext context, ArrayMatrix values) => WriteScaledValues(context, values);
+
+		void Mapping.Addresses.IAddressMap.Remove(EntityContext context, ArrayMatrix values) => WriteRaw(context, values);
+
+		void Mapping.Addresses.IAddressMap.Flush(EntityContext context) => WriteOriginal(context);
+
 		internal static void Initialize()
 		{
 			Bootstrapper.Initialize();
@@ -164,12 +188,12 @@ namespace App.Maps
 
 		internal static object CombineDelegates(object a, object b)
 		{
-			return System.Delegate.Combine((System.Delegate)a, (System.Delegate)b);
+			return global::System.Delegate.Combine((global::System.Delegate)a, (global::System.Delegate)b);
 		}
 
 		internal static object RemoveDelegate(object a, object b)
 		{
-			return System.Delegate.Remove((System.Delegate)a, (System.Delegate)b);
+			return global::System.Delegate.Remove((global::System.Delegate)a, (global::System.Delegate)b);
 		}
 
 		internal static int ToInt(object a)

@@ -13,14 +13,6 @@ namespace Data.Records
     }
 }
 
-namespace Reflection.Types
-{
-    public interface ITypeProvider
-    {
-        System.Collections.Generic.IEnumerable<System.Type> GetTypes();
-    }
-}
-
 namespace Serialization.Writers
 {
     public interface IItemSource
@@ -77,15 +69,6 @@ namespace Persistence.Storage
         void Load();
         void Save();
         void Reset();
-    }
-}
-
-namespace Buffers.Bytes
-{
-    public interface ByteBuffer : System.Collections.Generic.IEnumerable<byte>, System.Collections.IEnumerable
-    {
-        byte this[int index] { get; set; }
-        int Size { get; }
     }
 }
 

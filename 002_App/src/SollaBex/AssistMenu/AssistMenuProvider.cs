@@ -108,7 +108,7 @@ namespace SollaBex.AssistMenu
                 else
                 {
                     // Each link is resolved to the map it points at before the change is applied.
-                    group.Cast<DocumentLink>().ToList().ForEach(link => ApplySmallerFormat((MapEntity)link.IkN8A0XW134()));
+                    group.Cast<DocumentLink>().ToList().ForEach(link => ApplySmallerFormat((MapEntity)link.GetEntity()));
                 }
             }, string.Format("AdjustDataTypeToSmallerFormat '{0}'", map.Name), false, false);
         }
@@ -141,7 +141,7 @@ namespace SollaBex.AssistMenu
                 }
                 else
                 {
-                    group.Cast<DocumentLink>().ToList().ForEach(link => ApplyLargerFormat((MapEntity)link.IkN8A0XW134()));
+                    group.Cast<DocumentLink>().ToList().ForEach(link => ApplyLargerFormat((MapEntity)link.GetEntity()));
                 }
             }, string.Format("AdjustDataTypeToLargerFormat '{0}'", map.Name), false, false);
         }
@@ -183,7 +183,7 @@ namespace SollaBex.AssistMenu
                 {
                     foreach (DocumentLink link in group.Cast<DocumentLink>())
                     {
-                        ApplySigned((MapEntity)link.IkN8A0XW134(), val);
+                        ApplySigned((MapEntity)link.GetEntity(), val);
                     }
                 }
             }, string.Format("SetSigned '{0}'", map.GetParentNode()), false, false);

@@ -19,6 +19,17 @@ namespace SollaBex.Core
             _deserializedDiff = diff;
         }
 
+        /// <summary>
+        /// A modified copy of the given original, with no changes yet.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public DumpDiffData(DumpData original, System.Guid originalDump) : base()
+        {
+            _originalDump = original;
+            OriginalDump = originalDump;
+            Data = System.Linq.Enumerable.ToArray<byte>(original);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Init(DumpData d)
         {

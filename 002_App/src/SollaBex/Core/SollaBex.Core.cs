@@ -5,6 +5,7 @@ using GitBlobs;
 using SollaBex.Core.Metadata;
 using SollaBex.Core.Serializers;
 using Registry;
+using Serialization;
 
 namespace SollaBex.Core
 {

@@ -120,7 +120,7 @@ namespace App.Graphing.Bindings {
 		internal static void RaiseEvent (object a, object b, object c)
 		=>		((System.EventHandler) a).Invoke ( b, (System.EventArgs) c ) ;
 
-		internal static object GetMapValue (object a) => ((DataRecord) a).whOgcZ5delw () ;
+		internal static object GetMapValue (object a) => ((DataRecord) a).GetNavigator () ;
 
 		internal static object GetSourceRoot (object a) => ((ObjectLink) a).CreateNode () ;
 

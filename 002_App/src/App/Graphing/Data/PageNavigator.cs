@@ -5,10 +5,9 @@ using Axes;
 using Addressing;
 using App.Dumps;
 using DeviceMessages;
-using gvvABlSF9dqBAsW4a0d;
 using App.Graphing.Matrices;
 using AxisDisplay;
-using PURrxQ3f11OqcfCDTuv;
+using Items3;
 using gtWugIiGfLjZgck570E;
 using FileBuffers;
 using App.Graphing.Formatting;
@@ -16,11 +15,31 @@ using App.Graphing.Addressing;
 
 namespace App.Graphing.Data
 {
-    public class PageNavigator : lpPtNhihcHSuekew8lI
+    public class PageNavigator : MapRecordAdapter
     {
         private object page;
         private object pendingPage;
         private BlockStartKey context;
+
+        /// <summary>
+        /// A new map with empty axes, not yet in any document.
+        /// </summary>
+        public PageNavigator() : this(new BlockStartKey(new SollaBex.Core.Metadata.MapData { XAxis = new SollaBex.Core.Metadata.AxisData(), YAxis = new SollaBex.Core.Metadata.AxisData() }), null)
+        {
+        }
+
+        /// <summary>
+        /// A new map with a copy of the other's map data, in the same document.
+        /// </summary>
+        public PageNavigator(PageNavigator other) : this(new BlockStartKey(new SollaBex.Core.Metadata.MapData((SollaBex.Core.Metadata.MapData)other.Context.Data)), null)
+        {
+            Document = other.Document;
+        }
+
+        public PageNavigator(BlockStartKey key, DumpBuffer dump) : base(key)
+        {
+            Context = key;
+        }
 
         public Axis Page
         {
@@ -33,13 +52,13 @@ namespace App.Graphing.Data
                 // or from null if there is none.
                 if (page is DeviceRecord)
                 {
-                    (((Axis)page).GetRecord() as AxisValueView).SetSource(((IEnumerable)Document).OfType<DumpBuffer>().FirstOrDefault());
+                    (((Axis)page).Cursor() as AxisValueView).SetSource(((IEnumerable)Document).OfType<DumpBuffer>().FirstOrDefault());
                 }
                 return (Axis)page;
             }
             set
             {
-                ((MapEntity)(object)Context).SetXAxis((AxisWrapper)value.GetRecord());
+                ((MapEntity)(object)Context).SetXAxis((AxisWrapper)value.Cursor());
             }
         }
 
@@ -50,20 +69,20 @@ namespace App.Graphing.Data
                 pendingPage = DataRecord.CreateWrapper(((MapEntity)(object)Context).GetYAxis());
                 if (pendingPage is DeviceRecord)
                 {
-                    (((Axis)pendingPage).GetRecord() as AxisValueView).SetSource(((IEnumerable)Document).OfType<DumpBuffer>().FirstOrDefault());
+                    (((Axis)pendingPage).Cursor() as AxisValueView).SetSource(((IEnumerable)Document).OfType<DumpBuffer>().FirstOrDefault());
                 }
                 return (Axis)pendingPage;
             }
             set
             {
-                ((MapEntity)(object)Context).SetYAxis((AxisWrapper)value.GetRecord());
+                ((MapEntity)(object)Context).SetYAxis((AxisWrapper)value.Cursor());
             }
         }
 
         public bool IsEnabled
         {
-            get { return Context.U5o8MR7TSZc(); }
-            set { Context.gmY8MUhaKQQ(value); }
+            get { return Context.GetIsActive(); }
+            set { Context.SetIsActive(value); }
         }
 
         public BlockStartKey Context
@@ -72,7 +91,7 @@ namespace App.Graphing.Data
             private set { context = value; }
         }
 
-        public override PageNavigator whOgcZ5delw()
+        public override PageNavigator GetNavigator()
         {
             return this;
         }

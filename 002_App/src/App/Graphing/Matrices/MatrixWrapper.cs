@@ -149,17 +149,16 @@ namespace App.Graphing.Matrices
         /// <summary>
         /// Subtraction operator
         /// </summary>
-        public static MatrixWrapper op_Subtraction(object left, object right)
+        public static MatrixWrapper operator -(MatrixWrapper left, MatrixWrapper right)
         {
-            // Both arguments are typed object but cast to MatrixWrapper. A null argument throws
-            // NullReferenceException and any other type throws InvalidCastException.
+            // A null argument throws NullReferenceException.
             return new MatrixWrapper((MatrixBase)SubtractObjects(((MatrixWrapper)left).matrix, ((MatrixWrapper)right).matrix));
         }
 
         /// <summary>
         /// Modulus operator
         /// </summary>
-        public static MatrixWrapper op_Modulus(object left, object right)
+        public static MatrixWrapper operator %(MatrixWrapper left, MatrixWrapper right)
         {
             return new MatrixWrapper((MatrixBase)ModuloObjects(((MatrixWrapper)left).matrix, ((MatrixWrapper)right).matrix));
         }
@@ -167,7 +166,7 @@ namespace App.Graphing.Matrices
         /// <summary>
         /// Addition operator
         /// </summary>
-        public static MatrixWrapper op_Addition(object left, object right)
+        public static MatrixWrapper operator +(MatrixWrapper left, MatrixWrapper right)
         {
             // Unlike subtraction and modulus, both operands go through Unwrap first, so the base
             // addition receives the ToArrayMatrix forms.
@@ -216,14 +215,15 @@ namespace App.Graphing.Matrices
 
         internal static object InvertStorage(object value) { return Matrices3.MatrixExtensions.InvertCells(value); }
 
-        internal static object SubtractObjects(object left, object right) { return MatrixBase.op_Subtraction(left, right); }
+        internal static object SubtractObjects(object left, object right) { return (MatrixBase)left - (MatrixBase)right; }
 
-        internal static object ModuloObjects(object left, object right) { return MatrixBase.op_Modulus(left, right); }
+        internal static object ModuloObjects(object left, object right) { return (MatrixBase)left % (MatrixBase)right; }
 
-        internal static object AddObjects(object left, object right) { return MatrixBase.op_Addition(left, right); }
+        internal static object AddObjects(object left, object right) { return (MatrixBase)left + (MatrixBase)right; }
 
-        internal static object MultiplyObjects(object left, object right) { return MatrixBase.AddScaled(left, right); }
+        internal static object MultiplyObjects(object left, object right) { return MatrixBase.AddScaled((MatrixBase)left, (MatrixBase)right); }
         #endregion
 
+        internal static void Attach(object a) { }
     }
 }

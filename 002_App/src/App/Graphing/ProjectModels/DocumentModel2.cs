@@ -118,19 +118,19 @@ namespace App.Graphing.ProjectModels
 			// TreeSynchronizer as is.
 			Blocks.ArchiveEntry archive = entities.OfType<Blocks.ArchiveEntry>().FirstOrDefault();
 			Maps = new ParentRefs.TreeSynchronizer(archive, entities);
-			System.Collections.Generic.IEnumerable<vZr5gVS77YyNqgMWRL9.ItemNode> disasmFile = entities.OfType<vZr5gVS77YyNqgMWRL9.ItemNode>();
+			System.Collections.Generic.IEnumerable<global::ItemNode> disasmFile = entities.OfType<global::ItemNode>();
 			// Builds one wrapper per ItemNode in collection order; with none, Versions is an empty
 			// list rather than null.
-			Versions = disasmFile.Select<vZr5gVS77YyNqgMWRL9.ItemNode, ProjectModels2.ProjectModelWrapper>(CreateVersion).ToList();
+			Versions = disasmFile.Select<global::ItemNode, ProjectModels2.ProjectModelWrapper>(CreateVersion).ToList();
 			App.Dumps.DumpBuffer dump = entities.OfType<App.Dumps.DumpBuffer>().FirstOrDefault();
 			Contexts2.ObjectLink link = new Contexts2.ObjectLink();
 			// The source must be bound before SetActions publishes the link, so the link is
 			// already complete once GetActions can return it.
-			BindAction(link, new FileBuffers.BufferedFile((Buffers.ByteBuffer)dump));
+			BindAction(link, new FileBuffers.BufferedFile((Buffers.Bytes.ByteBuffer)dump));
 			SetActions(link);
 			// The reference image is bound as target after the working dump is the source; a
 			// missing DiffRom passes null through the cast.
-			InvokeAction(GetActions(), new FileBuffers.BufferedFile((Buffers.ByteBuffer)entities.OfType<DumpDiffBytes.DiffRom>().FirstOrDefault()));
+			InvokeAction(GetActions(), new FileBuffers.BufferedFile((Buffers.Bytes.ByteBuffer)entities.OfType<DumpDiffBytes.DiffRom>().FirstOrDefault()));
 			Entities.Entity<SollaBex.Core.ProjectInfo> projectEntity = entities.OfType<Entities.Entity<SollaBex.Core.ProjectInfo>>().FirstOrDefault();
 			// Without a project entity the model stays usable but GetProjectView() returns null.
 			if (projectEntity == null)
@@ -146,7 +146,7 @@ namespace App.Graphing.ProjectModels
 		/// </summary>
 		private static ProjectModels2.ProjectModelWrapper CreateVersion(object node)
 		{
-			return new ProjectModels2.ProjectModelWrapper((vZr5gVS77YyNqgMWRL9.ItemNode)node);
+			return new ProjectModels2.ProjectModelWrapper((global::ItemNode)node);
 		}
 
 		internal static bool IsAvailable() { return true; }

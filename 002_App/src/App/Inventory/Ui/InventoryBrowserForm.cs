@@ -10,7 +10,7 @@ using Matrices3;
 using Models;
 using PropertyBinding;
 using TextBoxControls;
-using axDGoPHMK7kuLFBOndt;
+using Content;
 using gBeGwbAickDgsOvnNcT;
 using hkW3otGuSuyYRiR7M7b;
 using oKRBQLGQJLqsgjF9pVR;

@@ -1,4 +1,5 @@
 using System.IO;
+using Serialization;
 using System.Linq;
 using SollaBex.Core;
 

@@ -10,7 +10,7 @@ using App.Graphing.ProjectModels;
 using App.MapTree;
 using App.Pages;
 using Attachments;
-using Buffers;
+using Buffers.Bytes;
 using CarReports;
 using Contexts2;
 using Dialogs;

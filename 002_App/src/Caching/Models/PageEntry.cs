@@ -1,0 +1,25 @@
+using System;
+
+namespace Caching.Models
+{
+    /// <summary>
+    /// One block of a project's catalog under its own key; Parent is the block's type.
+    /// </summary>
+    public class PageEntry
+    {
+        private readonly Guid key;
+        private readonly Identity3.DataBlock value;
+
+        public PageEntry(Identity3.DataBlock block)
+        {
+            key = Guid.NewGuid();
+            value = block;
+        }
+
+        public Guid Key() => key;
+
+        public Identity3.DataBlock Value() => value;
+
+        public Guid Parent() => value.TypeGuid;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Reflection.Types
+{
+    public interface ITypeProvider
+    {
+        System.Collections.Generic.IEnumerable<System.Type> GetTypes();
+    }
+}

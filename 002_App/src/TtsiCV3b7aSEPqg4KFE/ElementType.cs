@@ -1,0 +1,12 @@
+namespace TtsiCV3b7aSEPqg4KFE
+{
+    /// <summary>
+    /// The kind of an entry of the map tree: a map (record) or a folder of bound maps.
+    /// </summary>
+    public enum ElementType
+    {
+        Value,
+        Map = Value,
+        Folder
+    }
+}

@@ -1,0 +1,14 @@
+namespace XmjGYRiJHNJxeTTB2Pa
+{
+    /// <summary>
+    /// An entry of the map tree as its folders list it: a map record or a folder node.
+    /// </summary>
+    public interface ChildView
+    {
+        Model2.ItemValue Item { get; set; }
+
+        string Name { get; }
+
+        TtsiCV3b7aSEPqg4KFE.ElementType Type { get; }
+    }
+}
