@@ -3,6 +3,8 @@ namespace ArrayMatrices
     /// <summary>
     /// Represents a double dimension matrix.
     /// </summary>
+    // Serializable like the MatrixWrapper that holds it, so a copied map survives the clipboard.
+    [System.Serializable]
     public partial class ArrayMatrix : Matrices2.MatrixBase
     {
         private readonly object m_array;

@@ -3,6 +3,8 @@ namespace Matrices2
 	/// <summary>
 	/// Represents a mathematics matrix.
 	/// </summary>
+	// Serializable like the MatrixWrapper that holds it, so a copied map survives the clipboard.
+	[System.Serializable]
 	public abstract partial class MatrixBase
 	{
 		private int m_rows;

@@ -13,7 +13,7 @@ using App.Graphing.ProjectModels;
 using App.History;
 using CatalogStore;
 using Caching;
-using Commands;
+using Jobs;
 using Contexts2;
 using Discovery;
 using DocumentTracking;
@@ -27,7 +27,7 @@ using Localization3;
 using Payloads;
 using ProjectInfos;
 using Reporting;
-using Revisions;
+using EMGh7s5WsXDcME64uEQ;
 
 namespace ProjectWorkspace
 {
@@ -126,7 +126,7 @@ namespace ProjectWorkspace
         {
             // Replaces the working copy but does not record history, so the restored revision
             // stays current.
-            _workingCopy = new WorkingCopyFactory().Create(revision.GetMap());
+            _workingCopy = new WorkingCopyFactory().Create(revision.GetMap);
             var presenter = BuildProjectState();
             OnChanged(new ValueEventArgs(presenter));
             return presenter;
@@ -170,7 +170,7 @@ namespace ProjectWorkspace
                 // Rolls the working copy back to the last recorded revision before rethrowing, so
                 // a failed action leaves no partial edits; history is not advanced and
                 // ReloadDocument is never reached.
-                LoadProjectState((RevisionMap)History.Current());
+                LoadProjectState((RevisionMap)History.Current);
                 throw;
             }
 

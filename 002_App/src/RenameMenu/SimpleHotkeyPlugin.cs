@@ -9,7 +9,7 @@ using App.Drawing;
 using App.Renaming;
 using AssistHost;
 using ChildSources;
-using Commands;
+using Jobs;
 using Docking.Hotkeys;
 using DocumentViewer;
 using Elements2;

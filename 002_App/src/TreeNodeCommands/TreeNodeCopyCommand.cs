@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace TreeNodeCommands
 {
     using Themes;
-    using Commands;
+    using Jobs;
     using SollaBex.Core.Metadata;
     using MapTreeModel;
     using Addressing;

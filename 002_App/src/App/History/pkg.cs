@@ -46,7 +46,10 @@ namespace App.History
             this.changedHandlers?.Invoke(this, null);
         }
 
-        public bool HasPrevious { get { return (this.position > 0); } }
+        /// <summary>
+        /// True when an entry comes before the current one, which Previous then makes current.
+        /// </summary>
+        public bool HasPrevious { get { return (this.position > 1); } }
         public bool HasNext { get { return (this.position < this.entries.Count); } }
 
         /// <summary>
