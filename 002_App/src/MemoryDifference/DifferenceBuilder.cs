@@ -33,7 +33,7 @@ namespace MemoryDifference
             // Maps are read on the calling thread before the background task starts; a map's size
             // is X count times Y count times bytes per cell, e.g. 16 by 8 cells of 2 bytes gives
             // 256.
-            var maps = ((IEnumerable)diffDst).OfType<MapEntity>().Select(m => new { m.Name, m.Address, Size = m.GetXAxis().GetCount() * m.GetYAxis().GetCount() * m.GetFormat().NumBytes, Source = m }).ToList();
+            var maps = ((IEnumerable)diffDst).OfType<MapEntity>().Select(m => new { m.Name, m.Address, Size = m.GetXAxis().GetSize() * m.GetYAxis().GetSize() * m.GetFormat().NumBytes, Source = m }).ToList();
             Difference = await Task.Factory.StartNew(() =>
             {
                 var dumpChunks = (diffSrc.Data as DumpDiffData).ExportDiff();
