@@ -9,7 +9,7 @@ namespace DiffViewer
 	/// Holds the diff view colours and tooltip flag. Every property setter raises SettingsChanged,
 	/// so listeners can redraw on each single edit.
 	/// </summary>
-	public class DiffColorSettings : App.Persistence.IPersistable
+	public class DiffColorSettings : global::Persistence.Storage.IPersistable
 	{
 		private Color backColor;
 		private Color foreColor;

@@ -20,11 +20,11 @@ namespace LayoutBuilders
             }
         }
 
-        public override o9kMPV3kUHiphlUbg5d.ILayoutKind Type
+        public override global::Ui.Layouts.ILayoutKind Type
         {
             get
             {
-                return o9kMPV3kUHiphlUbg5d.ILayoutKind.AllSizable;
+                return global::Ui.Layouts.ILayoutKind.AllSizable;
             }
         }
 

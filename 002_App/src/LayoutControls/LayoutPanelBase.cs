@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using AiTabJqa0kyiXD3wQHo;
 using eTbGDAqcf6uNqxcna60;
-using o9kMPV3kUHiphlUbg5d;
+using Ui.Layouts;
 namespace LayoutControls {
 public abstract partial class LayoutPanelBase : System.Windows.Forms.Panel, ILayoutHost {
     /// <summary>
@@ -38,7 +38,7 @@ public abstract partial class LayoutPanelBase : System.Windows.Forms.Panel, ILay
     public abstract AiTabJqa0kyiXD3wQHo.ILayout CurrentLayout {
         get;
     }
-    public abstract o9kMPV3kUHiphlUbg5d.ILayoutKind Type {
+    public abstract global::Ui.Layouts.ILayoutKind Type {
         get;
     }
     /// <summary>

@@ -1,11 +1,8 @@
 using Diagnostics2;
 using Enumerations;
-using fHWbY8i28ZsrpnJWgQp;
-using oyCyEjiMhUdmN8rB5eI;
-using Providers;
+using Text.Rendering;
 using System;
 using System.Collections.Generic;
-using ypjQ15i85WgDewIZ3MB;
 
 namespace Localization
 {

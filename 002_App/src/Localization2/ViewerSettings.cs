@@ -1,7 +1,7 @@
-using App.Persistence;
+using Persistence.Storage;
 using Localization;
-using o9kMPV3kUHiphlUbg5d;
-using Providers;
+using Ui.Layouts;
+using Text.Rendering;
 using zu7RTy3RC4leQOA8205;
 using System.Runtime.CompilerServices;
 

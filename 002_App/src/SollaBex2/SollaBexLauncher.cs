@@ -11,9 +11,9 @@ namespace SollaBex2
         public const string ApplicationName = "SollaBex";
         public static readonly object VersionString;
         private static AppDataStorage.PathSettings currentHost;
-        private static IniStorage.IniFile currentOptions;
+        private static global::zu7RTy3RC4leQOA8205.IniFile currentOptions;
 
-        private static Dictionary<Indexing.ResourceIndex, App.Persistence.IPersistable> optionsByKind;
+        private static Dictionary<Indexing.ResourceIndex, global::Persistence.Storage.IPersistable> optionsByKind;
 
         public static AppDataStorage.PathSettings GetCurrentHost()
         {
@@ -25,21 +25,28 @@ namespace SollaBex2
             currentHost = (AppDataStorage.PathSettings)value;
         }
 
-        public static IniStorage.IniFile GetCurrentOptions()
+        public static global::zu7RTy3RC4leQOA8205.IniFile GetCurrentOptions()
         {
             return currentOptions;
         }
 
         private static void SetCurrentOptions(Object value)
         {
-            currentOptions = (IniStorage.IniFile)value;
+            currentOptions = (global::zu7RTy3RC4leQOA8205.IniFile)value;
         }
 
-        public static Dictionary<Indexing.ResourceIndex, App.Persistence.IPersistable> GetOptionsByKind()
+        public static Dictionary<Indexing.ResourceIndex, global::Persistence.Storage.IPersistable> GetOptionsByKind()
         { return optionsByKind; }
 
-        public static void SetOptionsByKind(Dictionary<Indexing.ResourceIndex, App.Persistence.IPersistable> value)
+        public static void SetOptionsByKind(Dictionary<Indexing.ResourceIndex, global::Persistence.Storage.IPersistable> value)
         { optionsByKind = value; }
+
+        // The callers' other names for GetOptionsByKind.
+        public static Dictionary<Indexing.ResourceIndex, global::Persistence.Storage.IPersistable> GetResources() => optionsByKind;
+        public static Dictionary<Indexing.ResourceIndex, global::Persistence.Storage.IPersistable> GetSettings() => optionsByKind;
+        public static Dictionary<Indexing.ResourceIndex, global::Persistence.Storage.IPersistable> GetOptions() => optionsByKind;
+        public static Dictionary<Indexing.ResourceIndex, global::Persistence.Storage.IPersistable> LoadSettings() => optionsByKind;
+        public static Dictionary<Indexing.ResourceIndex, global::Persistence.Storage.IPersistable> q5R8p7Hragf() => optionsByKind;
 
         static SollaBexLauncher()
         {
@@ -50,7 +57,7 @@ namespace SollaBex2
             SetCurrentHost(new AppDataStorage.PathSettings());
             // The INI file and the existence check in InitializeStores both use the data path, so
             // the host must be set first.
-            SetCurrentOptions(new IniStorage.IniFile(GetCurrentHost().GetDataPath()));
+            SetCurrentOptions(new global::zu7RTy3RC4leQOA8205.IniFile(GetCurrentHost().GetDataPath()));
 
             InitializeStores();
 
@@ -93,7 +100,7 @@ namespace SollaBex2
             App.Graphing.Styling.ViewerSettings graphSettings;
             Boolean resetConfirmed;
 
-            SetOptionsByKind(new Dictionary<Indexing.ResourceIndex, App.Persistence.IPersistable>());
+            SetOptionsByKind(new Dictionary<Indexing.ResourceIndex, global::Persistence.Storage.IPersistable>());
 
             {
                 viewerSettings = new Localization2.ViewerSettings();
@@ -126,7 +133,7 @@ namespace SollaBex2
             // First run: with no data file, every store writes its defaults and nothing is loaded.
             if (!File.Exists(GetCurrentHost().GetDataPath()))
             {
-                foreach (App.Persistence.IPersistable store in GetOptionsByKind().Values)
+                foreach (global::Persistence.Storage.IPersistable store in GetOptionsByKind().Values)
                 {
                     store.Save();
                 }
@@ -136,7 +143,7 @@ namespace SollaBex2
             // One failing store ends the loop, so stores after it keep their defaults.
             try
             {
-                foreach (App.Persistence.IPersistable store in GetOptionsByKind().Values)
+                foreach (global::Persistence.Storage.IPersistable store in GetOptionsByKind().Values)
                 {
                     store.Load();
                 }
@@ -160,7 +167,7 @@ namespace SollaBex2
 
         public static void SaveAllOptions()
         {
-                foreach (App.Persistence.IPersistable store in GetOptionsByKind().Values)
+                foreach (global::Persistence.Storage.IPersistable store in GetOptionsByKind().Values)
                 {
                     store.Save();
                 }
@@ -175,7 +182,7 @@ namespace SollaBex2
                 if (!viewerSettings.ShowEditMessage)
                     return;
 
-                MessageBox.Show(((Providers.LanguageInfo)viewerSettings.Language).GetText(Enumerations.LanguageKey.InformationEditWarning), Localization3.StringTable.GetFormatName(189606), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(((Text.Rendering.LanguageInfo)viewerSettings.Language).GetWarningMessage(Enumerations.WarningCode.InformationEditWarning), Localization3.StringTable.GetFormatName(189606), MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
     }
 }

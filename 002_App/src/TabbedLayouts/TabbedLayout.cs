@@ -66,7 +66,7 @@ namespace TabbedLayouts
         	}
 		}
 
-		public override o9kMPV3kUHiphlUbg5d.ILayoutKind Type { get { return o9kMPV3kUHiphlUbg5d.ILayoutKind.TabbedOne; } }
+		public override global::Ui.Layouts.ILayoutKind Type { get { return global::Ui.Layouts.ILayoutKind.TabbedOne; } }
 
 		/// <summary>
 		/// Layout is suspended on both the tab control and this panel while pages are built, then

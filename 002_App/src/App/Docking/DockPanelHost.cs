@@ -225,7 +225,7 @@ namespace App.Docking
             // Unlike UpdateLayout and ShowSplitLayout, this always builds a new layout instance
             // for the chosen kind and replaces the cached one. The other cached layout is left as
             // it was.
-            if (GetDefaultLayout(SollaBex2.SollaBexLauncher.GetResources()[Indexing.ResourceIndex.ViewerSettings] as Localization2.ViewerSettings) == LayoutKinds.ILayoutKind.TabbedOne)
+            if (GetDefaultLayout(SollaBex2.SollaBexLauncher.GetResources()[Indexing.ResourceIndex.ViewerSettings] as Localization2.ViewerSettings) == global::Ui.Layouts.ILayoutKind.TabbedOne)
             {
                 tabbedLayout = new TabbedLayouts.TabbedLayout(GetFirstControl(), GetSecondControl(), GetThirdControl());
                 SetBackColor(tabbedLayout, GetBackColor(GetDockPanel()));
@@ -443,7 +443,7 @@ namespace App.Docking
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static LayoutKinds.ILayoutKind GetDefaultLayout(object settings)
+        internal static global::Ui.Layouts.ILayoutKind GetDefaultLayout(object settings)
         {
             // Reads the default layout kind; Synchronize compares it against TabbedOne and treats
             // every other kind as split.

@@ -37,15 +37,15 @@ namespace App.Drawing
 			// some panels still gets settings for the rest.
 			bool b=controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid]==null;
 			if(!b)
-				SetDataSource((object)controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid] as tBDFTO5hGAwyW5wUjc5.MatrixGridPanel, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[U3tiuAiVrJ8nPDd0cBp.ResourceIndex.DiffColors] as DiffViewer.DiffColorSettings);
+				SetDataSource((object)controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid] as tBDFTO5hGAwyW5wUjc5.MatrixGridPanel, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.DiffColors] as DiffViewer.DiffColorSettings);
 			
 			b=controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler]==null;
 			if(!b)
-				ApplyStyle((object)controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler] as Charting.AddressRulerControl, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[U3tiuAiVrJ8nPDd0cBp.ResourceIndex.GridColors] as App.Grid5.GridColorScheme);
+				ApplyStyle((object)controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler] as Charting.AddressRulerControl, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.GridColors] as App.Grid5.GridColorScheme);
 
 			b=controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixEditor]==null;
 			if(!b)
-				Initialize((object)controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixEditor] as App.Graphing.Plotting.MatrixEditor, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[U3tiuAiVrJ8nPDd0cBp.ResourceIndex.ViewerSettings] as App.Graphing.Styling.ViewerSettings);
+				Initialize((object)controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixEditor] as App.Graphing.Plotting.MatrixEditor, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.ViewerSettings] as App.Graphing.Styling.ViewerSettings);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

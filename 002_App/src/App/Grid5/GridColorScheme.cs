@@ -1,5 +1,5 @@
-using App.Configuration;
-using App.Persistence;
+using zu7RTy3RC4leQOA8205;
+using Persistence.Storage;
 using Localization3;
 using SollaBex2;
 using System;

@@ -77,7 +77,7 @@ namespace App.Options
 		{
 			// The result is boxed as object, so callers must cast it back to string before
 			// comparing it.
-			return (object)((global::Providers.LanguageInfo) a).Name;
+			return (object)((global::Text.Rendering.LanguageInfo) a).Name;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -108,9 +108,9 @@ namespace App.Options
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static global::o9kMPV3kUHiphlUbg5d.ILayoutKind  GetDefaultLayout(object a)
+		internal static global::Ui.Layouts.ILayoutKind  GetDefaultLayout(object a)
 		{
-			return (global::o9kMPV3kUHiphlUbg5d.ILayoutKind)((global::Localization2.ViewerSettings) a).DefaultLayout;
+			return (global::Ui.Layouts.ILayoutKind)((global::Localization2.ViewerSettings) a).DefaultLayout;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -520,13 +520,13 @@ namespace App.Options
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void  SetViewerLanguage(object a, object b)
 		{
-			((global::Localization2.ViewerSettings) a).Language = (global::Providers.LanguageInfo) b;
+			((global::Localization2.ViewerSettings) a).Language = (global::Text.Rendering.LanguageInfo) b;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void  SetDefaultLayout(object a, global::o9kMPV3kUHiphlUbg5d.ILayoutKind b)
+		internal static void  SetDefaultLayout(object a, global::Ui.Layouts.ILayoutKind b)
 		{
-			((global::Localization2.ViewerSettings) a).DefaultLayout = (global::o9kMPV3kUHiphlUbg5d.ILayoutKind) b;
+			((global::Localization2.ViewerSettings) a).DefaultLayout = (global::Ui.Layouts.ILayoutKind) b;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -5,110 +5,110 @@ namespace App.Options
 {
     public partial class CacheViewerForm : Form, App.Dialogs.IDialog
     {
-        private Dictionary<Indexing.ResourceIndex, App.Persistence.IPersistable> entries;
+        private Dictionary<Indexing.ResourceIndex, global::Persistence.Storage.IPersistable> entries;
         private object cacheOwner;
         private object disposableHandle;
-        private object slot003;
-        private object slot004;
-        private object slot005;
-        private object slot006;
-        private object slot007;
-        private object slot008;
-        private object pageTitle;
-        private object slot010;
-        private object pageHeader;
-        private object slot012;
-        private object footerText;
-        private object slot014;
-        private object linkUrl;
-        private object slot016;
-        private object imagePath;
-        private object slot018;
-        private object sectionTitle;
-        private object slot020;
-        private object slot021;
-        private object slot022;
-        private object slot023;
-        private object slot024;
-        private object slot025;
-        private object slot026;
-        private object menuLabel;
-        private object slot028;
-        private object slot029;
-        private object slot030;
-        private object slot031;
-        private object slot032;
-        private object slot033;
-        private object slot034;
-        private object hintText;
-        private object slot036;
-        private object buttonCaption;
-        private object slot038;
-        private object slot039;
-        private object slot040;
-        private object emptyMessage;
-        private object slot042;
-        private object groupName;
-        private object accessLabel;
-        private object slot045;
-        private object slot046;
-        private object searchQuery;
-        private object slot048;
-        private object reportTitle;
-        private object slot050;
-        private object dateFormat;
-        private object slot052;
-        private object slot053;
-        private object slot054;
-        private object columnName;
-        private object slot056;
-        private object filterText;
-        private object slot058;
-        private object slot059;
-        private object iconName;
-        private object slot061;
-        private object backupFolder;
-        private object errorText;
-        private object slot064;
-        private object slot065;
-        private object fileName;
-        private object slot067;
-        private object slot068;
-        private object slot069;
-        private object slot070;
-        private object slot071;
-        private object slot072;
-        private object hostControl;
-        private object slot074;
-        private object slot075;
-        private object linkLabel;
-        private object slot077;
-        private object previewPath;
-        private object slot079;
-        private object cacheFolder;
-        private object slot081;
-        private object logPath;
-        private object slot083;
-        private object outputPath;
-        private object slot085;
-        private object slot086;
-        private object slot087;
-        private object headingText;
-        private object slot089;
-        private object colorName;
-        private object slot091;
-        private object slot092;
-        private object slot093;
-        private object slot094;
-        private object dialogTitle;
-        private object profileName;
-        private object localeCode;
-        private object slot098;
-        private object pathPattern;
-        private object slot100;
-        private object slot101;
-        private object exportFormat;
-        private object slot103;
+        private TabControl slot003;
+        private TabPage slot004;
+        private TabPage slot005;
+        private GroupBox slot006;
+        private TabPage slot007;
+        private TabPage slot008;
+        private Label pageTitle;
+        private Label slot010;
+        private Label pageHeader;
+        private Label slot012;
+        private Label footerText;
+        private Label slot014;
+        private Label linkUrl;
+        private Label slot016;
+        private Label imagePath;
+        private Label slot018;
+        private CheckBox sectionTitle;
+        private Label slot020;
+        private Label slot021;
+        private Button slot022;
+        private Button slot023;
+        private Label slot024;
+        private Label slot025;
+        private GroupBox slot026;
+        private Label menuLabel;
+        private Label captionLabel;
+        private Label slot029;
+        private Label slot030;
+        private Label slot031;
+        private Label slot032;
+        private Label slot033;
+        private Label slot034;
+        private Label hintText;
+        private Label slot036;
+        private Label buttonCaption;
+        private Label slot038;
+        private Label slot039;
+        private Label detailLabel;
+        private Label emptyMessage;
+        private Label slot042;
+        private CheckBox groupName;
+        private CheckBox accessLabel;
+        private Label slot045;
+        private GroupBox slot046;
+        private Label searchQuery;
+        private Label slot048;
+        private Label reportTitle;
+        private Label slot050;
+        private Label dateFormat;
+        private Label slot052;
+        private Label slot053;
+        private Label slot054;
+        private Label columnName;
+        private Label slot056;
+        private Label filterText;
+        private Label slot058;
+        private Label slot059;
+        private Label iconName;
+        private Label slot061;
+        private CheckBox backupFolder;
+        private CheckBox errorText;
+        private Label slot064;
+        private TrackBar slot065;
+        private TrackBar fileName;
+        private Label slot067;
+        private GroupBox slot068;
+        private ComboBox modeComboBox;
+        private Label slot070;
+        private ComboBox slot071;
+        private Label slot072;
+        private ColorDialog hostControl;
+        private Button slot074;
+        private CheckBox slot075;
+        private TrackBar linkLabel;
+        private Label slot077;
+        private CheckBox previewPath;
+        private GroupBox slot079;
+        private Label cacheFolder;
+        private Label slot081;
+        private Label logPath;
+        private Label slot083;
+        private Label outputPath;
+        private Label slot085;
+        private Label slot086;
+        private Label slot087;
+        private Label headingText;
+        private Label slot089;
+        private Label colorName;
+        private Label noteLabel;
+        private Label clearLabel;
+        private Label slot093;
+        private GroupBox slot094;
+        private CheckBox dialogTitle;
+        private CheckBox profileName;
+        private Label localeCode;
+        private Label slot098;
+        private Label pathPattern;
+        private Label slot100;
+        private GroupBox slot101;
+        private CheckBox exportFormat;
+        private CheckBox slot103;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public CacheViewerForm()
@@ -146,14 +146,14 @@ namespace App.Options
 
                 if (AreStringsEqual(LowerCaseText(GetLanguageName(GetOptionsLanguage(setting))), Localization3.StringTable.GetFormatName(189804)))
                 {
-                    SetListSelectedIndex(slot069, 0);
+                    SetListSelectedIndex(modeComboBox, 0);
                 }
 
-                if (GetDefaultLayout(setting) == Layouts.ILayoutKind.TabbedOne)
+                if (GetDefaultLayout(setting) == global::Ui.Layouts.ILayoutKind.TabbedOne)
                 {
                     SetListSelectedIndex(slot071, 0);
                 }
-                else if (GetDefaultLayout(setting) == Layouts.ILayoutKind.AllSizable)
+                else if (GetDefaultLayout(setting) == global::Ui.Layouts.ILayoutKind.AllSizable)
                 {
                     SetListSelectedIndex(slot071, 1);
                 }
@@ -179,7 +179,7 @@ namespace App.Options
                 SetControlBackColor(pageHeader, GetDifferenceHigherColor(diffColors));
                 SetControlBackColor(pageTitle, GetDifferenceLowerColor(diffColors));
                 SetControlBackColor(linkUrl, GetDifferenceForeColor(diffColors));
-                SetControlBackColor(slot020, GetDifferenceViewBackColor(diffColors));
+                SetControlBackColor(slot020, diffColors.SelectionColor);
                 SetCheckBoxChecked(sectionTitle, GetShowDifferenceTooltips(diffColors));
 
                 SetControlBackColor(slot033, GetChartAxisTextColor(chartColors));
@@ -200,7 +200,7 @@ namespace App.Options
                 SetControlBackColor(cacheFolder, GetChartDerivedColorC(chartColors));
                 SetControlBackColor(outputPath, GetChartDerivedColorD(chartColors));
                 SetControlBackColor(logPath, GetChartDerivedColorE(chartColors));
-                SetControlBackColor(slot092, GetChartDerivedColorF(chartColors));
+                SetControlBackColor(clearLabel, GetChartDerivedColorF(chartColors));
                 SetControlBackColor(colorName, GetChartFocusedPointColor(chartColors));
 
                 SetControlBackColor(columnName, GetNavigationAxisBorderColor(navigation));

@@ -50,15 +50,6 @@ namespace Invocation.Dynamic
     public delegate object DynamicInvoker<T>(params object[] args);
 }
 
-namespace Ui.Dialogs
-{
-    /// <summary>
-    /// Core.Callbacks also declares an ActionHandler, taking no arguments. A file importing both
-    /// namespaces must qualify the name.
-    /// </summary>
-    public delegate void ActionHandler(object dialogData);
-}
-
 namespace Ui.Editing
 {
     public delegate void EditedEventHandler(object sender, global::ErrorEvents.ExceptionEventArgs e);

@@ -96,20 +96,6 @@ namespace Reflection.Accessors
     }
 }
 
-namespace Ui.Layouts
-{
-    /// <summary>
-    /// Values are numbered explicitly. An unassigned field of this type reads as TabbedOne, the
-    /// zero value.
-    /// </summary>
-    public enum ILayoutKind
-    {
-        TabbedOne = 0,
-        AllSizable = 1,
-        TwoVisible = 2,
-    }
-}
-
 namespace Mapping.Offsets
 {
     public interface Control2 : global::Rendering.Contracts.IAxisBound, global::Ra33jmW4HTUiEKenrZ.IZoomable
@@ -153,14 +139,3 @@ namespace Core.Lifecycle
     }
 }
 
-namespace Text.Rendering
-{
-    public interface LanguageInfo
-    {
-        string RenderHeader(global::ErrorCode code);
-        string RenderRow(global::LookupKey key);
-        string RenderCell(global::Enumerations.CellKind kind);
-        string RenderFooter(global::InfoCode code);
-        string Name { get; }
-    }
-}

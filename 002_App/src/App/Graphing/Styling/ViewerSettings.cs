@@ -1,7 +1,8 @@
 using System;
 using System.Linq;
 using System.Drawing;
-using App.Persistence;
+using Persistence.Storage;
+using zu7RTy3RC4leQOA8205;
 using Localization3;
 using SollaBex2;
 using System.Drawing.Drawing2D;

@@ -1,0 +1,9 @@
+namespace Persistence.Storage
+{
+    public interface IPersistable
+    {
+        void Load();
+        void Save();
+        void Discard();
+    }
+}
