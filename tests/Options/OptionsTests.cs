@@ -56,6 +56,11 @@ namespace Tests.Options
         public static T Store<T>(ResourceIndex index) where T : class => SollaBexLauncher.GetOptionsByKind()[index] as T;
     }
 
+    /// <summary>The option tests change the process's data folder and the launcher's static state, so they run alone.</summary>
+    [CollectionDefinition("Options", DisableParallelization = true)]
+    public class OptionsCollection { }
+
+    [Collection("Options")]
     public class OptionsTests
     {
         private static T Get<T>(object owner, string field) =>

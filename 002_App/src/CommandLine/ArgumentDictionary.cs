@@ -193,5 +193,6 @@ namespace CommandLine
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void DisposeResource(object a) => ((IDisposable)a).Dispose();
+        internal static void ValidateInstance(object a) { }
     }
 }

@@ -9,6 +9,12 @@ namespace Configuration2
 	[Serializable]
 	public class ConfigurationException : BaseFault
 	{
+		// Thrown without a message by the binary settings when a file's header or version does not match.
+		public ConfigurationException()
+		{
+			InitializeState();
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ConfigurationException(string
 		a)

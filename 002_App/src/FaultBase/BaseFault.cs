@@ -17,6 +17,10 @@ namespace FaultBase
 		{
 		}
 
+		public BaseFault(string message, Exception inner) : base(message, inner)
+		{
+		}
+
 		protected BaseFault(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
 		}

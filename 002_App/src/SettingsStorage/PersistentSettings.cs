@@ -1,7 +1,6 @@
 using System.IO.IsolatedStorage;
 using System.Runtime.CompilerServices;
 using System.Text;
-using BinaryStreams;
 using Configuration2;
 using Localization3;
 using Persistence;

@@ -660,7 +660,7 @@ namespace SettingsStorage2
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object FindEntry(object a, object b)
 		{
-			return ((IValidator)a).FormatValue(b);
+			return ((Conversion.Values.IValidator)a).ToText(b);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -678,7 +678,7 @@ namespace SettingsStorage2
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object AddEntry(object a, object b)
 		{
-			return ((IValidator)a).ParseValue((string)b);
+			return ((Conversion.Values.IValidator)a).FromString((string)b);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -291,7 +291,7 @@ namespace TypeConversion
 		internal static object GetDefaultValue(object a) => ((KeyValueAttribute)a).ReadValue();
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetValueOf(object a, object b) => ((IValidator)a).ConvertToValue(b);
+		internal static object GetValueOf(object a, object b) => ((IValidator)a).ToValue(b);
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetAttributeValue(object a) => ((KeyValueAttribute)a).ReadKey();
@@ -315,10 +315,10 @@ namespace TypeConversion
 		internal static object ResolveValue(object a) => ((PayloadAttribute)a).ReadPayload();
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void CopyTo(object a, object b) => ((IValidator)a).Items((ICollection)b);
+		internal static void CopyTo(object a, object b) => ((ValueConverter)a).Items = (ICollection)b;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetDirty(object a, bool b) => ((IValidator)a).IsUpdating(b);
+		internal static void SetDirty(object a, bool b) => ((ValueConverter)a).IsUpdating = b;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object ConcatStrings(object a, object b) {

@@ -9,6 +9,13 @@ namespace Validation2
 	[Serializable]
 	public class ValidationException : BaseFault
 	{
+		// Thrown by BinaryStreamCodec for a value type it cannot write or read.
+		public ValidationException(Type type)
+			: base(type.FullName)
+		{
+			InitializeState();
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ValidationException(string
 		a)

@@ -5,15 +5,13 @@ using System.Globalization;
 using System.Reflection;
 using ChangeEvents;
 using FaultBase;
-using lgdjcU7ajZieobENRNM;
 using Conversion.Values;
-using SiteComponents;
 using StringArrayJoining;
 using ChangeTracking;
 
 namespace ValueConversion
 {
-    public class ValueConverter : SitedComponent, IValidator
+    public partial class ValueConverter : Component, IValidator
     {
         private bool isEnabled;
         private object text;

@@ -92,11 +92,11 @@ return ((global::SettingsStorage.PersistentSettings)settings).Version;
 }
 internal static int ReadInt2 (object stream)
 {
-return global::M99HIkaoRTPrbTwUats.BinaryStreamCodec.ReadInt32 (stream);
+return global::BinaryStreamCodec.ReadInt32 (stream);
 }
 internal static void WriteInt2 (object stream, int value)
 {
-global::M99HIkaoRTPrbTwUats.BinaryStreamCodec.WriteInt32 (stream, value);
+global::BinaryStreamCodec.WriteInt32 (stream, value);
 }
 internal static bool IsMdiChild (object form)
 {
@@ -154,7 +154,7 @@ internal static void SetSize (object control, global::System.Drawing.Size size)
 ((global::System.Windows.Forms.Control)control).Size = size;
 }
 [global::System.Runtime.CompilerServices.MethodImpl (global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-protected override void ResetToDefaults ()
+protected override void ClearState ()
 {
 // int.MinValue in X and Width marks location and size as never saved, so Load leaves the control's
 // own bounds alone until a real value is stored.

@@ -112,7 +112,7 @@ namespace App.Binding3
     public override string ToString()
     {
       // Formats the current value, not the initial one.
-      return "Validator: " + this.Name + "\nValue: " + (string)this.Validator.GetDisplayString(this.Value);
+      return "Validator: " + this.Name + "\nValue: " + (string)this.Validator.ToDisplayString(this.Value);
     }
   }
 }

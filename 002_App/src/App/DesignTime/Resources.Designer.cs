@@ -4,7 +4,7 @@ namespace App.DesignTime {
     
     public partial class DesignContext : System.ComponentModel.ITypeDescriptorContext, System.IServiceProvider
     {
-        public static readonly object NullValue;
+        public static readonly DesignContext NullValue;
 
         private object container;
 

@@ -27,5 +27,6 @@ namespace Conversion.Values
         object FromIndex(int index);
         int IndexOf(object value);
         event System.EventHandler Changed;
+        System.Globalization.CultureInfo Culture { get; set; }
     }
 }

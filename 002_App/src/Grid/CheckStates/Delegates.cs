@@ -31,11 +31,6 @@ namespace Events.Tokens
     public delegate void ClickHandler(object sender, global::MenuItemEventArgs e);
 }
 
-namespace Conversion.Events
-{
-    public delegate void ConversionHandler(object sender, global::ChangeEvents.ChangeEventArgs e);
-}
-
 namespace Collections.Selectors
 {
     public delegate System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<object, object>> ChildSelector(object o);

@@ -1,0 +1,10 @@
+namespace AS8XrF80x2RU1uUGuoh
+{
+    /// <summary>How WindowStatePersistence.PersistentForm.Save reads a window's state.</summary>
+    [System.Flags]
+    public enum DockFlags
+    {
+        None = 0,
+        MdiChild = 1,
+    }
+}

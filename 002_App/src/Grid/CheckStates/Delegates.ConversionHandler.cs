@@ -1,0 +1,4 @@
+namespace Conversion.Events
+{
+    public delegate void ConversionHandler(object sender, global::ChangeEvents.ChangeEventArgs e);
+}

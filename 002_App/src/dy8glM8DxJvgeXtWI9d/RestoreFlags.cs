@@ -1,0 +1,13 @@
+namespace dy8glM8DxJvgeXtWI9d
+{
+    /// <summary>What WindowStatePersistence.PersistentForm.Load applies to a window.</summary>
+    [System.Flags]
+    public enum RestoreFlags
+    {
+        None = 0,
+        Location = 1,
+        Size = 2,
+        WindowState = 4,
+        Minimized = 8,
+    }
+}
