@@ -70,7 +70,9 @@ namespace Tests.Options
         /// Runs the action while a timer answers the first modal window that opens (a message
         /// box) with the given result; returns whether one was offered.
         /// </summary>
-        private static bool AnswerMessageBox(DialogResult answer, Action action)
+        private static bool AnswerMessageBox(DialogResult answer, Action action) => AnswerModal(() => answer, action);
+
+        private static bool AnswerModal(Func<DialogResult> answer, Action action)
         {
             bool offered = false;
             using (var timer = new Timer { Interval = 100 })
@@ -81,7 +83,7 @@ namespace Tests.Options
                     if (box == null) return;
                     offered = true;
                     timer.Stop();
-                    box.DialogResult = answer;
+                    box.DialogResult = answer();
                 };
                 timer.Start();
                 action();
@@ -134,8 +136,13 @@ namespace Tests.Options
             Assert.False(Get<CheckBox>(form, "previewPath").Checked);
             Assert.Equal(10, Get<TrackBar>(form, "fileName").Value);
 
-            // The colour a swatch takes from the colour dialog, the edit-warning box, the rotation slider.
-            Get<Label>(form, "filterText").BackColor = colour;
+            // A click on the 3D view's background swatch opens the colour dialog, where the
+            // colour is picked; then the edit-warning box and the rotation slider.
+            ColorDialog picker = Get<ColorDialog>(form, "hostControl");
+            Label swatch = Get<Label>(form, "filterText");
+            Assert.True(AnswerModal(() => { picker.Color = colour; return DialogResult.OK; },
+                () => typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(swatch, new object[] { EventArgs.Empty })));
+            Assert.Equal(colour.ToArgb(), swatch.BackColor.ToArgb());
             Get<CheckBox>(form, "previewPath").Checked = true;
             Get<TrackBar>(form, "fileName").Value = 37;
             Get<Button>(form, "slot022").PerformClick();
