@@ -31,11 +31,6 @@ namespace Events.Tokens
     public delegate void ClickHandler(object sender, global::MenuItemEventArgs e);
 }
 
-namespace Conversion.Events
-{
-    public delegate void ConversionHandler(object sender, global::ChangeEvents.ChangeEventArgs e);
-}
-
 namespace Collections.Selectors
 {
     public delegate System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<object, object>> ChildSelector(object o);
@@ -48,15 +43,6 @@ namespace Invocation.Dynamic
     /// array holding null. A call with no arguments gives an empty array.
     /// </summary>
     public delegate object DynamicInvoker<T>(params object[] args);
-}
-
-namespace Ui.Dialogs
-{
-    /// <summary>
-    /// Core.Callbacks also declares an ActionHandler, taking no arguments. A file importing both
-    /// namespaces must qualify the name.
-    /// </summary>
-    public delegate void ActionHandler(object dialogData);
 }
 
 namespace Ui.Editing
