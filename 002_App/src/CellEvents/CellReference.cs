@@ -342,7 +342,7 @@ namespace CellEvents
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetElement(object cell) => ((GridCell)cell).tdrgX20fJbL();
+        internal static object GetElement(object cell) => ((GridCell)cell).GetController();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool IsLocked(object editor) => ((ValueEditorControl)editor).GetIsActive();
@@ -351,7 +351,7 @@ namespace CellEvents
         internal static object GetDataSource(object grid) => ((GridBase2)grid).uHvQRzZI3uG;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool TryBeginEdit(object host, GridPosition position, bool value) => ((CellHost)host).cgZ8XpxHu9n(position, value);
+        internal static bool TryBeginEdit(object host, GridPosition position, bool value) => ((CellHosting.CellHost)host).Focus(position, value);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetOwner(object grid) => ((GridBase2)grid).GetSelectionModel();

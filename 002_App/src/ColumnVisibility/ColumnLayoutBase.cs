@@ -429,5 +429,10 @@ namespace ColumnVisibility
 			int position = GetColumnStart(column);
 			return position + GetWidth(column);
 		}
+	
+		// The grid asks for the first and last scrollable columns in view under these names.
+		public int? GetFirstSelectedColumn() => GetFirstVisibleColumnIndex();
+
+		public int? GetLastSelectedColumn() => GetLastVisibleColumnIndex();
 	}
 }

@@ -54,7 +54,7 @@ namespace GridCellClick
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SelectCellInColumn(object host, int column, bool value)
 		{
-			((CellHost)host).SelectColumn(column, value);
+			((CellHost)host).SetColumnSelected(column, value);
 		}
 	}
 }

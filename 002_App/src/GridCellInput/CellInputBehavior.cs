@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using a8EZfMobKgeyPum6uiH;
+using Cells;
 using CellAddressing;
 using CellEvents;
 using ColumnCollections;

@@ -20,6 +20,11 @@ namespace GridColumns
 	{
 		private List<GridCursor>	columnList;
 
+		public ColumnCollection( GridControls.GridBase2 grid ) : base( grid )
+		{
+			columnList = new List<GridCursor>();
+		}
+
 		#region · Methods ·
 
 		public bool IsRangeValid( int index, int count )
@@ -125,7 +130,7 @@ namespace GridColumns
 
 		#region · Events ·
 
-		public event dwRHAPeHGBY9mfH8UMG.LayoutEventHandler LayoutChanged;
+		public event global::Events.Sorting.LayoutEventHandler LayoutChanged;
 		public event global::ColumnsEventHandler ColumnsRemoved;
 		public event global::ColumnsEventHandler ColumnsAdded;
 		public event global::ColumnsEventHandler ColumnsRemoving;

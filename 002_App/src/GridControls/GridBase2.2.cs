@@ -6,7 +6,7 @@ using CellAddressing;
 using DrawingModel;
 using Exceptions;
 using Localization3;
-using N5VpSNoKejTBxEjeP8j;
+using CellLayout;
 using RangeModel;
 
 namespace GridControls
@@ -102,7 +102,7 @@ namespace GridControls
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<int> GetRowIndices(Rectangle a, bool b)
         {
-            return this.Rows.GetRowsInRange(a.Y, a.Height, b, true);
+            return this.Rows.CollectRowsInRange(a.Y, a.Height, b, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -114,7 +114,7 @@ namespace GridControls
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<int> GetColumnIndices(Rectangle a, bool b)
         {
-            return this.Columns.GetColumnsInRange(a.X, a.Width, b, true);
+            return this.Columns.CollectColumnsInRange(a.X, a.Width, b, true);
         }
 
         /// <summary>

@@ -1,5 +1,7 @@
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+using EditingOptions;
+using Ranges;
 
 namespace GridControls
 {

@@ -132,7 +132,7 @@ namespace GridControls
             ForwardEnter(this, e);
             // Entering the control starts editing only when EditOnEnter is set, the dirty flag is
             // true and no cell is current yet.
-            if ((GetEditingControl(uHvQRzZI3uG) & oDTKMuon7PIiXBGQjNk.EditingControl.EditOnEnter) != oDTKMuon7PIiXBGQjNk.EditingControl.EditOnEnter)
+            if ((GetEditingControl(uHvQRzZI3uG) & global::EditingOptions.EditingControl.EditOnEnter) != global::EditingOptions.EditingControl.EditOnEnter)
             {
                 return;
             }
@@ -153,12 +153,12 @@ namespace GridControls
         protected override void OnValidated(System.EventArgs e)
         {
             ForwardValidated(this, e);
-            if ((GetEditingControl(uHvQRzZI3uG) & oDTKMuon7PIiXBGQjNk.EditingControl.EndEditOnValidated) == oDTKMuon7PIiXBGQjNk.EditingControl.EndEditOnValidated)
+            if ((GetEditingControl(uHvQRzZI3uG) & global::EditingOptions.EditingControl.EndEditOnValidated) == global::EditingOptions.EditingControl.EndEditOnValidated)
             {
                 // Ending the edit passes an empty position, so no cell is made current afterwards.
                 ProcessCellEdit(uHvQRzZI3uG, CellAddressing.GridPosition.Empty, false);
             }
-            if ((GetEditingControl(uHvQRzZI3uG) & oDTKMuon7PIiXBGQjNk.EditingControl.SelectOnValidated) == oDTKMuon7PIiXBGQjNk.EditingControl.SelectOnValidated)
+            if ((GetEditingControl(uHvQRzZI3uG) & global::EditingOptions.EditingControl.SelectOnValidated) == global::EditingOptions.EditingControl.SelectOnValidated)
             {
                 SetSelectionFlag(uHvQRzZI3uG, true);
             }

@@ -17,7 +17,8 @@ namespace GridControls
     using Controls.Views;
     using DrawingModel;
     using RangeEvents;
-    using PaintEvents;
+    using Ui.Reporting;
+    using Ui.ChangeEvents;
 
     public abstract partial class GridBase2 : ScrollHostControl
     {

@@ -1,9 +1,9 @@
 using CellAddressing;
-using CellCollections;
+using Grid.Collections;
 using CellEvents;
 using DataModel;
 using DrawingModel;
-using EditingModel;
+using EditingOptions;
 using Interaction;
 using RangeModel;
 using Ranges;

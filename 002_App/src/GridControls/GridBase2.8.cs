@@ -25,7 +25,7 @@ namespace GridControls
 					// The state is set to -1 before work, so if ComputeSelectionRange throws,
 					// later MoveNext calls return false instead of retrying this bound.
 					state = -1;
-					Inner = GetInnerEnumerator(Owner, N5VpSNoKejTBxEjeP8j.CellBounds.Left);
+					Inner = GetInnerEnumerator(Owner, global::CellLayout.CellBounds.Left);
 					if (!Inner.IsEmpty())
 					{
 						current = Inner;
@@ -35,7 +35,7 @@ namespace GridControls
 					goto case 1;
 				case 1:
 					state = -1;
-					Inner = GetInnerEnumerator(Owner, N5VpSNoKejTBxEjeP8j.CellBounds.Top);
+					Inner = GetInnerEnumerator(Owner, global::CellLayout.CellBounds.Top);
 					if (!Inner.IsEmpty())
 					{
 						current = Inner;
@@ -45,7 +45,7 @@ namespace GridControls
 					goto case 2;
 				case 2:
 					state = -1;
-					Inner = GetInnerEnumerator(Owner, N5VpSNoKejTBxEjeP8j.CellBounds.Right);
+					Inner = GetInnerEnumerator(Owner, global::CellLayout.CellBounds.Right);
 					if (!Inner.IsEmpty())
 					{
 						current = Inner;
@@ -55,7 +55,7 @@ namespace GridControls
 					goto case 3;
 				case 3:
 					state = -1;
-					Inner = GetInnerEnumerator(Owner, N5VpSNoKejTBxEjeP8j.CellBounds.Bottom);
+					Inner = GetInnerEnumerator(Owner, global::CellLayout.CellBounds.Bottom);
 					if (!Inner.IsEmpty())
 					{
 						current = Inner;
@@ -119,7 +119,7 @@ namespace GridControls
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static RangeModel.TextRange GetInnerEnumerator(object A, N5VpSNoKejTBxEjeP8j.CellBounds P_1)
+			internal static RangeModel.TextRange GetInnerEnumerator(object A, global::CellLayout.CellBounds P_1)
 			{
 			    // The owner must be a GridBase2; any other object throws InvalidCastException.
 			    return ((GridBase2)A).ComputeSelectionRange(P_1);

@@ -4,7 +4,7 @@ using GhOm8ubVUNDhKOBGUbi;
 using KnrXaYFH6uUThwxUL8F;
 using RangeModel;
 using cran9Hbi3TfEGSYXCBs;
-using pNLIeX8YypaMb7oMLpn;
+using GridSheets;
 
 namespace GridLayout
 {

@@ -10,6 +10,11 @@ namespace GridPainting
 	{
 		private object cellHost;
 
+		public GridCellPainter(object host)
+		{
+			cellHost = host;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool Matches(RangeModel.TextRange a)
 		{
@@ -27,7 +32,7 @@ namespace GridPainting
 				return;
 			}
 			// Each range is clipped to the visible cells so off-screen parts yield no bounds.
-			RangeModel.TextRange visibleRange = GetCellBounds(GetGrid(cellHost), N5VpSNoKejTBxEjeP8j.CellBounds.Visible);
+			RangeModel.TextRange visibleRange = GetCellBounds(GetGrid(cellHost), global::CellLayout.CellBounds.Visible);
 			global::System.Drawing.Brush backBrush = (global::System.Drawing.Brush)CreateBrush(GetClipBrush(GetGraphics(a)), GetBackColor(cellHost));
 			CellEvents.CellReference cell = new CellEvents.CellReference((GridControls.GridBase2)GetPaintGrid(a), GetCellIndex(cellHost));
 			// The active cell as a one-cell range, clipped to the visible area; its rectangle is
@@ -95,7 +100,7 @@ namespace GridPainting
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetCellBuffer(object a)
 		{
-			return ((global::CellHosting.CellHost)a).kVEgOOxKNIo();
+			return ((global::CellHosting.CellHost)a).Clone();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -111,7 +116,7 @@ namespace GridPainting
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static RangeModel.TextRange GetCellBounds(object a, N5VpSNoKejTBxEjeP8j.CellBounds b)
+		internal static RangeModel.TextRange GetCellBounds(object a, global::CellLayout.CellBounds b)
 		{
 			return ((GridControls.GridBase2)a).A84QRqICOPW(b);
 		}
@@ -149,7 +154,7 @@ namespace GridPainting
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static CellAddressing.GridPosition GetCellIndex(object a)
 		{
-			return ((global::CellHosting.CellHost)a).Cjs8XJtfXTv();
+			return ((global::CellHosting.CellHost)a).GetCurrentCell();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -197,7 +202,7 @@ namespace GridPainting
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static App.Borders.CellBorder GetRowState(object a)
 		{
-			return ((global::CellHosting.CellHost)a).dy58Xj4xPmb();
+			return ((global::CellHosting.CellHost)a).Border;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -221,7 +226,7 @@ namespace GridPainting
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static global::System.Drawing.Color GetForeColor(object a)
 		{
-			return ((global::CellHosting.CellHost)a).Rdw8X0linj1();
+			return ((global::CellHosting.CellHost)a).FocusBackColor;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

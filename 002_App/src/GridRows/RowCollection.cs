@@ -9,6 +9,11 @@ namespace GridRows
   public abstract class RowCollection : ColumnCollections.GridRowModel
     , IEnumerable<App.Grid4.GridSelection2>
   {
+    protected RowCollection(GridControls.GridBase2 grid) : base(grid)
+    {
+      rows = new List<App.Grid4.GridSelection2>();
+    }
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     public bool IsRangeValid(int index, int count)
     {
@@ -232,18 +237,18 @@ namespace GridRows
       return;
     }
 
-    public event iRgQPZefOqjPdaCgd4b.ListChangedEventHandler ListChanged
+    public event global::Events.Item2.ListChangedEventHandler ListChanged
     {
       [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
       add
       {
-        listChanged = (iRgQPZefOqjPdaCgd4b.ListChangedEventHandler)
+        listChanged = (global::Events.Item2.ListChangedEventHandler)
         Delegate.Combine((Delegate)listChanged, value);
       }
       [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
       remove
       {
-        listChanged = (iRgQPZefOqjPdaCgd4b.ListChangedEventHandler)
+        listChanged = (global::Events.Item2.ListChangedEventHandler)
         Delegate.Remove((Delegate)listChanged, value);
       }
     }
@@ -259,7 +264,7 @@ namespace GridRows
         return;
       }
 
-      ((iRgQPZefOqjPdaCgd4b.ListChangedEventHandler)listChanged)(this, a);
+      ((global::Events.Item2.ListChangedEventHandler)listChanged)(this, a);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

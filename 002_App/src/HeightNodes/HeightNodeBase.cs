@@ -7,6 +7,11 @@ namespace HeightNodes
     {
         private int height;
 
+        protected HeightNodeBase(GridControls.GridBase2 grid) : base(grid)
+        {
+            height = grid.ScrollStep;
+        }
+
         public int HeightValue()
         {
             return height;

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using CellAddressing;
+using CellHosting;
 
 
 namespace PointerControls

@@ -21,7 +21,17 @@ namespace Ranges
         {
         }
 
+        public RangeSet(RangeSet other) : this()
+        {
+            _ranges.AddRange(other._ranges);
+        }
+
         public int Count => _ranges.Count;
+
+        /// <summary>
+        /// Raised with the cells added and the cells removed.
+        /// </summary>
+        public event global::Events.Notification.ChangeHandler Changed;
 
         public void Add(TextRange range)
         {
@@ -52,6 +62,7 @@ namespace Ranges
                 }
             }
             _ranges.AddRange(pieces);
+            RaiseChanged(pieces, null);
             return true;
         }
 
@@ -77,12 +88,77 @@ namespace Ranges
                 return this;
             }
             List<TextRange> kept = new List<TextRange>();
+            List<TextRange> cut = new List<TextRange>();
             foreach (TextRange existing in _ranges)
             {
-                kept.AddRange(existing.OverlapsWith(range) ? SplitOff(existing, range) : new List<TextRange> { existing });
+                if (existing.OverlapsWith(range))
+                {
+                    kept.AddRange(SplitOff(existing, range));
+                    cut.Add(existing.IntersectWith(range));
+                }
+                else
+                {
+                    kept.Add(existing);
+                }
             }
             _ranges = kept;
+            if (cut.Count > 0)
+            {
+                RaiseChanged(null, cut);
+            }
             return this;
+        }
+
+        public void Clear()
+        {
+            if (_ranges.Count == 0)
+            {
+                return;
+            }
+            List<TextRange> removed = new List<TextRange>(_ranges);
+            _ranges.Clear();
+            RaiseChanged(null, removed);
+        }
+
+        public bool ContainsRow(int row)
+        {
+            foreach (TextRange range in _ranges)
+            {
+                if (range.ContainsLine(row))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public bool ContainsColumn(int column)
+        {
+            foreach (TextRange range in _ranges)
+            {
+                if (range.ContainsColumn(column))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public bool Contains(TextRange range)
+        {
+            return ContainsRange(range);
+        }
+
+        public bool IntersectsWith(TextRange range)
+        {
+            foreach (TextRange existing in _ranges)
+            {
+                if (existing.OverlapsWith(range))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public bool Contains(GridPosition position)
@@ -124,6 +200,26 @@ namespace Ranges
         public IEnumerator<TextRange> GetEnumerator() => _ranges.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        private void RaiseChanged(List<TextRange> added, List<TextRange> removed)
+        {
+            if (Changed == null)
+            {
+                return;
+            }
+            Changed(this, new global::RegionSwapEvents.RegionSwapEventArgs(ToSet(added), ToSet(removed)));
+        }
+
+        private static RangeSet ToSet(List<TextRange> ranges)
+        {
+            if (ranges == null)
+            {
+                return null;
+            }
+            RangeSet set = new RangeSet();
+            set._ranges.AddRange(ranges);
+            return set;
+        }
 
         private static List<TextRange> SplitOff(TextRange range, TextRange cut)
         {

@@ -1,5 +1,6 @@
 using System;
 using CellAddressing;
+using CellHosting;
 
 namespace StyledViews
 {

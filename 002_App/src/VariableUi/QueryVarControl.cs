@@ -10,8 +10,8 @@ using Events.CancelableValue;
 using Events.Value;
 using InteractiveControls;
 using TypeEditing;
-using oDTKMuon7PIiXBGQjNk;
-using pNLIeX8YypaMb7oMLpn;
+using EditingOptions;
+using GridSheets;
 
 namespace VariableUi
 {

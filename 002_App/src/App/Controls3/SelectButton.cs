@@ -15,7 +15,7 @@ namespace App.Controls3
 
             // Both casts throw InvalidCastException if the grid or host is another type.
             var tviChildren = (CellHost)((GridBase2)cell.Grid).uHvQRzZI3uG;
-            tviChildren.MJogOHttEmv(cell.Position.wRpQ4YyBvMV(), true);
+            tviChildren.SetRowSelected(cell.Position.GetRow(), true);
     	}
     }
 }

@@ -6,6 +6,8 @@ using ColumnVisibility;
 using GridControls;
 using GridPainting;
 using RangeModel;
+using Ranges;
+using CellHosting;
 using RegionSwapEvents;
 
 namespace App.Grid3
@@ -14,6 +16,12 @@ namespace App.Grid3
     {
         private RangeSet ranges;
         private RuleBase painter;
+
+        public GridSelection2()
+        {
+            ranges = new RangeSet();
+            ranges.Changed += OnRangesChanged;
+        }
 
         public override void AttachTo(GridBase2 grid)
         {

@@ -26,45 +26,45 @@ public partial class GridSelectionModel : CellHost
 	private object selectedRows;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override void InsertRow(GridBase2 grid)
+	public override void AttachTo(GridBase2 grid)
 	{
 		// The base must attach the grid first, because the painter is registered on this grid's
 		// list.
-		base.InsertRow(grid);
+		base.AttachTo(grid);
 		cellPainter = new GridCellPainter(this);
 		((List<RuleBase>)GetRowsList(Grid)).Add((RuleBase)cellPainter);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override void RemoveRow()
+	public override void Detach()
 	{
 		((List<RuleBase>)GetRowsList(Grid)).Remove((RuleBase)cellPainter);
 		// The painter is unregistered before the base detaches, while the grid is still reachable.
-		base.RemoveRow();
+		base.Detach();
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override bool IsExpandable(int row)
+	public override bool IsColumnSelected(int row)
 	{
 		// Rows in this model never expand.
 		return false;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override void SetExpanded(int row, bool expanded)
+	public override void SetColumnSelected(int row, bool expanded)
 	{
 		// Always throws, because no row is expandable.
 		throw new Exception(StringTable.GetFormatName(220428));
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override bool IsSelected(int row)
+	public override bool IsRowSelected(int row)
 	{
 		return ContainsIndex(selectedRows, row);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override void SetSelected(int row, bool selected)
+	public override void SetRowSelected(int row, bool selected)
 	{
 		TextRange rowRange = GetRowAt(GetRowData(Grid), row);
 		if (selected)
@@ -109,7 +109,7 @@ public partial class GridSelectionModel : CellHost
 	/// selected; columns are ignored because selection is whole-row.
 	/// </summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override bool IsFullySelected(TextRange range)
+	public override bool IsRangeSelected(TextRange range)
 	{
 		for (int row = range.Start.GetRow(); row <= range.End.GetRow(); row++)
 		{
@@ -133,7 +133,7 @@ public partial class GridSelectionModel : CellHost
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public override void SetRangeSelected(TextRange range, bool selected)
 	{
-		// Unlike SetSelected, this path raises an event even when nothing changes.
+		// Unlike SetRowSelected, this path raises an event even when nothing changes.
 		TextRange rowRange = ToFullRowRange(range);
 		if (!selected)
 		{
@@ -148,7 +148,7 @@ public partial class GridSelectionModel : CellHost
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	protected override void RaiseSelectionReset()
+	protected override void ClearSelection()
 	{
 		// The old selection must be captured before the reset so listeners receive what was
 		// removed.
@@ -164,7 +164,7 @@ public partial class GridSelectionModel : CellHost
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override CellRangeSet GetSelection()
+	public override CellRangeSet Clone()
 	{
 		CellRangeSet selection = new CellRangeSet();
 		// With no columns there are no cells to report, so an empty set is returned even if rows
@@ -239,13 +239,13 @@ public partial class GridSelectionModel : CellHost
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static bool IsRowSelected(object host, int row)
 	{
-		return ((CellHost)host).IsSelected(row);
+		return ((CellHost)host).IsRowSelected(row);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static void SetRowSelected(object host, int row, bool selected)
 	{
-		((CellHost)host).SetSelected(row, selected);
+		((CellHost)host).SetRowSelected(row, selected);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -263,7 +263,7 @@ public partial class GridSelectionModel : CellHost
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static object GetSelectionOf(object host)
 	{
-		return ((CellHost)host).GetSelection();
+		return ((CellHost)host).Clone();
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

@@ -7,6 +7,8 @@ using ColumnVisibility;
 using GridControls;
 using GridPainting;
 using RangeModel;
+using Ranges;
+using CellHosting;
 using RegionSwapEvents;
 namespace App.Selection2
 {
@@ -20,23 +22,23 @@ namespace App.Selection2
 		//--------------------------------------------------------------------------
 		private List<int> _Columns = new List<int>();
 		//--------------------------------------------------------------------------
-		public override void AddCurrentItem(GridBase2 a_Grid)
+		public override void AttachTo(GridBase2 a_Grid)
 		{
-			base.AddCurrentItem(a_Grid);
+			base.AttachTo(a_Grid);
 			// The base call runs first so that Grid is set before its data source is read here.
 			_Painter = new GridCellPainter(this);
 			((List<RuleBase>)((GridBase2)Grid).GetDataSource()).Add((RuleBase)_Painter);
 		}
 		//--------------------------------------------------------------------------
-		public override void RemoveCurrentItem()
+		public override void Detach()
 		{
 			((List<RuleBase>)((GridBase2)Grid).GetDataSource()).Remove((RuleBase)_Painter);
 			// The painter is taken out before the base detaches, because Grid is still read for
 			// this.
-			base.RemoveCurrentItem();
+			base.Detach();
 		}
 		//--------------------------------------------------------------------------
-		public override bool ContainsColumn(int a_Index)
+		public override bool IsColumnSelected(int a_Index)
 		{
 			return _Columns.Contains(a_Index);
 		}
@@ -65,12 +67,12 @@ namespace App.Selection2
 			}
 		}
 		//--------------------------------------------------------------------------
-		public override bool CanSelectColumn(int a_Index)
+		public override bool IsRowSelected(int a_Index)
 		{
 			return false; 
 		}
 		//--------------------------------------------------------------------------
-		public override void SetColumnUnsupported(int a_Index, bool a_Value)
+		public override void SetRowSelected(int a_Index, bool a_Value)
 		{
 			// This method always throws, whatever its arguments.
 			throw new Exception("The method or operation is not applicable to this object."); 
@@ -78,7 +80,7 @@ namespace App.Selection2
 		//--------------------------------------------------------------------------
 		public override bool IsCellSelected(GridPosition a_Cell)
 		{
-			return ContainsColumn(a_Cell.Column);
+			return IsColumnSelected(a_Cell.Column);
 		}
 		//--------------------------------------------------------------------------
 		public override void SetCellSelected(GridPosition a_Cell, bool a_Value)
@@ -86,14 +88,14 @@ namespace App.Selection2
 			SetColumnSelected(a_Cell.Column, a_Value);
 		}
 		//--------------------------------------------------------------------------
-		public override bool ContainsRange(TextRange a_Range)
+		public override bool IsRangeSelected(TextRange a_Range)
 		{
 			// The column span is inclusive; for example, columns 2 to 4 test 2, 3 and 4. The
 			// checked increment throws OverflowException instead of wrapping when End is
 			// int.MaxValue.
 			for (int column = a_Range.Start.Column; column <= a_Range.End.Column; column = checked(column + 1))
 			{
-				if (!ContainsColumn(column))
+				if (!IsColumnSelected(column))
 				{
 					return false;
 				}
@@ -115,7 +117,7 @@ namespace App.Selection2
 		{
 			// The current area is captured before clearing so that the event can report what was
 			// removed.
-			RangeSet previous = GetSelectedCell();
+			RangeSet previous = Clone();
 			_Columns.Clear();
 			OnSelectionChanged(new RegionSwapEventArgs((RangeSet)null, previous));
 		}
@@ -125,7 +127,7 @@ namespace App.Selection2
 			return _Columns.Count == 0;
 		}
 		//--------------------------------------------------------------------------
-		public override RangeSet GetSelectedCell()
+		public override RangeSet Clone()
 		{
 			RangeSet to_return = new RangeSet();
 			// With no rows, an empty set is returned even when columns are selected, which avoids
@@ -145,7 +147,7 @@ namespace App.Selection2
 		{
 			for (int column = a_Range.Start.Column; column <= a_Range.End.Column; column = checked(column + 1))
 			{
-				if (ContainsColumn(column))
+				if (IsColumnSelected(column))
 				{
 					return true;
 				}

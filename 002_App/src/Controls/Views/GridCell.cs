@@ -9,16 +9,16 @@ namespace Controls.Views
 	public interface GridCell
 	{
 		/// <summary>
-		/// ViewSource is a get and set method pair. GetListener&lt;T&gt; restricts T to reference
+		/// GetController and SetController are a get and set method pair. FindBinding&lt;T&gt; restricts T to reference
 		/// types implementing ComponentBase.
 		/// </summary>
-		ValueEditorControl ViewSource();
-		void ViewSource(ValueEditorControl editor);
-		InteractiveItemList ModelSource();
-		void AddListener(ComponentBase listener);
-		void RemoveListener(ComponentBase listener);
-		ComponentBase GetListener(Type type);
-		T GetListener<T>() where T : class, ComponentBase;
+		ValueEditorControl GetController();
+		void SetController(ValueEditorControl editor);
+		InteractiveItemList GetSubscriptions();
+		void Subscribe(ComponentBase listener);
+		void Unsubscribe(ComponentBase listener);
+		ComponentBase FindBinding(Type type);
+		T FindBinding<T>() where T : class, ComponentBase;
 		ViewElement View
 		{
 			get;
@@ -29,6 +29,6 @@ namespace Controls.Views
 			get;
 			set;
 		}
-		GridCell Fork();
+		GridCell CreateCopy();
 	}
 }

@@ -7,6 +7,6 @@ namespace Services.Scripting
 		/// <summary>
 		/// The grid to act on is passed in on each call rather than stored on the interface.
 		/// </summary>
-		TextRange ExecuteScript(GridBase2 grid);
+		TextRange ResolveRange(GridBase2 grid);
 	}
 }

@@ -1,22 +1,3 @@
-namespace Styling.Items
-{
-    /// <summary>
-    /// ICloneable.Clone returns object, so callers cast the copy back to the type they need.
-    /// </summary>
-    public interface IRenderable : global::BackgroundLayout2.ILayoutElement, global::Drawing.Anchoring.CellValue, System.ICloneable
-    {
-        global::ButtonStyle Style { get; set; }
-    }
-}
-
-namespace Media.Images
-{
-    public interface ILayoutItem : global::Drawing.Anchoring.CellValue, System.ICloneable
-    {
-        System.Drawing.Image Value { get; set; }
-    }
-}
-
 namespace Ui.Progress
 {
     public interface IProgressIndicator
@@ -26,15 +7,6 @@ namespace Ui.Progress
         /// </summary>
         int Value { get; set; }
         int Maximum { get; set; }
-    }
-}
-
-namespace Filters.Values
-{
-    public interface ColorScheme
-    {
-        bool TryApply(global::DataGridBinding.GridPropertyDescriptor descriptor, int index, object value);
-        global::Controls.Views.GridCell Transform(global::Controls.Views.GridCell cell);
     }
 }
 
@@ -64,15 +36,6 @@ namespace Ui.Selection
     }
 }
 
-namespace Reflection.Accessors
-{
-    public interface PropertyAccessor : global::IEventArgs
-    {
-        object GetValue(global::CellEvents.CellReference cell);
-        void SetValue(global::CellEvents.CellReference cell, object value);
-    }
-}
-
 namespace Mapping.Offsets
 {
     public interface Control2 : global::Rendering.Contracts.IAxisBound, global::Ra33jmW4HTUiEKenrZ.IZoomable
@@ -91,19 +54,6 @@ namespace Collections.Ranges
         global::Controls2.ControlGroup GetCurrentNode();
         global::Controls2.ControlGroup Last { get; }
         global::Controls2.ControlGroup GetLastNode();
-    }
-}
-
-namespace Ui.CheckableStyles
-{
-    public interface CheckBoxControl : global::Drawing.Anchoring.CellValue, System.ICloneable
-    {
-        global::ButtonStyle Style { get; set; }
-        /// <summary>
-        /// CheckState2 is a different type from the Windows Forms CheckState returned by
-        /// RowCheckStateGetter, so moving a value between them needs an explicit conversion.
-        /// </summary>
-        global::CheckState2 CheckBoxState { get; set; }
     }
 }
 

@@ -48,7 +48,7 @@ namespace App.Grid.Handlers
         
         internal static bool ValidateColumn(object host, int column)
         {
-			return ((global::CellHosting.CellHost)host).US68XZO4Uht(column);
+			return ((global::CellHosting.CellHost)host).IsColumnSelected(column);
         }
     }
 }

@@ -1,0 +1,9 @@
+namespace Events.Cancelable
+{
+    public partial class CancelableEventArgs
+    {
+        public CancelableEventArgs(CellEvents.CellReference source) : base(source)
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace States
+{
+    /// <summary>
+    /// State of a control hosted in a grid cell.
+    /// </summary>
+    public enum ItemState
+    {
+        Added,
+    }
+}
