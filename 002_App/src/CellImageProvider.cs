@@ -10,5 +10,5 @@ using CellEvents;
 /// </summary>
 public interface CellImageProvider : IEventArgs
 {
-	Image RenderImage(CellReference p0_);
+	Image GetImage(CellReference p0_);
 }

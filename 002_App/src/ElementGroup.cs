@@ -3,4 +3,6 @@ using Drawing.Anchoring;using System.Reflection;using Styles2;using System;using
 /// Own elements come first, then those of the attached list; the list field is cast to
 /// CloneableList on each call, so it must hold one before enumeration reaches it.
 /// </summary>
-public override object Clone(){return new ElementGroup(this);}}}
+public override object Clone(){return new ElementGroup(this);}
+public ElementGroup(){parentList=new App.Collections2.CloneableList();}
+public ElementGroup(ElementGroup other):base(other){parentList=((App.Collections2.CloneableList)other.parentList).Clone();}}}

@@ -106,6 +106,14 @@ namespace ButtonRendering {
 			// The base extent is applied last, on top of either the classic or themed result.
 			return base.GetBackgroundExtent (context, size);
 		}
+		public ThemedButtonRenderer()
+		{
+		}
+
+		public ThemedButtonRenderer(ThemedButtonRenderer other) : base(other)
+		{
+			classicRenderer = other.classicRenderer is global::Drawing.Anchoring.CellValue ? ((System.ICloneable)other.classicRenderer).Clone() : other.classicRenderer;
+		}
 	}
 }
 

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 // ReSharper disable All
 using GraphicsScopes;
+using Measuring;
 namespace CheckBoxRendering
 {
     [Serializable]
@@ -165,6 +166,15 @@ namespace CheckBoxRendering
             }
 
             return ((IDrawable)checkBox).Measure(graphics, Size.Empty, preferredSize);
+        }
+        public CheckBoxGlyph()
+        {
+            checkBox = new CheckBoxBase();
+        }
+
+        public CheckBoxGlyph(CheckBoxGlyph other) : base(other)
+        {
+            checkBox = ((ICloneable)other.checkBox).Clone();
         }
     }
 }

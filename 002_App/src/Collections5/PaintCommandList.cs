@@ -93,5 +93,13 @@ namespace Collections5
             return new PaintCommandList(this);
         }
         #endregion
+        public PaintCommandList()
+        {
+        }
+
+        public PaintCommandList(PaintCommandList other) : base(other)
+        {
+        	mItems = other.mItems;
+        }
     }
 }

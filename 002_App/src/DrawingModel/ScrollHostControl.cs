@@ -17,6 +17,7 @@ namespace DrawingModel
         private int layoutSuspendCount;
         private int rowPage = 1;
         private int columnPage = 1;
+        private bool lockScroll;
 
         protected ScrollHostControl()
         {
@@ -27,8 +28,10 @@ namespace DrawingModel
             vertical.Scroll += OnVerticalScroll;
             horizontal.ValueChanged += (sender, e) => OnHScrollPositionChanged(new RangeEventArgs(0, horizontal.Value));
             vertical.ValueChanged += (sender, e) => OnVScrollPositionChanged(new RangeEventArgs(0, vertical.Value));
+            SuspendLayout();
             Controls.Add(horizontal);
             Controls.Add(vertical);
+            ResumeLayout(false);
         }
 
         /// <summary>
@@ -45,6 +48,20 @@ namespace DrawingModel
         }
 
         public Point w8BgCtky0cK => ScrollPosition;
+
+        /// <summary>
+        /// Keeps the view at the first rows and columns, with no scroll bars.
+        /// </summary>
+        [System.ComponentModel.DefaultValue(false)]
+        public bool LockScroll
+        {
+            get { return lockScroll; }
+            set
+            {
+                lockScroll = value;
+                UpdateScrollBars();
+            }
+        }
 
         /// <summary>
         /// The client area less the scroll bars shown.
@@ -166,11 +183,16 @@ namespace DrawingModel
             int height = ClientSize.Height;
             int rows = GetScrollRows(height);
             int columns = GetScrollColumns(width);
+            if (lockScroll)
+            {
+                rows = 0;
+                columns = 0;
+            }
             bool showVertical = rows > 0;
             bool showHorizontal = columns > 0;
             if (showVertical)
             {
-                columns = GetScrollColumns(width - vertical.Width);
+                columns = lockScroll ? 0 : GetScrollColumns(width - vertical.Width);
                 showHorizontal = columns > 0;
             }
             if (showHorizontal)

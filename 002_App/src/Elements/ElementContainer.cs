@@ -24,7 +24,7 @@ namespace Elements
         {
             if ((this.Host != null))
             {
-                // Host is typed as IStyleHolder, so this cast to CellValue fails at run time if
+                // Host is typed as IStyledItem, so this cast to CellValue fails at run time if
                 // the assigned object is not also a CellValue.
                 yield return ((global::Drawing.Anchoring.CellValue)(this.Host));
             }
@@ -34,11 +34,11 @@ namespace Elements
             }
         }
         
-        public V4JhthaY672PG0HNZkJ.IStyleHolder Host
+        public App.Styling.IStyledItem Host
         {
             get
             {
-                return ((V4JhthaY672PG0HNZkJ.IStyleHolder)(this.host));
+                return ((App.Styling.IStyledItem)(this.host));
             }
             set
             {
@@ -68,6 +68,14 @@ namespace Elements
         public override object Clone()
         {
             return new ElementContainer(this);
+        }
+        public ElementContainer()
+        {
+        }
+
+        public ElementContainer(ElementContainer other) : base(other)
+        {
+        	host = other.host;
         }
     }
 }

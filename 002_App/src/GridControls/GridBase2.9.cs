@@ -115,6 +115,30 @@ namespace GridControls
         [Browsable(false)]
         public TextRange GridRange => FullRange;
 
+        [Browsable(false)]
+        public TextRange CurrentRange => FullRange;
+
+        /// <summary>
+        /// The cell under the mouse, or Empty.
+        /// </summary>
+        [Browsable(false)]
+        public GridPosition Vj4QUv67KSp => mouseCell;
+
+        [Browsable(false)]
+        public GridPosition AnchorPosition => mouseCell;
+
+        /// <summary>
+        /// The cell the left button went down on while it is held, or Empty.
+        /// </summary>
+        [Browsable(false)]
+        public GridPosition xWvQU88ReBR => ActiveCell;
+
+        [Browsable(false)]
+        public GridPosition Position => ActiveCell;
+
+        [Browsable(false)]
+        public GridPosition CurrentPosition => ActiveCell;
+
         /// <summary>
         /// The cells a position belongs to: a merged block, or the position alone.
         /// </summary>
@@ -376,7 +400,15 @@ namespace GridControls
                 {
                     ForwardToCell(new CellReference(this, mouseCell, left), (list, reference) => list.OnMouseLeave(reference, EventArgs.Empty));
                 }
+                if (!mouseCell.IsEmpty())
+                {
+                    InvalidateCell(mouseCell);
+                }
                 mouseCell = position;
+                if (!mouseCell.IsEmpty())
+                {
+                    InvalidateCell(mouseCell);
+                }
                 GridCell entered = FindCell(position);
                 if (entered != null)
                 {
@@ -396,6 +428,11 @@ namespace GridControls
             {
                 mouseSelecting = false;
                 CommitSelection();
+            }
+            if (!ActiveCell.IsEmpty())
+            {
+                InvalidateCell(ActiveCell);
+                ActiveCell = GridPosition.Empty;
             }
             GridPosition position = HitTest(e.Location);
             GridCell cell = FindCell(position);

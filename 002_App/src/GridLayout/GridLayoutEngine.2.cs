@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using RangeModel;
-using Rlgs4m7v4Rfa6ifLcXm;
+using GridItems;
 
 namespace GridLayout
 {
@@ -186,7 +186,7 @@ namespace GridLayout
 
             for (int i = 0; i < tC.Length; i++)
 			{
-                if (tC[i].IntersectWith(area).IsEmpty)
+                if (tC[i].IntersectWith(area).IsEmpty())
                 {
                     continue;
                 }
@@ -221,7 +221,7 @@ namespace GridLayout
 
             for (int i = 0; i < tC.Length; i++)
 			{
-                if (tC[i].IntersectWith(area).IsEmpty)
+                if (tC[i].IntersectWith(area).IsEmpty())
                 {
                     continue;
                 }

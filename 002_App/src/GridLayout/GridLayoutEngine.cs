@@ -1,9 +1,7 @@
 using System;
 using System.Security;
-using GhOm8ubVUNDhKOBGUbi;
-using KnrXaYFH6uUThwxUL8F;
+using RangeContracts;
 using RangeModel;
-using cran9Hbi3TfEGSYXCBs;
 using GridSheets;
 
 namespace GridLayout

@@ -7,8 +7,8 @@ namespace ModeViews
     {
         public bool IsFinalState()
         {
-            return (object)FindBinding(typeof(nuPC4FbuQT5ftkJtBRF.ViewState)) ==
-                   nuPC4FbuQT5ftkJtBRF.ViewState.Final;
+            return (object)FindBinding(typeof(global::States.ViewState)) ==
+                   global::States.ViewState.Final;
         }
 
         /// <summary>
@@ -22,11 +22,11 @@ namespace ModeViews
             }
             if (value)
             {
-                Subscribe((global::Controls.Events.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Final);
+                Subscribe((global::Controls.Events.ComponentBase)global::States.ViewState.Final);
             }
             else
             {
-                Unsubscribe((global::Controls.Events.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Final);
+                Unsubscribe((global::Controls.Events.ComponentBase)global::States.ViewState.Final);
             }
         }
     }

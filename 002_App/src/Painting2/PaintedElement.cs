@@ -5,6 +5,8 @@ using Shapes2;
 using Ui.Controls;
 using App.Borders;
 using GraphicsScopes;
+using Measuring;
+using BackgroundLayout2;
 
 namespace Painting2
 {
@@ -116,5 +118,13 @@ namespace Painting2
             return base.GetBackgroundExtent (visualModel, backgroundRectangleSize);
         }
 
+        public PaintedElement()
+        {
+        }
+
+        public PaintedElement(PaintedElement other) : base(other)
+        {
+        	mVisualElement = other.mVisualElement is global::Drawing.Anchoring.CellValue ? ((System.ICloneable)other.mVisualElement).Clone() : other.mVisualElement;
+        }
     }
 }

@@ -2,6 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using GraphicsScopes;
+using Measuring;
+using Media.Images;
+using Drawing.Anchoring;
 using Rendering;
 namespace PictureControls
 {
@@ -137,5 +140,20 @@ namespace PictureControls
     {
       return (SizeF) size;
     }
+      public PictureElement()
+      {
+        visible = true;
+      }
+
+      public PictureElement(Image image) : this()
+      {
+        imageValue = image;
+      }
+
+      public PictureElement(PictureElement other) : base(other)
+      {
+      	imageValue = other.imageValue;
+      	visible = other.visible;
+      }
   }
 }

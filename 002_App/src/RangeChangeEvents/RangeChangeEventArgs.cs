@@ -1,5 +1,4 @@
 using RangeModel;
-using R3gtsnoZxvfp6TID50G;
 using Ranges;
 
 namespace RangeChangeEvents {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 
 using RangeModel;
-using R3gtsnoZxvfp6TID50G;
 using Ranges;
 
 namespace SortEvents {

@@ -7,8 +7,8 @@ namespace StatusViews
     {
         public bool IsDoneState()
         {
-            return (object)FindBinding(typeof(nuPC4FbuQT5ftkJtBRF.ViewState)) ==
-                   nuPC4FbuQT5ftkJtBRF.ViewState.Done;
+            return (object)FindBinding(typeof(global::States.ViewState)) ==
+                   global::States.ViewState.Done;
         }
 
         /// <summary>
@@ -22,11 +22,11 @@ namespace StatusViews
             }
             if (value)
             {
-                Subscribe((global::Controls.Events.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Done);
+                Subscribe((global::Controls.Events.ComponentBase)global::States.ViewState.Done);
             }
             else
             {
-                Unsubscribe((global::Controls.Events.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Done);
+                Unsubscribe((global::Controls.Events.ComponentBase)global::States.ViewState.Done);
             }
         }
     }

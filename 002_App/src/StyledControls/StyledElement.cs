@@ -1,5 +1,7 @@
 using System;
 using App.Styling;
+using BackgroundLayout2;
+using Drawing.Anchoring;
 // ReSharper disable All
 namespace StyledControls
 {
@@ -27,6 +29,14 @@ namespace StyledControls
         protected virtual bool ShouldSerializeStyle()
         {
             return Style != ButtonState2.Normal;
+        }
+        public StyledElement()
+        {
+        }
+
+        public StyledElement(StyledElement other) : base(other)
+        {
+        	style = other.style;
         }
     }
 }

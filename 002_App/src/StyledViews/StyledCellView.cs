@@ -81,5 +81,13 @@ namespace StyledViews
 
 		}
 
+		public StyledCellView()
+		{
+		}
+
+		public StyledCellView(StyledCellView other) : base(other)
+		{
+
+		}
 	}
 }

@@ -138,12 +138,12 @@ namespace Styles2
             LabelElement.SetText(Cell, a.GetDisplayText());
         }
 
-        public l2pfYhMnxjYyoFK4XJX.ILayoutItem Image
+        public global::Media.Images.ILayoutItem Image
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (l2pfYhMnxjYyoFK4XJX.ILayoutItem)imageItem;
+                return (global::Media.Images.ILayoutItem)imageItem;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
@@ -209,10 +209,10 @@ namespace Styles2
         /// throws InvalidCastException instead of being ignored.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetTextFormatFlags(object a, TextFormatFlags b) => ((global::TextDrawing2.TextDrawing)a).pKrgO6yL9mD(b);
+        internal static void SetTextFormatFlags(object a, TextFormatFlags b) => ((global::TextDrawing2.TextDrawing)a).SetFormatFlags(b);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static TextFormatFlags GetTextFormatFlags(object a) => ((global::TextDrawing2.TextDrawing)a).yrjgOll2j3i();
+        internal static TextFormatFlags GetTextFormatFlags(object a) => ((global::TextDrawing2.TextDrawing)a).GetFormatFlags();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static TextFormatFlags ToTextFormatFlags(global::GraphicsScopes.CellAlignment a)
@@ -258,9 +258,18 @@ namespace Styles2
         internal static object ResolveService(object a, Type b) => ((PageCaching.PageCache)a).FindPage(b);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object CreateImage(object a, CellEvents.CellReference b) => ((global::CellImageProvider)a).cNKgIWJIRJM(b);
+        internal static object CreateImage(object a, CellEvents.CellReference b) => ((global::CellImageProvider)a).GetImage(b);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetImage(object a, object b) => ((l2pfYhMnxjYyoFK4XJX.ILayoutItem)a).Value = (Image)b;
+        internal static void SetImage(object a, object b) => ((global::Media.Images.ILayoutItem)a).Value = (Image)b;
+        public LabelElement()
+        {
+        }
+
+        public LabelElement(LabelElement other) : base(other)
+        {
+        	cell = other.cell is global::Drawing.Anchoring.CellValue ? ((System.ICloneable)other.cell).Clone() : other.cell;
+        	imageItem = other.imageItem is global::Drawing.Anchoring.CellValue ? ((System.ICloneable)other.imageItem).Clone() : other.imageItem;
+        }
     }
 }

@@ -31,5 +31,14 @@ namespace Styling3
 			return (Style != ButtonStyle.Office2003);
 		}
 		#endregion
+		public ContentElement()
+		{
+		}
+
+		public ContentElement(ContentElement other) : base(other)
+		{
+			mStyle = other.mStyle;
+
+		}
 	}
 }

@@ -5,17 +5,15 @@ using System.Windows.Forms;
 using GraphicsScopes;
 using Ui.Geometry;
 using Drawing.Anchoring;
-using h0sjsi48i4TEqQUxPuC;
+using Views2;
 using Drawing.Elements;
 using GraphicsScopes;
 using App.Borders;
-using l6XKKNwykTYXjLBIW9T;
+using TrimMode;
 using CellEvents;
 using Measuring;
 using GridControls;
 using GraphicsStrokes;
-using c3PviOVH9fkoaAu7lkO;
-using wSQsW2ViwOCS1KS5Xla;
 using Widgets;
 namespace TableCells
 {
@@ -85,11 +83,11 @@ namespace TableCells
                 ((FilledElement)GetValue()).BackColor = value;
             }
         }
-        public BorderStyle2 Border { get { return iSF89jY7Dan(); } set { RoH89Xx0KWg(value); } }
-        public Margins GetPadding() { return FLQ891tZk1O(); }
-        public void SetPadding(Margins a) { h0O89IjwImg(a); }
-        public CellMargin GetMargin() { return i1189wjfpjR(); }
-        public void SetMargin(CellMargin a) { wx689LwiICG(a); }
+        public BorderStyle2 Border { get { return GetPrimaryValue(); } set { SetPrimaryValue(value); } }
+        public Margins GetPadding() { return GetSecondaryValue(); }
+        public void SetPadding(Margins a) { SetSecondaryValue(a); }
+        public CellMargin GetMargin() { return GetFooterValue(); }
+        public void SetMargin(CellMargin a) { SetFooterValue(a); }
         public void DrawCell(CellReference a, GraphicsScope b, RectangleF c)
         {
             // PrepareView runs before drawing and before measuring, so an override that loads cell
@@ -119,7 +117,21 @@ namespace TableCells
                 if(c != null) ((IDisposable)c).Dispose();
             }
         }
-        public CellValue GetValue() { return LIG89s8pp95(); }
-        public void SetValue(CellValue a) { zgm89CBF78H(a); }
+        public CellValue GetValue() { return GetElementValue(); }
+        public void SetValue(CellValue a) { SetElementValue(a); }
+        public TableCell()
+        {
+        }
+
+        public TableCell(TableCell other) : base(other)
+        {
+        	selected = other.selected;
+        	alignment = other.alignment;
+        	font = other.font;
+        	foreColor = other.foreColor;
+        	wordWrap = other.wordWrap;
+        	format = other.format;
+        	textAlignment = other.textAlignment;
+        }
     }
 }

@@ -214,5 +214,19 @@ namespace TextControls {
 		internal static void DrawText(object graphics, object value, object font, object brush, RectangleF bounds) {
 			((Graphics)(graphics)).DrawString(((string)(value)), ((Font)(font)), ((Brush)(brush)), bounds);
 		}
+		public TextControlBase()
+		{
+			font = GetDefaultFont();
+			foreColor = GetDefaultForeColor();
+			autoSizeEnabled = true;
+		}
+
+		public TextControlBase(TextControlBase other) : base(other)
+		{
+			font = other.font;
+			foreColor = other.foreColor;
+			text = other.text;
+			autoSizeEnabled = other.autoSizeEnabled;
+		}
 	}
 }

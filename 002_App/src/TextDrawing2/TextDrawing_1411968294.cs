@@ -206,5 +206,15 @@ namespace TextDrawing2
 		{
 			return (global::System.Drawing.SizeF)a;
 		}
+		public TextDrawing()
+		{
+			formatFlags = global::System.Windows.Forms.TextFormatFlags.NoPrefix;
+		}
+
+		public TextDrawing(TextDrawing other) : base(other)
+		{
+			formatFlags = other.formatFlags;
+
+		}
 	}
 }

@@ -1,5 +1,5 @@
 using CellEvents;
-using RidEMa2D9RUl2A5B0mp;
+using TooltipControls;
 
 namespace TextProviders
 {

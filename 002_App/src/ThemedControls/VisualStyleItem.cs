@@ -237,5 +237,14 @@ public partial class VisualStyleItem : ContentElement
 			return ((global::BackgroundLayout2.BackgroundLayout)a).GetBackgroundExtent((MeasureContext)b, c);
 		}
 		#endregion
+		public VisualStyleItem()
+		{
+			innerElement = new global::Ui.Controls.StyledBackgroundPanel();
+		}
+
+		public VisualStyleItem(VisualStyleItem other) : base(other)
+		{
+			innerElement = other.innerElement is global::Drawing.Anchoring.CellValue ? ((System.ICloneable)other.innerElement).Clone() : other.innerElement;
+		}
 	}
 }

@@ -86,7 +86,7 @@ namespace TooltipControls
             {
                 return;
             }
-            string text = (string)formatter.GetTooltipText(sender);
+            string text = (string)formatter.GetText(sender);
             // Null or empty hint text leaves both the status area and the tooltip settings
             // untouched.
             if (text == null || text.Length <= 0)

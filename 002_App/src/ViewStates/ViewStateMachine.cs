@@ -8,7 +8,7 @@ namespace ViewStates
     {
         public bool IsIdleState()
         {
-            return (object)FindBinding(typeof(nuPC4FbuQT5ftkJtBRF.ViewState)) == nuPC4FbuQT5ftkJtBRF.ViewState.Idle;
+            return (object)FindBinding(typeof(global::States.ViewState)) == global::States.ViewState.Idle;
         }
 
         /// <summary>
@@ -23,17 +23,17 @@ namespace ViewStates
             }
             if (value)
             {
-                Subscribe((global::Controls.Events.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Idle);
+                Subscribe((global::Controls.Events.ComponentBase)global::States.ViewState.Idle);
             }
             else
             {
-                Unsubscribe((global::Controls.Events.ComponentBase)nuPC4FbuQT5ftkJtBRF.ViewState.Idle);
+                Unsubscribe((global::Controls.Events.ComponentBase)global::States.ViewState.Idle);
             }
         }
 
         public bool IsBusyState()
         {
-            return (object)FindBinding(typeof(NbusM1bp1lZilxnl6G6.BusyState)) == NbusM1bp1lZilxnl6G6.BusyState.Busy;
+            return (object)FindBinding(typeof(global::States.BusyState)) == global::States.BusyState.Busy;
         }
 
         /// <summary>
@@ -48,11 +48,11 @@ namespace ViewStates
             }
             if (value)
             {
-                Subscribe((global::Controls.Events.ComponentBase)NbusM1bp1lZilxnl6G6.BusyState.Busy);
+                Subscribe((global::Controls.Events.ComponentBase)global::States.BusyState.Busy);
             }
             else
             {
-                Unsubscribe((global::Controls.Events.ComponentBase)NbusM1bp1lZilxnl6G6.BusyState.Busy);
+                Unsubscribe((global::Controls.Events.ComponentBase)global::States.BusyState.Busy);
             }
         }
     }

@@ -64,5 +64,13 @@ namespace Views
             }
             this.Host.Style = global::ButtonStyle.Inside;
         }
+        public StyledView()
+        {
+        }
+
+        public StyledView(StyledView other) : base(other)
+        {
+
+        }
     }
 }

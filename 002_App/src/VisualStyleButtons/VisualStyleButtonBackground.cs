@@ -122,5 +122,15 @@ namespace VisualStyleButtons
             // The base adjustment runs last, on whichever size either path produced.
             return base.GetBackgroundExtent(area, boundingSize);
         }
+        public VisualStyleButtonBackground()
+        {
+            _fallback = new global::Ui.Controls.StyledBackgroundPanel();
+        }
+
+        public VisualStyleButtonBackground(VisualStyleButtonBackground other) : base(other)
+        {
+            _fallback = other._fallback is global::Drawing.Anchoring.CellValue ? ((System.ICloneable)other._fallback).Clone() : other._fallback;
+
+        }
     }
 }

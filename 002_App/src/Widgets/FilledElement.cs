@@ -56,5 +56,13 @@ namespace Widgets
 			// Copies through the copy constructor.
 			return new FilledElement(this);
 		}
+		public FilledElement()
+		{
+		}
+
+		public FilledElement(FilledElement other) : base(other)
+		{
+			backColor = other.backColor;
+		}
 	}
 }

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
-using V4JhthaY672PG0HNZkJ;
+using App.Styling;
 using Measuring;
 using GraphicsScopes;
 using GraphicsScopes;
@@ -172,6 +172,14 @@ namespace a7dKdOadHsApU9a1dEe
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static SizeF MeasureItem(object drawable, object context, SizeF minimum, SizeF available) {
 			return ((IDrawable)drawable).Measure((MeasureContext)context, minimum, available);
+		}
+		public DropDownButtonElement()
+		{
+		}
+
+		public DropDownButtonElement(DropDownButtonElement other) : base(other)
+		{
+			fallback = other.fallback is global::Drawing.Anchoring.CellValue ? ((System.ICloneable)other.fallback).Clone() : other.fallback;
 		}
 	}
 }

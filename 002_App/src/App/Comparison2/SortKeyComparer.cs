@@ -11,7 +11,7 @@ namespace App.Comparison2 {
 		/// </summary>
 		internal static int CompareValues( object a, object b ) => ((System.IComparable)a).CompareTo(b);
 
-		internal static object UnwrapValue( object a ) => ((App.Grids.Cells.GridItem)a).Value;
+		internal static object UnwrapValue( object a ) => ((GridItems.GridItem)a).Value;
 
 		internal static bool ReturnTrue() => true;
 

@@ -1,14 +1,14 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using V4JhthaY672PG0HNZkJ;
+using App.Styling;
 using Drawing.Anchoring;
 using GraphicsScopes;
 
 namespace App.Rendering
 {
 	[Serializable]
-	public abstract class StyledElementBase : IDrawable, IStyleHolder, CellValue, ICloneable
+	public abstract class StyledElementBase : IDrawable, IStyledItem, CellValue, ICloneable
 	{
 		/// <summary>
 		/// Backing field; subclasses override Style and still store the value here through

@@ -1,5 +1,5 @@
 using GridModel;
-using nuPC4FbuQT5ftkJtBRF;
+using States;
 
 namespace Presentation.Core {
 	public partial class ViewBase : GridCell {

@@ -74,5 +74,14 @@ public partial class ElementView : Styles2.LabelElement {
 	public override object Clone() {
 		return new ElementView(this);
 	}
+	public ElementView()
+	{
+	}
+
+	public ElementView(ElementView other) : base(other)
+	{
+		alignment = other.alignment;
+		control = other.control;
+	}
 }
 }

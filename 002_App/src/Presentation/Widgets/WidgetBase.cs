@@ -1,5 +1,5 @@
 using GridModel;
-using nuPC4FbuQT5ftkJtBRF;
+using States;
 
 namespace Presentation.Widgets {
 	public partial class WidgetBase : GridCell {

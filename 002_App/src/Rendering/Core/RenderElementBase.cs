@@ -23,7 +23,7 @@ namespace Rendering.Core
 	/// contract comes entirely from the base element and the interfaces listed here.
 	/// </summary>
 	[System.Serializable]
-	public abstract class RenderElementBase : global::Styling3.ContentElement, global::Styling.Items.IRenderable, vhru5gFOWedTdXGga0I.DataSource, global::BackgroundLayout2.ILayoutElement, System.ICloneable, global::Drawing.Anchoring.CellValue
+	public abstract class RenderElementBase : global::Styling3.ContentElement, global::Styling.Items.IRenderable, global::ViewModels.ViewData, global::BackgroundLayout2.ILayoutElement, System.ICloneable, global::Drawing.Anchoring.CellValue
 	{
 		
 		

@@ -312,6 +312,18 @@ namespace Rendering.Gradients
                 {
                         ((System.IDisposable)target).Dispose();
                 }
+	public GradientBackground()
+	{
+	}
+
+	public GradientBackground(GradientBackground other) : base(other)
+	{
+		startColor = other.startColor;
+		endColor = other.endColor;
+		angle = other.angle;
+		blendFactors = other.blendFactors;
+		blendPositions = other.blendPositions;
+	}
 }
 }
 #pragma warning restore

@@ -78,7 +78,7 @@ namespace Rendering.Styled
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public xl7XI04nWQpxuwFwbh7.BrushInfo GetBrushInfo()
+		public global::Ui.Controls.BrushInfo GetBrushInfo()
 		{
 			// Brush information is read from the panel's display mode.
 			return GetBrushInfoOf(background);
@@ -86,7 +86,7 @@ namespace Rendering.Styled
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public void SetBrushInfo(xl7XI04nWQpxuwFwbh7.BrushInfo value)
+		public void SetBrushInfo(global::Ui.Controls.BrushInfo value)
 		{
 			SetBrushInfoOf(background, value);
 		}
@@ -154,12 +154,12 @@ namespace Rendering.Styled
                         ((Ui.Controls.StyledBackgroundPanel)target).BackColor = color;
                 }
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-                internal static xl7XI04nWQpxuwFwbh7.BrushInfo GetBrushInfoOf(object target)
+                internal static global::Ui.Controls.BrushInfo GetBrushInfoOf(object target)
                 {
                         return ((Ui.Controls.StyledBackgroundPanel)target).GetDisplayMode();
                 }
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-                internal static void SetBrushInfoOf(object target, xl7XI04nWQpxuwFwbh7.BrushInfo brushInfo)
+                internal static void SetBrushInfoOf(object target, global::Ui.Controls.BrushInfo brushInfo)
                 {
                         ((Ui.Controls.StyledBackgroundPanel)target).SetDisplayMode(brushInfo);
                 }
@@ -190,6 +190,14 @@ namespace Rendering.Styled
                 {
                         return ((global::BackgroundLayout2.BackgroundLayout)target).GetBackgroundExtent((global::Measuring.MeasureContext)context, extent);
                 }
+	public StyledElement()
+	{
+	}
+
+	public StyledElement(StyledElement other) : base(other)
+	{
+		background = other.background is global::Drawing.Anchoring.CellValue ? ((System.ICloneable)other.background).Clone() : other.background;
+	}
 }
 }
 #pragma warning restore

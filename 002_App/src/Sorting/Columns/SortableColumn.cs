@@ -85,5 +85,13 @@ namespace Sorting.Columns {
             // Changing the sorting style
             this.SortStyle.SortStyle = result.sortKey;
         }
+        public SortableColumn()
+        {
+        }
+
+        public SortableColumn(SortableColumn other) : base(other)
+        {
+        	_SortStyle = other._SortStyle;
+        }
     }
 }

@@ -4,6 +4,9 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 using GraphicsScopes;
+using Measuring;
+using SortingTypes;
+using Grid.Cells.Sorting;
 
 namespace Support.Common
 {

@@ -189,5 +189,19 @@ namespace TextControls.Styled {
 		internal static SizeF MeasureTextFormatted(object graphics, object value, object font, SizeF layoutArea, object format) {
 			return ((Graphics)(graphics)).MeasureString(((string)(value)), ((Font)(font)), layoutArea, ((StringFormat)(format)));
 		}
+		public FormattedTextControl()
+		{
+			textFormat = new StringFormat();
+		}
+
+		public FormattedTextControl(string text) : this()
+		{
+			Value = text;
+		}
+
+		public FormattedTextControl(FormattedTextControl other) : base(other)
+		{
+			textFormat = other.textFormat == null ? null : ((System.ICloneable)other.textFormat).Clone();
+		}
 	}
 }

@@ -1,6 +1,12 @@
 using System;
 using System.Drawing;
 using System.Collections;
+using App.Comparison2;
+using GraphicsScopes;
+using GridItems;
+using GridSheets;
+using Measuring;
+using Styling3;
 
 
 namespace Ui.Controls
@@ -350,7 +356,7 @@ namespace Comparers
         /// Throws InvalidCastException when first is not IComparable.
         /// </summary>
         internal static int CompareValues(object first, object second) => ((IComparable)first).CompareTo(second);
-        internal static object GetGridOf(object item) => ((GridItem)item).GetGrid();
+        internal static object GetGridOf(object item) => ((GridItem)item).Grid;
         /// <summary>
         /// Uses culture-sensitive string ordering; a null first argument throws.
         /// </summary>

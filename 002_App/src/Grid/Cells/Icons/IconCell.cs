@@ -131,5 +131,13 @@ namespace Grid.Cells.Icons
         {
             return (SizeF)size;
         }
+        public IconCell()
+        {
+        }
+
+        public IconCell(IconCell other) : base(other)
+        {
+        	iconValue = other.iconValue;
+        }
     }
 }

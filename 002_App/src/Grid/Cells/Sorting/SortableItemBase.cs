@@ -94,5 +94,13 @@ namespace Grid.Cells.Sorting
 		{
 			((SortableItemBase)item).SortStyle = direction;
 		}
+		public SortableItemBase()
+		{
+		}
+
+		public SortableItemBase(SortableItemBase other) : base(other)
+		{
+			sortStyle = other.sortStyle;
+		}
 	}
 }

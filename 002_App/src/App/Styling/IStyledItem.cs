@@ -1,0 +1,10 @@
+namespace App.Styling
+{
+    /// <summary>
+    /// A drawing element that shows a button state.
+    /// </summary>
+    public interface IStyledItem
+    {
+        ButtonState2 Style { get; set; }
+    }
+}

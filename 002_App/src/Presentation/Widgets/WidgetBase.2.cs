@@ -1,0 +1,6 @@
+namespace Presentation.Widgets {
+	public partial class WidgetBase {
+		public WidgetBase(object value) : base(value) {
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace ViewHosts
+{
+	public partial class ViewHost
+	{
+		public ViewHost(object value) : base(value)
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace ViewModels
+{
+    /// <summary>
+    /// A background element that shows the state of a button.
+    /// </summary>
+    public interface ViewData : Styling.Items.IRenderable
+    {
+    }
+}
