@@ -13,6 +13,7 @@ using Controls.Views;
 using PageCaching;
 using RangeModel;
 using ValueConversion;
+using Reflection.Accessors;
 using Views2;
 
 namespace CellEvents

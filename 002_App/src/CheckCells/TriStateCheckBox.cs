@@ -9,14 +9,14 @@ namespace CheckCells
             Diagnostics2.Bootstrapper.Initialize();
             // A null or empty label selects the primary view; only a non-empty label gets the
             // aligned view.
-            if (label != null && label.Length > 0) base.View = Presentation.Views.ElementView.AlignedView;
-            else base.View = Presentation.Views.ElementView.PrimaryView;
+            if (label != null && label.Length > 0) base.View = (Views2.ViewElement)Presentation.Views.ElementView.AlignedView;
+            else base.View = (Views2.ViewElement)Presentation.Views.ElementView.PrimaryView;
 
             // The rule must be attached before SetLabel below, because the label and checked state
             // are stored on this rule and looked up through GetRule.
             base.Model.AddPage(new ValidationRules.ValidationRule());
-            base.Subscribe(Input.Controls.ClickableInputControl.Instance);
-            base.Subscribe(InvalidatingCells.InvalidatingCell.Instance);
+            base.Subscribe((Controls.Events.ComponentBase)Input.Controls.ClickableInputControl.Instance);
+            base.Subscribe((Controls.Events.ComponentBase)InvalidatingCells.InvalidatingCell.Instance);
             // The editor is typed to bool to match the yes/no values of the check box.
             base.SetController(new Editors.ValueEditorControl(typeof(bool)));
             base.GetController().SetFormatter(0);
@@ -47,6 +47,7 @@ namespace CheckCells
 
         public string GetLabel() => (string)GetRule().Name;
         public void SetLabel(string label) => GetRule().Name = label;
+        private CellEvents.CellReference GetCheckContext() => CreateReference();
         internal static void Initialize() { Diagnostics2.Bootstrapper.Initialize(); }
         internal static bool AlwaysTrue() => true;
         internal static bool AlwaysFalse() => false;

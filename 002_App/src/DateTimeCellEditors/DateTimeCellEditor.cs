@@ -80,5 +80,8 @@ namespace DateTimeCellEditors
 		protected override void InsertCharacter(char AKBvZRxkk)
 		{
 		}
+		public DateTimeCellEditor() : base(typeof(DateTime))
+		{
+		}
 	}
 }

@@ -35,6 +35,13 @@ namespace Editors
         private ItemEventHandler validatedHandler;
         private CellPaintEventHandler errorHandler;
 
+        public ValueEditorControl(Type valueType) : base(valueType)
+        {
+            isActive = true;
+            formatter = CellFlags.Default;
+            isEnabled = true;
+        }
+
         public CellReference GetCurrentItem() { return currentItem; }
         public GridCell GetDataModel() { return currentItem.Element; }
         public GridPosition GetBoundProperty() { return currentItem.Position; }
@@ -52,6 +59,7 @@ namespace Editors
         public void SetTextValue(string a) { textValue = a; }
         public bool GetIsActive() { return isActive; }
         public void SetIsActive(bool a) { isActive = a; }
+        public void SetEditable(bool a) { SetIsActive(a); }
         public CellFlags GetFormatter() { return formatter; }
         public void SetFormatter(CellFlags a) { formatter = a; }
         public virtual bool GetIsEnabled() { return isEnabled; }

@@ -237,7 +237,7 @@ namespace GridCellInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetCellValueSource(object cell)
 		{
-			return ((global::Controls.Views.GridCell)cell).GetEditor();
+			return ((global::Controls.Views.GridCell)cell).GetController();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -357,8 +357,8 @@ namespace GridEditing
 		internal static void BringControlToFront(object control) => ((Control)control).BringToFront();
 		internal static bool FocusControl(object control) => ((Control)control).Focus();
 		internal static object GetEditValueOf(object editor) => ((ValueEditorControl)editor).GetDefaultValue();
-		internal static bool TryCommitOf(object editor, CellReference cell, object value) => ((ValueEditorControl)editor).TryCommit(cell, value);
-		internal static void ReportErrorOf(object editor, object args) => ((ValueEditorControl)editor).OnError((ExceptionEventArgs)args);
+		internal static bool TryCommitOf(object editor, CellReference cell, object value) => ((ValueEditorControl)editor).TrySetValue(cell, value);
+		internal static void ReportErrorOf(object editor, object args) => ((GridCellEditor)editor).OnError((ExceptionEventArgs)args);
 		internal static void RefreshEditorOf(object editor) => ((GridCellEditor)editor).RefreshEditor();
 		internal static bool HasFocusOf(object control) => ((Control)control).ContainsFocus;
 		internal static bool CommitOf(object editor) => ((ValueEditorControl)editor).CanEdit();

@@ -137,13 +137,13 @@ namespace Hosts
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static Formatting.CellAlignment GetTextAlignment(object view)
+        internal static GraphicsScopes.CellAlignment GetTextAlignment(object view)
         {
             return ((Views2.ViewElement)view).TextAlignment;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Windows.Forms.HorizontalAlignment ToHorizontalAlignment(Formatting.CellAlignment alignment)
+        internal static System.Windows.Forms.HorizontalAlignment ToHorizontalAlignment(GraphicsScopes.CellAlignment alignment)
         {
             // Maps the grid's alignment onto the three alignments TextBox supports.
             return TextAlignmentMapping.AlignmentConverter.ToHorizontalAlignment(alignment);

@@ -61,5 +61,6 @@ internal static bool IsTopAligned (global::GraphicsScopes.CellAlignment alignmen
 {
 return global::Rendering.GraphicsHelpers.IsNarrowEdge (alignment);
 }
+    internal static void InitializeInstance(object a) { }
 }
 }

@@ -1,7 +1,7 @@
 namespace App.Borders
 {
-    using Drawing.Regions;
-    using Drawing.Elements;
+    using global::Drawing.Regions;
+    using global::Drawing.Elements;
     using GraphicsScopes;
     using PenCaching;
     using System;

@@ -7,7 +7,7 @@ namespace App.Grid4
 	using LayoutTypes;
 	using GridRows;
 	using ColumnVisibility;
-	using Exceptions;
+	using global::Exceptions;
 	using System;
 	using System.ComponentModel;
 	using System.ComponentModel.Design.Serialization;

@@ -7,23 +7,9 @@ namespace Grid.CheckStates
     public delegate System.Windows.Forms.CheckState RowCheckStateGetter(object rowObject);
 }
 
-namespace Events.Item2
-{
-    public delegate void ListChangedEventHandler(object sender, global::Events.Item.ItemEventArgs e);
-}
-
 namespace Events.Dialog
 {
     public delegate void DialogEventHandler(object sender, global::DialogEventArgs e);
-}
-
-namespace Ui.DragDrop
-{
-    /// <summary>
-    /// The sender is typed as GridBase2 rather than object, so handlers reach the grid without a
-    /// cast.
-    /// </summary>
-    public delegate void DragDropHandler(global::GridControls.GridBase2 sender, System.Windows.Forms.DragEventArgs e);
 }
 
 namespace Events.Tokens
@@ -60,16 +46,6 @@ namespace Serialization.Hooks
     public delegate void DeserializationHook(object o, System.Runtime.Serialization.StreamingContext context);
 }
 
-namespace Ui.Reporting
-{
-    public delegate void CellPaintEventHandler(object sender, global::ExceptionEvents.ExceptionEventArgs e);
-}
-
-namespace Events.Notification
-{
-    public delegate void ChangeHandler(object sender, global::RegionSwapEvents.RegionSwapEventArgs e);
-}
-
 namespace Ui.EditEvents
 {
     public delegate void DragEditHandler(object sender, global::App.Graphing.Matrices.MatrixWrapper edited);
@@ -95,7 +71,3 @@ namespace Collections.Mapping
     public delegate global::MappedCollection CollectionMapper(global::App.Sequences.ItemCollection collection);
 }
 
-namespace Ui.ChangeEvents
-{
-    public delegate void RangeRowsEventHandler(object sender, global::SortEvents.SortEventArgs e);
-}

@@ -400,5 +400,8 @@ namespace Exceptions.Serializable
         internal static object GetMessage(object exception) => ((System.Exception)exception).Message;
         internal static bool AlwaysTrue33() => true;
         internal static bool AlwaysFalse33() => false;
+        public SerializableProcessingException(System.Exception innerException) : base(innerException.Message, innerException)
+        {
+        }
     }
 }

@@ -1,0 +1,4 @@
+namespace Ui.Reporting
+{
+    public delegate void CellPaintEventHandler(object sender, global::ExceptionEvents.ExceptionEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Events.Notification
+{
+    public delegate void ChangeHandler(object sender, global::RegionSwapEvents.RegionSwapEventArgs e);
+}
