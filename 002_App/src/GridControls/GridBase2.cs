@@ -122,7 +122,7 @@ namespace GridControls
 
     protected override void Dispose(bool disposing)
     {
-      InvokeDispose(this, disposing);
+      base.Dispose(disposing);
     }
 
     /// <summary>

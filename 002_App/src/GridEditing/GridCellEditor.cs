@@ -79,7 +79,7 @@ namespace GridEditing
 				return;
 			}
 
-			if (GetDataModel() == null)
+			if (cell.Element == null)
 			{
 				throw new ProcessingException(StringTable.GetFormatName(208230));
 			}

@@ -8,7 +8,8 @@ namespace Ranges
 {
     /// <summary>
     /// The set used as a cell region (a selection, a clipboard or redraw area): the stored ranges
-    /// never overlap; adding keeps only the cells not covered yet and removing cuts cells out.
+    /// never overlap; an added range is kept whole and the ranges it overlaps are cut back,
+    /// removing cuts cells out.
     /// </summary>
     public partial class RangeSet : IEnumerable<TextRange>
     {
@@ -39,30 +40,30 @@ namespace Ranges
         }
 
         /// <summary>
-        /// Adds the cells of the range that the set does not hold yet; false when it held them all.
+        /// Adds the range's cells; the range is kept whole and the stored ranges it overlaps keep
+        /// only their cells outside it. False when the set held every cell already.
         /// </summary>
         public bool Union(TextRange range)
         {
-            if (range.IsEmpty())
+            if (range.IsEmpty() || ContainsRange(range))
             {
                 return false;
             }
-            List<TextRange> pieces = new List<TextRange> { range };
+            List<TextRange> kept = new List<TextRange>();
             foreach (TextRange existing in _ranges)
             {
-                List<TextRange> left = new List<TextRange>();
-                foreach (TextRange piece in pieces)
+                if (existing.OverlapsWith(range))
                 {
-                    left.AddRange(piece.OverlapsWith(existing) ? SplitOff(piece, existing) : new List<TextRange> { piece });
+                    kept.AddRange(SplitOff(existing, range));
                 }
-                pieces = left;
-                if (pieces.Count == 0)
+                else
                 {
-                    return false;
+                    kept.Add(existing);
                 }
             }
-            _ranges.AddRange(pieces);
-            RaiseChanged(pieces, null);
+            kept.Add(range);
+            _ranges = kept;
+            RaiseChanged(new List<TextRange> { range }, null);
             return true;
         }
 
@@ -179,12 +180,28 @@ namespace Ranges
             {
                 return false;
             }
-            RangeSet rest = new RangeSet(range);
+            List<TextRange> rest = new List<TextRange> { range };
             foreach (TextRange existing in _ranges)
             {
-                rest.Remove(existing);
+                List<TextRange> left = new List<TextRange>();
+                foreach (TextRange piece in rest)
+                {
+                    if (piece.OverlapsWith(existing))
+                    {
+                        left.AddRange(SplitOff(piece, existing));
+                    }
+                    else
+                    {
+                        left.Add(piece);
+                    }
+                }
+                rest = left;
+                if (rest.Count == 0)
+                {
+                    return true;
+                }
             }
-            return rest.IsEmpty();
+            return false;
         }
 
         public CellList GetCellsPositions()

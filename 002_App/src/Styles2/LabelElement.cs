@@ -264,6 +264,9 @@ namespace Styles2
         internal static void SetImage(object a, object b) => ((global::Media.Images.ILayoutItem)a).Value = (Image)b;
         public LabelElement()
         {
+            cell = new TextControls.Styled.FormattedTextControl();
+            imageItem = new PictureControls.PictureElement();
+            SetFooterValue(Ui.Geometry.CellMargin.Align);
         }
 
         public LabelElement(LabelElement other) : base(other)

@@ -121,6 +121,12 @@ namespace TableCells
         public void SetValue(CellValue a) { SetElementValue(a); }
         public TableCell()
         {
+            SetPrimaryValue(DefaultBorder);
+            SetSecondaryValue(DefaultPadding);
+            SetElementValue(new FilledElement { BackColor = DefaultBackColor });
+            foreColor = DefaultForeColor;
+            alignment = DefaultAlignment;
+            textAlignment = DefaultAlignment;
         }
 
         public TableCell(TableCell other) : base(other)
