@@ -35,7 +35,7 @@ namespace CheckCells
             var key = GetCheckContext();
             // A nullable result carries all three states, with null as the third, indeterminate
             // state.
-            return rule.GetCheckState(key).ToNullable();
+            return rule.GetCheckState(key).Flag;
         }
 
         public void SetChecked(bool? value)

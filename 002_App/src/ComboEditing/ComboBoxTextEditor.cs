@@ -23,6 +23,16 @@ namespace ComboEditing
             InitializeComboEditor();
         }
 
+        /// <summary>
+        /// An editor offering the standard values; with exclusive only they can be chosen.
+        /// </summary>
+        public ComboBoxTextEditor(Type a, System.Collections.ICollection standardValues, bool exclusive)
+            : this(a)
+        {
+            Items = standardValues;
+            IsUpdating = exclusive;
+        }
+
         protected override Control CreateEditorControl()
         {
             ValidatingComboBox obj = new ValidatingComboBox();

@@ -1,4 +1,3 @@
-using CellTitles;
 using GridModel;
 
 namespace GridCaptions {

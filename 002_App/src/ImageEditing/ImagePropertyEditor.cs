@@ -100,5 +100,8 @@ namespace ImageEditing
         internal static void SetHolderValue(object a, object b) => ((ValidatedInputDialog)a).Value = b;
         internal static object GetDisplayValue(object a) => ((ValidatedInputDialog)a).ValueTextBox();
         internal static void SelectAllText(object a) => ((TextBoxBase)a).SelectAll();
+        public ImagePropertyEditor() : base(typeof(Image))
+        {
+        }
     }
 }

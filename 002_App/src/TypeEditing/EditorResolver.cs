@@ -135,7 +135,7 @@ namespace TypeEditing
 		[MethodImpl (MethodImplOptions.NoInlining)]
 		internal static object ReadValue(object propertyEditor)
 		{
-			return ((ValidatorPropertyEditor)propertyEditor).TargetEditor();
+			return ((ValidatorPropertyEditor)propertyEditor).TargetEditor;
 		}
 
 		[MethodImpl (MethodImplOptions.NoInlining)]

@@ -28,7 +28,7 @@ namespace ValidatedComboBoxes
 			// Only here does ValidationEnabled matter; rejection above happens whether or not it
 			// is set.
 			if (this.ValidationEnabled && this.Validator != null)
-				this.Text = this.Validator.YRRgV8nGc54(obj);
+				this.Text = this.Validator.ToDisplayString(obj);
 		}
 
 		[DefaultValue(false)]
@@ -100,7 +100,7 @@ namespace ValidatedComboBoxes
 				value = input;
 				return true;
 			}
-			return this.Validator.xhygVjFqVT2(input, out value);
+			return this.Validator.CanConvertObject(input, out value);
 		}
 
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -129,7 +129,7 @@ namespace ValidatedComboBoxes
 				}
 				else
 				{
-					this.Text = this.Validator.YRRgV8nGc54(value);
+					this.Text = this.Validator.ToDisplayString(value);
 				}
 			}
 		}
@@ -142,7 +142,7 @@ namespace ValidatedComboBoxes
 			this.Items.Clear();
 			if (this.Validator == null)
 				return;
-			System.Object values = this.Validator.JBKgVm9qGX0();
+			System.Object values = this.Validator.Items;
 			if (values == null)
 				return;
 			foreach (System.Object item in (IEnumerable)values)
@@ -151,7 +151,7 @@ namespace ValidatedComboBoxes
 			}
 			// The style is changed only when the validator supplies values; otherwise the previous
 			// style stays.
-			if (this.Validator.MDNgVs5Bn6h())
+			if (this.Validator.IsUpdating)
 				this.DropDownStyle = ComboBoxStyle.DropDownList;
 			else
 				this.DropDownStyle = ComboBoxStyle.DropDown;
@@ -164,7 +164,7 @@ namespace ValidatedComboBoxes
 			// Only string conversions for display are rewritten, so list items show in the
 			// validator's format.
 			if (e.DesiredType == typeof(string) && this.Validator != null)
-				e.Value = this.Validator.YRRgV8nGc54(e.ListItem);
+				e.Value = this.Validator.ToDisplayString(e.ListItem);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

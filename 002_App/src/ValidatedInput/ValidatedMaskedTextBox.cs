@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Conversion.Values;
 
 namespace ValidatedInput
 {
@@ -61,7 +62,7 @@ namespace ValidatedInput
             }
             else
             {
-                result = Validator.TryParse(this.Text, out value);
+                result = Validator.CanParse(this.Text, out value);
             }
             return result;
         }
@@ -103,13 +104,13 @@ namespace ValidatedInput
                     return;
                 }
 
-                if (!Validator.IsEmpty())
+                if (Validator.SupportsNull())
                 {
-                    this.Text = (string)Validator.Parse(value);
+                    this.Text = (string)Validator.ToText(value);
                 }
                 else
                 {
-                    this.Text = (string)Validator.Format(value);
+                    this.Text = (string)Validator.ToDisplayString(value);
                 }
             }
         }
@@ -143,13 +144,13 @@ namespace ValidatedInput
             {
                 if (Validator != null)
                 {
-                    if (!Validator.IsEmpty())
+                    if (Validator.SupportsNull())
                     {
-                        this.Text = (string)Validator.Parse(value);
+                        this.Text = (string)Validator.ToText(value);
                     }
                     else
                     {
-                        this.Text = (string)Validator.Format(value);
+                        this.Text = (string)Validator.ToDisplayString(value);
                     }
                 }
             }

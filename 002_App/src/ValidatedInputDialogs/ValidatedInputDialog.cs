@@ -52,7 +52,7 @@ this.textBox.Anchor = ((AnchorStyles)((((AnchorStyles.Top | AnchorStyles.Bottom)
             | AnchorStyles.Left) 
             | AnchorStyles.Right)));
 this.textBox.AutoSize = false;
-this.textBox.BorderStyle = BorderStyle.None;
+this.textBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
 this.textBox.HideSelection = false;
 this.textBox.Location = new System.Drawing.Point(2, 2);
 this.textBox.Name = Localization3.StringTable.GetFormatName(209576);
@@ -202,7 +202,7 @@ this.ResumeLayout(false);
 			// A null _value means the text changed since the last successful parse, so only then
 			// is the text parsed again; a parsed value of null is therefore re-parsed on every
 			// call.
-			if (_value == null && Validator.TryGetValue(this.ValueTextBox().Text, out _value) == false)
+			if (_value == null && Validator.CanParse(this.ValueTextBox().Text, out _value) == false)
 			{
 				value = null;
 				return false;
@@ -226,16 +226,31 @@ this.ResumeLayout(false);
 			{
 				if (Validator == null)
 					this.textBox.Text = value == null ? "" : value.ToString();
-				else if (this.Validator.IsRequired())
-					this.textBox.Text = (string)this.Validator.FormatValue(value);
+				else if (this.Validator.SupportsNull())
+					this.textBox.Text = (string)this.Validator.ToText(value);
 				else
-					this.textBox.Text = (string)this.Validator.GetValueAsText(value);
+					this.textBox.Text = (string)this.Validator.ToDisplayString(value);
 				// Set the cache after the text, because assigning Text raises TextChanged, which
 				// clears _value.
 				_value = value;
 			}
 		}
 #endregion
+
+		/// <summary>
+		/// Places the text box and the button side by side inside the border.
+		/// </summary>
+		private void LayoutControls(TextBox box, Button button)
+		{
+			if (box == null || button == null)
+			{
+				return;
+			}
+			int inset = BorderStyle == global::EditorStyles.EditorStyle.None ? 0 : 1;
+			Rectangle area = Rectangle.Inflate(ClientRectangle, -inset, -inset);
+			button.SetBounds(area.Right - button.Width, area.Top, button.Width, area.Height);
+			box.SetBounds(area.Left, area.Top, System.Math.Max(0, area.Width - button.Width), area.Height);
+		}
 
 		private void textBox_TextChanged(object sender, EventArgs e)
 		{

@@ -1,4 +1,4 @@
-using Controls.Checkable;
+using App.Checking;
 using CellEvents;
 using Exceptions;
 using Localization3;
@@ -29,9 +29,9 @@ namespace ValidationRules
 		public Setting GetCheckState(CellReference cell)
 		{
 			bool enabled = false;
-			if (cell.Element.GetEditor() != null)
+			if (cell.Element.GetController() != null)
 			{
-				enabled = cell.Element.GetEditor().GetIsActive();
+				enabled = cell.Element.GetController().GetIsActive();
 			}
 
 			object value = cell.Element.Model.CurrentPage.GetValue(cell);
@@ -50,12 +50,12 @@ namespace ValidationRules
 
 		public void SetChecked(CellReference cell, bool? pChecked)
 		{
-			if (cell.Element.GetEditor() != null)
+			if (cell.Element.GetController() != null)
 			{
 				// Without an active editor the call does nothing, so the value stays unchanged.
-				if (cell.Element.GetEditor().GetIsActive())
+				if (cell.Element.GetController().GetIsActive())
 				{
-					cell.Element.GetEditor().SetValue(cell, pChecked);
+					cell.Element.GetController().TrySetValue(cell, pChecked);
 				}
 			}
 		}

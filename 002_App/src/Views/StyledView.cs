@@ -66,6 +66,8 @@ namespace Views
         }
         public StyledView()
         {
+            Host = new global::VisualStyleButtons.VisualStyleButtonBackground();
+            Border = DefaultStyle;
         }
 
         public StyledView(StyledView other) : base(other)

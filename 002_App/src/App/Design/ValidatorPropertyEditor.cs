@@ -2,6 +2,8 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using Owners;
 using TextEditing;
+using EditorStyles;
+using Conversion.Values;
 
 namespace App.Design
 {

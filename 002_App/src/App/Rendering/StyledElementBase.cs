@@ -39,5 +39,13 @@ namespace App.Rendering
 		internal static void SetStyle(object element, ButtonState2 value) {
 			((StyledElementBase)element).Style = value;
 		}
+		protected StyledElementBase()
+		{
+		}
+
+		protected StyledElementBase(StyledElementBase other) : base(other)
+		{
+			style = other.style;
+		}
 	}
 }

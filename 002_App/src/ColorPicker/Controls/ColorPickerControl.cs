@@ -61,7 +61,7 @@ namespace ColorPicker.Controls
                                      AnchorStyles.Bottom | 
                                      AnchorStyles.Left;
             this.colorPanel.BackColor = Color.Black;
-            this.colorPanel.BorderStyle = BorderStyle.FixedSingle;
+            this.colorPanel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.colorPanel.Location = new Point(2, 2);
             this.colorPanel.Name = "panel";
             this.colorPanel.Size = new Size(20, 16);

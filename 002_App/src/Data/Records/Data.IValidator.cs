@@ -28,5 +28,10 @@ namespace Conversion.Values
         int IndexOf(object value);
         event System.EventHandler Changed;
         System.Globalization.CultureInfo Culture { get; set; }
+        /// <summary>
+        /// The standard values offered for choice, and whether only they are allowed.
+        /// </summary>
+        System.Collections.ICollection Items { get; }
+        bool IsUpdating { get; }
     }
 }

@@ -50,7 +50,7 @@ namespace Grid.Services
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object Resolve(object cache, object args)
 		{
-			return ((PageCache)cache).QTEgX05mfly((global::IEventArgs)args);
+			return ((PageCache)cache).RemovePage((global::IEventArgs)args);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -56,7 +56,7 @@ namespace Input.Controls {
 		}
 
 		private void Toggle(CellEvents.CellReference cell, System.EventArgs e) {
-			global::Controls.Checkable.ICheckable checkable = (global::Controls.Checkable.ICheckable)((PageCaching.PageCache)((global::Controls.Views.GridCell)cell.Element).Model).FindPage(typeof(global::Controls.Checkable.ICheckable));
+			App.Checking.ICheckable checkable = (App.Checking.ICheckable)((PageCaching.PageCache)((global::Controls.Views.GridCell)cell.Element).Model).FindPage(typeof(App.Checking.ICheckable));
 			if (checkable == null) {
 				throw new Exceptions.ProcessingException(Localization3.StringTable.GetFormatName(211540));
 			}
@@ -94,7 +94,7 @@ namespace Input.Controls {
 				if ((object)other == (object)this || other == null) {
 					continue;
 				}
-				global::Controls.Checkable.ICheckable checkable = (global::Controls.Checkable.ICheckable)((PageCaching.PageCache)other.Model).FindPage(typeof(global::Controls.Checkable.ICheckable));
+				App.Checking.ICheckable checkable = (App.Checking.ICheckable)((PageCaching.PageCache)other.Model).FindPage(typeof(App.Checking.ICheckable));
 				// Cells whose model offers no checkable page are left unchanged instead of
 				// failing, unlike the clicked cell.
 				if (checkable == null) {

@@ -1,9 +1,13 @@
 using System.Collections.Generic;
-using Controls.Checkable;
+using App.Checking;
 using CellEvents;
 using GridControls;
 using Layout2;
 using TableCells;
+using GraphicsScopes;
+using Ui.CheckableStyles;
+using Drawing.Anchoring;
+using Styling.Text;
 
 namespace Presentation.Views {
 [System.Serializable]
@@ -76,12 +80,14 @@ public partial class ElementView : Styles2.LabelElement {
 	}
 	public ElementView()
 	{
+		alignment = CellAlignment.MiddleCenter;
+		control = new CheckBoxRendering.CheckBoxGlyph();
 	}
 
 	public ElementView(ElementView other) : base(other)
 	{
 		alignment = other.alignment;
-		control = other.control;
+		control = other.control == null ? null : (CheckBoxControl)other.control.Clone();
 	}
 }
 }

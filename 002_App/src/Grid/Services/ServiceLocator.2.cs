@@ -1,0 +1,9 @@
+namespace Grid.Services
+{
+	public partial class ServiceLocator
+	{
+		public ServiceLocator(object value) : base(value)
+		{
+		}
+	}
+}

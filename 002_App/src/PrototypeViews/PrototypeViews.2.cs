@@ -1,0 +1,6 @@
+namespace PrototypeViews {
+    public partial class PrototypeView {
+        public PrototypeView() {
+        }
+    }
+}
