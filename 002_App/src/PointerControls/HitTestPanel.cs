@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using CellAddressing;
 using CellHosting;
+using Drawing.Regions;
 
 
 namespace PointerControls

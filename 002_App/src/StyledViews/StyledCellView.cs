@@ -1,6 +1,7 @@
 using System;
 using CellAddressing;
 using CellHosting;
+using Styles2;
 
 namespace StyledViews
 {

@@ -354,5 +354,19 @@ namespace App.Borders
             None = new CellBorder(StrokeStyle.Empty);
             Default = new CellBorder(new StrokeStyle(Color.Black, 1f));
         }
+        /// <summary>
+        /// A one-pixel border of the colour on the side the part names, or on all four sides for the
+        /// inside or the content, and on none for no part.
+        /// </summary>
+        public CellBorder(HitRegion part, Color color)
+        {
+            StrokeStyle line = new StrokeStyle(color, 1f);
+            StrokeStyle none = new StrokeStyle(color, 0f);
+            bool all = part == HitRegion.Inside || part == HitRegion.Content;
+            this.TopSide = all || part == HitRegion.Top ? line : none;
+            this.BottomSide = all || part == HitRegion.Bottom ? line : none;
+            this.LeftSide = all || part == HitRegion.Left ? line : none;
+            this.RightSide = all || part == HitRegion.Right ? line : none;
+        }
     }
 }

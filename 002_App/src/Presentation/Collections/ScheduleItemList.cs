@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using xCn7PP7ga0ACvvnnSqc;
 
 namespace Presentation.Collections {
 	public partial class ScheduleItemList : List<CellTitle> {
@@ -15,5 +14,6 @@ namespace Presentation.Collections {
 		internal static void InitializeList() {
 			Diagnostics2.Bootstrapper.Initialize();
 		}
+		internal static void Attach(object a) { }
 	}
 }

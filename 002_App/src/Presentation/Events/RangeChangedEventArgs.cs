@@ -1,5 +1,4 @@
 using System;
-using xCn7PP7ga0ACvvnnSqc;
 
 namespace Presentation.Events {
 	public partial class RangeChangedEventArgs : EventArgs {
@@ -34,5 +33,6 @@ namespace Presentation.Events {
 		public CellTitle Target() {
 			return target;
 		}
+		internal static void Attach(object a) { }
 	}
 }

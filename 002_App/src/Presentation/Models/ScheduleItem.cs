@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using App.Borders;
-using xCn7PP7ga0ACvvnnSqc;
 
 namespace Presentation.Models {
 	public partial class ScheduleItem : CellTitle {

@@ -1,0 +1,8 @@
+namespace DashedLineControls
+{
+    public enum LineOrientation
+    {
+        Horizontal,
+        Vertical,
+    }
+}
