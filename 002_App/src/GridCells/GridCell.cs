@@ -4,11 +4,15 @@ namespace GridCells
 {
     public class GridCell : HeightNodes.HeightNodeBase
     {
-        private LayoutTypes.AutoSizeMode autoSizeMode;
+        private LayoutTypes.AutoSizeMode autoSizeMode = LayoutTypes.AutoSizeMode.count;
 
-        public hT3aOkaBb9qSZIjdsdX.ArrayGrid Grid
+        public GridCell(global::GridSheets.ArrayGrid grid) : base(grid)
         {
-            get { return (hT3aOkaBb9qSZIjdsdX.ArrayGrid) base.Grid; }
+        }
+
+        public global::GridSheets.ArrayGrid Grid
+        {
+            get { return (global::GridSheets.ArrayGrid) base.Grid; }
         }
 
         public override int Count
@@ -47,7 +51,7 @@ namespace GridCells
 
         internal static object ReadGridValue(object grid)
         {
-            return ((hT3aOkaBb9qSZIjdsdX.ArrayGrid) grid).Data;
+            return ((global::GridSheets.ArrayGrid) grid).Data;
         }
 
         internal static int ReadItemCount(object grid)

@@ -1,4 +1,4 @@
-using hT3aOkaBb9qSZIjdsdX;
+using GridSheets;
 using GridColumns;
 
 namespace GridHosts
@@ -15,6 +15,21 @@ namespace GridHosts
         public ArrayGrid Grid
         {
             get { return (ArrayGrid) base.Grid; }
+        }
+
+        /// <summary>
+        /// Adds or removes columns at the end until there are the given number.
+        /// </summary>
+        public void Resize(int count)
+        {
+            while (Count > count)
+            {
+                RemoveAt(Count - 1);
+            }
+            while (Count < count)
+            {
+                AddColumn(new Grid.Selection.GridCursor(Grid));
+            }
         }
     }
 }
