@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using App.Grid.Presentation;
 using Views2;
-using lUy9Ps2iuMfLou3ZGQp;
+using Filters.Values;
 
 namespace ColorTheming
 {

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using App.Stubs.Mappers;
 using App.Stubs.Readers;
 using Grid.Selection;
-using lUy9Ps2iuMfLou3ZGQp;
+using Filters.Values;
 using OwnerGridView = sCoA2G2IeCrBBQd2pyp.GridView;
 using ItemView = YU3BXcQjkKykw1l8s6x.GridView;
 using GridCell = global::Controls.Views.GridCell;
@@ -117,7 +117,7 @@ namespace DataGridBinding
 			object datum = Grid.Items.GetRow(itemIndex);
 			foreach (ColorScheme node in Rows)
 			{
-				if (!node.SatisfiesCriteria(this, itemIndex, datum))
+				if (!node.TryApply(this, itemIndex, datum))
 				{
 					continue;
 				}
@@ -126,7 +126,7 @@ namespace DataGridBinding
 				// FallbackCell later does not alter cells already cached.
 				if (!cellCache.TryGetValue(node, out cell))
 				{
-					cell = (GridCell)node.GetCellForItem(FallbackCell);
+					cell = (GridCell)node.Transform(FallbackCell);
 					cellCache.Add(node, cell);
 				}
 				return cell;

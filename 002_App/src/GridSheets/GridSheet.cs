@@ -336,7 +336,8 @@ namespace GridSheets
                 object x = key >= 0 && key < a.Value.Length && a.Value[key] != null ? a.Value[key].Value : null;
                 object y = key >= 0 && key < b.Value.Length && b.Value[key] != null ? b.Value[key].Value : null;
                 int result = comparer.Compare(x, y);
-                if (e.Descending())
+                // GridBase2.SortRangeRows hands its ascending flag on in this argument.
+                if (!e.Descending())
                 {
                     result = -result;
                 }

@@ -92,7 +92,7 @@ namespace App.Grid2
 
             // The sort starts at the first cell of this cell's range and uses the comparer
             // currently in the sort store.
-            BindGrid(behavior, new CellEvents.CellReference((GridControls.GridBase2)Grid, Range.GetStart(), (global::Controls.Views.GridCell)this), value, GetComparer());
+            BindGrid(behavior, new CellEvents.CellReference((GridControls.GridBase2)Grid, Range.Start, (global::Controls.Views.GridCell)this), value, GetComparer());
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -105,10 +105,10 @@ namespace App.Grid2
         internal static object ResolveService(object cache, Type type) => ((PageCaching.PageCache)cache).FindPage(type);
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static App.Sorting2.SortSpec ReadSortInfo(object store) => ((SortedCollections.SortedStore)store).get_Items();
+        internal static App.Sorting2.SortSpec ReadSortInfo(object store) => ((SortedCollections.SortedStore)store).Items;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void WriteSortInfo(object store, App.Sorting2.SortSpec spec) => ((SortedCollections.SortedStore)store).set_Items(spec);
+        internal static void WriteSortInfo(object store, App.Sorting2.SortSpec spec) => ((SortedCollections.SortedStore)store).Items = spec;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void BindGrid(object behavior, CellEvents.CellReference cell, bool value, object comparer) => ((Behaviors.SortBehavior)behavior).Sort(cell, value, (System.Collections.IComparer)comparer);

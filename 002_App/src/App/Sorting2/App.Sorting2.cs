@@ -28,5 +28,11 @@ namespace App.Sorting2
 			comparer = default(IComparer);
 		}
 		#endregion
+
+		public SortSpec(SortDirection a, IComparer b)
+		{
+			sortKey = a;
+			comparer = b;
+		}
 	}
 }

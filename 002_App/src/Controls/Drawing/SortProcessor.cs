@@ -5,9 +5,9 @@ namespace Controls.Drawing
 	public interface SortProcessor : IEventArgs
 	{
 		/// <summary>
-		/// GetRenderInfo reads per cell, and ApplyStyle takes the sort direction explicitly.
+		/// GetItems reads per cell, and SetSortOrder takes the sort direction explicitly.
 		/// </summary>
-		App.Sorting2.SortSpec GetRenderInfo(CellReference cell);
-		void ApplyStyle(CellReference cell, SortDirection direction);
+		App.Sorting2.SortSpec GetItems(CellReference cell);
+		void SetSortOrder(CellReference cell, SortDirection direction);
 	}
 }

@@ -1,6 +1,6 @@
-using cIRiLg7X8VCKnTllsG6;
+using Controls.Views;
 using DataGridBinding;
-using lUy9Ps2iuMfLou3ZGQp;
+using Filters.Values;
 
 namespace Grid.Filtering
 {

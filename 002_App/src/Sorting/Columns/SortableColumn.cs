@@ -27,11 +27,11 @@ namespace Sorting.Columns {
         /// <summary>
         /// Data source that hosts the column.
         /// </summary>
-        public vhru5gFOWedTdXGga0I.DataSource DataSource {
+        public global::ViewModels.ViewData DataSource {
             get {
                 // Hard cast: a Host that is set and is not a DataSource throws
                 // InvalidCastException here.
-                return (vhru5gFOWedTdXGga0I.DataSource)this.Host;
+                return (global::ViewModels.ViewData)this.Host;
             }
             set {
                 this.Host = value;
@@ -80,7 +80,7 @@ namespace Sorting.Columns {
                 return;
             }
             // The processor computes the sort spec for this cell; only its sortKey is kept.
-            result = projectProperty.PrepareView(propertyGridEditorForm);
+            result = projectProperty.GetItems(propertyGridEditorForm);
 
             // Changing the sorting style
             this.SortStyle.SortStyle = result.sortKey;

@@ -1,6 +1,6 @@
 namespace App.Grid.Presentation
 {
-    public partial class GridPresenter : ColorScheme
+    public partial class GridPresenter : global::Filters.Values.ColorScheme
     {
         #region Public Methods and Operators
 
@@ -35,7 +35,7 @@ namespace App.Grid.Presentation
             global::Controls.Views.GridCell copy;
             // Clone returns object, so the cast requires GridCell.Clone to produce a GridCell
             // instance.
-            copy = (global::Controls.Views.GridCell)cell.Clone();
+            copy = (global::Controls.Views.GridCell)cell.CreateCopy();
             copy.View = this.View;
             return copy;
         }
