@@ -14,6 +14,16 @@ namespace Binding
 		object member;
 		object member2;
 
+		public PropertyBinding2()
+		{
+		}
+
+		/// <summary>Binds the property of the target object from the start (see SetBinding).</summary>
+		public PropertyBinding2(PropertyInfo propertyInfo, object target)
+		{
+			SetBinding(propertyInfo, target);
+		}
+
         /// <summary>
         /// The OnValueChanged function is called every time the value of
         /// the property, that wants to be monitored, changes.

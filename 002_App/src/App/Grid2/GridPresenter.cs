@@ -11,6 +11,9 @@ namespace App.Grid2
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public GridPresenter() : base(default) => InitializeEnvironment();
 
+        /// <summary>A header cell showing the given value (QueryVarControl passes the property name).</summary>
+        public GridPresenter(object value) : base(value) => InitializeEnvironment();
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsSingleState() => FindBinding(GetTypeFromHandle(typeof(States.ViewState).TypeHandle)) == States.ViewState.Instance;
 
