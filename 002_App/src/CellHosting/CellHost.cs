@@ -141,6 +141,52 @@ namespace CellHosting
         }
 
         /// <summary>
+        /// Whether anything is selected.
+        /// </summary>
+        public bool IsSelected() => !IsEmpty();
+
+        /// <summary>
+        /// Focuses the cell; with resetSelection the selection becomes that cell, otherwise the
+        /// cell is added to it.
+        /// </summary>
+        public void SelectCell(GridPosition position, bool resetSelection)
+        {
+            Focus(position, resetSelection);
+        }
+
+        /// <summary>
+        /// With resetSelection the cell becomes the focused, only selected cell. Without it (Ctrl
+        /// held) a selected cell other than the focused one is taken out of the selection and any
+        /// other cell is focused and added. False when the focus could not move.
+        /// </summary>
+        public bool ToggleCell(GridPosition position, bool resetSelection)
+        {
+            if (!resetSelection && position != current && IsCellSelected(position))
+            {
+                SetCellSelected(position, false);
+                return true;
+            }
+            return Focus(position, resetSelection);
+        }
+
+        /// <summary>
+        /// Starts a Shift selection: clears the selection, keeping the focused cell selected when
+        /// keepCurrent is set.
+        /// </summary>
+        public void SetSelectionMode(bool keepCurrent)
+        {
+            ResetSelection(keepCurrent);
+        }
+
+        /// <summary>
+        /// Selects (or with false deselects) the range, leaving the focus where it is.
+        /// </summary>
+        public void ExtendSelection(TextRange range, bool selected)
+        {
+            SetRangeSelected(range, selected);
+        }
+
+        /// <summary>
         /// A cell can take the focus when it exists inside the grid and its row and column are shown.
         /// </summary>
         public virtual bool CanReceiveFocus(GridPosition position)

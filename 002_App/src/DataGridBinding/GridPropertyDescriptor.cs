@@ -5,8 +5,8 @@ using App.Stubs.Mappers;
 using App.Stubs.Readers;
 using Grid.Selection;
 using Filters.Values;
-using OwnerGridView = sCoA2G2IeCrBBQd2pyp.GridView;
-using ItemView = YU3BXcQjkKykw1l8s6x.GridView;
+using OwnerGridView = GridViews.GridView;
+using ItemView = DataViews.GridView;
 using GridCell = global::Controls.Views.GridCell;
 
 namespace DataGridBinding

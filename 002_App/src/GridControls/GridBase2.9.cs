@@ -133,6 +133,44 @@ namespace GridControls
         [Browsable(false)]
         public GridPosition xWvQU88ReBR => ActiveCell;
 
+        /// <summary>
+        /// The cell the left button went down on (the start of a drag selection), or Empty.
+        /// </summary>
+        [Browsable(false)]
+        public GridPosition AnchorCell => ActiveCell;
+
+        /// <summary>
+        /// The selection, under the name the mouse selection controller uses.
+        /// </summary>
+        [Browsable(false)]
+        public CellHost CurrentRowItem => selection;
+
+        /// <summary>
+        /// Scrolls one row or column towards a pointer (in client coordinates) that has left the
+        /// cells in view, so a drag selection can go on past the edge.
+        /// </summary>
+        public void UpdateMousePoint(Point point)
+        {
+            Rectangle view = GetViewRectangle();
+            Point offset = ScrollPosition;
+            if (point.Y > view.Bottom)
+            {
+                ScrollRows(offset.Y + 1);
+            }
+            else if (point.Y < view.Top)
+            {
+                ScrollRows(offset.Y - 1);
+            }
+            if (point.X > view.Right)
+            {
+                ScrollColumns(offset.X + 1);
+            }
+            else if (point.X < view.Left)
+            {
+                ScrollColumns(offset.X - 1);
+            }
+        }
+
         [Browsable(false)]
         public GridPosition Position => ActiveCell;
 

@@ -14,6 +14,14 @@ namespace RowSizing
 		private int lastHeight;
         private Dictionary<int,int> itemSizes = new Dictionary<int,int>();
 
+        /// <summary>
+        /// Row 0 (the header row) starts at the grid's row height like the others.
+        /// </summary>
+        public RowHeightCache(GridControls.GridBase2 grid) : base(grid)
+        {
+            lastHeight = grid.ScrollStep;
+        }
+
         public GridViews.GridView Grid
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]

@@ -20,13 +20,13 @@ namespace Grid.PropertyBinding
 
 		public object GetValue(CellReference a)
 		{
-			sCoA2G2IeCrBBQd2pyp.GridView gridView = (sCoA2G2IeCrBBQd2pyp.GridView)(object)a.Grid;
+			GridViews.GridView gridView = (GridViews.GridView)(object)a.Grid;
 			// The column's position picks the descriptor, so the column collection and the bound
 			// properties must stay in the same order.
 			PropertyDescriptor propertyDescriptor = (PropertyDescriptor)GetDescriptor(GetColumnAt(GetColumns(gridView), a.Position.Column));
 			// The grid row is mapped to a row in the data view first, because the two indexes can
 			// differ.
-			int row = FindRowIndex(GetDataSource(gridView), a.Position.wRpQ4YyBvMV());
+			int row = FindRowIndex(GetDataSource(gridView), a.Position.GetRow());
 			// A row index at or past the view's count has no item behind it, so null is returned
 			// in place of a value.
 			if (row < GetCount(GetPropertyValue(gridView)))
@@ -38,7 +38,7 @@ namespace Grid.PropertyBinding
 
 		public void SetValue(CellReference a, object b)
 		{
-			sCoA2G2IeCrBBQd2pyp.GridView gridView = (sCoA2G2IeCrBBQd2pyp.GridView)(object)a.Grid;
+			GridViews.GridView gridView = (GridViews.GridView)(object)a.Grid;
 			PropertyDescriptor propertyDescriptor = (PropertyDescriptor)GetDescriptor(GetColumnAt(GetColumns(gridView), a.Position.Column));
 			// The old value is read before anything is written, so the event args carry both the
 			// old and the new value.
@@ -63,7 +63,7 @@ namespace Grid.PropertyBinding
 
 		internal static object GetColumns(object grid)
 		{
-			return ((sCoA2G2IeCrBBQd2pyp.GridView)grid).Columns;
+			return ((GridViews.GridView)grid).Columns;
 		}
 
 		internal static object GetColumnAt(object columns, int index)
@@ -78,7 +78,7 @@ namespace Grid.PropertyBinding
 
 		internal static object GetDataSource(object grid)
 		{
-			return ((sCoA2G2IeCrBBQd2pyp.GridView)grid).gLnQBbP3RSw();
+			return ((GridViews.GridView)grid).Rows;
 		}
 
 		internal static int FindRowIndex(object cache, int row)
@@ -88,17 +88,17 @@ namespace Grid.PropertyBinding
 
 		internal static object GetPropertyValue(object grid)
 		{
-			return ((sCoA2G2IeCrBBQd2pyp.GridView)grid).PhSQBLiXVD0;
+			return ((GridViews.GridView)grid).DataSource;
 		}
 
 		internal static int GetCount(object view)
 		{
-			return ((YU3BXcQjkKykw1l8s6x.GridView)view).Count;
+			return ((DataViews.GridView)view).Count;
 		}
 
 		internal static object ReadItemValue(object view, int pRow, object descriptor)
 		{
-			return ((YU3BXcQjkKykw1l8s6x.GridView)view).GetItemValue(pRow, (PropertyDescriptor)descriptor);
+			return ((DataViews.GridView)view).GetItemValue(pRow, (PropertyDescriptor)descriptor);
 		}
 
 		internal static object GetOwnerView(object grid)
@@ -118,7 +118,7 @@ namespace Grid.PropertyBinding
 
 		internal static void WriteEditValue(object view, object descriptor, object value)
 		{
-			((YU3BXcQjkKykw1l8s6x.GridView)view).SetEditValue((PropertyDescriptor)descriptor, value);
+			((DataViews.GridView)view).SetEditValue((PropertyDescriptor)descriptor, value);
 		}
 
 		internal static void RaiseValueChanged(object list, CellReference cell, object args)

@@ -19,10 +19,10 @@ namespace Grid.ReadOnlyBinding
 		/// </summary>
 		public object GetValue(CellReference a)
 		{
-			sCoA2G2IeCrBBQd2pyp.GridView gridView = (sCoA2G2IeCrBBQd2pyp.GridView)(object)a.Grid;
+			GridViews.GridView gridView = (GridViews.GridView)(object)a.Grid;
 			if (GetPropertyValue(gridView) != null && GetAllowNew(GetPropertyValue(gridView)))
 			{
-				if (a.Position.wRpQ4YyBvMV() == GetItemCount(GetRowSource(gridView)) - 1)
+				if (a.Position.GetRow() == GetItemCount(GetRowSource(gridView)) - 1)
 				{
 					return StringTable.GetFormatName(213910);
 				}
@@ -40,17 +40,17 @@ namespace Grid.ReadOnlyBinding
 
 		internal static object GetPropertyValue(object grid)
 		{
-			return ((sCoA2G2IeCrBBQd2pyp.GridView)grid).PhSQBLiXVD0;
+			return ((GridViews.GridView)grid).DataSource;
 		}
 
 		internal static bool GetAllowNew(object view)
 		{
-			return ((YU3BXcQjkKykw1l8s6x.GridView)view).AllowNew;
+			return ((DataViews.GridView)view).AllowNew;
 		}
 
 		internal static object GetRowSource(object grid)
 		{
-			return ((sCoA2G2IeCrBBQd2pyp.GridView)grid).gLnQBbP3RSw();
+			return ((GridViews.GridView)grid).Rows;
 		}
 
 		internal static int GetItemCount(object rows)

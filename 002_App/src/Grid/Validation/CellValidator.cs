@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using sCoA2G2IeCrBBQd2pyp;
+using GridViews;
 using CellEvents;
 using Localization3;
 using Exceptions;
@@ -14,19 +14,19 @@ namespace Grid.Validation
 		{
 			base.OnDataBound(a, e);
 			// The row is checked only after the base handler has run.
-			bool flag = CheckValue((GridView)(object)a.Grid, a.Position.wRpQ4YyBvMV());
+			bool flag = CheckValue((GridView)(object)a.Grid, a.Position.GetRow());
 			if (flag)
 			{
 				return;
 			}
 			// The message is followed by the failing row index.
-			throw new ProcessingException((string)ConcatStrings(StringTable.GetFormatName(213946), a.Position.wRpQ4YyBvMV().ToString()));
+			throw new ProcessingException((string)ConcatStrings(StringTable.GetFormatName(213946), a.Position.GetRow().ToString()));
 		}
 
 		public override void OnSelectionChanging(CellReference a, CancelEventArgs e)
 		{
 			base.OnSelectionChanging(a, e);
-			bool flag = CheckValue((GridView)(object)a.Grid, a.Position.wRpQ4YyBvMV());
+			bool flag = CheckValue((GridView)(object)a.Grid, a.Position.GetRow());
 			// A selection change is cancelled when the row fails the check and allowed when it
 			// passes.
 			SetCancel(e, !flag);
@@ -34,7 +34,7 @@ namespace Grid.Validation
 
 		internal static bool CheckValue(object grid, int row)
 		{
-			return ((GridView)grid).JT4QBS6lyrD(row);
+			return ((GridView)grid).BeginEditRow(row);
 		}
 
 		internal static object ConcatStrings(object first, object second)
