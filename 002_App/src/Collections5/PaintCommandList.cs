@@ -93,13 +93,20 @@ namespace Collections5
             return new PaintCommandList(this);
         }
         #endregion
+        /// <summary>
+        /// Starts with an empty element list.
+        /// </summary>
         public PaintCommandList()
         {
+            mItems = new CloneableList();
         }
 
+        /// <summary>
+        /// The copy holds copies of the elements.
+        /// </summary>
         public PaintCommandList(PaintCommandList other) : base(other)
         {
-        	mItems = other.mItems;
+            mItems = other.GetItems() == null ? null : (CloneableList)other.GetItems().Clone();
         }
     }
 }

@@ -1,4 +1,3 @@
-using nJuGilqUeyp9RQgnH1S;
 using Sample.Probes;
 using System;
 using System.Runtime.CompilerServices;

@@ -7,10 +7,9 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using App.Borders;
-using Controls.Checkable;
+using App.Checking;
 using CellAddressing;
 using CellEvents;
-using CellImaging;
 using CellLayout;
 using ColumnCollections;
 using ColumnVisibility;
@@ -23,7 +22,8 @@ using Controls.Views;
 using PageCaching;
 using Presentation.Views;
 using RangeModel;
-using RenderingHelpers;
+using Rendering;
+using GraphicsScopes;
 using Styles2;
 using TableCells;
 using TextAlignmentMapping;
@@ -288,6 +288,9 @@ namespace GridExport
 			{
 				StartElement(writer, StringTable.GetFormatName(220882));
 				WriteRawText(writer, StringTable.GetFormatName(220890));
+				// The empty cell's element is closed here too; left open, the next cell would nest
+				// inside it and the row's end would close the wrong element.
+				EndElement(writer);
 				return;
 			}
 			TextRange range = GetCellRange(reference.Grid, reference.Position);

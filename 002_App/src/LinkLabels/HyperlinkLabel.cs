@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.ComponentModel;
-using B6vFMbFE9S8uOMTmD7V;
+using Collections5;
 using Geometry;
 using GraphicsScopes;
 using Layout2;
@@ -404,8 +404,8 @@ namespace LinkLabels
             text.SetAutoSizeEnabled(Enabled);
             // The picture is added before the text, so the text is drawn over it where they
             // overlap.
-            commands.GetElements().Add(picture);
-            commands.GetElements().Add(text);
+            commands.GetItems().Add(picture);
+            commands.GetItems().Add(text);
             // The scope is tied to the clip rectangle and is disposed after the single draw.
             using (GraphicsScope scope = new GraphicsScope(e.Graphics, e.ClipRectangle))
             {

@@ -1,7 +1,7 @@
 using Diagnostics2;
 using States2;
 using Controls5;
-using nJuGilqUeyp9RQgnH1S;
+using GraphicsToolkit;
 using System;
 using System.Linq;
 using System.Windows.Forms;

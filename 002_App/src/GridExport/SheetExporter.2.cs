@@ -1,0 +1,7 @@
+namespace GridExport
+{
+	public partial class SheetExporter
+	{
+		internal static void OnCreated(object a) { }
+	}
+}

@@ -1,0 +1,7 @@
+namespace LinkLabels
+{
+    public partial class HyperlinkLabel
+    {
+        internal static void PrepareLayout(object a) { }
+    }
+}
