@@ -15,6 +15,9 @@ namespace Cancellation {
 
         #endregion Fields 
 
+        public CancelableAction(RangeModel.TextRange range) : base(range) {
+        }
+
         #region Properties (1) 
 
         /// <summary>
