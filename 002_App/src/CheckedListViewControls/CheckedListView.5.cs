@@ -1,6 +1,6 @@
 namespace CheckedListViewControls
 {
-    using meuJE89zH1wWYX20MLs;
+    using Platform;
     using NGit;
     using NGit.Driver;
     using NGit.Dircache;

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
-using meuJE89zH1wWYX20MLs;
+using Platform;
 using Platform;
 
 namespace CheckedListViewControls

@@ -8,13 +8,13 @@ using System.Runtime.CompilerServices;
 
 using System.Windows.Forms;
 
-using aIySDeG9VqMYlkZAshY;
+using Cells;
 using CaNEFQGfJTskj4G5sj8;
 using HROgE0GHnSG7Fyg6lZL;
 using Platform;
 
 namespace CheckedListViewControls {
-    public partial class CheckedListView : meuJE89zH1wWYX20MLs.CheckedListBase {
+    public partial class CheckedListView : Platform.CheckedListBase {
         #region Events
 
         #region Initialization

@@ -15,7 +15,7 @@ namespace ColumnFormatting
         public static string NullDisplay { get; set; }
         public static string ErrorFormat { get; set; }
 
-        public oKRBQLGQJLqsgjF9pVR.ListColumn Column { get; set; }
+        public Columns.ListColumn Column { get; set; }
         public string FormatPattern { get; set; }
         public string DefaultFormat { get; set; }
 

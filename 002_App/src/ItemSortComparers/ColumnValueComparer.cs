@@ -2,6 +2,9 @@ using System;
 using System.Windows.Forms;
 using System.Collections;
 using System.Collections.Generic;
+using Cells;
+using Columns;
+using Elements;
 
 namespace ItemSortComparers
 {

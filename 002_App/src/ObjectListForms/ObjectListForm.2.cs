@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Addressing;
 using App.Grid;
+using Columns;
 using ElementSets;
 using Localization3;
 using MapTreeModel;

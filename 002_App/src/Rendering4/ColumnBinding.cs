@@ -5,7 +5,7 @@ namespace Rendering4
         private SKAXLsG1Ql5LgqULwhe.w3sDH7GdWEmMLoXmG1S _valueGetter;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public ColumnBinding(meuJE89zH1wWYX20MLs.CheckedListBase list) : base(list)
+        public ColumnBinding(Platform.CheckedListBase list) : base(list)
         { }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace Rendering4
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public override int Evaluate(string searchString, int startIndex, int searchFlags, oKRBQLGQJLqsgjF9pVR.ListColumn searchColumns)
+        public override int Evaluate(string searchString, int startIndex, int searchFlags, Columns.ListColumn searchColumns)
         {
             // Searching is handed to the base type's shared routine with this column, so matching
             // follows GetValue and the getter.

@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Diagnostics2;
-using LYL1lPgwBqQ1FPSPp0J;
+using Elements;
 using Platform;
-using aIySDeG9VqMYlkZAshY;
-using oKRBQLGQJLqsgjF9pVR;
+using Cells;
+using Columns;
 
 namespace Sorting2
 {

@@ -120,5 +120,10 @@ namespace TaskExtensions2
 			}
 			return ret;
 		}
+		/// <summary>The selector applied to the value when it is a T; default(R) otherwise, null included.</summary>
+		public static R gJiEW2Cme4<T, R>(this object value, Func<T, R> selector)
+		{
+			return value is T ? selector((T)value) : default(R);
+		}
 	}
 }

@@ -1,6 +1,6 @@
 using App.Grid.Rows;
-using oKRBQLGQJLqsgjF9pVR;
-using vIu89YGGX85TyaCOQDl;
+using Columns;
+using Cells;
 
 namespace Wkn8FyfiBaoJJ01B0bT
 {
@@ -34,13 +34,13 @@ namespace Wkn8FyfiBaoJJ01B0bT
         }
     }
 
-        Sp6R5LGhWvkNmUikqpu cell;
-        public Sp6R5LGhWvkNmUikqpu GetCell()
+        DocumentStyle cell;
+        public DocumentStyle GetCell()
     {
         return cell;
     }
 
-    internal  void SetCell(Sp6R5LGhWvkNmUikqpu a)
+    internal  void SetCell(DocumentStyle a)
     {
         cell = a;
     }

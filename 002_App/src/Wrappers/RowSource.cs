@@ -16,7 +16,7 @@ namespace Wrappers
         private object _list;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public RowSource(meuJE89zH1wWYX20MLs.CheckedListBase list)
+        public RowSource(Platform.CheckedListBase list)
         {
             _list = list;
         }
@@ -40,14 +40,14 @@ namespace Wrappers
         {
             // The field is cast to two different list types, so the object passed to the
             // constructor must be usable as both.
-            value = MeasureItem(((meuJE89zH1wWYX20MLs.CheckedListBase)_list).stoBH9hrxKC, ((Platform.ObjectListView)_list).a7JBZhdn8cU[itemIndex], record);
+            value = MeasureItem(((Platform.CheckedListBase)_list).stoBH9hrxKC, ((Platform.ObjectListView)_list).a7JBZhdn8cU[itemIndex], record);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void ReadCount(int itemIndex, int record, out int virtualIndex)
         {
             // The item's own index is passed on; the record argument is not used here.
-            virtualIndex = CountItems(((meuJE89zH1wWYX20MLs.CheckedListBase)_list).stoBH9hrxKC, itemIndex);
+            virtualIndex = CountItems(((Platform.CheckedListBase)_list).stoBH9hrxKC, itemIndex);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -63,13 +63,13 @@ namespace Wrappers
         {
             // Both orders are unpacked into their two fields and forwarded in new-then-old order;
             // swapping the pairs would change which order the source applies.
-            ApplyRegion(((meuJE89zH1wWYX20MLs.CheckedListBase)_list).stoBH9hrxKC, newOrder.erB84aJmjM5, newOrder.vO284ebvXiP, oldOrder.erB84aJmjM5, oldOrder.vO284ebvXiP);
+            ApplyRegion(((Platform.CheckedListBase)_list).stoBH9hrxKC, newOrder.erB84aJmjM5, newOrder.vO284ebvXiP, oldOrder.erB84aJmjM5, oldOrder.vO284ebvXiP);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static int MeasureItem(object source, object element, int record)
         {
-            return ((HYDEFR6MfkQCghYjT5F.Qrnh6y6eOUEbhRT1r1h)source).CJNgHVh25F0((LYL1lPgwBqQ1FPSPp0J.Element)element, record);
+            return ((HYDEFR6MfkQCghYjT5F.Qrnh6y6eOUEbhRT1r1h)source).CJNgHVh25F0((Elements.Element)element, record);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

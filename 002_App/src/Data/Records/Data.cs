@@ -13,14 +13,6 @@ namespace Data.Records
     }
 }
 
-namespace Serialization.Writers
-{
-    public interface IItemSource
-    {
-        void WriteTo(global::Filters.Rules.Filter filter, global::IEnumerableTransformer transformer);
-    }
-}
-
 namespace Core.Disposal
 {
     public interface IDisposableTracker : System.IDisposable
@@ -69,14 +61,6 @@ namespace Persistence.Storage
         void Load();
         void Save();
         void Reset();
-    }
-}
-
-namespace Filters.Rules
-{
-    public interface Filter
-    {
-        bool Matches(object item);
     }
 }
 

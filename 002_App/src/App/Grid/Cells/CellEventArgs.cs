@@ -1,8 +1,7 @@
 using System;
 using Platform;
-using aIySDeG9VqMYlkZAshY;
-using oKRBQLGQJLqsgjF9pVR;
-using vIu89YGGX85TyaCOQDl;
+using Cells;
+using Columns;
 
 namespace App.Grid.Cells
 {
@@ -93,13 +92,13 @@ namespace App.Grid.Cells
         }
     }
 
-        Sp6R5LGhWvkNmUikqpu cell;
-        public Sp6R5LGhWvkNmUikqpu GetCell()
+        DocumentStyle cell;
+        public DocumentStyle GetCell()
     {
         return cell;
     }
 
-    internal  void SetCell(Sp6R5LGhWvkNmUikqpu a)
+    internal  void SetCell(DocumentStyle a)
     {
         cell = a;
     }

@@ -1,6 +1,6 @@
 using System;
 using Platform;
-using oKRBQLGQJLqsgjF9pVR;
+using Columns;
 
 namespace App.Grid.Editing
 {

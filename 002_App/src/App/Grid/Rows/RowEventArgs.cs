@@ -1,6 +1,6 @@
 using System;
 using Platform;
-using aIySDeG9VqMYlkZAshY;
+using Cells;
 
 namespace App.Grid.Rows
 {

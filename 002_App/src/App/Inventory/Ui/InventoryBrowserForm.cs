@@ -13,7 +13,7 @@ using TextBoxControls;
 using Content;
 using gBeGwbAickDgsOvnNcT;
 using hkW3otGuSuyYRiR7M7b;
-using oKRBQLGQJLqsgjF9pVR;
+using Columns;
 using uopHrVhQvi1mcy9SIEn;
 using yXYgvdg5TIxeV8UOuM7;
 

@@ -1,0 +1,26 @@
+using System.Windows.Forms;
+
+namespace Cells
+{
+    /// <summary>One cell of an object list's row: its text and the value it was made from.</summary>
+    public class DocumentStyle : ListViewItem.ListViewSubItem
+    {
+        private object modelValue;
+
+        public DocumentStyle()
+        {
+        }
+
+        public DocumentStyle(object modelValue, string text)
+        {
+            this.modelValue = modelValue;
+            Text = text;
+        }
+
+        /// <summary>The value the cell shows.</summary>
+        public object FC2B0z9Dlr1()
+        {
+            return modelValue;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+
+namespace Elements
+{
+    /// <summary>A group of rows in an object list: its header text and the value it sorts by.</summary>
+    public class Element
+    {
+        public Element(string header)
+        {
+            Header = header;
+        }
+
+        public string Header { get; set; }
+
+        /// <summary>The value groups are ordered by; null orders them by header text.</summary>
+        public IComparable SortValue { get; set; }
+
+        public bool Collapsed { get; set; }
+
+        public IComparable aCM8892u0Tb()
+        {
+            return SortValue;
+        }
+
+        public string XLe884u92Zt()
+        {
+            return Header;
+        }
+
+        /// <summary>Whether the group is collapsed.</summary>
+        public bool r3l8BXrXmyB()
+        {
+            return Collapsed;
+        }
+    }
+}

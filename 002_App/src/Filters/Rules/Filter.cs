@@ -1,0 +1,7 @@
+namespace Filters.Rules
+{
+    public interface Filter
+    {
+        bool Matches(object item);
+    }
+}
