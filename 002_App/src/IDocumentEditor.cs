@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 using App.Rendering2;
+using Cells;
 /// <summary>
 /// Document and Format are settable alongside the Painter members.
 /// </summary>

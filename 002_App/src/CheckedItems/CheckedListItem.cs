@@ -1,4 +1,7 @@
 using System.Runtime.CompilerServices;
+using Cells;
+using Columns;
+using Platform;
 namespace CheckedItems;
 
 /// <summary>

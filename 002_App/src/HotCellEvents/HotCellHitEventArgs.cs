@@ -1,6 +1,8 @@
 using System;
 using System.Runtime.CompilerServices;
 using Localization3;
+using Elements;
+using HitTesting;
 namespace HotCellEvents;
 
 /// <summary>

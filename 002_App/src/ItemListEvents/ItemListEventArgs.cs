@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Sorting2;
+using Elements;
 namespace ItemListEvents;
 
 /// <summary>

@@ -1,5 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
+using Elements;
+using Platform;
 namespace KeyStateEvents;
 
 /// <summary>

@@ -56,5 +56,17 @@ namespace PropertyBinding {
 			foreach(var handler in m_listeners.Where(s => s.Key == b.PropertyName).Select(s => s.Value))
 				handler();
 		}
+
+		/// <summary>
+		/// Follows the model's property changes for this control; once the control is disposed the
+		/// handlers are skipped.
+		/// </summary>
+		public PropertyBinder(TModel model, Control control) {
+			if(model == null) throw new ArgumentNullException("model");
+			m_model = model;
+			m_listeners = new List<KeyValuePair<string, Action>>();
+			m_ConsultCond = () => control != null && control.IsDisposed;
+			m_model.PropertyChanged += OnModelPropertyChanged;
+		}
 	}
 }

@@ -1,4 +1,6 @@
 using System.Runtime.CompilerServices;
+using Elements;
+using Platform;
 namespace ValueItems;
 
 public class ValueItem : ListItemBase

@@ -11,11 +11,10 @@ using Models;
 using PropertyBinding;
 using TextBoxControls;
 using Content;
-using gBeGwbAickDgsOvnNcT;
-using hkW3otGuSuyYRiR7M7b;
+using Browsing;
+using Delegates.Accessors;
 using Columns;
-using uopHrVhQvi1mcy9SIEn;
-using yXYgvdg5TIxeV8UOuM7;
+using Platform;
 
 namespace App.Inventory.Ui
 {
@@ -143,7 +142,7 @@ namespace App.Inventory.Ui
 			{
 				return;
 			}
-			this.browserView.CuEgQHnFYS6((ContentNode)entry.Item);
+			this.browserView.Visit((ContentNode)entry.Item);
 		}
 
 		public void Initialize(IBrowserView view, ContentListBase viewModel)
