@@ -8,7 +8,6 @@ using ArrayMatrices;
 using Visibility;
 using Localization3;
 using Matrices2;
-using SOUa3Kkiih41bnxJVQn;
 using WsAFvCrdByZte09jJ0;
 
 namespace TaskExtensions2
