@@ -10,7 +10,6 @@ using Matrices3;
 using Models;
 using PropertyBinding;
 using TextBoxControls;
-using Content;
 using Browsing;
 using Delegates.Accessors;
 using Columns;
