@@ -9,6 +9,13 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using App.Rendering.Decorations;
+using Cells;
+using Columns;
+using HitTesting;
+using Platform;
+using Rendering.ListView;
+using ModelFilter = Filters.Rules.Filter;
 
 #endregion
 

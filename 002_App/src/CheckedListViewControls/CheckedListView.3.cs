@@ -3,6 +3,10 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
+using App.Rendering.Decorations;
+using Cells;
+using HitTesting;
+using Platform;
 
 namespace CheckedListViewControls
 {

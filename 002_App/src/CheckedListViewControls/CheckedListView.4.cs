@@ -1,6 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Platform;
+using Serialization.Writers;
 namespace CheckedListViewControls
 {
 	public partial class CheckedListView : CheckedListBase
@@ -35,7 +37,7 @@ namespace CheckedListViewControls
 			{
 				this.owner = owner;
 				rootRow = new CheckedListView.CheckListItem(null, this, null);
-				((CheckedListView.CheckListItem)rootRow).IsExpanded = true;
+				((CheckedListView.CheckListItem)rootRow).SetExpanded(true);
 			}
 
 			public CheckedListView.HeaderStyle GetComparer()
@@ -82,7 +84,7 @@ namespace CheckedListViewControls
 			public virtual int FindRowIndex(object model)
 			{
 				CheckedListView.CheckListItem row = FindRow(model);
-				if (row == null || !row.IsExpanded)
+				if (row == null || !row.IsExpanded())
 				{
 					return -1;
 				}
@@ -107,7 +109,7 @@ namespace CheckedListViewControls
 			{
 				foreach (CheckedListView.CheckListItem child in ((CheckedListView.CheckListItem)rootRow).GetChildRows())
 				{
-					if (child.IsExpanded)
+					if (child.IsExpanded())
 					{
 						child.Collapse();
 					}
@@ -119,7 +121,7 @@ namespace CheckedListViewControls
 			public virtual int FindInsertIndex(object model)
 			{
 				CheckedListView.CheckListItem row = FindRow(model);
-				if (row == null || !row.CanExpand || row.IsExpanded)
+				if (row == null || !row.CanExpand() || row.IsExpanded())
 				{
 					return -1;
 				}
@@ -155,7 +157,7 @@ namespace CheckedListViewControls
 			public virtual int GetRowCount(object model)
 			{
 				CheckedListView.CheckListItem row = FindRow(model);
-				if (row != null && row.IsExpanded)
+				if (row != null && row.IsExpanded())
 				{
 					return row.VisibleDescendantCount;
 				}
@@ -179,7 +181,7 @@ namespace CheckedListViewControls
 				}
 				// Children are re-read before they are reinserted, so the flat list shows the
 				// current children rather than the ones that were removed.
-				if (row.CanExpand && row.IsExpanded)
+				if (row.CanExpand() && row.IsExpanded())
 				{
 					row.Refresh();
 					AddRowAt(row, index + 1);

@@ -1,11 +1,6 @@
 namespace CheckedListViewControls
 {
     using Platform;
-    using NGit;
-    using NGit.Driver;
-    using NGit.Dircache;
-    using NGit.Api;
-    using Sharpen;
     using System;
     using System.Collections;
     using System.Collections.Generic;

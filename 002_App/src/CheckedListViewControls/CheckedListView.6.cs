@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
 using Platform;
-using Platform;
 
 namespace CheckedListViewControls
 {

@@ -9,8 +9,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 using Cells;
-using CaNEFQGfJTskj4G5sj8;
-using HROgE0GHnSG7Fyg6lZL;
+using HitTesting;
 using Platform;
 
 namespace CheckedListViewControls {
@@ -146,7 +145,7 @@ namespace CheckedListViewControls {
             // Modifiers are masked off so Shift+Left or Ctrl+Right are also kept as input keys
             // instead of moving focus out of the control.
             Keys keys = keyData & Keys.KeyCode;
-            return (keys == Keys.Left || keys == Keys.Right) || CallIsInputKey(this, keyData);
+            return (keys == Keys.Left || keys == Keys.Right) || base.IsInputKey(keyData);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -155,7 +154,7 @@ namespace CheckedListViewControls {
             // With no focused row the key goes straight to the base handler and no arrow handling
             // takes place.
             if (focused == null) {
-                CallOnKeyDown(this, e);
+                base.OnKeyDown(e);
                 return;
             }
 
@@ -192,7 +191,7 @@ namespace CheckedListViewControls {
             }
             // The base handler still runs after the arrow handling, so other keys keep their
             // normal behaviour.
-            CallOnKeyDown(this, e);
+            base.OnKeyDown(e);
         }
 
         #endregion

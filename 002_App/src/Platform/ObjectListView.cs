@@ -106,7 +106,7 @@ namespace Platform
         /// <summary>Number of rows shown, after filtering.</summary>
         public virtual int GetItemCount()
         {
-            return shownObjects.Count;
+            return GetShownCount();
         }
 
         /// <summary>The object shown at this row, or null outside the rows.</summary>

@@ -11,7 +11,7 @@ namespace App.Rendering.EmptyBounds
     {
         protected override Rectangle GetBounds()
         {
-            return this.CellBounds();
+            return this.CellBounds;
         }
     }
 }

@@ -4,6 +4,8 @@ namespace App.Rendering.Padding
 
     using App.Rendering.Gradients;
 
+    using global::Cells;
+
     /// <summary>
     /// Narrows or widens the row frame so it runs from one column to another.
     /// </summary>
