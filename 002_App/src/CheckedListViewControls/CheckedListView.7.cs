@@ -109,34 +109,47 @@ namespace CheckedListViewControls
         /// <summary>Opens the row of this object; its children's rows follow it.</summary>
         public virtual void RemoveRow(object model)
         {
-            if (CallGetIndexOf(checkHandler, model) >= 0)
-                UpdateRows();
+            ChangeRows(() => CallGetIndexOf(checkHandler, model));
         }
 
         /// <summary>Closes the row of this object.</summary>
         public virtual void RemoveObject(object model)
         {
-            if (CallGetRowIndex(checkHandler, model) >= 0)
-                UpdateRows();
+            ChangeRows(() => CallGetRowIndex(checkHandler, model));
         }
 
         public virtual void ExpandAll()
         {
-            CallGetVisibleItemCount(checkHandler);
-            UpdateRows();
+            ChangeRows(() => CallGetVisibleItemCount(checkHandler));
         }
 
         public virtual void CollapseAll()
         {
-            CallGetCount(checkHandler);
-            UpdateRows();
+            ChangeRows(() => CallGetCount(checkHandler));
         }
 
         /// <summary>Fetches the children of this object again and shows them.</summary>
         public virtual void RefreshRow(object model)
         {
-            if (CallGetItemPosition(checkHandler, model) >= 0)
-                UpdateRows();
+            ChangeRows(() => CallGetItemPosition(checkHandler, model));
+        }
+
+        /// <summary>
+        /// Changes the rows of the tree; when the change reports a row (not -1), the rows are
+        /// shown again with the same objects selected and focused as before.
+        /// </summary>
+        protected virtual void ChangeRows(Func<int> change)
+        {
+            IList selected = (IList)CallGetSelectedObjects(this);
+            CellData focusedItem = CallGetFocusedItem(this) as CellData;
+            object focused = focusedItem == null ? null : CallGetSnapshot(focusedItem);
+            if (change() < 0)
+                return;
+            UpdateRows();
+            CallSetSelectedObjects(this, selected);
+            int index = focused == null ? -1 : IndexOf(focused);
+            if (index >= 0)
+                FocusedItem = Items[index];
         }
 
         /// <summary>Puts the tree drawing into the column that has it, or else into the first column.</summary>
