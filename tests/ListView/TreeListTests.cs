@@ -91,6 +91,37 @@ namespace Tests.ListView
 			Assert.Equal(new[] { "engine", "wheel" }, Rows(tree));
 		}
 
+		private class ClickableTree : CheckedListView
+		{
+			public void Click(int x, int y) => OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+		}
+
+		[Fact]
+		public void AClickOnTheExpandGlyphOpensTheRowAndAClickOnTheTextDoesNot()
+		{
+			var tree = new ClickableTree { Size = new System.Drawing.Size(300, 200) };
+			var name = new ListColumn { Text = "Name", AspectName = "Name", Width = 200 };
+			tree.AllColumns.Add(name);
+			tree.Columns.Add(name);
+			tree.HeaderFormat = model => ((Node)model).Children.Count > 0;
+			tree.CellFormat = model => ((Node)model).Children;
+			var form = new Form();
+			form.Controls.Add(tree);
+			Assert.NotEqual(System.IntPtr.Zero, tree.Handle);
+			tree.wGggaQDanXD = new[] { Engine, Wheel };
+			var row = tree.Items[0].Bounds;
+			int y = row.Y + row.Height / 2;
+
+			tree.Click(row.X + 120, y);
+			Assert.Equal(new[] { "engine", "wheel" }, Rows(tree));
+
+			tree.Click(row.X + 8, y);
+			Assert.Equal(new[] { "engine", "head", "block", "wheel" }, Rows(tree));
+
+			tree.Click(row.X + 8, y);
+			Assert.Equal(new[] { "engine", "wheel" }, Rows(tree));
+		}
+
 		[Fact]
 		public void LeavesDoNotOpen()
 		{

@@ -249,20 +249,15 @@ namespace CheckedListViewControls
             return !IsShownByFilters(model);
         }
 
-        /// <summary>A click on the check box of this object's row toggles it.</summary>
+        /// <summary>A click on the expand glyph of this object's row opens or closes it.</summary>
         protected virtual void AttachModel(object model)
         {
             if (model == null)
                 return;
-            CheckState state = GetCheckState(model) == CheckState.Checked ? CheckState.Unchecked : CheckState.Checked;
-            if (CallSetObjectChecked(this, model, state))
-            {
-                if (IsEnumerating)
-                {
-                    CallSetCheckedObjects(this, new ArrayList { model });
-                }
-                CallInvalidate(this);
-            }
+            if (IsExpanded(model))
+                RemoveObject(model);
+            else
+                RemoveRow(model);
         }
 
         protected virtual bool ContainsModel(object model)

@@ -5,14 +5,17 @@ using Platform;
 
 namespace HitTesting
 {
-    /// <summary>The part of a list row's cell a hit falls on.</summary>
+    /// <summary>
+    /// The part of a list row's cell a hit falls on. The cell's button (a tree row's expand glyph)
+    /// also goes by CheckBox.
+    /// </summary>
     public enum EditState
     {
         None,
         Text,
         Image,
-        CheckBox,
-        Button
+        Button,
+        CheckBox = Button
     }
 
     /// <summary>Where in the list a hit falls.</summary>
@@ -40,9 +43,7 @@ namespace HitTesting
                 return;
             }
             Location = HitLocation.Item;
-            if ((hit.Location & ListViewHitTestLocations.StateImage) != 0)
-                ElementID = EditState.CheckBox;
-            else if ((hit.Location & ListViewHitTestLocations.Image) != 0)
+            if ((hit.Location & ListViewHitTestLocations.Image) != 0)
                 ElementID = EditState.Image;
             else
                 ElementID = EditState.Text;
