@@ -88,6 +88,8 @@ namespace SollaBex
 
         public class GuiConfiguration : ConfigurationSection
         {
+            // Written to the file under the name of the property that GetTheme/SetTheme stand for.
+            [Newtonsoft.Json.JsonProperty("Theme")]
             private object _theme;
 
             public string GetTheme()

@@ -3,15 +3,7 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Runtime.CompilerServices;
 using d6IPQ7EG2mfk3K6khH2;
-using KlrRUStCJW63XrCE7N5;
-using ly9J8wsEUwZAVEBWjk8;
-using Mfqyx6dkqZTrLmZ9JSG;
-using B3mmWotVqQuf0NTPE6B;
-using pNPFL0sC8G8HN6wUbtw;
-using a8f8K2tSmZ7DS7ksdTb;
-using ERYs45Hcx8hOFc1AiAB;
-using FRJ7q6t4pPkOVQJBJkS;
-using DhQpMdtpM1hWPLK9rBq;
+using Newtonsoft.Json;
 
 namespace Serialization.Bridge
 {
