@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Threading.Tasks;
 using SollaBex.HttpApi.Projects;
 using SollaBex.HttpApi;
@@ -7,8 +8,6 @@ using SollaBex.HttpApi.User;
 using SollaBex.HttpApi.Infrastructure;
 using SollaBex.HttpApi.Tasks;
 using AsyncTimers;
-using Localization3;
-using LoginFlow;
 using StatusSplash;
 
 namespace ProjectApi
@@ -30,11 +29,10 @@ namespace ProjectApi
 
         public ProjectGateway()
         {
-            // The choice between the two server names is made once, when the client is built;
-            // changing the flag afterwards has no effect on this gateway.
-            Client = StartupController.skipUpdateCheck
-                ? new Client(StringTable.GetFormatName(39258), null, false)
-                : new Client(StringTable.GetFormatName(39200), null, false);
+            // The back end's address (hidden string 39200) comes from the program's App.config,
+            // read from the file for each gateway. The first commit took hidden string 39258
+            // instead when StartupController.skipUpdateCheck (always false) was set.
+            Client = new Client(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["BackEndAddress"].Value, null, false);
             proggressForm = new StatusSplashForm();
         }
 

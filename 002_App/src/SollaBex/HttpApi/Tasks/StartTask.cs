@@ -35,6 +35,11 @@ namespace SollaBex.HttpApi.Tasks
         {
         }
 
+        public GetDocumentTaskStatusDto(int id)
+        {
+            this.Id = id;
+        }
+
         /// <summary>
         /// The Id returned in StartTaskResponseDto when the task was started.
         /// </summary>
