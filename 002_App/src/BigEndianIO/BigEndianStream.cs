@@ -376,5 +376,6 @@ namespace BigEndianIO
 		{
 			return ((Stream)target).Seek(offset, origin);
 		}
+		internal static void InitializeInstance(object a) { }
 	}
 }

@@ -3,7 +3,7 @@ namespace BinaryCodec
     using System;
     using System.Globalization;
     using System.Text;
-    using NamedItem = aDJjoyNSvI9sfoSvcmD.NamedItem;
+    using NamedItem = Encoding2.NamedItem;
 
     public class TagValueCodec : NamedItem
     {
@@ -33,7 +33,7 @@ namespace BinaryCodec
 
         public override string Name { get { return Localization3.StringTable.GetFormatName(77108); } }
 
-        protected override void Decode()
+        protected override void ReadEntries()
         {
             Encoding2.ByteBuffer buffer = new Encoding2.ByteBuffer(q2RUekalQCf.Value);
 
@@ -49,7 +49,7 @@ namespace BinaryCodec
             }
         }
 
-        protected override void Encode()
+        protected override void WriteEntries()
         {
             q2RUekalQCf = new Encoding2.ByteBuffer((byte)4);
 

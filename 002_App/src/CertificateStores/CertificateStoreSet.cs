@@ -240,5 +240,6 @@ namespace CertificateStores
 		{
 			return Directory.Exists((string)a);
 		}
+		internal static void Register(object a) { }
 	}
 }

@@ -122,12 +122,12 @@ namespace KeyImport {
         /// STRING inside the named structure, and that structure sits under the explicit context
         /// tag 160 ([0], constructed) within the bag SEQUENCE.
         /// </summary>
-        private ByteBuffer EncodeNamedAttributes(uUHQUhNTNPKdAg3XnMc.AsnKeyData keyData, IDictionary attributes)
+        private ByteBuffer EncodeNamedAttributes(ByteSegmentNamespace.AsnKeyData keyData, IDictionary attributes)
         {
             // GetRawData is expected to return the already encoded key bytes. Tag 4 stores them as
             // an OCTET STRING.
             ByteBuffer keyValue = new ByteBuffer((byte)4, (byte[])GetRawData(keyData));
-            X5O3xMvzgAlxxB1cPQ5.kTwD1wvnlX0RnHCr7GZ.AttributeSet certificate = new X5O3xMvzgAlxxB1cPQ5.kTwD1wvnlX0RnHCr7GZ.AttributeSet();
+            CryptoUtilityNamespace.CipherUtilities.AttributeSet certificate = new CryptoUtilityNamespace.CipherUtilities.AttributeSet();
             SetCertificateName(certificate, Localization3.StringTable.GetFormatName(67732));
             // The name must be set before the data is appended, so the result wrapped below
             // carries both.

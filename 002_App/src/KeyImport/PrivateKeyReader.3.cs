@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Runtime.CompilerServices;
+using ByteSegmentNamespace;
+using CryptoUtilityNamespace.CipherUtilities;
 
 namespace KeyImport {
 	public partial class PrivateKeyReader : ICloneable {
@@ -198,7 +200,7 @@ namespace KeyImport {
 				// calls give different bytes for the same content.
 				var salt = new byte[20];
 				FillRandomBytes(GetRandomGenerator(), salt);
-				var digest = ComputeHmacSha1Block((byte[])key, salt, keyOffset, (byte[])GetBinaryValue(GetElementAt(GetCertificateData(contentInfo), 0)));
+				var digest = ComputeHmacSha1Block(salt, (byte[])key, keyOffset, (byte[])GetBinaryValue(GetElementAt(GetCertificateData(contentInfo), 0)));
 				var algorithm = new Encoding2.ByteBuffer((byte)48);
 				CombineValues(algorithm, ToBinaryObject(Localization3.StringTable.GetFormatName(68502)));
 				// A NULL (tag 5) completes the AlgorithmIdentifier parameters.

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Security.Cryptography;
+using ByteSegmentNamespace;
+using CryptoUtilityNamespace.CipherUtilities;
 
 namespace KeyImport
 {

@@ -119,13 +119,13 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetCertificateData(System.Object attributes)
         {
-            return ((X5O3xMvzgAlxxB1cPQ5.kTwD1wvnlX0RnHCr7GZ.AttributeSet)attributes).Q0eUTni2I2s();
+            return ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).Q0eUTni2I2s();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Int32 CompareKeys(System.Object collection, System.Object keyData)
         {
-            return ((App.Sequences.ItemCollection)collection).Add4((uUHQUhNTNPKdAg3XnMc.AsnKeyData)keyData);
+            return ((App.Sequences.ItemCollection)collection).Add4((ByteSegmentNamespace.AsnKeyData)keyData);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -143,7 +143,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetKeyParameters(System.Object attributes)
         {
-            return ((X5O3xMvzgAlxxB1cPQ5.kTwD1wvnlX0RnHCr7GZ.AttributeSet)attributes).TkNUTin3JvD();
+            return ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).TkNUTin3JvD();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -163,13 +163,13 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object WrapAsObject(System.Object value)
         {
-            return NPajS1vD0EdiBobV3cG.ValueConverter.aaVUn5Ps08N(value);
+            return Encoding2.ValueConverter.aaVUn5Ps08N(value);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Int32 GetLength(System.Object value)
         {
-            return NPajS1vD0EdiBobV3cG.ValueConverter.qIQUnK0vV06(value);
+            return Encoding2.ValueConverter.qIQUnK0vV06(value);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -286,13 +286,13 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetEncodedKey(System.Object certificate)
         {
-            return ((X5O3xMvzgAlxxB1cPQ5.kTwD1wvnlX0RnHCr7GZ.CertificateInfo)certificate).WifUTKFaejP();
+            return ((CryptoUtilityNamespace.CipherUtilities.CertificateInfo)certificate).WifUTKFaejP();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetPublicKey(System.Object certificate)
         {
-            return ((X5O3xMvzgAlxxB1cPQ5.kTwD1wvnlX0RnHCr7GZ.CertificateInfo)certificate).OB9UTeCSkjZ();
+            return ((CryptoUtilityNamespace.CipherUtilities.CertificateInfo)certificate).OB9UTeCSkjZ();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -316,13 +316,13 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetAlgorithmParameters(System.Object keyData)
         {
-            return ((uUHQUhNTNPKdAg3XnMc.AsnKeyData)keyData).KeyAlgorithmParameters;
+            return ((ByteSegmentNamespace.AsnKeyData)keyData).KeyAlgorithmParameters;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetEncodedData(System.Object keyData)
         {
-            return ((uUHQUhNTNPKdAg3XnMc.AsnKeyData)keyData).QQmUk5blFd8();
+            return ((ByteSegmentNamespace.AsnKeyData)keyData).QQmUk5blFd8();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -390,7 +390,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object ToBinaryObject(System.Object value)
         {
-            return NPajS1vD0EdiBobV3cG.ValueConverter.h4UUnD2uA48(value);
+            return Encoding2.ValueConverter.h4UUnD2uA48(value);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -438,19 +438,19 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetRawData(System.Object keyData)
         {
-            return ((uUHQUhNTNPKdAg3XnMc.AsnKeyData)keyData).RawData;
+            return ((ByteSegmentNamespace.AsnKeyData)keyData).RawData;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetCertificateName(System.Object attributes, System.Object name)
         {
-            ((X5O3xMvzgAlxxB1cPQ5.kTwD1wvnlX0RnHCr7GZ.AttributeSet)attributes).XdYUTqHbQn8((System.String)name);
+            ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).XdYUTqHbQn8((System.String)name);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetCertificateName(System.Object attributes)
         {
-            return ((X5O3xMvzgAlxxB1cPQ5.kTwD1wvnlX0RnHCr7GZ.AttributeSet)attributes).jsGUTQo0vQZ();
+            return ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).jsGUTQo0vQZ();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -489,7 +489,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void AddCertificate(System.Object attributes, System.Object buffer)
         {
-            ((X5O3xMvzgAlxxB1cPQ5.kTwD1wvnlX0RnHCr7GZ.AttributeSet)attributes).ikNUTT0n31r((Encoding2.ByteBuffer)buffer);
+            ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).ikNUTT0n31r((Encoding2.ByteBuffer)buffer);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -501,7 +501,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object CreateBuffer(System.Int32 size)
         {
-            return NPajS1vD0EdiBobV3cG.ValueConverter.JH1Un354TlS(size);
+            return Encoding2.ValueConverter.JH1Un354TlS(size);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

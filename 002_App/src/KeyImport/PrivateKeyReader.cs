@@ -39,7 +39,8 @@ namespace KeyImport
         private RandomNumberGenerator _rng;
 
         /// <summary>
-        /// This is static, so the salt length is shared by every reader. It stays 0 until
+        /// This is static, so the length is shared by every reader. DeriveKey keeps at most this
+        /// many password characters (GetMaxPasswordLength); it is int.MaxValue, no limit, until
         /// SetSaltLength succeeds.
         /// </summary>
         private static int _saltLength;

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using App.Sequences;
+using ByteSegmentNamespace;
 
 namespace KeyStorage
 {

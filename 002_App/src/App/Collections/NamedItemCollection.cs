@@ -13,13 +13,13 @@ namespace App.Collections
         public NamedItemCollection()
         { }
 
-        public aDJjoyNSvI9sfoSvcmD.NamedItem this[int index]
+        public Encoding2.NamedItem this[int index]
         {
             // An index outside 0..Count-1 throws from the underlying ArrayList.
-            get => (aDJjoyNSvI9sfoSvcmD.NamedItem)this.InnerList[index];
+            get => (Encoding2.NamedItem)this.InnerList[index];
         }
 
-        public aDJjoyNSvI9sfoSvcmD.NamedItem this[string name]
+        public Encoding2.NamedItem this[string name]
         {
             get
             {
@@ -29,11 +29,11 @@ namespace App.Collections
                 if (index == -1)
                     return null;
                 else
-                    return (aDJjoyNSvI9sfoSvcmD.NamedItem)this.InnerList[index];
+                    return (Encoding2.NamedItem)this.InnerList[index];
             }
         }
 
-        public int Add3(aDJjoyNSvI9sfoSvcmD.NamedItem item)
+        public int Add3(Encoding2.NamedItem item)
         {
             // The null check runs before the read-only check, so a null item is reported even on a
             // read-only collection.
@@ -45,7 +45,7 @@ namespace App.Collections
             return this.InnerList.Add(item);
         }
 
-        public void AddRange(aDJjoyNSvI9sfoSvcmD.NamedItem[] items)
+        public void AddRange(Encoding2.NamedItem[] items)
         {
             if (items == null)
                 throw new ArgumentNullException("items");
@@ -65,7 +65,7 @@ namespace App.Collections
                 this.InnerList.Add(items.InnerList[i]);
         }
 
-        public bool Contains(aDJjoyNSvI9sfoSvcmD.NamedItem item)
+        public bool Contains(Encoding2.NamedItem item)
         {
             return (this.IndexOf(item) != -1);
         }
@@ -75,7 +75,7 @@ namespace App.Collections
             return (this.IndexOfKey(name) != -1);
         }
 
-        public void CopyTo2(aDJjoyNSvI9sfoSvcmD.NamedItem[] items, int index)
+        public void CopyTo2(Encoding2.NamedItem[] items, int index)
         {
             if (items == null)
                 throw new ArgumentNullException("items");
@@ -83,14 +83,14 @@ namespace App.Collections
             this.InnerList.CopyTo(items, index);
         }
 
-        public int IndexOf(aDJjoyNSvI9sfoSvcmD.NamedItem item)
+        public int IndexOf(Encoding2.NamedItem item)
         {
             if (item != null)
             {
                 for (int i = 0; i < this.InnerList.Count; i++)
                 {
-                    aDJjoyNSvI9sfoSvcmD.NamedItem current;
-                    current = (aDJjoyNSvI9sfoSvcmD.NamedItem)this.InnerList[i];
+                    Encoding2.NamedItem current;
+                    current = (Encoding2.NamedItem)this.InnerList[i];
                     // Matching uses Equals, not reference identity, and stops at the first equal
                     // item.
                     if (current.Equals(item))
@@ -107,8 +107,8 @@ namespace App.Collections
             {
                 for (int i = 0; i < this.InnerList.Count; i++)
                 {
-                    aDJjoyNSvI9sfoSvcmD.NamedItem current;
-                    current = (aDJjoyNSvI9sfoSvcmD.NamedItem)this.InnerList[i];
+                    Encoding2.NamedItem current;
+                    current = (Encoding2.NamedItem)this.InnerList[i];
                     // Names are compared with string equality, which is ordinal and
                     // case-sensitive. The first match wins, so with duplicate names only the
                     // earliest item can be found or removed by name.
@@ -122,14 +122,14 @@ namespace App.Collections
                 throw new ArgumentNullException("name");
         }
 
-        public void Insert2(int index, aDJjoyNSvI9sfoSvcmD.NamedItem item)
+        public void Insert2(int index, Encoding2.NamedItem item)
         {
             if (item == null)
                 throw new ArgumentNullException("item");
             this.InnerList.Insert(index, item);
         }
 
-        public void Remove(aDJjoyNSvI9sfoSvcmD.NamedItem item)
+        public void Remove(Encoding2.NamedItem item)
         {
             if (item == null)
                 throw new ArgumentNullException("item");
@@ -168,8 +168,8 @@ namespace App.Collections
             // AddRange and Insert2.
             for (i = 0; i < this.InnerList.Count; i++)
             {
-                aDJjoyNSvI9sfoSvcmD.NamedItem item;
-                item = (aDJjoyNSvI9sfoSvcmD.NamedItem)this.InnerList[i];
+                Encoding2.NamedItem item;
+                item = (Encoding2.NamedItem)this.InnerList[i];
                 buffer.UxZUvzw0d7a(item.eEpUeigOm2E());
             }
             return (byte[])buffer.kL7gZopKVhe();

@@ -10,7 +10,7 @@ namespace App.Sequences
         {
         }
 
-        public ItemCollection(uUHQUhNTNPKdAg3XnMc.AsnKeyData[] value)
+        public ItemCollection(ByteSegmentNamespace.AsnKeyData[] value)
         {
             // A null array throws here, through AddRange's own check.
             this.AddRange(value);
@@ -25,13 +25,13 @@ namespace App.Sequences
         /// <summary>
         /// AsnKeyData[int] indexer. Provides strong-typed indexer for the collection.
         /// </summary>
-        public uUHQUhNTNPKdAg3XnMc.AsnKeyData this[int index]
+        public ByteSegmentNamespace.AsnKeyData this[int index]
         {
             get
             {
                 // The cast fails with an InvalidCastException if the inner list holds anything
                 // that is not an AsnKeyData.
-                return (uUHQUhNTNPKdAg3XnMc.AsnKeyData)((ArrayList)base.InnerList)[index];
+                return (ByteSegmentNamespace.AsnKeyData)((ArrayList)base.InnerList)[index];
             }
             set
             {
@@ -42,7 +42,7 @@ namespace App.Sequences
         /// <summary>
         /// Add[AsnKeyData] method. Method for adding a new instance of AsnKeyData to the collection.
         /// </summary>
-        public int Add4(uUHQUhNTNPKdAg3XnMc.AsnKeyData value)
+        public int Add4(ByteSegmentNamespace.AsnKeyData value)
         {
             // A null entry is rejected here, but AddRange, AddCollection, Insert3 and the indexer
             // setter add values without this check.
@@ -57,7 +57,7 @@ namespace App.Sequences
         /// Add[AsnKeyData[]] method. Method for adding a range of AsnKeyData objects 
         /// to the collection.
         /// </summary>
-        public void AddRange(uUHQUhNTNPKdAg3XnMc.AsnKeyData[] value)
+        public void AddRange(ByteSegmentNamespace.AsnKeyData[] value)
         {
             if (value == null)
             {
@@ -93,7 +93,7 @@ namespace App.Sequences
         /// Contains[AsnKeyData] method. Method to check for the existance of a specific AsnKeyData 
         /// instance in the collection.
         /// </summary>
-        public bool Contains(uUHQUhNTNPKdAg3XnMc.AsnKeyData value)
+        public bool Contains(ByteSegmentNamespace.AsnKeyData value)
         {
             // This inherits IndexOf's null check, so a null argument throws instead of returning
             // false.
@@ -103,7 +103,7 @@ namespace App.Sequences
         /// <summary>
         /// CopyTo[AsnKeyData[]] method. Method for copying the collection to an array.
         /// </summary>
-        public void CopyTo3(uUHQUhNTNPKdAg3XnMc.AsnKeyData[] array, int index)
+        public void CopyTo3(ByteSegmentNamespace.AsnKeyData[] array, int index)
         {
             ((ArrayList)base.InnerList).CopyTo(array, index);
         }
@@ -133,7 +133,7 @@ namespace App.Sequences
         /// IndexOf[AsnKeyData] method. Method to find the index of a specific AsnKeyData 
         /// instance in the collection by its hash.
         /// </summary>
-        public int IndexOf(uUHQUhNTNPKdAg3XnMc.AsnKeyData value)
+        public int IndexOf(ByteSegmentNamespace.AsnKeyData value)
         {
             // The scan stops at the first entry whose Hash bytes match. If several entries share a
             // hash, the lowest index is returned.
@@ -143,7 +143,7 @@ namespace App.Sequences
             }
             for (int i = 0; (i < ((ArrayList)base.InnerList).Count); i = (i + 1))
             {
-                uUHQUhNTNPKdAg3XnMc.AsnKeyData currVal = ((uUHQUhNTNPKdAg3XnMc.AsnKeyData)((ArrayList)base.InnerList)[i]);
+                ByteSegmentNamespace.AsnKeyData currVal = ((ByteSegmentNamespace.AsnKeyData)((ArrayList)base.InnerList)[i]);
                 // Two entries match when their Hash arrays hold the same bytes, even if they are
                 // different objects. So Contains and IndexOf can find an entry that was never
                 // added itself.
@@ -159,7 +159,7 @@ namespace App.Sequences
         /// <summary>
         /// Insert[int, AsnKeyData] method. Method for inserting a AsnKeyData in the collection at a specific index.
         /// </summary>
-        public void Insert3(int index, uUHQUhNTNPKdAg3XnMc.AsnKeyData value)
+        public void Insert3(int index, ByteSegmentNamespace.AsnKeyData value)
         {
             ((ArrayList)base.InnerList).Insert(index, value);
         }
@@ -167,7 +167,7 @@ namespace App.Sequences
         /// <summary>
         /// Remove[AsnKeyData] method. Method to remove an instance of a AsnKeyData from the collection.
         /// </summary>
-        public void Remove3(uUHQUhNTNPKdAg3XnMc.AsnKeyData value)
+        public void Remove3(ByteSegmentNamespace.AsnKeyData value)
         {
             ((ArrayList)base.InnerList).Remove(value);
         }
@@ -225,9 +225,9 @@ namespace App.Sequences
             /// Call this only after Advance has returned true. Before that, or after the end is
             /// reached, the inner enumerator throws.
             /// </summary>
-            public uUHQUhNTNPKdAg3XnMc.AsnKeyData GetCurrent()
+            public ByteSegmentNamespace.AsnKeyData GetCurrent()
             {
-                return ((uUHQUhNTNPKdAg3XnMc.AsnKeyData)(this.innerEnumerator.Current));
+                return ((ByteSegmentNamespace.AsnKeyData)(this.innerEnumerator.Current));
             }
 
             bool IEnumerator.MoveNext()

@@ -1,0 +1,73 @@
+using System;
+using Encoding2;
+
+namespace CryptoUtilityNamespace.CipherUtilities
+{
+	/// <summary>
+	/// A typed content node: SEQUENCE { OBJECT IDENTIFIER type, [0] content (optional) }. PKCS#7
+	/// content infos and PKCS#12 certificate bags share this shape. The content is kept as the
+	/// [0] node itself, so its first child is the wrapped value.
+	/// </summary>
+	public class AttributeSet
+	{
+		private string contentType;
+		private ByteBuffer content;
+
+		public AttributeSet()
+		{
+			content = new ByteBuffer((byte)0xA0);
+		}
+
+		public AttributeSet(string type) : this()
+		{
+			contentType = type;
+		}
+
+		public AttributeSet(byte[] data) : this(new ByteBuffer(data))
+		{
+		}
+
+		public AttributeSet(ByteBuffer node)
+		{
+			if (node == null)
+				throw new ArgumentNullException("node");
+			if (node.uUtUnnfUtHZ() != 0x30 || node.IICUnQjEtIA() < 1)
+				throw new ArgumentException("A content node is a SEQUENCE that starts with its type.");
+			contentType = ValueConverter.aaVUn5Ps08N(node[0]);
+			content = node.IICUnQjEtIA() > 1 ? node[1] : new ByteBuffer((byte)0xA0);
+		}
+
+		/// <summary>The [0] content node.</summary>
+		public ByteBuffer Q0eUTni2I2s()
+		{
+			return content;
+		}
+
+		/// <summary>Replaces the [0] content node.</summary>
+		public void ikNUTT0n31r(ByteBuffer value)
+		{
+			content = value;
+		}
+
+		/// <summary>The content type, as dotted text.</summary>
+		public string TkNUTin3JvD()
+		{
+			return contentType;
+		}
+
+		public void XdYUTqHbQn8(string value)
+		{
+			contentType = value;
+		}
+
+		/// <summary>The whole node; an empty content is left out.</summary>
+		public ByteBuffer jsGUTQo0vQZ()
+		{
+			ByteBuffer node = new ByteBuffer((byte)0x30);
+			node.UxZUvzw0d7a(ValueConverter.h4UUnD2uA48(contentType));
+			if (content != null && (content.IICUnQjEtIA() > 0 || content.Value != null))
+				node.UxZUvzw0d7a(content);
+			return node;
+		}
+	}
+}

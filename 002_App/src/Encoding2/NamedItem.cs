@@ -1,0 +1,74 @@
+using System;
+
+namespace Encoding2
+{
+	/// <summary>
+	/// A named section of a certificate (an extension): SEQUENCE { OBJECT IDENTIFIER name,
+	/// BOOLEAN critical DEFAULT FALSE, OCTET STRING value }. Subclasses read their entries out of
+	/// the value node when built and write them back into it before it is encoded.
+	/// </summary>
+	public abstract class NamedItem
+	{
+		private string oid;
+		private bool critical;
+
+		/// <summary>The OCTET STRING node that holds the section's own encoding.</summary>
+		protected ByteBuffer q2RUekalQCf;
+
+		protected NamedItem(ByteBuffer buffer)
+		{
+			if (buffer == null)
+				throw new ArgumentNullException("buffer");
+			if (buffer.uUtUnnfUtHZ() != 0x30 || buffer.IICUnQjEtIA() < 2)
+				throw new ArgumentException("A named section is a SEQUENCE of a name and a value.");
+			oid = ValueConverter.aaVUn5Ps08N(buffer[0]);
+			int index = 1;
+			if (buffer.IICUnQjEtIA() > 2 && buffer[1].uUtUnnfUtHZ() == 1)
+			{
+				byte[] flag = buffer[1].Value;
+				critical = flag != null && flag.Length > 0 && flag[0] != 0;
+				index = 2;
+			}
+			q2RUekalQCf = buffer[index];
+			ReadEntries();
+		}
+
+		protected NamedItem(NamedItem other)
+		{
+			if (other == null)
+				throw new ArgumentNullException("other");
+			oid = other.oid;
+			critical = other.critical;
+			q2RUekalQCf = other.q2RUekalQCf;
+			ReadEntries();
+		}
+
+		public abstract string Name { get; }
+
+		/// <summary>The section's object identifier, as dotted text.</summary>
+		public string HKKUegEY0Ui()
+		{
+			return oid;
+		}
+
+		/// <summary>The section encoded, after its entries are written back into the value.</summary>
+		public ByteBuffer eEpUeigOm2E()
+		{
+			WriteEntries();
+			ByteBuffer sequence = new ByteBuffer((byte)0x30);
+			sequence.UxZUvzw0d7a(ValueConverter.h4UUnD2uA48(oid));
+			if (critical)
+				sequence.UxZUvzw0d7a(new ByteBuffer((byte)1, new byte[] { 0xFF }));
+			sequence.UxZUvzw0d7a(q2RUekalQCf ?? new ByteBuffer((byte)4));
+			return sequence;
+		}
+
+		protected virtual void ReadEntries()
+		{
+		}
+
+		protected virtual void WriteEntries()
+		{
+		}
+	}
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Security.Cryptography;
+using Encoding2;
+
+namespace Security2.Pkcs
+{
+	/// <summary>
+	/// A password-encrypted private key (PKCS#8 EncryptedPrivateKeyInfo): SEQUENCE {
+	/// SEQUENCE { OBJECT IDENTIFIER algorithm, SEQUENCE { OCTET STRING salt, INTEGER iterations } },
+	/// OCTET STRING encrypted key info }.
+	/// </summary>
+	public class EncryptedPrivateKeyInfo
+	{
+		private string algorithm;
+		private byte[] salt;
+		private byte[] encryptedData;
+
+		public EncryptedPrivateKeyInfo()
+		{
+		}
+
+		public EncryptedPrivateKeyInfo(byte[] data)
+		{
+			if (data == null)
+				throw new ArgumentNullException("data");
+			ByteBuffer node = new ByteBuffer(data);
+			if (node.uUtUnnfUtHZ() != 0x30 || node.IICUnQjEtIA() < 2)
+				throw new CryptographicException("The encrypted key is not a SEQUENCE of algorithm and data.");
+			ByteBuffer algorithmNode = node[0];
+			if (algorithmNode.IICUnQjEtIA() < 2 || algorithmNode[1].IICUnQjEtIA() < 2)
+				throw new CryptographicException("The encrypted key has no salt or iteration count.");
+			algorithm = ValueConverter.aaVUn5Ps08N(algorithmNode[0]);
+			salt = algorithmNode[1][0].Value;
+			IterationCount = ValueConverter.qIQUnK0vV06(algorithmNode[1][1]);
+			encryptedData = node[1].Value;
+		}
+
+		public int IterationCount { get; set; }
+
+		/// <summary>The encryption algorithm's object identifier.</summary>
+		public string HmiUte1QaFA()
+		{
+			return algorithm;
+		}
+
+		public void FG4UtabS3qx(string value)
+		{
+			algorithm = value;
+		}
+
+		/// <summary>The encrypted bytes.</summary>
+		public byte[] z6gUtp6ME7v()
+		{
+			return encryptedData;
+		}
+
+		public void NXvUtMZhUMo(byte[] value)
+		{
+			encryptedData = value;
+		}
+
+		/// <summary>The salt the key was derived with.</summary>
+		public byte[] gUYUtA68MTU()
+		{
+			return salt;
+		}
+
+		/// <summary>The whole structure encoded.</summary>
+		public byte[] x2XUt5Qiw5Y()
+		{
+			ByteBuffer parameters = new ByteBuffer((byte)0x30);
+			parameters.UxZUvzw0d7a(new ByteBuffer((byte)4, salt ?? new byte[0]));
+			parameters.UxZUvzw0d7a(ValueConverter.JH1Un354TlS(IterationCount));
+			ByteBuffer algorithmNode = new ByteBuffer((byte)0x30);
+			algorithmNode.UxZUvzw0d7a(ValueConverter.h4UUnD2uA48(algorithm));
+			algorithmNode.UxZUvzw0d7a(parameters);
+			ByteBuffer node = new ByteBuffer((byte)0x30);
+			node.UxZUvzw0d7a(algorithmNode);
+			node.UxZUvzw0d7a(new ByteBuffer((byte)4, encryptedData));
+			return node.kL7gZopKVhe();
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using System.Security.Cryptography.X509Certificates;
+
+namespace U69c5xNU0MC1pByG0Fs
+{
+	public static class ValueHelper
+	{
+		/// <summary>
+		/// A distinguished name (an X.501 Name node) as text; the framework's name class formats it.
+		/// </summary>
+		public static string rg0UDdqdYHO(object node)
+		{
+			return new X500DistinguishedName(((Encoding2.ByteBuffer)node).kL7gZopKVhe()).Name;
+		}
+	}
+}
