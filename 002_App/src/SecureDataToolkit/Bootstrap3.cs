@@ -73,7 +73,7 @@ namespace SecureDataToolkit
 				SetKey(dESCryptoServiceProvider, GetBytes2(GetAsciiEncoding(), c));
 				SetIV(dESCryptoServiceProvider, GetBytes2(GetAsciiEncoding(), c));
 				ICryptoTransform cryptoTransform = (ICryptoTransform)CreateEncryptor2(dESCryptoServiceProvider);
-				using (CryptoStream cryptoStream = new CryptoStream((Stream)b, cryptoTransform, CryptoStreamMode.Write))
+				using (CryptoStream cryptoStream = new CryptoStream((Stream)b, cryptoTransform, CryptoStreamMode.Write, true))
 				{
 					byte[] buffer = new byte[GetLength(a)];
 					ReadBytes(a, buffer, 0, buffer.Length);
@@ -88,7 +88,7 @@ namespace SecureDataToolkit
 				DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider();
 				SetKey(dESCryptoServiceProvider, GetBytes2(GetAsciiEncoding(), c));
 				SetIV(dESCryptoServiceProvider, GetBytes2(GetAsciiEncoding(), c));
-				using (CryptoStream cryptoStream = new CryptoStream((Stream)b, (ICryptoTransform)CreateDecryptor3(dESCryptoServiceProvider), CryptoStreamMode.Write))
+				using (CryptoStream cryptoStream = new CryptoStream((Stream)b, (ICryptoTransform)CreateDecryptor3(dESCryptoServiceProvider), CryptoStreamMode.Write, true))
 				{
 					byte[] buffer = new byte[GetLength(a)];
 					ReadBytes(a, buffer, 0, buffer.Length);
