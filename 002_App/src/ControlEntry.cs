@@ -6,11 +6,11 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Collections.Generic;
-using App.Charts;
-using App.Editing;
+using YIurf7qAClkGr16w2V9;
+using Yfjqyiz25uU9NbKByn;
 using App.Graphing.Formatting;
 using App.Graphing.Matrices;
-using App.Typing;
+using Ra33jmW4HTUiEKenrZ;
 using Contexts;
 using Items3;
 using MapCallbacks;
@@ -30,6 +30,11 @@ public interface ControlEntry : Control2, DraggableControl, IRenderable, IColorS
 	string MapUnits { get; set; }
 	DataFormatAdapter FormatAdapter { get; set; }
 	bool EditMode { get; set; }
+	/// <summary>
+	/// The value range shown; ZoomChanged is raised when the view changes it.
+	/// </summary>
+	double Minimum { get; set; }
+	double Maximum { get; set; }
 	Point CurrentCursorPosition { get; set; }
 	/// <summary>
 	/// The setter stores a List reference, so changes made through that reference later are visible
@@ -42,4 +47,5 @@ public interface ControlEntry : Control2, DraggableControl, IRenderable, IColorS
 	/// </summary>
 	event EventHandler AxisChanged;
 	event ControlCallback MapSelected;
+	event EventHandler ZoomChanged;
 }

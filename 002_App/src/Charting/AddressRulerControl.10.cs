@@ -12,14 +12,14 @@ using Contexts;
 
 namespace Charting
 {
-   public partial class AddressRulerControl : UserControl, aNyefq0rwxVjn1JDUe.IAxisBound, Ra33jmW4HTUiEKenrZ.IZoomable, YIurf7qAClkGr16w2V9.IColorScheme, global::Mapping.Offsets.Control2, global::ControlEntry, GqEY5eDO8Lt6TAtDt4.IRenderable, Yfjqyiz25uU9NbKByn.DraggableControl
+   public partial class AddressRulerControl : UserControl, global::Rendering.Contracts.IAxisBound, Ra33jmW4HTUiEKenrZ.IZoomable, YIurf7qAClkGr16w2V9.IColorScheme, global::Mapping.Offsets.Control2, global::ControlEntry, global::Selection.IRenderable, Yfjqyiz25uU9NbKByn.DraggableControl
    {
       [MethodImpl(MethodImplOptions.NoInlining)]
       static AddressRulerControl()
       {
          InitializeStatics();
          // (-1, -1) lies outside any cell and so stands for no position.
-         qtIvFMyqPT = new Point(-1, -1);
+         EmptyPoint = new Point(-1, -1);
       }
 
       public bool EditMode
@@ -27,13 +27,13 @@ namespace Charting
          [MethodImpl(MethodImplOptions.NoInlining)]
          get
          {
-            return q3gvLcDPoA;
+            return editMode;
          }
 
          [MethodImpl(MethodImplOptions.NoInlining)]
          set
          {
-            q3gvLcDPoA = value;
+            editMode = value;
          }
       }
 
@@ -42,13 +42,13 @@ namespace Charting
          [MethodImpl(MethodImplOptions.NoInlining)]
          get
          {
-            return sUcncK7D0E;
+            return hue;
          }
 
          [MethodImpl(MethodImplOptions.NoInlining)]
          set
          {
-            sUcncK7D0E = value;
+            hue = value;
          }
       }
 
@@ -57,13 +57,13 @@ namespace Charting
          [MethodImpl(MethodImplOptions.NoInlining)]
          get
          {
-            return oiKntoawLm;
+            return saturation;
          }
 
          [MethodImpl(MethodImplOptions.NoInlining)]
          set
          {
-            oiKntoawLm = value;
+            saturation = value;
          }
       }
 
@@ -72,13 +72,13 @@ namespace Charting
          [MethodImpl(MethodImplOptions.NoInlining)]
          get
          {
-            return JjJvp3SFZc;
+            return cursorPosition;
          }
 
          [MethodImpl(MethodImplOptions.NoInlining)]
          set
          {
-            JjJvp3SFZc = value;
+            cursorPosition = value;
          }
       }
 
@@ -87,13 +87,13 @@ namespace Charting
          [MethodImpl(MethodImplOptions.NoInlining)]
          get
          {
-            return u1Bnaps26J;
+            return nodes;
          }
 
          [MethodImpl(MethodImplOptions.NoInlining)]
          set
          {
-            u1Bnaps26J = value;
+            nodes = value;
          }
       }
 
@@ -102,13 +102,13 @@ namespace Charting
          [MethodImpl(MethodImplOptions.NoInlining)]
          get
          {
-            return eMfnhbln43;
+            return mapUnits;
          }
 
          [MethodImpl(MethodImplOptions.NoInlining)]
          set
          {
-            eMfnhbln43 = value;
+            mapUnits = value;
          }
       }
 
@@ -132,14 +132,14 @@ namespace Charting
 
          // Both handlers are raised after the row count changes so listeners see the clamped
          // value.
-         if (W7CnED8qTa != null)
+         if (commandTarget != null)
          {
-            RaiseEventHandler(W7CnED8qTa, this, null);
+            RaiseEventHandler(commandTarget, this, null);
          }
 
-         if (y1qn3ERr1a != null)
+         if (axisChangedHandler != null)
          {
-            RaiseEventHandler(y1qn3ERr1a, this, null);
+            RaiseEventHandler(axisChangedHandler, this, null);
          }
       }
 
@@ -186,19 +186,19 @@ namespace Charting
 
          // Listeners are told in a fixed order: this handler, then the same two raised when the
          // row count changes, all after AddressOffset and both axes are updated.
-         if (oeTngVO50q != null)
+         if (context != null)
          {
-            RaiseEventHandler(oeTngVO50q, this, null);
+            RaiseEventHandler(context, this, null);
          }
 
-         if (W7CnED8qTa != null)
+         if (commandTarget != null)
          {
-            RaiseEventHandler(W7CnED8qTa, this, null);
+            RaiseEventHandler(commandTarget, this, null);
          }
 
-         if (y1qn3ERr1a != null)
+         if (axisChangedHandler != null)
          {
-            RaiseEventHandler(y1qn3ERr1a, this, null);
+            RaiseEventHandler(axisChangedHandler, this, null);
          }
       }
 
@@ -229,11 +229,11 @@ namespace Charting
 
          // The plot area is the control height less the top and bottom margins; values between
          // Minimum and Maximum map linearly onto it, with Minimum on the baseline.
-         int plotHeight = GetControlHeight(this) - YPKvh2ZxDu - jAjvMyP3Ar;
+         int plotHeight = GetControlHeight(this) - topMargin - bottomMargin;
          // If Maximum equals Minimum the division yields infinity or NaN, and the hit tests below
          // then fail.
          double scale = plotHeight / (Maximum - Minimum);
-         float baseline = (float)GetControlHeight(this) - (float)jAjvMyP3Ar;
+         float baseline = (float)GetControlHeight(this) - (float)bottomMargin;
          // Screen Y grows downward, so larger values are drawn higher and are subtracted from the
          // baseline. Example: height 200, margins 10 and 20, Minimum 0, Maximum 100 gives scale
          // 1.7 and baseline 180; a value of 50 sits at Y 95.
@@ -243,12 +243,12 @@ namespace Charting
          // excluded; otherwise the hover flag is cleared and the last hovered cell is kept.
          if (location.Y + 8 <= valueY || location.Y - 8 >= valueY)
          {
-            MxEvub0xUf = false;
+            isEnabled = false;
             return;
          }
 
-         hbNv7VGh7p = cell;
-         MxEvub0xUf = true;
+         SelectedCell = cell;
+         isEnabled = true;
       }
 
       [MethodImpl(MethodImplOptions.NoInlining)]
@@ -284,13 +284,13 @@ namespace Charting
             endCell.Y = 0;
          }
 
-         int plotHeight = GetControlHeight(this) - YPKvh2ZxDu - jAjvMyP3Ar;
+         int plotHeight = GetControlHeight(this) - topMargin - bottomMargin;
          double scale = plotHeight / (Maximum - Minimum);
-         float baseline = (float)GetControlHeight(this) - (float)jAjvMyP3Ar;
+         float baseline = (float)GetControlHeight(this) - (float)bottomMargin;
 
          // A fresh collection is built each time, so earlier selections are replaced rather than
          // extended.
-         mUmvxcBoMQ = new PointCollection();
+         currentValue = new PointCollection();
          // Rows between the start and end cells are scanned in full; only the first row skips
          // columns before the start cell and only the last row stops after the end cell.
          for (int row = startCell.Y; row <= endCell.Y; row++)
@@ -312,15 +312,15 @@ namespace Charting
                // drawn strictly inside the dragged band; points exactly on an edge are left out.
                if (startPosition.Y > valueY && valueY > endPosition.Y)
                {
-                  SetOrigin(mUmvxcBoMQ, new Point(column, row));
+                  SetOrigin(currentValue, new Point(column, row));
                }
             }
          }
 
          // An empty result is stored as null, so callers must treat null as no selection.
-         if (GetSequenceNumber(mUmvxcBoMQ) == 0)
+         if (GetSequenceNumber(currentValue) == 0)
          {
-            mUmvxcBoMQ = null;
+            currentValue = null;
          }
       }
 

@@ -17,17 +17,16 @@ using DeviceMessages;
 using GradientRendering;
 using Items;
 using Localization2;
-using Providers;
 using Utilities;
 using Items3;
 using Yfjqyiz25uU9NbKByn;
-using GqEY5eDO8Lt6TAtDt4;
+using global::Selection;
 using Mapping.Offsets;
 using YIurf7qAClkGr16w2V9;
 using Ra33jmW4HTUiEKenrZ;
-using aNyefq0rwxVjn1JDUe;
-using sBLKxYqBN1eEHg1MaPK;
-using ypjQ15i85WgDewIZ3MB;
+using Rendering.Contracts;
+using Text.Rendering;
+using Ui.EditEvents;
 
 namespace Charting
 {
@@ -79,10 +78,10 @@ namespace Charting
         internal static object SubtractValues(object a, object b) => (MatrixWrapper)a - (MatrixWrapper)b;
         internal static void RefreshTarget(object a) => ((RenderHost)a).ClearQueue();
         internal static object GetProvidedValue(object a) => ((DirectXText.TextRenderer)a).CreateEffectHandle();
-        internal static void OffsetCanvasBy(object a, PointF b) => ((GradientQuadRenderer)a).m4hGvk7C0X(b);
-        internal static void ApplyCanvasPoint(object a, PointF b) => ((GradientQuadRenderer)a).JR1GP9v2N2(b);
+        internal static void OffsetCanvasBy(object a, PointF b) => ((GradientQuadRenderer)a).TopLeft = b;
+        internal static void ApplyCanvasPoint(object a, PointF b) => ((GradientQuadRenderer)a).BottomRight = b;
         internal static Color GetSelectionRectColor(object a) => ((GridColorScheme)a).SelectionRectColor;
-        internal static void FillCanvasColor(object a, Color4 b) => ((GradientQuadRenderer)a).FofGBOLtin(b);
+        internal static void FillCanvasColor(object a, Color4 b) => ((GradientQuadRenderer)a).Color = b;
         internal static Color GetLightSkyBlueColor() => Color.LightSkyBlue;
         /// <summary>
         /// The third argument must be a MatrixWrapper or null, or the cast throws before the
@@ -92,7 +91,7 @@ namespace Charting
         internal static bool IsTooltipShownWhileEditing(object a) => ((GridColorScheme)a).ShowTooltipWhileEdit;
         internal static bool IsCursorDataShown(object a) => ((GridColorScheme)a).ShowCursorData;
         internal static object LoadCachedValue(object a) => ((DirectXText.TextRenderer)a).CreateSpriteHandle();
-        internal static void SetTextPanelBounds(object a, Rectangle b) => ((Sprites.TextOverlay2)a).DF0jEsarl2(b);
+        internal static void SetTextPanelBounds(object a, Rectangle b) => ((Sprites.TextOverlay2)a).SetBounds(b);
         internal static void SetTextPanelText(object a, object b) => ((Sprites.TextOverlay2)a).Text = (string)b;
         internal static Color GetRedColor() => Color.Red;
         internal static void ApplyTextPanelColor(object a, Color4 b) => ((Sprites.TextOverlay2)a).SetColor(b);
@@ -162,7 +161,7 @@ namespace Charting
         internal static Color GetMapTintColor(object a) => ((GridColorScheme)a).GetAddedColor();
         internal static object GetItemDetail(object a) => ((PageNavigator)a).PendingPage;
         internal static Color GetMapHighlightColor(object a) => ((GridColorScheme)a).GetHoverColor();
-        internal static PointF GetLabelLocation(object a) => ((Direct3DOverlay.TextOverlay2)a).BQTjre0Lyp();
+        internal static PointF GetLabelLocation(object a) => ((Direct3DOverlay.TextOverlay2)a).GetLocation();
         internal static object GetNodeData(object a) => ((DataRecord)a).GetFormatCode();
         /// <summary>
         /// string.Concat(object, object) calls ToString on each part and treats null as empty. For
@@ -188,7 +187,7 @@ namespace Charting
         internal static bool ArePointsDifferent(Point a, Point b) => a != b;
         internal static object GetDefaultValue(object a) => ((DirectXText.TextRenderer)a).CreateLineHandle();
         internal static object GetDocumentLanguage(object a) => ((ViewerSettings)a).Language;
-        internal static object LookupByKey(object a, LookupKey b) => ((LanguageInfo)a).l5GgcE0w8EL(b);
+        internal static object LookupByKey(object a, LookupKey b) => ((LanguageInfo)a).GetHintMessage(b);
         /// <summary>
         /// The first index is passed before the second in the same order the indexer takes them.
         /// </summary>

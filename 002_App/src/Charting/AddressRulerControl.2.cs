@@ -11,7 +11,7 @@ namespace Charting
     using Yfjqyiz25uU9NbKByn;
     using App.Graphing.Matrices;
     using DeviceMessages;
-    using GqEY5eDO8Lt6TAtDt4;
+    using global::Selection;
     using Docking.Items;
     using App.Addressing;
     using MenuRendering;
@@ -19,7 +19,7 @@ namespace Charting
     using Theming;
     using Ra33jmW4HTUiEKenrZ;
     using YIurf7qAClkGr16w2V9;
-    using aNyefq0rwxVjn1JDUe;
+    using Rendering.Contracts;
 
     public partial class AddressRulerControl : UserControl, DraggableControl, IRenderable, ControlEntry, Control2, IColorScheme, IZoomable, IAxisBound
     {

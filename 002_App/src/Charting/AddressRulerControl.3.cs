@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using App.Graphing.Matrices;
 using Yfjqyiz25uU9NbKByn;
-using GqEY5eDO8Lt6TAtDt4;
+using global::Selection;
 using Mapping.Offsets;
 using App.Graphing.Selections;
 using YIurf7qAClkGr16w2V9;
@@ -14,7 +14,7 @@ using App.Graphing.Formatting;
 using GradientRendering;
 namespace Charting
 {
-    public partial class AddressRulerControl : UserControl, DraggableControl, IRenderable, ControlEntry, global::Mapping.Offsets.Control2, YIurf7qAClkGr16w2V9.IColorScheme, Ra33jmW4HTUiEKenrZ.IZoomable, aNyefq0rwxVjn1JDUe.IAxisBound
+    public partial class AddressRulerControl : UserControl, DraggableControl, IRenderable, ControlEntry, global::Mapping.Offsets.Control2, YIurf7qAClkGr16w2V9.IColorScheme, Ra33jmW4HTUiEKenrZ.IZoomable, global::Rendering.Contracts.IAxisBound
     {
 
         public MatrixWrapper ModifierMatrix
@@ -184,7 +184,7 @@ namespace Charting
 
             // The rectangle spans from the drag origin to the tooltip anchor; dragging uses the
             // scheme's selection colour, otherwise light sky blue.
-            if (isDragging || VL1vWPRO7h)
+            if (isDragging || readOnlyMode)
             {
                 renderer = (GradientQuadRenderer)GetProvidedValue(cachedGraphics);
                 OffsetCanvasBy(renderer, new PointF(dragOrigin.X, dragOrigin.Y));
@@ -206,9 +206,9 @@ namespace Charting
                 // skipped.
                 if (ModifierMatrix == null)
                 {
-                    if (RCeniw8d1D != null)
+                    if (pendingState != null)
                     {
-                        RaiseSourceChanged(RCeniw8d1D, this, null);
+                        RaiseSourceChanged(pendingState, this, null);
                     }
 
                     return;

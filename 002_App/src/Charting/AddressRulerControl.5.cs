@@ -6,13 +6,13 @@ using Localization2;
 using Localization3;
 using SollaBex2;
 using TextOverlay;
-using ypjQ15i85WgDewIZ3MB;
+using Text.Rendering;
 
 namespace Charting
 {
-	public partial class AddressRulerControl : UserControl, Yfjqyiz25uU9NbKByn.DraggableControl, GqEY5eDO8Lt6TAtDt4.IRenderable,
+	public partial class AddressRulerControl : UserControl, Yfjqyiz25uU9NbKByn.DraggableControl, global::Selection.IRenderable,
 		global::ControlEntry, global::Mapping.Offsets.Control2, YIurf7qAClkGr16w2V9.IColorScheme,
-		Ra33jmW4HTUiEKenrZ.IZoomable, aNyefq0rwxVjn1JDUe.IAxisBound
+		Ra33jmW4HTUiEKenrZ.IZoomable, global::Rendering.Contracts.IAxisBound
 	{
 		/// <summary>
 		/// Builds the hover tooltip for the cell under the cursor: address, value, and with

@@ -9,7 +9,7 @@ using Shaders;
 using SlimDX;
 using Sprites;
 using TextOverlay;
-using ypjQ15i85WgDewIZ3MB;
+using Text.Rendering;
 
 namespace Charting
 {

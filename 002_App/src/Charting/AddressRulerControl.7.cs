@@ -5,6 +5,16 @@ using System.Windows.Forms;
 using SlimDX;
 using App.Graphing.Matrices;
 using QuadRendering;
+using Rendering5;
+using Sprites;
+using Geometry5;
+using Yfjqyiz25uU9NbKByn;
+using global::Selection;
+using Mapping.Offsets;
+using YIurf7qAClkGr16w2V9;
+using Ra33jmW4HTUiEKenrZ;
+using Rendering.Contracts;
+using Localization3;
 
 namespace Charting
 {

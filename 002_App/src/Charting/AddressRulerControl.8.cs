@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using System.Collections.Concurrent;
 using Addressing;
-using GqEY5eDO8Lt6TAtDt4;
+using global::Selection;
 using App.Graphing.Matrices;
 using Contexts;
 using Yfjqyiz25uU9NbKByn;
@@ -12,7 +12,7 @@ using App.Graphing.Formatting;
 using YIurf7qAClkGr16w2V9;
 using Mapping.Offsets;
 using Ra33jmW4HTUiEKenrZ;
-using aNyefq0rwxVjn1JDUe;
+using Rendering.Contracts;
 #pragma warning disable CS0108
 namespace Charting
 {
@@ -188,7 +188,11 @@ namespace Charting
             RaiseMouseClick(this, e);
         }
 
-        public event EventHandler CellClicked;
+        public event EventHandler CellClicked
+        {
+            add { cellClickHandler = CombineDelegates(cellClickHandler, value); }
+            remove { cellClickHandler = RemoveDelegate(cellClickHandler, value); }
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnMouseDown(MouseEventArgs e)

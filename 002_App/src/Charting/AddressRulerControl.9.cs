@@ -6,11 +6,11 @@ namespace Charting {
     using System.Drawing;
     using System.Windows.Forms;
     using Yfjqyiz25uU9NbKByn;
-    using GqEY5eDO8Lt6TAtDt4;
+    using global::Selection;
     using Mapping.Offsets;
     using YIurf7qAClkGr16w2V9;
     using Ra33jmW4HTUiEKenrZ;
-    using aNyefq0rwxVjn1JDUe;
+    using Rendering.Contracts;
     using l0JlBtq73w91ym2jOYT;
 
     public partial class AddressRulerControl : UserControl, DraggableControl, IRenderable, ControlEntry, Control2, IColorScheme, IZoomable, IAxisBound {
@@ -184,8 +184,8 @@ namespace Charting {
         }
 
         private void NotifyModifierChanged() {
-            if (RCeniw8d1D != null) {
-                RaiseSourceChanged(RCeniw8d1D, this, ModifierMatrix);
+            if (pendingState != null) {
+                RaiseSourceChanged(pendingState, this, ModifierMatrix);
             }
             HideTooltip(focusListener, this);
         }

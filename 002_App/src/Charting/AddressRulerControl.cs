@@ -14,6 +14,14 @@ using Contexts;
 using Indexing;
 using SollaBex2;
 using SollaBex.Properties;
+using Yfjqyiz25uU9NbKByn;
+using global::Selection;
+using Mapping.Offsets;
+using YIurf7qAClkGr16w2V9;
+using Ra33jmW4HTUiEKenrZ;
+using Rendering.Contracts;
+using Items3;
+using RZ4k6CvtwiVECXNuGR2;
 
 namespace Charting
 {
@@ -148,9 +156,17 @@ namespace Charting
             SetColor4BackColor(cachedGraphics, ToColor4(GetBackColor2(scheme)));
         }
 
-        public event MapDragger ValueChanged;
+        public event MapDragger ValueChanged
+        {
+            add { clickTarget = CombineDelegates(clickTarget, value); }
+            remove { clickTarget = RemoveDelegate(clickTarget, value); }
+        }
 
-        public event EventHandler Loaded;
+        public event EventHandler Loaded
+        {
+            add { leaveHandler = CombineDelegates(leaveHandler, value); }
+            remove { leaveHandler = RemoveDelegate(leaveHandler, value); }
+        }
 
         public event EventHandler<AddressEventArgs> SelectionChanged
         {

@@ -20,5 +20,10 @@ public struct TreeNodeInfo {
         Index = index;
         Level = level;
     }
+    /// <summary>
+    /// The 2D view's names for Index: the number of cells the map covers in the view.
+    /// </summary>
+    public int Length => Index;
+    public int MA8P1AZoal => Index;
 }
 }

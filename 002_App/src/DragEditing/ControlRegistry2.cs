@@ -2,6 +2,10 @@ using System.Collections.Generic;
 using App.Delegates;
 using V4fakRRxjxrQXuW7B32;
 using App.Graphing.Matrices;
+using Yfjqyiz25uU9NbKByn;
+using EgbYPC5dLTrmSKmlZ7o;
+using Ra33jmW4HTUiEKenrZ;
+using Ui.EditEvents;
 
 namespace DragEditing
 {

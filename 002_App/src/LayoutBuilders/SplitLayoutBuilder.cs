@@ -10,6 +10,24 @@ namespace LayoutBuilders
 
         private System.Windows.Forms.SplitContainer mainSplit;
 
+        /// <summary>
+        /// The header and footer share the upper split side by side; the body fills the lower
+        /// half.
+        /// </summary>
+        public SplitLayoutBuilder(Control header, Control body, Control footer)
+        {
+            SetHeaderControl(header);
+            SetBodyControl(body);
+            SetFooterControl(footer);
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// All three panels are always shown, so the layout never changes and this is never
+        /// raised.
+        /// </summary>
+        public override event EventHandler LayoutChanged;
+
         public override AiTabJqa0kyiXD3wQHo.SplitLayout CurrentLayout
         {
             get

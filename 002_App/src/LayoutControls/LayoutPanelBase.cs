@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using AiTabJqa0kyiXD3wQHo;
-using eTbGDAqcf6uNqxcna60;
+using Layout.Contracts;
 using Ui.Layouts;
 namespace LayoutControls {
 public abstract partial class LayoutPanelBase : System.Windows.Forms.Panel, ILayoutHost {
@@ -35,7 +35,7 @@ public abstract partial class LayoutPanelBase : System.Windows.Forms.Panel, ILay
     /// the header, body and footer.
     /// </summary>
     public abstract event System.EventHandler LayoutChanged;
-    public abstract AiTabJqa0kyiXD3wQHo.ILayout CurrentLayout {
+    public abstract AiTabJqa0kyiXD3wQHo.SplitLayout CurrentLayout {
         get;
     }
     public abstract global::Ui.Layouts.ILayoutKind Type {

@@ -1,7 +1,7 @@
 namespace Selection
 {
     using App.Graphing.Selections;
-    using App.Typing;
+    using Ra33jmW4HTUiEKenrZ;
     using Events.Picking;
 
     public interface IRenderable : IZoomable

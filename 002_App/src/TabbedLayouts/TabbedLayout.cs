@@ -7,6 +7,32 @@ namespace TabbedLayouts
 {
 	public class TabbedLayout : LayoutControls.LayoutPanelBase
 	{
+		/// <summary>
+		/// One tab per view: the header control first, the body control (the 2D view) second,
+		/// the footer control third.
+		/// </summary>
+		public TabbedLayout(Control header, Control body, Control footer)
+		{
+			SetHeaderControl(header);
+			SetBodyControl(body);
+			SetFooterControl(footer);
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Raised when another tab is selected, so CurrentLayout reports another visible panel.
+		/// </summary>
+		public override event EventHandler LayoutChanged
+		{
+			add { selectedIndexChanged = CombineHandlers(selectedIndexChanged, value); }
+			remove { selectedIndexChanged = RemoveHandler(selectedIndexChanged, value); }
+		}
+
+		/// <summary>
+		/// Brings the 2D view's tab to the front (DockPanelHost.SetActive).
+		/// </summary>
+		public void Release() => ShowBodyPage();
+
         public bool IsThirdTabActive()
         {
             // True only when the body tab is selected and the body control reports itself
@@ -46,21 +72,21 @@ namespace TabbedLayouts
 			AddControl(GetControls(footerPage), GetFooterControl());
 		}
 
-        public override AiTabJqa0kyiXD3wQHo.IasksCq2VGirEikr39A CurrentLayout 
+        public override AiTabJqa0kyiXD3wQHo.SplitLayout CurrentLayout 
 		{
         	get
         	{
             	// Starts from the header case (true, false, false); the body tab gives (false,
             	// true, false), and any other selection, including the footer or none, gives
             	// (false, false, true).
-            	AiTabJqa0kyiXD3wQHo.IasksCq2VGirEikr39A layout = 
-                    new AiTabJqa0kyiXD3wQHo.IasksCq2VGirEikr39A(true, false, false);
+            	AiTabJqa0kyiXD3wQHo.SplitLayout layout = 
+                    new AiTabJqa0kyiXD3wQHo.SplitLayout(true, false, false);
 	            if (GetSelectedTab(tabControl) != headerPage)
 	            {
 	                if (GetSelectedTab(tabControl) != bodyPage)
-	                    layout = new AiTabJqa0kyiXD3wQHo.IasksCq2VGirEikr39A(false, false, true);
+	                    layout = new AiTabJqa0kyiXD3wQHo.SplitLayout(false, false, true);
 	                else 
-	                    layout = new AiTabJqa0kyiXD3wQHo.IasksCq2VGirEikr39A(false, true, false);
+	                    layout = new AiTabJqa0kyiXD3wQHo.SplitLayout(false, true, false);
 	            }
 	            return layout;
         	}

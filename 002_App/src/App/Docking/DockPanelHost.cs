@@ -1,9 +1,9 @@
 using System.Runtime.CompilerServices;
-using Checking;
+using global::Controls.Checkable;
 
 namespace App.Docking
 {
-    public partial class DockPanelHost : Controllers.IController<AiTabJqa0kyiXD3wQHo.ILayout>
+    public partial class DockPanelHost : Controllers.IController<AiTabJqa0kyiXD3wQHo.SplitLayout>
     {
         /// <summary>
         /// Holds the value exposed as Controlled; it is set by AttachTo and replaced on every
@@ -43,15 +43,15 @@ namespace App.Docking
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void AttachTo(AiTabJqa0kyiXD3wQHo.ILayout layout)
+        public void AttachTo(AiTabJqa0kyiXD3wQHo.SplitLayout layout)
         {
             controlled = layout;
         }
 
-        public AiTabJqa0kyiXD3wQHo.ILayout Controlled
+        public AiTabJqa0kyiXD3wQHo.SplitLayout Controlled
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return (AiTabJqa0kyiXD3wQHo.ILayout)controlled; }
+            get { return (AiTabJqa0kyiXD3wQHo.SplitLayout)controlled; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -133,13 +133,13 @@ namespace App.Docking
             SetPanelState(new ControlGroups.CheckGroup());
             // Each check group is created before its handler is attached, so the getter never
             // returns null when subscribing.
-            GetPanelState().Action += new App.Delegates.SenderEventHandler<Checking.ICheckable>(OnPanelStateAction);
+            GetPanelState().Action += new App.Delegates.SenderEventHandler<global::Controls.Checkable.ICheckable>(OnPanelStateAction);
             SetToggleState(new ControlGroups.CheckGroup());
-            GetToggleState().Action += new App.Delegates.SenderEventHandler<Checking.ICheckable>(OnToggleStateAction);
+            GetToggleState().Action += new App.Delegates.SenderEventHandler<global::Controls.Checkable.ICheckable>(OnToggleStateAction);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnToggleStateAction(Checking.ICheckable item)
+        private void OnToggleStateAction(global::Controls.Checkable.ICheckable item)
         {
             // Only a checked item switches the layout; unchecking raises Action too but is ignored
             // here.
@@ -256,7 +256,7 @@ namespace App.Docking
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnPanelStateAction(Checking.ICheckable item)
+        private void OnPanelStateAction(global::Controls.Checkable.ICheckable item)
         {
             // As with the toggle group, only the item that becomes checked triggers the switch to
             // the tabbed layout.
@@ -367,7 +367,7 @@ namespace App.Docking
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool IsChecked(object item)
         {
-            return ((Checking.ICheckable)item).Checked;
+            return ((global::Controls.Checkable.ICheckable)item).Checked;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

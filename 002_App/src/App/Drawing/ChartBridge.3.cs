@@ -37,7 +37,7 @@ namespace App.Drawing
 			// some panels still gets settings for the rest.
 			bool b=controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid]==null;
 			if(!b)
-				SetDataSource((object)controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid] as tBDFTO5hGAwyW5wUjc5.MatrixGridPanel, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.DiffColors] as DiffViewer.DiffColorSettings);
+				SetDataSource((object)controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid] as global::MatrixEditor.MatrixGridPanel, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.DiffColors] as DiffViewer.DiffColorSettings);
 			
 			b=controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler]==null;
 			if(!b)

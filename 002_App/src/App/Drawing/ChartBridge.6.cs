@@ -8,7 +8,7 @@ using MapMenus;
 using AiTabJqa0kyiXD3wQHo;
 using EgbYPC5dLTrmSKmlZ7o;
 using GdwhBDjqTHS6p81IBYV;
-using GqEY5eDO8Lt6TAtDt4;
+using global::Selection;
 using l0JlBtq73w91ym2jOYT;
 using Mapping.Offsets;
 using Yfjqyiz25uU9NbKByn;

@@ -21,7 +21,7 @@ namespace App.Graphing
 	{
 		private IContainer components;
 
-		private MatrixEditor panel1;
+		private Plotting.MatrixEditor panel1;
 
 		public GraphForm()
 			: base("GraphForm")
@@ -75,7 +75,7 @@ namespace App.Graphing
 			this.components = new Container();
 			ViewerSettings settings = new ViewerSettings();
 			ComponentResourceManager resources = new ComponentResourceManager(typeof(GraphForm));
-			this.panel1 = new MatrixEditor();
+			this.panel1 = new Plotting.MatrixEditor();
 			this.SuspendLayout();
 			this.panel1.AddressOffset = 0;
 			this.panel1.AxisX = null;

@@ -70,10 +70,6 @@ namespace Events.Notification
     public delegate void ChangeHandler(object sender, global::RegionSwapEvents.RegionSwapEventArgs e);
 }
 
-namespace Ui.EditEvents
-{
-    public delegate void DragEditHandler(object sender, global::App.Graphing.Matrices.MatrixWrapper edited);
-}
 
 namespace Invocation.Targets
 {

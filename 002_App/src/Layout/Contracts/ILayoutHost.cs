@@ -1,4 +1,4 @@
-using SplitLayout;
+using AiTabJqa0kyiXD3wQHo;
 using Ui.Layouts;
 using System;
 namespace Layout.Contracts
@@ -10,7 +10,7 @@ namespace Layout.Contracts
 		/// declares.
 		/// </summary>
 		event EventHandler LayoutChanged;
-		LayoutDefinition CurrentLayout
+		SplitLayout CurrentLayout
 		{
 			get;
 		}

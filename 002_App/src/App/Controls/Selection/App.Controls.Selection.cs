@@ -5,8 +5,8 @@ namespace App.Controls.Selection
     using App.Delegates;
     using App.Graphing.Selections;
     using EgbYPC5dLTrmSKmlZ7o;
-    using eSi6Prq6GgFhOc64A59;
-    using GqEY5eDO8Lt6TAtDt4;
+    using Events.Picking;
+    using global::Selection;
     using Ra33jmW4HTUiEKenrZ;
     using V4fakRRxjxrQXuW7B32;
 

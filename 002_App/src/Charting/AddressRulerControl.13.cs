@@ -1,0 +1,24 @@
+using Addressing;
+using App.Graphing.Addressing;
+using App.Graphing.Formatting;
+
+namespace Charting
+{
+	public partial class AddressRulerControl
+	{
+		internal partial class ControlInvokers
+		{
+			public DataFormatAdapter GetNextValue() => CurrentState;
+
+			public DataFormatAdapter GetItem() => CurrentState;
+
+			public void AttachRecord(DataRecord record) => ApplyItem(record);
+
+			public MapEntity GetSelectedEntity() => ActiveItem;
+
+			public MapEntity mqNg7IHQNme() => ActiveItem;
+
+			public void fwGg7f6UuXy(MapEntity entity) => ActiveItem = entity;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace Charting
+{
+	/// <summary>
+	/// An add-in of the 2D view; InitializeExtensions starts each one.
+	/// </summary>
+	public interface IControlExtension
+	{
+		void Initialize();
+	}
+}

@@ -1,0 +1,4 @@
+namespace Ui.EditEvents
+{
+    public delegate void DragEditHandler(object sender, global::App.Graphing.Matrices.MatrixWrapper edited);
+}

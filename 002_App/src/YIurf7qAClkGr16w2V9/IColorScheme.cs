@@ -1,0 +1,10 @@
+namespace YIurf7qAClkGr16w2V9
+{
+	/// <summary>
+	/// A map view that takes its colours from an options scheme. Nothing is called through it; each
+	/// view has its own scheme type (see ChartBridge.DetachHandlers).
+	/// </summary>
+	public interface IColorScheme
+	{
+	}
+}
