@@ -7,7 +7,8 @@ namespace AiTabJqa0kyiXD3wQHo
         private bool panel2Visible;
 
         /// <summary>
-        /// True reports the panes as stacked rather than side by side.
+        /// True when the third panel is shown (the tabbed layout's third tab; the split layout
+        /// shows all three).
         /// </summary>
         private bool stacked;
 
@@ -42,8 +43,8 @@ namespace AiTabJqa0kyiXD3wQHo
         }
 
         /// <summary>
-        /// Defaults to only the first panel shown and side-by-side panes; callers needing the
-        /// second panel must pass it to the other constructor.
+        /// Defaults to only the first panel shown; callers needing the other panels must pass
+        /// them to the other constructor.
         /// </summary>
         public SplitLayout()
         {

@@ -9,14 +9,17 @@ namespace EgbYPC5dLTrmSKmlZ7o
 		MatrixGrid,
 		AddressRuler,
 		MatrixEditor,
+		// The chart bridge refreshes the views as Primary/Overview (the layout's third panel),
+		// Secondary/Map (its second panel, the one with map highlights) and Tertiary/Detail (its
+		// first panel), and builds the layout from Main, Ruler and Overview in that order.
 		Main = MatrixGrid,
-		Primary = MatrixGrid,
+		Tertiary = MatrixGrid,
+		Detail = MatrixGrid,
 		Ruler = AddressRuler,
 		Map = AddressRuler,
 		Secondary = AddressRuler,
 		Name = AddressRuler,
 		Overview = MatrixEditor,
-		Tertiary = MatrixEditor,
-		Detail = MatrixEditor
+		Primary = MatrixEditor
 	}
 }

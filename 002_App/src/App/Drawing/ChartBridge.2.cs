@@ -1,16 +1,14 @@
 using System;
 using System.Collections.Generic;
 
-using App.Controls.Entries;
-using App.Controls.Keys;
+using EgbYPC5dLTrmSKmlZ7o;
 using App.Graphing;
 using App.Graphing.Bindings;
 using App.Graphing.Data;
 using App.Graphing.Formatting;
 using App.Graphing.Selections;
-using App.Input;
-using App.Presentation;
-using App.Surfaces;
+using WsAFvCrdByZte09jJ0;
+using Dragging;
 
 using ControlGroups;
 using ControlRegistry;
@@ -21,7 +19,7 @@ using ProjectWorkspace;
 using ValueEncoding2;
 
 using EventGroup = Controls2.ControlGroup;
-using OffsetGroup = ControlLayout.ControlGroup;
+using OffsetGroup = uVEw3rX4fuE8JaHjr6v.ControlGroup;
 using SelectionRegistry = App.Controls.Selection.ControlRegistry2;
 using DragRegistry = DragEditing.ControlRegistry2;
 
@@ -31,129 +29,129 @@ namespace App.Drawing
 	{
 		private void SetLastState(ControlManager value)
 		{
-			lastState = value;
+			tertiaryStyle = value;
 		}
 
 		public EventGroup GetCopyEvent()
 		{
-			return nvY0uoryE8;
+			return firstGroup;
 		}
 
 		private void SetCopyEvent(EventGroup value)
 		{
-			nvY0uoryE8 = value;
+			firstGroup = value;
 		}
 
 		public EventGroup GetCutEvent()
 		{
-			return cutEvent;
+			return secondGroup;
 		}
 
 		private void SetCutEvent(EventGroup value)
 		{
-			cutEvent = value;
+			secondGroup = value;
 		}
 
 		public EventGroup GetSelectAllEvent()
 		{
-			return rightOffset;
+			return thirdGroup;
 		}
 
 		private void SetSelectAllEvent(EventGroup value)
 		{
-			rightOffset = value;
+			thirdGroup = value;
 		}
 
 		public EventGroup GetUndoEvent()
 		{
-			return bottomOffset;
+			return fourthGroup;
 		}
 
 		private void SetUndoEvent(EventGroup value)
 		{
-			bottomOffset = value;
+			fourthGroup = value;
 		}
 
 		public EventGroup Paste
 		{
 			get
 			{
-				return pasteEvent;
+				return fifthGroup;
 			}
 			private set
 			{
-				pasteEvent = value;
+				fifthGroup = value;
 			}
 		}
 
 		public OffsetGroup GetSelectionRange()
 		{
-			return paddingLeft;
+			return firstSharedGroup;
 		}
 
 		private void SetSelectionRange(OffsetGroup value)
 		{
-			paddingLeft = value;
+			firstSharedGroup = value;
 		}
 
 		public OffsetGroup GetCaretPosition()
 		{
-			return caretPosition;
+			return secondSharedGroup;
 		}
 
 		private void SetCaretPosition(OffsetGroup value)
 		{
-			caretPosition = value;
+			secondSharedGroup = value;
 		}
 
 		public OffsetGroup GetScrollOffset()
 		{
-			return paddingRight;
+			return thirdSharedGroup;
 		}
 
 		private void SetScrollOffset(OffsetGroup value)
 		{
-			paddingRight = value;
+			thirdSharedGroup = value;
 		}
 
 		public OffsetGroup GetViewport()
 		{
-			return paddingBottom;
+			return fourthSharedGroup;
 		}
 
 		private void SetViewport(OffsetGroup value)
 		{
-			paddingBottom = value;
+			fourthSharedGroup = value;
 		}
 
 		public EventGroup GetRedoEvent()
 		{
-			return heightOffset;
+			return sixthGroup;
 		}
 
 		private void SetRedoEvent(EventGroup value)
 		{
-			heightOffset = value;
+			sixthGroup = value;
 		}
 
 		public EventGroup GetDeleteEvent()
 		{
-			return deleteEvent;
+			return eighthGroup;
 		}
 
 		private void SetDeleteEvent(EventGroup value)
 		{
-			deleteEvent = value;
+			eighthGroup = value;
 		}
 
 		public EventGroup GetFindEvent()
 		{
-			return findEvent;
+			return seventhGroup;
 		}
 
 		private void SetFindEvent(EventGroup value)
 		{
-			findEvent = value;
+			seventhGroup = value;
 		}
 
 		/// <summary>
@@ -166,9 +164,9 @@ namespace App.Drawing
 			StopBackgroundWork();
 			// Caches OnSizeChanged in a shared delegate on first use, so later instances reuse the
 			// same delegate rather than creating a new one.
-			sizeChangedHandler = ((sharedEventHandler != null) ? sharedEventHandler : (sharedEventHandler = OnSizeChanged));
+			sizeChangedHandler = ((sharedEventHandler != null) ? sharedEventHandler : (sharedEventHandler = IgnoreEvent));
 			RegisterInstance(this);
-			controlMap = new Dictionary<ControlKey, ControlEntry>();
+			controls = new Dictionary<ControlKey, ControlEntry>();
 			SetDispatcher(new SelectionRegistry());
 			GetDispatcher().Action += ApplySelection;
 			SetResolver(new DragRegistry());
@@ -191,7 +189,7 @@ namespace App.Drawing
 			GetCopyEvent().Action += ShowTooltip;
 			// Created between the copy and cut events; the constructor's order of steps is
 			// otherwise one control per command.
-			pendingState = new AiTabJqa0kyiXD3wQHo.SplitState();
+			pendingState = new AiTabJqa0kyiXD3wQHo.SplitLayout();
 			SetCutEvent(new EventGroup());
 			GetCutEvent().Action += PaintHighlight;
 			SetSelectAllEvent(new EventGroup());
@@ -214,9 +212,9 @@ namespace App.Drawing
 			// Runs after all controls and handlers exist, before the form and canvas are stored,
 			// so the bridge starts out inactive.
 			Deactivate();
-			rootControl = form;
-			renderer = canvas;
-			ShowControl(rootControl);
+			binder = form;
+			this.canvas = canvas;
+			ShowControl(binder);
 		}
 
 		/// <summary>

@@ -15,7 +15,7 @@ namespace App.Drawing
 			b = new ChartBridge.LayoutState ();
 			
 			b.agv = this;
-			b.ed = new s94tSnVRSunHA2kUMqe.ValueEncoder ((Contexts2.ObjectLink)GetControlledTarget (GetStorage (GetCurrentItem (Parent))),(App.Graphing.Formatting.DataFormatAdapter)GetHostControl (GetParent (GetFirstItem (Parent))));
+			b.ed = new ValueEncoding2.ValueEncoder ((Contexts2.ObjectLink)GetControlledTarget (GetStorage (GetCurrentItem (Parent))),(App.Graphing.Formatting.DataFormatAdapter)GetHostControl (GetParent (GetFirstItem (Parent))));
 			b.map = (App.Graphing.Data.PageNavigator)GetOwner (GetFirstItem (Parent));
 			App.Graphing.Selections.PointCollection c=(App.Graphing.Selections.PointCollection)GetPrimaryItem (GetDispatcher ());
 			b.rect = GetBounds (c);
@@ -35,17 +35,17 @@ namespace App.Drawing
 		{
 			// Each panel is updated only if it is present in the control map, so a viewer missing
 			// some panels still gets settings for the rest.
-			bool b=controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid]==null;
+			bool b=controls[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid]==null;
 			if(!b)
-				SetDataSource((object)controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid] as global::MatrixEditor.MatrixGridPanel, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.DiffColors] as DiffViewer.DiffColorSettings);
+				SetDataSource((object)controls[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid] as global::MatrixEditor.MatrixGridPanel, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.DiffColors] as DiffViewer.DiffColorSettings);
 			
-			b=controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler]==null;
+			b=controls[EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler]==null;
 			if(!b)
-				ApplyStyle((object)controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler] as Charting.AddressRulerControl, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.GridColors] as App.Grid5.GridColorScheme);
+				ApplyStyle((object)controls[EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler] as Charting.AddressRulerControl, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.GridColors] as App.Grid5.GridColorScheme);
 
-			b=controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixEditor]==null;
+			b=controls[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixEditor]==null;
 			if(!b)
-				Initialize((object)controlMap[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixEditor] as App.Graphing.Plotting.MatrixEditor, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.ViewerSettings] as App.Graphing.Styling.ViewerSettings);
+				Initialize((object)controls[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixEditor] as App.Graphing.Plotting.MatrixEditor, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.GraphStyle] as App.Graphing.Styling.ViewerSettings);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -144,7 +144,7 @@ namespace App.Drawing
 		void AccumulateOffsets ()
 		{
 			App.Graphing.Selections.PointCollection a = (App.Graphing.Selections.PointCollection)cachedRegion;
-			s94tSnVRSunHA2kUMqe.ValueEncoder b = new s94tSnVRSunHA2kUMqe.ValueEncoder ((Contexts2.ObjectLink)GetDefaultValue (GetController (GetCurrentItem (Parent))), (App.Graphing.Formatting.DataFormatAdapter)GetLabel (GetOwner (GetFirstItem (Parent))));
+			ValueEncoding2.ValueEncoder b = new ValueEncoding2.ValueEncoder ((Contexts2.ObjectLink)GetDefaultValue (GetController (GetCurrentItem (Parent))), (App.Graphing.Formatting.DataFormatAdapter)GetLabel (GetOwner (GetFirstItem (Parent))));
 			IEnumerator<Point> e = a.GetEnumerator ();
 			try {
 				while (MoveNextItem (e)) {

@@ -8,7 +8,7 @@ using App.Graphing.Formatting;
 using App.Graphing.ProjectModels;
 using App.Graphing.Selections;
 using Contexts2;
-using Interaction;
+using WsAFvCrdByZte09jJ0;
 using Localization3;
 using ProjectWorkspace;
 using ValueEncoding2;

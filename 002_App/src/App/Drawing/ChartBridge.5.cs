@@ -22,18 +22,18 @@ namespace App.Drawing
 			}
 			if (IsConnected(this.pendingState))
 			{
-				object primary = this.controlMap[ControlKey.Primary];
-				SetAxisX(primary, GetOwnerControl(GetChildren(GetFirstItem(base.Parent))));
-				SetAxisY(primary, GetOwnerControl(GetSelection(GetFirstItem(base.Parent))));
+				object primary = this.controls[ControlKey.Primary];
+				SetAxisX(primary, GetOwnerControl(GetChildren(GetFirstItem(Parent))));
+				SetAxisY(primary, GetOwnerControl(GetSelection(GetFirstItem(Parent))));
 				SetOriginalMatrix(primary, GetElement(this.cacheKey));
 				SetModifierMatrix(primary, GetContent(this.cacheKey));
 				SetFormatAdapter(primary, GetLabel(GetMap(this.cacheKey)));
 				// The address value is cast to int before it is passed, so a value beyond the int
 				// range wraps instead of failing.
-				SetAddressOffset(primary, (int)GetValue2(GetAddress(GetFirstItem(base.Parent))));
-				SetEditMode(primary, IsVisible(GetControlled(base.Parent)));
-				SetMinimum(primary, GetOffset(GetOwner(GetFirstItem(base.Parent))));
-				SetMaximum(primary, GetScale(GetOwner(GetFirstItem(base.Parent))));
+				SetAddressOffset(primary, (int)GetValue2(GetAddress(GetFirstItem(Parent))));
+				SetEditMode(primary, IsVisible(GetControlled(Parent)));
+				SetMinimum(primary, GetOffset(GetOwner(GetFirstItem(Parent))));
+				SetMaximum(primary, GetScale(GetOwner(GetFirstItem(Parent))));
 				InvokeRender(primary);
 				// Only panels that are Windows Forms controls are invalidated and updated so they
 				// repaint at once. Other panels rely on InvokeRender alone.
@@ -47,18 +47,18 @@ namespace App.Drawing
 			// whether or not the primary one did.
 			if (CheckReady(this.pendingState))
 			{
-				object secondary = this.controlMap[ControlKey.Secondary];
-				SetAxisX(secondary, GetOwnerControl(GetChildren(GetFirstItem(base.Parent))));
-				SetAxisY(secondary, GetOwnerControl(GetSelection(GetFirstItem(base.Parent))));
+				object secondary = this.controls[ControlKey.Secondary];
+				SetAxisX(secondary, GetOwnerControl(GetChildren(GetFirstItem(Parent))));
+				SetAxisY(secondary, GetOwnerControl(GetSelection(GetFirstItem(Parent))));
 				SetOriginalMatrix(secondary, GetElement(this.cacheKey));
 				SetModifierMatrix(secondary, GetContent(this.cacheKey));
 				SetFormatAdapter(secondary, GetLabel(GetMap(this.cacheKey)));
-				SetAddressOffset(secondary, (int)GetValue2(GetAddress(GetFirstItem(base.Parent))));
-				SetEditMode(secondary, IsVisible(GetControlled(base.Parent)));
-				SetMinimum(secondary, GetOffset(GetOwner(GetFirstItem(base.Parent))));
-				SetMaximum(secondary, GetScale(GetOwner(GetFirstItem(base.Parent))));
+				SetAddressOffset(secondary, (int)GetValue2(GetAddress(GetFirstItem(Parent))));
+				SetEditMode(secondary, IsVisible(GetControlled(Parent)));
+				SetMinimum(secondary, GetOffset(GetOwner(GetFirstItem(Parent))));
+				SetMaximum(secondary, GetScale(GetOwner(GetFirstItem(Parent))));
 				// Only the secondary panel receives map units.
-				SetMapUnits(secondary, ReadCurrent(GetOwner(GetFirstItem(base.Parent))));
+				SetMapUnits(secondary, ReadCurrent(GetOwner(GetFirstItem(Parent))));
 				InvokeRender(secondary);
 				if (secondary is System.Windows.Forms.Control)
 				{
@@ -72,16 +72,16 @@ namespace App.Drawing
 			{
 				return;
 			}
-			object tertiary = this.controlMap[ControlKey.Tertiary];
-			SetAxisX(tertiary, GetOwnerControl(GetChildren(GetFirstItem(base.Parent))));
-			SetAxisY(tertiary, GetOwnerControl(GetSelection(GetFirstItem(base.Parent))));
-			SetMinimum(tertiary, GetOffset(GetOwner(GetFirstItem(base.Parent))));
-			SetMaximum(tertiary, GetScale(GetOwner(GetFirstItem(base.Parent))));
+			object tertiary = this.controls[ControlKey.Tertiary];
+			SetAxisX(tertiary, GetOwnerControl(GetChildren(GetFirstItem(Parent))));
+			SetAxisY(tertiary, GetOwnerControl(GetSelection(GetFirstItem(Parent))));
+			SetMinimum(tertiary, GetOffset(GetOwner(GetFirstItem(Parent))));
+			SetMaximum(tertiary, GetScale(GetOwner(GetFirstItem(Parent))));
 			SetOriginalMatrix(tertiary, GetElement(this.cacheKey));
 			SetModifierMatrix(tertiary, GetContent(this.cacheKey));
 			SetFormatAdapter(tertiary, GetLabel(GetMap(this.cacheKey)));
-			SetAddressOffset(tertiary, (int)GetValue2(GetAddress(GetFirstItem(base.Parent))));
-			SetEditMode(tertiary, IsVisible(GetControlled(base.Parent)));
+			SetAddressOffset(tertiary, (int)GetValue2(GetAddress(GetFirstItem(Parent))));
+			SetEditMode(tertiary, IsVisible(GetControlled(Parent)));
 			InvokeRender(tertiary);
 			if (tertiary is System.Windows.Forms.Control)
 			{

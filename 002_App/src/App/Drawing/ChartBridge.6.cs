@@ -7,7 +7,7 @@ using Contexts;
 using MapMenus;
 using AiTabJqa0kyiXD3wQHo;
 using EgbYPC5dLTrmSKmlZ7o;
-using GdwhBDjqTHS6p81IBYV;
+using MapAccess;
 using global::Selection;
 using l0JlBtq73w91ym2jOYT;
 using Mapping.Offsets;
@@ -32,7 +32,7 @@ using Yfjqyiz25uU9NbKByn;
             {
                 // Every view gets the same axes, matrices, format, offset, edit mode and limits
                 // from the current first item and cacheKey. Only the map view also receives units.
-                var entry = controlMap[ControlKey.Overview];
+                var entry = controls[ControlKey.Overview];
                 SetAxisX(entry, GetOwnerControl(GetChildren(GetFirstItem(Parent))));
                 SetAxisY(entry, GetOwnerControl(GetSelection(GetFirstItem(Parent))));
                 SetOriginalMatrix(entry, GetElement(cacheKey));
@@ -54,7 +54,7 @@ using Yfjqyiz25uU9NbKByn;
             // the overview check above. Both blocks may run in one call.
             if (CheckReady(pendingState) && GetElementType(a) != ControlKey.Map)
             {
-                var entry = controlMap[ControlKey.Map];
+                var entry = controls[ControlKey.Map];
                 SetAxisX(entry, GetOwnerControl(GetChildren(GetFirstItem(Parent))));
                 SetAxisY(entry, GetOwnerControl(GetSelection(GetFirstItem(Parent))));
                 SetOriginalMatrix(entry, GetElement(cacheKey));
@@ -76,7 +76,7 @@ using Yfjqyiz25uU9NbKByn;
             // The detail view is last, so this early return cannot skip the other two views.
             if (!HasChanges(pendingState) || GetElementType(a) == ControlKey.Detail) return;
 
-            var detail = controlMap[ControlKey.Detail];
+            var detail = controls[ControlKey.Detail];
             SetAxisX(detail, GetOwnerControl(GetChildren(GetFirstItem(Parent))));
             SetAxisY(detail, GetOwnerControl(GetSelection(GetFirstItem(Parent))));
             SetMinimum(detail, GetOffset(GetOwner(GetFirstItem(Parent))));
@@ -236,8 +236,8 @@ using Yfjqyiz25uU9NbKByn;
 
             // When the second panel is hidden, the list is built but not assigned, and the map
             // view keeps its previous highlights.
-            if (((SplitPanel) pendingState).GetPanel2Visible())
-                controlMap[ControlKey.Map].HighlightMaps = infos;
+            if (((SplitLayout) pendingState).GetPanel2Visible())
+                controls[ControlKey.Map].HighlightMaps = infos;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(
@@ -248,10 +248,10 @@ using Yfjqyiz25uU9NbKByn;
             // Binding happens only when an event source exists and the root control is still
             // alive. Otherwise the page is left unbound without error.
             if (GetEventSourceValue() == null) return;
-            if (rootControl == null || IsControlDisposed(rootControl)) return;
-            BindItem(rootControl, project, GetControlled(Parent));
-            InvalidateControl(rootControl);
-            UpdateControl(rootControl);
+            if (binder == null || IsControlDisposed(binder)) return;
+            BindItem(binder, project, GetControlled(Parent));
+            InvalidateControl(binder);
+            UpdateControl(binder);
         }
 
         #region events
@@ -271,7 +271,7 @@ using Yfjqyiz25uU9NbKByn;
         )]
         private void OnHostResized(object a, EventArgs b)
         {
-            FlushCache(renderer);
+            FlushCache(canvas);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(
@@ -296,6 +296,6 @@ using Yfjqyiz25uU9NbKByn;
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining
         )]
-        internal static bool CheckMapNode(object a) => ((ContextMenuBuilder) a).IsOpen();
+        internal static bool CheckMapNode(object a) => ((ContextMenuBuilder) a).IsOpen;
     }
 }

@@ -12,13 +12,15 @@ namespace App.Drawing
         /// </summary>
         internal class ContourGenerator : CellReader
         {
+            public MatrixWrapper Read(int rows, int columns, ReadContext context) => Generate(rows, columns, context);
+
             public MatrixWrapper Generate(int rows, int columns, ReadContext context)
             {
                 MatrixWrapper matrix = new MatrixWrapper(rows, columns);
-                matrix[0, 0] = context.EastValue;
-                matrix[0, columns - 1] = context.WestValue;
-                matrix[rows - 1, 0] = context.NorthValue;
-                matrix[rows - 1, columns - 1] = context.SouthValue;
+                matrix[0, 0] = context.Left;
+                matrix[0, columns - 1] = context.Top;
+                matrix[rows - 1, 0] = context.Right;
+                matrix[rows - 1, columns - 1] = context.Bottom;
                 for (int r = 1; r < rows - 1; r++)
                 {
                     for (int c = 1; c < columns - 1; c++)

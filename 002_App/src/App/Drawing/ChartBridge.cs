@@ -18,7 +18,6 @@ using ControlGroups;
 using MapCallbacks;
 using ControlRegistry;
 using Dragging;
-using App.Maps2;
 
 namespace App.Drawing
 {
@@ -320,7 +319,7 @@ namespace App.Drawing
 			if (canvas == null)
 				return;
 
-			((ICanvas)canvas).yudg8oMusr9(entity, new Point?());
+			((ICanvas)canvas).Show(entity, new Point?());
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -44,6 +44,8 @@ namespace App.Graphing.Formatting
 
         public int NumBytes => format.NumBytes;
 
+        public int GetByteWidth() => NumBytes;
+
         public double Maximum => format.Maximum;
 
         public double Minimum => format.Minimum;
