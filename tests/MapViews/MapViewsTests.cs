@@ -99,7 +99,7 @@ namespace Tests.MapViews
 	{
 		private const int Address = 0x20;
 
-		// A 4 by 3 map of bytes at 0x20 with a range of 0 to 200; its X axis values lie at 0x10
+		// A 4 by 3 map of bytes at 0x20 with a range of 0 to 225; its X axis values lie at 0x10
 		// and its Y axis values at 0x18, both in the dump.
 		private static Views Open()
 		{
@@ -110,7 +110,7 @@ namespace Tests.MapViews
 			DataFormat format = Format(DataType.Byte);
 			MapData map = Map("map", Address, 4, 3, format);
 			map.Minimum = 0;
-			map.Maximum = 200;
+			map.Maximum = 225;
 			map.XAxis = new AxisData { Size = 4, IsSourceDump = true, Address = 0x10, Format = format };
 			map.YAxis = new AxisData { Size = 3, IsSourceDump = true, Address = 0x18, Format = format };
 			return new Views(dump, map);
@@ -174,7 +174,7 @@ namespace Tests.MapViews
 				Assert.Same(views.Table.Selection, views.Selections.GetCurrentSelection());
 
 				// In edit mode a dragged rectangle in the 2D view selects the points inside it: here
-				// the first row's four cells, whose values are drawn between 125 and 138 pixels.
+				// the first row's four cells, whose values are drawn between 147 and 150 pixels.
 				AddressRulerControl ruler = views.Ruler;
 				ruler.Focus();
 				Application.DoEvents();
@@ -199,8 +199,9 @@ namespace Tests.MapViews
 				ruler.Focus();
 				Application.DoEvents();
 				Assert.True(ruler.Focused);
-				// Shift with a press starts a value drag; 30 pixels up over a 200 pixel plot with a
-				// range of 200 raise the selected cells by 30.
+				// Shift with a press starts a value drag; 30 pixels up over the 225 pixel plot (275
+				// less the margins of 25 above and below) with a range of 225 raise the selected
+				// cells by 30, so a point follows the pointer.
 				Call(ruler, "OnKeyDown", new KeyEventArgs(Keys.ShiftKey | Keys.Shift));
 				Call(ruler, "OnMouseDown", Mouse(MouseButtons.Left, new Point(200, 150)));
 				Call(ruler, "OnMouseMove", Mouse(MouseButtons.Left, new Point(200, 120)));
@@ -269,8 +270,8 @@ namespace Tests.MapViews
 				Device device = editor.Scene.GetDevice();
 				Matrix transform = Matrix.Multiply(Matrix.Multiply(device.GetTransform(TransformState.World), device.GetTransform(TransformState.View)), device.GetTransform(TransformState.Projection));
 				// The terrain spans 32 units in X over the 4 columns and 32 in Z over the 3 rows,
-				// and 32 in height over the range 0 to 200: cell (2, 1) holds 106.
-				Vector3 cell = new Vector3(2 * 8f, 106 * 32f / 200f - 0.1f, 1 * 32f / 3f);
+				// and 32 in height over the range 0 to 225: cell (2, 1) holds 106.
+				Vector3 cell = new Vector3(2 * 8f, 106 * 32f / 225f - 0.1f, 1 * 32f / 3f);
 				Vector3 screen = Vector3.Project(cell, 0, 0, editor.Width, editor.Height, 0, 1, transform);
 				var point = new Point((int)Math.Round(screen.X), (int)Math.Round(screen.Y));
 				Assert.InRange(point.X, 0, editor.Width);
@@ -283,6 +284,43 @@ namespace Tests.MapViews
 				Assert.Equal(new[] { new Point(2, 1) }, views.Table.Selection.ToArray());
 				Assert.True(views.Table.Grid[2, 1].Selected);
 				Assert.Equal(new[] { new Point(2, 1) }, views.Ruler.Selection.ToArray());
+			}
+		}
+
+		[Fact]
+		public void TheThreeViewsAreArrangedSplitOrInTabsAndTheBridgeLearnsWhichAreShown()
+		{
+			using (Views views = Open())
+			{
+				var panel = new Panel { Dock = DockStyle.Fill };
+				views.Window.Controls.Add(panel);
+				var host = new App.Docking.DockPanelHost(views.Table, views.Ruler, views.Editor);
+				host.SetDockPanel(panel);
+				int changes = 0;
+				host.ObjectChanged += (sender, e) => changes++;
+
+				host.ShowSplitLayout();
+				Assert.IsType<LayoutBuilders.SplitLayoutBuilder>(panel.Controls[0]);
+				var split = (SplitContainer)panel.Controls[0].Controls[0];
+				Assert.Same(views.Ruler, split.Panel2.Controls[0]);
+				var top = (SplitContainer)split.Panel1.Controls[0];
+				Assert.Same(views.Table, top.Panel1.Controls[0]);
+				Assert.Same(views.Editor, top.Panel2.Controls[0]);
+				Assert.True(host.Controlled.GetPanel1Visible() && host.Controlled.GetPanel2Visible() && host.Controlled.GetStacked());
+
+				// In tabs only the table's tab is shown at first; the 2D view's switch brings its tab
+				// to the front and marks it active.
+				host.UpdateLayout();
+				Assert.IsType<TabbedLayouts.TabbedLayout>(panel.Controls[0]);
+				Assert.True(host.Controlled.GetPanel1Visible());
+				Assert.False(host.Controlled.GetPanel2Visible() || host.Controlled.GetStacked());
+				int before = changes;
+
+				host.SetActive(true);
+				Assert.False(host.Controlled.GetPanel1Visible() || host.Controlled.GetStacked());
+				Assert.True(host.Controlled.GetPanel2Visible());
+				Assert.True(views.Ruler.GetActive());
+				Assert.True(changes > before);
 			}
 		}
 	}

@@ -137,7 +137,7 @@ namespace Charting {
             int deltaY = b.Y - a.Y;
             // Pixels to value units over the plot height. A negative delta is used because screen
             // Y grows downward, so dragging up raises values.
-            int extent = GetControlHeight(this) - leftMargin - bottomMargin;
+            int extent = GetControlHeight(this) - topMargin - bottomMargin;
             double scale = (Maximum - Minimum) / extent;
             double delta = -deltaY * scale;
             currentScale += delta;
