@@ -1,11 +1,10 @@
 using System;
 using System.Security.Permissions;
 using Diagnostics2;
-using fHWbY8i28ZsrpnJWgQp;
 using Indexing;
 using Localization2;
 using SollaBex2;
-using Providers;
+using Text.Rendering;
 
 namespace Diagnostics
 {

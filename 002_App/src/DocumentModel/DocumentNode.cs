@@ -161,8 +161,13 @@ namespace DocumentModel
             AttachElement(this.GetItem(), GetContextValue(a));
         }
 
+        /// <summary>
+        /// The second map takes the first one's place in the group.
+        /// </summary>
         public void ReplaceElement(Lists3.IElement a, Lists3.IElement b)
         {
+            RemoveElement(a);
+            TryAddElement(b);
         }
 
         public void RemoveElement(Lists3.IElement a)

@@ -10,6 +10,7 @@ using Elements2;
 using ElementSets;
 using Model2;
 using Nodes;
+using NodeTrees;
 using ParentRefs;
 using SollaBex.Core.Metadata;
 using XmjGYRiJHNJxeTTB2Pa;
@@ -111,6 +112,15 @@ namespace Items
             SetNodeList(list);
         }
 
+        /// <summary>
+        /// A new, empty folder of that name in the document.
+        /// </summary>
+        public NodeCollection(string name, EntityCollection document)
+            : this(new GuardedNodeList(new MapTreeNode { Name = name, NodeGuid = global::System.Guid.NewGuid() }, document))
+        {
+            Document = document;
+        }
+
         public void AddEntry(ChildView entry)
         {
             // A DataRecord is stored as a DocumentLink to its inner handle rather than as itself,
@@ -147,8 +157,17 @@ namespace Items
                 .Select(ToDocumentNode).ToArray();
         }
 
+        /// <summary>
+        /// Takes the child of that name (a map or a group) out of the collection; without such a
+        /// child the collection stays as it is.
+        /// </summary>
         public void ApplyName(string name)
         {
+            ItemValue item = (ItemValue)GetNodeByName(GetNodeList(), name);
+            if (item != null)
+            {
+                RemoveFromStore(GetNodeList(), item);
+            }
         }
 
         public void RemoveEntry(ChildView entry)
@@ -171,8 +190,13 @@ namespace Items
             return node;
         }
 
+        /// <summary>
+        /// Puts the navigator's map in the place of the child of that name.
+        /// </summary>
         public void SetNameWithOptions(string name, PageNavigator navigator)
         {
+            ApplyName(name);
+            AddEntry(navigator);
         }
 
         public ChildView this[string name]

@@ -26,6 +26,12 @@ public enum LookupKey
     ResetButton,
     ExitMessageButton,
     CancelButton,
+
+    // The map tree's captions, named so by ProjectTreeNode. The catalog fills no key of these
+    // names; each stands for one of the keys above, which one the first commit does not show.
+    NameCaption = Global,
+    FolderCaption = Targets,
+    ItemCaption = Type,
 }
 
 public enum InfoCode
@@ -46,6 +52,10 @@ public enum InfoCode
     OapConvention,
     OapStarlanceTSC,
     OapExpeditionary,
+
+    // The map tree's root caption (EditableTreeView); which key it is the first commit does not
+    // show.
+    Root = OapImperial,
 }
 
 namespace Enumerations
@@ -68,5 +78,13 @@ namespace Enumerations
         Boar,
         Unit,
         InformationEditWarning,
+
+        // The map tree's questions and the rename dialog's warning, named so by their callers
+        // (the tree also asks for the fourth key by its number). Which of the keys above each is,
+        // the first commit does not show.
+        DeleteConfirm = Armor,
+        EditConfirm = Character,
+        RemoveConfirm = Nation,
+        EmptyName = Natural,
     }
 }

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using App.MapTree;
 using DocumentModel;
-using FolderNodes;
+using Xml.Nodes;
 using Items;
 using ParentRefs;
 

@@ -8,7 +8,7 @@ using Indexing;
 using Localization2;
 using Localization3;
 using SollaBex2;
-using Providers;
+using Text.Rendering;
 namespace PasswordDialog{
   public partial class PasswordForm:Form{
     private IContainer components;
@@ -52,7 +52,7 @@ namespace PasswordDialog{
         // An empty text box never reaches subscribers: the user gets a warning, then the box is
         // refilled with placeholder text and selected so typing replaces it. Because the box is
         // refilled, a second OK click without typing submits that placeholder text.
-        ShowMessageBox(ReadProviderOption(GetProviderLanguage(SollaBexLauncher.q5R8p7Hragf()[(ResourceIndex)0] as ViewerSettings),(SMNgeniL4qeapotcgIc)2),StringTable.GetFormatName(40834),MessageBoxButtons.OK,MessageBoxIcon.Exclamation);
+        ShowMessageBox(ReadProviderOption(GetProviderLanguage(SollaBexLauncher.q5R8p7Hragf()[(ResourceIndex)0] as ViewerSettings),(WarningCode)2),StringTable.GetFormatName(40834),MessageBoxButtons.OK,MessageBoxIcon.Exclamation);
         SetControlText(passwordTextBox,StringTable.GetFormatName(40858));
         SetSelectionStart(passwordTextBox,0);
         SetSelectionLength(passwordTextBox,GetTextLength(GetControlText(passwordTextBox)));
@@ -150,7 +150,7 @@ namespace PasswordDialog{
     internal static void HideControl(object a){((Control)a).Hide();}
     internal static void InvokeSubmitHandler(object a,object b){((PasswordSubmitHandler)a).Invoke((string)b);}
     internal static object GetProviderLanguage(object a){return ((ViewerSettings)a).Language;}
-    internal static object ReadProviderOption(object a,SMNgeniL4qeapotcgIc b){return ((LanguageInfo)a).CrOgju27fZU(b);}
+    internal static object ReadProviderOption(object a,WarningCode b){return ((LanguageInfo)a).GetWarningMessage(b);}
     internal static DialogResult ShowMessageBox(object a,object b,MessageBoxButtons c,MessageBoxIcon d){
       return MessageBox.Show((string)a,(string)b,c,d);}
     internal static void DisposeObject(object a){((IDisposable)a).Dispose();}

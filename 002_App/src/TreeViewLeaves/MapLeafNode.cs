@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using Diagnostics2;
-using mDEnaJkbqkb5HIf8P52;
-using Dialogs2;
+using Xml.Nodes;
+using MapAccess;
 using App.Graphing.Data;
 using App.Graphing.Addressing;
 using Items3;
@@ -17,6 +17,14 @@ namespace TreeViewLeaves
         /// This hides the base property instead of overriding it. A reference typed as MapTreeNode2
         /// still reports Map, not Leaf.
         /// </summary>
+        /// <summary>
+        /// A map inside a group of bound maps; it is labelled like a map node.
+        /// </summary>
+        public MapLeafNode(PageNavigator map, App.MapTree.EditableTreeView treeView) : base(map, treeView)
+        {
+            InitializeLeaf();
+        }
+
         public new NodeKind.NodeKind NodeType
         {
             get

@@ -5,13 +5,15 @@ namespace TreeViewNodes {
     using App.Graphing.Data;
     using App.MapTree;
     using App.Navigation;
-    using Contracts;
+    using Xml.Nodes;
+    using XmjGYRiJHNJxeTTB2Pa;
+    using TtsiCV3b7aSEPqg4KFE;
     using DocumentModel;
     using Elements;
     using Items;
     using Lookup;
     using NodeKind;
-    using Providers;
+    using Text.Rendering;
     using TreeViewNodes2;
     using Views;
 
@@ -133,7 +135,7 @@ namespace TreeViewNodes {
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetLanguage(object a) => ((Localization2.ViewerSettings) a).Language;
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object Resolve(object a, LookupKey b) => ((LanguageInfo) a).Resolve(b);
+        internal static object Resolve(object a, LookupKey b) => ((LanguageInfo) a).GetHintMessage(b);
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object JoinStrings(object a, object b, object c) => System.String.Concat((string) a, (string) b, (string) c);
         [MethodImpl(MethodImplOptions.NoInlining)]

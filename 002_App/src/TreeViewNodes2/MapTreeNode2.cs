@@ -1,11 +1,10 @@
 using System;
 using System.Windows.Forms;
 using Diagnostics2;
-using mDEnaJkbqkb5HIf8P52;
-using Dialogs2;
-using ypjQ15i85WgDewIZ3MB;
+using Xml.Nodes;
+using MapAccess;
 using Localization2;
-using Providers;
+using Text.Rendering;
 using App.Graphing.Data;
 using App.Graphing.Addressing;
 using Items3;
@@ -21,6 +20,30 @@ namespace TreeViewNodes2
         private readonly object map;
 
         protected object customData;
+
+        /// <summary>
+        /// A map: its text is the map's name, its tooltip the name caption with the name and the
+        /// map's column and row counts, one to a line. The tree is kept as the node's data.
+        /// </summary>
+        public MapTreeNode2(PageNavigator map, App.MapTree.EditableTreeView treeView)
+        {
+            InitializeNode();
+            this.map = map;
+            this.customData = treeView;
+            this.Text = (string)GetName(map);
+            this.Name = this.Text;
+            SetImageIndex(this, 1);
+            SetSelectedImageIndex(this, 1);
+            SetToolTip(this, JoinText(new string[]
+            {
+                (string)FindItem(GetLanguage(SollaBex2.SollaBexLauncher.GetResources()[Indexing.ResourceIndex.Viewer]), LookupKey.NameCaption),
+                this.Text,
+                (string)GetNewLine(),
+                GetCount(GetChild(map)).ToString(),
+                (string)GetNewLine(),
+                GetCount(GetParent(map)).ToString()
+            }));
+        }
 
         /// <summary>
         /// The cast runs on every read, so a map of another type fails here rather than when the
@@ -115,7 +138,7 @@ namespace TreeViewNodes2
 
         internal static object FindItem(object obj, LookupKey key)
         {
-            return ((LanguageInfo)obj).l5GgcE0w8EL(key);
+            return ((LanguageInfo)obj).GetHintMessage(key);
         }
 
         /// <summary>

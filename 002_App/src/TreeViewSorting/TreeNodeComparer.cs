@@ -1,4 +1,4 @@
-using mDEnaJkbqkb5HIf8P52;
+using Xml.Nodes;
 using System.Runtime.CompilerServices;
 using System.Collections;
 using System.Windows.Forms;

@@ -8,7 +8,7 @@ using Items3;
 using gtWugIiGfLjZgck570E;
 using App.Graphing.Formatting;
 using CacheMode;
-using mDEnaJkbqkb5HIf8P52;
+using Xml.Nodes;
 using App.Navigation;
 using DocumentModel;
 using Lists3;

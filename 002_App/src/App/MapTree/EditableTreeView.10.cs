@@ -73,7 +73,7 @@ namespace App.MapTree
 
             // This replaces the user's text with the selected entity's name, so the name typed in
             // only lasts until the title check.
-            Target.Name=(Tree.SelectedNode as ProjectTreeNode).GetEntity().Name;
+            Target.Name=(Tree.SelectedNode as ProjectTreeNode).Document.Name;
             (Tree.SelectedNode as ProjectTreeNode).CreateChildNode(Target);
             // Exactly one of the two counts must be 1. For example, 1x3 or 4x1 notifies nodeList,
             // but 1x1 and 2x2 do not.

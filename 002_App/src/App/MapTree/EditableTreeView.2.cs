@@ -15,9 +15,18 @@ using SollaBex2;
 using ProjectWorkspace;
 using TreeViewNodes;
 using TreeViewNodes2;
+using Indexing;
+using Localization2;
+using Localization3;
+using MapAccess;
+using TtsiCV3b7aSEPqg4KFE;
+using XmjGYRiJHNJxeTTB2Pa;
+using Xml.Nodes;
 
 namespace App.MapTree
 {
+    using NodeKind;
+
     public partial class EditableTreeView : System.Windows.Forms.TreeView
     {
         void CreateRootNode()

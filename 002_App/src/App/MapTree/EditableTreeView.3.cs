@@ -11,6 +11,7 @@ using ProjectWorkspace;
 using TreeViewLeaves;
 using TreeViewNodes;
 using TreeViewNodes2;
+using Xml.Nodes;
 
 namespace App.MapTree
 {
@@ -94,7 +95,7 @@ namespace App.MapTree
 				// the node stays detached from the tree.
 				foreach (TreeNode current in (IEnumerable)GetChildNodes(rootNode))
 				{
-					if (GetNodeKind(current as IProjectNode) == NodeKind.Folder && AreStringsEqual(GetNodeText(current as ContextTreeNode), GetName(holder.Target)))
+					if (GetNodeKind(current as FolderNode) == NodeKind.Folder && AreStringsEqual(GetNodeText(current as ContextTreeNode), GetName(holder.Target)))
 					{
 						AddNode(GetChildNodes(current), mapTreeNodeAdapter);
 						break;
@@ -140,7 +141,7 @@ namespace App.MapTree
 			{
 				foreach (TreeNode current in (IEnumerable)GetChildNodes(rootNode))
 				{
-					if (GetNodeKind(current as IProjectNode) == NodeKind.Folder && AreStringsEqual(GetName(GetNextValue2(current as ContextTreeNode)), GetName(folder)))
+					if (GetNodeKind(current as FolderNode) == NodeKind.Folder && AreStringsEqual(GetName(GetNextValue2(current as ContextTreeNode)), GetName(folder)))
 					{
 						target = current;
 					}
@@ -155,7 +156,7 @@ namespace App.MapTree
 			// duplicates in one folder each receive one.
 			foreach (TreeNode current in (IEnumerable)GetChildNodes(target))
 			{
-				if (GetNodeKind(current as IProjectNode) == NodeKind.Group && AreSameObject(GetInnerItem(current as ProjectTreeNode), groupAdapter))
+				if (GetNodeKind(current as FolderNode) == NodeKind.Group && AreSameObject(GetInnerItem(current as ProjectTreeNode), groupAdapter))
 				{
 					SetItemName(GetMappedObject(mapTreeNodeAdapter), GetEntryName(GetInnerItem(current as ProjectTreeNode)));
 					AddNode(GetChildNodes(current), new MapLeafNode((PageNavigator)GetMappedObject(mapTreeNodeAdapter), this));

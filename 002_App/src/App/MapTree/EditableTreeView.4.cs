@@ -3,7 +3,7 @@ namespace App.MapTree {
     using System.Collections;
     using System.Windows.Forms;
     using App.Navigation;
-    using Folders;
+    using Xml.Nodes;
     using Items;
     using Localization3;
     using TreeViewNodes;

@@ -18,7 +18,7 @@ namespace App.MapTree {
             ShowControl(this.cancelHandler);
         }
         void HandleDeleteClick(object a, System.EventArgs b) {
-            var dialogResult = ShowMessageBox(ResolveValue(GetLanguage((object)SollaBex2.SollaBexLauncher.GetResources()[Indexing.ResourceIndex.Viewer] as Localization2.ViewerSettings), Enumerations.PromptKind.DeleteConfirm), Localization3.StringTable.GetFormatName(45748), System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question);
+            var dialogResult = ShowMessageBox(ResolveValue(GetLanguage((object)SollaBex2.SollaBexLauncher.GetResources()[Indexing.ResourceIndex.Viewer] as Localization2.ViewerSettings), Enumerations.WarningCode.DeleteConfirm), Localization3.StringTable.GetFormatName(45748), System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question);
             if(dialogResult != System.Windows.Forms.DialogResult.Yes) {
                 return;
             }
@@ -51,7 +51,7 @@ namespace App.MapTree {
             if(GetProvider() == null) {
                 return;
             }
-            var dialogResult = ShowMessageBox(ResolveValue(GetLanguage((object)SollaBex2.SollaBexLauncher.GetResources()[Indexing.ResourceIndex.Viewer] as Localization2.ViewerSettings), Enumerations.PromptKind.EditConfirm), Localization3.StringTable.GetFormatName(45784), System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question);
+            var dialogResult = ShowMessageBox(ResolveValue(GetLanguage((object)SollaBex2.SollaBexLauncher.GetResources()[Indexing.ResourceIndex.Viewer] as Localization2.ViewerSettings), Enumerations.WarningCode.EditConfirm), Localization3.StringTable.GetFormatName(45784), System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question);
             if(dialogResult != System.Windows.Forms.DialogResult.Yes) {
                 return;
             }
@@ -62,9 +62,9 @@ namespace App.MapTree {
                 var node = (System.Windows.Forms.TreeNode)GetSelectedNode(this);
                 // Only folder and project parents are handled; for any other parent kind nothing
                 // is added or swapped, yet listeners are still notified.
-                if(GetNodeKind(GetNodeParent(node) as Folders.FolderNode) == NodeKind.NodeKind.Folder) {
+                if(GetNodeKind(GetNodeParent(node) as Xml.Nodes.FolderNode) == NodeKind.NodeKind.Folder) {
                     AddNamedNode(GetNextValue2(GetNodeParent(node) as TreeViewNodes.ContextTreeNode), GetItemName(GetMappedObject((object)node as TreeViewNodes2.MapTreeNode2)), navigator);
-                } else if(GetNodeKind(GetNodeParent(node) as Folders.FolderNode) == NodeKind.NodeKind.Project) {
+                } else if(GetNodeKind(GetNodeParent(node) as Xml.Nodes.FolderNode) == NodeKind.NodeKind.Project) {
                     SwapItems(GetInnerItem(GetNodeParent(node) as App.Navigation.ProjectTreeNode), GetMappedObject((object)node as TreeViewNodes2.MapTreeNode2), navigator);
                 }
                 // This only reassigns the local variable, and the new node is not added to the
@@ -78,14 +78,14 @@ namespace App.MapTree {
             }
         }
         void HandleNodeRemove(object a, System.EventArgs b) {
-            var dialogResult = ShowMessageBox(ResolveValue(GetLanguage((object)SollaBex2.SollaBexLauncher.GetResources()[Indexing.ResourceIndex.Viewer] as Localization2.ViewerSettings), Enumerations.PromptKind.RemoveConfirm), Localization3.StringTable.GetFormatName(45832), System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question);
+            var dialogResult = ShowMessageBox(ResolveValue(GetLanguage((object)SollaBex2.SollaBexLauncher.GetResources()[Indexing.ResourceIndex.Viewer] as Localization2.ViewerSettings), Enumerations.WarningCode.RemoveConfirm), Localization3.StringTable.GetFormatName(45832), System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question);
             if(dialogResult != System.Windows.Forms.DialogResult.Yes) {
                 return;
             }
             System.Windows.Forms.TreeNode node;
             // Leaf nodes are removed from their parent document, and every other kind is detached
             // from its context or returned to the data source.
-            if(GetNodeKind(GetSelectedNode(this) as Folders.FolderNode) == NodeKind.NodeKind.Leaf) {
+            if(GetNodeKind(GetSelectedNode(this) as Xml.Nodes.FolderNode) == NodeKind.NodeKind.Leaf) {
                 node = (TreeViewLeaves.MapLeafNode)GetSelectedNode(this);
                 var document = (DocumentModel.DocumentNode)GetInnerItem(GetNodeParent(node) as App.Navigation.ProjectTreeNode);
                 // A document is never left empty: with one item or fewer the removal is refused
@@ -100,7 +100,7 @@ namespace App.MapTree {
                 node = (TreeViewNodes2.MapTreeNode2)GetSelectedNode(this);
                 if(!AreStringsEqual(GetName(GetNextValue2(GetNodeParent(node) as TreeViewNodes.ContextTreeNode)), Localization3.StringTable.GetFormatName(45994))) {
                     var parent = (TreeViewNodes.ContextTreeNode)GetNodeParent(node);
-                    if(GetNodeKind((object)node as Folders.FolderNode) != NodeKind.NodeKind.Leaf) {
+                    if(GetNodeKind((object)node as Xml.Nodes.FolderNode) != NodeKind.NodeKind.Leaf) {
                         DetachNode(parent, GetMappedObject((object)node as TreeViewNodes2.MapTreeNode2));
                     } else {
                         DetachNode(parent, GetMappedObject((object)node as TreeViewLeaves.MapLeafNode));
@@ -109,7 +109,7 @@ namespace App.MapTree {
                 } else {
                     // Leaf and non-leaf nodes map their objects through different node types, so
                     // the cast used must match the node kind.
-                    if(GetNodeKind((object)node as Folders.FolderNode) != NodeKind.NodeKind.Leaf) {
+                    if(GetNodeKind((object)node as Xml.Nodes.FolderNode) != NodeKind.NodeKind.Leaf) {
                         SelectByName(this.dataSource, GetItemName(GetMappedObject((object)node as TreeViewNodes2.MapTreeNode2)));
                     } else {
                         SelectByName(this.dataSource, GetItemName(GetMappedObject((object)node as TreeViewLeaves.MapLeafNode)));

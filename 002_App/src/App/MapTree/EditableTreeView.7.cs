@@ -8,7 +8,7 @@ using App.Graphing.Formatting;
 using App.Navigation;
 using AssistHost;
 using Charting;
-using Dialogs2;
+using MapAccess;
 using DocumentModel;
 using Enumerations;
 using GridBinding;
@@ -21,7 +21,7 @@ using PasswordDialog;
 using SollaBex2;
 using SollaBexUi;
 using SelectionDialog;
-using SettingsDialog;
+using SettingsDialogs;
 using TreeViewNodes;
 using TreeViewNodes2;
 using Wrappers2;
@@ -122,7 +122,7 @@ namespace App.MapTree
             DialogResult result = ShowMessageBox(
                 ResolveValue(
                     GetLanguage(SollaBexLauncher.q5R8p7Hragf()[default(ResourceIndex)] as ViewerSettings),
-                    (SMNgeniL4qeapotcgIc)4),
+                    (WarningCode)4),
                 StringTable.GetFormatName(46006),
                 MessageBoxButtons.YesNo,
                 MessageBoxIcon.Question);

@@ -1,8 +1,13 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+using Actions;
+using Localization3;
+using Xml.Nodes;
 
 namespace App.MapTree {
+	using NodeKind;
+
 	public partial class EditableTreeView : TreeView {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		void BeginEdit(string a)
@@ -144,7 +149,7 @@ namespace App.MapTree {
 			} else if (GetNodeKind(GetSelectedNode(this) as FolderNode) == NodeKind.Project) {
 				// A project node takes its drop target from the first entry of its inner item, so
 				// that item needs at least one child.
-				SetDropTarget((App.Graphing.Data.PageNavigator)GetValue(GetChildAt(GetInnerItem(GetSelectedNode(this) as App.Navigation.ProjectTreeNode), 0) as gtWugIiGfLjZgck570E.NavigatorEntry));
+				SetDropTarget((App.Graphing.Data.PageNavigator)GetValue(GetChildAt(GetInnerItem(GetSelectedNode(this) as App.Navigation.ProjectTreeNode), 0) as gtWugIiGfLjZgck570E.MapRecordAdapter));
 			}
 			// The hover node follows the selection whatever its kind.
 			SetHoverNode((TreeNode)GetSelectedNode(this));

@@ -2,22 +2,23 @@ namespace App.MapTree {
 	using NodeSelection;
 	using App.Graphing.Formatting;
 	using SelectionDialog;
-	using Axes;
+	using Items3;
 	using DocumentViewer;
 	using Lists3;
 	using Charting;
 	using SollaBexUi;
 	using Enumerations;
 	using TreeViewNodes;
-	using SettingsDialog;
+	using SettingsDialogs;
 	using gtWugIiGfLjZgck570E;
 	using App.Graphing.Data;
 	using App.Graphing.Projects;
-	using Providers;
+	using Text.Rendering;
 	using App.Drawing;
 	using App.Graphing.ProjectModels;
 	using DocumentModel;
 	using Items;
+	using XmjGYRiJHNJxeTTB2Pa;
 	using Views;
 	using App.Graphing.Addressing;
 	using Invokers;
@@ -74,7 +75,7 @@ namespace App.MapTree {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ShowControl(object a) => ((System.Windows.Forms.Control)a).Show();
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ResolveValue(object a, TextKey b) => ((LanguageInfo)a).GetText(b);
+		internal static object ResolveValue(object a, WarningCode b) => ((LanguageInfo)a).GetWarningMessage(b);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static System.Windows.Forms.DialogResult ShowMessageBox(object a, object b, System.Windows.Forms.MessageBoxButtons c, System.Windows.Forms.MessageBoxIcon d) {
 			return System.Windows.Forms.MessageBox.Show((string)a, (string)b, c, d);
@@ -92,7 +93,7 @@ namespace App.MapTree {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void AddNamedNode(object a, object b, object c) => ((NodeCollection)a).SetNameWithOptions((string)b, (PageNavigator)c);
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SwapItems(object a, object b, object c) => ((DocumentNode)a).SwapElements((IElement)b, (IElement)c);
+		internal static void SwapItems(object a, object b, object c) => ((DocumentNode)a).ReplaceElement((IElement)b, (IElement)c);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetExceptionMessage(object a) => ((System.Exception)a).Message;
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -116,7 +117,7 @@ namespace App.MapTree {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetCurrentEntry(object a) => ((AddressRulerControl)a).GetHandler();
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetNextValue(object a) => ((ControlInvokerBase)a).GetNextValue();
+		internal static object GetNextValue(object a) => ((ControlInvokerBase)a).CurrentState;
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ProcessRequest(object a, object b) => ((DataRecord)a).SetFormatCode((DataFormatAdapter)b);
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -126,19 +127,19 @@ namespace App.MapTree {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static double GetMinimum(object a) => ((AddressRulerControl)a).Minimum;
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetRangeStart(object a, double b) => ((AxisTransform)a).SetScale(b);
+		internal static void SetRangeStart(object a, double b) => ((MapRecordAdapter)a).SetScale(b);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static double GetMaximum(object a) => ((AddressRulerControl)a).Maximum;
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetRangeEnd(object a, double b) => ((AxisTransform)a).SetOffset(b);
+		internal static void SetRangeEnd(object a, double b) => ((MapRecordAdapter)a).SetOffset(b);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetDocument(object a) => ((NodeCollection)a).Document;
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetDocument(object a, object b) => ((DataRecord)a).Document = (EntityCollection)b;
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void AttachDocument(object a, object b) => ((ControlInvokerBase)a).AttachRecord((DataRecord)b);
+		internal static void AttachDocument(object a, object b) => ((ControlInvokerBase)a).ApplyItem((DataRecord)b);
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetSnapshot(object a) => ((DocumentPresenter)a).Loader();
+		internal static object GetSnapshot(object a) => ((DocumentPresenter)a).Loader;
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ResetState(object a) => ((TunerForm)a).ClearUpdateTarget();
 		[MethodImpl(MethodImplOptions.NoInlining)]

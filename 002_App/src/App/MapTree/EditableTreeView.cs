@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
+using Xml.Nodes;
 
 namespace App.MapTree
 {
@@ -19,44 +20,44 @@ namespace App.MapTree
         private const int DoubleBufferStyle = 4;
         private object dataSource;
         private object provider;
-        private object contextMenu2;
-        private object hoverExpandTimer;
-        private object autoScrollEnabled;
-        private object contextMenu;
-        private object cancelHandler;
-        private object editRequested;
-        private object deleteRequested;
-        private object saveHandler;
-        private object nodeList;
-        public object Context;
-        private object imageCache;
-        private object lastDropTarget;
-        private object dropHighlightNode;
-        private object menuOwner;
-        public object ContextMenuHandler;
-        public object DataBindingSource;
-        public object Filter;
-        private object nodeTagCache;
-        private object searchBuffer;
-        private object searchTimer;
-        public object ExpandOnDrag;
-        private object clipboardNodes;
-        private object undoStack;
-        private object redoStack;
-        private object loadingFlag;
-        public object NodeFilter;
-        public object ColumnWidths;
-        private object pendingDropCount;
-        private object dropLineTimer;
-        private object cursorCache;
-        private object scrollTimer;
-        private object dragSourceData;
-        private object initialNode;
-        private object treeVersion;
-        private object iconList;
-        private object rootNode;
-        private object nodeSelected;
-        private object highlightTarget;
+        private PasswordDialog.PasswordForm contextMenu2;
+        private SelectionDialog.SelectionForm hoverExpandTimer;
+        private SettingsDialogs.SettingsForm autoScrollEnabled;
+        private NodeSelection.NodeSelectionForm contextMenu;
+        private ComboSelectionDialog.SelectionDialog cancelHandler;
+        private EventHandler editRequested;
+        private EventHandler deleteRequested;
+        private EventHandler saveHandler;
+        private NodeEvents.NodeEventHandler nodeList;
+        public ContextMenuStrip Context;
+        private System.ComponentModel.IContainer imageCache;
+        private ToolStripMenuItem lastDropTarget;
+        private ToolStripMenuItem dropHighlightNode;
+        private ToolStripSeparator menuOwner;
+        public global::Docking.Items.CheckableMenuItem ContextMenuHandler;
+        public global::Docking.Items.CheckableMenuItem DataBindingSource;
+        public ContextMenuStrip Filter;
+        private ToolStripSeparator nodeTagCache;
+        private ToolStripMenuItem searchBuffer;
+        private ToolStripMenuItem searchTimer;
+        public ContextMenuStrip ExpandOnDrag;
+        private ToolStripMenuItem clipboardNodes;
+        private ToolStripSeparator undoStack;
+        private ToolStripMenuItem redoStack;
+        private ToolStripMenuItem loadingFlag;
+        public ContextMenuStrip NodeFilter;
+        public global::Docking.Items.CheckableMenuItem ColumnWidths;
+        private ToolStripSeparator pendingDropCount;
+        private ToolStripMenuItem dropLineTimer;
+        private ToolStripMenuItem cursorCache;
+        private ToolStripMenuItem scrollTimer;
+        private ToolStripMenuItem dragSourceData;
+        private ImageList initialNode;
+        private ToolStripMenuItem treeVersion;
+        private ToolStripMenuItem iconList;
+        private TreeViewNodes.ContextTreeNode rootNode;
+        private EventHandler nodeSelected;
+        private TreeNode highlightTarget;
 
         private Color highlightColor = Color.Empty;
         private object editorSession;
@@ -90,13 +91,13 @@ namespace App.MapTree
 
         public void SetDragIndicatorColor(Color a) => dragIndicatorColor = a;
 
-        public event EventHandler NodeDragStarted;
+        public event EventHandler NodeDragStarted { add => editRequested += value; remove => editRequested -= value; }
 
-        public event EventHandler NodeDragEnded;
+        public event EventHandler NodeDragEnded { add => deleteRequested += value; remove => deleteRequested -= value; }
 
-        public event EventHandler NodeHovered;
+        public event EventHandler NodeHovered { add => saveHandler += value; remove => saveHandler -= value; }
 
-        public event QnfVXVjNo9oygcKkKp8.NodeEventHandler NodeDropped;
+        public event NodeEvents.NodeEventHandler NodeDropped { add => nodeList += value; remove => nodeList -= value; }
 
         public TreeNode GetHoverNode() => hoverNode;
 
@@ -106,7 +107,7 @@ namespace App.MapTree
 
         private void SetDropTarget(App.Graphing.Data.PageNavigator a) => dropTargetSelection = a;
 
-        public event EventHandler NodeEditRequested;
+        public event EventHandler NodeEditRequested { add => nodeSelected += value; remove => nodeSelected -= value; }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="EditableTreeView"/> class.

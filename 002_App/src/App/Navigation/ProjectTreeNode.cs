@@ -14,16 +14,15 @@ using Lists3;
 using Localization2;
 using Localization3;
 using SollaBex2;
-using Providers;
+using Text.Rendering;
 using TreeViewLeaves;
-using ypjQ15i85WgDewIZ3MB;
 
 namespace App.Navigation {
     /// <summary>
     /// Tree node for a document group; document and treeView are held as object and cast to
     /// DocumentNode and EditableTreeView on every use.
     /// </summary>
-    public class ProjectTreeNode : System.Windows.Forms.TreeNode, IProjectNode {
+    public class ProjectTreeNode : System.Windows.Forms.TreeNode, Xml.Nodes.FolderNode {
        readonly object document;
 
         public DocumentNode Document
@@ -36,6 +35,25 @@ namespace App.Navigation {
         }
 
         readonly object treeView;
+
+        /// <summary>
+        /// A group of bound maps: its text is the group's name followed by its kind, as the rename
+        /// dialog writes it (EditableTreeView.ItemRenameContext), its tooltip the group's caption,
+        /// and it takes the tree's hover colour; the group's name is the node's name, by which the tree sorts. The maps after the first are added by
+        /// LoadChildren.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ProjectTreeNode(DocumentNode document, EditableTreeView treeView)
+        {
+            this.document = document;
+            this.treeView = treeView;
+            this.Text = (string)JoinFourParts(GetItemName(document), StringTable.GetFormatName(46084), GetKindLabel(document), StringTable.GetFormatName(46090));
+            this.Name = (string)GetItemName(document);
+            SetImageIndex(this, 3);
+            SetSelectedImageIndex(this, 3);
+            SetToolTipText(this, GetToolTip(document));
+            SetForeColor(this, GetColor(treeView));
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string DescribeKind(object item)
@@ -112,8 +130,8 @@ namespace App.Navigation {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                // A group always reports itself as Folder, whatever kind its document reports.
-                return NodeKind.NodeKind.Folder;
+                // A group always reports itself as a group, whatever kind its document reports.
+                return NodeKind.NodeKind.Group;
             }
         }
 
@@ -157,7 +175,7 @@ namespace App.Navigation {
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetChildAt(object a, int b) => ((DocumentNode)a).FindElement(b);
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetTarget(object a) => ((DataRecord)a).GetTarget();
+        internal static object GetTarget(object a) => ((DataRecord)a).GetNavigator();
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetContextMenu(object a, object b) => ((System.Windows.Forms.TreeNode)a).ContextMenuStrip = (System.Windows.Forms.ContextMenuStrip)b;
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -184,7 +202,7 @@ namespace App.Navigation {
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetLanguage(object a) => ((ViewerSettings)a).Language;
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetLocalizedText(object a, LookupKey b) => ((LanguageInfo)a).GetText(b);
+        internal static object GetLocalizedText(object a, LookupKey b) => ((LanguageInfo)a).GetHintMessage(b);
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetNewLine() => Environment.NewLine;
 
@@ -198,7 +216,7 @@ namespace App.Navigation {
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool RegisterChild(object a, object b) => ((DocumentNode)a).TryAddElement((IElement)b);
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void AttachItem(object a, object b) => ((gtWugIiGfLjZgck570E.NavigatorBase)a).AssignDocument((DocumentNode)b);
+        internal static void AttachItem(object a, object b) => ((gtWugIiGfLjZgck570E.MapRecordAdapter)a).AssignDocument((DocumentNode)b);
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetChildCount(object a) => ((DocumentNode)a).GetCount();
     }

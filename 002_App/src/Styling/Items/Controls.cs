@@ -46,14 +46,6 @@ namespace Text.Suggestions
     }
 }
 
-namespace Xml.Nodes
-{
-    public interface FolderNode
-    {
-        global::NodeKind.NodeKind NodeType { get; }
-    }
-}
-
 namespace Ui.Selection
 {
     public interface ISelectable

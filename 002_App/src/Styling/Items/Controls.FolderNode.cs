@@ -1,0 +1,7 @@
+namespace Xml.Nodes
+{
+    public interface FolderNode
+    {
+        global::NodeKind.NodeKind NodeType { get; }
+    }
+}
