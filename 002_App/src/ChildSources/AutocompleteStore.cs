@@ -5,6 +5,8 @@ using System.Xml.Serialization;
 using System.IO;
 using NamingAttributes;
 using SollaBex.AssistAI;
+using Lifecycle;
+using Text.Comparison;
 
 namespace ChildSources
 {
@@ -53,7 +55,7 @@ namespace ChildSources
         public string[] Search(string enteredText)
         {
             // Which entries match is decided entirely by the supplied comparer.
-            var data = list.Entries.Where(el => helpEnabled.EqualsAsTEXT(enteredText, el.Name)).ToList();
+            var data = list.Entries.Where(el => helpEnabled.AreEqual(enteredText, el.Name)).ToList();
             // Sorts ascending by usage count, so the least used matches come first in the result.
             data.Sort((a, b) => a.CountOfUsage.CompareTo(b.CountOfUsage));
             return data.ConvertAll<string>((el) => el.Name).ToArray();

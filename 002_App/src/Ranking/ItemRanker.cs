@@ -7,7 +7,7 @@ using App.Graphing.Data;
 using DocumentModel;
 using FileBuffers;
 using gtWugIiGfLjZgck570E;
-using H7XoMoy3rqa5DMuIMim;
+using Lifecycle;
 using Lists3;
 using NamingAttributes;
 using ParentRefs;
@@ -28,7 +28,7 @@ namespace Ranking
                 return null;
             // Keeps only packs whose first element's title equals the navigator's title, which is
             // the current page.
-            var r = _packs.Where(pack => (string)((IElement)pack.FindElement(0)).vp6gcGhZORe() == (string)((MapRecordAdapter)order).GetTitle2()).ToList();
+            var r = _packs.Where(pack => (string)((IElement)pack.FindElement(0)).GetTitle2() == (string)((MapRecordAdapter)order).GetTitle2()).ToList();
             // Sorted ascending by score, so the lowest standard deviation comes first.
             if (doSort)
                 r.Sort(new ItemComparer(order, (BufferedFile)_prefsCache));
@@ -40,7 +40,7 @@ namespace Ranking
                 return null;
             // Uses the same page filter and order as GetSortedItems, so the dictionary is built in
             // sorted order.
-            var r = _packs.Where(pack => (string)((IElement)pack.FindElement(0)).vp6gcGhZORe() == (string)((MapRecordAdapter)order).GetTitle2()).ToList();
+            var r = _packs.Where(pack => (string)((IElement)pack.FindElement(0)).GetTitle2() == (string)((MapRecordAdapter)order).GetTitle2()).ToList();
             r.Sort(new ItemComparer(order, (BufferedFile)_prefsCache));
             var d = new Dictionary<DocumentNode, double>();
             // Dictionary.Add throws if the same node appears twice in the loaded list.

@@ -11,7 +11,7 @@ using App.Renaming;
 using AssistHost;
 using Charting;
 using CheckBoxControls;
-using DisplayModes;
+using m2lg8QFSOJC9Qh8ui5;
 using DocumentModel;
 using FileBuffers;
 using Items;
@@ -112,7 +112,7 @@ namespace SollaBexUi
 
             cmbName.Items.Clear();
             // The name list is rebuilt on every open so autocomplete reflects the current store.
-            cmbName.Items.AddRange(assist.GetAssist<NameMapper>().Store().GetNames().Cast<object>().ToArray());
+            cmbName.Items.AddRange(assist.GetAssist<NameMapper>().Store.GetNames().Cast<object>().ToArray());
             Show();
         }
 
@@ -144,7 +144,7 @@ namespace SollaBexUi
             // The ruler's handler is released before the references are dropped, since
             // ResetSelection nulls them and it could not be reached afterwards.
             if (addressRuler != null)
-                addressRuler.GetHandler().Release();
+                addressRuler.GetHandler().Reset();
 
             ResetSelection();
         }
@@ -914,6 +914,11 @@ namespace SollaBexUi
             public ViewMode Mode;
             public string GroupName;
             public ItemKind Kind;
+
+            /// <summary>
+            /// The folder or group the map goes to, as the tree reads it.
+            /// </summary>
+            public string Reference => GroupName;
         }
 
         public delegate void RowUpdateHandler(string name, int cols, int rows, UpdateInfo info);

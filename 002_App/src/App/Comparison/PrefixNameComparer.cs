@@ -3,7 +3,7 @@ namespace App.Comparison {
     /// <summary>
     /// Defines a StartsWith comparer.
     /// </summary>
-    public sealed class PrefixNameComparer : ryiqcINHQKRTaQQd24.INameComparer {
+    public sealed class PrefixNameComparer : Text.Comparison.INameComparer {
 
         /// <summary>
         /// Determines whether the beginning of a value matches a specified prefix.
@@ -13,5 +13,7 @@ namespace App.Comparison {
             // match.
             return value.StartsWith(prefix);
         }
+
+        bool Text.Comparison.INameComparer.AreEqual(string first, string second) => Matches(first, second);
     }
 }

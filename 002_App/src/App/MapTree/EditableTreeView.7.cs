@@ -21,7 +21,7 @@ using PasswordDialog;
 using SollaBex2;
 using SollaBexUi;
 using SelectionDialog;
-using SettingsDialogs;
+using SettingsDialog;
 using TreeViewNodes;
 using TreeViewNodes2;
 using Wrappers2;

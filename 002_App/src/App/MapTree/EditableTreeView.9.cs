@@ -9,7 +9,7 @@ namespace App.MapTree {
 	using SollaBexUi;
 	using Enumerations;
 	using TreeViewNodes;
-	using SettingsDialogs;
+	using SettingsDialog;
 	using gtWugIiGfLjZgck570E;
 	using App.Graphing.Data;
 	using App.Graphing.Projects;
@@ -151,7 +151,7 @@ namespace App.MapTree {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void QueueOperation(object a, object b) => ((TunerForm)a).ResultFilter = (BufferedFile)b;
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void AddCompletedHandler(object a, object b) => ((TunerForm)a).RowUpdated += (TunerForm.RowUpdateHandler)b;
+		internal static void AddCompletedHandler(object a, object b) => ((TunerForm)a).RowUpdate += (TunerForm.RowUpdateHandler)b;
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetRange(object a, int b, int c) => ((TunerForm)a).SetRange(b,c);
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -22,7 +22,7 @@ namespace App.MapTree
         private object provider;
         private PasswordDialog.PasswordForm contextMenu2;
         private SelectionDialog.SelectionForm hoverExpandTimer;
-        private SettingsDialogs.SettingsForm autoScrollEnabled;
+        private SettingsDialog.SettingsForm autoScrollEnabled;
         private NodeSelection.NodeSelectionForm contextMenu;
         private ComboSelectionDialog.SelectionDialog cancelHandler;
         private EventHandler editRequested;

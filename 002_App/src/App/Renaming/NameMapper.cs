@@ -6,15 +6,14 @@ using ChildSources;
 using NamingAttributes;
 using ParentRefs;
 using Preloading;
-using ryiqcINHQKRTaQQd24;
-using yYYNOXvCZg4lPapCgf;
+using Text.Comparison;
 
 namespace App.Renaming {
 	/// <summary>
 	/// Create an assistant to work with renaming maps
 	/// </summary>
     [Label("MapRenameAssist")]
-    public class NameMapper : H7XoMoy3rqa5DMuIMim.ComponentHost, IDisposable {
+    public class NameMapper : Lifecycle.ComponentHost, IDisposable {
 		/// <summary>
 		/// The list of names to check
 		/// </summary>        

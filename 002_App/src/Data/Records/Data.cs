@@ -88,14 +88,6 @@ namespace Values.Store
     }
 }
 
-namespace Text.Comparison
-{
-    public interface INameComparer
-    {
-        bool AreEqual(string first, string second);
-    }
-}
-
 namespace Collections.Nodes
 {
     public interface ITypedNodeList : global::App.Persistence2.IDataStore<global::App.Graphing.ProjectModels.DocumentModel2>

@@ -1,0 +1,7 @@
+namespace Text.Comparison
+{
+    public interface INameComparer
+    {
+        bool AreEqual(string first, string second);
+    }
+}
