@@ -8,6 +8,8 @@ namespace App.MapSettings
     using DocumentModel;
     using TreeViewNodes;
     using App.Navigation;
+    using NodeKind;
+    using Xml.Nodes;
 
     public partial class MainForm : Form
     {
@@ -44,7 +46,7 @@ namespace App.MapSettings
                 while (AdvanceEnumerator(nodes))
                 {
                     TreeNode node = (TreeNode)GetEnumeratorCurrent(nodes);
-                    if (GetXmlNodeKind(node as IProjectNode) == NodeKind.Item)
+                    if (GetXmlNodeKind(node as FolderNode) == NodeKind.Item)
                     {
                         // The entry text is the node text, while the match uses the node's block
                         // data, so two items with the same name can both appear.
@@ -59,7 +61,7 @@ namespace App.MapSettings
                             }
                         }
                     }
-                    else if (GetXmlNodeKind(node as IProjectNode) == NodeKind.Folder)
+                    else if (GetXmlNodeKind(node as FolderNode) == NodeKind.Folder)
                     {
                         IEnumerator children = (IEnumerator)GetNodeEnumerator(GetChildren(node));
                         try
@@ -67,7 +69,7 @@ namespace App.MapSettings
                             while (AdvanceEnumerator(children))
                             {
                                 TreeNode child = (TreeNode)GetEnumeratorCurrent(children);
-                                if (GetXmlNodeKind(child as IProjectNode) == NodeKind.Item
+                                if (GetXmlNodeKind(child as FolderNode) == NodeKind.Item
                                     && AreStringsEqual(FormatValue(GetValueAt(ReadBlockData(child as ProjectTreeNode), 0)), sizeText))
                                 {
                                     // Items inside a folder are shown as folder text, separator
@@ -151,7 +153,7 @@ namespace App.MapSettings
                 while (AdvanceEnumerator(nodes))
                 {
                     TreeNode node = (TreeNode)GetEnumeratorCurrent(nodes);
-                    if (GetXmlNodeKind(node as IProjectNode) == NodeKind.Folder)
+                    if (GetXmlNodeKind(node as FolderNode) == NodeKind.Folder)
                     {
                         addedIndex = AddComboItem(GetComboItems(createdLabel), JoinTwoParts(Localization3.StringTable.GetFormatName(26986), GetNodeText(node)));
                         // Folders are matched by record name, not by display text, because the
@@ -211,7 +213,7 @@ namespace App.MapSettings
                 while (AdvanceEnumerator(nodes))
                 {
                     TreeNode node = (TreeNode)GetEnumeratorCurrent(nodes);
-                    if (GetXmlNodeKind(node as IProjectNode) == NodeKind.Folder)
+                    if (GetXmlNodeKind(node as FolderNode) == NodeKind.Folder)
                     {
                         addedIndex = AddComboItem(GetComboItems(createdLabel), JoinTwoParts(Localization3.StringTable.GetFormatName(27028), GetNodeText(node)));
                         if (filter != null

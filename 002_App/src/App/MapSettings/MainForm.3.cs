@@ -24,7 +24,7 @@ SkipEntries(ReadStoredValue(Map), ToInt32Value(GetNumericValue(pageBorderColor))
 SetNodeAddress(Map, ToInt32Value(GetNumericValue(borderColor)));
 ApplyFlag(Map, IsCheckBoxChecked(commentText));
 StoreScaledValue(GetChildNodes(Map), ParseDouble(GetControlText(hashText)));
-StoreRatio(GetChildNodes(Map), ParseDouble(GetControlText(Y7j7FtmoG7)));
+StoreRatio(GetChildNodes(Map), ParseDouble(GetControlText(ratioText)));
 StoreByteValue(GetChildNodes(Map), ParseByte(GetControlText(separatorText)));
 SetSigned(GetChildNodes(Map), IsCheckBoxChecked(cacheSizeText));
 SetReciprocal(GetChildNodes(Map), IsCheckBoxChecked(mimeTypeText));
@@ -38,7 +38,7 @@ else if(IsRadioChecked(pendingFlagSource))
 {
 SetNodeType(GetChildNodes(Map), IsCheckBoxChecked(enabledFlagSource) ? DataTypeKind.PendingEnabled : DataTypeKind.PendingDisabled);
 }
-else if(IsRadioChecked(V007uOxtaB))
+else if(IsRadioChecked(longTypeOption))
 {
 SetNodeType(GetChildNodes(Map), DataTypeKind.Custom);
 }
@@ -146,7 +146,7 @@ if(!IsRadioChecked(collapseControl))
 {
 return;
 }
-SetNodeCollapsed((DocumentNode)GetNextToken(Map), false);
+FillMatchingItems((DocumentNode)GetNextToken(Map), false);
 }
 private void ApplyLockState(object sender, System.EventArgs e)
 {
@@ -182,7 +182,7 @@ private void OnCacheNameChanged(object sender, System.EventArgs e)
 {
 try
 {
-StoreRatio(GetChildNodes(Map), ParseDouble(GetControlText(Y7j7FtmoG7)));
+StoreRatio(GetChildNodes(Map), ParseDouble(GetControlText(ratioText)));
 UpdateSummaryLabels();
 }
 catch(System.FormatException)

@@ -107,7 +107,7 @@ namespace App.MapSettings
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object ReadCurrentLabel(object a)
 		{
-			return ((NameMapper)a).Store();
+			return ((NameMapper)a).Store;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -209,7 +209,7 @@ namespace App.MapSettings
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static int GetRecordSize(object a)
 		{
-			return ((Axis)a).get_Size();
+			return ((Axis)a).Size;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -304,7 +304,7 @@ namespace App.MapSettings
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static DataTypeKind GetNodeType(object a)
 		{
-			return ((DataFormatAdapter)a).Type;
+			return ToDialogKind((DataFormatAdapter)a);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -401,7 +401,7 @@ namespace App.MapSettings
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object ReadBlockData(object a)
 		{
-			return ((ProjectTreeNode)a).BdBCYS7BCN();
+			return ((ProjectTreeNode)a).Document;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -555,7 +555,7 @@ namespace App.MapSettings
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SkipEntries(object a, int b)
 		{
-			((Axis)a).aNrgcDZjh3r(b);
+			((Axis)a).SetSize(b);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -634,7 +634,7 @@ namespace App.MapSettings
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetNodeType(object a, DataTypeKind b)
 		{
-			((DataFormatAdapter)a).Type = b;
+			ApplyDialogKind((DataFormatAdapter)a, b);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

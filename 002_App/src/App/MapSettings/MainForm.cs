@@ -109,7 +109,7 @@ namespace App.MapSettings
             // The combo is cleared before it is filled, so the naming choices are never appended
             // twice.
             ClearComboItems(GetComboItems(((MainForm)currentInstance).statusLabelTarget));
-            AddComboItems(GetComboItems(((MainForm)currentInstance).statusLabelTarget), System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Cast<object>((System.Collections.IEnumerable)ReadCurrentRecord(ReadCurrentLabel(((AssistHost.AssistManager)assist).GetAssist<App.Renaming.NameMapper>())))));
+            AddComboRange(GetComboItems(((MainForm)currentInstance).statusLabelTarget), System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Cast<object>((System.Collections.IEnumerable)ReadCurrentRecord(ReadCurrentLabel(((AssistHost.AssistManager)assist).GetAssist<App.Renaming.NameMapper>())))));
             AddRootNode(currentInstance, root);
             ((MainForm)currentInstance).layerStore = layers;
             RefreshTree(currentInstance);
@@ -138,7 +138,7 @@ namespace App.MapSettings
                 // filtered by the table's parent node.
                 if (!(GetNextToken(Map) == null))
                 {
-                    SelectDocumentNode((DocumentModel.DocumentNode)GetNextToken(Map), true);
+                    FillMatchingItems((DocumentModel.DocumentNode)GetNextToken(Map), true);
                 }
                 else
                 {
