@@ -7,6 +7,7 @@ using Diagnostics2;
 using Items;
 using Localization3;
 using Nodes;
+using Xml.Nodes;
 using ParentRefs;
 
 namespace ComboSelectionDialog

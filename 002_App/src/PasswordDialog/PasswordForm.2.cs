@@ -1,0 +1,12 @@
+namespace PasswordDialog
+{
+    using System;
+    using System.Windows.Forms;
+
+    public partial class PasswordForm
+    {
+        internal static void AddClickHandler(object a, object b) => ((Control)a).Click += (EventHandler)b;
+
+        internal static void AddLoadHandler(object a, object b) => ((Form)a).Load += (EventHandler)b;
+    }
+}
