@@ -1,4 +1,6 @@
 using System;
+using MenuHotkeys;
+using MUViUmkE3k4PNmLPWuB;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -7,6 +9,7 @@ using Addressing;
 using ContextMenus2;
 using Docking.Hotkeys;
 using DocumentViewer;
+using Dragging;
 
 namespace ExtensionMenus
 {
@@ -26,11 +29,11 @@ namespace ExtensionMenus
             {
                 // Shortcuts are bound once here, not per menu, and act on whatever entity is
                 // selected when the key is pressed; with no selection the callback is skipped.
-                e.Initialize(delegate (KeyCombination hotkey, EntityCallback callback)
+                e.Initialize(delegate (KeyCombination hotkey, MapEntityCallback callback)
                 {
                     presenter.BindShortcut(hotkey, delegate
                     {
-                        MapEntity entity = (MapEntity)invoker.GetSelectedEntity();
+                        MapEntity entity = (MapEntity)invoker.ActiveItem;
                         if (entity != null)
                         {
                             callback(entity);
@@ -81,6 +84,10 @@ namespace ExtensionMenus
                 menu.Items[0].Select();
             }
         }
+
+        void ICanvas.Show(MapEntity map, Point? position) => ShowMenu(map, position);
+
+        void ICanvas.Reset() => CloseMenu();
 
         public void CloseMenu()
         {

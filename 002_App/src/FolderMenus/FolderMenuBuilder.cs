@@ -1,11 +1,14 @@
 using System;
+using MenuHotkeys;
+using MUViUmkE3k4PNmLPWuB;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Addressing;
 using Blocks;
-using Controls4;
+using Content;
+using ParentRefs;
 using Docking.Hotkeys;
 using DocumentViewer;
 using Elements2;
@@ -17,8 +20,10 @@ using RenameMenu;
 
 namespace FolderMenus
 {
-    public class FolderMenuBuilder : IExtension, IAsyncGroupProvider<RenameMenuBuilder>, GroupMarker
+    public class FolderMenuBuilder : IExtension, IAsyncGroupProvider<SimpleHotkeyPlugin>, GroupMarker
     {
+        IEnumerable<ToolStripItem> IExtension.GetMenuItems(MapEntity map) => BuildMenuItems(map);
+
         private readonly DocumentPresenter presenter;
 
         public FolderMenuBuilder(DocumentPresenter presenter)
@@ -26,7 +31,7 @@ namespace FolderMenus
             this.presenter = presenter;
         }
 
-        private IEnumerable<ContentNode> Document => presenter.Model().Controlled.Document;
+        private IEnumerable<ContentNode> Document => presenter.Model.Controlled.Document;
 
         private ArchiveEntry RootEntry => Document.OfType<ArchiveEntry>().First();
 
@@ -75,7 +80,7 @@ namespace FolderMenus
         {
             // Detach and re-add run inside one history action, so a single undo puts the map back
             // in its old place.
-            presenter.History().ExecuteAction(() => {
+            presenter.History.ExecuteAction(() => {
                 if (!(map.Parent is BoundItem))
                 {
                     // Clearing the flag first means the moved map is no longer treated as a system
@@ -100,7 +105,7 @@ namespace FolderMenus
 
         private void SwitchMap2(MapEntity map)
         {
-            presenter.History().ExecuteAction(() => {
+            presenter.History.ExecuteAction(() => {
                 map.System = false;
                 map.Parent.Remove(map.GetParentNode());
                 RootEntry.Add(map.GetParentNode());
@@ -112,13 +117,13 @@ namespace FolderMenus
         {
             // The tree synchronizer is rebuilt from the current root so that moved nodes show in
             // their new places.
-            presenter.Model().Maps.AttachTo(new TreeSynchronizer(RootEntry, presenter.Model().Controlled.Document));
-            presenter.Model().Maps.ConnectControlled();
-            presenter.Document().Redraw();
+            presenter.Model.Maps.AttachTo(new TreeSynchronizer(RootEntry, presenter.Model.Controlled.Document));
+            presenter.Model.Maps.ConnectControlled();
+            presenter.Document.Redraw();
             presenter.RefreshTree();
         }
 
-        public void Initialize(Action<KeyCombination, HotkeyHandler> registerHotkey)
+        public void Initialize(Action<KeyCombination, MapEntityCallback> registerHotkey)
         {
         }
     }

@@ -14,8 +14,8 @@ using Docking.Hotkeys;
 using Docking.Items;
 using Documents;
 using DocumentViewer;
-using Drj4J6XGoM5NyeSimXX;
-using EcDcVxXoUXd66QTauyd;
+using SollaBex.Mod.Installer;
+using MenuHotkeys;
 using Elements2;
 using Localization3;
 using MUViUmkE3k4PNmLPWuB;
@@ -24,13 +24,13 @@ using SollaBex.MapMenus;
 using SollaBex.Properties;
 using ProjectWorkspace;
 using TreeNodeCommands;
-using w3HVWeXWjjG45Wx1rA7;
-using wLbZVFkAGqC4QCO8MLk;
 
 namespace GroupMenu
 {
     public partial class ColoredGroupMenu : IExtension, IAsyncGroupProvider<MapMenu>
     {
+        IEnumerable<ToolStripItem> IExtension.GetMenuItems(MapEntity map) => EnumerateMenuItems(map);
+
         private readonly DocumentPresenter presenter;
 
         private readonly GroupAnalyzerBase analyzer;
@@ -46,12 +46,12 @@ namespace GroupMenu
         {
             // Throws if the document holds no ArchiveEntry, which makes RefreshView fail after a
             // copy.
-            return ((IEnumerable)((DocumentModel2)((MapDocumentNode)presenter.Model()).Controlled).Document).OfType<ArchiveEntry>().First();
+            return ((IEnumerable)((DocumentModel2)((MapDocumentNode)presenter.Model).Controlled).Document).OfType<ArchiveEntry>().First();
         }
 
         public IEnumerable<ToolStripItem> EnumerateMenuItems(MapEntity map)
         {
-            List<Tuple<BoundItem, double>> groups = analyzer.HY5g8wq7YGX(map).ToList();
+            List<Tuple<BoundItem, double>> groups = analyzer.GetWeightedItems(map).ToList();
             // With no suggestions the iterator yields nothing, so the context menu gets no empty
             // submenu; the analyzer runs lazily when enumeration starts.
             if (groups.Count <= 0)
@@ -81,13 +81,13 @@ namespace GroupMenu
             yield return menuRoot;
         }
 
-        public void Initialize(Action<KeyCombination, uk3TrikUxesmFyaY4qb> registerHotkey)
+        public void Initialize(Action<KeyCombination, MapEntityCallback> registerHotkey)
         {
         }
 
         private async Task ApplyGroupAsync(MapEntity map, BoundItem mapGroup)
         {
-            await ((ProjectSession)presenter.History()).RunCommandAsync(new TreeNodeCopyCommand(map, mapGroup), false);
+            await ((ProjectSession)presenter.History).RunCommandAsync(new TreeNodeCopyCommand(map, mapGroup), false);
             // Runs only after the copy command finishes, so the editor and tree are rebuilt from
             // the updated document.
             RefreshView();
@@ -95,10 +95,10 @@ namespace GroupMenu
 
         private void RefreshView()
         {
-            MapDocumentNode model = (MapDocumentNode)presenter.Model();
+            MapDocumentNode model = (MapDocumentNode)presenter.Model;
             ((PageEditor)model.Maps).AttachTo(new TreeSynchronizer(FirstItem(), (EntityCollection)((DocumentModel2)model.Controlled).Document));
             ((PageEditor)model.Maps).ConnectControlled();
-            ((ChartBridge)presenter.Document()).J5nSUnWafa();
+            ((ChartBridge)presenter.Document).Redraw();
             presenter.RefreshTree();
         }
 

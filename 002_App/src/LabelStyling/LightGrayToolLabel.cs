@@ -15,6 +15,14 @@ namespace LabelStyling
 {
 	public class LightGrayToolLabel : System.Windows.Forms.ToolStripLabel
 	{
+		/// <summary>
+		/// A menu caption in the menus' grey.
+		/// </summary>
+		public LightGrayToolLabel(string text) : base(text)
+		{
+			ApplyForeColor();
+		}
+
 		private void ApplyForeColor()
 		{
 			// This is the same Gainsboro grey the menu items and labels use.

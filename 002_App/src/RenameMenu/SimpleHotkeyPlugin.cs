@@ -1,4 +1,6 @@
 using System;
+using MenuHotkeys;
+using MUViUmkE3k4PNmLPWuB;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -23,6 +25,8 @@ namespace RenameMenu {
 	/// element.
 	/// </summary>
 	public class SimpleHotkeyPlugin : IExtension {
+        IEnumerable<ToolStripItem> IExtension.GetMenuItems(MapEntity map) => CreateMenuItems(map);
+
 		readonly DocumentPresenter presenter;
 		public SimpleHotkeyPlugin(DocumentPresenter presenter) {
 			this.presenter = presenter;
@@ -82,7 +86,7 @@ namespace RenameMenu {
 			textBox.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
 			textBox.AutoCompleteSource = AutoCompleteSource.ListItems;
 			try {
-				var store = (AutocompleteStore)((AssistManager)presenter.Loader()).GetAssist<NameMapper>().Store();
+				var store = (AutocompleteStore)((AssistManager)presenter.Loader).GetAssist<NameMapper>().Store;
 				textBox.Items.AddRange(((IEnumerable)store.GetNames()).Cast<object>().ToArray());
 				textBox.ComboBox.Width = 200;
 				textBox.ForeColor = Color.FromArgb(255, 96, 0, 0);
@@ -115,20 +119,20 @@ namespace RenameMenu {
 		}
 		MapEntity restoreAssist(MapEntity map, string s) {
 			var oldName = map.Name;
-			s = (string)((AssistManager)presenter.Loader()).GetAssist<NameMapper>().ResolveName(s);
+			s = (string)((AssistManager)presenter.Loader).GetAssist<NameMapper>().ResolveName(s);
 			// When the element sits in a BoundItem, the name goes on its container instead of the
 			// element itself.
 			if (map.Parent is BoundItem) {
-				((ProjectSession)presenter.History()).ExecuteAction(delegate { ((ContainerNode)map.Parent).Name = s; }, string.Format("hotkey rename {0} to {1} (select another assist)", oldName, s), false, false);
+				((ProjectSession)presenter.History).ExecuteAction(delegate { ((ContainerNode)map.Parent).Name = s; }, string.Format("hotkey rename {0} to {1} (select another assist)", oldName, s), false, false);
 			} else {
-				((ProjectSession)presenter.History()).ExecuteAction(delegate { map.Name = s; }, string.Format("hotkey rename {0} to {1}", oldName, s), false, false);
+				((ProjectSession)presenter.History).ExecuteAction(delegate { map.Name = s; }, string.Format("hotkey rename {0} to {1}", oldName, s), false, false);
 			}
-			((ChartBridge)presenter.Document()).Refresh();
+			((ChartBridge)presenter.Document).Refresh();
 			presenter.RefreshTree();
-			((AssistManager)presenter.Loader()).GetAssist<NameMapper>().LoadNames(null);
+			((AssistManager)presenter.Loader).GetAssist<NameMapper>().LoadNames(null);
 			return map;
 		}
-		public void Initialize(Action<KeyCombination, HotkeyCommand> registerHotkey) {
+		public void Initialize(Action<KeyCombination, MapEntityCallback> registerHotkey) {
 		}
 	}
 }

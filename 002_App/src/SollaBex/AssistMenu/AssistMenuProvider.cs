@@ -6,7 +6,7 @@ using Children;
 using Docking.Hotkeys;
 using Docking.Items;
 using DocumentViewer;
-using EcDcVxXoUXd66QTauyd;
+using MenuHotkeys;
 using Elements2;
 using Localization3;
 using Matrices;
@@ -21,12 +21,13 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using w3HVWeXWjjG45Wx1rA7;
 
 namespace SollaBex.AssistMenu
 {
     public class AssistMenuProvider : IExtension, IAsyncGroupProvider<ParameterMenu>
     {
+        IEnumerable<ToolStripItem> IExtension.GetMenuItems(MapEntity map) => CreateMenuItems(map);
+
         // Fields
 
         private readonly object presenter;
@@ -96,7 +97,7 @@ namespace SollaBex.AssistMenu
         /// </summary>
         private void AdjustToSmallerFormat(MapEntity map)
         {
-            ((ProjectSession)((DocumentPresenter)presenter).History()).ExecuteAction(delegate
+            ((ProjectSession)((DocumentPresenter)presenter).History).ExecuteAction(delegate
             {
                 // A map whose parent is a BoundItem is treated as part of a linked group, and
                 // every link in that group is changed, not just the clicked map.
@@ -132,7 +133,7 @@ namespace SollaBex.AssistMenu
         /// </summary>
         private void AdjustToLargerFormat(MapEntity map)
         {
-            ((ProjectSession)((DocumentPresenter)presenter).History()).ExecuteAction(delegate
+            ((ProjectSession)((DocumentPresenter)presenter).History).ExecuteAction(delegate
             {
                 BoundItem group = map.Parent as BoundItem;
                 if (group == null)
@@ -157,12 +158,12 @@ namespace SollaBex.AssistMenu
         private Tuple<double, double> GetFormatRange(MapEntity map)
         {
             // First throws when the document holds no DumpBuffer, so this needs a loaded dump.
-            DumpBuffer dumpBuffer = ((DocumentPresenter)presenter).Model().Controlled.Document.OfType<DumpBuffer>().First();
+            DumpBuffer dumpBuffer = ((DocumentPresenter)presenter).Model.Controlled.Document.OfType<DumpBuffer>().First();
             EntityContext entityContext = new EntityContext(dumpBuffer);
             DataFormatSequence sequence = entityContext.CreateSourceView(map.GetFormat());
             // The range comes from the map's stored values, read through its format over the Y by
             // X axis area at its address.
-            DenseMatrix matrix = sequence.CreateCursor(map.Address, map.GetYAxis().Hvh8aY1K1i6(), map.GetXAxis().Hvh8aY1K1i6());
+            DenseMatrix matrix = sequence.CreateCursor(map.Address, map.GetYAxis().GetSize(), map.GetXAxis().GetSize());
             return new Tuple<double, double>(matrix.GetMaximum(), matrix.GetMinimum());
         }
 
@@ -172,7 +173,7 @@ namespace SollaBex.AssistMenu
         /// </summary>
         private void SetSigned(MapEntity map, bool val)
         {
-            ((ProjectSession)((DocumentPresenter)presenter).History()).ExecuteAction(delegate
+            ((ProjectSession)((DocumentPresenter)presenter).History).ExecuteAction(delegate
             {
                 BoundItem group = map.Parent as BoundItem;
                 if (group == null)
@@ -201,7 +202,7 @@ namespace SollaBex.AssistMenu
             mda.Maximum = ((DataFormat)map.GetFormat()).Maximum;
         }
 
-        public void Initialize(Action<KeyCombination, uk3TrikUxesmFyaY4qb> registerHotkey)
+        public void Initialize(Action<KeyCombination, MapEntityCallback> registerHotkey)
         {
         }
     }

@@ -7,8 +7,8 @@ using ContextMenus2;
 using Docking.Hotkeys;
 using Documents;
 using DocumentViewer;
-using Drj4J6XGoM5NyeSimXX;
-using EcDcVxXoUXd66QTauyd;
+using SollaBex.Mod.Installer;
+using MenuHotkeys;
 using Elements2;
 using ElementSets;
 using FolderMenus;
@@ -24,12 +24,13 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using w3HVWeXWjjG45Wx1rA7;
 
 namespace SollaBex.MapMenus
 {
     public class MapMenu : IExtension, IAsyncGroupProvider<FolderMenuBuilder>
     {
+        IEnumerable<ToolStripItem> IExtension.GetMenuItems(MapEntity map) => EnumerateMenuItems(map);
+
         private readonly object presenter;
 
         public MapMenu(DocumentPresenter presenter)
@@ -48,11 +49,11 @@ namespace SollaBex.MapMenus
             // ExecuteAction running the delegate before returning.
             ArchiveEntry tree = null;
 
-            ((ProjectSession)documentPresenter.History()).ExecuteAction(() =>
+            ((ProjectSession)documentPresenter.History).ExecuteAction(() =>
             {
                 // First throws if the document holds no ArchiveEntry, which aborts the binding
                 // inside the history action.
-                tree = ((IEnumerable)((DocumentModel2)((MapDocumentNode)documentPresenter.Model()).Controlled).Document).OfType<ArchiveEntry>().First();
+                tree = ((IEnumerable)((DocumentModel2)((MapDocumentNode)documentPresenter.Model).Controlled).Document).OfType<ArchiveEntry>().First();
                 // A system map is first moved out of its current container into the archive tree,
                 // so the binding below acts on a non-system item.
                 if (map.System)
@@ -66,15 +67,15 @@ namespace SollaBex.MapMenus
                 ((ContainerNode)map.Parent).ResolveItem(map, kind);
             }, string.Format(StringTable.GetFormatName(38102), map.Name), false, false);
 
-            ((PageEditor)((MapDocumentNode)documentPresenter.Model()).Maps).AttachTo(new TreeSynchronizer(tree, (EntityCollection)((DocumentModel2)((MapDocumentNode)documentPresenter.Model()).Controlled).Document));
-            ((PageEditor)((MapDocumentNode)documentPresenter.Model()).Maps).ConnectControlled();
-            ((ChartBridge)documentPresenter.Document()).J5nSUnWafa();
+            ((PageEditor)((MapDocumentNode)documentPresenter.Model).Maps).AttachTo(new TreeSynchronizer(tree, (EntityCollection)((DocumentModel2)((MapDocumentNode)documentPresenter.Model).Controlled).Document));
+            ((PageEditor)((MapDocumentNode)documentPresenter.Model).Maps).ConnectControlled();
+            ((ChartBridge)documentPresenter.Document).Redraw();
             // Runs last, after the page editor is reattached and reconnected, so the tree shows
             // the new structure.
             documentPresenter.RefreshTree();
         }
 
-        public void Initialize(Action<KeyCombination, MUViUmkE3k4PNmLPWuB.uk3TrikUxesmFyaY4qb> registerHotkey)
+        public void Initialize(Action<KeyCombination, MUViUmkE3k4PNmLPWuB.MapEntityCallback> registerHotkey)
         {
             // Alt+G opens the same three choices that the context menu lists.
             registerHotkey(new KeyCombination(Keys.Alt, Keys.G), ShowMapMenu);

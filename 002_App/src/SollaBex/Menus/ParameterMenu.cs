@@ -11,8 +11,7 @@ using Docking.Hotkeys;
 using Docking.Items;
 using DocumentViewer;
 using DumpDiffBytes;
-using EcDcVxXoUXd66QTauyd;
-using g8SeLrX0kW9u1h24a3T;
+using MenuHotkeys;
 using GroupMenu;
 using Localization3;
 using Matrices;
@@ -20,12 +19,13 @@ using MUViUmkE3k4PNmLPWuB;
 using SollaBex.Core.Metadata;
 using SollaBex.Properties;
 using ValueEncoding;
-using w3HVWeXWjjG45Wx1rA7;
 
 namespace SollaBex.Menus
 {
     public class ParameterMenu : IExtension, IAsyncGroupProvider<ColoredGroupMenu>, GroupMarker
     {
+        IEnumerable<ToolStripItem> IExtension.GetMenuItems(MapEntity map) => EnumerateMenuItems(map);
+
         private readonly object presenter;
 
         public ParameterMenu(DocumentPresenter presenter)
@@ -91,12 +91,12 @@ namespace SollaBex.Menus
 
         private void CopyFromSource(MapEntity map)
         {
-            ((DocumentPresenter)presenter).History().ExecuteAction(() =>
+            ((DocumentPresenter)presenter).History.ExecuteAction(() =>
             {
                 // First() throws if the document has no DumpBuffer, and this happens inside the
                 // undoable action.
-                DumpBuffer dump = ((DocumentPresenter)presenter).Model().Controlled.Document.OfType<DumpBuffer>().First();
-                DiffRom target = ((DocumentPresenter)presenter).Model().Storage.GetRightAttachment().Controlled.GetData() as DiffRom;
+                DumpBuffer dump = ((DocumentPresenter)presenter).Model.Controlled.Document.OfType<DumpBuffer>().First();
+                DiffRom target = ((DocumentPresenter)presenter).Model.Storage.GetRightAttachment().Controlled.GetData() as DiffRom;
                 if (target == null)
                 {
                     return;
@@ -153,8 +153,8 @@ namespace SollaBex.Menus
         /// </summary>
         private DataFormatSequence GetTargetView(MapEntity map)
         {
-            DumpBuffer dump = ((DocumentPresenter)presenter).Model().Controlled.Document.OfType<DumpBuffer>().First();
-            DiffRom target = ((DocumentPresenter)presenter).Model().Storage.GetRightAttachment().Controlled.GetData() as DiffRom;
+            DumpBuffer dump = ((DocumentPresenter)presenter).Model.Controlled.Document.OfType<DumpBuffer>().First();
+            DiffRom target = ((DocumentPresenter)presenter).Model.Storage.GetRightAttachment().Controlled.GetData() as DiffRom;
             if (target == null)
             {
                 return null;
@@ -167,8 +167,8 @@ namespace SollaBex.Menus
 
         private MatrixEncoder GetTargetWriter(MapEntity map)
         {
-            DumpBuffer dump = ((DocumentPresenter)presenter).Model().Controlled.Document.OfType<DumpBuffer>().First();
-            DiffRom target = ((DocumentPresenter)presenter).Model().Storage.GetRightAttachment().Controlled.GetData() as DiffRom;
+            DumpBuffer dump = ((DocumentPresenter)presenter).Model.Controlled.Document.OfType<DumpBuffer>().First();
+            DiffRom target = ((DocumentPresenter)presenter).Model.Storage.GetRightAttachment().Controlled.GetData() as DiffRom;
             if (target == null)
             {
                 return null;
@@ -181,7 +181,7 @@ namespace SollaBex.Menus
 
         private void SetAllValues(MapEntity map, double value)
         {
-            ((DocumentPresenter)presenter).History().ExecuteAction(() =>
+            ((DocumentPresenter)presenter).History.ExecuteAction(() =>
             {
                 // The writer is fetched inside the undoable action, so the value is written to
                 // whatever target is attached when the action runs. If no target is attached, the
@@ -206,7 +206,7 @@ namespace SollaBex.Menus
 
         private void RefreshViews()
         {
-            ((DocumentPresenter)presenter).Document().J5nSUnWafa();
+            ((DocumentPresenter)presenter).Document.Redraw();
             ((DocumentPresenter)presenter).RefreshTree();
         }
 
@@ -226,7 +226,7 @@ namespace SollaBex.Menus
         /// <summary>
         /// This menu registers no hotkeys. The copy item only displays its shortcut text.
         /// </summary>
-        public void Initialize(Action<KeyCombination, uk3TrikUxesmFyaY4qb> registerHotkey)
+        public void Initialize(Action<KeyCombination, MapEntityCallback> registerHotkey)
         {
         }
     }
