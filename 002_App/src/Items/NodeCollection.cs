@@ -158,15 +158,20 @@ namespace Items
         }
 
         /// <summary>
-        /// Takes the child of that name (a map or a group) out of the collection; without such a
-        /// child the collection stays as it is.
+        /// Takes the child of that name (a map or a group) out of the collection, and a map out of
+        /// the document too; without such a child the collection stays as it is.
         /// </summary>
         public void ApplyName(string name)
         {
             ItemValue item = (ItemValue)GetNodeByName(GetNodeList(), name);
-            if (item != null)
+            if (item == null)
             {
-                RemoveFromStore(GetNodeList(), item);
+                return;
+            }
+            RemoveFromStore(GetNodeList(), item);
+            if (item is DocumentLink && Document != null)
+            {
+                Document.Detach((Content.ContentNode)((DocumentLink)item).GetEntity());
             }
         }
 
