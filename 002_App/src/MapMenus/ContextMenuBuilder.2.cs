@@ -22,11 +22,11 @@ namespace MapMenus
 		private void BuildLayerMenu(TreeNodeInfo a)
 		{
 			FlagProvider state = new FlagProvider();
-			state.map = a;
+			state.document = a;
 			state.Owner = this;
 			// Scores come from the ranker for this node's kind; the same values later pick each
 			// item's colour, so keys and scores must stay in step.
-			IDictionary<DocumentNode, double> scores = ((AssistManager)GetLabel(container)).GetAssist<ItemRanker>().GetScores(state.map.Kind);
+			IDictionary<DocumentNode, double> scores = ((AssistManager)GetLabel(container)).GetAssist<ItemRanker>().GetScores(state.document.Kind);
 			ICollection<DocumentNode> nodes = scores.Keys;
 			// No ranked nodes means no layer menu at all, so the context menu gains no empty
 			// entry.
@@ -40,7 +40,7 @@ namespace MapMenus
 			{
 				// Skips the node the item already belongs to, so the list only offers moves to
 				// other layers.
-				if (!IsNotEqual(GetSource(state.map.Kind), node))
+				if (!IsNotEqual(GetSource(state.document.Kind), node))
 				{
 					continue;
 				}

@@ -11,7 +11,7 @@ using Contexts2;
 using DocumentModel;
 using DocumentSaving;
 using DocumentViewer;
-using Drj4J6XGoM5NyeSimXX;
+using SollaBex.Mod.Installer;
 using FileBuffers;
 using Items;
 using Lists3;
@@ -25,7 +25,7 @@ namespace MapMenus
         /// These wrappers take plain objects and cast to the expected type, so a wrong type throws
         /// InvalidCastException at the call.
         /// </summary>
-        internal static int GetCount2(object adapter) => ((DataFormatAdapter)adapter).get_NumBytes();
+        internal static int GetCount2(object adapter) => ((DataFormatAdapter)adapter).NumBytes;
 
         internal static void SetAddress(object record, int address) => ((DataRecord)record).Address = address;
 
@@ -91,11 +91,11 @@ namespace MapMenus
 
             internal static void SetEnabled(object record, bool value) => ((DataRecord)record).System = value;
 
-            internal static object GetRootItem(object presenter) => ((DocumentPresenter)presenter).Model();
+            internal static object GetRootItem(object presenter) => ((DocumentPresenter)presenter).Model;
 
             internal static object GetMaps(object node) => ((MapDocumentNode)node).Maps;
 
-            internal static object GetNodes(object editor) => ((PageEditor)editor).huQW8tmeen();
+            internal static object GetNodes(object editor) => ((PageEditor)editor).GetModel();
 
             internal static object GetControlledItem(object editor) => ((PageEditor)editor).Controlled;
 
@@ -123,11 +123,11 @@ namespace MapMenus
 
             internal static void SetEnabled(object record, bool value) => ((DataRecord)record).System = value;
 
-            internal static object GetRootItem(object presenter) => ((DocumentPresenter)presenter).Model();
+            internal static object GetRootItem(object presenter) => ((DocumentPresenter)presenter).Model;
 
             internal static object GetMaps(object node) => ((MapDocumentNode)node).Maps;
 
-            internal static object GetNodes(object editor) => ((PageEditor)editor).huQW8tmeen();
+            internal static object GetNodes(object editor) => ((PageEditor)editor).GetModel();
 
             internal static void AddNode(object treeView, object node, object nodes) => ((EditableTreeView)treeView).LoadChildNodes((TreeNode)node, (NodeCollection)nodes);
         }

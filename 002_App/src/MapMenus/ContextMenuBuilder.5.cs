@@ -11,10 +11,10 @@ namespace MapMenus {
     using DocumentModel;
     using DocumentSaving;
     using DocumentViewer;
-    using Drj4J6XGoM5NyeSimXX;
+    using SollaBex.Mod.Installer;
     using FileBuffers;
     using gtWugIiGfLjZgck570E;
-    using IRaqmPXX6sOCosUNlwg;
+    using Exporting;
     using Items;
     using Localization3;
     using ProjectData;
@@ -94,7 +94,7 @@ namespace MapMenus {
             internal static void WriteLimit(object a, double b) => ((MapRecordAdapter)a).SetOffset(b);
             internal static int CountChildren(object a) => ((DocumentNode)a).GetCount();
             internal static object GetLabel(object a) => ((DataRecord)a).GetNavigator();
-            internal static object GetTarget(object a) => ((DocumentPresenter)a).Model();
+            internal static object GetTarget(object a) => ((DocumentPresenter)a).Model;
             internal static object GetStorage(object a) => ((MapDocumentNode)a).Storage;
             internal static object GetControlledItem(object a) => ((AttachableBehavior)a).Controlled;
         }
@@ -108,13 +108,13 @@ namespace MapMenus {
                 }
                 SerializeItem(Owner.HNguaeSeeV, map.Kind, GetSerializedItem(GetOwnerStorage(GetTargetItems(Owner.container))), GetSerializer(GetItemSource(GetItemStorage(GetTargetItems(Owner.container)))));
             }
-            internal static object GetTargetItems(object a) => ((DocumentPresenter)a).Model();
+            internal static object GetTargetItems(object a) => ((DocumentPresenter)a).Model;
             internal static object GetOwnerStorage(object a) => ((MapDocumentNode)a).Ga6H1yCNIS();
             internal static object GetSerializedItem(object a) => ((EcuSession)a).Controlled;
             internal static object GetItemStorage(object a) => ((MapDocumentNode)a).Storage;
             internal static object GetItemSource(object a) => ((AttachableBehavior)a).GetLeftAttachment();
             internal static object GetSerializer(object a) => ((CarReportController)a).Controlled;
-            internal static void SerializeItem(object a, object b, object c, object d) => ((WTr6fXXRSkoyEA6oHg6)a).Serialize((PageNavigator)b, (ProjectView)c, (BufferedFile)d);
+            internal static void SerializeItem(object a, object b, object c, object d) => ((IExporter)a).Serialize((PageNavigator)b, (ProjectView)c, (BufferedFile)d);
         }
         private sealed class FlagProvider {
             public ContextMenuBuilder Owner;
@@ -166,11 +166,11 @@ namespace MapMenus {
                 ClearSelection(Flags.Owner.container);
             }
             internal static object GetParent(object a) => ((DocumentNode)a).Parent;
-            internal static object GetSelection(object a) => ((DocumentPresenter)a).Model();
+            internal static object GetSelection(object a) => ((DocumentPresenter)a).Model;
             internal static object GetMaps(object a) => ((MapDocumentNode)a).Maps;
             internal static object GetControlledNode(object a) => ((PageEditor)a).Controlled;
             internal static void SetSystemFlag(object a, bool b) => ((DataRecord)a).System = b;
-            internal static object GetNodeId(object a) => ((PageEditor)a).huQW8tmeen();
+            internal static object GetNodeId(object a) => ((PageEditor)a).GetModel();
         }
     }
 }
