@@ -138,7 +138,7 @@ namespace SettingsDialog
 
             rowsBox.BackColor = Color.Silver;
             rowsBox.BorderStyle = BorderStyle.FixedSingle;
-            rowsBox.Location = new Point(149, 38);
+            rowsBox.Location = new Point(192, 38);
             rowsBox.Minimum = 1;
             rowsBox.Maximum = 1000;
             rowsBox.Size = new Size(45, 21);
@@ -146,8 +146,8 @@ namespace SettingsDialog
 
             okButton.FlatStyle = FlatStyle.Flat;
             okButton.ForeColor = Color.FromArgb(224, 224, 224);
-            okButton.Location = new Point(229, 70);
-            okButton.Size = new Size(37, 23);
+            okButton.Location = new Point(191, 70);
+            okButton.Size = new Size(75, 23);
             okButton.TabIndex = 3;
             okButton.Text = StringTable.GetFormatName(42920);
             okButton.Click += OnOkClick;
