@@ -9,13 +9,10 @@ namespace TreeViewNodes {
     using XmjGYRiJHNJxeTTB2Pa;
     using TtsiCV3b7aSEPqg4KFE;
     using DocumentModel;
-    using Elements;
     using Items;
-    using Lookup;
     using NodeKind;
     using Text.Rendering;
     using TreeViewNodes2;
-    using Views;
 
     public partial class ContextTreeNode : TreeNode, FolderNode {
 

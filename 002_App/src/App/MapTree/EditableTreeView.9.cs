@@ -19,7 +19,6 @@ namespace App.MapTree {
 	using DocumentModel;
 	using Items;
 	using XmjGYRiJHNJxeTTB2Pa;
-	using Views;
 	using App.Graphing.Addressing;
 	using Invokers;
 	using Documents;
