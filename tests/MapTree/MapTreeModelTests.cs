@@ -56,6 +56,21 @@ namespace Tests.MapTree
 		}
 
 		[Fact]
+		public void AMapIsPutInThePlaceOfAnotherInAGroup()
+		{
+			var model = Open();
+			var group = new DocumentModel.DocumentNode(model.Maps.GetNodeList().FindByName<BoundItem>("group")) { Document = model.Document };
+			var copy = new App.Graphing.Data.PageNavigator(Record(model, "free"));
+			copy.Name = "copy";
+
+			// The tree's replace of a map inside a group (HandleEditClick).
+			group.ReplaceElement(group.FindElement(0), copy);
+
+			Assert.Equal(1, group.GetCount());
+			Assert.Equal("copy", ((App.Graphing.Addressing.DataRecord)group.FindElement(0)).Name);
+		}
+
+		[Fact]
 		public void TheAssistGroupCommandMovesAMapIntoTheGroup()
 		{
 			var model = Open();
