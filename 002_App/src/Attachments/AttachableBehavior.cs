@@ -5,7 +5,7 @@ namespace Attachments
     using Contexts2;
     using CarReports;
     using FileBuffers;
-    using Drj4J6XGoM5NyeSimXX;
+    using SollaBex.Mod.Installer;
     using WsAFvCrdByZte09jJ0;
     using App.Delegates;
     using Controls2;
@@ -149,5 +149,11 @@ namespace Attachments
             }
         }
         internal static void jaGH5aZ9Qiyw2vrxGkit(object a) { }
+
+        public event EventHandler ObjectChanged
+        {
+            add { changed += value; }
+            remove { changed -= value; }
+        }
     }
 }

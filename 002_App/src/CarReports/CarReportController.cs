@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using App.Delegates;
 using Attachments;
 using Diagnostics2;
-using Drj4J6XGoM5NyeSimXX;
+using SollaBex.Mod.Installer;
 using FileBuffers;
 using Indexing;
 using Localization2;
@@ -307,6 +307,8 @@ namespace CarReports
             return Delegate.Remove( ( Delegate )a,( Delegate )b );
         }
 
+        internal static void RegisterInstance( object a ) { }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InitializeEnvironment(  )
         {
@@ -322,7 +324,7 @@ namespace CarReports
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetSourceObject( object a )
         {
-            return ( ( MapDocumentNode )a ).Ga6H1yCNIS();
+            return ( ( MapDocumentNode )a ).GetEcuSession();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -460,6 +462,12 @@ namespace CarReports
         internal static DialogResult ShowMessage( object a,object b,MessageBoxButtons c,MessageBoxIcon d )
         {
             return MessageBox.Show( ( string )a,( string )b,c,d );
+        }
+
+        public event EventHandler ObjectChanged
+        {
+            add { changedHandler = CombineDelegates( changedHandler,value ); }
+            remove { changedHandler = RemoveDelegate( changedHandler,value ); }
         }
     }
 }

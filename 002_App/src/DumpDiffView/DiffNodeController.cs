@@ -19,15 +19,14 @@ using Attachments;
 using Axes;
 using CacheMode;
 using CarReports;
-using Checking;
+using Controls.Checkable;
 using Choices;
 using ControlGroups;
-using ControlKinds;
+using App.Kinds;
 using Controllers;
 using Controls2;
 using Contexts2;
 using DocumentModel;
-using DocumentNodes;
 using Documents;
 using DocumentViewer;
 using DumpDiffBytes;
@@ -48,6 +47,10 @@ using TreeViewNodes2;
 using Ui.Bindings;
 using ValueControls;
 using gtWugIiGfLjZgck570E;
+using Controls.Numeric;
+using Items3;
+using SollaBex.Mod.Installer;
+using WsAFvCrdByZte09jJ0;
 
 namespace DumpDiffView
 {
@@ -117,8 +120,8 @@ namespace DumpDiffView
             Source.SetScale(ScaleScroll.Value);
             Source.SetOffset(OffsetScroll.Value);
             Source.SetFormatCode(new DataFormatAdapter((DataFormatAdapter)FormatBinding.Controlled));
-            Source.Page.ResizeTo((int)((ValueControlGroup)PageControl.GetCounter()).Value);
-            Source.PendingPage.ResizeTo((int)((ValueControlGroup)PendingPageControl.GetCounter()).Value);
+            Source.Page.SetSize((int)((ValueControlGroup)PageControl.GetCounter()).Value);
+            Source.PendingPage.SetSize((int)((ValueControlGroup)PendingPageControl.GetCounter()).Value);
             Source.Name = Controlled.Name;
             Source.SetTitle(Controlled.GetTitle());
             Source.System = Controlled.System;
@@ -190,8 +193,8 @@ namespace DumpDiffView
                 Source = change;
             }
 
-            ((TreeView)((PageEditor)((MapDocumentNode)Parent.Model()).Maps).GetTree()).SelectedNode = Node;
-            ((ChartBridge)Parent.Document()).Redraw();
+            ((TreeView)((PageEditor)((MapDocumentNode)Parent.Model).Maps).GetTreeView()).SelectedNode = Node;
+            ((ChartBridge)Parent.Document).Redraw();
 
             // The flag is cleared before NotifyChanged because NotifyChanged would return early
             // while it is set.
@@ -302,13 +305,13 @@ namespace DumpDiffView
                 await TaskDelay.Delay(5000);
 
                 // While no document or attachment is present, the loop keeps polling.
-                if (Parent == null || Parent.Model() == null ||
-                    ((DocumentModel2)((MapDocumentNode)Parent.Model()).Controlled).GetActions() == null)
+                if (Parent == null || Parent.Model == null ||
+                    ((DocumentModel2)((MapDocumentNode)Parent.Model).Controlled).GetActions() == null)
                 {
                     continue;
                 }
 
-                BufferedFile file = (BufferedFile)((ObjectLink)((DocumentModel2)((MapDocumentNode)Parent.Model()).Controlled).GetActions()).GetTarget();
+                BufferedFile file = (BufferedFile)((ObjectLink)((DocumentModel2)((MapDocumentNode)Parent.Model).Controlled).GetActions()).GetTarget();
                 if (file == null)
                 {
                     continue;
@@ -322,7 +325,7 @@ namespace DumpDiffView
                     return;
                 }
 
-                DifferenceBuilder builder = new DifferenceBuilder(rom, (EntityCollection)((DocumentModel2)((MapDocumentNode)Parent.Model()).Controlled).Document);
+                DifferenceBuilder builder = new DifferenceBuilder(rom, (EntityCollection)((DocumentModel2)((MapDocumentNode)Parent.Model).Controlled).Document);
                 await builder.BuildAsync();
                 ((ObjectListForm)objectListForm).SetData(builder.Difference);
             }
@@ -340,7 +343,7 @@ namespace DumpDiffView
         private void SaveSelection(IClickable sender)
         {
             BufferedFile file = null;
-            AttachableBehavior storage = (AttachableBehavior)((MapDocumentNode)Parent.Model()).Storage;
+            AttachableBehavior storage = (AttachableBehavior)((MapDocumentNode)Parent.Model).Storage;
             if (((CarReportController)storage.GetLeftAttachment()).Controlled == null)
             {
                 return;
@@ -386,7 +389,7 @@ namespace DumpDiffView
             double value;
             bool matched;
 
-            AttachableBehavior storage = (AttachableBehavior)((MapDocumentNode)Parent.Model()).Storage;
+            AttachableBehavior storage = (AttachableBehavior)((MapDocumentNode)Parent.Model).Storage;
             if (((CarReportController)storage.GetLeftAttachment()).Controlled == null)
             {
                 return;
@@ -498,7 +501,7 @@ namespace DumpDiffView
             double value;
             bool matched;
 
-            AttachableBehavior storage = (AttachableBehavior)((MapDocumentNode)Parent.Model()).Storage;
+            AttachableBehavior storage = (AttachableBehavior)((MapDocumentNode)Parent.Model).Storage;
             if (((CarReportController)storage.GetLeftAttachment()).Controlled == null)
             {
                 return;
@@ -594,7 +597,7 @@ namespace DumpDiffView
         /// </summary>
         private void GoToPreviousDifference(IClickable sender)
         {
-            object actions = ((DocumentModel2)((MapDocumentNode)Parent.Model()).Controlled).GetActions();
+            object actions = ((DocumentModel2)((MapDocumentNode)Parent.Model).Controlled).GetActions();
             if (actions == null)
             {
                 return;
@@ -629,7 +632,7 @@ namespace DumpDiffView
         /// </summary>
         private void GoToNextDifference(IClickable sender)
         {
-            object actions = ((DocumentModel2)((MapDocumentNode)Parent.Model()).Controlled).GetActions();
+            object actions = ((DocumentModel2)((MapDocumentNode)Parent.Model).Controlled).GetActions();
             if (actions == null)
             {
                 return;
@@ -663,7 +666,7 @@ namespace DumpDiffView
         /// </summary>
         private void GoToLastDifference(IClickable sender)
         {
-            object actions = ((DocumentModel2)((MapDocumentNode)Parent.Model()).Controlled).GetActions();
+            object actions = ((DocumentModel2)((MapDocumentNode)Parent.Model).Controlled).GetActions();
             if (actions == null)
             {
                 return;
@@ -697,7 +700,7 @@ namespace DumpDiffView
         /// </summary>
         private void GoToFirstDifference(IClickable sender)
         {
-            object actions = ((DocumentModel2)((MapDocumentNode)Parent.Model()).Controlled).GetActions();
+            object actions = ((DocumentModel2)((MapDocumentNode)Parent.Model).Controlled).GetActions();
             if (actions == null)
             {
                 return;
@@ -759,7 +762,7 @@ namespace DumpDiffView
         private void AutoScale(IClickable sender)
         {
             BufferedFile file = null;
-            ObjectLink link = (ObjectLink)((AttachableBehavior)((MapDocumentNode)Parent.Model()).Storage).Controlled;
+            ObjectLink link = (ObjectLink)((AttachableBehavior)((MapDocumentNode)Parent.Model).Storage).Controlled;
             if (link.GetTarget() == null)
             {
                 if (link.GetSource() == null)
@@ -880,7 +883,7 @@ namespace DumpDiffView
                 control.Parent = this;
                 PageControl = control;
                 PageControl.ObjectChanged += new EventHandler(OnPageChanged);
-                PageControl.DetailsRequested += new EventHandler(OnPageDetailsRequested);
+                PageControl.EnabledChanged += new EventHandler(OnPageDetailsRequested);
             }
 
             PageControl.AttachTo(Controlled.Page);
@@ -891,7 +894,7 @@ namespace DumpDiffView
                 control.Parent = this;
                 PendingPageControl = control;
                 PendingPageControl.ObjectChanged += new EventHandler(OnPendingPageChanged);
-                PendingPageControl.DetailsRequested += new EventHandler(OnPendingPageDetailsRequested);
+                PendingPageControl.EnabledChanged += new EventHandler(OnPendingPageDetailsRequested);
             }
 
             PendingPageControl.AttachTo(Controlled.PendingPage);
@@ -1007,5 +1010,41 @@ namespace DumpDiffView
             RecalculateSize();
             NotifyChanged();
         }
+
+        public event EventHandler ObjectChanged
+        {
+            add { changed = (EventHandler)changed + value; }
+            remove { changed = (EventHandler)changed - value; }
+        }
+
+        // The names the presenter, the page controls, the settings form and the map-list panel call
+        // this controller's parts by.
+        public PageNavigator GetSelected() => Source;
+
+        public TreeNode GetSelectedTreeNode() => Node;
+
+        /// <summary>
+        /// Binds a tree node, as hovering or dropping a map in the map-list panel does.
+        /// </summary>
+        public void SelectNode(TreeNode node) => Node = node;
+
+        public BoundControl GetRowsBinding() => PageControl;
+
+        public BoundControl GetColumnsBinding() => PendingPageControl;
+
+        /// <summary>
+        /// The range control sizes itself from its sibling, the page control.
+        /// </summary>
+        public BoundControl GetBoundControl() => PageControl;
+
+        public BoundControl GetLeftNode() => PageControl;
+
+        public BoundControl GetRightNode() => PendingPageControl;
+
+        public ScrollSyncGroup GetLowerBound() => ScaleScroll;
+
+        public ScrollSyncGroup GetUpperBound() => OffsetScroll;
+
+        public ToggleBinding GetValueBinding() => FormatBinding;
     }
 }

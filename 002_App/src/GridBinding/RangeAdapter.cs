@@ -18,6 +18,14 @@ namespace GridBinding
             source = a;
         }
 
+        /// <summary>
+        /// A new axis of the given size labelled by the addresses of rows of the given columns
+        /// starting at the address (AxisSeries).
+        /// </summary>
+        public RangeAdapter(int size, int address, int columns) : this(new AxisSeries(size, address, columns))
+        {
+        }
+
         public new int GetAddress()
         {
             return ReadAddress(source);

@@ -10,6 +10,7 @@ using Elements2;
 using ElementSets;
 using Model2;
 using Nodes;
+using NodeTrees;
 using ParentRefs;
 using SollaBex.Core.Metadata;
 using XmjGYRiJHNJxeTTB2Pa;
@@ -111,6 +112,15 @@ namespace Items
             SetNodeList(list);
         }
 
+        /// <summary>
+        /// A new, empty folder of that name in the document.
+        /// </summary>
+        public NodeCollection(string name, EntityCollection document)
+            : this(new GuardedNodeList(new MapTreeNode { Name = name, NodeGuid = global::System.Guid.NewGuid() }, document))
+        {
+            Document = document;
+        }
+
         public void AddEntry(ChildView entry)
         {
             // A DataRecord is stored as a DocumentLink to its inner handle rather than as itself,
@@ -195,16 +205,50 @@ namespace Items
             }
         }
 
+        /// <summary>
+        /// The collection as a map-list file holds it: its length, name, system flag and the
+        /// records of its maps (DataRecord.Save); records that save nothing are left out.
+        /// </summary>
         public byte[] GetPayload()
         {
-            return null;
+            byte[][] records = this.OfType<DataRecord>().Select(record => record.Save()).Where(record => record != null).ToArray();
+            global::System.IO.MemoryStream stream = new global::System.IO.MemoryStream();
+            global::System.IO.BinaryWriter writer = new global::System.IO.BinaryWriter(stream);
+            writer.Write(0);
+            writer.Write(Name ?? "");
+            writer.Write(System);
+            writer.Write(records.Length);
+            foreach (byte[] record in records)
+            {
+                writer.Write(record);
+            }
+            writer.Flush();
+            byte[] payload = stream.ToArray();
+            global::System.BitConverter.GetBytes(payload.Length).CopyTo(payload, 0);
+            return payload;
         }
 
+        /// <summary>
+        /// Reads back a collection that GetPayload wrote at start: a new collection of that name
+        /// in the context document, its maps attached to it; found is the number of bytes read.
+        /// </summary>
         public static NodeCollection FindCollection(object source, int start, out int found, object context)
         {
-            found = 0;
+            byte[] data = (byte[])source;
+            found = global::System.BitConverter.ToInt32(data, start);
+            global::System.IO.BinaryReader reader = new global::System.IO.BinaryReader(new global::System.IO.MemoryStream(data, start + 4, found - 4));
+            NodeCollection collection = new NodeCollection(reader.ReadString(), (EntityCollection)context);
+            collection.System = reader.ReadBoolean();
+            int count = reader.ReadInt32();
+            int offset = start + 4 + (int)reader.BaseStream.Position;
+            for (int index = 0; index < count; index++)
+            {
+                int length;
+                collection.AddEntry(PageNavigator.Create(data, offset, out length, context));
+                offset += length;
+            }
 
-            return null;
+            return collection;
         }
 
         public IEnumerator<ChildView> GetEnumerator()

@@ -30,6 +30,11 @@ public int GetSpan() {
 		
     private int column;
  /// <summary>
+ /// An empty slot: no owner, index and span 0.
+ /// </summary>
+ public LayoutSlot() { }
+
+ /// <summary>
  /// Values are set only here; the setters are private, so a slot never changes after construction.
  /// </summary>
  public LayoutSlot (int index, DocumentModel.DocumentNode line, int column) 

@@ -7,6 +7,10 @@ public enum ErrorCode
     Compatibility,
     Kean2poland,
     Kean2english,
+
+    // The map-list panel's read error (PageEditor.LoadDocument). The catalog fills no key of
+    // this name; which of the keys above it stands for the first commit does not show.
+    FileAccessError = Kean,
 }
 
 public enum LookupKey

@@ -27,6 +27,13 @@ namespace ParentRefs {
 			Document=tracks;
 		}
 
+		/// <summary>
+		/// The map tree of a project document (its archive) over the document's entities.
+		/// </summary>
+		public TreeSynchronizer(DocumentModel2 project):this(project.Document.OfType<ArchiveEntry>().FirstOrDefault(),project.Document) {
+			meta=project;
+		}
+
 		public DocumentModel2 Project {
 			get { return meta; }
 		}
@@ -123,11 +130,27 @@ namespace ParentRefs {
 			return e;
 		}
 
+		/// <summary>
+		/// The map-list file's bytes: every folder of the tree with its maps
+		/// (NodeCollection.GetPayload), one after another.
+		/// </summary>
 		public byte[] GetSnapshot() {
-			return(null);
+			return maps.OfType<GuardedNodeList>().SelectMany(list=>new NodeCollection((ContainerNode)list) {
+				Document=Document
+			}.GetPayload()).ToArray();
 		}
 
+		/// <summary>
+		/// Adds the folders of a map-list file to the tree, their maps to the document.
+		/// </summary>
 		public void RestoreSnapshot(byte[] d) {
+			int offset=0;
+
+			while(offset<d.Length) {
+				int length;
+				AddNode(NodeCollection.FindCollection(d,offset,out length,Document));
+				offset+=length;
+			}
 		}
 
 		public List<PageNavigator> GetSourceFiles() {

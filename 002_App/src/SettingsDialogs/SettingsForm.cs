@@ -34,11 +34,11 @@ namespace SettingsDialogs {
       var presenter = (DocumentPresenter)Home;
       // This method binds the right-hand group; PopulateDetails does the same for the left node,
       // and the two must stay in step control for control.
-      var node = (BoundControl)((DiffNodeController)presenter.Canvas()).GetRightNode();
+      var node = (BoundControl)((DiffNodeController)presenter.Canvas).GetRightNode();
       var scroll = (ScrollSyncGroup)node.GetScrollGroup();
       scroll.AddControl((IScrollBar)rightSpinner);
       scroll.SetMinimum(0L);
-      var model = (DocumentModel2)((Drj4J6XGoM5NyeSimXX.MapDocumentNode)presenter.Model()).Controlled;
+      var model = (DocumentModel2)((SollaBex.Mod.Installer.MapDocumentNode)presenter.Model).Controlled;
       // The upper bound is the size of the dump file behind the model, so the spinner can reach
       // any offset from 0 up to that size.
       scroll.SetMaximum(((BufferedFile)((ObjectLink)model.GetActions()).GetSource()).GetSize());
@@ -72,11 +72,11 @@ namespace SettingsDialogs {
     /// </summary>
     public void PopulateDetails() {
       var presenter = (DocumentPresenter)Home;
-      var node = (BoundControl)((DiffNodeController)presenter.Canvas()).GetLeftNode();
+      var node = (BoundControl)((DiffNodeController)presenter.Canvas).GetLeftNode();
       var scroll = (ScrollSyncGroup)node.GetScrollGroup();
       scroll.AddControl((IScrollBar)leftSpinner);
       scroll.SetMinimum(0L);
-      var model = (DocumentModel2)((Drj4J6XGoM5NyeSimXX.MapDocumentNode)presenter.Model()).Controlled;
+      var model = (DocumentModel2)((SollaBex.Mod.Installer.MapDocumentNode)presenter.Model).Controlled;
       scroll.SetMaximum(((BufferedFile)((ObjectLink)model.GetActions()).GetSource()).GetSize());
       // Same order as the right side: minimum and maximum from the file size first, then the
       // node's address as the current value.
@@ -187,5 +187,9 @@ namespace SettingsDialogs {
       rightCaptionTextBox.Text = "";
     }
       internal static void PrepareForm(object a) { }
+
+      internal static void AddClickHandler(object control, EventHandler handler) => ((Control)control).Click += handler;
+
+      internal static void AddLoadHandler(object form, EventHandler handler) => ((Form)form).Load += handler;
   }
 }

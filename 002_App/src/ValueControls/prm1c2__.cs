@@ -189,11 +189,11 @@ namespace ControlHosting
             InvokeHandler(changed, this, null);
         }
 
-        internal static object GetContainer(object presenter) => ((DocumentPresenter)presenter).Model();
+        internal static object GetContainer(object presenter) => ((DocumentPresenter)presenter).Model;
 
-        internal static object GetControlled(object node) => ((Drj4J6XGoM5NyeSimXX.MapDocumentNode)node).Controlled;
+        internal static object GetControlled(object node) => ((SollaBex.Mod.Installer.MapDocumentNode)node).Controlled;
 
-        internal static object GetHostContext(object presenter) => ((DocumentPresenter)presenter).Canvas();
+        internal static object GetHostContext(object presenter) => ((DocumentPresenter)presenter).Canvas;
 
         internal static object GetControlledSource(object controller) => ((DiffNodeController)controller).Controlled;
 
@@ -209,6 +209,12 @@ namespace ControlHosting
         internal static object RemoveHandler(object source, object value)
         {
             return Delegate.Remove((Delegate)source, (Delegate)value);
+        }
+
+        public event EventHandler ObjectChanged
+        {
+            add { changed = (EventHandler)changed + value; }
+            remove { changed = (EventHandler)changed - value; }
         }
     }
 }

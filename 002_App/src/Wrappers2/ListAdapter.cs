@@ -21,6 +21,12 @@ namespace Wrappers2
 			// AxisWrapper, so the argument must also be an AxisWrapper or the accessors throw.
 			target = a;
 		}
+		/// <summary>
+		/// A new axis of the given size, labelled by index (AxisSelector).
+		/// </summary>
+		public ListAdapter(int size) : this(new AxisSelector(size))
+		{
+		}
 		public AxisWrapper GetTarget()
 		{
 			return (AxisWrapper)target;

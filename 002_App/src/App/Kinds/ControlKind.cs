@@ -6,6 +6,9 @@ namespace App.Kinds
     public enum ControlKind
     {
         List = 0,
-        Range = 1
+        Range = 1,
+        // The names DiffNodeController gives its page (list) and pending page (range) controls.
+        Primary = List,
+        Secondary = Range
     }
 }

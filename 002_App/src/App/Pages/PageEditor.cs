@@ -25,20 +25,21 @@ using Diagnostics;
 using DocumentViewer;
 using Documents;
 using DumpDiffView;
-using Errors;
 using FileBuffers;
 using Indexing;
 using Interaction;
 using Items;
 using Localization2;
 using Localization3;
-using MapDocuments;
+using SollaBex.Mod.Installer;
 using NodeEvents;
 using ParentRefs;
 using SollaBex.Maps;
 using SollaBex2;
-using Providers;
+using Text.Rendering;
 using Views;
+using WsAFvCrdByZte09jJ0;
+using FormCollection = Data.Refresh.FormCollection;
 
 namespace App.Pages {
     public class PageEditor : IController<TreeSynchronizer> {
@@ -68,7 +69,7 @@ namespace App.Pages {
         public void LoadPages() {
             synchronizer.RemoveAllChildren();
             GetModel().BindModel(synchronizer);
-            ((ChartBridge)((DocumentPresenter)Parent.Parent).Document()).Refresh();
+            ((ChartBridge)((DocumentPresenter)Parent.Parent).Document).Refresh();
         }
 
         public FormCollection GetViewUpdater() => viewUpdater;
@@ -94,10 +95,13 @@ namespace App.Pages {
 
             Thread mapThread = new Thread(new ThreadStart(UpdateMapsLoop));
             mapThread.Priority = ThreadPriority.BelowNormal;
+            // A background thread, so the endless loop does not keep the process alive once the
+            // main window has closed.
+            mapThread.IsBackground = true;
             mapThread.Start();
         }
 
-        public PageNavigator CreateChild(AddressRulerControl control, int index) => (PageNavigator)treeView.CreateNode(control, index, (ChartBridge)((DocumentPresenter)Parent.Parent).Document());
+        public PageNavigator CreateChild(AddressRulerControl control, int index) => (PageNavigator)treeView.CreateNode(control, index, (ChartBridge)((DocumentPresenter)Parent.Parent).Document);
 
         private void OnOpenClicked(IClickable sender) {
             // Removing before adding keeps exactly one FileOk handler even when the button is
@@ -182,8 +186,8 @@ namespace App.Pages {
                 return;
             }
 
-            ((DiffNodeController)((DocumentPresenter)Parent.Parent).Canvas()).ApplyChange((PageNavigator)treeView.GetDropTarget(), true);
-            ((DiffNodeController)((DocumentPresenter)Parent.Parent).Canvas()).SelectNode((TreeNode)treeView.GetHoverNode());
+            ((DiffNodeController)((DocumentPresenter)Parent.Parent).Canvas).ApplyChange((PageNavigator)treeView.GetDropTarget(), true);
+            ((DiffNodeController)((DocumentPresenter)Parent.Parent).Canvas).SelectNode((TreeNode)treeView.GetHoverNode());
             ((DocumentPresenter)Parent.Parent).PromptSave();
         }
 
@@ -220,16 +224,16 @@ namespace App.Pages {
 
             // When the layout panel is hidden, an edit is only followed when it came from keyboard
             // navigation.
-            if (!((DockPanelHost)((ChartBridge)((DocumentPresenter)Parent.Parent).Document()).Layout).IsVisible() && !treeView.IsKeyboardNavigating())
+            if (!((DockPanelHost)((ChartBridge)((DocumentPresenter)Parent.Parent).Document).Layout).IsVisible() && !treeView.IsKeyboardNavigating())
                 return;
 
             // If execution reaches here with the panel hidden, the edit came from the keyboard,
             // and the layout is made inactive before the value is set.
-            if (!((DockPanelHost)((ChartBridge)((DocumentPresenter)Parent.Parent).Document()).Layout).IsVisible())
-                ((DockPanelHost)((ChartBridge)((DocumentPresenter)Parent.Parent).Document()).Layout).SetActive(false);
+            if (!((DockPanelHost)((ChartBridge)((DocumentPresenter)Parent.Parent).Document).Layout).IsVisible())
+                ((DockPanelHost)((ChartBridge)((DocumentPresenter)Parent.Parent).Document).Layout).SetActive(false);
 
             if (treeView.GetDropTarget() != null)
-                ((DiffNodeController)((DocumentPresenter)Parent.Parent).Canvas()).SetAddressValue((DataRecord)treeView.GetDropTarget());
+                ((DiffNodeController)((DocumentPresenter)Parent.Parent).Canvas).SetAddressValue((DataRecord)treeView.GetDropTarget());
 
             treeView.SelectedNode = (TreeNode)treeView.GetHoverNode();
             // GetHoverNode must return a node here; a null selection would throw on EnsureVisible.
@@ -274,7 +278,7 @@ namespace App.Pages {
             page.SetOffset(maximum);
         }
 
-        private void OnNodeHovered(object sender, EventArgs e) => ((DiffNodeController)((DocumentPresenter)Parent.Parent).Canvas()).SelectNode((TreeNode)GetModel().GetHoverNode());
+        private void OnNodeHovered(object sender, EventArgs e) => ((DiffNodeController)((DocumentPresenter)Parent.Parent).Canvas).SelectNode((TreeNode)GetModel().GetHoverNode());
 
         private void OnNodeDragEnded(object sender, EventArgs e) {
             if (treeView.GetDropTarget() == null) {
@@ -285,12 +289,12 @@ namespace App.Pages {
                 return;
             }
 
-            ((ChartBridge)((DocumentPresenter)Parent.Parent).Document()).Activate();
-            ((DiffNodeController)((DocumentPresenter)Parent.Parent).Canvas()).ApplyChange((PageNavigator)treeView.GetDropTarget(), true);
-            ((DiffNodeController)((DocumentPresenter)Parent.Parent).Canvas()).SelectNode((TreeNode)treeView.GetHoverNode());
+            ((ChartBridge)((DocumentPresenter)Parent.Parent).Document).Activate();
+            ((DiffNodeController)((DocumentPresenter)Parent.Parent).Canvas).ApplyChange((PageNavigator)treeView.GetDropTarget(), true);
+            ((DiffNodeController)((DocumentPresenter)Parent.Parent).Canvas).SelectNode((TreeNode)treeView.GetHoverNode());
             ((DocumentPresenter)Parent.Parent).PromptSave();
-            ((ChartBridge)((DocumentPresenter)Parent.Parent).Document()).Deactivate();
-            ((ChartBridge)((DocumentPresenter)Parent.Parent).Document()).Refresh();
+            ((ChartBridge)((DocumentPresenter)Parent.Parent).Document).Deactivate();
+            ((ChartBridge)((DocumentPresenter)Parent.Parent).Document).Refresh();
         }
 
         /// <summary>
@@ -347,7 +351,7 @@ namespace App.Pages {
             // queued, so the worker builds from that model.
             synchronizer = (TreeSynchronizer)treeView.GetModel();
             ((DocumentPresenter)Parent.Parent).RefreshTree();
-            ((ChartBridge)((DocumentPresenter)Parent.Parent).Document()).Refresh();
+            ((ChartBridge)((DocumentPresenter)Parent.Parent).Document).Refresh();
             QueueMaps();
 
             if (changed != null)
@@ -363,8 +367,8 @@ namespace App.Pages {
         }
 
         /// <summary>
-        /// Runs on its own below-normal thread for the life of the process; the loop never exits
-        /// and the thread is not marked as background.
+        /// Runs on its own below-normal background thread for the life of the process; the loop
+        /// never exits and ends with the process.
         /// </summary>
         private void UpdateMapsLoop() {
             while (true) {
@@ -403,5 +407,16 @@ namespace App.Pages {
                 return synchronizer;
             }
         }
+
+        public event EventHandler ObjectChanged
+        {
+            add { changed += value; }
+            remove { changed -= value; }
+        }
+
+        // The names the open project node, the presenter and the map menus call the tree view by.
+        public EditableTreeView GetTreeView() => treeView;
+
+        internal EditableTreeView huQW8tmeen() => treeView;
     }
 }

@@ -6,16 +6,15 @@ using System.Xml.Xsl;
 using System.Runtime.CompilerServices;
 using System.Security.Permissions;
 using System.Security;
-using App.Controllers;
 using App.Controls;
 using Controls.Checkable;
-using App.Events;
 using App.Delegates;
 using App.Graphing.Formatting;
 using Automation.Switching;
 using ControlGroups;
 using CacheMode;
 using Localization3;
+using uVEw3rX4fuE8JaHjr6v;
 
 namespace App.Toggling
 {
@@ -222,6 +221,12 @@ namespace App.Toggling
 			{
 				changed(this, null);
 			}
+		}
+
+		public event EventHandler ObjectChanged
+		{
+		    add { changed += value; }
+		    remove { changed -= value; }
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using ControlGroups;
+using Controls.Checkable;
 
 namespace Automation.Switching
 {
@@ -323,5 +324,14 @@ namespace Automation.Switching
                 this.stateChanged(this, null);
             }
         }
+
+        public event EventHandler ObjectChanged
+        {
+            add { stateChanged += value; }
+            remove { stateChanged -= value; }
+        }
+
+        // The settings form calls the automatic mode's group the latched one.
+        public CheckGroup ReadLatched() => ReadAutomatic();
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using App.Axes;
+using Items3;
 using Controls.Checkable;
 using App.Delegates;
 using App.Graphing.Addressing;
@@ -9,7 +9,6 @@ using App.Kinds;
 using App.Maps;
 using App.Ranges;
 using App.Scrolling;
-using App.TextEvents;
 using App.Toggling;
 using ControlGroups;
 using Contexts2;
@@ -19,14 +18,15 @@ using DumpDiffView;
 using FileBuffers;
 using GridBinding;
 using ScrollSync;
-using Ui.Groups;
-using Ui.Items;
+using uVEw3rX4fuE8JaHjr6v;
+using Controls.Numeric;
+using SollaBex.Mod.Installer;
 using ValueControls;
 using Wrappers2;
 
 namespace Ui.Bindings
 {
-    public partial class BoundControl : BindableItem<Axis>
+    public partial class BoundControl : Controllers.IController<Axis>
     {
         private object controlled;
         private bool enabled;
@@ -250,7 +250,7 @@ namespace Ui.Bindings
         private BufferedFile GetSourceFileOfDocument()
         {
             DocumentPresenter presenter = (DocumentPresenter)Parent.Parent;
-            MapDocumentNode node = (MapDocumentNode)presenter.Model();
+            MapDocumentNode node = (MapDocumentNode)presenter.Model;
             DocumentModel2 model = (DocumentModel2)node.Controlled;
             ObjectLink link = (ObjectLink)model.GetActions();
             return (BufferedFile)link.GetSource();
@@ -347,5 +347,12 @@ namespace Ui.Bindings
                 ObjectChanged(this, null);
             }
         }
+
+        internal static void InitializeLayout(object a) { }
+
+        // The names the settings form calls the address group and the value text group by.
+        public ScrollSyncGroup GetScrollGroup() => GetRange();
+
+        public ControlGroup GetValueLabel() => GetNameGroup();
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Linq;
+using System.Text;
+using Newtonsoft.Json;
 using Axes;
 using Addressing;
 using App.Dumps;
@@ -96,15 +98,32 @@ namespace App.Graphing.Data
             return this;
         }
 
+        /// <summary>
+        /// The map's definition (name, address, axes, format, limits) as JSON, after its length, as
+        /// a map-list file holds it.
+        /// </summary>
         public override byte[] Save()
         {
-            return null;
+            byte[] json = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(Context.Data));
+            byte[] data = new byte[4 + json.Length];
+            BitConverter.GetBytes(json.Length).CopyTo(data, 0);
+            json.CopyTo(data, 4);
+            return data;
         }
 
+        /// <summary>
+        /// Reads back a map that Save wrote at offset: a new map of that definition in the owner
+        /// document, not yet attached to it; length is the number of bytes read.
+        /// </summary>
         public static PageNavigator Create(object data, int offset, out int length, object owner)
         {
-            length = 0;
-            return null;
+            byte[] bytes = (byte[])data;
+            int size = BitConverter.ToInt32(bytes, offset);
+            length = 4 + size;
+            SollaBex.Core.Metadata.MapData map = JsonConvert.DeserializeObject<SollaBex.Core.Metadata.MapData>(Encoding.UTF8.GetString(bytes, offset + 4, size));
+            PageNavigator navigator = new PageNavigator(new BlockStartKey(map), null);
+            navigator.Document = (Documents.EntityCollection)owner;
+            return navigator;
         }
 
         public static double ComputeStandardDeviation(object buffer, object first, object second)
