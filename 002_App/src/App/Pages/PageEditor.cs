@@ -27,7 +27,6 @@ using Documents;
 using DumpDiffView;
 using FileBuffers;
 using Indexing;
-using Interaction;
 using Items;
 using Localization2;
 using Localization3;
@@ -37,7 +36,6 @@ using ParentRefs;
 using SollaBex.Maps;
 using SollaBex2;
 using Text.Rendering;
-using Views;
 using WsAFvCrdByZte09jJ0;
 using FormCollection = Data.Refresh.FormCollection;
 

@@ -7,7 +7,6 @@ using App.Graphing.Formatting;
 using App.Graphing.ProjectModels;
 using App.Kinds;
 using App.Maps;
-using App.Ranges;
 using App.Scrolling;
 using App.Toggling;
 using ControlGroups;

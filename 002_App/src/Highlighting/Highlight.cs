@@ -1,0 +1,21 @@
+using System.Drawing;
+
+namespace Highlighting
+{
+    /// <summary>
+    /// One highlighted address range of the dump (Data.Refresh.FormCollection's items): from X up
+    /// to Y, drawn in the tint; SollaBex.Maps.MapBuilder makes one per map.
+    /// </summary>
+    public class Highlight
+    {
+        private int x;
+        private int y;
+        private Color tint;
+
+        public void SetX(int value) => x = value;
+
+        public void SetY(int value) => y = value;
+
+        public void SetTint(Color value) => tint = value;
+    }
+}
