@@ -46,10 +46,6 @@ namespace Serialization.Hooks
     public delegate void DeserializationHook(object o, System.Runtime.Serialization.StreamingContext context);
 }
 
-namespace Ui.EditEvents
-{
-    public delegate void DragEditHandler(object sender, global::App.Graphing.Matrices.MatrixWrapper edited);
-}
 
 namespace Invocation.Targets
 {

@@ -18,14 +18,6 @@ namespace Text.Suggestions
     }
 }
 
-namespace Xml.Nodes
-{
-    public interface FolderNode
-    {
-        global::NodeKind.NodeKind NodeType { get; }
-    }
-}
-
 namespace Ui.Selection
 {
     public interface ISelectable
@@ -36,14 +28,6 @@ namespace Ui.Selection
     }
 }
 
-namespace Mapping.Offsets
-{
-    public interface Control2 : global::Rendering.Contracts.IAxisBound, global::Ra33jmW4HTUiEKenrZ.IZoomable
-    {
-        int AddressOffset { get; set; }
-        event System.EventHandler OffsetChanged;
-    }
-}
 
 namespace Collections.Ranges
 {

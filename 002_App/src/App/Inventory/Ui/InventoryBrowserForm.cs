@@ -10,12 +10,10 @@ using Matrices3;
 using Models;
 using PropertyBinding;
 using TextBoxControls;
-using Content;
-using gBeGwbAickDgsOvnNcT;
-using hkW3otGuSuyYRiR7M7b;
-using oKRBQLGQJLqsgjF9pVR;
-using uopHrVhQvi1mcy9SIEn;
-using yXYgvdg5TIxeV8UOuM7;
+using Browsing;
+using Delegates.Accessors;
+using Columns;
+using Platform;
 
 namespace App.Inventory.Ui
 {
@@ -143,7 +141,7 @@ namespace App.Inventory.Ui
 			{
 				return;
 			}
-			this.browserView.CuEgQHnFYS6((ContentNode)entry.Item);
+			this.browserView.Visit((ContentNode)entry.Item);
 		}
 
 		public void Initialize(IBrowserView view, ContentListBase viewModel)
