@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Tests.Grid
 {
+	[Collection("Grid forms")]
 	public class ArrayGridTests
 	{
 		private static ArrayGrid MakeGrid(double[,] data)

@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Tests.Grid
 {
+	[Collection("Grid forms")]
 	public class DataGridTests
 	{
 		public class Item

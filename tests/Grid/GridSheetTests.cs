@@ -9,6 +9,7 @@ using Xunit;
 
 namespace Tests.Grid
 {
+	[Collection("Grid forms")]
 	public class GridSheetTests
 	{
 		private static GridSheet MakeSheet(int rows, int columns)

@@ -14,6 +14,7 @@ namespace Tests.Grid
 	/// What a table view of a map needs from the grid: axis headers, a cell coloured on its own,
 	/// the selected cells with a change notice, and a notice for each edited value.
 	/// </summary>
+	[Collection("Grid forms")]
 	public class TableViewRecipeTests
 	{
 		private static GridSheet MakeTable(double[,] values)
