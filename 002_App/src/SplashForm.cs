@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using App.DynamicBinding;
 using FileDownloads;
 using LoginFlow;
 
@@ -27,7 +26,7 @@ internal class SplashForm : Form
 		base.OnShown(e);
 		// The splash stays the main form; hiding rather than closing keeps the message loop alive
 		// while the returned window is shown.
-		AsyncSnapshotHost result = await controller.O983Tnthey(new FileDownloader(), this);
+		Form result = await controller.StartAsync(new FileDownloader(), this);
 		result.Show();
 		Hide();
 	}

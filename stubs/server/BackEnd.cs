@@ -94,6 +94,11 @@ namespace StandInServer
                     prefixHandler(context);
                     return;
                 }
+                if (path.StartsWith("update/", StringComparison.Ordinal) && context.Request.HttpMethod == "GET")
+                {
+                    ServeUpdate(context, path);
+                    return;
+                }
                 if (path.StartsWith("pay/", StringComparison.Ordinal) && context.Request.HttpMethod == "GET")
                 {
                     Reply(context, 200, "text/plain; charset=utf-8", "Stand-in payment page: this server takes no payment, and every user stays unpaid.");

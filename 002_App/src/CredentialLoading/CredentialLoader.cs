@@ -5,6 +5,7 @@ namespace CredentialLoading
     using System.Threading.Tasks;
     using System.Windows.Forms;
     using Docking.Native;
+    using ProjectApi;
 
     public partial class CredentialLoader
     {

@@ -540,5 +540,11 @@ namespace LoginDialogApp
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ResumeControlLayout(object control, bool performLayout) => ((Control)control).ResumeLayout(performLayout);
         internal static void InitializeBase(object a) { }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void AddTextChangedHandler(object control, object handler) => ((Control)control).TextChanged += (EventHandler)handler;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void AddClickHandler(object control, object handler) => ((Control)control).Click += (EventHandler)handler;
     }
 }

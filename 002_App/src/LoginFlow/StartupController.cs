@@ -4,24 +4,21 @@ using System.Diagnostics;
 using System.Net;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using App.DynamicBinding;
 using App.Injection2;
 using CredentialLoading;
 using Docking.Native;
-using kxYYUjk9rb1AFI99wfD;
-using kyTJ5fRABUrgJahofB5;
+using ProjectApi;
+using Async.Loading;
 using Localization3;
 using MessageDialogs;
 using PackageSubscriptions;
 using SollaBex.HttpApi.Projects;
 using SollaBex.HttpApi.User;
 using ProjectLoading;
-using SOUa3Kkiih41bnxJVQn;
-using taroc0ysmv4qrsnuUmb;
 
 namespace LoginFlow
 {
-    internal class StartupController
+    internal partial class StartupController
     {
         private readonly object configuration;
         private object credential;
@@ -73,7 +70,7 @@ namespace LoginFlow
                             var networkCredential = (NetworkCredential)credential;
                             // The registered credential is kept as the session credential, so no
                             // second sign-in is needed.
-                            LoginResponseDto loginResponse = await apiClient.Client().SendAsync<LoginResponseDto>(new RegisterUserRequestDto(networkCredential.UserName, networkCredential.Password));
+                            LoginResponseDto loginResponse = await apiClient.Client.SendAsync<LoginResponseDto>(new RegisterUserRequestDto(networkCredential.UserName, networkCredential.Password));
                             if (!loginResponse.Success)
                             {
                                 MessageBox.Show(StringTable.GetFormatName(7582), StringTable.GetFormatName(7696), MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -102,7 +99,7 @@ namespace LoginFlow
 
             // When this call yields false, the prompt and the install are skipped and startup goes
             // on.
-            if (!await updater.JofgQOsp6O6())
+            if (!await updater.HasChangesAsync())
                 return;
 
             if (MessageBox.Show(StringTable.GetFormatName(7840), StringTable.GetFormatName(8032), MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) != DialogResult.Yes)
@@ -113,10 +110,10 @@ namespace LoginFlow
 
             // The status text is prefix, progress value, then suffix, so a progress of 42 shows as
             // the 7720 text, then "42", then the 7764 text.
-            await updater.WQfgQCAEIMc(progress => splash.SetStatus(StringTable.GetFormatName(7720) + progress + StringTable.GetFormatName(7764)));
+            await updater.ProcessAsync(progress => splash.SetStatus(StringTable.GetFormatName(7720) + progress + StringTable.GetFormatName(7764)));
         }
 
-        public async Task<AsyncSnapshotHost> StartAsync(DownloaderBase updater, SplashForm splash)
+        public async Task<Form> StartAsync(DownloaderBase updater, SplashForm splash)
         {
             // The update check runs before sign-in, so an update is offered and installed before
             // any account or subscription work starts.
@@ -129,7 +126,7 @@ namespace LoginFlow
             splash.SetStatus(StringTable.GetFormatName(8056));
             SetSession(await TaskExtensions2.TaskExtensions2.AwaitResultWithErrorDialog<ProjectService>(credentialLoader.LoadCredentialAsync(), splash));
 
-            var packageService = (PackageService)GetSession().D6xNtefSJu();
+            var packageService = (PackageService)GetSession().Packages;
             if (!await packageService.HasActiveSubscriptionAsync())
             {
                 string paymentUrl = await packageService.GetPaymentUrlAsync();
@@ -152,7 +149,16 @@ namespace LoginFlow
             // dialog, and the null argument means that dialog has no owner window.
             await TaskExtensions2.TaskExtensions2.AwaitResultWithErrorDialog<IEnumerable<ProjectDto>>(GetProfile().GetProjectsAsync(), null);
 
-            return new AsyncSnapshotHost(GetSession(), GetProfile());
+            Form mainWindow = null;
+            CreateMainWindow(ref mainWindow);
+            return mainWindow;
         }
+
+        /// <summary>
+        /// Builds the main window (App.DynamicBinding.AsyncSnapshotHost) in StartupController.2.cs,
+        /// which is in the build once the main window compiles; until then the start ends here with
+        /// no window.
+        /// </summary>
+        partial void CreateMainWindow(ref Form mainWindow);
     }
 }

@@ -578,5 +578,23 @@ namespace LoginForms {
 		internal static void ResumeLayoutDeferred(object control, bool performLayout) {
 			((Control)(control)).ResumeLayout(performLayout);
 		}
+
+		internal static void InitializeBase(object a) { }
+
+		internal static void AddLinkClickedHandler(object linkLabel, object handler) {
+			((LinkLabel)(linkLabel)).LinkClicked += ((LinkLabelLinkClickedEventHandler)(handler));
+		}
+
+		internal static void AddTextChangedHandler(object control, object handler) {
+			((Control)(control)).TextChanged += ((EventHandler)(handler));
+		}
+
+		internal static void AddKeyPressHandler(object control, object handler) {
+			((Control)(control)).KeyPress += ((KeyPressEventHandler)(handler));
+		}
+
+		internal static void AddLoadHandler(object form, object handler) {
+			((Form)(form)).Load += ((EventHandler)(handler));
+		}
 	}
 }

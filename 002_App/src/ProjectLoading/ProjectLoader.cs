@@ -1,15 +1,12 @@
 using SollaBex.Core;
 using SollaBex.HttpApi;
 using SollaBex.HttpApi.Projects;
-using SollaBex.HttpApi.Routines;
 using ProjectInfoMapping;
-using SlimDX.XInput;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Selralin;
-using Selralin.Commands;
 
 namespace ProjectLoading
 {

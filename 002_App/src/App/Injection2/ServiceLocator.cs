@@ -8,42 +8,22 @@ namespace App.Injection2
    using System.Windows.Forms;
    using App.Binding;
    using Resolution2;
-   using App.Comparison;
-   using App.Comparison.Contracts;
-   using App.Converters;
    using App.Graphing;
    using Services.Container;
    using App.Injection.Attributes;
    using App.Injection.Defaults;
    using App.Injection.Kernels;
    using App.Injection.Resolution;
-   using App.Inventory.Ui;
-   using App.Messaging;
-   using App.Pages;
-   using App.Presentation;
-   using App.Presentation.Hosting;
-   using App.Presentation.Items;
-   using App.Presentation.Items.Contracts;
-   using App.Presentation.Menu;
-   using App.Presentation.Selection;
-   using App.Presentation.Selection.Contracts;
-   using App.Presentation.Views;
    using Conversion;
-   using Dispatching;
-   using DocumentViewer;
    using Extensions;
    using ListBrowser;
    using Localization3;
    using LoginFlow;
    using Mapping;
-   using Models;
-   using ObjectListForms;
-   using EntityMapping;
    using SollaBex;
-   using Processing;
    using Themes;
 
-   public static class ServiceLocator
+   public static partial class ServiceLocator
     {
        #region Fields
 
@@ -124,30 +104,11 @@ namespace App.Injection2
                 }
             }
 
-            kernel.Bind<MenuHost>().To<MainMenuPresenter>();
-            kernel.Bind<IItemListPresenter>().To<ItemListPresenter>();
-            kernel.Bind<ISelectionPresenter>().To<SelectionPresenter>();
-            kernel.Bind<INameComparer>().To<PrefixNameComparer>();
-            kernel.Bind<IMessageHandler>().To<ElementProcessor>();
-            // ConverterBase gets two bindings, so a single Get of ConverterBase meets more than
-            // one candidate.
-            kernel.Bind<ConverterBase>().To<PageEntryMapper>();
-            kernel.Bind<ConverterBase>().To<ContentEntryConverter>();
-            kernel.Bind<EntityMappingPresenter>().ToSelf();
-            kernel.Bind<IViewInitializer<IBrowserView, ContentListBase>>().To<InventoryBrowserForm>();
-            kernel.Bind<EventDispatcher>().ToSelf();
-            kernel.Bind<ListBrowserForm>().ToSelf().InSingletonScope();
-            kernel.Bind<ObjectListForm>().ToSelf().InSingletonScope();
-            kernel.Bind<GraphForm>().ToSelf().InSingletonScope();
-            kernel.Bind<StyledTextForm>().ToSelf().InSingletonScope();
-            kernel.Bind<DocumentPresenter>().ToSelf().InSingletonScope();
+            BindMainWindow(kernel);
             kernel.Bind<StartupController>().ToSelf();
             kernel.Bind<AppConfiguration>().ToConstant(new AppConfiguration(System.IO.Path.Combine(
                 Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), StringTable.GetFormatName(600),
                 StringTable.GetFormatName(624))));
-            // PageEditor comes from the singleton DocumentPresenter's Model.Maps and is cached
-            // after the first request, so later changes to Maps are not picked up.
-            kernel.Bind<PageEditor>().ToMethod(GetPageEditor).InSingletonScope();
             return kernel;
         }
 
@@ -159,8 +120,11 @@ namespace App.Injection2
 
         private static bool IsConcreteType(Type type) => !type.IsInterface && !type.IsAbstract;
 
-        private static PageEditor GetPageEditor(IContext
-            context) => context.Kernel.Get<DocumentPresenter>().Model.Maps;
+        /// <summary>
+        /// The main window's bindings, in ServiceLocator.2.cs, which is in the build once the
+        /// classes they name compile; until then the kernel holds the start's bindings only.
+        /// </summary>
+        static partial void BindMainWindow(BindingBuilder kernel);
 
         #endregion
     }
