@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
-using meuJE89zH1wWYX20MLs;
 using Platform;
 
 namespace CheckedListViewControls

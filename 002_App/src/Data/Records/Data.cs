@@ -13,14 +13,6 @@ namespace Data.Records
     }
 }
 
-namespace Serialization.Writers
-{
-    public interface IItemSource
-    {
-        void WriteTo(global::Filters.Rules.Filter filter, global::IEnumerableTransformer transformer);
-    }
-}
-
 namespace Core.Disposal
 {
     public interface IDisposableTracker : System.IDisposable
@@ -46,14 +38,6 @@ namespace Domain.Entities
         bool Accepts(global::FileBuffers.BufferedFile file);
         global::Geometry4.Dimensions Describe(global::FileBuffers.BufferedFile file);
         bool IsVisibleTo(global::FileBuffers.BufferedFile file);
-    }
-}
-
-namespace Filters.Rules
-{
-    public interface Filter
-    {
-        bool Matches(object item);
     }
 }
 
