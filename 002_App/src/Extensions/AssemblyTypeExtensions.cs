@@ -31,6 +31,9 @@ namespace Extensions
             try
             {
                 type.GetProperties();
+                // A type holding a field of such a type (a compiler closure over a docking form)
+                // fails only when it is laid out, as in a cast check.
+                typeof(IDisposable).IsAssignableFrom(type);
                 return true;
             }
             catch (TypeLoadException)

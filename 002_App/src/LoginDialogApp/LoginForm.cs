@@ -63,9 +63,9 @@ namespace LoginDialogApp
             else
             {
                 ShowMessage(Localization3.StringTable.GetFormatName(40276), Localization3.StringTable.GetFormatName(40326), MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                // The OK button's own DialogResult is OK, so a click has already set the form's
-                // DialogResult before this handler runs. Resetting it to None here keeps a modal
-                // dialog open when the passwords differ.
+                // The OK button carries no DialogResult of its own (see InitializeComponent), so
+                // the result stays None here and the modal dialog stays open when the passwords
+                // differ.
                 SetDialogResult(this, DialogResult.None);
             }
         }
@@ -245,7 +245,9 @@ namespace LoginDialogApp
 
             SetChecked(okButton, false);
             SetCheckedState(okButton, false);
-            SetButtonResult(okButton, DialogResult.OK);
+            // None rather than OK: under Mono a button's DialogResult ends a modal dialog at once,
+            // before OnOkButtonClick can refuse a mismatched confirmation; the handler sets OK.
+            SetButtonResult(okButton, DialogResult.None);
             SetBorderColor(GetFlatAppearance(okButton), GetGray());
             SetMouseDownColor(GetFlatAppearance(okButton), GetGray());
             SetMouseOverColor(GetFlatAppearance(okButton), GetGray());
