@@ -2,7 +2,7 @@ namespace App.MapTree {
 	using NodeSelection;
 	using App.Graphing.Formatting;
 	using SelectionDialog;
-	using Axes;
+	using Items3;
 	using DocumentViewer;
 	using Lists3;
 	using Charting;
@@ -13,12 +13,12 @@ namespace App.MapTree {
 	using gtWugIiGfLjZgck570E;
 	using App.Graphing.Data;
 	using App.Graphing.Projects;
-	using Providers;
+	using Text.Rendering;
 	using App.Drawing;
 	using App.Graphing.ProjectModels;
 	using DocumentModel;
 	using Items;
-	using Views;
+	using XmjGYRiJHNJxeTTB2Pa;
 	using App.Graphing.Addressing;
 	using Invokers;
 	using Documents;
@@ -74,7 +74,7 @@ namespace App.MapTree {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ShowControl(object a) => ((System.Windows.Forms.Control)a).Show();
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ResolveValue(object a, TextKey b) => ((LanguageInfo)a).GetText(b);
+		internal static object ResolveValue(object a, WarningCode b) => ((LanguageInfo)a).GetWarningMessage(b);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static System.Windows.Forms.DialogResult ShowMessageBox(object a, object b, System.Windows.Forms.MessageBoxButtons c, System.Windows.Forms.MessageBoxIcon d) {
 			return System.Windows.Forms.MessageBox.Show((string)a, (string)b, c, d);
@@ -92,7 +92,7 @@ namespace App.MapTree {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void AddNamedNode(object a, object b, object c) => ((NodeCollection)a).SetNameWithOptions((string)b, (PageNavigator)c);
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SwapItems(object a, object b, object c) => ((DocumentNode)a).SwapElements((IElement)b, (IElement)c);
+		internal static void SwapItems(object a, object b, object c) => ((DocumentNode)a).ReplaceElement((IElement)b, (IElement)c);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetExceptionMessage(object a) => ((System.Exception)a).Message;
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -116,7 +116,7 @@ namespace App.MapTree {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetCurrentEntry(object a) => ((AddressRulerControl)a).GetHandler();
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetNextValue(object a) => ((ControlInvokerBase)a).GetNextValue();
+		internal static object GetNextValue(object a) => ((ControlInvokerBase)a).CurrentState;
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ProcessRequest(object a, object b) => ((DataRecord)a).SetFormatCode((DataFormatAdapter)b);
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -126,19 +126,19 @@ namespace App.MapTree {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static double GetMinimum(object a) => ((AddressRulerControl)a).Minimum;
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetRangeStart(object a, double b) => ((AxisTransform)a).SetScale(b);
+		internal static void SetRangeStart(object a, double b) => ((MapRecordAdapter)a).SetScale(b);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static double GetMaximum(object a) => ((AddressRulerControl)a).Maximum;
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetRangeEnd(object a, double b) => ((AxisTransform)a).SetOffset(b);
+		internal static void SetRangeEnd(object a, double b) => ((MapRecordAdapter)a).SetOffset(b);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetDocument(object a) => ((NodeCollection)a).Document;
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetDocument(object a, object b) => ((DataRecord)a).Document = (EntityCollection)b;
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void AttachDocument(object a, object b) => ((ControlInvokerBase)a).AttachRecord((DataRecord)b);
+		internal static void AttachDocument(object a, object b) => ((ControlInvokerBase)a).ApplyItem((DataRecord)b);
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetSnapshot(object a) => ((DocumentPresenter)a).Loader();
+		internal static object GetSnapshot(object a) => ((DocumentPresenter)a).Loader;
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ResetState(object a) => ((TunerForm)a).ClearUpdateTarget();
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -150,7 +150,7 @@ namespace App.MapTree {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void QueueOperation(object a, object b) => ((TunerForm)a).ResultFilter = (BufferedFile)b;
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void AddCompletedHandler(object a, object b) => ((TunerForm)a).RowUpdated += (TunerForm.RowUpdateHandler)b;
+		internal static void AddCompletedHandler(object a, object b) => ((TunerForm)a).RowUpdate += (TunerForm.RowUpdateHandler)b;
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetRange(object a, int b, int c) => ((TunerForm)a).SetRange(b,c);
 		[MethodImpl(MethodImplOptions.NoInlining)]

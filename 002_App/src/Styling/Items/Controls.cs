@@ -46,14 +46,6 @@ namespace Text.Suggestions
     }
 }
 
-namespace Xml.Nodes
-{
-    public interface FolderNode
-    {
-        global::NodeKind.NodeKind NodeType { get; }
-    }
-}
-
 namespace Ui.Selection
 {
     public interface ISelectable
@@ -73,14 +65,6 @@ namespace Reflection.Accessors
     }
 }
 
-namespace Mapping.Offsets
-{
-    public interface Control2 : global::Rendering.Contracts.IAxisBound, global::Ra33jmW4HTUiEKenrZ.IZoomable
-    {
-        int AddressOffset { get; set; }
-        event System.EventHandler OffsetChanged;
-    }
-}
 
 namespace Collections.Ranges
 {
