@@ -7,7 +7,7 @@ namespace App.DynamicBinding
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			void global::uMoLM0CooAKx3DNqWcW.IAsyncStateMachine.MoveNext()
 			{
-				global::iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::lWoZYOAWPhQF3D4YAX1.DocumentHost> awaiter;
+				global::iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::ProjectInfoMapping.DocumentHost> awaiter;
 				object node;
 				try
 				{
@@ -23,7 +23,7 @@ namespace App.DynamicBinding
 							node = (global::Drj4J6XGoM5NyeSimXX.MapDocumentNode)this.pendingState;
 							this.pendingState = null;
 							awaiter = this.pendingAwaiter;
-							this.pendingAwaiter = default(global::iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::lWoZYOAWPhQF3D4YAX1.DocumentHost>);
+							this.pendingAwaiter = default(global::iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::ProjectInfoMapping.DocumentHost>);
 							// State -1 marks the machine as running, so the continuation is not
 							// taken twice.
 							this.state = -1;
@@ -51,7 +51,7 @@ namespace App.DynamicBinding
 							// The awaited project-information call is started only after every
 							// event hook and control registration above, so handlers are in place
 							// before any result can arrive.
-							awaiter = global::Kw4cC1CBkamaySZSvQF.AwaiterFactory.ToValueAwaiter<global::lWoZYOAWPhQF3D4YAX1.DocumentHost>(((global::ProjectLoading.ProjectLoader)this.owner.loadLock).GetProjectInfosAsync());
+							awaiter = global::Kw4cC1CBkamaySZSvQF.AwaiterFactory.ToValueAwaiter<global::ProjectInfoMapping.DocumentHost>(((global::ProjectLoading.ProjectLoader)this.owner.loadLock).GetProjectInfosAsync());
 							// When the result is already available, execution falls straight
 							// through to the continuation without suspending, so the code below
 							// runs synchronously in that case.
@@ -65,17 +65,17 @@ namespace App.DynamicBinding
 								this.pendingAwaiter = awaiter;
 								// After scheduling the continuation, return at once; nothing below
 								// may run until the builder calls back into this method.
-								this.builder.GdtUdIeYnEm<global::iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::lWoZYOAWPhQF3D4YAX1.DocumentHost>, global::App.DynamicBinding.AsyncSnapshotHost.LayoutRestoreState>(ref awaiter, ref this);
+								this.builder.GdtUdIeYnEm<global::iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::ProjectInfoMapping.DocumentHost>, global::App.DynamicBinding.AsyncSnapshotHost.LayoutRestoreState>(ref awaiter, ref this);
 								return;
 							}
 						}
 
 						// Reading the result also rethrows any failure from the load, which the
 						// catch below routes to the builder instead of letting it escape.
-						global::lWoZYOAWPhQF3D4YAX1.DocumentHost host = awaiter.SQlUxXpw5hn();
+						global::ProjectInfoMapping.DocumentHost host = awaiter.SQlUxXpw5hn();
 						// Clear the awaiter once its result is read so the completed load is not
 						// held by this struct.
-						awaiter = default(global::iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::lWoZYOAWPhQF3D4YAX1.DocumentHost>);
+						awaiter = default(global::iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::ProjectInfoMapping.DocumentHost>);
 						((global::Drj4J6XGoM5NyeSimXX.MapDocumentNode)node).SetHost(host);
 
 						// Fresh input forms are created on every restore rather than reused, so no

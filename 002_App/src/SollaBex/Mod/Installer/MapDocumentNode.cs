@@ -24,6 +24,7 @@ using ParentRefs;
 using SollaBex.Core;
 using SollaBex.HttpApi.Tasks.DocumentTasks;
 using ProjectData;
+using ProjectInfoMapping;
 using ProjectModels2;
 using ProjectWorkspace;
 using TextInputDialogs;
