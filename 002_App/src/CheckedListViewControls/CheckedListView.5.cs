@@ -2,8 +2,6 @@ namespace CheckedListViewControls
 {
     using meuJE89zH1wWYX20MLs;
     using NGit;
-    using NGit.Driver;
-    using NGit.Dircache;
     using NGit.Api;
     using Sharpen;
     using System;

@@ -61,7 +61,7 @@ namespace GitCommits
 
             foreach (var f in data)
             {
-                var blob = insert.Insert(Constants.OBJ_BLOB, f.Value.GetBytes());
+                var blob = insert.Insert(NGit.Constants.OBJ_BLOB, f.Value.GetBytes());
                 // Each key becomes one regular-file entry. Folders and file modes are not kept.
                 treeFormatter.Append(f.Key, FileMode.REGULAR_FILE, blob);
             }
