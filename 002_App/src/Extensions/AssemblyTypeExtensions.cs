@@ -15,11 +15,27 @@ namespace Extensions
         {
             try
             {
-                return ((Assembly)assembly).GetTypes();
+                // Mono lists a type whose base cannot load (the WPF docking forms) without throwing
+                // here; such a type fails on its first member lookup and is dropped like the null
+                // entries below.
+                return ((Assembly)assembly).GetTypes().Where(IsLoadable);
             }
             catch (ReflectionTypeLoadException ex)
             {
                 return ex.Types.Where(t => t != null);
+            }
+        }
+
+        private static bool IsLoadable(Type type)
+        {
+            try
+            {
+                type.GetProperties();
+                return true;
+            }
+            catch (TypeLoadException)
+            {
+                return false;
             }
         }
     }

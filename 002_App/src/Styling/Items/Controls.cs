@@ -29,29 +29,6 @@ namespace Ui.Progress
     }
 }
 
-namespace Mapping.Addresses
-{
-    public interface IAddressMap
-    {
-        /// <summary>
-        /// Declared as a plain EventHandler, so the arguments carry no detail of the change and
-        /// subscribers re-read the map.
-        /// </summary>
-        event System.EventHandler MapChanged;
-        string GetLabel();
-        int Address { get; set; }
-        global::Elements2.BoundItem GetTarget();
-        void SetTarget(global::Elements2.BoundItem target);
-        global::ArrayMatrices.ArrayMatrix Lookup(global::Children.EntityContext context);
-        global::ArrayMatrices.ArrayMatrix Resolve(global::Children.EntityContext context);
-        global::ArrayMatrices.ArrayMatrix GetValues(global::Children.EntityContext context);
-        void Store(global::Children.EntityContext context, global::ArrayMatrices.ArrayMatrix values);
-        void Replace(global::Children.EntityContext context, global::ArrayMatrices.ArrayMatrix values);
-        void Remove(global::Children.EntityContext context, global::ArrayMatrices.ArrayMatrix values);
-        void Flush(global::Children.EntityContext context);
-    }
-}
-
 namespace Filters.Values
 {
     public interface ColorScheme
@@ -93,20 +70,6 @@ namespace Reflection.Accessors
     {
         object GetValue(global::CellEvents.CellReference cell);
         void SetValue(global::CellEvents.CellReference cell, object value);
-    }
-}
-
-namespace Ui.Layouts
-{
-    /// <summary>
-    /// Values are numbered explicitly. An unassigned field of this type reads as TabbedOne, the
-    /// zero value.
-    /// </summary>
-    public enum ILayoutKind
-    {
-        TabbedOne = 0,
-        AllSizable = 1,
-        TwoVisible = 2,
     }
 }
 
@@ -153,14 +116,3 @@ namespace Core.Lifecycle
     }
 }
 
-namespace Text.Rendering
-{
-    public interface LanguageInfo
-    {
-        string RenderHeader(global::ErrorCode code);
-        string RenderRow(global::LookupKey key);
-        string RenderCell(global::Enumerations.CellKind kind);
-        string RenderFooter(global::InfoCode code);
-        string Name { get; }
-    }
-}
