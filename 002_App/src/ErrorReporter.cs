@@ -18,4 +18,11 @@ internal static class ErrorReporter
 	internal static void Start()
 	{
 	}
+
+	/// <summary>
+	/// Reached after the corrupt-project message of a session, which goes on afterwards, so it does nothing.
+	/// </summary>
+	internal static void Report()
+	{
+	}
 }

@@ -32,6 +32,7 @@ namespace StandInServer
             Address = "http://127.0.0.1:" + port + "/";
             listener.Prefixes.Add(Address);
             MapRoutes();
+            MapPrefix("git/", ServeGitRemote);
         }
 
         public void Start()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -7,12 +8,13 @@ using System.Threading.Tasks;
 using GitBlobs;
 using GitMirror;
 using GitRefs;
+using Tests.HttpApi;
 using Xunit;
 
 namespace Tests.Git
 {
 	/// <summary>
-	/// The project store's git layer against a bare remote in a folder (git's local transport).
+	/// The project store's git layer against a project's remote on the stand-in server.
 	/// </summary>
 	public class GitRepositoryTests : IDisposable
 	{
@@ -28,11 +30,24 @@ namespace Tests.Git
 			Directory.Delete(root, true);
 		}
 
-		string NewRemote()
+		/// <summary>The git remote of a new project of a new signed-in user, as the program names it.</summary>
+		internal static async Task<string> NewRemoteAsync()
 		{
-			var path = Path.Combine(root, Guid.NewGuid().ToString("N") + ".git");
-			RunGit(null, "init", "--quiet", "--bare", path);
-			return path;
+			var gateway = await StandInBackEnd.SignedInAsync();
+			var project = await gateway.CreateProjectAsync();
+			return RemoteAddress(gateway.SessionToken, project.Id);
+		}
+
+		internal static string RemoteAddress(string sessionToken, int projectId)
+		{
+			return string.Format(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["ProjectRemoteAddress"].Value, "client", sessionToken, projectId);
+		}
+
+		/// <summary>The commit id of the remote's branch, or null when it has none of that name.</summary>
+		internal static string RemoteBranch(string remote, string name)
+		{
+			var line = RunGit(null, "ls-remote", remote, "refs/heads/" + name);
+			return string.IsNullOrEmpty(line) ? null : line.Split('\t')[0];
 		}
 
 		GitRepository NewRepository(Dictionary<string, BlobData> files)
@@ -68,7 +83,7 @@ namespace Tests.Git
 		[Fact]
 		public async Task PushedBranchIsFetchedIntoAnotherRepositoryWithTheSameFiles()
 		{
-			var remote = NewRemote();
+			var remote = await NewRemoteAsync();
 			var dump = new byte[70000];
 			new Random(3).NextBytes(dump);
 			var repo = NewRepository(Files(dump, new byte[] { 1, 2, 3 }));
@@ -76,7 +91,7 @@ namespace Tests.Git
 			var work = master.CreateBranch("work");
 			await repo.PushAllAsync(remote);
 
-			Assert.Equal(RunGit(remote, "rev-parse", "refs/heads/work"), work.CommitHistory().First().GetId().ToString());
+			Assert.Equal(RemoteBranch(remote, "work"), work.CommitHistory().First().GetId().ToString());
 
 			var copy = NewRepository(Files());
 			await copy.FetchAsync(remote, null);
@@ -114,7 +129,7 @@ namespace Tests.Git
 		[Fact]
 		public async Task BranchDeletedAndPushedIsGoneFromTheRemoteAndFromTheNextFetch()
 		{
-			var remote = NewRemote();
+			var remote = await NewRemoteAsync();
 			var repo = NewRepository(Files(new byte[] { 1 }));
 			var master = new GitRef(repo, "refs/heads/master");
 			master.CreateBranch("keep");
@@ -127,8 +142,8 @@ namespace Tests.Git
 
 			gone.Delete();
 			await repo.PushAllAsync(remote);
-			Assert.Null(RunGit(remote, "rev-parse", "--verify", "--quiet", "refs/heads/gone"));
-			Assert.NotNull(RunGit(remote, "rev-parse", "--verify", "--quiet", "refs/heads/keep"));
+			Assert.Null(RemoteBranch(remote, "gone"));
+			Assert.NotNull(RemoteBranch(remote, "keep"));
 
 			await copy.FetchAsync(remote, null);
 			Assert.Null(Branch(copy, "gone"));

@@ -33,6 +33,12 @@ namespace Tests.HttpApi
             var config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
             config.AppSettings.Settings.Remove("BackEndAddress");
             config.AppSettings.Settings.Add("BackEndAddress", backEnd.Address.TrimEnd('/'));
+            // The projects' git remotes, on the same server (stubs/server/GitRemotes.cs).
+            foreach (var key in new[] { "ProjectRemoteAddress", "NamedRemoteAddress" })
+            {
+                config.AppSettings.Settings.Remove(key);
+                config.AppSettings.Settings.Add(key, backEnd.Address + "git/{0}/{1}/{2}");
+            }
             config.Save(ConfigurationSaveMode.Modified);
             return backEnd;
         }

@@ -181,7 +181,7 @@ namespace ProjectWorkspace
 
             // Fire-and-forget: the empty continuation observes the task so callers are not
             // blocked, and the action is not undone if saving or uploading fails.
-            TaskExtensions2.TaskExtensions2.Track(UploadDescriptionAsync(op, upload), null).ContinueWith(t => { });
+            TaskExtensions2.TaskExtensions2.AwaitWithErrorDialog(UploadDescriptionAsync(op, upload), null).ContinueWith(t => { });
         }
 
         /// <summary>
@@ -242,7 +242,7 @@ namespace ProjectWorkspace
             var projectHash = ComputeProjectHash();
             // Solutions are matched purely by the content hash, so two projects with identical
             // data get the same results.
-            return await ((ProjectService)_projectService).Connection.Client().SendAsync<List<SolutionDto>>(new GetSolutionsByHashRequestDto(projectHash));
+            return await ((ProjectService)_projectService).Connection.Client.SendAsync<List<SolutionDto>>(new GetSolutionsByHashRequestDto(projectHash));
         }
 
         /// <summary>

@@ -1,3 +1,5 @@
+using Serialization;
+
 namespace Registry {
     
     public partial class TypeRegistry {

@@ -8,7 +8,6 @@ using ArrayMatrices;
 using Visibility;
 using Localization3;
 using Matrices2;
-using SOUa3Kkiih41bnxJVQn;
 using WsAFvCrdByZte09jJ0;
 
 namespace TaskExtensions2
@@ -57,6 +56,7 @@ namespace TaskExtensions2
 			}
 			File.WriteAllText(Path.Combine(folder, filename + ".txt"), error.ToString());
 		}
+		public static Task<bool> CS2EOCjos1(this object task, IWin32Window parent = null) => AwaitWithErrorDialog(task, parent);
 		public static async Task<T> AwaitResultWithErrorDialog<T>(this Task<T> task, IWin32Window parent = null)
 		{
 			bool succeeded = await task.AwaitWithErrorDialog(null);

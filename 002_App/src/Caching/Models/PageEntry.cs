@@ -16,6 +16,15 @@ namespace Caching.Models
             value = block;
         }
 
+        /// <summary>
+        /// An entry read back from the working copy keeps the key it was stored under.
+        /// </summary>
+        public PageEntry(Guid key, Identity3.DataBlock block)
+        {
+            this.key = key;
+            value = block;
+        }
+
         public Guid Key() => key;
 
         public Identity3.DataBlock Value() => value;

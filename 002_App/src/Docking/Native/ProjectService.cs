@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -16,6 +17,8 @@ using SollaBex.Core.Metadata;
 using SollaBex.HttpApi.Infrastructure;
 using SollaBex.HttpApi.Projects;
 using ProjectWorkspace;
+using ProjectApi;
+using Localization3;
 
 namespace Docking.Native
 {
@@ -39,7 +42,7 @@ namespace Docking.Native
         {
             workingCopyFactory = new WorkingCopyFactory();
             Connection = connection;
-            Packages = new PackageService(Connection.Client());
+            Packages = new PackageService(Connection.Client);
 
             if (StartupController.skipUpdateCheck)
             {
@@ -163,7 +166,7 @@ namespace Docking.Native
 
         public async Task DeleteProjectAsync(int id)
         {
-            await Connection.Client().SendAsync<object>(new DeleteProjectDto(id));
+            await Connection.Client.SendAsync<object>(new DeleteProjectDto(id));
         }
 
         public Task UploadProjectAsync(GitRepository a, ProjectDto b)
@@ -182,12 +185,16 @@ namespace Docking.Native
         /// </summary>
         string GetProjectUrl(int id)
         {
-            return string.Format(StringTable.GetFormatName(4748), clientId, Connection.SessionToken(), id);
+            // The format (hidden string 4748) comes from the program's App.config, read from the file
+            // for each address, as ProjectGateway reads the back end's.
+            return string.Format(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["ProjectRemoteAddress"].Value, clientId, Connection.SessionToken, id);
         }
 
         public string GetNamedPath(string name)
         {
-            return string.Format(StringTable.GetFormatName(4794), clientId, Connection.SessionToken(), name);
+            // The format (hidden string 4794) comes from the program's App.config, read from the file
+            // for each address, as ProjectGateway reads the back end's.
+            return string.Format(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["NamedRemoteAddress"].Value, clientId, Connection.SessionToken, name);
         }
 
         public Task UploadProjectCopyAsync(GitRepository a, ProjectDto b)

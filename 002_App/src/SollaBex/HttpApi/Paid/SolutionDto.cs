@@ -1,5 +1,6 @@
 using System;
 using SollaBex.HttpApi.Infrastructure;
+using ProjectInfos;
 namespace SollaBex.HttpApi.Paid
 {
 	public class SolutionDto

@@ -1,0 +1,129 @@
+// The stand-in back end (not the product's server): each project's git remote, a bare repository
+// in GitFolder served over git's smart HTTP by Debian's `git http-backend` (a CGI program), at
+// "git/<client id>/<session token>/<project id>/...", the address the program's App.config names.
+// Only the signed-in owner of the project reaches it. The program reads its project from the
+// remote's branch "Projects.fossil" and never creates that branch, so after each push the remote
+// gets it (at master) while it is missing.
+namespace StandInServer
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Diagnostics;
+    using System.IO;
+    using System.Linq;
+    using System.Net;
+    using System.Text;
+    using System.Threading.Tasks;
+
+    public partial class BackEnd
+    {
+        /// <summary>The folder of the projects' bare repositories, "&lt;project id&gt;.git".</summary>
+        public string GitFolder { get; set; } = Path.Combine(Path.GetTempPath(), "stand-in-git-" + Guid.NewGuid().ToString("N"));
+
+        private void ServeGitRemote(HttpListenerContext context)
+        {
+            // git/<client id>/<session token>/<project id>/<git's own path>
+            var parts = context.Request.Url.AbsolutePath.TrimStart('/').Split(new[] { '/' }, 5);
+            User user = parts.Length == 5 ? SessionUser(parts[2]) : null;
+            if (user == null)
+                throw new HttpError(403, "Sign in first");
+            int id;
+            if (!int.TryParse(parts[3], out id))
+                throw new HttpError(404, "No such project: " + parts[3]);
+            lock (sync)
+                FindProject(id, user);
+
+            string repository = Path.Combine(GitFolder, id + ".git");
+            lock (sync)
+                if (!Directory.Exists(repository))
+                    Git(null, "-c", "init.defaultBranch=master", "init", "--quiet", "--bare", repository);
+
+            RunHttpBackend(context, user, "/" + id + ".git/" + parts[4]);
+
+            if (context.Request.HttpMethod == "POST" && parts[4] == "git-receive-pack")
+                Git(repository, "update-ref", "refs/heads/Projects.fossil", "refs/heads/master", "");
+        }
+
+        /// <summary>
+        /// Hands the request to git http-backend as CGI and sends back what it writes: header lines,
+        /// an empty line, then the body.
+        /// </summary>
+        private void RunHttpBackend(HttpListenerContext context, User user, string pathInfo)
+        {
+            var request = context.Request;
+            var info = new ProcessStartInfo("git", "http-backend")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            var env = info.EnvironmentVariables;
+            env["GIT_PROJECT_ROOT"] = GitFolder;
+            env["GIT_HTTP_EXPORT_ALL"] = "1";
+            env["PATH_INFO"] = pathInfo;
+            env["REQUEST_METHOD"] = request.HttpMethod;
+            env["QUERY_STRING"] = request.Url.Query.TrimStart('?');
+            env["CONTENT_TYPE"] = request.ContentType ?? "";
+            env["REMOTE_USER"] = user.Login;
+            env["REMOTE_ADDR"] = request.RemoteEndPoint.Address.ToString();
+            if (request.Headers["Content-Encoding"] != null)
+                env["HTTP_CONTENT_ENCODING"] = request.Headers["Content-Encoding"];
+            if (request.Headers["Git-Protocol"] != null)
+                env["GIT_PROTOCOL"] = request.Headers["Git-Protocol"];
+
+            using (var process = Process.Start(info))
+            {
+                var errors = process.StandardError.ReadToEndAsync();
+                var input = Task.Run(() =>
+                {
+                    request.InputStream.CopyTo(process.StandardInput.BaseStream);
+                    process.StandardInput.Close();
+                });
+                var output = process.StandardOutput.BaseStream;
+
+                var response = context.Response;
+                response.StatusCode = 200;
+                string line;
+                while ((line = ReadHeaderLine(output)).Length != 0)
+                {
+                    int colon = line.IndexOf(':');
+                    string name = line.Substring(0, colon).Trim(), value = line.Substring(colon + 1).Trim();
+                    if (name.Equals("Status", StringComparison.OrdinalIgnoreCase))
+                        response.StatusCode = int.Parse(value.Split(' ')[0]);
+                    else if (name.Equals("Content-Type", StringComparison.OrdinalIgnoreCase))
+                        response.ContentType = value;
+                    else if (!name.Equals("Content-Length", StringComparison.OrdinalIgnoreCase))
+                        response.Headers[name] = value;
+                }
+                response.SendChunked = true;
+                output.CopyTo(response.OutputStream);
+                input.Wait();
+                process.WaitForExit();
+                response.Close();
+            }
+        }
+
+        private static string ReadHeaderLine(Stream stream)
+        {
+            var line = new StringBuilder();
+            int b;
+            while ((b = stream.ReadByte()) >= 0 && b != '\n')
+                if (b != '\r')
+                    line.Append((char)b);
+            return line.ToString();
+        }
+
+        /// <summary>Runs git; a failure (a ref that already exists, say) is left as it is.</summary>
+        private static void Git(string gitDir, params string[] args)
+        {
+            var all = gitDir == null ? args : new[] { "--git-dir=" + gitDir }.Concat(args);
+            var info = new ProcessStartInfo("git", string.Join(" ", all.Select(a => "\"" + a + "\""))) { UseShellExecute = false, RedirectStandardError = true };
+            using (var process = Process.Start(info))
+            {
+                process.StandardError.ReadToEnd();
+                process.WaitForExit();
+            }
+        }
+    }
+}

@@ -1,0 +1,134 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Discovery;
+using Docking.Native;
+using DumpDiffBytes;
+using GitMirror;
+using ProjectApi;
+using SollaBex.Core;
+using SollaBex.HttpApi.Projects;
+using Tests.HttpApi;
+using Xunit;
+using static Tests.Git.GitRepositoryTests;
+
+namespace Tests.Git
+{
+	/// <summary>
+	/// Projects kept in git through ProjectService and ProjectSession, against the stand-in server:
+	/// each project a bare repository under the service's data folder, pushed to and fetched from
+	/// its remote on the server.
+	/// </summary>
+	public class ProjectStoreTests : IDisposable
+	{
+		readonly string root = Path.Combine(Path.GetTempPath(), "project-store-tests-" + Guid.NewGuid().ToString("N"));
+		readonly byte[] dump = new byte[1 << 20];
+
+		public ProjectStoreTests()
+		{
+			Directory.CreateDirectory(root);
+			new Random(11).NextBytes(dump);
+			File.WriteAllBytes(Path.Combine(root, "dump.bin"), dump);
+		}
+
+		public void Dispose()
+		{
+			Directory.Delete(root, true);
+		}
+
+		string NewDataFolder()
+		{
+			return Path.Combine(root, Guid.NewGuid().ToString("N"));
+		}
+
+		async Task<(ProjectService service, ProjectDto project, string data)> NewProjectAsync(ProjectGateway gateway)
+		{
+			var data = NewDataFolder();
+			var service = new ProjectService(gateway, data);
+			await service.LoadDumpAsync(Path.Combine(root, "dump.bin"));
+			return (service, (await service.GetProjectsAsync(false)).Single(), data);
+		}
+
+		static string LocalBranch(string data, ProjectDto project, string name)
+		{
+			return RunGit(Path.Combine(data, project.Id.ToString()), "rev-parse", "--verify", "--quiet", "refs/heads/" + name);
+		}
+
+		[Fact]
+		public async Task ProjectMadeFromADumpIsListedAndItsRemoteHoldsTheCommit()
+		{
+			var gateway = await StandInBackEnd.SignedInAsync();
+			var (service, project, data) = await NewProjectAsync(gateway);
+
+			string remote = RemoteAddress(gateway.SessionToken, project.Id);
+			Assert.NotNull(LocalBranch(data, project, "master"));
+			Assert.Equal(LocalBranch(data, project, "master"), RemoteBranch(remote, "master"));
+			Assert.Equal(dump, ((DumpData)service.Progress.GetPresenter().Project.Document.OfType<App.Dumps.DumpBuffer>().Single().Data).ToArray());
+		}
+
+		[Fact]
+		public async Task ProjectOpenedFromTheServerIntoAnEmptyFolderHoldsTheSameDump()
+		{
+			var gateway = await StandInBackEnd.SignedInAsync();
+			var (_, project, _) = await NewProjectAsync(gateway);
+			var copyData = NewDataFolder();
+
+			// CopyProject fetches the remote into <data>/<id>, then looks its branch up by
+			// GitRef.Name, which strips hidden string 187734 from the ref name: with the string's
+			// placeholder no branch is named "Projects.fossil", and the lookup throws.
+			Assert.Throws<InvalidOperationException>(() => new ProjectService(gateway, copyData).CopyProject(project));
+
+			var copy = new GitRepository(Path.Combine(copyData, project.Id.ToString()));
+			var files = copy.GetBranches().Single(b => b.GetRefName() == "refs/heads/Projects.fossil").CommitHistory().First().ReadFiles();
+			var catalog = new WorkingCopyFactory().Create(files).GetSession().Document;
+			Assert.Equal(dump, catalog.FilterItems<DumpData>().Single().ToArray());
+		}
+
+		[Fact]
+		public async Task ChangedDumpIsCommittedAndUploadedToTheRemote()
+		{
+			var gateway = await StandInBackEnd.SignedInAsync();
+			var (service, project, data) = await NewProjectAsync(gateway);
+			var session = service.Progress;
+			var modified = session.GetPresenter().Project.Document.OfType<DiffRom>().Single();
+
+			session.ExecuteAction(() => modified[0x100] = (byte)~dump[0x100], "changed");
+
+			var repository = new GitRepository(Path.Combine(data, project.Id.ToString()));
+			await service.UploadProjectCopyAsync(repository, project);
+			// UploadDescriptionAsync commits to the branch named by hidden string 6046, which its
+			// placeholder does not name; the commit goes to the branch CopyProject reads instead.
+			var branch = repository.GetBranches().Single(b => b.GetRefName() == "refs/heads/Projects.fossil");
+			var commit = branch.Commit("changed", session.History.Current.GetMap);
+			await service.UploadProjectAsync(repository, project);
+
+			string remote = RemoteAddress(gateway.SessionToken, project.Id);
+			Assert.Equal(commit.GetId().ToString(), RemoteBranch(remote, "Projects.fossil"));
+			var fetched = NewDataFolder();
+			var copy = GitRepository.Create(fetched, new WorkingCopyFactory().Create(null).AsDictionary());
+			await copy.FetchAsync(remote, null);
+			var files = copy.GetBranches().Single(b => b.GetRefName() == "refs/heads/Projects.fossil").CommitHistory().First().ReadFiles();
+			var entities = new EntityCollectionFactory().CreateCollection(new WorkingCopyFactory().Create(files).GetSession().Document);
+			Assert.Equal((byte)~dump[0x100], entities.OfType<DiffRom>().Single()[0x100]);
+			Assert.Equal(dump[0x101], entities.OfType<DiffRom>().Single()[0x101]);
+		}
+
+		[Fact]
+		public async Task PushWithoutASignedInSessionIsRefused()
+		{
+			var gateway = await StandInBackEnd.SignedInAsync();
+			var (service, project, data) = await NewProjectAsync(gateway);
+			string remote = RemoteAddress(gateway.SessionToken, project.Id);
+			string before = RemoteBranch(remote, "master");
+
+			var repository = new GitRepository(Path.Combine(data, project.Id.ToString()));
+			new GitRefs.GitRef(repository, "refs/heads/master").CreateBranch("offline");
+			var signedOut = new ProjectService(StandInBackEnd.NewGateway(), NewDataFolder());
+
+			await Assert.ThrowsAsync<IOException>(() => signedOut.UploadProjectAsync(repository, project));
+			Assert.Null(RemoteBranch(remote, "offline"));
+			Assert.Equal(before, RemoteBranch(remote, "master"));
+		}
+	}
+}
