@@ -16,6 +16,7 @@ namespace Tests.Git
 	/// <summary>
 	/// The project store's git layer against a project's remote on the stand-in server.
 	/// </summary>
+	[Collection("Projects in git")]
 	public class GitRepositoryTests : IDisposable
 	{
 		readonly string root = Path.Combine(Path.GetTempPath(), "git-tests-" + Guid.NewGuid().ToString("N"));
@@ -158,5 +159,14 @@ namespace Tests.Git
 
 			Assert.Throws<InvalidOperationException>(() => GitRepository.Create(path, Files()));
 		}
+	}
+
+	/// <summary>
+	/// These tests make the gateway's progress windows (Windows Forms) while others make theirs on
+	/// other threads; Mono's drawing library is not safe for that, so they run on their own.
+	/// </summary>
+	[CollectionDefinition("Projects in git", DisableParallelization = true)]
+	public class ProjectsInGitCollection
+	{
 	}
 }

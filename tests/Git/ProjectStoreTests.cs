@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Discovery;
 using Docking.Native;
@@ -20,6 +22,7 @@ namespace Tests.Git
 	/// each project a bare repository under the service's data folder, pushed to and fetched from
 	/// its remote on the server.
 	/// </summary>
+	[Collection("Projects in git")]
 	public class ProjectStoreTests : IDisposable
 	{
 		readonly string root = Path.Combine(Path.GetTempPath(), "project-store-tests-" + Guid.NewGuid().ToString("N"));
@@ -35,6 +38,49 @@ namespace Tests.Git
 		public void Dispose()
 		{
 			Directory.Delete(root, true);
+		}
+
+		/// <summary>
+		/// One thread runs every job and each continuation after its awaits, as the program's one
+		/// window thread does: the gateway's progress window, made on it, is shown and hidden there.
+		/// </summary>
+		sealed class JobThread : SynchronizationContext
+		{
+			readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
+
+			public JobThread()
+			{
+				var thread = new Thread(() =>
+				{
+					SetSynchronizationContext(this);
+					foreach (var work in queue.GetConsumingEnumerable())
+						work();
+				}) { IsBackground = true };
+				thread.SetApartmentState(ApartmentState.STA);
+				thread.Start();
+			}
+
+			public override void Post(SendOrPostCallback callback, object state)
+			{
+				queue.Add(() => callback(state));
+			}
+		}
+
+		static readonly Lazy<JobThread> jobThread = new Lazy<JobThread>(() => new JobThread());
+
+		static void OnJobThread(Func<Task> job)
+		{
+			var done = new TaskCompletionSource<bool>();
+			jobThread.Value.Post(_ => job().ContinueWith(t =>
+			{
+				if (t.IsFaulted)
+					done.SetException(t.Exception.InnerException);
+				else
+					done.SetResult(true);
+			}), null);
+			if (!((IAsyncResult)done.Task).AsyncWaitHandle.WaitOne(TimeSpan.FromMinutes(2)))
+				throw new TimeoutException();
+			done.Task.GetAwaiter().GetResult();
 		}
 
 		string NewDataFolder()
@@ -56,7 +102,7 @@ namespace Tests.Git
 		}
 
 		[Fact]
-		public async Task ProjectMadeFromADumpIsListedAndItsRemoteHoldsTheCommit()
+		public void ProjectMadeFromADumpIsListedAndItsRemoteHoldsTheCommit() => OnJobThread(async () =>
 		{
 			var gateway = await StandInBackEnd.SignedInAsync();
 			var (service, project, data) = await NewProjectAsync(gateway);
@@ -65,10 +111,10 @@ namespace Tests.Git
 			Assert.NotNull(LocalBranch(data, project, "master"));
 			Assert.Equal(LocalBranch(data, project, "master"), RemoteBranch(remote, "master"));
 			Assert.Equal(dump, ((DumpData)service.Progress.GetPresenter().Project.Document.OfType<App.Dumps.DumpBuffer>().Single().Data).ToArray());
-		}
+		});
 
 		[Fact]
-		public async Task ProjectOpenedFromTheServerIntoAnEmptyFolderHoldsTheSameDump()
+		public void ProjectOpenedFromTheServerIntoAnEmptyFolderHoldsTheSameDump() => OnJobThread(async () =>
 		{
 			var gateway = await StandInBackEnd.SignedInAsync();
 			var (_, project, _) = await NewProjectAsync(gateway);
@@ -83,10 +129,10 @@ namespace Tests.Git
 			var files = copy.GetBranches().Single(b => b.GetRefName() == "refs/heads/Projects.fossil").CommitHistory().First().ReadFiles();
 			var catalog = new WorkingCopyFactory().Create(files).GetSession().Document;
 			Assert.Equal(dump, catalog.FilterItems<DumpData>().Single().ToArray());
-		}
+		});
 
 		[Fact]
-		public async Task ChangedDumpIsCommittedAndUploadedToTheRemote()
+		public void ChangedDumpIsCommittedAndUploadedToTheRemote() => OnJobThread(async () =>
 		{
 			var gateway = await StandInBackEnd.SignedInAsync();
 			var (service, project, data) = await NewProjectAsync(gateway);
@@ -112,10 +158,10 @@ namespace Tests.Git
 			var entities = new EntityCollectionFactory().CreateCollection(new WorkingCopyFactory().Create(files).GetSession().Document);
 			Assert.Equal((byte)~dump[0x100], entities.OfType<DiffRom>().Single()[0x100]);
 			Assert.Equal(dump[0x101], entities.OfType<DiffRom>().Single()[0x101]);
-		}
+		});
 
 		[Fact]
-		public async Task PushWithoutASignedInSessionIsRefused()
+		public void PushWithoutASignedInSessionIsRefused() => OnJobThread(async () =>
 		{
 			var gateway = await StandInBackEnd.SignedInAsync();
 			var (service, project, data) = await NewProjectAsync(gateway);
@@ -129,6 +175,6 @@ namespace Tests.Git
 			await Assert.ThrowsAsync<IOException>(() => signedOut.UploadProjectAsync(repository, project));
 			Assert.Null(RemoteBranch(remote, "offline"));
 			Assert.Equal(before, RemoteBranch(remote, "master"));
-		}
+		});
 	}
 }

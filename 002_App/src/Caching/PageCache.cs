@@ -13,8 +13,10 @@ namespace Caching
 {
     /// <summary>
     /// A project's working copy: the files of one commit, each the blob of one catalog entry,
-    /// named "entry key.type guid" and written by the serializer registered for its type. A
-    /// session reads the blobs into a catalog; completing it writes the catalog back.
+    /// named "type guid.entry key" and written by the serializer registered for its type. A
+    /// session reads the blobs into a catalog, in the order given; completing it writes the
+    /// catalog back. A commit's files come back in name order, so by type guid: a dump's entry
+    /// before the diffs over it, which the entity collection reads in that order.
     /// </summary>
     public class PageCache
     {
@@ -31,13 +33,13 @@ namespace Caching
             foreach (var file in data)
             {
                 var name = file.Key.Split('.');
-                entries.Add(new RegistryEntry(Guid.Parse(name[0]), Guid.Parse(name[1]), file.Value));
+                entries.Add(new RegistryEntry(Guid.Parse(name[1]), Guid.Parse(name[0]), file.Value));
             }
         }
 
         public Dictionary<string, BlobData> AsDictionary()
         {
-            return entries.ToDictionary(e => e.GetId() + "." + e.GetGroupId(), e => e.Owner());
+            return entries.ToDictionary(e => e.GetGroupId() + "." + e.GetId(), e => e.Owner());
         }
 
         /// <summary>
