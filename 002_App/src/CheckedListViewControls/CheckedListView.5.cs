@@ -1,9 +1,6 @@
 namespace CheckedListViewControls
 {
-    using meuJE89zH1wWYX20MLs;
-    using NGit;
-    using NGit.Api;
-    using Sharpen;
+    using Platform;
     using System;
     using System.Collections;
     using System.Collections.Generic;

@@ -7,6 +7,10 @@ public enum ErrorCode
     Compatibility,
     Kean2poland,
     Kean2english,
+
+    // The map-list panel's read error (PageEditor.LoadDocument). The catalog fills no key of
+    // this name; which of the keys above it stands for the first commit does not show.
+    FileAccessError = Kean,
 }
 
 public enum LookupKey
@@ -26,6 +30,22 @@ public enum LookupKey
     ResetButton,
     ExitMessageButton,
     CancelButton,
+    // The 2D view's tooltip captions (AddressRulerControl.5/.6) under the keys above; which
+    // caption stands for which key is hidden with the texts, so the order here is a guess.
+    Address = Actions,
+    Value = AI,
+    CompareValue = Armor,
+    Change = Global,
+    Current = Targets,
+    Difference = Triggers,
+    CellHint = TriggersBtn,
+    ItemHint = Type,
+
+    // The map tree's captions, named so by ProjectTreeNode. The catalog fills no key of these
+    // names; each stands for one of the keys above, which one the first commit does not show.
+    NameCaption = Global,
+    FolderCaption = Targets,
+    ItemCaption = Type,
 }
 
 public enum InfoCode
@@ -46,6 +66,10 @@ public enum InfoCode
     OapConvention,
     OapStarlanceTSC,
     OapExpeditionary,
+
+    // The map tree's root caption (EditableTreeView); which key it is the first commit does not
+    // show.
+    Root = OapImperial,
 }
 
 namespace Enumerations
@@ -68,5 +92,13 @@ namespace Enumerations
         Boar,
         Unit,
         InformationEditWarning,
+
+        // The map tree's questions and the rename dialog's warning, named so by their callers
+        // (the tree also asks for the fourth key by its number). Which of the keys above each is,
+        // the first commit does not show.
+        DeleteConfirm = Armor,
+        EditConfirm = Character,
+        RemoveConfirm = Nation,
+        EmptyName = Natural,
     }
 }

@@ -13,14 +13,6 @@ namespace Data.Records
     }
 }
 
-namespace Serialization.Writers
-{
-    public interface IItemSource
-    {
-        void WriteTo(global::Filters.Rules.Filter filter, global::IEnumerableTransformer transformer);
-    }
-}
-
 namespace Core.Disposal
 {
     public interface IDisposableTracker : System.IDisposable
@@ -62,14 +54,6 @@ namespace Domain.Entities
     }
 }
 
-namespace Filters.Rules
-{
-    public interface Filter
-    {
-        bool Matches(object item);
-    }
-}
-
 namespace Values.Lookup
 {
     public interface ConverterBase
@@ -85,14 +69,6 @@ namespace Values.Store
     {
         bool Contains(global::ContentNode node);
         void Assign(global::ContentNode node, global::DocumentViewer.DocumentPresenter presenter);
-    }
-}
-
-namespace Text.Comparison
-{
-    public interface INameComparer
-    {
-        bool AreEqual(string first, string second);
     }
 }
 
