@@ -11,7 +11,6 @@ namespace NGit
     public static class Constants
     {
         public const int OBJ_COMMIT = 1;
-        public const int OBJ_TREE = 2;
         public const int OBJ_BLOB = 3;
 
         internal static string TypeName(int type)
@@ -19,7 +18,6 @@ namespace NGit
             switch (type)
             {
                 case OBJ_COMMIT: return "commit";
-                case OBJ_TREE: return "tree";
                 case OBJ_BLOB: return "blob";
                 default: throw new ArgumentException("unknown object type " + type);
             }

@@ -15,10 +15,5 @@ namespace Sharpen
         {
             return path;
         }
-
-        public override string ToString()
-        {
-            return path;
-        }
     }
 }
