@@ -378,7 +378,8 @@ namespace CarReports
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetFilter( object a,object b )
         {
-            ( ( FileDialog )a ).Filter = ( string )b;
+            // The filters are hidden strings; each placeholder names one pattern, all files.
+            ( ( FileDialog )a ).Filter = ( string )b + "|*.*";
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

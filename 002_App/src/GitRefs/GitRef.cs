@@ -11,9 +11,9 @@ namespace GitRefs
     {
         /// <summary>
         /// Strips a fixed prefix from the full ref name. GetRefName returns the full form, which
-        /// the ref lookups below need.
+        /// the ref lookups below need. The prefix, hidden in the first commit, is a setting.
         /// </summary>
-        public string Name { get { return name.Replace(StringTable.GetFormatName(187734), ""); } }
+        public string Name { get { return name.Replace(System.Configuration.ConfigurationManager.AppSettings["BranchRefPrefix"], ""); } }
 
         readonly GitRepository repo;
         readonly string name;

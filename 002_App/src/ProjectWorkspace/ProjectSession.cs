@@ -253,7 +253,8 @@ namespace ProjectWorkspace
         {
             if (string.IsNullOrEmpty(description))
                 description = DateTime.Now.ToString();
-            ((GitRef)((GitRepository)_repository).GetBranches()[StringTable.GetFormatName(6046)]).Commit(description, ((PageCache)_workingCopy).AsDictionary());
+            // The project's branch, hidden in the first commit, is a setting.
+            ((GitRef)((GitRepository)_repository).GetBranches()[System.Configuration.ConfigurationManager.AppSettings["ProjectBranch"]]).Commit(description, ((PageCache)_workingCopy).AsDictionary());
             ((ProjectDto)_project).SerializedProjectInfo = ProjectInfo2.Serialize(((DocumentModel2)GetPresenter().Project).GetProjectView().GetProject()).ToString();
 
             if (!upload)

@@ -84,10 +84,11 @@ namespace App.Pages {
 
             saveDialog = new SaveFileDialog();
             saveDialog.AddExtension = true;
-            saveDialog.Filter = StringTable.GetFormatName(30470);
+            // The filters are hidden strings; each placeholder names one pattern, all files.
+            saveDialog.Filter = StringTable.GetFormatName(30470) + "|*.*";
 
             openDialog = new OpenFileDialog();
-            openDialog.Filter = StringTable.GetFormatName(30518);
+            openDialog.Filter = StringTable.GetFormatName(30518) + "|*.*";
 
             viewUpdater = new MapBuilder();
 

@@ -297,7 +297,8 @@ namespace SollaBex.Mod.Installer
             // Winforms execution
             using (SaveFileDialog dlg = new SaveFileDialog())
             {
-                dlg.Filter = StringTable.GetFormatName(35606);
+                // The filter is a hidden string; its placeholder names one pattern, all files.
+                dlg.Filter = StringTable.GetFormatName(35606) + "|*.*";
                 ProjectView view = (ProjectView)Controlled.GetProjectView();
                 // The suggested file name is built from the project's car and ECU details plus the
                 // version name, using the localized format string.
