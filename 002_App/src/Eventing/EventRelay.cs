@@ -190,35 +190,3 @@ namespace Documents2
       internal static void XGE5iK6fRHDI8Fd6BOG(object a) { }
   }
 }
-
-namespace Payloads
-{
-  public partial class ValueEventArgs : EventArgs
-  {
-    /// <summary>
-    /// Set only through the constructor, so it stays fixed for the life of the event data. It is
-    /// null if the constructor was given null.
-    /// </summary>
-    ProjectPresenter payload;
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    public ProjectPresenter GetPayload()
-    {
-      return payload;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    private void SetPayload(ProjectPresenter value)
-    {
-      payload = value;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    public ValueEventArgs(ProjectPresenter a)
-    {
-      aY7H0b6Dw6L0EHyt6dC(this);
-      SetPayload(a);
-    }
-      internal static void aY7H0b6Dw6L0EHyt6dC(object a) { }
-  }
-}
