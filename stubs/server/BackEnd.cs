@@ -32,6 +32,7 @@ namespace StandInServer
             Address = "http://127.0.0.1:" + port + "/";
             listener.Prefixes.Add(Address);
             MapRoutes();
+            MapPrefix("git/", ServeGitRemote);
         }
 
         public void Start()
@@ -92,6 +93,11 @@ namespace StandInServer
                 if (prefixHandler != null)
                 {
                     prefixHandler(context);
+                    return;
+                }
+                if (path.StartsWith("update/", StringComparison.Ordinal) && context.Request.HttpMethod == "GET")
+                {
+                    ServeUpdate(context, path);
                     return;
                 }
                 if (path.StartsWith("pay/", StringComparison.Ordinal) && context.Request.HttpMethod == "GET")

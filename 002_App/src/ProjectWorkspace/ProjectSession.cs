@@ -181,7 +181,7 @@ namespace ProjectWorkspace
 
             // Fire-and-forget: the empty continuation observes the task so callers are not
             // blocked, and the action is not undone if saving or uploading fails.
-            TaskExtensions2.TaskExtensions2.Track(UploadDescriptionAsync(op, upload), null).ContinueWith(t => { });
+            TaskExtensions2.TaskExtensions2.AwaitWithErrorDialog(UploadDescriptionAsync(op, upload), null).ContinueWith(t => { });
         }
 
         /// <summary>
@@ -242,7 +242,7 @@ namespace ProjectWorkspace
             var projectHash = ComputeProjectHash();
             // Solutions are matched purely by the content hash, so two projects with identical
             // data get the same results.
-            return await ((ProjectService)_projectService).Connection.Client().SendAsync<List<SolutionDto>>(new GetSolutionsByHashRequestDto(projectHash));
+            return await ((ProjectService)_projectService).Connection.Client.SendAsync<List<SolutionDto>>(new GetSolutionsByHashRequestDto(projectHash));
         }
 
         /// <summary>
@@ -253,7 +253,8 @@ namespace ProjectWorkspace
         {
             if (string.IsNullOrEmpty(description))
                 description = DateTime.Now.ToString();
-            ((GitRef)((GitRepository)_repository).GetBranches()[StringTable.GetFormatName(6046)]).Commit(description, ((PageCache)_workingCopy).AsDictionary());
+            // The project's branch, hidden in the first commit, is a setting.
+            ((GitRef)((GitRepository)_repository).GetBranches()[System.Configuration.ConfigurationManager.AppSettings["ProjectBranch"]]).Commit(description, ((PageCache)_workingCopy).AsDictionary());
             ((ProjectDto)_project).SerializedProjectInfo = ProjectInfo2.Serialize(((DocumentModel2)GetPresenter().Project).GetProjectView().GetProject()).ToString();
 
             if (!upload)
