@@ -129,7 +129,9 @@ namespace Tests.HttpApi
 
             gateway.ShowProjectWindow("Uploading", 30);
             gateway.UpdateViewModel(60);
-            var form = Application.OpenForms.OfType<StatusSplashForm>().Single(f => f.Visible);
+            // Other tests' gateways may have left their own progress windows open.
+            var form = Application.OpenForms.OfType<StatusSplashForm>()
+                .Single(f => f.Visible && f.Controls[0].Controls.OfType<GradientProgressBar>().Single().GetCaption() == "Uploading");
             var bar = form.Controls[0].Controls.OfType<GradientProgressBar>().Single();
 
             Assert.Equal("Uploading", bar.GetCaption());
