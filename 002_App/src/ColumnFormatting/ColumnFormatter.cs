@@ -7,7 +7,7 @@ namespace ColumnFormatting
     /// Formats group captions for a list column: a caption lookup with text fallbacks, then a count
     /// pattern chosen by group size.
     /// </summary>
-    public class ColumnFormatter : Wu8mbohG2xngJKohVIL.FormatterBase
+    public class ColumnFormatter : Columns.FormatterBase
     {
         public static string DefaultText;
         public static string FallbackText;
@@ -40,12 +40,12 @@ namespace ColumnFormatting
             return Column.MnBBwAwm8bs(value);
         }
 
-        public virtual x7O6tbgRrJ4rmDqbocQ.ClusterRecord CreateClusterKey(object value)
+        public virtual ClusterRecord CreateClusterKey(object value)
         {
-            return new ecSgnQgktcErwPUwMd2.ClusterKeyValue(value);
+            return new ClusterKeyValue(value);
         }
 
-        public virtual string FormatCluster(x7O6tbgRrJ4rmDqbocQ.ClusterRecord record)
+        public virtual string FormatCluster(ClusterRecord record)
         {
             string text = (string)Column.IiiBwpVNlEK(record.ClusterKey);
 
@@ -69,7 +69,7 @@ namespace ColumnFormatting
             return new SelectorFilters.SelectorFilter(new App.Grid.RowValueGetter(GetValue), (ICollection)items);
         }
 
-        protected virtual string FormatWithPattern(x7O6tbgRrJ4rmDqbocQ.ClusterRecord record, string text)
+        protected virtual string FormatWithPattern(ClusterRecord record, string text)
         {
             string format = null;
             string result = null;

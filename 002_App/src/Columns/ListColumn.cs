@@ -103,6 +103,12 @@ namespace Columns
             return value == null ? "" : value.ToString();
         }
 
+        /// <summary>The caption of one of this column's group keys: the key as text; no key gives null.</summary>
+        public string IiiBwpVNlEK(object key)
+        {
+            return key == null ? null : key.ToString();
+        }
+
         /// <summary>The image the image getter gives for this row's object, or null.</summary>
         public object GetImage(object rowObject)
         {

@@ -14,16 +14,16 @@ namespace DataSetXmlSerialization
         private const int FormatVersion = 1;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void SaveDataSet(object stream, object dataSet, TxT4gT4AaiXuonJfj1Y.DataSetLoadMode mode)
+        public static void SaveDataSet(object stream, object dataSet, DataSetModes.DataSetLoadMode mode)
         {
             switch (mode)
             {
-                case TxT4gT4AaiXuonJfj1Y.DataSetLoadMode.Xml:
+                case DataSetModes.DataSetLoadMode.Xml:
                     // XML mode always includes the schema, so a later load with readSchema can
                     // rebuild the tables.
                     WriteXmlToStream(dataSet, stream, XmlWriteMode.WriteSchema);
                     break;
-                case TxT4gT4AaiXuonJfj1Y.DataSetLoadMode.Binary:
+                case DataSetModes.DataSetLoadMode.Binary:
                     ExportDataSet(stream, dataSet);
                     break;
                 default:
@@ -33,7 +33,7 @@ namespace DataSetXmlSerialization
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void LoadDataSet(object stream, object dataSet, TxT4gT4AaiXuonJfj1Y.DataSetLoadMode mode, bool readSchema)
+        public static void LoadDataSet(object stream, object dataSet, DataSetModes.DataSetLoadMode mode, bool readSchema)
         {
             // Constraints are turned off while rows arrive, because related tables may load in an
             // order that would briefly break foreign keys. The finally block restores the caller's
@@ -45,10 +45,10 @@ namespace DataSetXmlSerialization
             {
                 switch (mode)
                 {
-                    case TxT4gT4AaiXuonJfj1Y.DataSetLoadMode.Binary:
+                    case DataSetModes.DataSetLoadMode.Binary:
                         ImportDataSet(stream, dataSet, readSchema);
                         break;
-                    case TxT4gT4AaiXuonJfj1Y.DataSetLoadMode.Xml:
+                    case DataSetModes.DataSetLoadMode.Xml:
                         // IgnoreSchema reads rows only into tables and columns the target already
                         // has. ReadSchema also adds the schema stored in the document.
                         if (!readSchema)
@@ -273,7 +273,7 @@ namespace DataSetXmlSerialization
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetRowCapacity(object a, int b)
         {
-            M99HIkaoRTPrbTwUats.BinaryStreamCodec.WriteInt32(a, b);
+            global::BinaryStreamCodec.WriteInt32(a, b);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -294,7 +294,7 @@ namespace DataSetXmlSerialization
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void AssignValue(object a, object b)
         {
-            M99HIkaoRTPrbTwUats.BinaryStreamCodec.WriteArray(a, b);
+            global::BinaryStreamCodec.WriteArray(a, b);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -330,13 +330,13 @@ namespace DataSetXmlSerialization
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetSourceCount(object a)
         {
-            return M99HIkaoRTPrbTwUats.BinaryStreamCodec.ReadInt32(a);
+            return global::BinaryStreamCodec.ReadInt32(a);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object ReadBinaryValue(object a)
         {
-            return M99HIkaoRTPrbTwUats.BinaryStreamCodec.ReadBytes(a);
+            return global::BinaryStreamCodec.ReadBytes(a);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -381,25 +381,25 @@ namespace DataSetXmlSerialization
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetFlagState(object a, byte b)
         {
-            M99HIkaoRTPrbTwUats.BinaryStreamCodec.WriteByte2(a, b);
+            global::BinaryStreamCodec.WriteByte2(a, b);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetTypedValue(object a, Type b, object c)
         {
-            M99HIkaoRTPrbTwUats.BinaryStreamCodec.WriteObject(a, b, c);
+            global::BinaryStreamCodec.WriteObject(a, b, c);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static byte GetFlagState(object a)
         {
-            return M99HIkaoRTPrbTwUats.BinaryStreamCodec.ReadByte2(a);
+            return global::BinaryStreamCodec.ReadByte2(a);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object ReadTypedValue(object a, Type b)
         {
-            return M99HIkaoRTPrbTwUats.BinaryStreamCodec.ReadObject(a, b);
+            return global::BinaryStreamCodec.ReadObject(a, b);
         }
     }
 }

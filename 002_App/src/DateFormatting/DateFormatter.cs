@@ -9,7 +9,7 @@ namespace DateFormatting
     public class DateFormatter : ColumnFormatting.ColumnFormatter
     {
         public string DateFormatPattern { get; set; }
-        public pKRX4Ch9oqE1D7XshhH.DateParts Options { get; set; }
+        public DateParts Options { get; set; }
 
         public override object GetValue(object value)
         {
@@ -30,7 +30,7 @@ namespace DateFormatting
 
             DateTime dateTime = date.Value;
 
-            if (Options.HasFlag(pKRX4Ch9oqE1D7XshhH.DateParts.Year))
+            if (Options.HasFlag(DateParts.Year))
             {
                 year = dateTime.Year;
             }
@@ -41,7 +41,7 @@ namespace DateFormatting
                 year = 1;
             }
 
-            if (Options.HasFlag(pKRX4Ch9oqE1D7XshhH.DateParts.Month))
+            if (Options.HasFlag(DateParts.Month))
             {
                 month = dateTime.Month;
             }
@@ -50,7 +50,7 @@ namespace DateFormatting
                 month = 1;
             }
 
-            if (Options.HasFlag(pKRX4Ch9oqE1D7XshhH.DateParts.Day))
+            if (Options.HasFlag(DateParts.Day))
             {
                 day = dateTime.Day;
             }
@@ -61,7 +61,7 @@ namespace DateFormatting
 
             // Dropped time parts become 0. With only Year and Month set, 2023-05-17 14:30:12
             // becomes 2023-05-01 00:00:00, so every date in that month shares one key.
-            if (Options.HasFlag(pKRX4Ch9oqE1D7XshhH.DateParts.Hour))
+            if (Options.HasFlag(DateParts.Hour))
             {
                 hour = dateTime.Hour;
             }
@@ -70,7 +70,7 @@ namespace DateFormatting
                 hour = 0;
             }
 
-            if (Options.HasFlag(pKRX4Ch9oqE1D7XshhH.DateParts.Minute))
+            if (Options.HasFlag(DateParts.Minute))
             {
                 minute = dateTime.Minute;
             }
@@ -79,7 +79,7 @@ namespace DateFormatting
                 minute = 0;
             }
 
-            if (Options.HasFlag(pKRX4Ch9oqE1D7XshhH.DateParts.Second))
+            if (Options.HasFlag(DateParts.Second))
             {
                 second = dateTime.Second;
             }
@@ -91,7 +91,7 @@ namespace DateFormatting
             return new DateTime(year, month, day, hour, minute, second);
         }
 
-        public override string FormatCluster(x7O6tbgRrJ4rmDqbocQ.ClusterRecord record)
+        public override string FormatCluster(ClusterRecord record)
         {
             // A key that is not a DateTime gets DefaultText as its caption, without the null/empty
             // fallback used by the base class.

@@ -5,6 +5,10 @@ namespace DesignTime
     [ToolboxItem(false)]
     public class DesignTimeHelper : ExtendedTextEditors.ExtendedTextEditor
     {
+        public DesignTimeHelper(System.Type type) : base(type)
+        {
+        }
+
         internal static void InitializeDesignTime()
         {
             // Runs the shared bootstrap before any design-time editor work.

@@ -4,7 +4,7 @@ namespace FixedWidthFormat
     /// One column of a fixed-width record: values are written as text of exactly GetLength()
     /// characters and read back through the validator.
     /// </summary>
-    public class FixedWidthField : NpMOfx73iWwNhi9Ln0K.FieldBase
+    public class FixedWidthField : ItemStorage.FieldBase
     {
         private System.Int32 position;
         private System.String name;
@@ -70,7 +70,7 @@ namespace FixedWidthFormat
         /// </summary>
         public virtual System.String FormatValue(System.Object value) {
             try {
-                System.String text = (System.String)Validator.FormatValue(value);
+                System.String text = (System.String)Validator.ToText(value);
                 if (text == null) {
                     text = System.String.Empty;
                 }
@@ -83,7 +83,7 @@ namespace FixedWidthFormat
                     return text;
                 }
                 // Nullable values are always space-padded on the right, whatever their type.
-                if (Validator.IsNullable()) {
+                if (Validator.SupportsNull()) {
                     return text.PadRight(GetLength(), ' ');
                 }
                 System.Type valueType = Validator.ValueType;
@@ -102,10 +102,10 @@ namespace FixedWidthFormat
                 if (valueType == typeof(System.Decimal)) {
                     throw new App.Faults.QueryException(text, GetLength());
                 }
-                throw new AIEW4cwP2h2160393Sj.InvalidValueTypeException(text, valueType);
+                throw new InvalidValueTypeException(text, valueType);
             }
             catch (System.Exception ex) {
-                throw new CUtmbgwQ7J8Bv0aecrQ.ValueFormatException(Name, value, ex);
+                throw new ValueFormatException(Name, value, ex);
             }
         }
         public virtual System.Object ParseValue(System.String text) {
@@ -115,10 +115,10 @@ namespace FixedWidthFormat
                 if (GetRequired() && text != null) {
                     text = text.Trim();
                 }
-                return Validator.ParseValue(text);
+                return Validator.FromString(text);
             }
             catch (System.Exception ex) {
-                throw new w63M84wVDUpRVr6Iq7N.ValueParseException(Name, text, ex);
+                throw new ValueParseException(Name, text, ex);
             }
         }
     }

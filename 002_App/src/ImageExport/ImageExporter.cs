@@ -3,7 +3,7 @@ namespace ImageExport;
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
-using IRaqmPXX6sOCosUNlwg;
+using Exporting;
 using App.Graphing.Data;
 using ProjectData;
 using FileBuffers;

@@ -4,7 +4,7 @@ namespace TextStats
 
     using P = Localization3;
 
-    public sealed class WordCounter : yYYNOXvCZg4lPapCgf.agstEyyfLGGOiGhnv6
+    public sealed class WordCounter : INameCounter
     {
         private readonly Dictionary<string, int> _count;
 

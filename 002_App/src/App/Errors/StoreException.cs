@@ -10,6 +10,11 @@ namespace App.Errors
     [System.Serializable]
     public class StoreException : FaultBase.BaseFault
     {
+        /// <summary>
+        /// A field width that is not positive.
+        /// </summary>
+        public StoreException(int length) : base(length.ToString(System.Globalization.CultureInfo.InvariantCulture)) { }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected StoreException(SerializationInfo info, StreamingContext context) : base(info, context) => InitializeStore();
 

@@ -10,6 +10,13 @@ namespace App.Faults
     [System.Serializable]
     public class QueryException : FaultBase.BaseFault
     {
+        /// <summary>
+        /// Text that does not fit, or does not fill, a field of the given width.
+        /// </summary>
+        public QueryException(string text, int length) : base(text)
+        {
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected QueryException(SerializationInfo info, StreamingContext context) : base(info, context) => InitializeQuery();
 

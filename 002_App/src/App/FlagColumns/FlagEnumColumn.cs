@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Columns;
+using Filters.Rules;
 
 namespace App.FlagColumns
 {
@@ -102,7 +104,7 @@ namespace App.FlagColumns
         
         /// <param name="record">cluster record to format</param>
         /// <returns>text formatted with the name matching the cluster key, or with the key itself</returns>
-        public override string GetText(ClusterRecord record)
+        public override string FormatCluster(ClusterRecord record)
         {
             string result  = null;
             long clusterKey = System.Convert.ToInt64((record.ClusterKey));
@@ -133,7 +135,7 @@ namespace App.FlagColumns
         public override Filter CreateRecordSource(System.Collections.IList items)
         {
             // Each item is enumerated under every flag contained in its value.
-            return new FilterEnumerable(new App.Grid.RowValueGetter(GetValue), items);
+            return new SelectorFilters.SelectorFilter(new App.Grid.RowValueGetter(GetValue), items);
         }
         #endregion
     }

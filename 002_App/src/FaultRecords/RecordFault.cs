@@ -1,0 +1,9 @@
+namespace FaultRecords
+{
+    /// <summary>
+    /// Thrown when a stored DataSet's binary form has a version this code does not read.
+    /// </summary>
+    public class RecordFault : FaultBase.BaseFault
+    {
+    }
+}
