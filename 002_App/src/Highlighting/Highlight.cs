@@ -17,5 +17,11 @@ namespace Highlighting
         public void SetY(int value) => y = value;
 
         public void SetTint(Color value) => tint = value;
+
+        public int GetX() => x;
+
+        public int GetY() => y;
+
+        public Color GetTint() => tint;
     }
 }

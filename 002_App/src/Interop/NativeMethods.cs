@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace Interop
 {
     /// <summary>Calls into the Windows list-view control.</summary>
-    internal static class NativeMethods
+    internal static partial class NativeMethods
     {
         private const int LVM_FIRST = 0x1000;
         private const int LVM_GETSELECTEDCOLUMN = LVM_FIRST + 174;

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace ListBinding
 {
-    public class BindableListView : NU4JyhGi13bonmaCXNh.BindingSourceBase
+    public partial class BindableListView : BindingSourceBase
     {
         private object dataMember;
         private object listName;
@@ -95,9 +95,9 @@ namespace ListBinding
             }
         }
 
-        protected VF7EwvhJ0PH8fSJoNgo.GridHost GetBindingGrid()
+        protected CheckedListViewControls.CheckedListView GetBindingGrid()
         {
-            return ((VF7EwvhJ0PH8fSJoNgo.GridHost)(this.grid));
+            return ((CheckedListViewControls.CheckedListView)(this.grid));
         }
 
         /// <summary>
@@ -361,12 +361,12 @@ namespace ListBinding
 
         internal static void AddControllerItem(object a, object b)
         {
-            ((CheckedListViewControls.CheckedListView)(a)).LOugamwkOMy(b);
+            ((CheckedListViewControls.CheckedListView)(a)).RemoveRow(b);
         }
 
         internal static bool ContainsControllerItem(object a, object b)
         {
-            return ((CheckedListViewControls.CheckedListView)(a)).SUOga35debP(b);
+            return ((CheckedListViewControls.CheckedListView)(a)).IsExpanded(b);
         }
 
         internal static object ResolveWithSelector(object a, object b)

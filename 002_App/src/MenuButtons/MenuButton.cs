@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Controls;
 using MenuEvents;
 using MenuWrappers;
+using Events.Tokens;
 
 namespace MenuButtons
 {

@@ -8,9 +8,8 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.Windows.Forms;
 using System.Windows.Forms.Layout;
-using CTPU7yPo79TA0U3htUC;
+using App.Rendering2;
 using Platform;
-using RXrb7fctbcdUhcc0fFw;
 
 namespace MyHBuXg2vKaQpXjLpCc
 {

@@ -4,7 +4,7 @@ using Columns;
 namespace Platform
 {
     /// <summary>A virtual object list whose rows come from a row source instead of an object list.</summary>
-    public class CheckedListBase : ObjectListView
+    public partial class CheckedListBase : ObjectListView
     {
         private EventHandlerSet eventHandlers;
 

@@ -1,6 +1,6 @@
 using Diagnostics2;
 using States2;
-using Controls5;
+using Ui.Progress;
 using GraphicsToolkit;
 using System;
 using System.Linq;

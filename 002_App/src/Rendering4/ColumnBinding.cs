@@ -1,8 +1,8 @@
 namespace Rendering4
 {
-    public class ColumnBinding : t2Q6B7gm1N6PwZydqQ6.kjXtFrgvuj8PS8nF2Xp
+    public class ColumnBinding : Platform.VirtualRowSource
     {
-        private SKAXLsG1Ql5LgqULwhe.w3sDH7GdWEmMLoXmG1S _valueGetter;
+        private Platform.RowGetter _valueGetter;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ColumnBinding(Platform.CheckedListBase list) : base(list)
@@ -12,7 +12,7 @@ namespace Rendering4
         /// The getter receives the row index and its result is returned unchanged as the cell
         /// value.
         /// </summary>
-        public SKAXLsG1Ql5LgqULwhe.w3sDH7GdWEmMLoXmG1S ValueGetter
+        public Platform.RowGetter ValueGetter
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get => _valueGetter;
@@ -35,7 +35,7 @@ namespace Rendering4
         {
             // Searching is handed to the base type's shared routine with this column, so matching
             // follows GetValue and the getter.
-            return t2Q6B7gm1N6PwZydqQ6.kjXtFrgvuj8PS8nF2Xp.kfO8RFU1qRG(searchString, startIndex, searchFlags, searchColumns, this);
+            return Platform.VirtualRowSource.kfO8RFU1qRG(searchString, startIndex, searchFlags, searchColumns, this);
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Wrappers
     /// The fixed Guid identifies this type to native callers, so it must stay unchanged.
     /// </summary>
     [Guid("6FC61F50-80E8-49b4-B200-3F38D3865ABD")]
-    class RowSource : URYSRG6ZROFIMQptTHK.x0f6Qe6DpIheMKUbOmk
+    class RowSource : Interop.IOwnerDataCallback
     {
         /// <summary>
         /// Held as object and cast at each use, so a list of the wrong type fails only when a
@@ -69,19 +69,19 @@ namespace Wrappers
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static int MeasureItem(object source, object element, int record)
         {
-            return ((HYDEFR6MfkQCghYjT5F.Qrnh6y6eOUEbhRT1r1h)source).CJNgHVh25F0((Elements.Element)element, record);
+            return ((Platform.IVirtualGroups)source).CJNgHVh25F0((Elements.Element)element, record);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static int CountItems(object source, int itemIndex)
         {
-            return ((HYDEFR6MfkQCghYjT5F.Qrnh6y6eOUEbhRT1r1h)source).nrYgHU2rTHI(itemIndex);
+            return ((Platform.IVirtualGroups)source).nrYgHU2rTHI(itemIndex);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void ApplyRegion(object source, int newFirst, int newSecond, int oldFirst, int oldSecond)
         {
-            ((HYDEFR6MfkQCghYjT5F.Qrnh6y6eOUEbhRT1r1h)source).kL6gHOANQaH(newFirst, newSecond, oldFirst, oldSecond);
+            ((Platform.IVirtualGroups)source).kL6gHOANQaH(newFirst, newSecond, oldFirst, oldSecond);
         }
     }
 }

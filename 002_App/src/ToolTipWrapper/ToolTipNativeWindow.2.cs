@@ -1,0 +1,7 @@
+namespace ToolTipWrapper
+{
+  public partial class ToolTipNativeWindow
+  {
+    internal static void InitializeWindow(object a) { }
+  }
+}
