@@ -4,7 +4,7 @@ namespace FixedWidthFormat
     /// One column of a fixed-width record: values are written as text of exactly GetLength()
     /// characters and read back through the validator.
     /// </summary>
-    public class FixedWidthField : ItemStorage.FieldBase
+    public partial class FixedWidthField : ItemStorage.FieldBase
     {
         private System.Int32 position;
         private System.String name;
