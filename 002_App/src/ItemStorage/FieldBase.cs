@@ -8,6 +8,9 @@ namespace ItemStorage
 	{
 		string Name { get; }
 
+		/// <summary>The field's place in the record, from 0.</summary>
+		int GetSlot();
+
 		object ParseValue(string text);
 
 		/// <summary>The regular expression of the field's text: a group named after the field.</summary>
