@@ -3,7 +3,10 @@
 // "git/<client id>/<session token>/<project id>/...", the address the program's App.config names.
 // Only the signed-in owner of the project reaches it. The program reads its project from the
 // remote's branch "Projects.fossil" and never creates that branch, so after each push the remote
-// gets it (at master) while it is missing.
+// gets it (at master) while it is missing. A finished document task hands the project back on the
+// branch "Projects.result": a commit over the project branch's tip, with its files unchanged (the
+// tasks are stand-ins); the program checks that it descends from what it pushed and takes it.
+// Both names are the program's settings ProjectBranch and TaskResultBranch (its App.config).
 namespace StandInServer
 {
     using System;
@@ -42,6 +45,21 @@ namespace StandInServer
 
             if (context.Request.HttpMethod == "POST" && parts[4] == "git-receive-pack")
                 Git(repository, "update-ref", "refs/heads/Projects.fossil", "refs/heads/master", "");
+        }
+
+        /// <summary>
+        /// Sets the project's result branch to a new commit whose parent is the project branch's
+        /// tip and whose files are that tip's; nothing when the project was never pushed.
+        /// </summary>
+        private void PushTaskResult(int projectId, Guid taskType)
+        {
+            string repository = Path.Combine(GitFolder, projectId + ".git");
+            string tip = Directory.Exists(repository) ? Git(repository, "rev-parse", "--verify", "--quiet", "refs/heads/Projects.fossil") : "";
+            if (tip.Length == 0)
+                return;
+            string commit = Git(repository, "-c", "user.name=stand-in", "-c", "user.email=stand-in@127.0.0.1",
+                "commit-tree", tip + "^{tree}", "-p", tip, "-m", "Document task " + taskType);
+            Git(repository, "update-ref", "refs/heads/Projects.result", commit);
         }
 
         /// <summary>
@@ -114,15 +132,18 @@ namespace StandInServer
             return line.ToString();
         }
 
-        /// <summary>Runs git; a failure (a ref that already exists, say) is left as it is.</summary>
-        private static void Git(string gitDir, params string[] args)
+        /// <summary>Runs git and gives what it printed; a failure (a ref that already exists, say) is left as it is.</summary>
+        private static string Git(string gitDir, params string[] args)
         {
             var all = gitDir == null ? args : new[] { "--git-dir=" + gitDir }.Concat(args);
-            var info = new ProcessStartInfo("git", string.Join(" ", all.Select(a => "\"" + a + "\""))) { UseShellExecute = false, RedirectStandardError = true };
+            var info = new ProcessStartInfo("git", string.Join(" ", all.Select(a => "\"" + a + "\""))) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             using (var process = Process.Start(info))
             {
-                process.StandardError.ReadToEnd();
+                var errors = process.StandardError.ReadToEndAsync();
+                string output = process.StandardOutput.ReadToEnd().Trim();
+                errors.Wait();
                 process.WaitForExit();
+                return output;
             }
         }
     }

@@ -1,8 +1,10 @@
 // The stand-in back end (not the product's server): its state, kept in memory, and one handler per
 // route of SollaBex.HttpApi, answering with the shapes of the program's response types. Sign-in,
 // packages and payment are plain stand-ins: every user is unpaid, and only GrantPackage, called
-// in-process by a test, gives a user a package. Document tasks do no work: each runs for
-// TaskDuration through the task routes and completes.
+// in-process by a test, gives a user a package. Solutions are kept as sent; a solution's service
+// is paid for by any of the service's packages, and applying a solution of a service outside the
+// user's packages is refused. Document tasks do no work: each runs for TaskDuration through the
+// task routes and completes, handing the project back as a result commit (GitRemotes.cs).
 namespace StandInServer
 {
     using System;
@@ -38,9 +40,10 @@ namespace StandInServer
         private readonly Dictionary<int, Project> projects = new Dictionary<int, Project>();
         private readonly Dictionary<int, DocumentTask> tasks = new Dictionary<int, DocumentTask>();
         private readonly Dictionary<int, JObject> solutions = new Dictionary<int, JObject>();
-        private readonly List<object> services = new List<object>
+        private readonly List<Service> services = new List<Service>
         {
-            new { Id = 1, Title = "Map detection", Description = "Stand-in service", AvailableInPackages = new[] { 1 } },
+            new Service { Id = 1, Title = "Map detection", Description = "Stand-in service in the subscription", AvailableInPackages = new[] { 1 } },
+            new Service { Id = 2, Title = "Solutions", Description = "Stand-in service in the package to pay for", AvailableInPackages = new[] { 2 } },
         };
         private int lastId;
 
@@ -74,7 +77,7 @@ namespace StandInServer
             Map("projects/update", true, UpdateProject);
             Map("projects/delete", true, DeleteProject);
             Map("tasks/new", true, StartTask);
-            Map("tasks/status", true, (body, user) => Locked(() => FindTask(body, user).ToStatus(TaskDuration)));
+            Map("tasks/status", true, (body, user) => Locked(() => TaskStatus(FindTask(body, user))));
             Map("tasks/cancel", true, CancelTask);
             Map("tasks/info", true, (body, user) => TaskTypes.Select(t => new { Guid = t, ServiceId = (int?)null, IsAvailable = true }).ToList());
         }
@@ -195,10 +198,36 @@ namespace StandInServer
             lock (sync)
             {
                 var project = FindProject((int?)Field(body, "ProjectId") ?? 0, user);
+                if (type == TaskTypes[0])
+                    CheckPaidFor((int?)Field(task, "SolutionId") ?? 0, user);
                 var started = new DocumentTask { Id = ++lastId, Owner = user, Project = project, Type = type, Started = DateTime.UtcNow };
                 tasks.Add(started.Id, started);
                 return new { started.Id };
             }
+        }
+
+        /// <summary>Refuses a solution that is not stored, or whose service none of the user's packages pays for.</summary>
+        private void CheckPaidFor(int solutionId, User user)
+        {
+            JObject solution;
+            if (!solutions.TryGetValue(solutionId, out solution))
+                throw new HttpError(404, "No such solution: " + solutionId);
+            int? serviceId = (int?)solution["ServiceId"];
+            var service = services.FirstOrDefault(s => s.Id == serviceId);
+            if (service != null && !service.AvailableInPackages.Any(user.Packages.Contains))
+                throw new HttpError(402, "The solution's service is in none of your packages");
+        }
+
+        /// <summary>The task's status; when it is first seen completed, its project's result is pushed.</summary>
+        private object TaskStatus(DocumentTask task)
+        {
+            var status = task.ToStatus(TaskDuration);
+            if (task.Failure == null && task.Elapsed >= TaskDuration && !task.ResultPushed)
+            {
+                PushTaskResult(task.Project.Id, task.Type);
+                task.ResultPushed = true;
+            }
+            return status;
         }
 
         private object CancelTask(JObject body, User user)
@@ -250,6 +279,14 @@ namespace StandInServer
             public decimal YearPrice;
         }
 
+        private class Service
+        {
+            public int Id;
+            public string Title;
+            public string Description;
+            public int[] AvailableInPackages;
+        }
+
         private class User
         {
             public int Id;
@@ -275,6 +312,7 @@ namespace StandInServer
             public Guid Type;
             public DateTime Started;
             public string Failure;
+            public bool ResultPushed;
 
             public TimeSpan Elapsed => DateTime.UtcNow - Started;
 

@@ -1,5 +1,6 @@
 using ModuleSelection;
 using ProjectModels2;
+using SollaBex.Mod.Installer;
 using SlimDX;
 using System;
 using System.Collections.Generic;

@@ -277,19 +277,21 @@ namespace ProjectWorkspace
                 await ((ProjectService)_projectService).RunDocumentTaskAsync(((ProjectDto)_project).Id, op);
                 await ((ProjectService)_projectService).UploadProjectCopyAsync((GitRepository)_repository, (ProjectDto)_project);
 
-                // The newest commit on one branch after the server round-trip; First throws if
-                // that branch has no commits.
-                var lastRev = ((GitRef)((GitRepository)_repository).GetBranches()[StringTable.GetFormatName(5760)]).CommitHistory().First();
+                // The newest commit on the project's branch after the server round-trip; First
+                // throws if that branch has no commits. The branches, hidden in the first commit,
+                // are settings: the project's branch, and the branch the server hands its result
+                // back on.
+                var lastRev = ((GitRef)((GitRepository)_repository).GetBranches()[System.Configuration.ConfigurationManager.AppSettings["ProjectBranch"]]).CommitHistory().First();
 
-                // Guards the reset below: if the latest commit is not in the other branch's
+                // Guards the reset below: if the latest commit is not in the result branch's
                 // history, the task aborts before the working copy is replaced.
-                if (!((GitRef)((GitRepository)_repository).GetBranches()[StringTable.GetFormatName(5776)]).CommitHistory().Any(r => r.Equals(lastRev)))
+                if (!((GitRef)((GitRepository)_repository).GetBranches()[System.Configuration.ConfigurationManager.AppSettings["TaskResultBranch"]]).CommitHistory().Any(r => r.Equals(lastRev)))
                     throw new Exception(StringTable.GetFormatName(5792));
 
-                ((GitRef)((GitRepository)_repository).GetBranches()[StringTable.GetFormatName(5940)]).ResetTo((GitRef)((GitRepository)_repository).GetBranches()[StringTable.GetFormatName(5956)]);
+                ((GitRef)((GitRepository)_repository).GetBranches()[System.Configuration.ConfigurationManager.AppSettings["ProjectBranch"]]).ResetTo((GitRef)((GitRepository)_repository).GetBranches()[System.Configuration.ConfigurationManager.AppSettings["TaskResultBranch"]]);
                 // Only replaces the working copy after the reset succeeds; on any earlier failure
                 // the old working copy stays in place.
-                _workingCopy = new WorkingCopyFactory().Create(((GitRef)((GitRepository)_repository).GetBranches()[StringTable.GetFormatName(5972)]).CommitHistory().First().ReadFiles());
+                _workingCopy = new WorkingCopyFactory().Create(((GitRef)((GitRepository)_repository).GetBranches()[System.Configuration.ConfigurationManager.AppSettings["ProjectBranch"]]).CommitHistory().First().ReadFiles());
             }
             finally
             {

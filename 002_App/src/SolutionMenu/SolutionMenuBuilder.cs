@@ -5,10 +5,10 @@ using System.Linq;
 using System.Windows.Forms;
 using Docking.Native;
 using Documents;
-using eKJ2GYvlYrv3eiKa4mn;
+using ProjectInfos;
 using Items;
 using Localization3;
-using ngM4YhE7DePeJDglf0R;
+using Menus.Contracts;
 using ParentRefs;
 using SollaBex.HttpApi.Paid;
 using SollaBex.HttpApi.Tasks.DocumentTasks;
@@ -21,7 +21,7 @@ namespace SolutionMenu
     /// Admin-only menu for inserting sample map nodes and for applying or creating stored solutions
     /// on the server.
     /// </summary>
-    public class SolutionMenuBuilder : r7p4rSvJtphB9QSJyUC.SolutionMenuBase
+    public class SolutionMenuBuilder : Core.Lifecycle.SolutionMenuBase
 	{
 		private readonly MenuHost menuHost;
 		private readonly ProjectService projectService;
@@ -32,11 +32,14 @@ namespace SolutionMenu
 			this.projectService = projectService;
 		}
 
+		/// <summary>The main window initializes each solution menu (AsyncSnapshotHost.RestoreLayout).</summary>
+		public void Initialize() => BuildMenu();
+
 		public void BuildMenu()
 		{
 			// Non-admin connections get no menu items at all, so none of the handlers below can be
 			// reached without this check passing.
-			if (!projectService.Connection.IsAdmin())
+			if (!projectService.Connection.IsAdmin)
 			{
 				return;
 			}
@@ -46,8 +49,8 @@ namespace SolutionMenu
 			AddSolutionsMenu(solutionsItem);
 			ToolStripMenuItem mapsItem = new ToolStripMenuItem(StringTable.GetFormatName(185050));
 			AddMapsMenu(mapsItem);
-			menuHost.AddMenuItem(solutionsItem);
-			menuHost.AddMenuItem(mapsItem);
+			menuHost.AttachMenu(solutionsItem);
+			menuHost.AttachMenu(mapsItem);
 		}
 
 		private void AddMapsMenu(ToolStripMenuItem parent)
@@ -74,7 +77,7 @@ namespace SolutionMenu
 			}, StringTable.GetFormatName(185116), true, false);
 			// The menu host is refreshed only after the action has run, so the new map nodes show
 			// up in the menu.
-			menuHost.Refresh();
+			menuHost.Commit();
 		}
 
 		private void AddSolutionsMenu(ToolStripMenuItem parent)
@@ -91,7 +94,7 @@ namespace SolutionMenu
 
 		private async void OnApplySolutionClick(object sender, EventArgs e)
 		{
-			List<SolutionDto> solutions = await projectService.Connection.Client().SendAsync<List<SolutionDto>>(new GetSolutionsRequestDto());
+			List<SolutionDto> solutions = await projectService.Connection.Client.SendAsync<List<SolutionDto>>(new GetSolutionsRequestDto());
 			using (SolutionForm solutionForm = new SolutionForm())
 			{
 				solutionForm.LoadSolutions(solutions);
@@ -117,7 +120,7 @@ namespace SolutionMenu
 			SolutionDto solution;
 			SolutionDto result;
 			List<SolutionDto> unused = null;
-			List<ServiceDto> services = await projectService.Connection.Client().SendAsync<List<ServiceDto>>(new GetAllServicesDto());
+			List<ServiceDto> services = await projectService.Connection.Client.SendAsync<List<ServiceDto>>(new GetAllServicesDto());
 			// The dialog gets null as its first argument and the fetched services; a null result
 			// means the user cancelled, so nothing is built or sent.
 			solution = SolutionDialog.ShowSolutionDialog(null, services);
@@ -133,13 +136,13 @@ namespace SolutionMenu
 				// The hash and the project info are set on the solution before the request is
 				// built, so the server receives them with the create call.
 				solution.Hash = projectService.Progress.ComputeProjectHash();
-				solution.SerializedProjectInfo = ProjectInfo2.Deserialize(projectService.Progress.GetPresenter().Project.GetProjectView().GetProject());
+				solution.SerializedProjectInfo = ProjectInfo2.Serialize(projectService.Progress.GetPresenter().Project.GetProjectView().GetProject());
 				updater(40, StringTable.GetFormatName(185510));
 				CreateSolutionRequestDto request = new CreateSolutionRequestDto();
 				request.Solution = solution;
 				// Errors are shown in a dialog and turn into a null result, so the upload below is
 				// skipped when creation fails.
-				result = await TaskExtensions2.TaskExtensions2.AwaitResultWithErrorDialog<SolutionDto>(projectService.Connection.Client().SendAsync<SolutionDto>(request), null);
+				result = await TaskExtensions2.TaskExtensions2.AwaitResultWithErrorDialog<SolutionDto>(projectService.Connection.Client.SendAsync<SolutionDto>(request), null);
 				updater(70, StringTable.GetFormatName(185574));
 				if (result != null)
 				{

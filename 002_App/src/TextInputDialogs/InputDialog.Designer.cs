@@ -267,5 +267,7 @@ namespace TextInputDialogs
             ResumeLayout(false);
         }
         internal static void PrepareForm(object a) { }
+        internal static void BindClick(object a, object b) => ((Control)a).Click += (EventHandler)b;
+        internal static void BindLoad(object a, object b) => ((Form)a).Load += (EventHandler)b;
     }
 }

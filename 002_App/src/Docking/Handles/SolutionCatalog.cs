@@ -260,7 +260,8 @@ namespace Docking.Handles
             if (!serviceId.HasValue)
                 return false;
 
-            var packages = _client.Settings.Packages;
+            // The user's packages: those the package service's last load marked subscribed.
+            var packages = _client.Packages.GetSubscribedPackages();
             return
                 packages.Any(
                     s =>
@@ -302,5 +303,10 @@ namespace Docking.Handles
                 100,
                 StringTable.GetFormatName(48348));
         }
+
+        /// <summary>The names the main window calls (AsyncSnapshotHost.LoadCatalogAsync).</summary>
+        public Task<bool> LoadAsync() => LoadOrUpdateSolutionsBaseAsync();
+
+        public Task RequestData() => ApplySolutionAsync();
     }
 }

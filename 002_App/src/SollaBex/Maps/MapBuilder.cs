@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Addressing;
+using Data.Refresh;
 using Highlighting;
 using SollaBex.Core.Metadata;
-using cpKLAPXvqJYpRDcHxSN;
 
 namespace SollaBex.Maps
 {
@@ -16,6 +16,8 @@ namespace SollaBex.Maps
         public IEnumerable<MapEntity> Maps { get; set; }
 
         public IEnumerable<Highlight> GetCells() => cells;
+
+        public IEnumerable<Highlight> EnumerateItems() => GetCells();
 
         private void SetCells(IEnumerable<Highlight> value) => cells = value;
 

@@ -91,12 +91,3 @@ namespace Ui.CheckableStyles
     }
 }
 
-namespace Core.Lifecycle
-{
-    [global::Marker]
-    public interface SolutionMenuBase
-    {
-        void Initialize();
-    }
-}
-

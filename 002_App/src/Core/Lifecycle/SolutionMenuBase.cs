@@ -1,0 +1,8 @@
+namespace Core.Lifecycle
+{
+    [global::Marker]
+    public interface SolutionMenuBase
+    {
+        void Initialize();
+    }
+}
