@@ -64,7 +64,7 @@ namespace Tests.Start
         /// Runs the start's task on this thread, pumping messages and its continuations until it
         /// ends, while a timer hands each modal window that opens to the user's part.
         /// </summary>
-        private static T Run<T>(Func<Task<T>> start, Action<Form> user)
+        internal static T Run<T>(Func<Task<T>> start, Action<Form> user)
         {
             var previous = SynchronizationContext.Current;
             var context = new PumpContext();

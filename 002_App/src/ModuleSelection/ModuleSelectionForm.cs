@@ -28,7 +28,10 @@ namespace ModuleSelection
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		void LoadModules(IEnumerable<ProjectModelWrapper> mods)
 		{
-			this.listView2.Items.Clear();
+			// A virtual list's items can't be cleared under Mono (.NET does nothing while the list is
+			// empty, as it is here); SetObjects replaces the rows either way.
+			if (!this.listView2.VirtualMode)
+				this.listView2.Items.Clear();
 			this.listView2.SetObjects(mods);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]

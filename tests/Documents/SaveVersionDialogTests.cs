@@ -1,0 +1,41 @@
+using System.Linq;
+using System.Windows.Forms;
+using TextInputDialogs;
+using Xunit;
+
+namespace Tests.Documents
+{
+	/// <summary>
+	/// The save-version dialog (TextInputDialogs.InputDialog.ShowInputDialog), as the open project
+	/// node asks it for a version's name and description and whether to export the version.
+	/// </summary>
+	[Collection("Projects in git")]
+	public class SaveVersionDialogTests
+	{
+		static Control Find(Form form, string name) => form.Controls.Find(name, true).Single();
+
+		[Fact]
+		public void DialogGivesTheNameDescriptionAndExportChoiceTypedIn()
+		{
+			DialogResult result = DialogResult.None;
+			string name = null, description = null, shownName = null;
+			bool export = true;
+			ServerProject.User = form =>
+			{
+				Assert.IsType<InputDialog>(form);
+				shownName = Find(form, "QxDTYYQQPhtgEfEMSLzM").Text;
+				Find(form, "QxDTYYQQPhtgEfEMSLzM").Text = "Stage 1";
+				Find(form, "oBgEZsiKngMtingKceSp").Text = "more boost";
+				((CheckBox)Find(form, "bmWyb7k3JtBAwVl8vts3")).Checked = false;
+				((Button)Find(form, "VmiwRtXqZNBa_eCaGC9o")).PerformClick();
+			};
+			ServerProject.Run(async () => result = InputDialog.ShowInputDialog(null, "Version 3", out name, out description, out export));
+
+			Assert.Equal(DialogResult.OK, result);
+			Assert.Equal("Version 3", shownName);
+			Assert.Equal("Stage 1", name);
+			Assert.Equal("more boost", description);
+			Assert.False(export);
+		}
+	}
+}
