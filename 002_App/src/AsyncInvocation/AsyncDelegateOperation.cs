@@ -8,6 +8,12 @@ namespace AsyncInvocation
 
         private object workHandler;
 
+        public AsyncDelegateOperation()
+        {
+            // The delegate that BeginOperation invokes on a pool thread runs DoWork.
+            this.workHandler = new WorkHandler(this.DoWork);
+        }
+
         /// <summary>
         /// Fresh state object per call; the callback ignores it.
         /// </summary>

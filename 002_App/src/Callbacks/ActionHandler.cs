@@ -1,6 +1,6 @@
 using System;
 using Documents;
-using Visitors;
+using Selection.Contracts;
 
 namespace Callbacks
 {
@@ -21,5 +21,7 @@ namespace Callbacks
 		{
 			_action(document);
 		}
+
+		void IDocumentHandler.Visit(EntityCollection document) => Handle(document);
 	}
 }

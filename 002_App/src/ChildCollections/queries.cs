@@ -7,7 +7,7 @@ namespace ChildCollections{
 /// it to the owner, removing sets it to null.
 /// </summary>
 public class ChildCollection:ICollection,IEnumerable
-{public ChildCollection(TEe1xTF8UwtaIbAAorS.Activity a):base()
+{public ChildCollection(Workflow.Activity a):base()
 {
   PrepareSharedState();
   this.list=new ArrayList();
@@ -19,20 +19,20 @@ public int Count
 return GetItemCount(list);
 }
 }
-public virtual bool Contains(TEe1xTF8UwtaIbAAorS.Activity a)
+public virtual bool Contains(Workflow.Activity a)
 {
   return ListContains(((object)list),((object)a));
 }
-public virtual int IndexOf(TEe1xTF8UwtaIbAAorS.Activity a)
+public virtual int IndexOf(Workflow.Activity a)
 {
   return ListIndexOf(((object)list),((object)a));
 }
-public virtual void Add(TEe1xTF8UwtaIbAAorS.Activity a)
+public virtual void Add(Workflow.Activity a)
 {
   // Add goes through Insert at the current Count, so appending also sets the parent link.
   InsertChild(((object)this),((int)Count),((object)a));
 }
-public virtual void Insert(int a,TEe1xTF8UwtaIbAAorS.Activity b)
+public virtual void Insert(int a,Workflow.Activity b)
 {
   ListInsert(((object)list),((int)a),((object)b));
   // The child is placed in the list before its Parent is set, so if the insert throws on a bad
@@ -40,7 +40,7 @@ public virtual void Insert(int a,TEe1xTF8UwtaIbAAorS.Activity b)
   SetParent(((object)b),((object)parent));
 }
 
-public virtual void Remove(TEe1xTF8UwtaIbAAorS.Activity a)
+public virtual void Remove(Workflow.Activity a)
 {
   ListRemove(((object)list),((object)a));
   // Parent is cleared even when the activity was not in the list, since ArrayList.Remove does
@@ -48,10 +48,10 @@ public virtual void Remove(TEe1xTF8UwtaIbAAorS.Activity a)
   SetParent(((object)a),((object)null));
 }
 
-public virtual TEe1xTF8UwtaIbAAorS.Activity this[int a]
+public virtual Workflow.Activity this[int a]
 {
   get{
-return ((TEe1xTF8UwtaIbAAorS.Activity)ListItemAt(((object)list),((int)a)));
+return ((Workflow.Activity)ListItemAt(((object)list),((int)a)));
 }
 }
 public virtual ChildEnumerator GetEnumerator()
@@ -66,16 +66,16 @@ public class ChildEnumerator:IEnumerator
   // removed from during enumeration.
   enumerator=GetListEnumerator(a.list);
 }
-public TEe1xTF8UwtaIbAAorS.Activity CurrentNode()
+public Workflow.Activity CurrentNode()
 {
-  return ((TEe1xTF8UwtaIbAAorS.Activity)CurrentItem(enumerator));
+  return ((Workflow.Activity)CurrentItem(enumerator));
 }
 object IEnumerator.Current
 {
   get{
 // Cast to Activity, so a stored item of another type fails here rather than when the caller uses
 // it.
-return ((TEe1xTF8UwtaIbAAorS.Activity)CurrentItem(enumerator));
+return ((Workflow.Activity)CurrentItem(enumerator));
 }
 }
 public bool MoveNext()
@@ -119,9 +119,9 @@ internal static void PrepareSharedState(){Diagnostics2.Bootstrapper.Initialize()
 internal static int GetItemCount(object a)=>((ArrayList)a).Count;
 internal static bool ListContains(object a,object b)=>((ArrayList)a).Contains(b);
 internal static int ListIndexOf(object a,object b)=>((ArrayList)a).IndexOf(b);
-internal static void InsertChild(object a,int b,object c)=>((ChildCollection)a).Insert(((int)b),((TEe1xTF8UwtaIbAAorS.Activity)c));
+internal static void InsertChild(object a,int b,object c)=>((ChildCollection)a).Insert(((int)b),((Workflow.Activity)c));
 internal static void ListInsert(object a,int b,object c)=>((ArrayList)a).Insert(b,c);
-internal static void SetParent(object a,object b)=>((TEe1xTF8UwtaIbAAorS.Activity)a).Parent=((TEe1xTF8UwtaIbAAorS.Activity)b);
+internal static void SetParent(object a,object b)=>((Workflow.Activity)a).Parent=((Workflow.Activity)b);
 internal static void ListRemove(object a,object b)=>((ArrayList)a).Remove(b);
 internal static object ListItemAt(object a,int b)=>((ArrayList)a)[b];
 internal static bool IsListSynchronized(object a)=>((ArrayList)a).IsSynchronized;

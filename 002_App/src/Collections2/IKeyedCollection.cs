@@ -2,7 +2,7 @@ namespace Collections2
 {
     using System.Collections;
     using System.Collections.Generic;
-    using NodeModel;
+    using NodeTree2;
 
     public interface IKeyedCollection<out T> : IEnumerable<T>, IEnumerable where T : Node2
     {

@@ -1,9 +1,9 @@
 using System;
-using Binding4;
+using Lookup;
 using Caching;
 using Documents;
 using DocumentTracking;
-using Visitors;
+using Selection.Contracts;
 
 namespace DocumentEvents
 {
@@ -26,10 +26,10 @@ namespace DocumentEvents
         {
             // The entities are bound from the session's document before the handler runs.
             DocumentHost session = pageCache.GetSession();
-            EntityCollection entities = binder.adjgcLxoZBy(session.Document);
+            EntityCollection entities = binder.Resolve(session.Document);
             try
             {
-                handler.EpCgZvMnrTI(entities);
+                handler.Visit(entities);
             }
             catch (Exception)
             {

@@ -6,6 +6,7 @@ using System.Linq.Expressions;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Localization3;
+using Invocation;
 
 namespace DynamicBinding2
 {

@@ -11,6 +11,10 @@ namespace ErrorEvents
         /// </summary>
         private object exception;
 
+        public ExceptionEventArgs(Workflow.Activity activity) : base(activity)
+        {
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Exception GetException()
         {

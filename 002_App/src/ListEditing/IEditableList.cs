@@ -1,6 +1,6 @@
 namespace ListEditing
 {
-    using App.Documents;
+    using XmjGYRiJHNJxeTTB2Pa;
     using Items;
 
     public interface IEditableList

@@ -1,5 +1,5 @@
-using lLMkof1VrUGVRy2OMt6;
-using OXScqbdKiHgvAMJcQam;
+using NodeTree2;
+using Matching;
 
 namespace Matching
 {
@@ -34,5 +34,6 @@ namespace Matching
         internal static void TraceInit ( ) {
             Diagnostics2.Bootstrapper.Initialize ( ) ;
         }
+                internal static void RegisterInstance(object a) { }
     }
 }

@@ -35,6 +35,13 @@ namespace NumericConverters
             BaseType = baseType;
         }
 
+        /// <summary>A null format keeps the default one.</summary>
+        public NumericTypeConverter(Type baseType, string format) : this(baseType)
+        {
+            if (format != null)
+                formatString = format;
+        }
+
         /// <summary>
         /// Setting this replaces the converter used for all delegated calls without changing
         /// BaseType, so the two can stop matching.

@@ -15,26 +15,26 @@ namespace PluginHost
         {
         }
 
-        private List<pA0JUi3tRDhgHvpS2do.IPlugin> plugins;
+        private List<Domain.Entities.IPlugin> plugins;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public List<pA0JUi3tRDhgHvpS2do.IPlugin> GetPlugins() { return plugins; }
+        public List<Domain.Entities.IPlugin> GetPlugins() { return plugins; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void SetPlugins(List<pA0JUi3tRDhgHvpS2do.IPlugin> value) { plugins = value; }
+        private void SetPlugins(List<Domain.Entities.IPlugin> value) { plugins = value; }
 
-        pA0JUi3tRDhgHvpS2do.IPlugin currentPlugin;
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public pA0JUi3tRDhgHvpS2do.IPlugin GetCurrentPlugin() { return currentPlugin; }
+        Domain.Entities.IPlugin currentPlugin;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void SetCurrentPlugin(pA0JUi3tRDhgHvpS2do.IPlugin plugin) {  currentPlugin = plugin; }
+        public Domain.Entities.IPlugin GetCurrentPlugin() { return currentPlugin; }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetCurrentPlugin(Domain.Entities.IPlugin plugin) {  currentPlugin = plugin; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void LoadPlugins()
         {
-            SetPlugins(new List<pA0JUi3tRDhgHvpS2do.IPlugin>());
+            SetPlugins(new List<Domain.Entities.IPlugin>());
             // The folder is resolved against the current directory, not the executable's location,
             // and a missing folder throws.
             String[] files = Directory.GetFiles(Environment.CurrentDirectory + @"\plugins", @"*.dll");
@@ -48,26 +48,26 @@ namespace PluginHost
                 {
                     // Matching is by Type identity, so a plugin compiled against a separately
                     // loaded copy of the interface's assembly is not detected.
-                    if (ImplementsInterface(type, typeof(pA0JUi3tRDhgHvpS2do.IPlugin))) 
+                    if (ImplementsInterface(type, typeof(Domain.Entities.IPlugin))) 
                     {
                         // Activator.CreateInstance needs a public parameterless constructor; an
                         // abstract or constructorless plugin type throws here and stops the whole
                         // load.
-                        GetPlugins().Add(Activator.CreateInstance(type) as pA0JUi3tRDhgHvpS2do.IPlugin);
+                        GetPlugins().Add(Activator.CreateInstance(type) as Domain.Entities.IPlugin);
                     }
                 }
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public pA0JUi3tRDhgHvpS2do.IPlugin FindAcceptingPlugin(FileBuffers.BufferedFile file) 
+        public Domain.Entities.IPlugin FindAcceptingPlugin(FileBuffers.BufferedFile file) 
         {
             // Plugins are tried in load order and the first acceptor wins; null is returned when
             // none accepts or the list is empty.
-            foreach (pA0JUi3tRDhgHvpS2do.IPlugin plugin in GetPlugins()) 
+            foreach (Domain.Entities.IPlugin plugin in GetPlugins()) 
             {
                 // Calling this before LoadPlugins throws, because the list is still null.
-                if (plugin.NQsgcnDTlaq(file)) { return plugin; }
+                if (plugin.Accepts(file)) { return plugin; }
             }
             return null;
         }

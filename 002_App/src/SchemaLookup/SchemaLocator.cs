@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using iy7AOcse2WtNhvVvUZX;
+using SchemaLookup;
 namespace SchemaLookup
 {
     public class SchemaLocator

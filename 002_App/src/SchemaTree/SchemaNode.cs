@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using iy7AOcse2WtNhvVvUZX;
+using SchemaLookup;
 namespace SchemaTree
 {
     /// <summary>

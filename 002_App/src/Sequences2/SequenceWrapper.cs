@@ -1,6 +1,7 @@
 using System.Linq.Expressions;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using NodeTree2;
 
 namespace Sequences2 {
     internal class SequenceWrapper : FilterBase {

@@ -1,5 +1,5 @@
 using System;
-using Timing;
+using Timing2;
 
 namespace Timers
 {
@@ -33,5 +33,7 @@ namespace Timers
         public void Dispose()
         {
         }
+
+        internal static void Reset() { }
     }
 }

@@ -8,18 +8,14 @@ using ItemStorage;
 using Conversion.Values;
 using ValueConversion;
 using Design.Converters;
-using rXgFOoaq4XdxG7PZa6a;
 using KeyValueConfig;
-using kkT1mv2zei4tDHNugDc;
 using NumericConverters;
 using App.Binding2;
-using NpMOfx73iWwNhi9Ln0K;
 using TaggedValues;
 using Diagnostics2;
 using DateTimeConverters;
 using FixedWidthFormat;
 using Localization3;
-using qurjjMwHiPvE84Rmk7S;
 
 namespace TypeConversion
 {
@@ -297,16 +293,16 @@ namespace TypeConversion
 		internal static object GetAttributeValue(object a) => ((KeyValueAttribute)a).ReadKey();
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetReadOnly(object a, bool b) => ((ValueBinder)a).IsActive(b);
+		internal static void SetReadOnly(object a, bool b) => ((ValueBinder)a).IsActive = b;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void AddRange(object a, object b) => ((ValueBinder)a).SourceList((IList)b);
+		internal static void AddRange(object a, object b) => ((ValueBinder)a).SourceList = (IList)b;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void AppendRange(object a, object b) => ((ValueBinder)a).DisplayList((IList)b);
+		internal static void AppendRange(object a, object b) => ((ValueBinder)a).DisplayList = (IList)b;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void AddType(object a, Type b) => ((ValueBinder)a).TargetType(b);
+		internal static void AddType(object a, Type b) => ((ValueBinder)a).TargetType = b;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void AddProperty(object a, object b) => ((ValueBinder)a).AttachHandlers((IValidator)b);

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
-using Activities;
+using Workflow;
 
 namespace ValueEvents
 {

@@ -3,6 +3,7 @@ namespace Workflow {
 	using System;
 	using System.Runtime.CompilerServices;
 	using System.Threading;
+	using Core.Observation;
 	#endregion
 	
 	public abstract partial class ActivityBase : Activity {
@@ -360,15 +361,15 @@ namespace Workflow {
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void EnterWith(object activityScheduler, object activity) {
-			((ActivityScheduler)activityScheduler).OnActivityStarted((Activity)activity);
+			((ActivityScheduler)activityScheduler).OnStarted((Activity)activity);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void CompleteWith(object activityScheduler, object activity) {
-			((ActivityScheduler)activityScheduler).OnActivityCompleted((Activity)activity);
+			((ActivityScheduler)activityScheduler).OnFinished((Activity)activity);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void FaultWith(object activityScheduler, object activity, object error) {
-			((ActivityScheduler)activityScheduler).OnActivityFailed((Activity)activity, (System.Exception)error);
+			((ActivityScheduler)activityScheduler).OnFailed((Activity)activity, (System.Exception)error);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ReleaseOf(object activity) {
@@ -390,6 +391,7 @@ namespace Workflow {
 		internal static object ConcatStrings(object first, object second) {
 			return (string)first + (string)second;
 		}
+		internal static void ResetOf(object a) { }
 		#endregion
 	}
 }

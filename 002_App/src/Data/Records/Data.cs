@@ -45,17 +45,8 @@ namespace Values.Lookup
 {
     public interface ConverterBase
     {
-        bool Exists(global::ContentNode node);
-        global::Content.ContentEntry Find(global::ContentNode node);
-    }
-}
-
-namespace Values.Store
-{
-    public interface IMessageHandler
-    {
-        bool Contains(global::ContentNode node);
-        void Assign(global::ContentNode node, global::DocumentViewer.DocumentPresenter presenter);
+        bool Exists(global::Content.ContentNode node);
+        global::Content.ContentEntry Find(global::Content.ContentNode node);
     }
 }
 
@@ -65,7 +56,7 @@ namespace Collections.Nodes
     {
         global::App.Persistence2.IDataStore<global::FileBuffers.BufferedFile> GetFiles();
         global::App.Persistence2.IDataStore<global::ProjectModels2.ProjectModelWrapper> GetProjects(global::App.Graphing.ProjectModels.DocumentModel2 document);
-        global::App.Persistence2.IDataStore<global::Controls4.TreeSynchronizer> GetSynchronizers();
+        global::App.Persistence2.IDataStore<global::ParentRefs.TreeSynchronizer> GetSynchronizers();
         global::App.Graphing.ProjectModels.DocumentModel2 FindDocument(global::FileBuffers.BufferedFile file);
         System.Collections.Generic.IEnumerable<global::App.Graphing.ProjectModels.DocumentModel2> GetDocuments();
     }
@@ -84,9 +75,9 @@ namespace Core.Observation
 {
     public interface ActivityScheduler
     {
-        void OnStarted(global::App.Tasks.Activity activity);
-        void OnFinished(global::App.Tasks.Activity activity);
-        void OnFailed(global::App.Tasks.Activity activity, System.Exception exception);
+        void OnStarted(global::Workflow.Activity activity);
+        void OnFinished(global::Workflow.Activity activity);
+        void OnFailed(global::Workflow.Activity activity, System.Exception exception);
     }
 }
 

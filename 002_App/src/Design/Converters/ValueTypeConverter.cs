@@ -29,6 +29,11 @@ namespace Design.Converters
 		{
 		}
 
+		public ValueTypeConverter(Type valueType, TypeConverter converter) : base(valueType)
+		{
+			this.converter = converter;
+		}
+
 		/// <summary>
 		/// String types depend only on AllowsEditing; any other type also needs a converter that
 		/// can go to and from String.

@@ -4,5 +4,5 @@ namespace Events.Handlers
 	/// Standard sender-plus-arguments shape, with the change details carried in
 	/// ValueChangedEventArgs.
 	/// </summary>
-	public delegate void ModelChangedHandler(object sender, ValueChanges.ValueChangedEventArgs e);
+	public delegate void ModelChangedHandler(object sender, ValueEvents.ValueChangedEventArgs e);
 }

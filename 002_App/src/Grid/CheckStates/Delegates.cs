@@ -12,11 +12,6 @@ namespace Events.Dialog
     public delegate void DialogEventHandler(object sender, global::DialogEventArgs e);
 }
 
-namespace Events.Tokens
-{
-    public delegate void ClickHandler(object sender, global::MenuItemEventArgs e);
-}
-
 namespace Collections.Selectors
 {
     public delegate System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<object, object>> ChildSelector(object o);

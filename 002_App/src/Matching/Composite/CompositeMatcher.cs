@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using lLMkof1VrUGVRy2OMt6;
+using NodeTree2;
 using Matching;
-using OXScqbdKiHgvAMJcQam;
+using Matching;
 
 namespace Matching.Composite
 {

@@ -1,29 +1,29 @@
 using System;
 using System.Collections.Generic;
-using lLMkof1VrUGVRy2OMt6;
+using NodeTree2;
 using Matching;
-using OXScqbdKiHgvAMJcQam;
+using Matching;
 
 namespace Matching.Ranges
 {
     internal class RangeMatcher : PatternMatcher
     {
-        private List < vsDJ5wdQuUHKc1Y8ZH7.FilterBase > segments;
-        private vlShZw1QVGX7lcqCJdK.Boundary value;
+        private List < Sequences2.FilterBase > segments;
+        private NodeTree2.Boundary value;
 
-        public List < vsDJ5wdQuUHKc1Y8ZH7.FilterBase > GetSegments ( ) {
+        public List < Sequences2.FilterBase > GetSegments ( ) {
 
             return segments;
 
         }
 
-        public void SetSegments ( List < vsDJ5wdQuUHKc1Y8ZH7.FilterBase > value ) {
+        public void SetSegments ( List < Sequences2.FilterBase > value ) {
 
             segments = value ;
 
         }
 
-        public vlShZw1QVGX7lcqCJdK.Boundary Value {
+        public NodeTree2.Boundary Value {
 
             get { return value ; }
 
@@ -35,9 +35,9 @@ namespace Matching.Ranges
 
         public override bool Matches ( Node2 node ) {
             // Every node found at the segment paths is tried; the first one that passes decides.
-            IEnumerable < Node2 > found = xWfXB3dwTigIAKMUIcX.NodeQuery.Select ( GetSegments ( ) , node, false ) ;
+            IEnumerable < Node2 > found = Matching.NodeQuery.Select ( GetSegments ( ) , node, false ) ;
             foreach ( Node2 item in found ) {
-                vlShZw1QVGX7lcqCJdK.Boundary bound = item as vlShZw1QVGX7lcqCJdK.Boundary;
+                NodeTree2.Boundary bound = item as NodeTree2.Boundary;
                 switch ( GetCurrentState ( ) ) {
                     case MatchState.Equal:
                         // Nodes that are not a Boundary are skipped by every comparison except

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Localization3;
-using Reflection.Members;
+using ReflectionUtilities;
 
 namespace Plugins.Discovery
 {
@@ -90,7 +90,7 @@ namespace Reflection.Attributes
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		internal static bool IsDefinedOnMember(object member, Type attributeType)
 		{
-			return MemberInfoExtensions.HasAttribute(member, attributeType);
+			return ReflectionExtensions.HasAttribute(member, attributeType);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -100,7 +100,7 @@ namespace Reflection.Attributes
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		internal static object GetMemberAttributes(object member, Type attributeType, bool inherit)
 		{
-			return MemberInfoExtensions.GetAttributes(member, attributeType, inherit);
+			return ReflectionExtensions.GetAttributes(member, attributeType, inherit);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

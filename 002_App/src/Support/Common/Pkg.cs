@@ -13,6 +13,11 @@ namespace Support.Common
    [Serializable]
    public class MiscHelpers : FaultBase.BaseFault
    {
+      /// <summary>A child activity's failure: the child's name, with its exception inside.</summary>
+      public MiscHelpers(string name, Exception inner) : base(name, inner)
+      {
+      }
+
       [MethodImpl(MethodImplOptions.NoInlining)]
    internal static void InitializeStatics()
    {

@@ -1,0 +1,15 @@
+using System.Dynamic;
+
+namespace DynamicGetMembers
+{
+	internal partial class GetMemberFallbackBinder
+	{
+		/// <summary>The binder whose result FallbackGetMember rewrites.</summary>
+		private readonly GetMemberBinder MDjBNYRG6hc;
+
+		public GetMemberFallbackBinder(GetMemberBinder innerBinder) : base(innerBinder.Name, innerBinder.IgnoreCase)
+		{
+			MDjBNYRG6hc = innerBinder;
+		}
+	}
+}

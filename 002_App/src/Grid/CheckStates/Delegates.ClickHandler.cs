@@ -1,0 +1,4 @@
+namespace Events.Tokens
+{
+    public delegate void ClickHandler(object sender, global::MenuEvents.MenuItemEventArgs e);
+}
