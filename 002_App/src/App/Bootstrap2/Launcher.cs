@@ -3,9 +3,12 @@ using System.Windows.Forms;
 namespace App.Bootstrap2
 {
 	/// <summary>
-	/// Adds no members; all behaviour comes from NumericConverters.NumericTypeConverter.
+	/// Adds no members of its own; all behaviour comes from NumericConverters.NumericTypeConverter.
 	/// </summary>
 	public class Launcher : NumericConverters.NumericTypeConverter
 	{
+		public Launcher(System.Type baseType) : base(baseType)
+		{
+		}
 	}
 }

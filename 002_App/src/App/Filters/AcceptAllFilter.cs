@@ -1,3 +1,5 @@
+using Filters.Rules;
+
 namespace App.Filters
 {
     /// <summary>
@@ -18,6 +20,6 @@ namespace App.Filters
         /// <summary>
         /// AcceptAllFilter constructor
         /// </summary>
-        public AcceptAllFilter() : base() { }
+        public AcceptAllFilter() { }
     }
 }

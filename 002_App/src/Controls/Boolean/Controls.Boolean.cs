@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using System.ComponentModel;
-using CEWul9GKZp2XTIfFriT;
 
 namespace Controls.Boolean
 {
