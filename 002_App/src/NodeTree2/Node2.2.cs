@@ -126,8 +126,6 @@ namespace NodeTree2
 			this.value = value;
 		}
 
-		public object Value => value;
-
 		public bool Equals(Boundary other) => other != null && Equals(value, other.value);
 
 		public int CompareTo(Boundary other) => Comparer.Default.Compare(value, other?.value);
