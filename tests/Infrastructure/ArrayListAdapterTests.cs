@@ -32,7 +32,7 @@ namespace Tests.Infrastructure
 			Assert.IsType<ItemRecord>(Create(new ArrayListAdapter(ItemFlags.ExtendedRecord), 1, "a"));
 			var unknown = new ArrayListAdapter((ItemFlags)9);
 			Assert.Throws<NotSupportedException>(() => Create(unknown, 1, "a"));
-			Assert.Equal(0, ((ICollection)unknown).Count);
+			Assert.Empty(unknown);
 		}
 	}
 }

@@ -49,7 +49,7 @@ namespace Tests.Infrastructure
 			Assert.Equal("b", node.Id);
 			Assert.Equal("a_b", derived.Id);
 			Assert.Equal("a_b", derived.Derive(b).Id);
-			Assert.Equal(1, node.GetEntries().Count);
+			Assert.Single(node.GetEntries());
 		}
 	}
 }
