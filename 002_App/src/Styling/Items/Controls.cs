@@ -41,12 +41,3 @@ namespace Collections.Ranges
     }
 }
 
-namespace Core.Lifecycle
-{
-    [global::Marker]
-    public interface SolutionMenuBase
-    {
-        void Initialize();
-    }
-}
-
