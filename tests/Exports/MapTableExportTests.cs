@@ -67,7 +67,7 @@ namespace Tests.Exports
 				for (int column = 0; column < 4; column++)
 					read[row, column] = double.Parse(fields[column], CultureInfo.CurrentCulture);
 			}
-			Assert.Equal(Values(matrix), read);
+			Assert.Equal(Tests.DataModel.TestProject.Values(matrix), read);
 			Assert.Equal(Dump[0x10 + 4 + 1] * 0.5 + 10, read[1, 1]);
 		}
 
