@@ -25,4 +25,11 @@ internal static class ErrorReporter
 	internal static void Report()
 	{
 	}
+
+	/// <summary>
+	/// Reached when the editor presenter closes its assists; nothing is held, so it does nothing.
+	/// </summary>
+	internal static void ClearCache()
+	{
+	}
 }

@@ -28,6 +28,15 @@ namespace AssistHost
         }
 
         /// <summary>
+        /// Starts every assist again on the given folder (the editor presenter's data folder,
+        /// each time its document node is set).
+        /// </summary>
+        public void PrepareStartupFolder(string folder)
+        {
+            assists.ForEach(assist => assist.Init(folder));
+        }
+
+        /// <summary>
         /// The first assist of that type, or null.
         /// </summary>
         public T GetAssist<T>()

@@ -2,9 +2,9 @@ using System.Linq;
 using App.Graphing.Addressing;
 using App.Graphing.Data;
 using DocumentViewer;
-using EGco2xkO3BFVM7qQiwF;
+using Dragging;
 using RZ4k6CvtwiVECXNuGR2;
-using tqXDU850NlQ1S2WjPwj;
+using Persistence.Snapshots;
 
 namespace DebugViewer
 {
@@ -12,7 +12,7 @@ namespace DebugViewer
     /// Presenter that moves the current entry among the entries of the source, ordered by address,
     /// and keeps the diff view, chart page and canvas pointer in step with it.
     /// </summary>
-    public class MemoryViewPresenter : esJUlE5z48CSSGCq55o.PresenterBase
+    public class MemoryViewPresenter : Actions.Contracts.PresenterBase
     {
         private readonly ControlInvokerBase controller;
         private readonly IEntrySource entrySource;
@@ -31,11 +31,11 @@ namespace DebugViewer
             if (this.controller.mqNg7IHQNme() == null)
                 return;
             
-            this.canvas.yudg8oMusr9(this.controller.mqNg7IHQNme(), null);
+            this.canvas.Show(this.controller.mqNg7IHQNme(), null);
         }
         
         public void SelectLowestAddressEntry() {
-            var a = this.entrySource.YODgQ0iRsex().OrderBy(m => m.Address).FirstOrDefault();
+            var a = this.entrySource.GetEntries().OrderBy(m => m.Address).FirstOrDefault();
             
             // An empty source leaves the current entry unchanged.
             if (a == null)
@@ -45,11 +45,11 @@ namespace DebugViewer
             // from the same document.
             this.controller.fwGg7f6UuXy(a);
             
-            this.documentPresenter.Canvas().SetAddressValue(DataRecord.Create(a, this.documentPresenter.Model().Controlled.Document));
+            this.documentPresenter.Canvas.SetAddressValue(DataRecord.Create(a, this.documentPresenter.Model.Controlled.Document));
 
             var navigator = new PageNavigator(a.GetOrCreateEntity(), null);
-            navigator.Document = this.documentPresenter.Model().Controlled.Document;
-            this.documentPresenter.Document().UpdateTarget(navigator);
+            navigator.Document = this.documentPresenter.Model.Controlled.Document;
+            this.documentPresenter.Document.UpdateTarget(navigator);
         }
         
         public void SelectNextEntry() {
@@ -62,18 +62,18 @@ namespace DebugViewer
             
             // Strictly greater address, so entries sharing the current address are skipped; at the
             // highest address nothing is found and the selection stays.
-            var a = this.entrySource.YODgQ0iRsex().OrderBy(m => m.Address).FirstOrDefault(m => m.Address > current.Address);
+            var a = this.entrySource.GetEntries().OrderBy(m => m.Address).FirstOrDefault(m => m.Address > current.Address);
 
             if (a == null)
                 return;
             
             this.controller.fwGg7f6UuXy(a);
                         
-            this.documentPresenter.Canvas().SetAddressValue(DataRecord.Create(a, this.documentPresenter.Model().Controlled.Document));
+            this.documentPresenter.Canvas.SetAddressValue(DataRecord.Create(a, this.documentPresenter.Model.Controlled.Document));
 
             var navigator = new PageNavigator(a.GetOrCreateEntity(), null);
-            navigator.Document = this.documentPresenter.Model().Controlled.Document;
-            this.documentPresenter.Document().UpdateTarget(navigator);
+            navigator.Document = this.documentPresenter.Model.Controlled.Document;
+            this.documentPresenter.Document.UpdateTarget(navigator);
         }
         
         public void SelectPreviousEntry() {
@@ -84,33 +84,41 @@ namespace DebugViewer
             
             // Descending order with a strictly lower address picks the nearest entry below; e.g.
             // addresses 10, 20, 30 with current 20 gives 10.
-            var a = this.entrySource.YODgQ0iRsex().OrderByDescending(m => m.Address).FirstOrDefault(m => m.Address < current.Address);
+            var a = this.entrySource.GetEntries().OrderByDescending(m => m.Address).FirstOrDefault(m => m.Address < current.Address);
 
             if (a == null)
                 return;
             
             this.controller.fwGg7f6UuXy(a);
                         
-            this.documentPresenter.Canvas().SetAddressValue(DataRecord.Create(a, this.documentPresenter.Model().Controlled.Document));
+            this.documentPresenter.Canvas.SetAddressValue(DataRecord.Create(a, this.documentPresenter.Model.Controlled.Document));
 
             var navigator = new PageNavigator(a.GetOrCreateEntity(), null);
-            navigator.Document = this.documentPresenter.Model().Controlled.Document;
-            this.documentPresenter.Document().UpdateTarget(navigator);
+            navigator.Document = this.documentPresenter.Model.Controlled.Document;
+            this.documentPresenter.Document.UpdateTarget(navigator);
         }
         
         public void SelectLastEntry() {
-            var a = this.entrySource.YODgQ0iRsex().OrderBy(m => m.Address).LastOrDefault();
+            var a = this.entrySource.GetEntries().OrderBy(m => m.Address).LastOrDefault();
             
             if (a == null)
                 return;
             
             this.controller.fwGg7f6UuXy(a);
                         
-            this.documentPresenter.Canvas().SetAddressValue(DataRecord.Create(a, this.documentPresenter.Model().Controlled.Document));
+            this.documentPresenter.Canvas.SetAddressValue(DataRecord.Create(a, this.documentPresenter.Model.Controlled.Document));
 
             var navigator = new PageNavigator(a.GetOrCreateEntity(), null);
-            navigator.Document = this.documentPresenter.Model().Controlled.Document;
-            this.documentPresenter.Document().UpdateTarget(navigator);
+            navigator.Document = this.documentPresenter.Model.Controlled.Document;
+            this.documentPresenter.Document.UpdateTarget(navigator);
         }
+
+                // The five commands under the names PresenterBase gives them (EventRelay: Alt+Enter, Home,
+                // Page Down, Page Up, End).
+                void Actions.Contracts.PresenterBase.Start() => UpdatePointerState();
+                void Actions.Contracts.PresenterBase.Stop() => SelectLowestAddressEntry();
+                void Actions.Contracts.PresenterBase.Pause() => SelectNextEntry();
+                void Actions.Contracts.PresenterBase.Resume() => SelectPreviousEntry();
+                void Actions.Contracts.PresenterBase.Cancel() => SelectLastEntry();
     }
 }

@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using App.Delegates;
 using V4fakRRxjxrQXuW7B32;
 using App.Dialogs;
+using WsAFvCrdByZte09jJ0;
+using Ui.Dialogs;
 
 namespace DialogControls
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Content;
 using DocumentViewer;
-using ro6koLAdl6ayBIOA117;
+using Values.Store;
 
 namespace Dispatching
 {
@@ -22,13 +22,13 @@ namespace Dispatching
         {
             // Handlers are tried in the order given to the constructor; only the first that
             // accepts the node handles it.
-            IMessageHandler handler = messageHandlers.FirstOrDefault((el) => el.Lq6gQ4DJUj6(node));
+            IMessageHandler handler = messageHandlers.FirstOrDefault((el) => el.Contains(node));
             // A node that no handler accepts is dropped without error.
             if (handler == null)
                 return;
             // The presenter is stored as object and cast back here; it always holds the
             // DocumentPresenter passed to the constructor.
-            handler.F9TgQ2sT6Um(node, (DocumentPresenter)presenter);
+            handler.Assign(node, (DocumentPresenter)presenter);
         }
     }
 }

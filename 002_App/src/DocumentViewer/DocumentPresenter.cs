@@ -9,10 +9,10 @@ using App.Graphing.Data;
 using App.Graphing.Projects;
 using App.Options;
 using AssistHost;
-using Checkables;
+using Controls.Checkable;
 using ChildSources;
-using Clickables;
-using ComponentHosting;
+using WsAFvCrdByZte09jJ0;
+using Lifecycle;
 using ControlGroups;
 using Controls2;
 using DependencyInjection;
@@ -25,11 +25,12 @@ using FileBuffers;
 using GradientPanels;
 using Indexing;
 using Layout;
-using LazyValues;
+using Deferred;
 using Localization2;
 using Localization3;
-using MapDocuments;
-using Oy8FVGAVuMA3B0Komlt2;
+using SollaBex.Mod.Installer;
+using EntityMapping;
+using Persistence.Storage;
 using ParentRefs;
 using SollaBex2;
 using Presentation;
@@ -42,7 +43,7 @@ namespace DocumentViewer
 {
     public class DocumentPresenter : Controllers.IController<ProjectPresenter>
     {
-        private readonly ILazyValue<EntityMappingPresenter> documentSearchPresenter;
+        private readonly LazyValue<EntityMappingPresenter> documentSearchPresenter;
         public object UserData;
         public object Context;
         private DiffNodeController canvas;
@@ -54,7 +55,7 @@ namespace DocumentViewer
 
         public event EventHandler ObjectChanged;
 
-        public DocumentPresenter(AsyncSnapshotHost mainForm, ILazyValue<EntityMappingPresenter> documentSearchPresenter, IEnumerable<ComponentHost> assists)
+        public DocumentPresenter(AsyncSnapshotHost mainForm, LazyValue<EntityMappingPresenter> documentSearchPresenter, IEnumerable<ComponentHost> assists)
         {
             this.documentSearchPresenter = documentSearchPresenter;
             ScrollState = new CheckGroup();
@@ -220,7 +221,7 @@ namespace DocumentViewer
 
         private void OpenSearch()
         {
-            documentSearchPresenter.Value.Open();
+            documentSearchPresenter.Value.Show();
         }
 
         #endregion
@@ -230,7 +231,7 @@ namespace DocumentViewer
         private void OnRedo(IClickable sender)
         {
             // Redo and undo do nothing at the ends of the history.
-            if (!History.History.HasNext())
+            if (!History.History.HasNext)
                 return;
 
             History.LoadProjectState(History.History.Next());
@@ -238,7 +239,7 @@ namespace DocumentViewer
 
         private void OnUndo(IClickable sender)
         {
-            if (!History.History.HasPrevious())
+            if (!History.History.HasPrevious)
                 return;
 
             History.LoadProjectState(History.History.Previous());
@@ -329,7 +330,7 @@ namespace DocumentViewer
             if (currentSlot == null)
                 return;
 
-            if (MessageBox.Show((SollaBexLauncher.GetOptions()[ResourceIndex.Viewer] as ViewerSettings).Language.GetText(MessageKind.ConfirmDelete), StringTable.GetFormatName(37070), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+            if (MessageBox.Show((SollaBexLauncher.GetOptions()[ResourceIndex.Viewer] as ViewerSettings).Language.GetWarningMessage(WarningCode.SlotDeleteConfirm), StringTable.GetFormatName(37070), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                 return;
 
             // The deletion runs through the project session so it can be undone; the slot span and
@@ -343,7 +344,7 @@ namespace DocumentViewer
             if (currentSlot == null)
                 return;
 
-            if (MessageBox.Show((SollaBexLauncher.GetOptions()[ResourceIndex.Viewer] as ViewerSettings).Language.GetText(MessageKind.ConfirmSave), StringTable.GetFormatName(37140), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+            if (MessageBox.Show((SollaBexLauncher.GetOptions()[ResourceIndex.Viewer] as ViewerSettings).Language.GetWarningMessage(WarningCode.SlotSaveConfirm), StringTable.GetFormatName(37140), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                 return;
 
             // The label uses the owner's name while currentSlot is still set.
@@ -379,7 +380,7 @@ namespace DocumentViewer
                     if (Canvas.GetSelected() == null && SidePanel != null)
                     {
                         SidePanel.Visible = false;
-                        SaveAsCommand.SetEnabled(false);
+                        SaveAsCommand.SetAllEnabled(false);
                     }
                 }
                 else
@@ -396,7 +397,7 @@ namespace DocumentViewer
                     if (Canvas.GetSelected() != null && SidePanel != null)
                     {
                         SidePanel.Visible = true;
-                        SaveAsCommand.SetEnabled(true);
+                        SaveAsCommand.SetAllEnabled(true);
                     }
                 }
 
@@ -460,7 +461,7 @@ namespace DocumentViewer
         private void OnMainFormMouseWheel(object sender, MouseEventArgs e)
         {
             // While ScrollState is checked, the wheel leaves the address unchanged.
-            if (ScrollState.GetChecked())
+            if (ScrollState.IsChecked())
                 return;
             if (e.Delta == 0)
                 return;
@@ -551,11 +552,11 @@ namespace DocumentViewer
 
             if (Model.Storage.GetLeftAttachment().Controlled == null)
             {
-                MessageBox.Show((SollaBexLauncher.GetOptions()[ResourceIndex.Viewer] as ViewerSettings).Language.GetText(MessageKind.NothingToLoad), StringTable.GetFormatName(37402), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show((SollaBexLauncher.GetOptions()[ResourceIndex.Viewer] as ViewerSettings).Language.GetWarningMessage(WarningCode.NothingToLoad), StringTable.GetFormatName(37402), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
 
-            DialogResult result = MessageBox.Show((SollaBexLauncher.GetOptions()[ResourceIndex.Viewer] as ViewerSettings).Language.GetText(MessageKind.ConfirmLoad), StringTable.GetFormatName(37426), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+            DialogResult result = MessageBox.Show((SollaBexLauncher.GetOptions()[ResourceIndex.Viewer] as ViewerSettings).Language.GetWarningMessage(WarningCode.LoadConfirm), StringTable.GetFormatName(37426), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (result != DialogResult.Yes)
                 return;
 
@@ -611,7 +612,7 @@ namespace DocumentViewer
             // declines; the value dialog opens only while it is checked.
             PromptSave();
             double value = 0d;
-            if (!ScrollState.GetChecked())
+            if (!ScrollState.IsChecked())
                 return;
 
             // The value is written to the storage at the page address only when the dialog returns

@@ -7,6 +7,9 @@ using Content;
 using DocumentViewer;
 using Models;
 using PropertyProxies;
+using Browsing;
+using Dispatching;
+using Values.Lookup;
 
 namespace EntityMapping
 {
@@ -36,14 +39,14 @@ namespace EntityMapping
         {
             var allItems = new List<ContentEntry>();
 
-            foreach (ContentNode entity in _documentPresenter.Model().Controlled.Document)
+            foreach (ContentNode entity in _documentPresenter.Model.Controlled.Document)
             {
                 // Converter order matters: the first one whose ApplyTo accepts the entity is used.
                 // Entities that no converter accepts are left out of the list.
-                var infoProvider = _infoProviders.FirstOrDefault(p => p.ApplyTo(entity));
+                var infoProvider = _infoProviders.FirstOrDefault(p => p.Exists(entity));
                 if (infoProvider == null) continue;
 
-                var item = infoProvider.Convert(entity);
+                var item = infoProvider.Find(entity);
                 // Entries are equal when both Name and Type match, so the first converted entity
                 // wins and later entities with the same pair are dropped. This is a linear scan
                 // per entity, so the loop is quadratic in the number of entries.
@@ -58,6 +61,8 @@ namespace EntityMapping
             _viewModel.IsShown = true;
             _viewModel.Items = allItems;
         }
+
+        void IBrowserView.Visit(ContentNode node) => OnEntityChosen(node);
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OnEntityChosen(ContentNode node)

@@ -9,9 +9,9 @@ using App.Delegates;
 using App.Graphing.Projects;
 using Controls2;
 using DocumentViewer;
-using esJUlE5z48CSSGCq55o;
-using pi7fOOAq7cvbUFj45Gu;
-using tqXDU850NlQ1S2WjPwj;
+using Actions.Contracts;
+using Collections.Ranges;
+using Persistence.Snapshots;
 using WsAFvCrdByZte09jJ0;
 
 namespace Eventing
@@ -136,31 +136,31 @@ namespace Eventing
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static void SignalFirst(object target)
     {
-      ((PresenterBase)target).MrlgQQV0Eem();
+      ((PresenterBase)target).Pause();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static void SignalTail(object target)
     {
-      ((PresenterBase)target).ea8gQ8wyMhR();
+      ((PresenterBase)target).Resume();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static void SignalHead(object target)
     {
-      ((PresenterBase)target).aoWgQZajtmY();
+      ((PresenterBase)target).Cancel();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static void SignalLatest(object target)
     {
-      ((PresenterBase)target).NuAgQscMDE4();
+      ((PresenterBase)target).Start();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static void ForwardToAssistant(object target)
     {
-      ((PresenterBase)target).eTCgQ7jM2Le();
+      ((PresenterBase)target).Stop();
     }
       internal static void sNLG6K6SGVCoGtsPUi6(object a) { }
   }

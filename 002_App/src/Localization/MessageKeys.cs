@@ -100,5 +100,13 @@ namespace Enumerations
         EditConfirm = Character,
         RemoveConfirm = Nation,
         EmptyName = Natural,
+
+        // The editor presenter's questions (delete and save a slot, load the compare dump, nothing
+        // to load), named so by DocumentPresenter; which keys they are the first commit does not
+        // show either.
+        SlotDeleteConfirm = Substitute,
+        SlotSaveConfirm = Acacia,
+        LoadConfirm = All,
+        NothingToLoad = Boar,
     }
 }

@@ -6,6 +6,8 @@ using Localization3;
 using SollaBex.HttpApi.User;
 using RepeatGradientButtons;
 using TextBoxControls;
+using ProjectApi;
+using m2lg8QFSOJC9Qh8ui5;
 
 namespace PasswordChange
 {
@@ -45,7 +47,7 @@ namespace PasswordChange
 
 		private async void OkButtonClick(object sender, EventArgs e)
 		{
-			bool succeeded = await this.gateway.Client().SendAsync<bool>(new ChangePasswordRequestDto(this.currentPasswordTextBox.Text, this.newPasswordTextBox.Text));
+			bool succeeded = await this.gateway.Client.SendAsync<bool>(new ChangePasswordRequestDto(this.currentPasswordTextBox.Text, this.newPasswordTextBox.Text));
 			if (succeeded)
 			{
 				MessageBox.Show((string)StringTable.GetFormatName(40140), (string)StringTable.GetFormatName(40252), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -173,7 +175,9 @@ namespace PasswordChange
 			AddClickHandler(this.cancelButton, new EventHandler(this.CancelButtonClick));
 			this.okButton.Checked = false;
 			this.okButton.SetSuspended(false);
-			this.okButton.DialogResult = DialogResult.OK;
+			// The form stays open until the server accepts the change (OkButtonClick closes it
+			// then); with DialogResult OK the click would end the dialog before the answer came.
+			this.okButton.DialogResult = DialogResult.None;
 			this.okButton.FlatAppearance.BorderColor = Color.Gray;
 			this.okButton.FlatAppearance.MouseDownBackColor = Color.Gray;
 			this.okButton.FlatAppearance.MouseOverBackColor = Color.Gray;
@@ -227,6 +231,16 @@ namespace PasswordChange
 			this.mainPanel.ResumeLayout(false);
 			this.mainPanel.PerformLayout();
 			base.ResumeLayout(false);
+		}
+
+		internal static void AddTextChangedHandler(object a, object b)
+		{
+			((Control)a).TextChanged += (EventHandler)b;
+		}
+
+		internal static void AddClickHandler(object a, object b)
+		{
+			((Control)a).Click += (EventHandler)b;
 		}
 
 		private readonly ProjectGateway gateway;

@@ -41,24 +41,6 @@ namespace Domain.Entities
     }
 }
 
-namespace Values.Lookup
-{
-    public interface ConverterBase
-    {
-        bool Exists(global::ContentNode node);
-        global::Content.ContentEntry Find(global::ContentNode node);
-    }
-}
-
-namespace Values.Store
-{
-    public interface IMessageHandler
-    {
-        bool Contains(global::ContentNode node);
-        void Assign(global::ContentNode node, global::DocumentViewer.DocumentPresenter presenter);
-    }
-}
-
 namespace Collections.Nodes
 {
     public interface ITypedNodeList : global::App.Persistence2.IDataStore<global::App.Graphing.ProjectModels.DocumentModel2>
@@ -107,18 +89,6 @@ namespace Xml.Model
         IXmlNode AppendChild(IXmlNode newChild);
         string GetPrefix();
         object GetNamespace();
-    }
-}
-
-namespace Persistence.Snapshots
-{
-    public interface IEntrySource
-    {
-        /// <summary>
-        /// Returns a concrete List, so callers can add, remove or reorder entries on the returned
-        /// object.
-        /// </summary>
-        System.Collections.Generic.List<global::Addressing.MapEntity> GetEntries();
     }
 }
 

@@ -5,6 +5,10 @@ using App.Scrolling;
 using App.Graphing.Formatting;
 using ControlGroups;
 using Controls2;
+using Controls.Numeric;
+using Controls.Checkable;
+using Visibility;
+using WsAFvCrdByZte09jJ0;
 namespace Docking.Panels {
     	public partial class ScrollBarAdapter : IScrollBar,IRangeValue,IEnableVisible
     	{
