@@ -14,6 +14,16 @@ namespace Binding
 		object member;
 		object member2;
 
+		public PropertyBinding2()
+		{
+		}
+
+		/// <summary>Binds the property of the target object from the start (see SetBinding).</summary>
+		public PropertyBinding2(PropertyInfo propertyInfo, object target)
+		{
+			SetBinding(propertyInfo, target);
+		}
+
         /// <summary>
         /// The OnValueChanged function is called every time the value of
         /// the property, that wants to be monitored, changes.
@@ -26,7 +36,7 @@ namespace Binding
                 return;
             // The current page must be a PropertyAccessor; its value for the sender cell is
             // written into the bound property.
-            object value = ((nuff4R29wgH2b33urqs.PropertyAccessor)((PageCaching.PageCache)((Metrics.GridCell)sender.Element).Model).CurrentPage).GetValue(sender);
+            object value = ((global::Reflection.Accessors.PropertyAccessor)((PageCaching.PageCache)((global::Controls.Views.GridCell)sender.Element).Model).CurrentPage).GetValue(sender);
             ((PropertyInfo)member).SetValue(member2, value, null);
         }
 

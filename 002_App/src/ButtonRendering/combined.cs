@@ -3,12 +3,11 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
-using jiR1ilVfxuEk6Fl8FoP;
 using GraphicsScopes;
-using DCiPfSFyHKEwJaa8nJl;
-using lBtisUQXAFmpOQBD36S;
+using GraphicsScopes;
+using BackgroundLayout2;
+using Measuring;
 using StyledControls;
-using GyfQWN4MXM7yPAHEg52;
 
 namespace ButtonRendering {
 	[Serializable()]
@@ -106,6 +105,14 @@ namespace ButtonRendering {
 			}
 			// The base extent is applied last, on top of either the classic or themed result.
 			return base.GetBackgroundExtent (context, size);
+		}
+		public ThemedButtonRenderer()
+		{
+		}
+
+		public ThemedButtonRenderer(ThemedButtonRenderer other) : base(other)
+		{
+			classicRenderer = other.classicRenderer is global::Drawing.Anchoring.CellValue ? ((System.ICloneable)other.classicRenderer).Clone() : other.classicRenderer;
 		}
 	}
 }

@@ -9,10 +9,11 @@ using Exceptions;
 using GridControls;
 using Interaction;
 using Localization3;
-using Metrics;
+using Controls.Views;
 using PageCaching;
 using RangeModel;
 using ValueConversion;
+using Reflection.Accessors;
 using Views2;
 
 namespace CellEvents
@@ -77,8 +78,8 @@ namespace CellEvents
             // comes out smaller than the measured size; a width of 100 over a span of 3 gives 34
             // per column, and 34 times 3 is 102. A span of zero would make the float division
             // infinite and the checked cast would then throw.
-            result.Width = checked((int)Ceil((float)result.Width / (float)range.ColumnSpan()));
-            result.Height = checked((int)Ceil((float)result.Height / (float)range.LineSpan()));
+            result.Width = checked((int)Ceil((float)result.Width / (float)range.ColumnSpan));
+            result.Height = checked((int)Ceil((float)result.Height / (float)range.LineSpan));
             return result;
         }
 
@@ -342,7 +343,7 @@ namespace CellEvents
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetElement(object cell) => ((GridCell)cell).tdrgX20fJbL();
+        internal static object GetElement(object cell) => ((GridCell)cell).GetController();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool IsLocked(object editor) => ((ValueEditorControl)editor).GetIsActive();
@@ -351,7 +352,7 @@ namespace CellEvents
         internal static object GetDataSource(object grid) => ((GridBase2)grid).uHvQRzZI3uG;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool TryBeginEdit(object host, GridPosition position, bool value) => ((CellHost)host).cgZ8XpxHu9n(position, value);
+        internal static bool TryBeginEdit(object host, GridPosition position, bool value) => ((CellHosting.CellHost)host).Focus(position, value);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetOwner(object grid) => ((GridBase2)grid).GetSelectionModel();

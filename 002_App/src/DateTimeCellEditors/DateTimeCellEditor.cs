@@ -5,7 +5,7 @@ using CellEvents;
 using Exceptions;
 using GridEditing;
 using Localization3;
-using Metrics;
+using Controls.Views;
 using Views2;
 
 namespace DateTimeCellEditors
@@ -78,6 +78,9 @@ namespace DateTimeCellEditors
 		}
 
 		protected override void InsertCharacter(char AKBvZRxkk)
+		{
+		}
+		public DateTimeCellEditor() : base(typeof(DateTime))
 		{
 		}
 	}

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using CellEvents;
 using GridBase;
 using GridControls;
-using zsZehs253EpXNZfKTst;
+using CellHosting;
 
 namespace GridCellClick
 {
@@ -54,7 +54,7 @@ namespace GridCellClick
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SelectCellInColumn(object host, int column, bool value)
 		{
-			((CellHost)host).SelectColumn(column, value);
+			((CellHost)host).SetColumnSelected(column, value);
 		}
 	}
 }

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using a8EZfMobKgeyPum6uiH;
+using Cells;
 using CellAddressing;
 using CellEvents;
 using ColumnCollections;
@@ -10,7 +10,7 @@ using ColumnVisibility;
 using Editors;
 using GridBase;
 using GridControls;
-using zsZehs253EpXNZfKTst;
+using CellHosting;
 
 namespace GridCellInput
 {
@@ -237,7 +237,7 @@ namespace GridCellInput
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetCellValueSource(object cell)
 		{
-			return ((Metrics.GridCell)cell).GetEditor();
+			return ((global::Controls.Views.GridCell)cell).GetController();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -14,10 +14,11 @@ namespace GridControls
     using CellLayout;
     using Localization3;
     using CellAddressing;
-    using Metrics;
+    using Controls.Views;
     using DrawingModel;
     using RangeEvents;
-    using PaintEvents;
+    using Ui.Reporting;
+    using Ui.ChangeEvents;
 
     public abstract partial class GridBase2 : ScrollHostControl
     {

@@ -7,10 +7,9 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using App.Borders;
-using Controls.Checkable;
+using App.Checking;
 using CellAddressing;
 using CellEvents;
-using CellImaging;
 using CellLayout;
 using ColumnCollections;
 using ColumnVisibility;
@@ -19,11 +18,12 @@ using ExportSettings;
 using GraphicsStrokes;
 using GridControls;
 using Localization3;
-using Metrics;
+using Controls.Views;
 using PageCaching;
 using Presentation.Views;
 using RangeModel;
-using RenderingHelpers;
+using Rendering;
+using GraphicsScopes;
 using Styles2;
 using TableCells;
 using TextAlignmentMapping;
@@ -288,22 +288,25 @@ namespace GridExport
 			{
 				StartElement(writer, StringTable.GetFormatName(220882));
 				WriteRawText(writer, StringTable.GetFormatName(220890));
+				// The empty cell's element is closed here too; left open, the next cell would nest
+				// inside it and the row's end would close the wrong element.
+				EndElement(writer);
 				return;
 			}
 			TextRange range = GetCellRange(reference.Grid, reference.Position);
 			// Only the top-left position of a merged range emits the cell. The other positions it
 			// covers return here so the merged content appears once.
-			if (AreDifferent(range.Start(), reference.Position))
+			if (AreDifferent(range.Start, reference.Position))
 			{
 				return;
 			}
 			StartElement(writer, StringTable.GetFormatName(220906));
 			// Both spans are written together whenever either exceeds one. For example, a range
 			// two columns wide and one line high writes 2 and 1.
-			if (range.ColumnSpan() > 1 || range.LineSpan() > 1)
+			if (range.ColumnSpan > 1 || range.LineSpan > 1)
 			{
-				WriteAttribute(writer, StringTable.GetFormatName(220914), range.ColumnSpan().ToString());
-				WriteAttribute(writer, StringTable.GetFormatName(220932), range.LineSpan().ToString());
+				WriteAttribute(writer, StringTable.GetFormatName(220914), range.ColumnSpan.ToString());
+				WriteAttribute(writer, StringTable.GetFormatName(220932), range.LineSpan.ToString());
 			}
 			if (GetView(reference.Element) is LabelElement)
 			{

@@ -1,10 +1,8 @@
 using System;
 using System.Security;
-using GhOm8ubVUNDhKOBGUbi;
-using KnrXaYFH6uUThwxUL8F;
+using RangeContracts;
 using RangeModel;
-using cran9Hbi3TfEGSYXCBs;
-using pNLIeX8YypaMb7oMLpn;
+using GridSheets;
 
 namespace GridLayout
 {

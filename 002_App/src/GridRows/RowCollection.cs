@@ -9,6 +9,11 @@ namespace GridRows
   public abstract class RowCollection : ColumnCollections.GridRowModel
     , IEnumerable<App.Grid4.GridSelection2>
   {
+    protected RowCollection(GridControls.GridBase2 grid) : base(grid)
+    {
+      rows = new List<App.Grid4.GridSelection2>();
+    }
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     public bool IsRangeValid(int index, int count)
     {
@@ -125,19 +130,19 @@ namespace GridRows
       PerformDeferredLayout();
     }
 
-    public event vHNU9QeVSGjS7c07r6D.ColumnsEventHandler RowsAdded
+    public event global::ColumnsEventHandler RowsAdded
     {
       // Accessors lock the instance so concurrent add and remove do not lose a handler.
       [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
       add
       {
-        rowsAdded = (vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)
+        rowsAdded = (global::ColumnsEventHandler)
         Delegate.Combine((Delegate)rowsAdded, value);
       }
       [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
       remove
       {
-        rowsAdded = (vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)
+        rowsAdded = (global::ColumnsEventHandler)
         Delegate.Remove((Delegate)rowsAdded, value);
       }
     }
@@ -148,24 +153,24 @@ namespace GridRows
       // Handlers run before the layout refresh, so they see the old layout.
       if (rowsAdded != null)
       {
-        ((vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)rowsAdded)(this, cols);
+        ((global::ColumnsEventHandler)rowsAdded)(this, cols);
       }
 
       RefreshLayout();
     }
 
-    public event vHNU9QeVSGjS7c07r6D.ColumnsEventHandler RowsRemoved
+    public event global::ColumnsEventHandler RowsRemoved
     {
       [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
       add
       {
-        rowsRemoved = (vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)
+        rowsRemoved = (global::ColumnsEventHandler)
         Delegate.Combine((Delegate)rowsRemoved, value);
       }
       [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
       remove
       {
-        rowsRemoved = (vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)
+        rowsRemoved = (global::ColumnsEventHandler)
         Delegate.Remove((Delegate)rowsRemoved, value);
       }
     }
@@ -175,24 +180,24 @@ namespace GridRows
     {
       if (rowsRemoved != null)
       {
-        ((vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)rowsRemoved)(this, cols);
+        ((global::ColumnsEventHandler)rowsRemoved)(this, cols);
       }
 
       RefreshLayout();
     }
 
-    public event vHNU9QeVSGjS7c07r6D.ColumnsEventHandler RowsRemoving
+    public event global::ColumnsEventHandler RowsRemoving
     {
       [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
       add
       {
-        rowsRemoving = (vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)
+        rowsRemoving = (global::ColumnsEventHandler)
         Delegate.Combine((Delegate)rowsRemoving, value);
       }
       [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
       remove
       {
-        rowsRemoving = (vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)
+        rowsRemoving = (global::ColumnsEventHandler)
         Delegate.Remove((Delegate)rowsRemoving, value);
       }
     }
@@ -207,7 +212,7 @@ namespace GridRows
         return;
       }
 
-      ((vHNU9QeVSGjS7c07r6D.ColumnsEventHandler)rowsRemoving)(this, cols);
+      ((global::ColumnsEventHandler)rowsRemoving)(this, cols);
     }
 
     public App.Grid4.GridSelection2 this[int index]
@@ -232,18 +237,18 @@ namespace GridRows
       return;
     }
 
-    public event iRgQPZefOqjPdaCgd4b.ListChangedEventHandler ListChanged
+    public event global::Events.Item2.ListChangedEventHandler ListChanged
     {
       [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
       add
       {
-        listChanged = (iRgQPZefOqjPdaCgd4b.ListChangedEventHandler)
+        listChanged = (global::Events.Item2.ListChangedEventHandler)
         Delegate.Combine((Delegate)listChanged, value);
       }
       [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
       remove
       {
-        listChanged = (iRgQPZefOqjPdaCgd4b.ListChangedEventHandler)
+        listChanged = (global::Events.Item2.ListChangedEventHandler)
         Delegate.Remove((Delegate)listChanged, value);
       }
     }
@@ -259,7 +264,7 @@ namespace GridRows
         return;
       }
 
-      ((iRgQPZefOqjPdaCgd4b.ListChangedEventHandler)listChanged)(this, a);
+      ((global::Events.Item2.ListChangedEventHandler)listChanged)(this, a);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

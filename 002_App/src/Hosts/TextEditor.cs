@@ -120,8 +120,8 @@ namespace Hosts
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetView(object cell)
         {
-            // Throws InvalidCastException if cell.Element is not a Metrics.GridCell.
-            return ((Metrics.GridCell)cell).View;
+            // Throws InvalidCastException if cell.Element is not a global::Controls.Views.GridCell.
+            return ((global::Controls.Views.GridCell)cell).View;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -137,13 +137,13 @@ namespace Hosts
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static Formatting.CellAlignment GetTextAlignment(object view)
+        internal static GraphicsScopes.CellAlignment GetTextAlignment(object view)
         {
             return ((Views2.ViewElement)view).TextAlignment;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Windows.Forms.HorizontalAlignment ToHorizontalAlignment(Formatting.CellAlignment alignment)
+        internal static System.Windows.Forms.HorizontalAlignment ToHorizontalAlignment(GraphicsScopes.CellAlignment alignment)
         {
             // Maps the grid's alignment onto the three alignments TextBox supports.
             return TextAlignmentMapping.AlignmentConverter.ToHorizontalAlignment(alignment);

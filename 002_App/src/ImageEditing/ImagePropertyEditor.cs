@@ -26,7 +26,7 @@ namespace ImageEditing
         {
             Control control;
             Owners.EditorDescriptor editorDescriptor = new Owners.EditorDescriptor();
-            SetEditorStyle(editorDescriptor, default(djo8ur4Zl56qfEmnskO.EditorStyle));
+            SetEditorStyle(editorDescriptor, default(global::EditorStyles.EditorStyle));
             // The validator is bound to Image, so the dialog only accepts picture values.
             SetValidator(editorDescriptor, new ValueTypeConverter(TypeOf(typeof(Image).TypeHandle)));
             control = editorDescriptor;
@@ -93,12 +93,15 @@ namespace ImageEditing
 
         internal static bool IsImageDisabled() => false;
 
-        internal static void SetEditorStyle(object a, djo8ur4Zl56qfEmnskO.EditorStyle b) => ((BorderedPanel)a).BorderStyle = b;
+        internal static void SetEditorStyle(object a, global::EditorStyles.EditorStyle b) => ((BorderedPanel)a).BorderStyle = b;
         internal static void SetValidator(object a, object b) => ((ValidatedInputDialog)a).Validator = (Conversion.Values.IValidator)b;
         internal static object GetHolderValue(object a) => ((ValidatedInputDialog)a).Value;
         internal static object ConvertValue(object a, object b, Type c) => ((ValueConverter)a).ConvertToType(b, c);
         internal static void SetHolderValue(object a, object b) => ((ValidatedInputDialog)a).Value = b;
         internal static object GetDisplayValue(object a) => ((ValidatedInputDialog)a).ValueTextBox();
         internal static void SelectAllText(object a) => ((TextBoxBase)a).SelectAll();
+        public ImagePropertyEditor() : base(typeof(Image))
+        {
+        }
     }
 }

@@ -3,6 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using CellAddressing;
+using CellHosting;
+using Drawing.Regions;
 
 
 namespace PointerControls

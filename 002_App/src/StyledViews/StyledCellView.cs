@@ -1,5 +1,7 @@
 using System;
 using CellAddressing;
+using CellHosting;
+using Styles2;
 
 namespace StyledViews
 {
@@ -80,5 +82,13 @@ namespace StyledViews
 
 		}
 
+		public StyledCellView()
+		{
+		}
+
+		public StyledCellView(StyledCellView other) : base(other)
+		{
+
+		}
 	}
 }

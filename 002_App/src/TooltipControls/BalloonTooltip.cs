@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using CellEvents;
 using GridBase;
 using GridControls;
-using Metrics;
+using Controls.Views;
 using PageCaching;
 
 namespace TooltipControls
@@ -86,7 +86,7 @@ namespace TooltipControls
             {
                 return;
             }
-            string text = (string)formatter.GetTooltipText(sender);
+            string text = (string)formatter.GetText(sender);
             // Null or empty hint text leaves both the status area and the tooltip settings
             // untouched.
             if (text == null || text.Length <= 0)

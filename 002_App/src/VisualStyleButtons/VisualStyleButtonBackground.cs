@@ -1,13 +1,12 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using DCiPfSFyHKEwJaa8nJl;
+using BackgroundLayout2;
 using GraphicsScopes;
-using jiR1ilVfxuEk6Fl8FoP;
-using lBtisUQXAFmpOQBD36S;
+using GraphicsScopes;
+using Measuring;
 using Rendering.Core;
-using sD9NUF4bK47Dqa5NHuv;
-using wMnCdIFpjyMmVGEZGMb;
+using Styling3;
 
 namespace VisualStyleButtons
 {
@@ -122,6 +121,16 @@ namespace VisualStyleButtons
 
             // The base adjustment runs last, on whichever size either path produced.
             return base.GetBackgroundExtent(area, boundingSize);
+        }
+        public VisualStyleButtonBackground()
+        {
+            _fallback = new global::Ui.Controls.StyledBackgroundPanel();
+        }
+
+        public VisualStyleButtonBackground(VisualStyleButtonBackground other) : base(other)
+        {
+            _fallback = other._fallback is global::Drawing.Anchoring.CellValue ? ((System.ICloneable)other._fallback).Clone() : other._fallback;
+
         }
     }
 }

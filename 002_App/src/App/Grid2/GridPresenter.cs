@@ -11,6 +11,9 @@ namespace App.Grid2
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public GridPresenter() : base(default) => InitializeEnvironment();
 
+        /// <summary>A header cell showing the given value (QueryVarControl passes the property name).</summary>
+        public GridPresenter(object value) : base(value) => InitializeEnvironment();
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsSingleState() => FindBinding(GetTypeFromHandle(typeof(States.ViewState).TypeHandle)) == States.ViewState.Instance;
 
@@ -71,10 +74,10 @@ namespace App.Grid2
         public void SetComparer(System.Collections.IComparer value) => SetSortState(new App.Sorting2.SortSpec(GetSortState().sortKey, value));
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public Sorting.SortDirection GetSortKey() => GetSortState().sortKey;
+        public SortingTypes.SortDirection GetSortKey() => GetSortState().sortKey;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void SetSortKey(Sorting.SortDirection value) => SetSortState(new App.Sorting2.SortSpec(value, GetSortState().comparer));
+        public void SetSortKey(SortingTypes.SortDirection value) => SetSortState(new App.Sorting2.SortSpec(value, GetSortState().comparer));
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RefreshGrid(bool value)
@@ -92,7 +95,7 @@ namespace App.Grid2
 
             // The sort starts at the first cell of this cell's range and uses the comparer
             // currently in the sort store.
-            BindGrid(behavior, new CellEvents.CellReference((GridControls.GridBase2)Grid, Range.GetStart(), (Metrics.GridCell)this), value, GetComparer());
+            BindGrid(behavior, new CellEvents.CellReference((GridControls.GridBase2)Grid, Range.Start, (global::Controls.Views.GridCell)this), value, GetComparer());
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -105,10 +108,10 @@ namespace App.Grid2
         internal static object ResolveService(object cache, Type type) => ((PageCaching.PageCache)cache).FindPage(type);
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static App.Sorting2.SortSpec ReadSortInfo(object store) => ((SortedCollections.SortedStore)store).get_Items();
+        internal static App.Sorting2.SortSpec ReadSortInfo(object store) => ((SortedCollections.SortedStore)store).Items;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void WriteSortInfo(object store, App.Sorting2.SortSpec spec) => ((SortedCollections.SortedStore)store).set_Items(spec);
+        internal static void WriteSortInfo(object store, App.Sorting2.SortSpec spec) => ((SortedCollections.SortedStore)store).Items = spec;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void BindGrid(object behavior, CellEvents.CellReference cell, bool value, object comparer) => ((Behaviors.SortBehavior)behavior).Sort(cell, value, (System.Collections.IComparer)comparer);

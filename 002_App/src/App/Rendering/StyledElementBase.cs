@@ -1,15 +1,14 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using V4JhthaY672PG0HNZkJ;
-using GyfQWN4MXM7yPAHEg52;
-using iQD2exVGH1n1r9otTMh;
-using jiR1ilVfxuEk6Fl8FoP;
+using App.Styling;
+using Drawing.Anchoring;
+using GraphicsScopes;
 
 namespace App.Rendering
 {
 	[Serializable]
-	public abstract class StyledElementBase : IDrawable, IStyleHolder, CellValue, ICloneable
+	public abstract class StyledElementBase : IDrawable, IStyledItem, CellValue, ICloneable
 	{
 		/// <summary>
 		/// Backing field; subclasses override Style and still store the value here through
@@ -39,6 +38,14 @@ namespace App.Rendering
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetStyle(object element, ButtonState2 value) {
 			((StyledElementBase)element).Style = value;
+		}
+		protected StyledElementBase()
+		{
+		}
+
+		protected StyledElementBase(StyledElementBase other) : base(other)
+		{
+			style = other.style;
 		}
 	}
 }

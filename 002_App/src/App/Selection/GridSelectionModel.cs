@@ -10,8 +10,8 @@ using GridPainting;
 using Localization3;
 using RangeModel;
 using RegionSwapEvents;
-using zsZehs253EpXNZfKTst;
-using CellRangeSet = BL1Yig4x51r8JyW2AKf.RangeSet;
+using CellHosting;
+using CellRangeSet = global::Ranges.RangeSet;
 using RowRangeSet = Ranges.RangeSet;
 
 namespace App.Selection;
@@ -26,45 +26,45 @@ public partial class GridSelectionModel : CellHost
 	private object selectedRows;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override void InsertRow(GridBase2 grid)
+	public override void AttachTo(GridBase2 grid)
 	{
 		// The base must attach the grid first, because the painter is registered on this grid's
 		// list.
-		base.InsertRow(grid);
+		base.AttachTo(grid);
 		cellPainter = new GridCellPainter(this);
 		((List<RuleBase>)GetRowsList(Grid)).Add((RuleBase)cellPainter);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override void RemoveRow()
+	public override void Detach()
 	{
 		((List<RuleBase>)GetRowsList(Grid)).Remove((RuleBase)cellPainter);
 		// The painter is unregistered before the base detaches, while the grid is still reachable.
-		base.RemoveRow();
+		base.Detach();
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override bool IsExpandable(int row)
+	public override bool IsColumnSelected(int row)
 	{
 		// Rows in this model never expand.
 		return false;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override void SetExpanded(int row, bool expanded)
+	public override void SetColumnSelected(int row, bool expanded)
 	{
 		// Always throws, because no row is expandable.
 		throw new Exception(StringTable.GetFormatName(220428));
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override bool IsSelected(int row)
+	public override bool IsRowSelected(int row)
 	{
 		return ContainsIndex(selectedRows, row);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override void SetSelected(int row, bool selected)
+	public override void SetRowSelected(int row, bool selected)
 	{
 		TextRange rowRange = GetRowAt(GetRowData(Grid), row);
 		if (selected)
@@ -109,9 +109,9 @@ public partial class GridSelectionModel : CellHost
 	/// selected; columns are ignored because selection is whole-row.
 	/// </summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override bool IsFullySelected(TextRange range)
+	public override bool IsRangeSelected(TextRange range)
 	{
-		for (int row = range.Start().GetRow(); row <= range.End().GetRow(); row++)
+		for (int row = range.Start.GetRow(); row <= range.End.GetRow(); row++)
 		{
 			if (!IsRowSelected(this, row))
 			{
@@ -127,13 +127,13 @@ public partial class GridSelectionModel : CellHost
 		// Widens any range to whole rows: column 0 through the last column. With 5 columns, rows
 		// 2..4 become (2,0)-(4,4). With zero columns the end column is -1; checked arithmetic only
 		// guards against overflow.
-		return new TextRange(range.Start().GetRow(), 0, range.End().GetRow(), checked(GetColumnCount(GetColumns(Grid)) - 1));
+		return new TextRange(range.Start.GetRow(), 0, range.End.GetRow(), checked(GetColumnCount(GetColumns(Grid)) - 1));
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public override void SetRangeSelected(TextRange range, bool selected)
 	{
-		// Unlike SetSelected, this path raises an event even when nothing changes.
+		// Unlike SetRowSelected, this path raises an event even when nothing changes.
 		TextRange rowRange = ToFullRowRange(range);
 		if (!selected)
 		{
@@ -148,7 +148,7 @@ public partial class GridSelectionModel : CellHost
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	protected override void RaiseSelectionReset()
+	protected override void ClearSelection()
 	{
 		// The old selection must be captured before the reset so listeners receive what was
 		// removed.
@@ -164,14 +164,14 @@ public partial class GridSelectionModel : CellHost
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override CellRangeSet GetSelection()
+	public override CellRangeSet Clone()
 	{
 		CellRangeSet selection = new CellRangeSet();
 		// With no columns there are no cells to report, so an empty set is returned even if rows
 		// are selected.
 		if (GetColumnCount(GetColumns(Grid)) != 0)
 		{
-			foreach (TextRange range in ((RowRangeSet)selectedRows).GetRanges(0, GetColumnCount(GetColumns(Grid))))
+			foreach (TextRange range in ((RowRangeSet)selectedRows).GetRangesForColumns(0, GetColumnCount(GetColumns(Grid))))
 			{
 				UnionRange(selection, ToCellRange(range));
 			}
@@ -184,7 +184,7 @@ public partial class GridSelectionModel : CellHost
 	{
 		// Returns true as soon as any row in the range is selected; an inverted range (start after
 		// end) never enters the loop and yields false.
-		for (int row = range.Start().GetRow(); row <= range.End().GetRow(); row++)
+		for (int row = range.Start.GetRow(); row <= range.End.GetRow(); row++)
 		{
 			if (IsRowSelected(this, row))
 			{
@@ -239,13 +239,13 @@ public partial class GridSelectionModel : CellHost
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static bool IsRowSelected(object host, int row)
 	{
-		return ((CellHost)host).IsSelected(row);
+		return ((CellHost)host).IsRowSelected(row);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static void SetRowSelected(object host, int row, bool selected)
 	{
-		((CellHost)host).SetSelected(row, selected);
+		((CellHost)host).SetRowSelected(row, selected);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -263,7 +263,7 @@ public partial class GridSelectionModel : CellHost
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	internal static object GetSelectionOf(object host)
 	{
-		return ((CellHost)host).GetSelection();
+		return ((CellHost)host).Clone();
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using App.Borders;
-using xCn7PP7ga0ACvvnnSqc;
 
 namespace Presentation.Models {
 	public partial class ScheduleItem : CellTitle {
@@ -9,7 +8,7 @@ namespace Presentation.Models {
 		private DateTime endTime;
 		private string title;
 		private Views2.ViewElement view;
-		private Models5.ComponentBase border;
+		private global::Controls.Events.ComponentBase border;
 
 		/// <summary>
 		/// The label view gets the default border here. The Border property below is a separate
@@ -76,7 +75,7 @@ namespace Presentation.Models {
 		}
 
 		[Browsable(false)]
-		public Models5.ComponentBase Border {
+		public global::Controls.Events.ComponentBase Border {
 			get {
 				return border;
 			}

@@ -1,9 +1,13 @@
 using System.Collections.Generic;
-using Controls.Checkable;
+using App.Checking;
 using CellEvents;
 using GridControls;
 using Layout2;
 using TableCells;
+using GraphicsScopes;
+using Ui.CheckableStyles;
+using Drawing.Anchoring;
+using Styling.Text;
 
 namespace Presentation.Views {
 [System.Serializable]
@@ -59,7 +63,7 @@ public partial class ElementView : Styles2.LabelElement {
 		Control.AnchorArea = new Margin(Alignment, false);
 		// Throws if the cell's model is not a PageCache or FindPage yields no ICheckable; null is
 		// not handled here.
-		ICheckable checkable = (ICheckable) ((PageCaching.PageCache) ((Metrics.GridCell) a.Element).Model).FindPage(typeof(ICheckable));
+		ICheckable checkable = (ICheckable) ((PageCaching.PageCache) ((global::Controls.Views.GridCell) a.Element).Model).FindPage(typeof(ICheckable));
 		var setting = checkable.GetCheckState(a);
 		var range = a.GetCellRange();
 		if (range.ContainsPosition(((GridBase2) a.Grid).CurrentPosition)) {
@@ -73,6 +77,17 @@ public partial class ElementView : Styles2.LabelElement {
 
 	public override object Clone() {
 		return new ElementView(this);
+	}
+	public ElementView()
+	{
+		alignment = CellAlignment.MiddleCenter;
+		control = new CheckBoxRendering.CheckBoxGlyph();
+	}
+
+	public ElementView(ElementView other) : base(other)
+	{
+		alignment = other.alignment;
+		control = other.control == null ? null : (CheckBoxControl)other.control.Clone();
 	}
 }
 }

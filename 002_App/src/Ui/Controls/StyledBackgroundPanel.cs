@@ -1,6 +1,12 @@
 using System;
 using System.Drawing;
 using System.Collections;
+using App.Comparison2;
+using GraphicsScopes;
+using GridItems;
+using GridSheets;
+using Measuring;
+using Styling3;
 
 
 namespace Ui.Controls
@@ -296,17 +302,17 @@ namespace Sorting
                 RangeModel.TextRange range1 = GetRange((GridItem)x);
                 // Only the start row of each item's range is used to find the cells in the
                 // secondary columns.
-                int i = range1.Start().GetRow();
+                int i = range1.Start.GetRow();
                 RangeModel.TextRange range2 = GetRange((GridItem)y);
-                int cnt = range2.Start().GetRow();
-                Metrics.GridCell cell1, cell2;
+                int cnt = range2.Start.GetRow();
+                global::Controls.Views.GridCell cell1, cell2;
 
                 // Columns are tried in the order given to the constructor; with no secondary
                 // columns, a tie from the main comparison stays 0.
                 for (int j = 0; j < ((int[])this.secondaryColumns).Length; j++)
                 {
-                    cell1 = (Metrics.GridCell)GetCell2(grid, i, ((int[])this.secondaryColumns)[j]);
-                    cell2 = (Metrics.GridCell)GetCell2(grid, cnt, ((int[])this.secondaryColumns)[j]);
+                    cell1 = (global::Controls.Views.GridCell)GetCell2(grid, i, ((int[])this.secondaryColumns)[j]);
+                    cell2 = (global::Controls.Views.GridCell)GetCell2(grid, cnt, ((int[])this.secondaryColumns)[j]);
 
                     // The same comparer that decides the main order also compares the cells of
                     // each secondary column.
@@ -350,7 +356,7 @@ namespace Comparers
         /// Throws InvalidCastException when first is not IComparable.
         /// </summary>
         internal static int CompareValues(object first, object second) => ((IComparable)first).CompareTo(second);
-        internal static object GetGridOf(object item) => ((GridItem)item).GetGrid();
+        internal static object GetGridOf(object item) => ((GridItem)item).Grid;
         /// <summary>
         /// Uses culture-sensitive string ordering; a null first argument throws.
         /// </summary>
@@ -394,5 +400,8 @@ namespace Exceptions.Serializable
         internal static object GetMessage(object exception) => ((System.Exception)exception).Message;
         internal static bool AlwaysTrue33() => true;
         internal static bool AlwaysFalse33() => false;
+        public SerializableProcessingException(System.Exception innerException) : base(innerException.Message, innerException)
+        {
+        }
     }
 }

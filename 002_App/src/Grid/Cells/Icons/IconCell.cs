@@ -3,10 +3,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using DevAge.Properties;
-using jiR1ilVfxuEk6Fl8FoP;
+using GraphicsScopes;
 using GraphicsScopes;
 using Icons;
-using lBtisUQXAFmpOQBD36S;
+using Measuring;
 
 namespace Grid.Cells.Icons
 {
@@ -130,6 +130,14 @@ namespace Grid.Cells.Icons
         internal static SizeF ToSizeF(Size size)
         {
             return (SizeF)size;
+        }
+        public IconCell()
+        {
+        }
+
+        public IconCell(IconCell other) : base(other)
+        {
+        	iconValue = other.iconValue;
         }
     }
 }

@@ -2,8 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using DevAge.Properties;
-using jiR1ilVfxuEk6Fl8FoP;
-using KL70Go4wa7lWDfjZIPi;
+using GraphicsScopes;
+using SortingTypes;
 using Layout2;
 using Styling.Sorting;
 using Grid.Cells.Icons;
@@ -93,6 +93,14 @@ namespace Grid.Cells.Sorting
 		internal static void SetSortStyle(object item, SortDirection direction)
 		{
 			((SortableItemBase)item).SortStyle = direction;
+		}
+		public SortableItemBase()
+		{
+		}
+
+		public SortableItemBase(SortableItemBase other) : base(other)
+		{
+			sortStyle = other.sortStyle;
 		}
 	}
 }
