@@ -7,6 +7,7 @@ using BinaryDataReading;
 using Children;
 using DocumentViewer;
 using Matrices;
+using Distances;
 namespace DeviationMetrics
 {
 	public class DeviationCalculator: DeviationCalculatorBase
@@ -15,7 +16,7 @@ namespace DeviationMetrics
 		
 		DumpBuffer Original {
 			get {
-				return document.Model().Controlled.Document.OfType<DumpBuffer>().First();
+				return document.Model.Controlled.Document.OfType<DumpBuffer>().First();
 			}
 		}
 		
@@ -24,6 +25,8 @@ namespace DeviationMetrics
 			this.document = document;
 		}
 		
+		double DeviationCalculatorBase.Measure(MapEntity first, MapEntity second) => CalculateDeviation(first, second);
+
 		public double CalculateDeviation(MapEntity a, MapEntity b){
 			DumpBuffer source = Original;
 			

@@ -8,6 +8,7 @@ using Blocks;
 using DocumentViewer;
 using Elements2;
 using Nodes;
+using Distances;
 namespace PowerAnalysis
 {
 	public class GroupAnalyzer: GroupAnalyzerBase
@@ -17,7 +18,7 @@ namespace PowerAnalysis
 		
 		ArchiveEntry Original{
 			get{
-				return document.Model().Controlled.Document.OfType<ArchiveEntry>().First();
+				return document.Model.Controlled.Document.OfType<ArchiveEntry>().First();
 			}
 		}
 	
@@ -27,6 +28,10 @@ namespace PowerAnalysis
 			this.algorithm = algorithm;
 		}
 		
+		IEnumerable<BoundItem> GroupAnalyzerBase.GetItems() => GetGroups();
+		IEnumerable<BoundItem> GroupAnalyzerBase.GetFilteredItems(MapEntity entity) => GetFilteredGroups(entity);
+		IEnumerable<Tuple<BoundItem, double>> GroupAnalyzerBase.GetWeightedItems(MapEntity entity) => GetDeviations(entity);
+
 		public IEnumerable<BoundItem> GetGroups(){
 			return Original.EnumerateDescendants();
 		}
@@ -40,7 +45,7 @@ namespace PowerAnalysis
 		bool Compare(BoundItem group, MapEntity entity){
 			// Each group is compared through its first item only, which is cast to DocumentLink;
 			// an empty group makes First() throw.
-			MapEntity d = ((DocumentLink)group.First()).ToRecord();
+			MapEntity d = ((DocumentLink)group.First()).GetEntity();
 			return d.GetXAxis().GetSize() == entity.GetXAxis().GetSize() && d.GetYAxis().GetSize() == entity.GetYAxis().GetSize();
 		}
 		
@@ -50,7 +55,7 @@ namespace PowerAnalysis
 			// size-mismatch fallback here.
 			var deviations =
 				from g in GetFilteredGroups(entity)
-				select new { @group = g, deviation = algorithm.CalculateDeviation(entity, ((DocumentLink)g.First()).ToRecord()) };
+				select new { @group = g, deviation = algorithm.Measure(entity, ((DocumentLink)g.First()).GetEntity()) };
 			// Sorted ascending, so the closest match comes first.
 			return
 				from pair in deviations.OrderBy(p=>p.deviation)

@@ -384,6 +384,10 @@ namespace ScrollDialogs
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     internal static void SetControlText(object a, object b) => ((Control) a).Text = (string) b;
 
+    internal static void AddClickHandler(object a, object b) => ((Control) a).Click += (EventHandler) b;
+
+    internal static void AddLoadHandler(object a, object b) => ((Form) a).Load += (EventHandler) b;
+
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     internal static double ReadSourceValue(object a) => ((gtWugIiGfLjZgck570E.MapRecordAdapter) a).GetScale();
 

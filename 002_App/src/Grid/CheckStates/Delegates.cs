@@ -36,11 +36,6 @@ namespace Ui.Editing
     public delegate void EditedEventHandler(object sender, global::ErrorEvents.ExceptionEventArgs e);
 }
 
-namespace Core.Callbacks
-{
-    public delegate void ActionHandler();
-}
-
 namespace Serialization.Hooks
 {
     public delegate void DeserializationHook(object o, System.Runtime.Serialization.StreamingContext context);
@@ -55,11 +50,6 @@ namespace Invocation.Targets
 namespace Ui.StatusEvents
 {
     public delegate void StatusChangedHandler(object sender, global::EventPayloads.ObjectEventArgs e);
-}
-
-namespace Ui.Totals
-{
-    public delegate void TotalCountHandler(int total);
 }
 
 namespace Collections.Mapping

@@ -43,7 +43,7 @@ namespace Collections.Ranges
 
 namespace Core.Lifecycle
 {
-    [global::Marker]
+    [global::App.Injection.Attributes.AutoBind]
     public interface SolutionMenuBase
     {
         void Initialize();

@@ -29,10 +29,14 @@ using ProjectModels2;
 using ProjectWorkspace;
 using TextInputDialogs;
 using VehicleDiagnostics;
+using Content;
+using uVEw3rX4fuE8JaHjr6v;
+using WsAFvCrdByZte09jJ0;
+using Detector = Detection.IDetector;
 
 namespace SollaBex.Mod.Installer
 {
-    public class MapDocumentNode : ControlledNode<DocumentModel2>
+    public partial class MapDocumentNode : Controllers.IController<DocumentModel2>
     {
         public object ExtraData;
 
@@ -53,7 +57,6 @@ namespace SollaBex.Mod.Installer
         IEnumerable<Detector> detectors;
 
         public MapDocumentNode()
-            : base()
         {
             // open
             SetOpenAction(new Controls2.ControlGroup());
@@ -218,7 +221,7 @@ namespace SollaBex.Mod.Installer
             DiffRom diff = new DiffRom(Controlled.GetActions().GetSource().GetData() as DumpBuffer, (IEnumerable<byte>)dump);
             ProjectModelWrapper mod = null;
 
-            ((ProjectSession)Parent.History()).ExecuteAction(delegate
+            ((ProjectSession)Parent.History).ExecuteAction(delegate
             {
                 ((EntityCollection)Controlled.Document).Attach(diff);
                 mod = new ProjectModelWrapper(StringTable.GetFormatName(35766), diff, (EntityCollection)Controlled.Document);
@@ -230,7 +233,7 @@ namespace SollaBex.Mod.Installer
             // the delegate synchronously before returning; otherwise mod would still be null here.
             Controlled.GetActions().SetTarget(new BufferedFile((ByteBuffer)((BufferedFile)mod.CreateNode()).GetData()));
             ((ControlGroup)((CarReportController)Storage.GetRightAttachment()).GetEditor()).Text = fileName;
-            ((ChartBridge)Parent.Document()).RefreshView();
+            ((ChartBridge)Parent.Document).RefreshView();
         }
 
         private void OnImportAction(IClickable sender)
@@ -248,9 +251,9 @@ namespace SollaBex.Mod.Installer
 
                 // Switching versions replaces the target with a new buffered file over the
                 // version's stored bytes; the source dump is left unchanged.
-                Controlled.GetActions().SetTarget(new BufferedFile((ByteBuffer)((ItemNode)version.GetInnerModel()).GetValue()));
-                ((ControlGroup)((CarReportController)((MapDocumentNode)Parent.Model()).Storage.GetRightAttachment()).GetEditor()).Text = version.Name;
-                ((ChartBridge)Parent.Document()).RefreshView();
+                Controlled.GetActions().SetTarget(new BufferedFile((ByteBuffer)((ItemNode)version.GetInnerModel()).GetDiffRom()));
+                ((ControlGroup)((CarReportController)((MapDocumentNode)Parent.Model).Storage.GetRightAttachment()).GetEditor()).Text = version.Name;
+                ((ChartBridge)Parent.Document).RefreshView();
             }
         }
 
@@ -275,7 +278,7 @@ namespace SollaBex.Mod.Installer
             DiffRom newDiff = new DiffRom(Controlled.GetActions().GetSource().GetData() as DumpBuffer, (IEnumerable<byte>)Controlled.GetActions().GetTarget().GetData());
             ProjectModelWrapper mod = null;
 
-            ((ProjectSession)Parent.History()).ExecuteAction(delegate
+            ((ProjectSession)Parent.History).ExecuteAction(delegate
             {
                 ((EntityCollection)Controlled.Document).Attach(newDiff);
                 mod = new ProjectModelWrapper(ver, newDiff, (EntityCollection)Controlled.Document);
@@ -337,8 +340,8 @@ namespace SollaBex.Mod.Installer
             // The project picker runs first so the session is attached to the chosen project
             // before detection and upload start.
             ShowDocumentResult();
-            await ((ProjectSession)Parent.History()).ExecuteDocumentTaskAsync(new MapsDetectionTaskDto());
-            await ((ProjectSession)Parent.History()).UploadDescriptionAsync(StringTable.GetFormatName(35786), true);
+            await ((ProjectSession)Parent.History).ExecuteDocumentTaskAsync(new MapsDetectionTaskDto());
+            await ((ProjectSession)Parent.History).UploadDescriptionAsync(StringTable.GetFormatName(35786), true);
         }
 
         /// <summary>
@@ -352,15 +355,15 @@ namespace SollaBex.Mod.Installer
 
         private async Task RunMapsDetectionAsync()
         {
-            await ((ProjectSession)Parent.History()).ExecuteDocumentTaskAsync(new MapsDetectionTaskDto());
-            await ((ProjectSession)Parent.History()).UploadDescriptionAsync(StringTable.GetFormatName(35816), true);
+            await ((ProjectSession)Parent.History).ExecuteDocumentTaskAsync(new MapsDetectionTaskDto());
+            await ((ProjectSession)Parent.History).UploadDescriptionAsync(StringTable.GetFormatName(35816), true);
         }
 
         private void ResetHighlights()
         {
             // clear highlighted maps
-            ((ChartBridge)Parent.Document()).BuildHighlightMaps(new List<TreeNode>());
-            ((ChartBridge)Parent.Document()).ApplyControlStates();
+            ((ChartBridge)Parent.Document).BuildHighlightMaps(new List<TreeNode>());
+            ((ChartBridge)Parent.Document).ApplyControlStates();
         }
 
         public void ShowDocumentResult()
@@ -368,7 +371,7 @@ namespace SollaBex.Mod.Installer
             if (Controlled.GetActions().GetSource() == null)
                 return;
 
-            ((ProjectSession)Parent.History()).ExecuteAction(delegate
+            ((ProjectSession)Parent.History).ExecuteAction(delegate
             {
                 ProjectInfo info;
                 bool loaded;
@@ -387,7 +390,7 @@ namespace SollaBex.Mod.Installer
 
         public async Task ReadDocumentAsync()
         {
-            await ((ProjectSession)Parent.History()).ExecuteDocumentTaskAsync(new EcuDetectionTaskDto());
+            await ((ProjectSession)Parent.History).ExecuteDocumentTaskAsync(new EcuDetectionTaskDto());
         }
 
         public DocumentPresenter Parent { get; set; }
@@ -446,7 +449,7 @@ namespace SollaBex.Mod.Installer
 
         public async Task MergeDiffAsync(ItemNode entity)
         {
-            ProjectSession session = (ProjectSession)Parent.History();
+            ProjectSession session = (ProjectSession)Parent.History;
 
             // The merge is keyed by entity GUIDs: the current target's diff is "mine", the given
             // entity's diff is "other", and the other diff wins conflicts.
@@ -454,7 +457,7 @@ namespace SollaBex.Mod.Installer
             task.IsMyDiffPrioritized = false;
             // Throws if the current target does not hold a DiffRom.
             task.MyDiff = ((DiffRom)Controlled.GetActions().GetTarget().GetData()).EntityGuid;
-            task.OtherDiff = ((DiffRom)entity.GetValue()).EntityGuid;
+            task.OtherDiff = ((DiffRom)entity.GetDiffRom()).EntityGuid;
 
             await session.ExecuteDocumentTaskAsync(task);
         }
@@ -462,7 +465,7 @@ namespace SollaBex.Mod.Installer
         private Task UploadDescriptionAsync()
         {
             // Uploads with an empty description text.
-            return ((ProjectSession)Parent.History()).UploadDescriptionAsync("", true);
+            return ((ProjectSession)Parent.History).UploadDescriptionAsync("", true);
         }
 
         /// <summary>

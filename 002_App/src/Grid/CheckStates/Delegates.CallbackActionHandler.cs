@@ -1,0 +1,4 @@
+namespace Core.Callbacks
+{
+    public delegate void ActionHandler();
+}

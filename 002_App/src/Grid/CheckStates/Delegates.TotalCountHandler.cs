@@ -1,0 +1,4 @@
+namespace Ui.Totals
+{
+    public delegate void TotalCountHandler(int total);
+}
