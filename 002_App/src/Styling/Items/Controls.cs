@@ -41,12 +41,3 @@ namespace Collections.Ranges
     }
 }
 
-namespace Core.Lifecycle
-{
-    [global::App.Injection.Attributes.AutoBind]
-    public interface SolutionMenuBase
-    {
-        void Initialize();
-    }
-}
-

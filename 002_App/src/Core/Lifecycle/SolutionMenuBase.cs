@@ -1,0 +1,8 @@
+namespace Core.Lifecycle
+{
+    [global::App.Injection.Attributes.AutoBind]
+    public interface SolutionMenuBase
+    {
+        void Initialize();
+    }
+}
