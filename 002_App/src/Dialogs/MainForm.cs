@@ -15,7 +15,7 @@ namespace Dialogs
                 // The finally re-enables pendingRefresh even when the awaited work throws.
                 try
                 {
-                    await pendingPath.qwWHL0DORW();
+                    await pendingPath.ReadDocumentAsync();
                 }
                 finally
                 {
