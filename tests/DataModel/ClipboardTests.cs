@@ -68,7 +68,7 @@ namespace Tests.DataModel
 			});
 
 			var into = new MapPresenter(presenter.Project, Record(presenter.Project, "into"));
-			Assert.Equal(new[,] { { expected[0], expected[1] }, { expected[2], expected[3] } }, Values(into.GetCurrentLocation()));
+			Assert.Equal(new[,] { { expected[0], expected[1] }, { expected[2], expected[3] } }, TestProject.Values(into.GetCurrentLocation()));
 		}
 	}
 }

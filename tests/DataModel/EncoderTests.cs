@@ -37,8 +37,8 @@ namespace Tests.DataModel
 			Record(model, "byte").ReplaceEntry(model.GetActions(), new MatrixWrapper(new double[,] { { 200, 127 }, { -3, 128 } }, 2, 2));
 			Record(model, "word").ReplaceEntry(model.GetActions(), new MatrixWrapper(new double[,] { { 40000, 32768 }, { -3, 1 } }, 2, 2));
 
-			Assert.Equal(new double[,] { { 127, 127 }, { -3, 127 } }, Values(Record(model, "byte").GetValues(model.GetActions())));
-			Assert.Equal(new double[,] { { 32767, 32767 }, { -3, 1 } }, Values(Record(model, "word").GetValues(model.GetActions())));
+			Assert.Equal(new double[,] { { 127, 127 }, { -3, 127 } }, TestProject.Values(Record(model, "byte").GetValues(model.GetActions())));
+			Assert.Equal(new double[,] { { 32767, 32767 }, { -3, 1 } }, TestProject.Values(Record(model, "word").GetValues(model.GetActions())));
 		}
 
 		[Fact]

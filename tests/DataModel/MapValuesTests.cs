@@ -39,8 +39,8 @@ namespace Tests.DataModel
 
 			var view = new MapPresenter(model, Record(model, "map"));
 
-			Assert.Equal(new[,] { { expected[0], expected[1] }, { expected[2], expected[3] } }, Values(view.GetLocation()));
-			Assert.Equal(Values(view.GetLocation()), Values(view.GetCurrentLocation()));
+			Assert.Equal(new[,] { { expected[0], expected[1] }, { expected[2], expected[3] } }, TestProject.Values(view.GetLocation()));
+			Assert.Equal(TestProject.Values(view.GetLocation()), TestProject.Values(view.GetCurrentLocation()));
 		}
 
 		[Theory]
@@ -56,8 +56,8 @@ namespace Tests.DataModel
 			new MapPresenter(model, map).UpdateLocation(new MatrixWrapper(new[,] { { edited[0], edited[1] }, { edited[2], edited[3] } }, 2, 2));
 			var reread = new MapPresenter(model, map);
 
-			Assert.Equal(new[,] { { expected[0], expected[1] }, { expected[2], expected[3] } }, Values(reread.GetCurrentLocation()));
-			Assert.Equal(new double[2, 2], Values(reread.GetLocation()));
+			Assert.Equal(new[,] { { expected[0], expected[1] }, { expected[2], expected[3] } }, TestProject.Values(reread.GetCurrentLocation()));
+			Assert.Equal(new double[2, 2], TestProject.Values(reread.GetLocation()));
 		}
 
 		private class Block : Painting.CellReader
@@ -84,7 +84,7 @@ namespace Tests.DataModel
 			PageNavigator map = Record(model, "map");
 			ObjectLink link = model.GetActions();
 			var encoder = new ValueEncoder(link, map.GetFormatCode());
-			Func<double[,]> current = () => Values(new MapPresenter(model, map).GetCurrentLocation());
+			Func<double[,]> current = () => TestProject.Values(new MapPresenter(model, map).GetCurrentLocation());
 
 			encoder.FillGridCells(map, 0, 1, 2, 2, new ReadContext(), new Block(new double[,] { { 1, 2 }, { 3, 4 } }));
 			Assert.Equal(new double[,] { { 10, 1, 2 }, { 40, 3, 4 } }, current());
@@ -114,7 +114,7 @@ namespace Tests.DataModel
 			encoder.WriteValueBytes(0x32, 200);
 			encoder.WriteAll(0x32);
 
-			Assert.Equal(new[,] { { 100.0, 0x5678 * 0.25 + 3 } }, Values(new MapPresenter(model, map).GetCurrentLocation()));
+			Assert.Equal(new[,] { { 100.0, 0x5678 * 0.25 + 3 } }, TestProject.Values(new MapPresenter(model, map).GetCurrentLocation()));
 		}
 
 		[Fact]
@@ -126,8 +126,8 @@ namespace Tests.DataModel
 			PageNavigator map = Record(model, "map");
 			new MapPresenter(model, map).UpdateLocation(new MatrixWrapper(new double[,] { { 110, 40 }, { 25, 10 } }, 2, 2));
 
-			Assert.Equal(new double[,] { { 10, -10 }, { 5, 0 } }, Values(map.ListChildren(model.GetActions())));
-			Assert.Equal(new double[,] { { 10, -20 }, { 25, 0 } }, Values(map.ListSiblings(model.GetActions())));
+			Assert.Equal(new double[,] { { 10, -10 }, { 5, 0 } }, TestProject.Values(map.ListChildren(model.GetActions())));
+			Assert.Equal(new double[,] { { 10, -20 }, { 25, 0 } }, TestProject.Values(map.ListSiblings(model.GetActions())));
 		}
 
 		[Fact]

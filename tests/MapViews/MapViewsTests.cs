@@ -90,7 +90,7 @@ namespace Tests.MapViews
 			}
 		}
 
-		public double[,] Dump() => Values(new MapPresenter(Model, Map).GetCurrentLocation());
+		public double[,] Dump() => Tests.DataModel.TestProject.Values(new MapPresenter(Model, Map).GetCurrentLocation());
 
 		public void Dispose() => Window.Dispose();
 	}
@@ -209,7 +209,7 @@ namespace Tests.MapViews
 
 				var expected = new double[,] { { 130, 101, 102, 103 }, { 104, 105, 106, 107 }, { 108, 109, 110, 141 } };
 				Assert.Equal(expected, views.Dump());
-				Assert.Equal(expected, Values(views.Editor.ModifierMatrix));
+				Assert.Equal(expected, Tests.DataModel.TestProject.Values(views.Editor.ModifierMatrix));
 				Assert.Equal("130", views.Table.Grid[0, 0].Value);
 				Assert.Equal("141", views.Table.Grid[3, 2].Value);
 			}

@@ -2,7 +2,7 @@ namespace Exporting
 {
     using App.Graphing.Data;
     using FileBuffers;
-    using Projects;
+    using ProjectData;
 
     public interface IExporter
     {

@@ -17,5 +17,12 @@ namespace Highlighting
         public void SetY(int value) => y = value;
 
         public void SetTint(Color value) => tint = value;
+
+        // Read by the address scroll bar, which draws each range on its track.
+        public int GetX() => x;
+
+        public int GetY() => y;
+
+        public Color GetTint() => tint;
     }
 }

@@ -109,7 +109,7 @@ namespace MapMenus {
                 SerializeItem(Owner.HNguaeSeeV, map.Kind, GetSerializedItem(GetOwnerStorage(GetTargetItems(Owner.container))), GetSerializer(GetItemSource(GetItemStorage(GetTargetItems(Owner.container)))));
             }
             internal static object GetTargetItems(object a) => ((DocumentPresenter)a).Model;
-            internal static object GetOwnerStorage(object a) => ((MapDocumentNode)a).Ga6H1yCNIS();
+            internal static object GetOwnerStorage(object a) => ((MapDocumentNode)a).GetEcuSession();
             internal static object GetSerializedItem(object a) => ((EcuSession)a).Controlled;
             internal static object GetItemStorage(object a) => ((MapDocumentNode)a).Storage;
             internal static object GetItemSource(object a) => ((AttachableBehavior)a).GetLeftAttachment();

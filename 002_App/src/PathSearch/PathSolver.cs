@@ -3,7 +3,7 @@ using FileBuffers;
 using App.Graphing.Data;
 using DeviceMessages;
 using Items3;
-using E9Hpsqk0qkDkuE9qX3R;
+using Shapes;
 using App.Graphing.Addressing;
 using App.Graphing.Formatting;
 

@@ -57,6 +57,10 @@ namespace TaskExtensions2
 			File.WriteAllText(Path.Combine(folder, filename + ".txt"), error.ToString());
 		}
 		public static Task<bool> CS2EOCjos1(this object task, IWin32Window parent = null) => AwaitWithErrorDialog(task, parent);
+		// The main window's names for the same wait (HandleErrors, ToResultTask, ToAwaitable).
+		public static Task<bool> HandleErrors(this object task, IWin32Window parent = null) => AwaitWithErrorDialog(task, parent);
+		public static Task<bool> ToResultTask(this object task, IWin32Window parent = null) => AwaitWithErrorDialog(task, parent);
+		public static Task<bool> ToAwaitable(this object task, IWin32Window parent = null) => AwaitWithErrorDialog(task, parent);
 		public static async Task<T> AwaitResultWithErrorDialog<T>(this Task<T> task, IWin32Window parent = null)
 		{
 			bool succeeded = await task.AwaitWithErrorDialog(null);

@@ -11,7 +11,7 @@ namespace App.DynamicBinding
     using Selralin;
     using App.Delegates;
     using Automation.Switching;
-    using Controls2;
+    using global::Controls2;
     using global::Docking.Contracts;
     using global::Docking.Handles;
     using global::Docking.Hotkeys;
@@ -85,7 +85,7 @@ namespace App.DynamicBinding
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void RegisterHotkeys(pi7fOOAq7cvbUFj45Gu.IHotkeyTarget mainForm)
+        private void RegisterHotkeys(global::Collections.Ranges.IHotkeyTarget mainForm)
         {
             x5jCkHy1mByDSoaFqqo(GetFirstItem(mainForm), this.firstTarget);
             x5jCkHy1mByDSoaFqqo(InvokeAdvance(mainForm), this.easingState);

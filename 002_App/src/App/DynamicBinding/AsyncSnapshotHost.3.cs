@@ -1,6 +1,6 @@
 using App.Graphing.Data;
 using Docking.Native;
-using kxYYUjk9rb1AFI99wfD;
+using ProjectApi;
 using PasswordChange;
 using Payloads;
 using SollaBex.HttpApi.Projects;
@@ -162,7 +162,9 @@ namespace App.DynamicBinding
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public Task InitializeAsync()
+        // The first commit names this one InitializeAsync too, like the window's start (.5). Its
+        // state machine loads the solutions catalog, as LoadCatalogAsync (.7) does, which callers use.
+        public Task LoadCatalogStateAsync()
         {
             // Callers await the returned task; it completes only when the state machine finishes,
             // and a failure inside it surfaces there rather than on this thread.

@@ -10,7 +10,7 @@ namespace App.DynamicBinding
     public partial class AsyncSnapshotHost : global::Docking.Contracts.HotkeyForm
     {
         [StructLayout(LayoutKind.Auto)]
-        private partial struct LayoutRestoreState : Async.StateMachines.IAsyncStateMachine
+        private partial struct LayoutRestoreState : System.Runtime.CompilerServices.IAsyncStateMachine
         {
             /// <summary>
             /// Resume point of the state machine; the fields below carry values across each
@@ -24,7 +24,7 @@ namespace App.DynamicBinding
             /// Holds the awaiter for a pending DocumentHost result while the state machine is
             /// suspended, so the result can be read once it resumes.
             /// </summary>
-            private iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::Text.Suggestions.DocumentHost> pendingAwaiter;
+            private iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::ProjectInfoMapping.DocumentHost> pendingAwaiter;
             private object pendingState;
         }
 

@@ -12,26 +12,26 @@ using DeviationMetrics;
 using Docking.Contracts;
 using Documents2;
 using DocumentViewer;
-using EcDcVxXoUXd66QTauyd;
-using EGco2xkO3BFVM7qQiwF;
-using esJUlE5z48CSSGCq55o;
+using Dragging;
+using Actions.Contracts;
 using Eventing;
 using ExtensionMenus;
 using FolderMenus;
-using Gm9gDqkXhLGfpVfYIDE;
+using MenuHotkeys;
+using Distances;
+using App.Injection.Kernels;
 using GroupMenu;
 using ListBrowser;
-using pi7fOOAq7cvbUFj45Gu;
+using Collections.Ranges;
 using PowerAnalysis;
 using SollaBex.AssistMenu;
 using SollaBex.MapMenus;
 using SollaBex.Menus;
-using r7p4rSvJtphB9QSJyUC;
+using Core.Lifecycle;
 using RenameMenu;
 using RZ4k6CvtwiVECXNuGR2;
-using SwTpi5vu3RNqxOaPCok;
-using tqXDU850NlQ1S2WjPwj;
-using wLbZVFkAGqC4QCO8MLk;
+using Persistence.Snapshots;
+using Detector = Detection.IDetector;
 using WsAFvCrdByZte09jJ0;
 
 namespace App.DynamicBinding
@@ -53,7 +53,7 @@ namespace App.DynamicBinding
 			panelsLock.Bind<PresenterBase>().To<MemoryViewPresenter>().InSingletonScope();
 			panelsLock.Bind<ICanvas>().To<ExtensionMenu>().InSingletonScope();
 			panelsLock.Bind<IHotkeyTarget>().To<EventRelay>().InSingletonScope();
-			panelsLock.Bind<IExtension>().To<RenameMenuExtension>().InSingletonScope();
+			panelsLock.Bind<IExtension>().To<SimpleHotkeyPlugin>().InSingletonScope();
 			panelsLock.Bind<IExtension>().To<MapMenu>().InSingletonScope();
 			panelsLock.Bind<IExtension>().To<FolderMenuBuilder>().InSingletonScope();
 			panelsLock.Bind<IExtension>().To<ColoredGroupMenu>().InSingletonScope();
@@ -72,7 +72,7 @@ namespace App.DynamicBinding
 			// All Detector bindings are passed to the document model at once; an empty set is
 			// handed over unchanged.
 			IEnumerable<Detector> handlers = panelsLock.GetAll<Detector>();
-			dockPanel.Model().UseDetectors(handlers);
+			dockPanel.Model.UseDetectors(handlers);
 			IEnumerable<SolutionMenuBase> items = panelsLock.GetAll<SolutionMenuBase>();
 			foreach (SolutionMenuBase item in items)
 			{

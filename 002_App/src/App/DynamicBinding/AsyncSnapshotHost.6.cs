@@ -1,4 +1,4 @@
-namespace App.DynamicBinding { using System; using System.Collections.Generic; using System.Linq; using System.Threading.Tasks; using System.Windows.Forms; using Docking.Contracts; using uMoLM0CooAKx3DNqWcW; using Kw4cC1CBkamaySZSvQF; using XHRoNJC3ufZtoC6EFSV; using UXNFCBC6GxM6tHrK9NO; using WsAFvCrdByZte09jJ0; using iC0yLLtlrKMMZWikm0J; using ProjectSelection; using XvfucQC0Fw7IW2h0GVF; using SollaBex.HttpApi.Projects;using Drj4J6XGoM5NyeSimXX; using DocumentViewer; using uVEw3rX4fuE8JaHjr6v; using Attachments; using CarReports; using Docking.Native; using Localization3;
+namespace App.DynamicBinding { using System; using System.Collections.Generic; using System.Linq; using System.Threading.Tasks; using System.Windows.Forms; using global::Docking.Contracts; using System.Runtime.CompilerServices; using Kw4cC1CBkamaySZSvQF; using XHRoNJC3ufZtoC6EFSV; using UXNFCBC6GxM6tHrK9NO; using WsAFvCrdByZte09jJ0; using iC0yLLtlrKMMZWikm0J; using ProjectSelection; using SollaBex.HttpApi.Projects;using SollaBex.Mod.Installer; using DocumentViewer; using uVEw3rX4fuE8JaHjr6v; using Attachments; using CarReports; using global::Docking.Native; using Localization3;
 public partial class AsyncSnapshotHost : HotkeyForm
 {
     private partial struct ClickStateMachine : IAsyncStateMachine
@@ -17,7 +17,7 @@ public partial class AsyncSnapshotHost : HotkeyForm
                     // The export result is wrapped as a Task<bool> and only its completion
                     // matters; the boolean is discarded.
                     awaiter = AwaiterFactory.ToValueAwaiter<bool>(TaskExtensions2.TaskExtensions2.ToResultTask(InvokeOwnerHandler(Owner, sender), null));
-                    if (!awaiter.IsCompleted())
+                    if (!awaiter.IsCompleted)
                     {
                         // State and awaiter are saved before suspending so the resumed MoveNext
                         // can pick up the same awaiter.
@@ -88,7 +88,7 @@ public partial class AsyncSnapshotHost : HotkeyForm
                     // LoadAsync is passed as a delegate, so it is started by the helper together
                     // with the clicked control rather than directly.
                     awaiter = GetAwaiter(TaskExtensions2.TaskExtensions2.RunActionAsync(senderControl, new Func<Task>(owner.LoadAsync)));
-                    if (!awaiter.IsCompleted())
+                    if (!awaiter.IsCompleted)
                     {
                         state = 0;
                         cachedResult = awaiter;
@@ -169,7 +169,7 @@ public partial class AsyncSnapshotHost : HotkeyForm
                     // is cast to ProjectService, so any other host context type makes this throw
                     // and the task faults.
                     awaiter = AwaiterFactory.ToValueAwaiter<IEnumerable<ProjectDto>>(((ProjectService) owner.hostContext).GetProjectsAsync(true));
-                    if (!awaiter.IsCompleted())
+                    if (!awaiter.IsCompleted)
                     {
                         state = 0;
                         cachedAwaiter = awaiter;
@@ -249,12 +249,12 @@ public partial class AsyncSnapshotHost : HotkeyForm
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void InvokeOpenProject(object a, object b, object c)
         {
-            ((AsyncSnapshotHost)a).OpenProject((ProjectService)b, (ProjectDto)c);
+            ((AsyncSnapshotHost)a).ShowProject((ProjectService)b, (ProjectDto)c);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetCurrentSelection(object a)
         {
-            return ((DocumentPresenter)a).Model();
+            return ((DocumentPresenter)a).Model;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetStorage(object a)

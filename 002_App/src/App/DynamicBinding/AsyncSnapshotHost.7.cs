@@ -20,10 +20,10 @@ namespace App.DynamicBinding
             {
                 await GetWorkflowTask();
             }
-            dockPanel.Subscribe(env.Progress);
-            dockState.SetHistory(env.Progress.History);
+            dockPanel.History = env.Progress;
+            ((ListBrowser.ListBrowserForm)dockState).SetHistory(env.Progress.History);
             dockPanel.AttachTo(pendingTask);
-            dockState.PopulateList();
+            ((ListBrowser.ListBrowserForm)dockState).PopulateList();
         }
 
         private async void OnSaveClicked(object sender, EventArgs e)
@@ -41,7 +41,7 @@ namespace App.DynamicBinding
             // Execute runs once; later calls reuse the cached catalog.
             if (pendingLayout == null)
             {
-                pendingLayout = Execute();
+                pendingLayout = CreateHandleWrapper();
             }
             // Data is requested only after loading finishes, and each step shows its own error
             // dialog.

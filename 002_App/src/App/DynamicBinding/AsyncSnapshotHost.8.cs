@@ -4,6 +4,9 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Docking.Contracts;
 using Docking.Handles;
+using XHRoNJC3ufZtoC6EFSV;
+using iC0yLLtlrKMMZWikm0J;
+using Kw4cC1CBkamaySZSvQF;
 
 namespace App.DynamicBinding
 {
@@ -79,7 +82,7 @@ namespace App.DynamicBinding
 						else if (host.dockPanel != null)
 						{
 							valueAwaiter = AwaiterFactory.ToValueAwaiter<bool>(TaskExtensions2.TaskExtensions2.ToAwaitable(InvokeGetSource(host), null));
-							if (!valueAwaiter.IsCompleted())
+							if (!valueAwaiter.IsCompleted)
 							{
 								// Record state 0 and the awaiter before scheduling, because the
 								// builder may box and resume this struct on another callback.

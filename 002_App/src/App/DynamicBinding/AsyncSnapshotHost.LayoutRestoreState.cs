@@ -2,10 +2,10 @@ namespace App.DynamicBinding
 {
 	public partial class AsyncSnapshotHost : global::Docking.Contracts.HotkeyForm
 	{
-		private partial struct LayoutRestoreState : global::uMoLM0CooAKx3DNqWcW.IAsyncStateMachine
+		private partial struct LayoutRestoreState : global::System.Runtime.CompilerServices.IAsyncStateMachine
 		{
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			void global::uMoLM0CooAKx3DNqWcW.IAsyncStateMachine.MoveNext()
+			void global::System.Runtime.CompilerServices.IAsyncStateMachine.MoveNext()
 			{
 				global::iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::ProjectInfoMapping.DocumentHost> awaiter;
 				object node;
@@ -20,7 +20,7 @@ namespace App.DynamicBinding
 						{
 							// Resume path: restore the node and awaiter saved before suspending,
 							// then clear the fields so the state machine does not keep them alive.
-							node = (global::Drj4J6XGoM5NyeSimXX.MapDocumentNode)this.pendingState;
+							node = (global::SollaBex.Mod.Installer.MapDocumentNode)this.pendingState;
 							this.pendingState = null;
 							awaiter = this.pendingAwaiter;
 							this.pendingAwaiter = default(global::iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::ProjectInfoMapping.DocumentHost>);
@@ -30,9 +30,9 @@ namespace App.DynamicBinding
 						}
 						else
 						{
-							this.GetPresenter().ObjectChanged += new global::System.EventHandler(this.owner.tJUDd2ExoZ);
+							this.GetPresenter().ObjectChanged += new global::System.EventHandler(this.owner.RefreshTreeNode);
 							this.GetPresenter().AttachTo((global::App.Graphing.Projects.ProjectPresenter)this.owner.pendingTask);
-							this.GetPresenter().M8jY5A1m3j(new global::Drj4J6XGoM5NyeSimXX.MapDocumentNode());
+							this.GetPresenter().Model = new global::SollaBex.Mod.Installer.MapDocumentNode();
 							((global::App.Pages.PageEditor)this.GetNode().Maps).SetModel((global::App.MapTree.EditableTreeView)this.owner.shadowState);
 							((global::App.Pages.PageEditor)this.GetNode().Maps).ObjectChanged += new global::System.EventHandler(this.owner.OnWorkspaceChanged);
 							((global::Controls2.ControlGroup)this.GetNode().GetExportAction()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.vectorState);
@@ -47,7 +47,7 @@ namespace App.DynamicBinding
 							// The model captured here is the node created on the line before; it
 							// is kept across the await because the presenter's model could differ
 							// by the time the result is applied.
-							node = this.GetPresenter().Model();
+							node = this.GetPresenter().Model;
 							// The awaited project-information call is started only after every
 							// event hook and control registration above, so handlers are in place
 							// before any result can arrive.
@@ -60,7 +60,7 @@ namespace App.DynamicBinding
 								// Before suspending, the node and awaiter are stored in fields and
 								// state is set to 0, so the resumed call can rebuild its locals
 								// and take the resume branch.
-								this.pendingState = (global::Drj4J6XGoM5NyeSimXX.MapDocumentNode)node;
+								this.pendingState = (global::SollaBex.Mod.Installer.MapDocumentNode)node;
 								this.state = 0;
 								this.pendingAwaiter = awaiter;
 								// After scheduling the continuation, return at once; nothing below
@@ -76,7 +76,7 @@ namespace App.DynamicBinding
 						// Clear the awaiter once its result is read so the completed load is not
 						// held by this struct.
 						awaiter = default(global::iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::ProjectInfoMapping.DocumentHost>);
-						((global::Drj4J6XGoM5NyeSimXX.MapDocumentNode)node).SetHost(host);
+						((global::SollaBex.Mod.Installer.MapDocumentNode)node).SetHost(host);
 
 						// Fresh input forms are created on every restore rather than reused, so no
 						// state from an earlier layout carries over.
@@ -87,31 +87,31 @@ namespace App.DynamicBinding
 						((global::App.MapTree.EditableTreeView)this.owner.shadowState).SetProvider((global::App.Graphing.Projects.ProjectPresenter)this.GetPresenter().Controlled);
 						// The list and chart panels are built from the container only after the
 						// host is set on the node.
-						this.GetPresenter().PNeYD3e815(new global::DumpDiffView.DiffNodeController(global::App.Injection.Resolution.ResolutionExtensions.Get<global::ObjectListForms.ObjectListForm>(this.container, new global::IMetadataAttribute[0])));
+						this.GetPresenter().Canvas = new global::DumpDiffView.DiffNodeController(global::App.Injection.Resolution.ResolutionExtensions.Get<global::ObjectListForms.ObjectListForm>(this.container, new global::IMetadataAttribute[0]));
 						// Layout steps run between binding the list panel and the chart bridge;
 						// the chart binding below follows them.
 						this.owner.RunLayoutSteps();
-						this.GetPresenter().nNNYtHaZtd(new global::App.Drawing.ChartBridge(global::App.Injection.Resolution.ResolutionExtensions.Get<global::App.Graphing.GraphForm>(this.container, new global::IMetadataAttribute[0]), global::App.Injection.Resolution.ResolutionExtensions.Get<global::EGco2xkO3BFVM7qQiwF.ICanvas>(this.container, new global::IMetadataAttribute[0])));
-						((global::App.Drawing.ChartBridge)this.GetPresenter().Document()).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid, (global::ControlEntry)this.owner.tabStripModel);
-						((global::App.Drawing.ChartBridge)this.GetPresenter().Document()).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler, (global::ControlEntry)this.owner.pinnedPanelModel);
-						((global::App.Drawing.ChartBridge)this.GetPresenter().Document()).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixEditor, (global::ControlEntry)this.owner.gridModel);
+						this.GetPresenter().Document = new global::App.Drawing.ChartBridge(global::App.Injection.Resolution.ResolutionExtensions.Get<global::App.Graphing.GraphForm>(this.container, new global::IMetadataAttribute[0]), global::App.Injection.Resolution.ResolutionExtensions.Get<global::Dragging.ICanvas>(this.container, new global::IMetadataAttribute[0]));
+						((global::App.Drawing.ChartBridge)this.GetPresenter().Document).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid, (global::ControlEntry)this.owner.tabStripModel);
+						((global::App.Drawing.ChartBridge)this.GetPresenter().Document).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler, (global::ControlEntry)this.owner.pinnedPanelModel);
+						((global::App.Drawing.ChartBridge)this.GetPresenter().Document).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixEditor, (global::ControlEntry)this.owner.gridModel);
 						// Panels are refreshed only after all three chart controls are bound to
 						// the document.
 						this.owner.RefreshPanels();
-						((global::DialogControls.ControlManager)this.GetPresenter().Outline()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.ribbonState);
+						((global::DialogControls.ControlManager)this.GetPresenter().Outline).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.ribbonState);
 						// The gradient panels are handed to the presenter before the command
 						// groups that follow register their controls.
-						this.GetPresenter().gx6Y7Te7AS((global::GradientPanels.GradientPanel)this.owner.WvmKIgemO3);
-						((global::Controls2.ControlGroup)this.GetPresenter().DeleteCommand()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.recordState);
-						((global::Controls2.ControlGroup)this.GetPresenter().SaveCommand()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.entryState);
-						this.GetPresenter().f8EYJyoEVR((global::GradientPanels.GradientPanel)this.owner.titleState);
-						((global::Controls2.ControlGroup)this.GetPresenter().PrintCommand()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.labelState);
-						((global::Controls2.ControlGroup)this.GetPresenter().BookmarkCommand()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.fontState);
-						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.textState);
-						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.cursorState);
-						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)((global::MatrixEditor.MatrixGridPanel)this.owner.tabStripModel).helpMenuItem);
-						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)((global::Charting.AddressRulerControl)this.owner.pinnedPanelModel).QuitItem);
-						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)((global::App.Graphing.Plotting.MatrixEditor)this.owner.gridModel).iLOqEQWaqh);
+						this.GetPresenter().ContentPanel = (global::GradientPanels.GradientPanel)this.owner.WvmKIgemO3;
+						((global::Controls2.ControlGroup)this.GetPresenter().DeleteCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.recordState);
+						((global::Controls2.ControlGroup)this.GetPresenter().SaveCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.entryState);
+						this.GetPresenter().SidePanel = (global::GradientPanels.GradientPanel)this.owner.titleState;
+						((global::Controls2.ControlGroup)this.GetPresenter().PrintCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.labelState);
+						((global::Controls2.ControlGroup)this.GetPresenter().BookmarkCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.fontState);
+						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.textState);
+						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.cursorState);
+						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)((global::MatrixEditor.MatrixGridPanel)this.owner.tabStripModel).helpMenuItem);
+						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)((global::Charting.AddressRulerControl)this.owner.pinnedPanelModel).QuitItem);
+						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)((global::App.Graphing.Plotting.MatrixEditor)this.owner.gridModel).iLOqEQWaqh);
 						((global::Controls2.ControlGroup)GetUndo(this.owner.dockPanel)).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.anchorHostState);
 						((global::Controls2.ControlGroup)GetUndo(this.owner.dockPanel)).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.surfaceState);
 						((global::Controls2.ControlGroup)GetRedo(this.owner.dockPanel)).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.autoHideHostState);
@@ -133,7 +133,7 @@ namespace App.DynamicBinding
 
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::System.Diagnostics.DebuggerHidden]
-			void global::uMoLM0CooAKx3DNqWcW.IAsyncStateMachine.SetStateMachine(global::uMoLM0CooAKx3DNqWcW.IAsyncStateMachine stateMachine)
+			void global::System.Runtime.CompilerServices.IAsyncStateMachine.SetStateMachine(global::System.Runtime.CompilerServices.IAsyncStateMachine stateMachine)
 			{
 				this.builder.P2dUdXpPaup(stateMachine);
 			}
@@ -145,11 +145,11 @@ namespace App.DynamicBinding
 				return (global::DocumentViewer.DocumentPresenter)this.owner.dockPanel;
 			}
 
-			private global::Drj4J6XGoM5NyeSimXX.MapDocumentNode GetNode()
+			private global::SollaBex.Mod.Installer.MapDocumentNode GetNode()
 			{
 				// The node is read from the presenter's current model on each call, so it reflects
 				// whatever model was last attached.
-				return (global::Drj4J6XGoM5NyeSimXX.MapDocumentNode)this.GetPresenter().Model();
+				return (global::SollaBex.Mod.Installer.MapDocumentNode)this.GetPresenter().Model;
 			}
 		}
 	}

@@ -1,11 +1,11 @@
 using System;
 using System.Threading.Tasks;
 using Charting;
-using App.Graphing.Plotting;
-using tBDFTO5hGAwyW5wUjc5;
+using DocumentViewer;
+using MatrixEditor;
 using App.Injection.Kernels;
 using UXNFCBC6GxM6tHrK9NO;
-using cpKLAPXvqJYpRDcHxSN;
+using Data.Refresh;
 
 namespace App.DynamicBinding
 {
@@ -14,10 +14,10 @@ namespace App.DynamicBinding
     {
         private readonly object hostContext =             new object();
         private readonly object loadLock =             new object();
-        private object pendingTask = null;
+        private App.Graphing.Projects.ProjectPresenter pendingTask = null;
         private readonly object syncRoot =             new object();
         private object dockState;
-        private object dockPanel;
+        private DocumentPresenter dockPanel;
         private object panelTarget;
         private object formTarget;
         private object contentTarget;
@@ -26,7 +26,7 @@ namespace App.DynamicBinding
         private object previousLayout;
         private object pendingLayout;
         private readonly object formsLock =             new object();
-        private readonly object panelsLock =             new object();
+        private readonly IKernel panelsLock;
         private object disposable;
         private object statusState;
         private object menuState;
@@ -62,7 +62,7 @@ namespace App.DynamicBinding
         private object borderState;
         private object paddingState;
         private object marginState;
-        private object pinnedPanelModel;
+        private AddressRulerControl pinnedPanelModel;
         private object gridModel;
         private object shadowState;
         private object glowState;
@@ -238,7 +238,7 @@ namespace App.DynamicBinding
             // The cast throws InvalidCastException if the chain over dockPanel yields anything
             // other than a FormCollection. A null dockPanel fails here, before anything is
             // published.
-            locals.blocks = ((FormCollection) cqTOg0yYxUdUF8p9gef(cp6FVJybOSxr30X4tSE(N3UcqTyuGeh9Nq4S20J(this.dockPanel)))).MD7g8vPRe8y();
+            locals.blocks = ((FormCollection) cqTOg0yYxUdUF8p9gef(cp6FVJybOSxr30X4tSE(N3UcqTyuGeh9Nq4S20J(this.dockPanel)))).EnumerateItems();
             // Only the PublishBlocks delegate and its context go to this call together with
             // rightDock. The context keeps this form alive until the action has run.
             f8HVGlyThGqCO6ROD1h(locals.module.rightDock, new Action(locals.PublishBlocks));
@@ -260,7 +260,7 @@ namespace App.DynamicBinding
             vn84fAyrTQld13QUwjl(WQcaqxy31JLiNwYy1tC(cvqL58yQiCSOglnpl70(this.dockPanel)), this.badgeState);
             vn84fAyrTQld13QUwjl(WQcaqxy31JLiNwYy1tC(cvqL58yQiCSOglnpl70(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).printMenuItem);
             vn84fAyrTQld13QUwjl(WQcaqxy31JLiNwYy1tC(cvqL58yQiCSOglnpl70(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).PrintItem);
-            vn84fAyrTQld13QUwjl(WQcaqxy31JLiNwYy1tC(cvqL58yQiCSOglnpl70(this.dockPanel)), ((MatrixEditor) this.gridModel).WVgq4EGyn6);
+            vn84fAyrTQld13QUwjl(WQcaqxy31JLiNwYy1tC(cvqL58yQiCSOglnpl70(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).WVgq4EGyn6);
             vn84fAyrTQld13QUwjl(WQcaqxy31JLiNwYy1tC(cvqL58yQiCSOglnpl70(this.dockPanel)), this.iconSetState);
             // Each group of five ends with a single call of a different kind that takes a target
             // field (panelTarget here, formTarget and contentTarget below). Keep it after the
@@ -269,13 +269,13 @@ namespace App.DynamicBinding
             vn84fAyrTQld13QUwjl(iBAoMayUXtEg95IBqjN(cvqL58yQiCSOglnpl70(this.dockPanel)), this.watermarkState);
             vn84fAyrTQld13QUwjl(iBAoMayUXtEg95IBqjN(cvqL58yQiCSOglnpl70(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).exportMenuItem);
             vn84fAyrTQld13QUwjl(iBAoMayUXtEg95IBqjN(cvqL58yQiCSOglnpl70(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).RefreshItem);
-            vn84fAyrTQld13QUwjl(iBAoMayUXtEg95IBqjN(cvqL58yQiCSOglnpl70(this.dockPanel)), ((MatrixEditor) this.gridModel).iSwqgmiSLv);
+            vn84fAyrTQld13QUwjl(iBAoMayUXtEg95IBqjN(cvqL58yQiCSOglnpl70(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).iSwqgmiSLv);
             vn84fAyrTQld13QUwjl(iBAoMayUXtEg95IBqjN(cvqL58yQiCSOglnpl70(this.dockPanel)), this.styleState);
             YUSXhCyR86GgaeIpmOD(iBAoMayUXtEg95IBqjN(cvqL58yQiCSOglnpl70(this.dockPanel)), this.formTarget);
             vn84fAyrTQld13QUwjl(z4mODDymp1h2Eu41bbo(cvqL58yQiCSOglnpl70(this.dockPanel)), this.flyoutState);
             vn84fAyrTQld13QUwjl(z4mODDymp1h2Eu41bbo(cvqL58yQiCSOglnpl70(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).pasteMenuItem);
             vn84fAyrTQld13QUwjl(z4mODDymp1h2Eu41bbo(cvqL58yQiCSOglnpl70(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).ExportItem);
-            vn84fAyrTQld13QUwjl(z4mODDymp1h2Eu41bbo(cvqL58yQiCSOglnpl70(this.dockPanel)), ((MatrixEditor) this.gridModel).JLxqNoS02S);
+            vn84fAyrTQld13QUwjl(z4mODDymp1h2Eu41bbo(cvqL58yQiCSOglnpl70(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).JLxqNoS02S);
             vn84fAyrTQld13QUwjl(z4mODDymp1h2Eu41bbo(cvqL58yQiCSOglnpl70(this.dockPanel)), this.resourceState);
             YUSXhCyR86GgaeIpmOD(z4mODDymp1h2Eu41bbo(cvqL58yQiCSOglnpl70(this.dockPanel)), this.contentTarget);
             // From here the items are handed to a different call, and the later groups carry only
@@ -283,7 +283,7 @@ namespace App.DynamicBinding
             x5jCkHy1mByDSoaFqqo(M9S5Beyk87IJ6KEKnlx(cvqL58yQiCSOglnpl70(this.dockPanel)), this.popupState);
             x5jCkHy1mByDSoaFqqo(M9S5Beyk87IJ6KEKnlx(cvqL58yQiCSOglnpl70(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).undoMenuItem);
             x5jCkHy1mByDSoaFqqo(M9S5Beyk87IJ6KEKnlx(cvqL58yQiCSOglnpl70(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).UnderlineItem);
-            x5jCkHy1mByDSoaFqqo(M9S5Beyk87IJ6KEKnlx(cvqL58yQiCSOglnpl70(this.dockPanel)), ((MatrixEditor) this.gridModel).QXHqcGh86q);
+            x5jCkHy1mByDSoaFqqo(M9S5Beyk87IJ6KEKnlx(cvqL58yQiCSOglnpl70(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).QXHqcGh86q);
             x5jCkHy1mByDSoaFqqo(M9S5Beyk87IJ6KEKnlx(cvqL58yQiCSOglnpl70(this.dockPanel)), this.assetState);
             ImvQRpyo6ZKwDOMrKNg(S3D7uqynSgu2ajKrwV5(cvqL58yQiCSOglnpl70(this.dockPanel)), this.sourceState);
             x5jCkHy1mByDSoaFqqo(Yk3S0fy8w0GId0AQt1s(cvqL58yQiCSOglnpl70(this.dockPanel)), this.markerState);
@@ -306,7 +306,7 @@ namespace App.DynamicBinding
             // the chain used above.
             ImvQRpyo6ZKwDOMrKNg(qJUvdR5XeJu4x46mml7(this.dockPanel), ((MatrixGridPanel) this.tabStripModel).cutMenuItem);
             ImvQRpyo6ZKwDOMrKNg(qJUvdR5XeJu4x46mml7(this.dockPanel), ((AddressRulerControl) this.pinnedPanelModel).EditItem);
-            ImvQRpyo6ZKwDOMrKNg(qJUvdR5XeJu4x46mml7(this.dockPanel), ((MatrixEditor) this.gridModel).D2nqnFqLQo);
+            ImvQRpyo6ZKwDOMrKNg(qJUvdR5XeJu4x46mml7(this.dockPanel), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).D2nqnFqLQo);
             ImvQRpyo6ZKwDOMrKNg(qJUvdR5XeJu4x46mml7(this.dockPanel), this.overlayState);
             ImvQRpyo6ZKwDOMrKNg(qJUvdR5XeJu4x46mml7(this.dockPanel), this.imageState);
             x5jCkHy1mByDSoaFqqo(VSBGO452fGQGhmX1WOQ(this.dockPanel), this.lineState);

@@ -1,0 +1,180 @@
+using System;
+using System.Drawing;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using App.Docking;
+using App.Drawing;
+using App.Graphing.Data;
+using App.Graphing.Formatting;
+using App.Graphing.Projects;
+using App.History;
+using App.Pages;
+using App.Scrolling;
+using App.Toggling;
+using Automation.Switching;
+using ControlGroups;
+using Controls.Checkable;
+using Controls.Numeric;
+using DialogControls;
+using Docking.Native;
+using Docking.Panels;
+using DocumentViewer;
+using DumpDiffView;
+using ListBrowser;
+using Payloads;
+using ProjectWorkspace;
+using ScrollSync;
+using SollaBex.Mod.Installer;
+using Ui.Bindings;
+using ValueControls;
+using WsAFvCrdByZte09jJ0;
+using EventGroup = Controls2.ControlGroup;
+using TextGroup = uVEw3rX4fuE8JaHjr6v.ControlGroup;
+
+namespace App.DynamicBinding
+{
+    // The main window's member-access helpers, as their call sites use them: the chains that reach
+    // the editor presenter's command groups (RefreshPanels, RunLayoutSteps, the layout restore),
+    // the adders that put the window's controls into those groups, and the window's own controls.
+    public partial class AsyncSnapshotHost
+    {
+        // The editor presenter and what it holds.
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object cvqL58yQiCSOglnpl70(object a) => ((DocumentPresenter)a).Document;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object RFeFst5SW2cAmM7qXGi(object a) => ((DocumentPresenter)a).Canvas;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object N3UcqTyuGeh9Nq4S20J(object a) => ((DocumentPresenter)a).Model;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object qJUvdR5XeJu4x46mml7(object a) => ((DocumentPresenter)a).ScrollState;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object VSBGO452fGQGhmX1WOQ(object a) => ((DocumentPresenter)a).ZoomCommand;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetUndo(object a) => ((DocumentPresenter)a).Undo;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetRedo(object a) => ((DocumentPresenter)a).Redo;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object InvokeGetValue(object a) => ((DocumentPresenter)a).History;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetActiveContent(object a) => ((DocumentPresenter)a).Canvas;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void AttachToParent(object a, object b) => ((DocumentPresenter)a).AttachTo((ProjectPresenter)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void InvokeRefresh(object a) => ((DocumentPresenter)a).CloseLoader();
+
+        // The map view bridge: its three typed-value commands, its command groups, its layout.
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object WQcaqxy31JLiNwYy1tC(object a) => ((ChartBridge)a).GetPrimaryStyle();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object iBAoMayUXtEg95IBqjN(object a) => ((ChartBridge)a).GetSecondaryStyle();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object z4mODDymp1h2Eu41bbo(object a) => ((ChartBridge)a).GetTertiaryStyle();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object M9S5Beyk87IJ6KEKnlx(object a) => ((ChartBridge)a).GetCopyEvent();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object S3D7uqynSgu2ajKrwV5(object a) => ((ChartBridge)a).GetEventSourceValue();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object Yk3S0fy8w0GId0AQt1s(object a) => ((ChartBridge)a).GetCutEvent();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object zucEX6yA7rniavVsjwR(object a) => ((ChartBridge)a).GetSelectAllEvent();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object XXudGsylVaYnNkLEcoM(object a) => ((ChartBridge)a).GetUndoEvent();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object aWPYYYys2vc8D1ued2S(object a) => ((ChartBridge)a).Paste;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object zcHbR5yB7GRWVU96mLb(object a) => ((ChartBridge)a).GetSelectionRange();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object zMyCsV50JWriSpCrADq(object a) => ((ChartBridge)a).GetCaretPosition();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object hNNO8G5ZbC0KBbEqpT9(object a) => ((ChartBridge)a).GetScrollOffset();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object qJfACE5OQJleviXCfDg(object a) => ((ChartBridge)a).GetViewport();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object FX6HYI5iE76f2ubFbyS(object a) => ((ChartBridge)a).GetRedoEvent();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object Cg7g1j5tih4O9NWNK3D(object a) => ((ChartBridge)a).GetFindEvent();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object L5uH3C5p4bhI9BefkwZ(object a) => ((ChartBridge)a).GetDeleteEvent();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void K3jXcn57Vc7HuhBARxn(object a) => ((ChartBridge)a).BuildLayout();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object uG3elq5J2ICadK8wvNt(object a) => ((ChartBridge)a).Layout;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void q4ycMR54jBh08yblwWE(object a, object b) => ((DockPanelHost)a).SetDockPanel((Panel)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object V0vOKG593Rsf3kPX9DG(object a) => ((DockPanelHost)a).GetPanelState();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object sWAfa25MS0TWJc5KAQY(object a) => ((DockPanelHost)a).GetToggleState();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void qatMQF5hb0oFYD3Wvph(object a) => ((DockPanelHost)a).Synchronize();
+
+        // The page controller (DiffNodeController), its format binding and page-size bindings.
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object si0fk65gwPAB88KmHt6(object a) => ((DiffNodeController)a).FormatBinding;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object HbYZaN5H1paAK9MWdC5(object a) => ((DiffNodeController)a).Address;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object gqHhC25vFW8ga4iglAE(object a) => ((DiffNodeController)a).ScaleScroll;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object uxdRXK5xK3S3nGLH79q(object a) => ((DiffNodeController)a).OffsetScroll;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object esUjOH5IWP7CXVZDH2n(object a) => ((DiffNodeController)a).PageControl;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object IPTo935ulRw6QpN0mwL(object a) => ((DiffNodeController)a).PendingPageControl;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object q7a4Rj5YQliBXjsxn0b(object a) => ((DiffNodeController)a).AutoScaleButton;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object PyiOcr5T4IlWc9n5n95(object a) => ((DiffNodeController)a).Checks;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object qPNKdA5Q2Upo2lssnAa(object a) => ((DiffNodeController)a).SettingsButton;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object VkZHKo53hOqth2r2oXs(object a) => ((DiffNodeController)a).FirstDiffButton;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object BvVSPU5rtNW0qJZ4HAF(object a) => ((DiffNodeController)a).LastDiffButton;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object vusgdX5RacjhG2J3jdX(object a) => ((DiffNodeController)a).NextDiffButton;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object N0HBfx5UsWowcGYOIqr(object a) => ((DiffNodeController)a).PreviousDiffButton;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object TGf7bJ5miYr8SxDVenH(object a) => ((DiffNodeController)a).FindButton;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object uYohPp5ks0bIsQELL11(object a) => ((DiffNodeController)a).SaveButton;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetControlled(object a) => ((DiffNodeController)a).Controlled;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object JvoU4h5K9To91EIh6I7(object a) => ((ToggleBinding)a).GetAmountLabel();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object DjnxY75jfGyqGLoYFAP(object a) => ((ToggleBinding)a).GetTotalLabel();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object aDCOYO5cEjR1DC3nhFS(object a) => ((ToggleBinding)a).GetCodeLabel();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object nSBMgO5dwLuVgDYHwJj(object a) => ((ToggleBinding)a).Signed;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object kbo6tl5qUP7gMFEgnIW(object a) => ((ToggleBinding)a).Reciprocal;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void JS3mHD5EKHwv4W6iDHt(object a, object b) => ((ToggleBinding)a).SetController((RelaySwitch)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object QFoDbq5eAorA4PBUVXd(object a) => ((ToggleBinding)a).Controlled;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object iWvhsW5WXsiiEjAUSxa(object a) => ((RelaySwitch)a).ReadOpened();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object rnPtCv56DBb8yuBC6Yf(object a) => ((RelaySwitch)a).ReadClosed();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object DWjXMr5ClbYI2AJjujm(object a) => ((RelaySwitch)a).ReadAutomatic();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object lmR3Tu5PbdNvWF52aZE(object a) => ((RelaySwitch)a).ReadEnergized();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object exYHhI5wgqxlxh0TGEU(object a) => ((RelaySwitch)a).ReadReleased();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object dPF5Gc5LyeeBq5RGvGS(object a) => ((BoundControl)a).GetCounter();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object v8oOKo5b00dRuvkTL7b(object a) => ((BoundControl)a).GetPrimarySwitch();
+
+        // The address scroll adapter.
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void WM1G5O5fNhAMxLr9ffk(object a, object b) => ((ScrollBarAdapter)a).SetRange((IScrollBar)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object DSCHne5NSkP2ZTnvIJK(object a) => ((ScrollBarAdapter)a).GetDecrementButton();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object uCNtiy5atOgk7SwKrN6(object a) => ((ScrollBarAdapter)a).GetIncrementButton();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void Nxke0J5VBZfVswuckmn(object a, object b) => ((ScrollBarAdapter)a).SetValue((IRangeValue)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void ev812X5DIErEFfe7Zy9(object a, object b) => ((ScrollBarAdapter)a).SetThumb((IRangeValue)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void M7VxEI5yZTtwPCHt7ki(object a, object b) => ((ScrollBarAdapter)a).SetScrollStep((DataFormatAdapter)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object tfOBF455XisuSTG0ZYV(object a) => ((ScrollBarAdapter)a).GetCheckGroup();
+
+        // The map document node and its map list.
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object cp6FVJybOSxr30X4tSE(object a) => ((MapDocumentNode)a).Maps;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object cqTOg0yYxUdUF8p9gef(object a) => ((PageEditor)a).GetViewUpdater();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void InvokeFlush(object a) => ((MapDocumentNode)a).ImportDumpFile();
+
+        // Adders: a control into a group of its kind.
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void vn84fAyrTQld13QUwjl(object a, object b) => ((ControlManager)a).AddControl((IClickable)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void YUSXhCyR86GgaeIpmOD(object a, object b) => ((ControlManager)a).SetDialog((App.Dialogs.IDialog)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void x5jCkHy1mByDSoaFqqo(object a, object b) => ((EventGroup)a).AddControl((IClickable)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void ImvQRpyo6ZKwDOMrKNg(object a, object b) => ((CheckGroup)a).AddControl((ICheckable)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void hq5IvkyzjEdI1xckGDl(object a, object b) => ((TextGroup)a).AddControl((TextChangedArgs)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void zXU73i5FpsIJ8mrqCPJ(object a, object b) => ((ScrollSyncGroup)a).AddControl((IScrollBar)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void U2pRii5G1VHb3egNCZ8(object a, object b) => ((ValueControlGroup)a).AddControl((IRangeValue)b);
+
+        // The hotkey groups of the navigation target (EventRelay).
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static EventGroup GetFirstItem(object a) => ((global::Collections.Ranges.IHotkeyTarget)a).First;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static EventGroup InvokeAdvance(object a) => ((global::Collections.Ranges.IHotkeyTarget)a).GetFirstNode();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static EventGroup InvokeReset(object a) => ((global::Collections.Ranges.IHotkeyTarget)a).GetCurrentNode();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static EventGroup GetLastItem(object a) => ((global::Collections.Ranges.IHotkeyTarget)a).Last;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static EventGroup InvokeFinish(object a) => ((global::Collections.Ranges.IHotkeyTarget)a).GetLastNode();
+
+        // The session, the history panel and the session's change notice.
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object InvokeGetNext(object a) => ((ProjectService)a).Connection;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetHistory(object a) => ((ProjectSession)a).History;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void InvokeSubscribe(object a, object b) => ((ListBrowserForm)a).SetHistory((ChangeHistory)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void InvokeDetach(object a) => ((ListBrowserForm)a).PopulateList();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object InvokeGetItem(object a) => ((ValueEventArgs)a).GetPayload();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void InvokeAccept(object a, object b) => ((ProjectPresenter)a).SetSelection((PageNavigator)b);
+
+        // Controls, forms, colours.
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static DialogResult ShowDialogResult(object a) => ((Form)a).ShowDialog();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static bool GetVisible(object a) => ((Control)a).Visible;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetParent(object a) => ((Control)a).Parent;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object CreateNode(object a) => ((Control)a).Controls;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void InvokeInsert(object a, object b) => ((Control.ControlCollection)a).Remove((Control)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void InvokeAdd(object a, object b) => ((Control.ControlCollection)a).Add((Control)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static int GetControlHeight(object a) => ((Control)a).Height;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static IntPtr GetControlHandle(object a) => ((Control)a).Handle;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetSelectedTab(object a) => ((TabControl)a).SelectedTab;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void f8HVGlyThGqCO6ROD1h(object a, Action b) => ((Control)a).BeginInvoke(b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void SetToolTipTitle(object a, string b) => ((ToolTip)a).ToolTipTitle = b;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void ShowToolTip(object a, string text, IWin32Window window, int x, int y, int duration) => ((ToolTip)a).Show(text, window, x, y, duration);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static bool GetChecked(object a) => ((ICheckable)a).Checked;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void SetChecked(object a, bool b) => ((ICheckable)a).Checked = b;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void DisposeTarget(object a) => ((IDisposable)a).Dispose();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static Color MakeColorFromRgb(int r, int g, int b) => Color.FromArgb(r, g, b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static Color GetDimGrayColor() => Color.DimGray;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static Color GetGrayColor() => Color.Gray;
+
+        // The window closes before the editor was made: the program ends (the hidden start
+        // screen would otherwise keep it running).
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void InvokeStartup() => Environment.Exit(0);
+
+        // The builders of the hand-written state machines.
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static UXNFCBC6GxM6tHrK9NO.AsyncTaskBuilder e9qCjVyGmtjPJucs6qN() => UXNFCBC6GxM6tHrK9NO.AsyncTaskBuilder.Create();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static UXNFCBC6GxM6tHrK9NO.AsyncTaskBuilder CreateTaskBuilder() => UXNFCBC6GxM6tHrK9NO.AsyncTaskBuilder.Create();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static XHRoNJC3ufZtoC6EFSV.AsyncVoidBuilder CreateDefaultState() => XHRoNJC3ufZtoC6EFSV.AsyncVoidBuilder.Create();
+
+        // The project opening waits for the window's start to have run (ShowProject).
+        [MethodImpl(MethodImplOptions.NoInlining)] private System.Threading.Tasks.Task GetWorkflowTask() => A8m3zHstee();
+    }
+}
