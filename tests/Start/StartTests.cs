@@ -235,15 +235,16 @@ namespace Tests.Start
             StandInBackEnd.Server.GrantPackage(login, 1);
             StartupController controller = NewController();
             var splash = new SplashForm(controller);
+            // The main window takes the program's kernel, which looks for add-ins in a folder beside
+            // the running program (hidden string 560); the program's build makes it, the test
+            // runner's folder needs it too.
+            System.IO.Directory.CreateDirectory(Application.StartupPath + Localization3.StringTable.GetFormatName(560));
 
             Form window = Run(() => controller.StartAsync(new FileDownloader(), splash), form => SignIn(form, login, "secret"));
 
-            // The main window (issue 14) is returned once it compiles; until then the start ends with none.
-            Type mainWindow = typeof(StartupController).Assembly.GetType("App.DynamicBinding.AsyncSnapshotHost");
-            if (mainWindow == null)
-                Assert.Null(window);
-            else
-                Assert.IsType(mainWindow, window);
+            // The main window comes back, made with its controls (its docking area is made when it loads).
+            Assert.IsType<App.DynamicBinding.AsyncSnapshotHost>(window);
+            window.Dispose();
             Assert.Equal("S8106", Field<Label>(splash, "statusLabel").Text);
             Assert.Equal(2, Field<List<ProjectDto>>(controller.GetProfile(), "projects").Count);
             Task<ProjectInfoMapping.DocumentHost> infos = controller.GetProfile().GetProjectInfosAsync();
