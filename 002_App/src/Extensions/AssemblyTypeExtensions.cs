@@ -22,7 +22,7 @@ namespace Extensions
             }
             catch (ReflectionTypeLoadException ex)
             {
-                return ex.Types.Where(t => t != null);
+                return ex.Types.Where(t => t != null).Where(IsLoadable);
             }
         }
 
