@@ -28,6 +28,7 @@ using SollaBex.Core;
 using SollaBex.Core.Metadata;
 using SollaBex.HttpApi.Projects;
 using SollaBex.Mod.Installer;
+using WsAFvCrdByZte09jJ0;
 
 namespace Tests.MainWindow
 {
@@ -56,7 +57,12 @@ namespace Tests.MainWindow
 		public readonly AddressRulerControl Ruler;
 		public readonly MenuCanvas Menu = new MenuCanvas();
 
-		public Editor(byte[] dump, params MapData[] maps)
+		public Editor(byte[] dump, params MapData[] maps) : this(dump, maps, new MapData[0])
+		{
+		}
+
+		/// <summary>The maps at the tree's root, and a group of bound maps.</summary>
+		public Editor(byte[] dump, MapData[] maps, MapData[] group)
 		{
 			Directory.CreateDirectory(Application.StartupPath + StringTable.GetFormatName(560));
 			PageCache workspace = new WorkingCopyFactory().Create(null);
@@ -69,6 +75,13 @@ namespace Tests.MainWindow
 				var root = new MapTreeNode { IsRoot = true, Name = "Root" };
 				foreach (MapData map in maps)
 					root.Children.Add(new MapTreeNode { IsMap = true, Name = map.Name, NodeGuid = catalog.CreateEntry(map) });
+				if (group.Length > 0)
+				{
+					var bound = new MapTreeNode { IsGroup = true, Name = "group", NodeGuid = Guid.NewGuid() };
+					foreach (MapData map in group)
+						bound.Children.Add(new MapTreeNode { IsMap = true, Name = map.Name, NodeGuid = catalog.CreateEntry(map) });
+					root.Children.Add(bound);
+				}
 				catalog.CreateEntry(new DumpDiffData(original, dumpId));
 				root.NodeGuid = catalog.CreateEntry(root);
 			});
@@ -104,8 +117,26 @@ namespace Tests.MainWindow
 			Set(Window, "formTarget", new ValueInputForm());
 			Set(Window, "contentTarget", new ValueInputForm());
 			Call(Window, "RefreshPanels");
+			// The window's items the layout restore puts into the editor's and the node's groups.
+			Presenter.Outline.AddControl((IClickable)Get(Window, "ribbonState"));
 			Presenter.ContentPanel = (GradientPanels.GradientPanel)Get(Window, "WvmKIgemO3");
+			Presenter.DeleteCommand.AddControl((IClickable)Get(Window, "recordState"));
+			Presenter.SaveCommand.AddControl((IClickable)Get(Window, "entryState"));
 			Presenter.SidePanel = (GradientPanels.GradientPanel)Get(Window, "titleState");
+			Presenter.PrintCommand.AddControl((IClickable)Get(Window, "labelState"));
+			Presenter.BookmarkCommand.AddControl((IClickable)Get(Window, "fontState"));
+			foreach (string item in new[] { "textState", "cursorState" })
+				Presenter.SaveAsCommand.AddControl((IClickable)Get(Window, item));
+			foreach (string item in new[] { "anchorHostState", "surfaceState" })
+				Presenter.Undo.AddControl((IClickable)Get(Window, item));
+			foreach (string item in new[] { "autoHideHostState", "aVA5kSuiqr" })
+				Presenter.Redo.AddControl((IClickable)Get(Window, item));
+			foreach (string item in new[] { "vectorState", "gestureState" })
+				Node.GetExportAction().AddControl((IClickable)Get(Window, item));
+			Node.GetValidateAction().AddControl((IClickable)Get(Window, "clipState"));
+			Node.GetImportAction().AddControl((IClickable)Get(Window, "maskState"));
+			foreach (string item in new[] { "keyboardState", "gaugeState" })
+				Node.GetClearAction().AddControl((IClickable)Get(Window, item));
 			Window.Show();
 		}
 
@@ -180,17 +211,18 @@ namespace Tests.MainWindow
 		}
 
 		/// <summary>
-		/// Runs a step of the editor whose last part hands the page to the 3D panel
-		/// (ChartBridge.UpdateTarget): Mono can't load that docking panel, so that part fails with
-		/// the panel's type; everything before it has run.
+		/// Runs a step of the window whose last part reaches one of its docking panels (the 3D view
+		/// through ChartBridge.UpdateTarget, the history list through the window's RebindItem): Mono
+		/// can't load those panels' types (they hold a WPF type), so that part fails with the
+		/// missing WPF assembly; everything before it has run.
 		/// </summary>
-		public static void UpToThe3DPanel(Action step)
+		public static void UpToADockedPanel(Action step)
 		{
 			try
 			{
 				step();
 			}
-			catch (TypeLoadException e) when (e.Message.Contains("PresentationFramework"))
+			catch (TypeLoadException e) when (e.ToString().Contains("PresentationFramework") || e.ToString().Contains("FentaNia"))
 			{
 			}
 		}
@@ -224,10 +256,16 @@ namespace Tests.MainWindow
 
 		public static object Get(object owner, string name)
 		{
-			PropertyInfo property = owner.GetType().GetProperty(name, Members);
-			if (property != null)
-				return property.GetValue(owner);
-			return owner.GetType().GetField(name, Members).GetValue(owner);
+			for (Type type = owner.GetType(); type != null; type = type.BaseType)
+			{
+				PropertyInfo property = type.GetProperty(name, Members | BindingFlags.DeclaredOnly);
+				if (property != null)
+					return property.GetValue(owner);
+				FieldInfo field = type.GetField(name, Members | BindingFlags.DeclaredOnly);
+				if (field != null)
+					return field.GetValue(owner);
+			}
+			throw new MissingMemberException(owner.GetType().Name, name);
 		}
 
 		public static object Call(object owner, string name, params object[] arguments)

@@ -31,11 +31,14 @@ namespace App.Graphing.Data
         }
 
         /// <summary>
-        /// A new map with a copy of the other's map data, in the same document.
+        /// A new map with a copy of the other's map data, in the same document and under the same
+        /// tree link, so in the same group of bound maps (the page controller resolves a copy's
+        /// group, DiffNodeController.ApplyChange; MapEntity.GetOrCreateEntity copies it likewise).
         /// </summary>
         public PageNavigator(PageNavigator other) : this(new BlockStartKey(new SollaBex.Core.Metadata.MapData((SollaBex.Core.Metadata.MapData)other.Context.Data)), null)
         {
             Document = other.Document;
+            Context.SetParentNode(other.Context.GetParentNode());
         }
 
         public PageNavigator(BlockStartKey key, DumpBuffer dump) : base(key)
