@@ -138,7 +138,7 @@ namespace Tests.MainWindow
 				var list = (Models.ContentListBase)Editor.Get(search, "_viewModel");
 				Assert.True(list.IsShown);
 				Assert.Equal(new[] { "boost", "timing" }, list.Items.Select(entry => entry.Name).OrderBy(name => name));
-				Assert.Empty(list.Items.Where(entry => entry.Name == "fuel"));
+				Assert.DoesNotContain(list.Items, entry => entry.Name == "fuel");
 
 				// Choosing "boost" opens it: the page controller starts ten values before it.
 				Content.ContentEntry boost = list.Items.Single(entry => entry.Name == "boost");
