@@ -41,10 +41,10 @@ namespace Tests.Pages
 			File.WriteAllBytes(originalFile, Original);
 
 			// The original is opened into the left slot, the modified copy made from it, then saved.
-			Assert.True(Dialogs.AnswerFileDialog(originalFile, () => left.GetToolbarButton().RaiseAction()));
+			Assert.True(DiffView.Dialogs.AnswerFileDialog(originalFile, () => left.GetToolbarButton().RaiseAction()));
 			project.Storage.GetEventSource().RaiseAction();
 			string proposed = null;
-			Assert.True(Dialogs.AnswerFileDialog(modifiedFile, () => right.GetMenuButton().RaiseAction(), name => proposed = name));
+			Assert.True(DiffView.Dialogs.AnswerFileDialog(modifiedFile, () => right.GetMenuButton().RaiseAction(), name => proposed = name));
 
 			Assert.Equal(originalFile, project.Model.GetActions().GetSource().GetPath());
 			Assert.NotSame(project.Model.GetActions().GetSource(), project.Model.GetActions().GetTarget());
@@ -71,7 +71,7 @@ namespace Tests.Pages
 			viewer.ShowOriginalMessage = true;
 
 			// Answering No keeps the original and opens no file dialog.
-			Assert.True(Dialogs.AnswerMessageBox(DialogResult.No, () => left.GetToolbarButton().RaiseAction()));
+			Assert.True(DiffView.Dialogs.AnswerMessageBox(DialogResult.No, () => left.GetToolbarButton().RaiseAction()));
 			Assert.Same(original, left.Controlled);
 			Assert.Null(left.GetOpenDialog());
 
@@ -79,7 +79,7 @@ namespace Tests.Pages
 			viewer.ShowOriginalMessage = false;
 			string file = TempFile("other");
 			File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
-			Assert.True(Dialogs.AnswerFileDialog(file, () => left.GetToolbarButton().RaiseAction()));
+			Assert.True(DiffView.Dialogs.AnswerFileDialog(file, () => left.GetToolbarButton().RaiseAction()));
 			Assert.Equal(file, left.Controlled.GetPath());
 			File.Delete(file);
 		}

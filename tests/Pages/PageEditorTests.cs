@@ -42,7 +42,7 @@ namespace Tests.Pages
 			editor.AddCollection(folder);
 			string file = Path.Combine(Path.GetTempPath(), "maps-" + Guid.NewGuid().ToString("N") + ".bin");
 
-			Assert.True(Dialogs.AnswerFileDialog(file, () => Press(editor, "saveGroup")));
+			Assert.True(DiffView.Dialogs.AnswerFileDialog(file, () => Press(editor, "saveGroup")));
 			var second = new OpenProject(Dump, Dump);
 			Editor(second).LoadDocument(file);
 
