@@ -45,8 +45,10 @@ namespace Tests.DiffView
 		/// confirmed, as typing the name and pressing its Open or Save button does; the dialog's
 		/// file name as it opened is handed to seen.
 		/// </summary>
-		public static bool AnswerFileDialog(string path, Action action, Action<string> seen = null) =>
-			AnswerModal(box =>
+		public static bool AnswerFileDialog(string path, Action action, Action<string> seen = null)
+		{
+			DesktopExists();
+			return AnswerModal(box =>
 			{
 				var dialog = box.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box) as FileDialog;
 				if (dialog == null) return false;
@@ -55,6 +57,11 @@ namespace Tests.DiffView
 				((Button)Field(dialog, "openSaveButton")).PerformClick();
 				return true;
 			}, action);
+		}
+
+		/// <summary>Mono's file dialog opens on the desktop folder and refuses any name while that folder is missing.</summary>
+		public static void DesktopExists() =>
+			System.IO.Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop, Environment.SpecialFolderOption.DoNotVerify));
 
 		private static object Field(FileDialog dialog, string name) =>
 			typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);

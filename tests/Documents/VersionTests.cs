@@ -86,6 +86,7 @@ namespace Tests.Documents
 		/// <summary>Gives Mono's file dialog window the path and confirms it, as typing it and pressing Open or Save does.</summary>
 		static void ChooseFile(Form box, string path)
 		{
+			DiffView.Dialogs.DesktopExists();
 			var dialog = (FileDialog)box.GetType().GetField("owner", Members).GetValue(box);
 			((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Members).GetValue(dialog)).Text = path;
 			((Button)typeof(FileDialog).GetField("openSaveButton", Members).GetValue(dialog)).PerformClick();

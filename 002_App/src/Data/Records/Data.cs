@@ -41,15 +41,6 @@ namespace Domain.Entities
     }
 }
 
-namespace Values.Lookup
-{
-    public interface ConverterBase
-    {
-        bool Exists(global::Content.ContentNode node);
-        global::Content.ContentEntry Find(global::Content.ContentNode node);
-    }
-}
-
 namespace Collections.Nodes
 {
     public interface ITypedNodeList : global::App.Persistence2.IDataStore<global::App.Graphing.ProjectModels.DocumentModel2>
@@ -98,18 +89,6 @@ namespace Xml.Model
         IXmlNode AppendChild(IXmlNode newChild);
         string GetPrefix();
         object GetNamespace();
-    }
-}
-
-namespace Persistence.Snapshots
-{
-    public interface IEntrySource
-    {
-        /// <summary>
-        /// Returns a concrete List, so callers can add, remove or reorder entries on the returned
-        /// object.
-        /// </summary>
-        System.Collections.Generic.List<global::Addressing.MapEntity> GetEntries();
     }
 }
 
