@@ -23,7 +23,7 @@ namespace Tests.Pages
 		}
 
 		[Fact]
-		public void AMapListIsSavedAndOpenedAgain()
+		public void ASnapshotKeepsTheFoldersOrderSystemFlagsAndMapDefinitions()
 		{
 			var first = new DocumentModel2(Open(Dump, Map("fuel", 0x10, 4, 2, Format(DataType.ShortHL)), Map("spark", 0x40, 8, 1, Format(DataType.Byte))));
 			// A user folder as AddCollection adds it, and a system set as BuildMaps builds it (copies
