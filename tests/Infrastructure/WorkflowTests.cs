@@ -128,7 +128,10 @@ namespace Tests.Infrastructure
 			Assert.Contains("work x on pool True", journal.Lines);
 			Assert.Contains("work y on pool True", journal.Lines);
 			Assert.True(journal.Lines.IndexOf("run after x") > journal.Lines.IndexOf("work x on pool True"));
-			Assert.Equal("done root", journal.Lines[journal.Lines.Count - 1]);
+			// The parent ends after both children's work; a child's own "done" may be reported after
+			// its handle wakes the parent.
+			int rootDone = journal.Lines.IndexOf("done root");
+			Assert.True(rootDone > journal.Lines.IndexOf("run after x") && rootDone > journal.Lines.IndexOf("work y on pool True"));
 		}
 
 		[Fact]
