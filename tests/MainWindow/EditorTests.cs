@@ -140,6 +140,24 @@ namespace Tests.MainWindow
 				Assert.Equal(new[] { "boost", "timing" }, list.Items.Select(entry => entry.Name).OrderBy(name => name));
 				Assert.DoesNotContain(list.Items, entry => entry.Name == "fuel");
 
+				// Typing "fuel" into the search form leaves its list empty, and Enter opens nothing.
+				// The form's list is given the items here: its binding to them, and its columns' texts,
+				// are named by hidden strings.
+				var form = (App.Inventory.Ui.InventoryBrowserForm)Editor.Get(search, "_view");
+				var rows = (Platform.ObjectListView)Editor.Get(form, "itemListView");
+				var text = (Control)Editor.Get(form, "searchTextBox");
+				rows.SetObjects(list.Items);
+				var address = editor.Canvas.Controlled.Address;
+				Assert.Equal(2, rows.GetItemCount());
+				text.Text = "fuel";
+				Assert.Equal(0, rows.GetItemCount());
+				Editor.Call(form, "OnItemListViewKeyDown", rows, new KeyEventArgs(Keys.Return));
+				Assert.True(list.IsShown);
+				Assert.Equal(address, editor.Canvas.Controlled.Address);
+				// An empty text holds every row again.
+				text.Text = "";
+				Assert.Equal(2, rows.GetItemCount());
+
 				// Choosing "boost" opens it: the page controller starts ten values before it.
 				Content.ContentEntry boost = list.Items.Single(entry => entry.Name == "boost");
 				Editor.UpToADockedPanel(() => ((Browsing.IBrowserView)search).Visit((ContentNode)boost.Item));
