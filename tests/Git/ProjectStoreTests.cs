@@ -141,8 +141,7 @@ namespace Tests.Git
 
 			var repository = new GitRepository(Path.Combine(data, project.Id.ToString()));
 			await service.UploadProjectCopyAsync(repository, project);
-			// UploadDescriptionAsync commits to the branch named by hidden string 6046, which its
-			// placeholder does not name; the commit goes to the branch CopyProject reads instead.
+			// The commit goes to the branch CopyProject reads (ProjectBranch), as UploadDescriptionAsync's does.
 			var branch = repository.GetBranches().Single(b => b.GetRefName() == "refs/heads/Projects.fossil");
 			var commit = branch.Commit("changed", session.History.Current.GetMap);
 			await service.UploadProjectAsync(repository, project);
