@@ -141,7 +141,7 @@ namespace ValueEncoding2
         public void FillGridCells(App.Graphing.Data.PageNavigator page, int rowOffset, int columnOffset, int rowCount, int columnCount, Bounds2.ReadContext context, Painting.CellReader reader)
         {
             // Destination grid being operated over
-            App.Graphing.Matrices.MatrixWrapper target = (App.Graphing.Matrices.MatrixWrapper)ReadBlock(GetSource(link), GetAddress(page), GetSize(GetValueNode(page)), GetSize(GetChildNode(page)), GetChildAddress(page));
+            App.Graphing.Matrices.MatrixWrapper target = (App.Graphing.Matrices.MatrixWrapper)ReadBlock(OpenChannel(link), GetAddress(page), GetSize(GetValueNode(page)), GetSize(GetChildNode(page)), GetChildAddress(page));
 
             // Grid holding the incoming values
             App.Graphing.Matrices.MatrixWrapper source = (App.Graphing.Matrices.MatrixWrapper)ReadCell(reader, rowCount, columnCount, context);

@@ -7,8 +7,8 @@ namespace App.Drawing
     public partial class ChartBridge
     {
         /// <summary>
-        /// Fills a rows x columns grid by bilinear blending of the four corner values; callers need
-        /// at least 2 rows and 2 columns, since smaller sizes index row or column -1.
+        /// Fills a rows x columns grid by bilinear blending of the four corner values (top left,
+        /// top right, bottom left, bottom right in Left, Top, Right, Bottom).
         /// </summary>
         internal class ContourGenerator : CellReader
         {
@@ -17,27 +17,18 @@ namespace App.Drawing
             public MatrixWrapper Generate(int rows, int columns, ReadContext context)
             {
                 MatrixWrapper matrix = new MatrixWrapper(rows, columns);
-                matrix[0, 0] = context.Left;
-                matrix[0, columns - 1] = context.Top;
-                matrix[rows - 1, 0] = context.Right;
-                matrix[rows - 1, columns - 1] = context.Bottom;
-                for (int r = 1; r < rows - 1; r++)
+                // Each cell blends the four corners by its place between the first and last row
+                // and column, so the block's edges run straight from corner to corner.
+                for (int r = 0; r < rows; r++)
                 {
-                    for (int c = 1; c < columns - 1; c++)
+                    double y = rows > 1 ? (double)r / (rows - 1) : 0d;
+                    for (int c = 0; c < columns; c++)
                     {
-                        // Weights divide by columns, not columns - 1, so the far edge is never
-                        // reached: with columns = 4 and c = 3, top is 0.25 of matrix[0,0] plus
-                        // 0.75 of matrix[0,3].
-                        double top = (double)(columns - c) / (double)columns * matrix[0, 0] + (double)c / (double)columns * matrix[0, columns - 1];
-                        double bottom = (double)(columns - c) / (double)columns * matrix[rows - 1, 0] + (double)c / (double)columns * matrix[rows - 1, columns - 1];
-                        matrix[r, c] = (double)(rows - r) / (double)rows * top + (double)r / (double)rows * bottom;
-                        // Edge rows are written only when rows > 2, so a two-row grid keeps
-                        // default values between its corners.
-                        matrix[0, c] = top;
-                        matrix[rows - 1, c] = bottom;
+                        double x = columns > 1 ? (double)c / (columns - 1) : 0d;
+                        double top = (1d - x) * context.Left + x * context.Top;
+                        double bottom = (1d - x) * context.Right + x * context.Bottom;
+                        matrix[r, c] = (1d - y) * top + y * bottom;
                     }
-                    matrix[r, 0] = (double)(rows - r) / (double)rows * matrix[0, 0] + (double)r / (double)rows * matrix[rows - 1, 0];
-                    matrix[r, columns - 1] = (double)(rows - r) / (double)rows * matrix[0, columns - 1] + (double)r / (double)rows * matrix[rows - 1, columns - 1];
                 }
                 return matrix;
             }

@@ -433,7 +433,8 @@ namespace App.Drawing
 		internal static object Remainder(object a, object b) => (Matrices2.MatrixBase)a % (Matrices2.MatrixBase)b;
 		internal static object Subtract(object a, object b) => (Matrices2.MatrixBase)a - (Matrices2.MatrixBase)b;
 		internal static object GetCount(object a) => new MatrixWrapper((Matrices2.MatrixBase)a);
-		internal static void SetOwner(ChunkKind a, object b) => ClipboardHelper.CopyToClipboard(b, a);
+		// The copy of the current values hands over the bare block (an ArrayMatrix); the others a MatrixWrapper.
+		internal static void SetOwner(ChunkKind a, object b) => ClipboardHelper.CopyToClipboard(b as MatrixWrapper ?? new MatrixWrapper((Matrices2.MatrixBase)b), a);
 
 		#endregion
 	}

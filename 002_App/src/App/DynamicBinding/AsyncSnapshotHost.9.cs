@@ -129,18 +129,18 @@ namespace App.DynamicBinding
             edit.DropDownItems.Add((ToolStripItem)(anchorHostState = NewItem("Undo")));
             edit.DropDownItems.Add((ToolStripItem)(autoHideHostState = NewItem("Redo")));
             edit.DropDownItems.Add(new ToolStripSeparator());
-            edit.DropDownItems.Add((ToolStripItem)(badgeState = NewItem("Set value...")));
-            edit.DropDownItems.Add((ToolStripItem)(watermarkState = NewItem("Add value...")));
-            edit.DropDownItems.Add((ToolStripItem)(flyoutState = NewItem("Multiply by...")));
+            edit.DropDownItems.Add((ToolStripItem)(badgeState = NewItem("Add value...")));
+            edit.DropDownItems.Add((ToolStripItem)(watermarkState = NewItem("Change by percent...")));
+            edit.DropDownItems.Add((ToolStripItem)(flyoutState = NewItem("Set value...")));
             edit.DropDownItems.Add(new ToolStripSeparator());
             edit.DropDownItems.Add((ToolStripItem)(popupState = NewItem("Copy")));
             edit.DropDownItems.Add((ToolStripItem)(markerState = NewItem("Copy difference")));
             edit.DropDownItems.Add((ToolStripItem)(outlineState = NewItem("Copy original")));
             edit.DropDownItems.Add((ToolStripItem)(hatchState = NewItem("Copy remainder")));
             edit.DropDownItems.Add((ToolStripItem)(fillState = NewItem("Paste")));
-            edit.DropDownItems.Add((ToolStripItem)(shellState = NewItem("Fill selection")));
-            edit.DropDownItems.Add((ToolStripItem)(panelCache = NewItem("Interpolate selection")));
-            edit.DropDownItems.Add((ToolStripItem)(commandTarget = NewItem("Interpolate rows")));
+            edit.DropDownItems.Add((ToolStripItem)(shellState = NewItem("Interpolate rows")));
+            edit.DropDownItems.Add((ToolStripItem)(panelCache = NewItem("Fill selection")));
+            edit.DropDownItems.Add((ToolStripItem)(commandTarget = NewItem("Interpolate selection")));
             edit.DropDownItems.Add((ToolStripItem)(sourceState = NewCheckable("Edit mode")));
 
             view.DropDownItems.Add((ToolStripItem)(overlayState = NewCheckable("Compare")));
