@@ -135,7 +135,11 @@ namespace Tests.Documents
 				Assert.Equal(third, node.Controlled.GetActions().GetTarget().GetData().ToArray());
 				Assert.Equal(dump, node.Controlled.GetActions().GetSource().GetData().ToArray());
 				var reopened = Reopen(project);
-				Assert.Equal(new[] { second, third }, reopened.Versions.Skip(before).Select(Bytes));
+				// A commit's files come back in name order, the versions' keys, so in no set order.
+				var kept = reopened.Versions.Skip(before).Select(Bytes).ToList();
+				Assert.Equal(2, kept.Count);
+				Assert.Contains(second, kept);
+				Assert.Contains(third, kept);
 				using (var selection = new ModuleSelectionForm(reopened.Versions, node))
 					Assert.Equal(before + 2, ((ObjectListView)typeof(ModuleSelectionForm).GetField("listView2", Members).GetValue(selection)).GetItemCount());
 			}
