@@ -61,8 +61,8 @@ namespace Tests.MainWindow
 		{
 		}
 
-		/// <summary>The maps at the tree's root, and a group of bound maps.</summary>
-		public Editor(byte[] dump, MapData[] maps, MapData[] group)
+		/// <summary>The maps at the tree's root, and a group of bound maps; the editor's assists (the renaming one...), if any.</summary>
+		public Editor(byte[] dump, MapData[] maps, MapData[] group, params ComponentHost[] assists)
 		{
 			Directory.CreateDirectory(Application.StartupPath + StringTable.GetFormatName(560));
 			PageCache workspace = new WorkingCopyFactory().Create(null);
@@ -89,7 +89,7 @@ namespace Tests.MainWindow
 			ProjectPresenter project = Session.BuildProjectState();
 
 			Window = new AsyncSnapshotHost(null, null);
-			Presenter = new DocumentPresenter(Window, new LazyValue<EntityMappingPresenter>(SearchKernel()), new ComponentHost[0]);
+			Presenter = new DocumentPresenter(Window, new LazyValue<EntityMappingPresenter>(SearchKernel()), assists);
 			var table = new MatrixGridPanel();
 			Ruler = new AddressRulerControl();
 			var plot = new App.Graphing.Plotting.MatrixEditor();

@@ -85,6 +85,10 @@ namespace Documents
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Attach(ContentNode node)
 		{
+			// A node already held keeps its entry: the tree's new map is linked to the document
+			// twice (EditableTreeView's AttachMapDocument, then AddEntry), once per catalog entry else.
+			if (entities.TryGetValue(node.EntityGuid, out ContentNode held) && held == node)
+				return;
 			if (node.Data != null)
 			{
 				// The catalog assigns the identifier; it is written to the node before the node is

@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using App.MapTree;
+using App.Navigation;
+using SollaBex.Core.Metadata;
+using Tests.MainWindow;
+using TreeViewLeaves;
+using TreeViewNodes;
+using TreeViewNodes2;
+using Xunit;
+using static Tests.DataModel.TestProject;
+
+namespace Tests.MapTree
+{
+	/// <summary>
+	/// The map tree (EditableTreeView) as the main window holds it, filled from the project when the
+	/// editor takes it (ShowProject's AttachTo): the maps "boost" (0x100, 4 by 3) and "timing"
+	/// (0x400, 2 by 2) at the root, and the group "group" of "left" and "right".
+	/// </summary>
+	[Collection("Main window")]
+	public class TreeTests
+	{
+		internal static Editor Open()
+		{
+			var editor = new Editor(new byte[4096], new[] { Map("boost", 0x100, 4, 3, Format(DataType.Byte)), Map("timing", 0x400, 2, 2, Format(DataType.Byte)) },
+				new[] { Map("left", 0x200, 2, 2, Format(DataType.Byte)), Map("right", 0x300, 2, 2, Format(DataType.Byte)) },
+				new App.Renaming.NameMapper(new App.Renaming.NameGenerator[0], new App.Comparison.PrefixNameComparer()));
+			// ShowProject's last step: the editor takes the project, which fills the tree.
+			Editor.UpToADockedPanel(() => editor.Presenter.AttachTo(editor.Presenter.Controlled));
+			return editor;
+		}
+
+		internal static EditableTreeView Tree(Editor editor) => (EditableTreeView)Editor.Get(editor.Window, "shadowState");
+
+		internal static TreeNode Node(EditableTreeView tree, string text) =>
+			Flatten(tree.Nodes).First(node => node.Text == text || node.Name == text);
+
+		internal static IEnumerable<TreeNode> Flatten(TreeNodeCollection nodes) =>
+			nodes.Cast<TreeNode>().SelectMany(node => new[] { node }.Concat(Flatten(node.Nodes)));
+
+		internal static string Shape(TreeNodeCollection nodes) =>
+			string.Join(" ", nodes.Cast<TreeNode>().Select(node => node.Name + (node.Nodes.Count > 0 ? "(" + Shape(node.Nodes) + ")" : "")));
+
+		/// <summary>Runs a step whose message boxes are each answered with the given button; their captions are returned.</summary>
+		internal static List<string> Answer(DialogResult result, Action step)
+		{
+			var asked = new List<string>();
+			Start.StartTests.Run(() => { step(); return System.Threading.Tasks.Task.FromResult(true); }, box => { asked.Add(box.Text); box.DialogResult = result; });
+			return asked;
+		}
+
+		internal static void Click(object owner, string item) => ((ToolStripItem)Editor.Get(owner, item)).PerformClick();
+
+		internal static Items.NodeCollection Folder(Editor editor, string name) => editor.Presenter.Controlled.Project.Maps.FindOrCreateNode(name);
+
+		[Fact]
+		public void TheTreeListsTheProjectsMapsGroupsAndFolders()
+		{
+			using (Editor editor = Open())
+			{
+				EditableTreeView tree = Tree(editor);
+				TreeNode root = tree.Nodes.Cast<TreeNode>().Single();
+				Assert.IsType<ContextTreeNode>(root);
+				// The group node stands for its first map; its other maps are its leaves.
+				Assert.Equal("boost group(right) timing", Shape(root.Nodes));
+				Assert.IsType<MapTreeNode2>(Node(tree, "boost"));
+				Assert.IsType<ProjectTreeNode>(Node(tree, "group"));
+				Assert.IsType<MapLeafNode>(Node(tree, "right"));
+				Assert.Same(tree.NodeFilter, Node(tree, "boost").ContextMenuStrip);
+
+				// A folder made in the project is listed, with its map, when the tree is filled again.
+				var model = editor.Presenter.Controlled.Project;
+				model.Maps.AddNode(new Items.NodeCollection("folder", model.Document));
+				model.Maps.Link(Record(model, "timing"), Folder(editor, "folder"));
+				tree.BindModel(model.Maps);
+				Assert.Equal("boost folder(timing) group(right)", Shape(tree.Nodes[0].Nodes));
+				Assert.IsType<ContextTreeNode>(Node(tree, "folder"));
+				Assert.Same(tree.Filter, Node(tree, "folder").ContextMenuStrip);
+			}
+		}
+
+		/// <summary>Drops the node on the target as a drag from the tree does (OnDragDrop at the target's place on the screen).</summary>
+		internal static void Drop(EditableTreeView tree, TreeNode dragged, TreeNode target)
+		{
+			Point at = tree.PointToScreen(new Point(target.Bounds.Left + 2, target.Bounds.Top + target.Bounds.Height / 2));
+			var drop = new DragEventArgs(new DataObject(dragged), 0, at.X, at.Y, DragDropEffects.Move, DragDropEffects.Move);
+			Editor.Call(tree, "OnDragDrop", drop);
+		}
+
+		[Fact]
+		public void AFolderIsAddedAndMapsMovedIntoItByTheMenuAndByDragAndDrop()
+		{
+			using (Editor editor = Open())
+			{
+				EditableTreeView tree = Tree(editor);
+				var model = editor.Presenter.Controlled.Project;
+
+				// The root's menu: New folder asks for the name (the name prompt), and the folder is made.
+				tree.SelectedNode = tree.Nodes[0];
+				Click(tree, "lastDropTarget");
+				var prompt = (PasswordDialog.PasswordForm)Editor.Get(tree, "contextMenu2");
+				Assert.True(prompt.Visible);
+				((TextBox)Editor.Get(prompt, "passwordTextBox")).Text = "folder";
+				((Button)Editor.Get(prompt, "okButton")).PerformClick();
+				Assert.NotNull(Folder(editor, "folder"));
+				Assert.Equal("boost folder group(right) timing", Shape(tree.Nodes[0].Nodes));
+
+				// A map's menu: Move to folder shows the folder choice; the folder chosen takes the map.
+				tree.SelectedNode = Node(tree, "boost");
+				Click(tree, "iconList");
+				var choice = (NodeSelection.NodeSelectionForm)Editor.Get(tree, "contextMenu");
+				Assert.True(choice.Visible);
+				var targets = (ComboBox)Editor.Get(choice, "targetComboBox");
+				// The entries are the root (a hidden string) and each folder behind a hidden prefix
+				// (S46640), which the code trims off as blanks; the folder's name is typed in.
+				Assert.Equal(new object[] { "S46608", "S46640folder" }, targets.Items.Cast<object>());
+				targets.SelectedIndex = 1;
+				targets.Text = "folder";
+				Assert.Equal(1, targets.SelectedIndex);
+				((Button)Editor.Get(choice, "okButton")).PerformClick();
+				Assert.False(choice.Visible);
+				Assert.Equal("folder", Record(model, "boost").Parent.Name);
+				Assert.Equal("folder(boost) group(right) timing", Shape(tree.Nodes[0].Nodes));
+
+				// A map dragged onto the folder is moved into it.
+				Drop(tree, Node(tree, "timing"), Node(tree, "folder"));
+				Assert.Equal("folder", Record(model, "timing").Parent.Name);
+				Assert.Equal("folder(boost timing) group(right)", Shape(tree.Nodes[0].Nodes));
+			}
+		}
+
+		/// <summary>
+		/// Opens the map as a double click on its node does: the editor shows it and it becomes the
+		/// selection; the question whether to load the original dump beside it is answered No.
+		/// </summary>
+		internal static void OpenMap(EditableTreeView tree, TreeNode node) =>
+			Answer(DialogResult.No, () =>
+				Editor.UpToADockedPanel(() => Editor.Call(tree, "OnNodeMouseDoubleClick", new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0))));
+
+		[Fact]
+		public void AMapIsDuplicatedAndDeletedAfterConfirmation()
+		{
+			using (Editor editor = Open())
+			{
+				EditableTreeView tree = Tree(editor);
+				var model = editor.Presenter.Controlled.Project;
+				OpenMap(tree, Node(tree, "boost"));
+				Assert.Equal("boost", editor.Presenter.Controlled.GetSelection().Name);
+
+				// The root's menu: New map from the open one asks for the name and size; the copy is
+				// added at the root, selected, at the open map's address.
+				tree.SelectedNode = tree.Nodes[0];
+				Click(tree, "dropHighlightNode");
+				var sizes = (SettingsDialog.SettingsForm)Editor.Get(tree, "autoScrollEnabled");
+				Assert.True(sizes.Visible);
+				Assert.Equal(4m, ((NumericUpDown)Editor.Get(sizes, "colsBox")).Value);
+				Assert.Equal(3m, ((NumericUpDown)Editor.Get(sizes, "rowsBox")).Value);
+				((ComboBox)Editor.Get(sizes, "nameBox")).Text = "boost copy";
+				((NumericUpDown)Editor.Get(sizes, "rowsBox")).Value = 2;
+				((Button)Editor.Get(sizes, "okButton")).PerformClick();
+				// The copy is in the project once.
+				var copy = Record(model, "boost copy");
+				Assert.Equal(0x100, copy.Address);
+				Assert.Equal(2, copy.PendingPage.Size);
+				Assert.Equal(0x100, Record(model, "boost").Address);
+				Assert.Equal("boost copy", tree.SelectedNode.Text);
+				Assert.Equal("boost boost copy group(right) timing", Shape(tree.Nodes[0].Nodes));
+
+				// The map's menu: Delete asks first; No keeps the map, Yes takes it out of the project and the tree.
+				Assert.Equal(new[] { "S45832" }, Answer(DialogResult.No, () => Click(tree, "cursorCache")));
+				Assert.NotNull(Record(model, "boost copy"));
+				Assert.Equal(new[] { "S45832" }, Answer(DialogResult.Yes, () => Click(tree, "cursorCache")));
+				Assert.DoesNotContain(model.Maps.GetSourceFiles(), map => map.Name == "boost copy");
+				Assert.Equal("boost group(right) timing", Shape(tree.Nodes[0].Nodes));
+			}
+		}
+	}
+}
