@@ -177,5 +177,55 @@ namespace Tests.MapTree
 				Assert.Equal("boost group(right) timing", Shape(tree.Nodes[0].Nodes));
 			}
 		}
+
+		[Fact]
+		public void ThePropertiesDialogChangesTheMapAndRefusesAnAddressOutOfRange()
+		{
+			// A map as the program keeps one: its rows follow its address (a series of rows).
+			MapData boost = Map("boost", 0x100, 4, 3, Format(DataType.Byte));
+			boost.YAxis.Columns = 4;
+			using (var editor = new Editor(new byte[4096], new[] { boost }, new MapData[0], new App.Renaming.NameMapper(new App.Renaming.NameGenerator[0], new App.Comparison.PrefixNameComparer())))
+			{
+				EditableTreeView tree = Tree(editor);
+				var model = editor.Presenter.Controlled.Project;
+				Editor.UpToADockedPanel(() => editor.Presenter.AttachTo(editor.Presenter.Controlled));
+				OpenMap(tree, Node(tree, "boost"));
+				var seen = new List<string>();
+
+				// The editor's Properties command shows the dialog on the open map; an address past
+				// 24 bits typed in is not taken (the field holds its maximum), then one in range is.
+				Start.StartTests.Run(() => { editor.Presenter.SaveAsCommand.RaiseAction(); return System.Threading.Tasks.Task.FromResult(true); }, form =>
+				{
+					var address = (NumericUpDown)Editor.Get(form, "borderColor");
+					seen.Add(((ComboBox)Editor.Get(form, "statusLabelTarget")).Text + " " + address.Value + " " + ((RadioButton)Editor.Get(form, "deleteEnabled")).Checked);
+					address.Text = "99999999";
+					Editor.Call(address, "ValidateEditText");
+					seen.Add((address.Value <= 0xFFFFFF).ToString());
+					Assert.Throws<ArgumentOutOfRangeException>(() => address.Value = 0x1000000);
+					address.Value = 0x180;
+					((ComboBox)Editor.Get(form, "statusLabelTarget")).Text = "boost2";
+					((NumericUpDown)Editor.Get(form, "selectionColor")).Value = 2;
+					((NumericUpDown)Editor.Get(form, "pageBorderColor")).Value = 5;
+					((RadioButton)Editor.Get(form, "pendingFlagSource")).Checked = true;
+					// The factor, offset, minimum and maximum are shown through hidden formats (S26856...)
+					// and rewritten through others as factor and offset change (S27046, S27060): typed in again.
+					foreach (var (box, text) in new[] { ("hashText", "1"), ("ratioText", "0"), ("separatorText", "0"), ("summaryLabelSource", "0"), ("fontText", "65535") })
+						((TextBox)Editor.Get(form, box)).Text = text;
+					((Button)Editor.Get(form, "exportEnabled")).PerformClick();
+				});
+
+				Assert.Equal(new[] { "boost 256 True", "True" }, seen);
+				// Name, sizes and data type (a word now, unsigned) reach the project's map; the editor shows the new address.
+				var map = Record(model, "boost2");
+				Assert.Equal(2, map.Page.Size);
+				Assert.Equal(5, map.PendingPage.Size);
+				Assert.Equal(CacheMode.DataTypeKind.WordHiLo, ((App.Graphing.Formatting.DataFormatAdapter)map.GetFormatCode()).Type);
+				Assert.Equal(0x180, editor.Canvas.Controlled.Address);
+				// The map's node is relabelled. (The dialog also puts the map back in its folder, here the
+				// root, by the tree's move, which tells the root by a hidden name, S44230: the node
+				// leaves the tree until it is filled again.)
+				Assert.StartsWith("boost2S23138", editor.Canvas.GetSelectedTreeNode().Text);
+			}
+		}
 	}
 }

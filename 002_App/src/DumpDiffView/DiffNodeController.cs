@@ -812,9 +812,13 @@ namespace DumpDiffView
                 (PendingPageControl.Controlled as RangeAdapter).SetAddress(Controlled.Address);
             }
 
-            // A manual address change detaches the view from the named entry and from Source.
-            ResetAttached();
-            ClearSource();
+            // A manual address change detaches the view from the named entry and from Source; the
+            // address ApplyChange sets (suppressChanged) is not one.
+            if (!suppressChanged)
+            {
+                ResetAttached();
+                ClearSource();
+            }
             NotifyChanged();
         }
 
