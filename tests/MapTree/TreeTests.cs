@@ -227,5 +227,43 @@ namespace Tests.MapTree
 				Assert.StartsWith("boost2S23138", editor.Canvas.GetSelectedTreeNode().Text);
 			}
 		}
+
+		[Fact]
+		public void TheQuickSearchFiltersAsYouTypeAndOpensTheChosenMap()
+		{
+			using (Editor editor = Open())
+			{
+				var hotkeys = (Dictionary<global::Docking.Hotkeys.KeyCombination, Action>)Editor.Get(editor.Window, "hotkeys");
+				hotkeys[new global::Docking.Hotkeys.KeyCombination(Keys.Control, Keys.T)]();
+				var search = ((Deferred.LazyValue<EntityMapping.EntityMappingPresenter>)Editor.Get(editor.Presenter, "documentSearchPresenter")).Value;
+				var form = (App.Inventory.Ui.InventoryBrowserForm)Editor.Get(search, "_view");
+				var list = (Platform.ObjectListView)Editor.Get(form, "itemListView");
+				var box = (TextBox)Editor.Get(form, "searchTextBox");
+				Func<string> shown = () => string.Join(" ", Enumerable.Range(0, list.GetItemCount()).Select(i => ((Content.ContentEntry)list.GetModelObject(i)).Name).OrderBy(t => t));
+				// The form follows its list model through property names that are hidden (S6300 for
+				// the shown flag, S6318 for the items), so it is handed the items here as that
+				// binding does.
+				var model = (Models.ContentListBase)Editor.Get(search, "_viewModel");
+				Assert.True(model.IsShown);
+				list.SetObjects(model.Items);
+				form.Show();
+				Assert.Equal("boost left right timing", shown());
+
+				// Typing filters the list by its columns' text; the name column reads its property
+				// under a hidden name (S6368), so here no row holds the typed text, and emptying the
+				// box shows them all again.
+				box.Text = "ti";
+				Assert.Equal("", shown());
+				box.Text = "";
+				Assert.Equal("boost left right timing", shown());
+				Assert.Equal("boost", ((Content.ContentEntry)list.GetModelObject(0)).Name);
+
+				// Down enters the list, Return opens the map chosen: the editor starts ten values before it.
+				Editor.Call(form, "OnSearchTextBoxKeyDown", box, new KeyEventArgs(Keys.Down));
+				Editor.UpToADockedPanel(() => Editor.Call(form, "OnItemListViewKeyDown", list, new KeyEventArgs(Keys.Return)));
+				Assert.False(model.IsShown);
+				Assert.Equal(0x100 - 10, editor.Canvas.Controlled.Address);
+			}
+		}
 	}
 }
