@@ -265,5 +265,37 @@ namespace Tests.MapTree
 				Assert.Equal(0x100 - 10, editor.Canvas.Controlled.Address);
 			}
 		}
+
+		[Fact]
+		public void ANewMapIsDefinedAtAnAddressOfThe2DView()
+		{
+			using (Editor editor = Open())
+			{
+				EditableTreeView tree = Tree(editor);
+				var model = editor.Presenter.Controlled.Project;
+				OpenMap(tree, Node(tree, "boost"));
+
+				// The 2D view takes the open map's format as the map views' bridge gives it
+				// (ChartBridge.UpdateControls, which the docked 3D panel stops short of here).
+				editor.Ruler.FormatAdapter = (App.Graphing.Formatting.DataFormatAdapter)Record(model, "boost").GetFormatCode();
+				// The maps' editor makes a map at an address of the 2D view (nothing in the program
+				// calls this entry now) and shows the map dialog for its name and size.
+				var page = ((App.Pages.PageEditor)editor.Node.Maps).CreateChild(editor.Ruler, 0x500);
+				Assert.Equal(0x500, page.Address);
+				var form = (SollaBexUi.TunerForm)Editor.Get(tree, "editorSession");
+				Assert.True(form.Visible);
+				((ComboBox)Editor.Get(form, "cmbName")).Text = "idle";
+				((NumericUpDown)Editor.Get(form, "numCols")).Value = 3;
+				((NumericUpDown)Editor.Get(form, "numRows")).Value = 2;
+				((Button)Editor.Get(form, "btnOk")).PerformClick();
+
+				Assert.False(form.Visible);
+				var map = Record(model, "idle");
+				Assert.Equal(0x500, map.Address);
+				Assert.Equal(3, map.Page.Size);
+				Assert.Equal(2, map.PendingPage.Size);
+				Assert.Contains("idle", Flatten(tree.Nodes).Select(node => node.Name));
+			}
+		}
 	}
 }
