@@ -25,12 +25,20 @@ namespace Tests.MapTree
 	{
 		internal static Editor Open()
 		{
-			var editor = new Editor(new byte[4096], new[] { Map("boost", 0x100, 4, 3, Format(DataType.Byte)), Map("timing", 0x400, 2, 2, Format(DataType.Byte)) },
-				new[] { Map("left", 0x200, 2, 2, Format(DataType.Byte)), Map("right", 0x300, 2, 2, Format(DataType.Byte)) },
+			var editor = new Editor(new byte[4096], new[] { Series("boost", 0x100, 4, 3), Series("timing", 0x400, 2, 2) },
+				new[] { Series("left", 0x200, 2, 2), Series("right", 0x300, 2, 2) },
 				new App.Renaming.NameMapper(new App.Renaming.NameGenerator[0], new App.Comparison.PrefixNameComparer()));
 			// ShowProject's last step: the editor takes the project, which fills the tree.
 			Editor.UpToADockedPanel(() => editor.Presenter.AttachTo(editor.Presenter.Controlled));
 			return editor;
+		}
+
+		/// <summary>A map of bytes as the program keeps one: its rows follow its address (a series of rows).</summary>
+		internal static MapData Series(string name, int address, int columns, int rows)
+		{
+			MapData map = Map(name, address, columns, rows, Format(DataType.Byte));
+			map.YAxis.Columns = columns;
+			return map;
 		}
 
 		internal static EditableTreeView Tree(Editor editor) => (EditableTreeView)Editor.Get(editor.Window, "shadowState");
@@ -181,10 +189,7 @@ namespace Tests.MapTree
 		[Fact]
 		public void ThePropertiesDialogChangesTheMapAndRefusesAnAddressOutOfRange()
 		{
-			// A map as the program keeps one: its rows follow its address (a series of rows).
-			MapData boost = Map("boost", 0x100, 4, 3, Format(DataType.Byte));
-			boost.YAxis.Columns = 4;
-			using (var editor = new Editor(new byte[4096], new[] { boost }, new MapData[0], new App.Renaming.NameMapper(new App.Renaming.NameGenerator[0], new App.Comparison.PrefixNameComparer())))
+			using (var editor = new Editor(new byte[4096], new[] { Series("boost", 0x100, 4, 3) }, new MapData[0], new App.Renaming.NameMapper(new App.Renaming.NameGenerator[0], new App.Comparison.PrefixNameComparer())))
 			{
 				EditableTreeView tree = Tree(editor);
 				var model = editor.Presenter.Controlled.Project;
@@ -295,6 +300,57 @@ namespace Tests.MapTree
 				Assert.Equal(3, map.Page.Size);
 				Assert.Equal(2, map.PendingPage.Size);
 				Assert.Contains("idle", Flatten(tree.Nodes).Select(node => node.Name));
+			}
+		}
+
+		internal static string Items(ToolStripItemCollection items) =>
+			string.Join(" ", items.Cast<ToolStripItem>().Select(item => (item is ToolStripSeparator ? "|" : item.Text) + (item is ToolStripDropDownItem drop && drop.DropDownItems.Count > 0 ? "[" + Items(drop.DropDownItems) + "]" : "")));
+
+		[Fact]
+		public void TheMapMenuCommandsRunOnTheSelectedMap()
+		{
+			using (Editor editor = Open())
+			{
+				EditableTreeView tree = Tree(editor);
+				var model = editor.Presenter.Controlled.Project;
+				OpenMap(tree, Node(tree, "boost"));
+				var p = editor.Presenter;
+				var extensions = new MenuHotkeys.IExtension[] { new GroupMenu.ColoredGroupMenu(p, new PowerAnalysis.GroupAnalyzer(p, new DeviationMetrics.DeviationCalculator(p))), new SollaBex.MapMenus.MapMenu(p), new FolderMenus.FolderMenuBuilder(p), new RenameMenu.SimpleHotkeyPlugin(p), new SollaBex.Menus.ParameterMenu(p), new SollaBex.AssistMenu.AssistMenuProvider(p) };
+				var menu = new ExtensionMenus.ExtensionMenu(extensions, p, editor.Ruler.GetHandler());
+				// The window follows the session's reloads as ShowProject hooks it.
+				editor.Session.Changed += (EventHandler<Payloads.ValueEventArgs>)Delegate.CreateDelegate(typeof(EventHandler<Payloads.ValueEventArgs>), editor.Window, "RebindItem");
+				Func<ContextMenuStrip> show = () =>
+				{
+					// Shown on the map as the project holds it now (an undo reloads the project).
+					menu.CloseMenu();
+					menu.ShowMenu((Addressing.MapEntity)Record(editor.Presenter.Controlled.Project, "boost").GetInnerHandle(), new Point(10, 10));
+					return (ContextMenuStrip)Editor.Get(menu, "menu");
+				};
+				var strip = show();
+				// The extensions in their chain's order: the assist and rename entries, the map menu's
+				// binding modes, then the value commands and the format commands.
+				Assert.Equal("Assist hotkey rename S38192[S38004 S38040 S38076] | S38526[S38242 S38350 S38310 S38270 S38378] S38714[Signed Add Decimal Place Remove Decimal Place]", Items(strip.Items));
+				Func<string, string, ToolStripItem> item = (parent, text) =>
+					((ToolStripDropDownItem)show().Items.Cast<ToolStripItem>().First(i => i.Text == parent)).DropDownItems.Cast<ToolStripItem>().First(i => i.Text == text);
+				Func<int, byte> target = address => editor.Presenter.Controlled.Project.GetActions().GetTarget()[address];
+
+				// Values: every value of the map set to the format's maximum, then its minimum, each one
+				// undoable step.
+				Editor.UpToADockedPanel(() => item("S38526", "S38350").PerformClick());
+				Assert.All(Enumerable.Range(0x100, 12), address => Assert.Equal(255, target(address)));
+				Assert.Equal(0, target(0x100 + 12));
+				Editor.UpToADockedPanel(() => editor.Presenter.Undo.RaiseAction());
+				Assert.Equal(0, target(0x100));
+				Editor.UpToADockedPanel(() => item("S38526", "S38242").PerformClick());
+				Assert.All(Enumerable.Range(0x100, 12), address => Assert.Equal(0, target(address)));
+
+				// Format: Signed turns the map's values signed.
+				Editor.UpToADockedPanel(() => item("S38714", "Signed").PerformClick());
+				Assert.True(((SollaBex.Core.Metadata.DataFormat)((Addressing.MapEntity)Record(editor.Presenter.Controlled.Project, "boost").GetInnerHandle()).GetFormat()).Signed);
+
+				// Binding: the map becomes a group of bound maps.
+				Editor.UpToADockedPanel(() => item("S38192", "S38004").PerformClick());
+				Assert.IsType<Elements2.BoundItem>(((Addressing.MapEntity)Record(editor.Presenter.Controlled.Project, "boost").GetInnerHandle()).Parent);
 			}
 		}
 	}
