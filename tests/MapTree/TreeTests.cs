@@ -327,7 +327,7 @@ namespace Tests.MapTree
 					return (ContextMenuStrip)Editor.Get(menu, "menu");
 				};
 				var strip = show();
-				// The extensions in their chain's order: the assist and rename entries, the map menu's
+				// The extensions in their chain's order: the rename assist, the map menu's
 				// binding modes, then the value commands and the format commands.
 				Assert.Equal("Assist hotkey rename S38192[S38004 S38040 S38076] | S38526[S38242 S38350 S38310 S38270 S38378] S38714[Signed Add Decimal Place Remove Decimal Place]", Items(strip.Items));
 				Func<string, string, ToolStripItem> item = (parent, text) =>
@@ -347,6 +347,11 @@ namespace Tests.MapTree
 				// Format: Signed turns the map's values signed.
 				Editor.UpToADockedPanel(() => item("S38714", "Signed").PerformClick());
 				Assert.True(((SollaBex.Core.Metadata.DataFormat)((Addressing.MapEntity)Record(editor.Presenter.Controlled.Project, "boost").GetInnerHandle()).GetFormat()).Signed);
+
+				// Folders: once the project has a folder, the menu offers to move the map into it.
+				Tree(editor).AddFolder("folder");
+				Editor.UpToADockedPanel(() => item("S38984", "folder").PerformClick());
+				Assert.Equal("folder", Record(editor.Presenter.Controlled.Project, "boost").Parent.Name);
 
 				// Binding: the map becomes a group of bound maps.
 				Editor.UpToADockedPanel(() => item("S38192", "S38004").PerformClick());
