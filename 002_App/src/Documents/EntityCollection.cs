@@ -86,7 +86,7 @@ namespace Documents
 		public void Attach(ContentNode node)
 		{
 			// A node already held keeps its entry: the tree's new map is linked to the document
-			// twice (EditableTreeView's AttachMapDocument, then AddEntry), once per catalog entry else.
+			// twice (EditableTreeView's AttachMapDocument, then AddEntry) and would else be held twice.
 			if (entities.TryGetValue(node.EntityGuid, out ContentNode held) && held == node)
 				return;
 			if (node.Data != null)
