@@ -127,46 +127,6 @@ namespace Tests.MainWindow
 		}
 
 		[Fact]
-		public void CtrlTSearchListsTheMapsAndOpensTheChosenOne()
-		{
-			using (Editor editor = Open())
-			{
-				var hotkeys = (Dictionary<KeyCombination, Action>)Editor.Get(editor.Window, "hotkeys");
-				hotkeys[new KeyCombination(Keys.Control, Keys.T)]();
-
-				var search = (EntityMappingPresenter)((Deferred.LazyValue<EntityMappingPresenter>)Editor.Get(editor.Presenter, "documentSearchPresenter")).Value;
-				var list = (Models.ContentListBase)Editor.Get(search, "_viewModel");
-				Assert.True(list.IsShown);
-				Assert.Equal(new[] { "boost", "timing" }, list.Items.Select(entry => entry.Name).OrderBy(name => name));
-				Assert.DoesNotContain(list.Items, entry => entry.Name == "fuel");
-
-				// Typing "fuel" into the search form leaves its list empty, and Enter opens nothing.
-				// The form's list is given the items here: its binding to them, and its columns' texts,
-				// are named by hidden strings.
-				var form = (App.Inventory.Ui.InventoryBrowserForm)Editor.Get(search, "_view");
-				var rows = (Platform.ObjectListView)Editor.Get(form, "itemListView");
-				var text = (Control)Editor.Get(form, "searchTextBox");
-				rows.SetObjects(list.Items);
-				var address = editor.Canvas.Controlled.Address;
-				Assert.Equal(2, rows.GetItemCount());
-				text.Text = "fuel";
-				Assert.Equal(0, rows.GetItemCount());
-				Editor.Call(form, "OnItemListViewKeyDown", rows, new KeyEventArgs(Keys.Return));
-				Assert.True(list.IsShown);
-				Assert.Equal(address, editor.Canvas.Controlled.Address);
-				// An empty text holds every row again.
-				text.Text = "";
-				Assert.Equal(2, rows.GetItemCount());
-
-				// Choosing "boost" opens it: the page controller starts ten values before it.
-				Content.ContentEntry boost = list.Items.Single(entry => entry.Name == "boost");
-				Editor.UpToADockedPanel(() => ((Browsing.IBrowserView)search).Visit((ContentNode)boost.Item));
-				Assert.False(list.IsShown);
-				Assert.Equal(0x100 - 10, editor.Canvas.Controlled.Address);
-			}
-		}
-
-		[Fact]
 		public void NavigationHotkeysStepThroughTheMapsByAddress()
 		{
 			using (Editor editor = Open())

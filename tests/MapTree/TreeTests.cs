@@ -259,6 +259,11 @@ namespace Tests.MapTree
 				// box shows them all again.
 				box.Text = "ti";
 				Assert.Equal("", shown());
+				// Return on the empty list opens nothing.
+				var address = editor.Canvas.Controlled.Address;
+				Editor.Call(form, "OnItemListViewKeyDown", list, new KeyEventArgs(Keys.Return));
+				Assert.True(model.IsShown);
+				Assert.Equal(address, editor.Canvas.Controlled.Address);
 				box.Text = "";
 				Assert.Equal("boost left right timing", shown());
 				Assert.Equal("boost", ((Content.ContentEntry)list.GetModelObject(0)).Name);
