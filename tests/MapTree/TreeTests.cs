@@ -23,9 +23,9 @@ namespace Tests.MapTree
 	[Collection("Main window")]
 	public class TreeTests
 	{
-		internal static Editor Open()
+		internal static Editor Open(byte[] dump = null)
 		{
-			var editor = new Editor(new byte[4096], new[] { Series("boost", 0x100, 4, 3), Series("timing", 0x400, 2, 2) },
+			var editor = new Editor(dump ?? new byte[4096], new[] { Series("boost", 0x100, 4, 3), Series("timing", 0x400, 2, 2) },
 				new[] { Series("left", 0x200, 2, 2), Series("right", 0x300, 2, 2) },
 				new App.Renaming.NameMapper(new App.Renaming.NameGenerator[0], new App.Comparison.PrefixNameComparer()));
 			// ShowProject's last step: the editor takes the project, which fills the tree.
@@ -314,44 +314,91 @@ namespace Tests.MapTree
 		[Fact]
 		public void TheMapMenuCommandsRunOnTheSelectedMap()
 		{
-			using (Editor editor = Open())
+			// The dump holds 1 to 12 in the cells of "boost"; the modified copy starts as its copy.
+			byte[] dump = new byte[4096];
+			for (int i = 0; i < 12; i++)
+				dump[0x100 + i] = (byte)(i + 1);
+			using (Editor editor = Open(dump))
 			{
 				EditableTreeView tree = Tree(editor);
-				var model = editor.Presenter.Controlled.Project;
 				OpenMap(tree, Node(tree, "boost"));
 				var p = editor.Presenter;
 				var extensions = new MenuHotkeys.IExtension[] { new GroupMenu.ColoredGroupMenu(p, new PowerAnalysis.GroupAnalyzer(p, new DeviationMetrics.DeviationCalculator(p))), new SollaBex.MapMenus.MapMenu(p), new FolderMenus.FolderMenuBuilder(p), new RenameMenu.SimpleHotkeyPlugin(p), new SollaBex.Menus.ParameterMenu(p), new SollaBex.AssistMenu.AssistMenuProvider(p) };
 				var menu = new ExtensionMenus.ExtensionMenu(extensions, p, editor.Ruler.GetHandler());
 				// The window follows the session's reloads as ShowProject hooks it.
 				editor.Session.Changed += (EventHandler<Payloads.ValueEventArgs>)Delegate.CreateDelegate(typeof(EventHandler<Payloads.ValueEventArgs>), editor.Window, "RebindItem");
-				Func<ContextMenuStrip> show = () =>
+				Func<string, Addressing.MapEntity> entity = name => (Addressing.MapEntity)Record(editor.Presenter.Controlled.Project, name).GetInnerHandle();
+				Func<string, ContextMenuStrip> show = name =>
 				{
 					// Shown on the map as the project holds it now (an undo reloads the project).
 					menu.CloseMenu();
-					menu.ShowMenu((Addressing.MapEntity)Record(editor.Presenter.Controlled.Project, "boost").GetInnerHandle(), new Point(10, 10));
+					menu.ShowMenu(entity(name), new Point(10, 10));
 					return (ContextMenuStrip)Editor.Get(menu, "menu");
 				};
-				var strip = show();
+				var strip = show("boost");
 				// The extensions in their chain's order: the rename assist, the map menu's
 				// binding modes, then the value commands and the format commands.
 				Assert.Equal("Assist hotkey rename S38192[S38004 S38040 S38076] | S38526[S38242 S38350 S38310 S38270 S38378] S38714[Signed Add Decimal Place Remove Decimal Place]", Items(strip.Items));
 				Func<string, string, ToolStripItem> item = (parent, text) =>
-					((ToolStripDropDownItem)show().Items.Cast<ToolStripItem>().First(i => i.Text == parent)).DropDownItems.Cast<ToolStripItem>().First(i => i.Text == text);
+					((ToolStripDropDownItem)show("boost").Items.Cast<ToolStripItem>().First(i => i.Text == parent)).DropDownItems.Cast<ToolStripItem>().First(i => i.Text == text);
 				Func<int, byte> target = address => editor.Presenter.Controlled.Project.GetActions().GetTarget()[address];
+				Action undo = () => Editor.UpToADockedPanel(() => editor.Presenter.Undo.RaiseAction());
+				var cells = Enumerable.Range(0x100, 12);
 
-				// Values: every value of the map set to the format's maximum, then its minimum, each one
-				// undoable step.
+				// Values, each one undoable step: every value of the map set to the format's
+				// maximum, to the map's own smallest and largest value (the matrix's GetMaximum
+				// and GetMinimum, which return those), to the format's minimum, and copied back
+				// from the source dump.
 				Editor.UpToADockedPanel(() => item("S38526", "S38350").PerformClick());
-				Assert.All(Enumerable.Range(0x100, 12), address => Assert.Equal(255, target(address)));
+				Assert.All(cells, address => Assert.Equal(255, target(address)));
 				Assert.Equal(0, target(0x100 + 12));
-				Editor.UpToADockedPanel(() => editor.Presenter.Undo.RaiseAction());
-				Assert.Equal(0, target(0x100));
+				undo();
+				Assert.Equal(1, target(0x100));
+				Editor.UpToADockedPanel(() => item("S38526", "S38310").PerformClick());
+				Assert.All(cells, address => Assert.Equal(1, target(address)));
+				undo();
+				Assert.Equal(2, target(0x101));
+				Editor.UpToADockedPanel(() => item("S38526", "S38270").PerformClick());
+				Assert.All(cells, address => Assert.Equal(12, target(address)));
 				Editor.UpToADockedPanel(() => item("S38526", "S38242").PerformClick());
-				Assert.All(Enumerable.Range(0x100, 12), address => Assert.Equal(0, target(address)));
+				Assert.All(cells, address => Assert.Equal(0, target(address)));
+				Editor.UpToADockedPanel(() => item("S38526", "S38378").PerformClick());
+				Assert.All(cells, address => Assert.Equal(address - 0xFF, target(address)));
+				undo();
+				Assert.Equal(0, target(0x10B));
 
-				// Format: Signed turns the map's values signed.
+				// Format: Signed turns the map's values signed, its range the format's; Add Decimal
+				// Place fits the range to the dump's values, Remove Decimal Place widens it by half
+				// their span on each side; each one undoable step.
 				Editor.UpToADockedPanel(() => item("S38714", "Signed").PerformClick());
-				Assert.True(((SollaBex.Core.Metadata.DataFormat)((Addressing.MapEntity)Record(editor.Presenter.Controlled.Project, "boost").GetInnerHandle()).GetFormat()).Signed);
+				Assert.True(((SollaBex.Core.Metadata.DataFormat)entity("boost").GetFormat()).Signed);
+				Func<string> range = () => ((App.Maps.MapDataProvider)entity("boost")).Minimum + ".." + ((App.Maps.MapDataProvider)entity("boost")).Maximum;
+				Assert.Equal("-127.5..128.5", range());
+				Editor.UpToADockedPanel(() => item("S38714", "Add Decimal Place").PerformClick());
+				Assert.Equal("1..12", range());
+				Editor.UpToADockedPanel(() => item("S38714", "Remove Decimal Place").PerformClick());
+				Assert.Equal("-4.5..17.5", range());
+				undo();
+				Assert.Equal("1..12", range());
+
+				// Rename: the entry turns into a name box; Return renames the map, one undoable step.
+				strip = show("boost");
+				strip.Items[0].PerformClick();
+				var box = (ToolStripComboBox)strip.Items[0];
+				box.Text = "boost2";
+				Editor.UpToADockedPanel(() => Editor.Call(box, "OnKeyDown", new KeyEventArgs(Keys.Return)));
+				Assert.Equal("boost2", Record(editor.Presenter.Controlled.Project, "boost2").Name);
+				undo();
+				Assert.Equal("boost", entity("boost").Name);
+
+				// Groups: the same-sized "timing" is offered the group "group" and joins it, taking
+				// its name; one undoable step.
+				var join = ((ToolStripDropDownItem)show("timing").Items.Cast<ToolStripItem>().First(i => i.Text == "S39022")).DropDownItems.Cast<ToolStripItem>().Single();
+				Assert.Equal("group", join.Text);
+				Editor.UpToADockedPanel(() => join.PerformClick());
+				Assert.Equal("group", editor.Presenter.Controlled.Project.Maps.GetSourceFiles().Single(map => map.Address == 0x400).Name);
+				undo();
+				Assert.Equal("timing", editor.Presenter.Controlled.Project.Maps.GetSourceFiles().Single(map => map.Address == 0x400).Name);
 
 				// Folders: once the project has a folder, the menu offers to move the map into it.
 				Tree(editor).AddFolder("folder");
@@ -360,7 +407,7 @@ namespace Tests.MapTree
 
 				// Binding: the map becomes a group of bound maps.
 				Editor.UpToADockedPanel(() => item("S38192", "S38004").PerformClick());
-				Assert.IsType<Elements2.BoundItem>(((Addressing.MapEntity)Record(editor.Presenter.Controlled.Project, "boost").GetInnerHandle()).Parent);
+				Assert.IsType<Elements2.BoundItem>(entity("boost").Parent);
 			}
 		}
 	}
