@@ -23,11 +23,11 @@ namespace Tests.MapTree
 	[Collection("Main window")]
 	public class TreeTests
 	{
-		internal static Editor Open(byte[] dump = null)
+		internal static Editor Open(byte[] dump = null, params Lifecycle.ComponentHost[] assists)
 		{
 			var editor = new Editor(dump ?? new byte[4096], new[] { Series("boost", 0x100, 4, 3), Series("timing", 0x400, 2, 2) },
 				new[] { Series("left", 0x200, 2, 2), Series("right", 0x300, 2, 2) },
-				new App.Renaming.NameMapper(new App.Renaming.NameGenerator[0], new App.Comparison.PrefixNameComparer()));
+				new Lifecycle.ComponentHost[] { new App.Renaming.NameMapper(new App.Renaming.NameGenerator[0], new App.Comparison.PrefixNameComparer()) }.Concat(assists).ToArray());
 			// ShowProject's last step: the editor takes the project, which fills the tree.
 			Editor.UpToADockedPanel(() => editor.Presenter.AttachTo(editor.Presenter.Controlled));
 			return editor;
@@ -408,6 +408,84 @@ namespace Tests.MapTree
 				// Binding: the map becomes a group of bound maps.
 				Editor.UpToADockedPanel(() => item("S38192", "S38004").PerformClick());
 				Assert.IsType<Elements2.BoundItem>(entity("boost").Parent);
+			}
+		}
+
+		[Fact]
+		public void TheMapViewMenuCommandsRunOnTheSelectedMap()
+		{
+			// "boost" holds 1 to 12; the page after "timing" (0x404) is like it, the one after that is not.
+			byte[] dump = new byte[4096];
+			for (int i = 0; i < 12; i++)
+				dump[0x100 + i] = (byte)(i + 1);
+			dump[0x408] = 200;
+			using (Editor editor = Open(dump, new Ranking.ItemRanker()))
+			{
+				OpenMap(Tree(editor), Node(Tree(editor), "boost"));
+				editor.Session.Changed += (EventHandler<Payloads.ValueEventArgs>)Delegate.CreateDelegate(typeof(EventHandler<Payloads.ValueEventArgs>), editor.Window, "RebindItem");
+				// The menu ChartBridge.BindControl makes, shown on a map as the 2D view's highlight
+				// list holds one (ChartBridge.BuildHighlightMaps): its record, its tree node, its name.
+				var builder = (MapMenus.ContextMenuBuilder)Editor.Get(editor.Bridge, "contextMenuBuilder");
+				Func<int, App.Graphing.Data.PageNavigator> map = address => editor.Presenter.Controlled.Project.Maps.GetSourceFiles().Single(m => m.Address == address);
+				Func<int, ContextMenuStrip> show = address =>
+				{
+					builder.Close();
+					builder.ShowAt(new Contexts.TreeNodeInfo { Kind = map(address), DisplayName = map(address).Name,
+						Node = Flatten(Tree(editor).Nodes).OfType<MapTreeNode2>().FirstOrDefault(n => ((MapAccess.DialogHost)n).Map.Address == address) }, new Point(10, 10));
+					return (ContextMenuStrip)Editor.Get(builder, "contextMenu");
+				};
+				Func<int, string, string, ToolStripItem> item = (address, parent, text) =>
+					((ToolStripDropDownItem)show(address).Items.Cast<ToolStripItem>().First(i => i.Text == parent)).DropDownItems.Cast<ToolStripItem>().First(i => i.Text == text);
+				Func<string> range = () => ((App.Maps.MapDataProvider)map(0x100).GetInnerHandle()).Minimum + ".." + ((App.Maps.MapDataProvider)map(0x100).GetInnerHandle()).Maximum;
+				Action undo = () => Editor.UpToADockedPanel(() => editor.Presenter.Undo.RaiseAction());
+				// The rename box, then: group, expand, format, values, grouping, tools.
+				Assert.Equal("boost | S29626[S29668 S29704 S29740] S29024 S29118[S29138 S29154 S29186] S29936[S29958 S29978 S30018 | S30058] S30138[S30182 S30218 S30254] S29222[S29236]", Items(show(0x100).Items));
+
+				// Format, each a change of the model with no undo step of its own: signed, with the
+				// format's range; the range fitted to the values; then widened by half their span.
+				Editor.UpToADockedPanel(() => item(0x100, "S29118", "S29138").PerformClick());
+				Assert.True(((SollaBex.Core.Metadata.DataFormat)map(0x100).GetInnerHandle().GetFormat()).Signed);
+				Assert.Equal("-127.5..128.5", range());
+				Editor.UpToADockedPanel(() => item(0x100, "S29118", "S29154").PerformClick());
+				Assert.Equal("1..12", range());
+				Editor.UpToADockedPanel(() => item(0x100, "S29118", "S29186").PerformClick());
+				Assert.Equal("-4.5..17.5", range());
+
+				// Values: every value reset to 0, one undoable step; its undo goes back to the last
+				// recorded step, before the format changes too.
+				Func<int, byte> target = address => editor.Presenter.Controlled.Project.GetActions().GetTarget()[address];
+				Editor.UpToADockedPanel(() => item(0x100, "S29936", "S29958").PerformClick());
+				Assert.All(Enumerable.Range(0x100, 12), address => Assert.Equal(0, target(address)));
+				undo();
+				Assert.Equal(12, target(0x10B));
+				Assert.Equal("0..255", range());
+
+				// The rename box: Return renames the map and closes the menu, one undoable step.
+				var box = (ToolStripComboBox)show(0x100).Items[0];
+				box.Text = "boost2";
+				Editor.UpToADockedPanel(() => Editor.Call(box, "OnKeyUp", new KeyEventArgs(Keys.Return)));
+				Assert.Equal("boost2", map(0x100).Name);
+				Assert.False(builder.IsOpen);
+				undo();
+				Assert.Equal("boost", map(0x100).Name);
+
+				// Expand: the map is moved into the project's root folder, one undoable step (where
+				// the tree puts its node depends on a hidden folder name).
+				Editor.UpToADockedPanel(() => show(0x100).Items.Cast<ToolStripItem>().First(i => i.Text == "S29024").PerformClick());
+				Assert.Equal("Root", map(0x100).GetInnerHandle().Parent.Name);
+				undo();
+
+				// Grouping: each map becomes a group of its own of the chosen kind.
+				Editor.UpToADockedPanel(() => item(0x100, "S29626", "S29668").PerformClick());
+				Assert.Equal(Actions.ItemKind.Info, ((DocumentModel.DocumentNode)map(0x100).ResolveDocument()).GetKind());
+				Editor.UpToADockedPanel(() => item(0x400, "S30138", "S30254").PerformClick());
+				Assert.Equal(Actions.ItemKind.Error, ((DocumentModel.DocumentNode)map(0x400).ResolveDocument()).GetKind());
+				// Collect: the like pages after a grouped map join its group.
+				Editor.UpToADockedPanel(() => item(0x400, "S29936", "S30058").PerformClick());
+				Assert.Equal(2, ((DocumentModel.DocumentNode)map(0x400).ResolveDocument()).GetCount());
+				// A grouped map's closing entry closes the menu.
+				show(0x100).Items.Cast<ToolStripItem>().First(i => i.Text == "S30102").PerformClick();
+				Assert.False(builder.IsOpen);
 			}
 		}
 	}
