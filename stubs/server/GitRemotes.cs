@@ -3,7 +3,9 @@
 // "git/<client id>/<session token>/<project id>/...", the address the program's App.config names.
 // Only the signed-in owner of the project reaches it. The program reads its project from the
 // remote's branch "Projects.fossil" and never creates that branch, so after each push the remote
-// gets it (at master) while it is missing. A finished document task hands the project back on the
+// gets it (at master) while it is missing, and the project's information in the project list is
+// read from that branch's project information entry (a new project holds only "empty-project",
+// which the program sends on create, until then). A finished document task hands the project back on the
 // branch "Projects.result": a commit over the project branch's tip, with its files unchanged (the
 // tasks are stand-ins); the program checks that it descends from what it pushed and takes it.
 // Both names are the program's settings ProjectBranch and TaskResultBranch (its App.config).
@@ -13,10 +15,14 @@ namespace StandInServer
     using System.Collections.Generic;
     using System.Diagnostics;
     using System.IO;
+    using System.IO.Compression;
     using System.Linq;
     using System.Net;
     using System.Text;
     using System.Threading.Tasks;
+    using Newtonsoft.Json;
+    using Newtonsoft.Json.Bson;
+    using Newtonsoft.Json.Linq;
 
     public partial class BackEnd
     {
@@ -44,7 +50,36 @@ namespace StandInServer
             RunHttpBackend(context, user, "/" + id + ".git/" + parts[4]);
 
             if (context.Request.HttpMethod == "POST" && parts[4] == "git-receive-pack")
+            {
                 Git(repository, "update-ref", "refs/heads/Projects.fossil", "refs/heads/master", "");
+                string info = PushedProjectInfo(repository);
+                if (info != null)
+                    lock (sync)
+                        FindProject(id, user).SerializedProjectInfo = info;
+            }
+        }
+
+        /// <summary>
+        /// The project's information as the project list gives it (JSON, gzip-compressed, in base64),
+        /// read from the project branch's entry of the program's project information type: the file
+        /// "&lt;type guid&gt;.&lt;entry key&gt;", whose blob is BSON. Null when the branch holds none.
+        /// </summary>
+        private static string PushedProjectInfo(string repository)
+        {
+            const string projectInfoType = "3e90b875-91a3-4281-a3ea-4f87f6d2ec7a";
+            string file = Git(repository, "ls-tree", "--name-only", "refs/heads/Projects.fossil").Split('\n').FirstOrDefault(f => f.StartsWith(projectInfoType + "."));
+            if (file == null)
+                return null;
+            JObject info;
+            using (var reader = new BsonDataReader(new MemoryStream(GitOutput(repository, "cat-file", "blob", "refs/heads/Projects.fossil:" + file))))
+                info = JObject.Load(reader);
+            var packed = new MemoryStream();
+            using (var gzip = new GZipStream(packed, CompressionMode.Compress))
+            {
+                byte[] json = Encoding.UTF8.GetBytes(info.ToString(Formatting.None));
+                gzip.Write(json, 0, json.Length);
+            }
+            return Convert.ToBase64String(packed.ToArray());
         }
 
         /// <summary>
@@ -135,15 +170,21 @@ namespace StandInServer
         /// <summary>Runs git and gives what it printed; a failure (a ref that already exists, say) is left as it is.</summary>
         private static string Git(string gitDir, params string[] args)
         {
+            return Encoding.UTF8.GetString(GitOutput(gitDir, args)).Trim();
+        }
+
+        private static byte[] GitOutput(string gitDir, params string[] args)
+        {
             var all = gitDir == null ? args : new[] { "--git-dir=" + gitDir }.Concat(args);
             var info = new ProcessStartInfo("git", string.Join(" ", all.Select(a => "\"" + a + "\""))) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             using (var process = Process.Start(info))
             {
                 var errors = process.StandardError.ReadToEndAsync();
-                string output = process.StandardOutput.ReadToEnd().Trim();
+                var output = new MemoryStream();
+                process.StandardOutput.BaseStream.CopyTo(output);
                 errors.Wait();
                 process.WaitForExit();
-                return output;
+                return output.ToArray();
             }
         }
     }

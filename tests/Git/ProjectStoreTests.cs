@@ -4,15 +4,24 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using App.Graphing.Addressing;
+using App.Graphing.Bindings;
+using App.Graphing.Data;
+using App.Graphing.Matrices;
+using App.Graphing.ProjectModels;
 using Discovery;
 using Docking.Native;
 using DumpDiffBytes;
 using GitMirror;
+using Items;
 using ProjectApi;
+using ProjectLoading;
 using SollaBex.Core;
+using SollaBex.Core.Metadata;
 using SollaBex.HttpApi.Projects;
 using Tests.HttpApi;
 using Xunit;
+using static Tests.DataModel.TestProject;
 using static Tests.Git.GitRepositoryTests;
 
 namespace Tests.Git
@@ -129,32 +138,32 @@ namespace Tests.Git
 			Assert.Equal(dump, catalog.FilterItems<DumpData>().Single().ToArray());
 		});
 
+		/// <summary>
+		/// A new project's job: made from a dump, listed with its information, a map's values
+		/// changed, saved and uploaded, then opened from the server into an empty data folder.
+		/// </summary>
 		[Fact]
-		public void ChangedDumpIsCommittedAndUploadedToTheRemote() => OnJobThread(async () =>
+		public void ProjectMadeFromADumpIsListedAndItsChangedMapComesBackFromTheServer() => OnJobThread(async () =>
 		{
 			var gateway = await StandInBackEnd.SignedInAsync();
-			var (service, project, data) = await NewProjectAsync(gateway);
+			var (service, project, _) = await NewProjectAsync(gateway);
+			Assert.Equal(new[] { "" }, (await new ProjectLoader(service).GetProjectInfosAsync()).GetPropertyValues("Customer"));
+
 			var session = service.Progress;
-			var modified = session.GetPresenter().Project.Document.OfType<DiffRom>().Single();
+			DocumentModel2 model = session.GetPresenter().Project;
+			var folder = new NodeCollection("maps", model.Document);
+			var map = (PageNavigator)DataRecord.Create(new BlockStartKey(Map("boost", 0x100, 2, 1, Format(DataType.Byte))), model.Document);
+			session.ExecuteAction(() =>
+			{
+				model.Maps.AddNode(folder);
+				folder.AddEntry(map);
+				new MapPresenter(model, map).UpdateLocation(new MatrixWrapper(new double[,] { { 7, 8 } }, 1, 2));
+			}, "boost");
+			await session.UploadDescriptionAsync("boost", true);
 
-			session.ExecuteAction(() => modified[0x100] = (byte)~dump[0x100], "changed");
-
-			var repository = new GitRepository(Path.Combine(data, project.Id.ToString()));
-			await service.UploadProjectCopyAsync(repository, project);
-			// The commit goes to the branch CopyProject reads (ProjectBranch), as UploadDescriptionAsync's does.
-			var branch = repository.GetBranches().Single(b => b.GetRefName() == "refs/heads/Projects.fossil");
-			var commit = branch.Commit("changed", session.History.Current.GetMap);
-			await service.UploadProjectAsync(repository, project);
-
-			string remote = RemoteAddress(gateway.SessionToken, project.Id);
-			Assert.Equal(commit.GetId().ToString(), RemoteBranch(remote, "Projects.fossil"));
-			var fetched = NewDataFolder();
-			var copy = GitRepository.Create(fetched, new WorkingCopyFactory().Create(null).AsDictionary());
-			await copy.FetchAsync(remote, null);
-			var files = copy.GetBranches().Single(b => b.GetRefName() == "refs/heads/Projects.fossil").CommitHistory().First().ReadFiles();
-			var entities = new EntityCollectionFactory().CreateCollection(new WorkingCopyFactory().Create(files).GetSession().Document);
-			Assert.Equal((byte)~dump[0x100], entities.OfType<DiffRom>().Single()[0x100]);
-			Assert.Equal(dump[0x101], entities.OfType<DiffRom>().Single()[0x101]);
+			DocumentModel2 reopened = new ProjectService(gateway, NewDataFolder()).CopyProject(project).Project;
+			Assert.Equal(new double[,] { { 7, 8 } }, DataModel.TestProject.Values(new MapPresenter(reopened, Record(reopened, "boost")).GetCurrentLocation()));
+			Assert.Equal(dump[0x102], reopened.Document.OfType<DiffRom>().Single()[0x102]);
 		});
 
 		[Fact]

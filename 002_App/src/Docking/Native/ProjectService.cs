@@ -110,6 +110,9 @@ namespace Docking.Native
             // The push runs before Progress is replaced. If it throws, the previous session stays
             // current.
             await rep.PushAllAsync(GetProjectUrl(project.Id));
+            // The back end makes the project's branch from the pushed master; the fetch brings it
+            // here, where the session commits to it.
+            await rep.FetchAsync(GetProjectUrl(project.Id), null);
 
             Progress = new ProjectSession(this, workspace, rep, project);
             Connection.HideProjectWindow();
