@@ -59,6 +59,35 @@ namespace Tests.DiffView
 			}, action);
 		}
 
+		/// <summary>
+		/// Answers the first file dialog the action opens as AnswerFileDialog does and cancels any
+		/// further modal window; gives how many opened.
+		/// </summary>
+		public static int CountFileDialogs(string path, Action action)
+		{
+			int opened = 0;
+			DesktopExists();
+			using (var timer = new Timer { Interval = 100 })
+			{
+				timer.Tick += (sender, e) =>
+				{
+					Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Modal && form.Visible);
+					if (box == null) return;
+					if (opened++ > 0)
+					{
+						box.DialogResult = DialogResult.Cancel;
+						return;
+					}
+					var dialog = (FileDialog)box.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+					((ComboBox)Field(dialog, "fileNameComboBox")).Text = path;
+					((Button)Field(dialog, "openSaveButton")).PerformClick();
+				};
+				timer.Start();
+				action();
+			}
+			return opened;
+		}
+
 		/// <summary>Mono's file dialog opens on the desktop folder and refuses any name while that folder is missing.</summary>
 		public static void DesktopExists() =>
 			System.IO.Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop, Environment.SpecialFolderOption.DoNotVerify));

@@ -18,7 +18,6 @@ using ScrollSync;
 using SollaBex.Core.Metadata;
 using SollaBex.Mod.Installer;
 using SpinnerControls;
-using VehicleDiagnostics;
 using WsAFvCrdByZte09jJ0;
 using static Tests.DataModel.TestProject;
 
@@ -27,9 +26,8 @@ namespace Tests.DiffView
 	/// <summary>
 	/// A project opened as the editor sees it: its document (DocumentModel2), the open project
 	/// node (MapDocumentNode) with its dump pair (AttachableBehavior) as the node's AttachTo makes
-	/// it, and the editor presenter holding the node as its model. The node's map-list panel and
-	/// the presenter's main window are left out: the node and the presenter are given only the
-	/// parts the diff view reads.
+	/// it, and the editor presenter holding the node as its model. The presenter's main window is
+	/// left out: the presenter is given only the parts the diff view reads.
 	/// </summary>
 	internal sealed class OpenProject
 	{
@@ -38,7 +36,7 @@ namespace Tests.DiffView
 		public readonly DocumentModel2 Model;
 		public readonly MapDocumentNode Node = new MapDocumentNode();
 		public readonly DocumentPresenter Presenter = (DocumentPresenter)FormatterServices.GetUninitializedObject(typeof(DocumentPresenter));
-		public readonly AttachableBehavior Storage = new AttachableBehavior();
+		public AttachableBehavior Storage => Node.Storage;
 
 		public OpenProject(byte[] original, byte[] modified, params MapData[] maps)
 		{
@@ -48,16 +46,9 @@ namespace Tests.DiffView
 			for (int address = 0; address < modified.Length; address++)
 				if (modified[address] != original[address])
 					Model.GetActions().GetTarget()[address] = modified[address];
-			Storage.Parent = Node;
-			Storage.AttachTo(Model.GetActions());
-			// Its two slots pass the dumps opened or saved in them on to the project.
-			Storage.SetLeftAttachment(Storage.GetLeftAttachment());
-			Storage.SetRightAttachment(Storage.GetRightAttachment());
-			var session = new EcuSession();
-			session.AttachTo(Model.GetProjectView());
-			Set(Node, "controlled", Model);
-			Set(Node, "Storage", Storage);
-			Set(Node, "ecuSession", session);
+			// The node makes its dump pair (its two slots pass the dumps opened or saved in them
+			// on to the project), its ECU session and its maps' editor.
+			Node.AttachTo(Model);
 			// No document reading while the tests change the dumps (MapDocumentNode.LoadDocumentAsync).
 			Node.IsBusy = true;
 			Node.Parent = Presenter;

@@ -7,13 +7,11 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using App.Drawing;
 using App.Graphing.ProjectModels;
-using Attachments;
 using Docking.Native;
 using DocumentViewer;
 using ModuleSelection;
 using Platform;
 using SollaBex.Mod.Installer;
-using VehicleDiagnostics;
 using Xunit;
 using static Tests.Git.GitRepositoryTests;
 
@@ -22,8 +20,7 @@ namespace Tests.Documents
 	/// <summary>
 	/// The open project node's versions (SollaBex.Mod.Installer.MapDocumentNode) against the
 	/// stand-in server: a second dump imported as a new version, the current state saved as a named
-	/// version, a version exported to a file. The node is wired as its AttachTo wires it, less the
-	/// map-list panel; its presenter holds the session, and a chart that is not attached to
+	/// version, a version exported to a file. The node is wired by its AttachTo; its presenter holds the session, and a chart that is not attached to
 	/// anything (its redraw does nothing).
 	/// </summary>
 	[Collection("Projects in git")]
@@ -54,15 +51,7 @@ namespace Tests.Documents
 			var opened = project.Session.GetPresenter();
 			DocumentModel2 model = opened.Project;
 			var node = new MapDocumentNode();
-			var storage = new AttachableBehavior { Parent = node };
-			storage.AttachTo(model.GetActions());
-			storage.SetLeftAttachment(storage.GetLeftAttachment());
-			storage.SetRightAttachment(storage.GetRightAttachment());
-			var ecu = new EcuSession();
-			ecu.AttachTo(model.GetProjectView());
-			Set(node, "controlled", model);
-			Set(node, "Storage", storage);
-			Set(node, "ecuSession", ecu);
+			node.AttachTo(model);
 			var presenter = (DocumentPresenter)FormatterServices.GetUninitializedObject(typeof(DocumentPresenter));
 			presenter.History = project.Session;
 			Set(presenter, "document", FormatterServices.GetUninitializedObject(typeof(ChartBridge)));

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using App.Drawing;
 using App.DynamicBinding;
@@ -23,6 +24,7 @@ using InputPrompts;
 using Lifecycle;
 using Localization3;
 using MatrixEditor;
+using ProjectLoading;
 using ProjectWorkspace;
 using SollaBex.Core;
 using SollaBex.Core.Metadata;
@@ -89,7 +91,8 @@ namespace Tests.MainWindow
 			ProjectPresenter project = Session.BuildProjectState();
 
 			Window = new AsyncSnapshotHost(null, null);
-			Presenter = new DocumentPresenter(Window, new LazyValue<EntityMappingPresenter>(SearchKernel()), assists);
+			IKernel kernel = SearchKernel();
+			Presenter = new DocumentPresenter(Window, new LazyValue<EntityMappingPresenter>(kernel), assists);
 			var table = new MatrixGridPanel();
 			Ruler = new AddressRulerControl();
 			var plot = new App.Graphing.Plotting.MatrixEditor();
@@ -101,21 +104,22 @@ namespace Tests.MainWindow
 
 			// ShowProject's part: the presenter takes the session.
 			Presenter.History = Session;
-			// The layout restore's part.
-			Presenter.AttachTo(project);
-			Presenter.Model = Node = new MapDocumentNode();
-			var tree = (EditableTreeView)Get(Window, "shadowState");
-			Node.Maps.SetModel(tree);
-			tree.SetProvider(Presenter.Controlled);
+			// The layout restore runs as the window runs it (RestoreLayoutAsync), with no other
+			// projects to list, up to the difference list, a docking panel Mono can't load; its
+			// rest is done here as it does it, less that panel.
+			var loader = (ProjectLoader)FormatterServices.GetUninitializedObject(typeof(ProjectLoader));
+			Set(loader, "projects", new List<ProjectDto>());
+			Set(Window, "loadLock", loader);
+			Exception stop = ((Task)Call(Window, "RestoreLayoutAsync", kernel)).Exception.InnerException;
+			if (!stop.Message.Contains("ObjectListForm"))
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(stop).Throw();
+			Node = (MapDocumentNode)Presenter.Model;
 			Presenter.Canvas = Canvas = PageController();
 			Call(Window, "RunLayoutSteps");
 			Presenter.Document = Bridge = MapViews();
 			Bridge.BindControl(ControlKey.MatrixGrid, table);
 			Bridge.BindControl(ControlKey.AddressRuler, Ruler);
 			Bridge.BindControl(ControlKey.MatrixEditor, plot);
-			Set(Window, "panelTarget", new ValueInputForm());
-			Set(Window, "formTarget", new ValueInputForm());
-			Set(Window, "contentTarget", new ValueInputForm());
 			Call(Window, "RefreshPanels");
 			// The window's items the layout restore puts into the editor's and the node's groups.
 			Presenter.Outline.AddControl((IClickable)Get(Window, "ribbonState"));
@@ -131,12 +135,6 @@ namespace Tests.MainWindow
 				Presenter.Undo.AddControl((IClickable)Get(Window, item));
 			foreach (string item in new[] { "autoHideHostState", "aVA5kSuiqr" })
 				Presenter.Redo.AddControl((IClickable)Get(Window, item));
-			foreach (string item in new[] { "vectorState", "gestureState" })
-				Node.GetExportAction().AddControl((IClickable)Get(Window, item));
-			Node.GetValidateAction().AddControl((IClickable)Get(Window, "clipState"));
-			Node.GetImportAction().AddControl((IClickable)Get(Window, "maskState"));
-			foreach (string item in new[] { "keyboardState", "gaugeState" })
-				Node.GetClearAction().AddControl((IClickable)Get(Window, item));
 			Window.Show();
 		}
 

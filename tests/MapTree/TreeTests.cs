@@ -285,13 +285,19 @@ namespace Tests.MapTree
 				var model = editor.Presenter.Controlled.Project;
 				OpenMap(tree, Node(tree, "boost"));
 
-				// The 2D view takes the open map's format as the map views' bridge gives it
-				// (ChartBridge.UpdateControls, which the docked 3D panel stops short of here).
-				editor.Ruler.FormatAdapter = (App.Graphing.Formatting.DataFormatAdapter)Record(model, "boost").GetFormatCode();
-				// The maps' editor makes a map at an address of the 2D view (nothing in the program
-				// calls this entry now) and shows the map dialog for its name and size.
-				var page = ((App.Pages.PageEditor)editor.Node.Maps).CreateChild(editor.Ruler, 0x500);
-				Assert.Equal(0x500, page.Address);
+				// The 2D view takes the open map's axis, format and address as the map views' bridge
+				// gives them (ChartBridge.ApplyControlStates, which the docked 3D panel stops short of here).
+				var boost = Record(model, "boost");
+				editor.Ruler.AxisX = boost.Page;
+				editor.Ruler.AxisY = boost.PendingPage;
+				editor.Ruler.FormatAdapter = (App.Graphing.Formatting.DataFormatAdapter)boost.GetFormatCode();
+				editor.Ruler.AddressOffset = boost.Address;
+				// The 2D view's menu item (Ctrl+M) on a clicked cell: the maps' editor makes a map at
+				// that cell's address and shows the map dialog for its name and size (the map is
+				// then shown in the docked 3D panel, which Mono can't load).
+				editor.Ruler.EditMode = false;
+				Editor.Call(editor.Ruler, "OnMouseClick", MapViews.MapViewsTests.Mouse(MouseButtons.Left, MapViews.MapViewsTests.CellInRuler(editor.Ruler, 1, 1)));
+				Editor.UpToADockedPanel(() => ((ToolStripItem)Editor.Get(editor.Ruler, "cursor")).PerformClick());
 				var form = (SollaBexUi.TunerForm)Editor.Get(tree, "editorSession");
 				Assert.True(form.Visible);
 				((ComboBox)Editor.Get(form, "cmbName")).Text = "idle";
@@ -301,7 +307,7 @@ namespace Tests.MapTree
 
 				Assert.False(form.Visible);
 				var map = Record(model, "idle");
-				Assert.Equal(0x500, map.Address);
+				Assert.Equal(0x105, map.Address);
 				Assert.Equal(3, map.Page.Size);
 				Assert.Equal(2, map.PendingPage.Size);
 				Assert.Contains("idle", Flatten(tree.Nodes).Select(node => node.Name));

@@ -124,6 +124,16 @@ namespace Tests.MapViews
 				var copied = (ClipboardTransfer.ClipboardPayload)Clipboard.GetData(Localization3.StringTable.GetFormatName(205316));
 				Assert.Equal(yoAcXY3IldtxvF9X0hN.ChunkKind.Background, copied.Format);
 				Assert.Equal(new double[,] { { 105, 106 }, { 104, 110 } }, Tests.DataModel.TestProject.Values((App.Graphing.Matrices.MatrixWrapper)copied.Data));
+
+				// The Edit menu's paste puts the copied block into the selected cells (the payload
+				// put under the paste's format names, which differ from the copy's as placeholders).
+				var data = new DataObject();
+				data.SetData(Localization3.StringTable.GetFormatName(205346), copied);
+				data.SetData(Localization3.StringTable.GetFormatName(205376), copied);
+				Clipboard.SetDataObject(data);
+				SelectBlock(editor, new Point(2, 0), new Point(3, 1));
+				Command(editor, "fillState");
+				Assert.Equal(new double[,] { { 100, 101, 105, 106 }, { 104, 105, 104, 110 }, { 104, 104, 110, 111 } }, Cells(editor));
 			}
 		}
 	}

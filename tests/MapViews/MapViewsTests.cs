@@ -121,11 +121,11 @@ namespace Tests.MapViews
 			control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
 		}
 
-		private static MouseEventArgs Mouse(MouseButtons button, Point point) => new MouseEventArgs(button, 1, point.X, point.Y, 0);
+		internal static MouseEventArgs Mouse(MouseButtons button, Point point) => new MouseEventArgs(button, 1, point.X, point.Y, 0);
 
 		// The 2D view puts every cell of the map in one strip between its left and right
 		// margins (50 and 15 pixels); this is the middle of the given cell.
-		private static Point CellInRuler(AddressRulerControl ruler, int column, int row)
+		internal static Point CellInRuler(AddressRulerControl ruler, int column, int row)
 		{
 			float cellWidth = (ruler.Width - 65) / 12f;
 			return new Point(50 + (int)((row * 4 + column + 0.5f) * cellWidth), ruler.Height / 2);

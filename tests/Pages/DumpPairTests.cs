@@ -6,6 +6,7 @@ using CarReports;
 using Indexing;
 using Localization3;
 using Tests.DiffView;
+using Tests.MainWindow;
 using Tests.Options;
 using Xunit;
 
@@ -23,40 +24,53 @@ namespace Tests.Pages
 
 		private static string TempFile(string name) => Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N") + ".bin");
 
+		/// <summary>
+		/// In the main window: a dump opened in the left slot becomes the project's original, which
+		/// the 2D view compares with; the modified copy made from it is saved under the vehicle
+		/// name. The window's status boxes show each slot's file.
+		/// </summary>
 		[Fact]
-		public void AModifiedDumpIsMadeFromTheOriginalAndSavedUnderTheVehicleName()
+		public void AnOriginalOpenedInTheLeftSlotIsTheProjectsAndItsModifiedCopyIsSavedUnderTheVehicleName()
 		{
-			var project = new OpenProject(Original, Original);
-			var view = project.Model.GetProjectView();
-			view.CarBrand = "Lada";
-			view.CarModel = "Niva";
-			view.SetCarChassis("21214");
-			view.SetEngineName("VAZ-21214");
-			view.SetEcuSoftwareNumber("M73-0042");
-			CarReportController left = project.Storage.GetLeftAttachment(), right = project.Storage.GetRightAttachment();
-			// The box the window shows the modified dump's path in.
-			var path = new TextBoxControls.CustomTextBox();
-			right.GetEditor().AddControl(path);
-			string originalFile = TempFile("original"), modifiedFile = TempFile("modified");
-			File.WriteAllBytes(originalFile, Original);
+			byte[] dump = Enumerable.Range(0, 0x1000).Select(index => (byte)index).ToArray();
+			using (var editor = new Editor(dump, DataModel.TestProject.Map("map", 0x40, 2, 1, DataModel.TestProject.Format(SollaBex.Core.Metadata.DataType.Byte))))
+			{
+				// No ECU reading of the opened dump: it is a server task, and this window has no server.
+				editor.Node.IsBusy = true;
+				editor.Canvas.ApplyChange(DataModel.TestProject.Record(editor.Node.Controlled, "map"), true);
+				var view = editor.Node.Controlled.GetProjectView();
+				view.CarBrand = "Lada";
+				view.CarModel = "Niva";
+				view.SetCarChassis("21214");
+				view.SetEngineName("VAZ-21214");
+				view.SetEcuSoftwareNumber("M73-0042");
+				CarReportController left = editor.Node.Storage.GetLeftAttachment(), right = editor.Node.Storage.GetRightAttachment();
+				string originalFile = TempFile("original"), modifiedFile = TempFile("modified");
+				byte[] opened = (byte[])dump.Clone();
+				opened[0x40] = 7;
+				File.WriteAllBytes(originalFile, opened);
 
-			// The original is opened into the left slot, the modified copy made from it, then saved.
-			Assert.True(DiffView.Dialogs.AnswerFileDialog(originalFile, () => left.GetToolbarButton().RaiseAction()));
-			project.Storage.GetEventSource().RaiseAction();
-			string proposed = null;
-			Assert.True(DiffView.Dialogs.AnswerFileDialog(modifiedFile, () => right.GetMenuButton().RaiseAction(), name => proposed = name));
+				// The original is opened into the left slot, the modified copy made from it, then saved.
+				Assert.True(DiffView.Dialogs.AnswerFileDialog(originalFile, () => left.GetToolbarButton().RaiseAction()));
+				Assert.Equal(originalFile, editor.Node.Controlled.GetActions().GetSource().GetPath());
+				Assert.Equal(originalFile, ((Control)Editor.Get(editor.Window, "sidebarState")).Text);
+				// The map views compare with it: their presenter reads the map's original from it.
+				Assert.Equal(7, ((App.Graphing.Bindings.MapPresenter)Editor.Get(editor.Bridge, "cacheKey")).GetLocation()[0, 0]);
+				editor.Node.Storage.GetEventSource().RaiseAction();
+				string proposed = null;
+				Assert.True(DiffView.Dialogs.AnswerFileDialog(modifiedFile, () => right.GetMenuButton().RaiseAction(), name => proposed = name));
 
-			Assert.Equal(originalFile, project.Model.GetActions().GetSource().GetPath());
-			Assert.NotSame(project.Model.GetActions().GetSource(), project.Model.GetActions().GetTarget());
-			Assert.Same(project.Model.GetActions().GetTarget(), right.Controlled);
-			Assert.Equal(Original, File.ReadAllBytes(modifiedFile));
-			Assert.Equal(modifiedFile, path.Text);
-			// The name proposed is the vehicle's data between the table's separators (hidden
-			// strings, here their placeholders).
-			Assert.Equal(StringTable.GetFormatName(23324) + "Lada" + StringTable.GetFormatName(23350) + "Niva" + StringTable.GetFormatName(23356) + "21214"
-				+ StringTable.GetFormatName(23362) + "VAZ-21214" + StringTable.GetFormatName(23370) + "M73-0042" + StringTable.GetFormatName(23400), proposed);
-			File.Delete(originalFile);
-			File.Delete(modifiedFile);
+				Assert.NotSame(editor.Node.Controlled.GetActions().GetSource(), editor.Node.Controlled.GetActions().GetTarget());
+				Assert.Same(editor.Node.Controlled.GetActions().GetTarget(), right.Controlled);
+				Assert.Equal(opened, File.ReadAllBytes(modifiedFile));
+				Assert.Equal(modifiedFile, ((Control)Editor.Get(editor.Window, "menuState")).Text);
+				// The name proposed is the vehicle's data between the table's separators (hidden
+				// strings, here their placeholders).
+				Assert.Equal(StringTable.GetFormatName(23324) + "Lada" + StringTable.GetFormatName(23350) + "Niva" + StringTable.GetFormatName(23356) + "21214"
+					+ StringTable.GetFormatName(23362) + "VAZ-21214" + StringTable.GetFormatName(23370) + "M73-0042" + StringTable.GetFormatName(23400), proposed);
+				File.Delete(originalFile);
+				File.Delete(modifiedFile);
+			}
 		}
 
 		[Fact]

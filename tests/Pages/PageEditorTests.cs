@@ -32,23 +32,30 @@ namespace Tests.Pages
 		private static void Press(PageEditor editor, string group) =>
 			((Controls2.ControlGroup)typeof(PageEditor).GetField(group, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor)).RaiseAction();
 
+		/// <summary>
+		/// In the main window: the map tree's items save a map list and open it in another
+		/// project, each with one click opening one file dialog.
+		/// </summary>
 		[Fact]
 		public void AMapListIsSavedAndOpenedAgain()
 		{
-			var first = new OpenProject(Dump, Dump, Map("fuel", 0x10, 4, 2, Format(DataType.Byte)));
-			var editor = Editor(first);
-			var folder = new NodeCollection("mine", first.Model.Document);
-			folder.AddEntry(new PageNavigator(Record(first.Model, "fuel")));
-			editor.AddCollection(folder);
+			var dump = new byte[0x1000];
 			string file = Path.Combine(Path.GetTempPath(), "maps-" + Guid.NewGuid().ToString("N") + ".bin");
+			using (var first = new MainWindow.Editor(dump, Map("fuel", 0x10, 4, 2, Format(DataType.Byte))))
+			{
+				var folder = new NodeCollection("mine", first.Node.Controlled.Document);
+				folder.AddEntry(new PageNavigator(Record(first.Node.Controlled, "fuel")));
+				first.Node.Maps.AddCollection(folder);
+				Assert.Equal(1, DiffView.Dialogs.CountFileDialogs(file, () => MapTree.TreeTests.Tree(first).DataBindingSource.PerformClick()));
+			}
+			using (var second = new MainWindow.Editor(dump))
+			{
+				Assert.Equal(1, DiffView.Dialogs.CountFileDialogs(file, () => MapTree.TreeTests.Tree(second).ContextMenuHandler.PerformClick()));
 
-			Assert.True(DiffView.Dialogs.AnswerFileDialog(file, () => Press(editor, "saveGroup")));
-			var second = new OpenProject(Dump, Dump);
-			Editor(second).LoadDocument(file);
-
-			NodeCollection opened = second.Model.Maps.GetNodeAt(0);
-			Assert.Equal("mine", opened.Name);
-			Assert.Equal(new[] { ("fuel", 0x10) }, opened.Cast<PageNavigator>().Select(map => (map.Name, map.Address)));
+				NodeCollection opened = second.Node.Controlled.Maps.GetNodeAt(0);
+				Assert.Equal("mine", opened.Name);
+				Assert.Equal(new[] { ("fuel", 0x10) }, opened.Cast<PageNavigator>().Select(map => (map.Name, map.Address)));
+			}
 			File.Delete(file);
 		}
 

@@ -54,15 +54,16 @@ namespace FileBuffers
         public event BufferChangedHandler ItemChanged;
 
         /// <summary>
-        /// Only the ByteBuffer constructor sets buffer; the others fill data and leave buffer null,
-        /// so the indexer, GetSize, CreateView and ReadValue need an instance built from a
-        /// ByteBuffer.
+        /// A file read from disk (a dump slot's), which the views read as a dump through buffer, a
+        /// copy of its bytes. The byte array constructor leaves buffer null, so the indexer,
+        /// GetSize, CreateView and ReadValue need an instance built otherwise.
         /// </summary>
         public BufferedFile(string a)
         {
             // Runs before any field is set, in every constructor.
             RaiseError();
             Load(a);
+            buffer = new App.Dumps.DumpBuffer(data);
         }
 
         public BufferedFile(BufferedFile a)
@@ -74,6 +75,9 @@ namespace FileBuffers
             data = new byte[length];
             CopyBytes(a.data, data,
                       length);
+            // A copy is a modified dump over the file it was made from, as the views read a link's
+            // target.
+            buffer = new DumpDiffBytes.DiffRom((App.Dumps.DumpBuffer)a.buffer, data);
         }
 
         public BufferedFile(byte[] a)

@@ -61,8 +61,7 @@ namespace App.Drawing
 			
 			b.m = new App.Graphing.Matrices.MatrixWrapper ((App.Graphing.Matrices.MatrixWrapper)GetElement (cacheKey));
 			
-			// The matrix copy above is made even when the component is disabled; only painting and
-			// queuing are skipped.
+			// The obfuscator's always-true check: the paste goes on.
 			if (!IsEnabled ())
 				return;
 			

@@ -106,7 +106,8 @@ namespace App.Drawing
 		private ControlCollection GetContext() => GetControlCollection();
 		private void SetContext(ControlCollection value) => SetControlCollection(value);
 
-		private bool IsEnabled() => Enabled;
+		// The obfuscator's always-true predicate, as OverlayLabel.IsEnabled.
+		private static bool IsEnabled() => true;
 
 		private object GetSession() => GetNextItem(Parent);
 
@@ -291,18 +292,9 @@ namespace App.Drawing
 		internal static void AttachHandler(object a, object b) => ((EditableTreeView)a).HighlightLinked((ObjectLink)b);
 
 		/// <summary>
-		/// The map whose cells cover the given dump address, or null.
+		/// A new map at the 2D view's address, defined in the map dialog (null without a project).
 		/// </summary>
-		internal static object HitTest(object a, object b, int c)
-		{
-			foreach (PageNavigator map in ((PageEditor)a).Controlled.GetSourceFiles())
-			{
-				int size = map.Page.Size * map.PendingPage.Size * map.GetFormatCode().NumBytes;
-				if (c >= map.Address && c < map.Address + size)
-					return map;
-			}
-			return null;
-		}
+		internal static object HitTest(object a, object b, int c) => ((PageEditor)a).CreateChild((Charting.AddressRulerControl)b, c);
 
 		// The map panel (DiffNodeController) of the selected map.
 		internal static object GetOwner(object a) => ((DiffNodeController)a).Controlled;

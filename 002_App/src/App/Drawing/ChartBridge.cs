@@ -325,8 +325,8 @@ namespace App.Drawing
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void OnRulerSelectionChanged(object sender, AddressEventArgs e)
 		{
-			// The field keeps the latest hit-test result, including null. A null result means
-			// nothing was hit, and the binder is not called.
+			// The field keeps the map defined at the address (the maps' editor opens the map
+			// dialog), null when none was made; then the binder is not called.
 			hitItem = HitTest(GetMaps(GetCurrentItem(Parent)), sender as AddressRulerControl, GetAddress2(e));
 
 			if (hitItem == null)

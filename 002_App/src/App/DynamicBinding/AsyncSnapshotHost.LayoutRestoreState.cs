@@ -83,7 +83,6 @@ namespace App.DynamicBinding
 						this.owner.panelTarget = new global::InputPrompts.ValueInputForm();
 						this.owner.formTarget = new global::InputPrompts.ValueInputForm();
 						this.owner.contentTarget = new global::InputPrompts.ValueInputForm();
-						((global::App.Pages.PageEditor)this.GetNode().Maps).SetModel((global::App.MapTree.EditableTreeView)this.owner.shadowState);
 						((global::App.MapTree.EditableTreeView)this.owner.shadowState).SetProvider((global::App.Graphing.Projects.ProjectPresenter)this.GetPresenter().Controlled);
 						// The list and chart panels are built from the container only after the
 						// host is set on the node.

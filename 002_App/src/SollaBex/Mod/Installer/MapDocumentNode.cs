@@ -416,6 +416,13 @@ namespace SollaBex.Mod.Installer
             // Storage must be attached before Controlled is used for the ECU session and maps,
             // since all three read from the same document.
             Storage.AttachTo(Controlled.GetActions());
+            // The storage's two slots are handed on once, over the link it now holds (each is given
+            // its parent there), so a dump opened or saved in either reaches the project.
+            if (Storage.GetLeftAttachment().Parent == null)
+            {
+                Storage.SetLeftAttachment(Storage.GetLeftAttachment());
+                Storage.SetRightAttachment(Storage.GetRightAttachment());
+            }
 
             // ecu session
             if (GetEcuSession() == null)
