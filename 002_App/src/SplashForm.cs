@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using App.DynamicBinding;
 using FileDownloads;
 using LoginFlow;
 
@@ -26,7 +27,7 @@ internal class SplashForm : Form
 		base.OnShown(e);
 		// The splash stays the main form; hiding rather than closing keeps the message loop alive
 		// while the returned window is shown.
-		Form result = await controller.StartAsync(new FileDownloader(), this);
+		AsyncSnapshotHost result = await controller.StartAsync(new FileDownloader(), this);
 		result.Show();
 		Hide();
 	}

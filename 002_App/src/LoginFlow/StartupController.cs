@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Net;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using App.DynamicBinding;
 using App.Injection2;
 using CredentialLoading;
 using Docking.Native;
@@ -18,7 +19,7 @@ using ProjectLoading;
 
 namespace LoginFlow
 {
-    internal partial class StartupController
+    internal class StartupController
     {
         private readonly object configuration;
         private object credential;
@@ -113,7 +114,7 @@ namespace LoginFlow
             await updater.ProcessAsync(progress => splash.SetStatus(StringTable.GetFormatName(7720) + progress + StringTable.GetFormatName(7764)));
         }
 
-        public async Task<Form> StartAsync(DownloaderBase updater, SplashForm splash)
+        public async Task<AsyncSnapshotHost> StartAsync(DownloaderBase updater, SplashForm splash)
         {
             // The update check runs before sign-in, so an update is offered and installed before
             // any account or subscription work starts.
@@ -149,16 +150,7 @@ namespace LoginFlow
             // dialog, and the null argument means that dialog has no owner window.
             await TaskExtensions2.TaskExtensions2.AwaitResultWithErrorDialog<IEnumerable<ProjectDto>>(GetProfile().GetProjectsAsync(), null);
 
-            Form mainWindow = null;
-            CreateMainWindow(ref mainWindow);
-            return mainWindow;
+            return new AsyncSnapshotHost(GetSession(), GetProfile());
         }
-
-        /// <summary>
-        /// Builds the main window (App.DynamicBinding.AsyncSnapshotHost) in StartupController.2.cs,
-        /// which is in the build once the main window compiles; until then the start ends here with
-        /// no window.
-        /// </summary>
-        partial void CreateMainWindow(ref Form mainWindow);
     }
 }

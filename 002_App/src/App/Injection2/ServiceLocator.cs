@@ -8,22 +8,43 @@ namespace App.Injection2
    using System.Windows.Forms;
    using App.Binding;
    using Resolution2;
+   using App.Comparison;
+   using global::Text.Comparison;
+   using App.Converters;
+   using global::Values.Lookup;
    using App.Graphing;
    using Services.Container;
    using App.Injection.Attributes;
    using App.Injection.Defaults;
    using App.Injection.Kernels;
    using App.Injection.Resolution;
+   using App.Inventory.Ui;
+   using global::Values.Store;
+   using App.Pages;
+   using App.Presentation;
+   using global::Menus.Contracts;
+   using App.Presentation.Items;
+   using App.Presentation.Items.Contracts;
+   using App.Presentation.Menu;
+   using App.Presentation.Selection;
+   using App.Presentation.Selection.Contracts;
+   using global::Browsing;
    using Conversion;
+   using Dispatching;
+   using DocumentViewer;
    using Extensions;
    using ListBrowser;
    using Localization3;
    using LoginFlow;
    using Mapping;
+   using Models;
+   using ObjectListForms;
+   using EntityMapping;
    using SollaBex;
+   using Processing;
    using Themes;
 
-   public static partial class ServiceLocator
+   public static class ServiceLocator
     {
        #region Fields
 
@@ -104,11 +125,30 @@ namespace App.Injection2
                 }
             }
 
-            BindMainWindow(kernel);
+            kernel.Bind<MenuHost>().To<MainMenuPresenter>();
+            kernel.Bind<IItemListPresenter>().To<ItemListPresenter>();
+            kernel.Bind<ISelectionPresenter>().To<SelectionPresenter>();
+            kernel.Bind<INameComparer>().To<PrefixNameComparer>();
+            kernel.Bind<IMessageHandler>().To<ElementProcessor>();
+            // ConverterBase gets two bindings, so a single Get of ConverterBase meets more than
+            // one candidate.
+            kernel.Bind<ConverterBase>().To<PageEntryMapper>();
+            kernel.Bind<ConverterBase>().To<ContentEntryConverter>();
+            kernel.Bind<EntityMappingPresenter>().ToSelf();
+            kernel.Bind<IViewInitializer<IBrowserView, ContentListBase>>().To<InventoryBrowserForm>();
+            kernel.Bind<EventDispatcher>().ToSelf();
+            kernel.Bind<ListBrowserForm>().ToSelf().InSingletonScope();
+            kernel.Bind<ObjectListForm>().ToSelf().InSingletonScope();
+            kernel.Bind<GraphForm>().ToSelf().InSingletonScope();
+            kernel.Bind<StyledTextForm>().ToSelf().InSingletonScope();
+            kernel.Bind<DocumentPresenter>().ToSelf().InSingletonScope();
             kernel.Bind<StartupController>().ToSelf();
             kernel.Bind<AppConfiguration>().ToConstant(new AppConfiguration(System.IO.Path.Combine(
                 Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), StringTable.GetFormatName(600),
                 StringTable.GetFormatName(624))));
+            // PageEditor comes from the singleton DocumentPresenter's Model.Maps and is cached
+            // after the first request, so later changes to Maps are not picked up.
+            kernel.Bind<PageEditor>().ToMethod(GetPageEditor).InSingletonScope();
             return kernel;
         }
 
@@ -120,11 +160,8 @@ namespace App.Injection2
 
         private static bool IsConcreteType(Type type) => !type.IsInterface && !type.IsAbstract;
 
-        /// <summary>
-        /// The main window's bindings, in ServiceLocator.2.cs, which is in the build once the
-        /// classes they name compile; until then the kernel holds the start's bindings only.
-        /// </summary>
-        static partial void BindMainWindow(BindingBuilder kernel);
+        private static PageEditor GetPageEditor(IContext
+            context) => context.Kernel.Get<DocumentPresenter>().Model.Maps;
 
         #endregion
     }
