@@ -145,8 +145,8 @@ namespace App.DynamicBinding
 
             view.DropDownItems.Add((ToolStripItem)(overlayState = NewCheckable("Compare")));
             view.DropDownItems.Add((ToolStripItem)(lineState = NewItem("Zoom to page")));
-            view.DropDownItems.Add((ToolStripItem)(hiddenTarget = NewCheckable("Split views")));
-            view.DropDownItems.Add((ToolStripItem)(valueState = NewCheckable("Tabbed views")));
+            view.DropDownItems.Add((ToolStripItem)(hiddenTarget = NewCheckable("Tabbed views")));
+            view.DropDownItems.Add((ToolStripItem)(valueState = NewCheckable("Split views")));
             view.DropDownItems.Add(NewItem("History", ActivateDockableForm));
             ((CheckableMenuItem)hiddenTarget).CheckedChanged += OnHostResize;
             ((CheckableMenuItem)valueState).CheckedChanged += OnHostMove;
