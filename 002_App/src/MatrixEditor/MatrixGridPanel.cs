@@ -64,16 +64,16 @@ namespace MatrixEditor
 			grid.CellValueChanged += OnCellValueChanged;
 			Controls.Add(grid);
 
-			printMenuItem = new CheckableMenuItem();
-			exportMenuItem = new CheckableMenuItem();
-			pasteMenuItem = new CheckableMenuItem();
-			undoMenuItem = new CheckableMenuItem();
-			formatMenuItem = new CheckableMenuItem();
-			precisionMenuItem = new CheckableMenuItem();
-			copyValuesMenuItem = new CheckableMenuItem();
-			pasteValuesMenuItem = new CheckableMenuItem();
-			cutMenuItem = new CheckableMenuItem();
-			helpMenuItem = new CheckableMenuItem();
+			printMenuItem = new CheckableMenuItem { AutoSize = true, Text = "Add value..." };
+			exportMenuItem = new CheckableMenuItem { AutoSize = true, Text = "Change by percent..." };
+			pasteMenuItem = new CheckableMenuItem { AutoSize = true, Text = "Set value..." };
+			undoMenuItem = new CheckableMenuItem { AutoSize = true, Text = "Restore original" };
+			formatMenuItem = new CheckableMenuItem { AutoSize = true, Text = "Copy difference" };
+			precisionMenuItem = new CheckableMenuItem { AutoSize = true, Text = "Copy change in percent" };
+			copyValuesMenuItem = new CheckableMenuItem { AutoSize = true, Text = "Copy" };
+			pasteValuesMenuItem = new CheckableMenuItem { AutoSize = true, Text = "Paste" };
+			cutMenuItem = new CheckableMenuItem { AutoSize = true, Text = "Compare" };
+			helpMenuItem = new CheckableMenuItem { AutoSize = true, Text = "Properties..." };
 			// Like the 2D view's edit item, this one toggles itself; the edit mode it stands for
 			// comes back through EditMode.
 			cutMenuItem.CheckOnClick = true;
