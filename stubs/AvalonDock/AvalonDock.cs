@@ -403,7 +403,8 @@ namespace Xceed.Wpf.AvalonDock.Layout.Serialization
 		/// <summary>
 		/// Replaces the manager's layout with the one read. Reads what Serialize writes and the
 		/// library's own layout files: a panel under LeftSide/RightSide/TopSide/BottomSide is
-		/// auto-hidden on that side, one under Hidden is hidden.
+		/// auto-hidden on that side, one under Hidden is hidden, keeping its auto-hide flag and the
+		/// pane it returns to.
 		/// </summary>
 		public void Deserialize(TextReader reader)
 		{
@@ -416,6 +417,14 @@ namespace Xceed.Wpf.AvalonDock.Layout.Serialization
 			foreach (XElement e in doc.Root.Descendants().ToList())
 			{
 				string name = e.Name.LocalName;
+				if (name == "LayoutAnchorablePane" && !e.HasElements)
+				{
+					// Left empty by the panels hidden from it, which return to it.
+					LayoutPane empty = MakePane(e, false);
+					panes.Add(e, empty);
+					manager.AddPane(empty);
+					continue;
+				}
 				if (name != "LayoutDocument" && name != "LayoutAnchorable")
 					continue;
 				LayoutContent content = name == "LayoutDocument" ? (LayoutContent)new LayoutDocument() : new LayoutAnchorable();
@@ -434,6 +443,7 @@ namespace Xceed.Wpf.AvalonDock.Layout.Serialization
 				if (e.Parent.Name.LocalName == "Hidden" && anchorable != null)
 				{
 					anchorable.Manager = manager;
+					anchorable.SetAutoHidden(Flag(e, "IsAutoHidden", false));
 					manager.Hidden.Add(anchorable);
 					string id = (string)e.Attribute("PreviousContainerId");
 					if (id != null)
