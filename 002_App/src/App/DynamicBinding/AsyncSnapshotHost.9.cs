@@ -133,10 +133,10 @@ namespace App.DynamicBinding
             edit.DropDownItems.Add((ToolStripItem)(watermarkState = NewItem("Change by percent...")));
             edit.DropDownItems.Add((ToolStripItem)(flyoutState = NewItem("Set value...")));
             edit.DropDownItems.Add(new ToolStripSeparator());
-            edit.DropDownItems.Add((ToolStripItem)(popupState = NewItem("Copy")));
+            edit.DropDownItems.Add((ToolStripItem)(popupState = NewItem("Restore original")));
             edit.DropDownItems.Add((ToolStripItem)(markerState = NewItem("Copy difference")));
-            edit.DropDownItems.Add((ToolStripItem)(outlineState = NewItem("Copy original")));
-            edit.DropDownItems.Add((ToolStripItem)(hatchState = NewItem("Copy remainder")));
+            edit.DropDownItems.Add((ToolStripItem)(outlineState = NewItem("Copy change in percent")));
+            edit.DropDownItems.Add((ToolStripItem)(hatchState = NewItem("Copy")));
             edit.DropDownItems.Add((ToolStripItem)(fillState = NewItem("Paste")));
             edit.DropDownItems.Add((ToolStripItem)(shellState = NewItem("Interpolate rows")));
             edit.DropDownItems.Add((ToolStripItem)(panelCache = NewItem("Fill selection")));
@@ -182,7 +182,7 @@ namespace App.DynamicBinding
             toolBar.Items.Add((ToolStripItem)(iconSetState = NewItem("=")));
             toolBar.Items.Add((ToolStripItem)(styleState = NewItem("+")));
             toolBar.Items.Add((ToolStripItem)(resourceState = NewItem("*")));
-            toolBar.Items.Add((ToolStripItem)(assetState = NewItem("Copy")));
+            toolBar.Items.Add((ToolStripItem)(assetState = NewItem("Restore")));
             toolBar.Items.Add((ToolStripItem)(imageState = NewCheckable("Compare")));
             toolBar.Items.Add((ToolStripItem)(stackState = NewItem("Zoom")));
 
