@@ -180,7 +180,7 @@ namespace Tests.MainWindow
 			var dump = new byte[4096];
 			for (int i = 0; i < dump.Length; i++)
 				dump[i] = (byte)(i % 200);
-			using (var editor = new Editor(dump, new MapData[0], new[] { Map("left", 0x200, 2, 2, Format(DataType.Byte)), Map("right", 0x300, 2, 2, Format(DataType.Byte)) }))
+			using (var editor = new Editor(dump, new MapData[0], new[] { MapTree.TreeTests.Series("left", 0x200, 2, 2), MapTree.TreeTests.Series("right", 0x300, 2, 2) }))
 			{
 				Func<int, byte> target = address => editor.Presenter.Controlled.Project.GetActions().GetTarget()[address];
 				editor.Session.ExecuteAction(() => editor.Presenter.Controlled.Project.GetActions().GetTarget()[0x201] = 77, "edit");

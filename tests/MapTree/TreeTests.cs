@@ -149,6 +149,21 @@ namespace Tests.MapTree
 				Editor.UpToADockedPanel(() => Editor.Call(tree, "OnNodeMouseDoubleClick", new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0))));
 
 		[Fact]
+		public void AMapInTheLastPartOfTheDumpOpens()
+		{
+			byte[] dump = Enumerable.Range(0, 512).Select(index => (byte)(index * 7)).ToArray();
+			using (var editor = new Editor(dump, new[] { Series("tail", 0x40, 4, 3) }, new MapData[0]))
+			{
+				EditableTreeView tree = Tree(editor);
+				Editor.UpToADockedPanel(() => editor.Presenter.AttachTo(editor.Presenter.Controlled));
+				OpenMap(tree, Node(tree, "tail"));
+				Assert.Equal("tail", editor.Presenter.Controlled.GetSelection().Name);
+				DataGridView table = ((MatrixEditor.MatrixGridPanel)Editor.Get(editor.Window, "tabStripModel")).Grid;
+				Assert.Equal(new[] { dump[0x40], dump[0x41], dump[0x44] }.Select(value => value.ToString()), new[] { table[0, 0].Value, table[1, 0].Value, table[0, 1].Value });
+			}
+		}
+
+		[Fact]
 		public void AMapIsDuplicatedAndDeletedAfterConfirmation()
 		{
 			using (Editor editor = Open())

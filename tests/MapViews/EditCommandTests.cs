@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using App.Graphing.Data;
 using SollaBex.Core.Metadata;
@@ -21,7 +22,7 @@ namespace Tests.MapViews
 
 		private static Editor Open(byte[] dump)
 		{
-			MapData map = Map("map", Address, 4, 3, Format(DataType.Byte));
+			MapData map = MapTree.TreeTests.Series("map", Address, 4, 3);
 			map.Minimum = 0;
 			map.Maximum = 255;
 			var editor = new Editor(dump, map);
@@ -54,7 +55,7 @@ namespace Tests.MapViews
 		/// display, so the other cells are marked and the grid's selection event raised as its
 		/// Shift+click raises it).
 		/// </summary>
-		private static void SelectBlock(Editor editor, Point firstCell, Point lastCell)
+		internal static void SelectBlock(Editor editor, Point firstCell, Point lastCell)
 		{
 			DataGridView grid = ((MatrixEditor.MatrixGridPanel)Editor.Get(editor.Window, "tabStripModel")).Grid;
 			Point first = Middle(grid.GetCellDisplayRectangle(firstCell.X, firstCell.Y, false));
@@ -72,7 +73,7 @@ namespace Tests.MapViews
 			control.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(control, new object[] { e });
 
 		/// <summary>Clicks the window's menu item; where it asks for a value, types it into the prompt and confirms it.</summary>
-		private static void Command(Editor editor, string item, string prompt = null, string value = null)
+		internal static void Command(Editor editor, string item, string prompt = null, string value = null)
 		{
 			((ToolStripItem)Editor.Get(editor.Window, item)).PerformClick();
 			if (prompt == null)
@@ -82,6 +83,23 @@ namespace Tests.MapViews
 			((TextBox)Editor.Get(form, "valueTextBox")).Text = value;
 			((Button)Editor.Get(form, "okButton")).PerformClick();
 			Assert.False(form.Visible);
+		}
+
+		[Fact]
+		public void TheToolStripsSymbolsRunTheCommandsTheyName()
+		{
+			using (Editor editor = Open(NewDump()))
+			{
+				var strip = (ToolStrip)Editor.Get(editor.Window, "toolBar");
+				SelectBlock(editor, new Point(0, 0), new Point(0, 0));
+				foreach (var (symbol, prompt) in new[] { ("+", "panelTarget"), ("*", "formTarget"), ("=", "contentTarget") })
+				{
+					strip.Items.Cast<ToolStripItem>().Single(item => item.Text == symbol).PerformClick();
+					var form = (Form)Editor.Get(editor.Window, prompt);
+					Assert.True(form.Visible, symbol);
+					form.Hide();
+				}
+			}
 		}
 
 		[Fact]

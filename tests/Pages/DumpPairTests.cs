@@ -33,7 +33,7 @@ namespace Tests.Pages
 		public void AnOriginalOpenedInTheLeftSlotIsTheProjectsAndItsModifiedCopyIsSavedUnderTheVehicleName()
 		{
 			byte[] dump = Enumerable.Range(0, 0x1000).Select(index => (byte)index).ToArray();
-			using (var editor = new Editor(dump, DataModel.TestProject.Map("map", 0x40, 2, 1, DataModel.TestProject.Format(SollaBex.Core.Metadata.DataType.Byte))))
+			using (var editor = new Editor(dump, MapTree.TreeTests.Series("map", 0x40, 2, 1)))
 			{
 				// No ECU reading of the opened dump: it is a server task, and this window has no server.
 				editor.Node.IsBusy = true;
@@ -70,6 +70,39 @@ namespace Tests.Pages
 					+ StringTable.GetFormatName(23362) + "VAZ-21214" + StringTable.GetFormatName(23370) + "M73-0042" + StringTable.GetFormatName(23400), proposed);
 				File.Delete(originalFile);
 				File.Delete(modifiedFile);
+			}
+		}
+
+		/// <summary>
+		/// In the main window with a map open: View > Compare answered Yes to loading the original
+		/// copies the project's dump into the right slot, which the views read and edit; the right
+		/// slot's save writes the edited copy.
+		/// </summary>
+		[Fact]
+		public void TheOriginalLoadedForComparisonIsEditedAndSavedFromTheRightSlot()
+		{
+			byte[] dump = Enumerable.Range(0, 0x1000).Select(index => (byte)(index % 200)).ToArray();
+			using (var editor = new Editor(dump, MapTree.TreeTests.Series("map", 0x100, 4, 3)))
+			{
+				editor.Canvas.ApplyChange(DataModel.TestProject.Record(editor.Node.Controlled, "map"), true);
+				var asked = new System.Collections.Generic.List<string>();
+				Start.StartTests.Run(() => { ((ToolStripItem)Editor.Get(editor.Window, "overlayState")).PerformClick(); return System.Threading.Tasks.Task.FromResult(true); },
+					box => { asked.Add(box.Text); box.DialogResult = DialogResult.Yes; });
+				Assert.Equal(new[] { "S37426" }, asked);
+				FileBuffers.BufferedFile copy = editor.Node.Storage.GetRightAttachment().Controlled;
+				Assert.Same(editor.Node.Controlled.GetActions().GetTarget(), copy);
+				Assert.Equal(dump, Enumerable.Range(0, copy.GetSize()).Select(index => copy[index]));
+				var table = (MatrixEditor.MatrixGridPanel)Editor.Get(editor.Window, "tabStripModel");
+				Assert.Equal(dump[0x101].ToString(), table.Grid[1, 0].Value);
+
+				MapViews.EditCommandTests.SelectBlock(editor, new System.Drawing.Point(1, 0), new System.Drawing.Point(1, 0));
+				MapViews.EditCommandTests.Command(editor, "flyoutState", "contentTarget", "50");
+				string saved = TempFile("compared");
+				Assert.True(DiffView.Dialogs.AnswerFileDialog(saved, () => editor.Node.Storage.GetRightAttachment().GetMenuButton().RaiseAction()));
+				byte[] expected = (byte[])dump.Clone();
+				expected[0x101] = 50;
+				Assert.Equal(expected, File.ReadAllBytes(saved));
+				File.Delete(saved);
 			}
 		}
 

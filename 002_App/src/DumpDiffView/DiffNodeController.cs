@@ -176,13 +176,13 @@ namespace DumpDiffView
             OffsetScroll.SetMinimum((long)((DataFormatAdapter)original.GetFormatCode()).Minimum + 1L);
             OffsetScroll.SetMaximum((long)((DataFormatAdapter)original.GetFormatCode()).Maximum);
             OffsetScroll.Value = (long)original.GetOffset();
-            Address.Value = original.Address;
             Controlled.Name = original.Name;
             PageControl.AssignControlled(original.Page);
             PendingPageControl.AssignControlled(original.PendingPage);
             // The maximum address depends on both page sizes and the format width, which were only
             // just assigned.
             RecalculateSize();
+            Address.Value = original.Address;
 
             // Source is replaced only when select is true. Otherwise it keeps its earlier value,
             // which may be null.

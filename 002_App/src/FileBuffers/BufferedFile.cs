@@ -69,15 +69,19 @@ namespace FileBuffers
         public BufferedFile(BufferedFile a)
         {
             RaiseError();
-            length = a.length;
+            // The source's bytes are those read from its file, or else those in its buffer.
+            byte[] bytes = a.data ?? System.Linq.Enumerable.ToArray((ByteBuffer) a.buffer);
+            length = bytes.Length;
             SetPath((string) GetPathOf(a));
             // Allocates a separate array, so edits to the copy never reach the source's bytes.
             data = new byte[length];
-            CopyBytes(a.data, data,
+            CopyBytes(bytes, data,
                       length);
             // A copy is a modified dump over the file it was made from, as the views read a link's
-            // target.
-            buffer = new DumpDiffBytes.DiffRom((App.Dumps.DumpBuffer)a.buffer, data);
+            // target; its diff holds data itself, so the views' edits are what Save writes.
+            DumpDiffBytes.DiffRom diff = new DumpDiffBytes.DiffRom((App.Dumps.DumpBuffer)a.buffer, data);
+            ((SollaBex.Core.DumpDiffData) diff.Data).Data = data;
+            buffer = diff;
         }
 
         public BufferedFile(byte[] a)
@@ -105,8 +109,8 @@ namespace FileBuffers
         }
 
         /// <summary>
-        /// Reads and writes go to buffer, not to data, so Save never sees bytes changed through
-        /// this indexer.
+        /// Reads and writes go to buffer; only a copy's buffer writes into data, so Save sees bytes
+        /// changed through this indexer in a copy alone.
         /// </summary>
         public byte this[int a]
         {

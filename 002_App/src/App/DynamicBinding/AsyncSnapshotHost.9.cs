@@ -179,9 +179,9 @@ namespace App.DynamicBinding
             toolBar.Items.Add(new ToolStripSeparator());
             toolBar.Items.Add((ToolStripItem)(surfaceState = NewItem("Undo")));
             toolBar.Items.Add((ToolStripItem)(aVA5kSuiqr = NewItem("Redo")));
-            toolBar.Items.Add((ToolStripItem)(iconSetState = NewItem("=")));
-            toolBar.Items.Add((ToolStripItem)(styleState = NewItem("+")));
-            toolBar.Items.Add((ToolStripItem)(resourceState = NewItem("*")));
+            toolBar.Items.Add((ToolStripItem)(iconSetState = NewItem("+")));
+            toolBar.Items.Add((ToolStripItem)(styleState = NewItem("*")));
+            toolBar.Items.Add((ToolStripItem)(resourceState = NewItem("=")));
             toolBar.Items.Add((ToolStripItem)(assetState = NewItem("Restore")));
             toolBar.Items.Add((ToolStripItem)(imageState = NewCheckable("Compare")));
             toolBar.Items.Add((ToolStripItem)(stackState = NewItem("Zoom")));
