@@ -26,7 +26,7 @@ namespace App.Binding2 {
         public ValueBinder(Conversion.Values.IValidator provider, System.Collections.IList keysList, System.Collections.IList valuesList, System.Collections.IList displayList, System.Type targetType)
         {
             Prepare();
-            this.targetType = ResolveType(typeof(string).TypeHandle);
+            this.targetType = targetType ?? ResolveType(typeof(string).TypeHandle);
             isActive = true;
             RegisterInstance(this);
             // Lists are kept by reference, so later changes to the caller's lists are seen at the
