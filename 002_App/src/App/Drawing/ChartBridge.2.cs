@@ -231,9 +231,10 @@ namespace App.Drawing
 			// Bounds come from the dispatcher's primary item, which is cast to PointCollection; a
 			// different item type throws InvalidCastException here.
 			update.rect = GetBounds(points);
-			// A selection with zero or negative width or height does nothing, so no empty action
-			// reaches the session and the view is not refreshed.
-			if (update.rect.Width <= 0 || update.rect.Height <= 0)
+			// The bounds are inclusive (one row or column has size 0), so only an inverted
+			// selection does nothing; no empty action reaches the session and the view is not
+			// refreshed.
+			if (update.rect.Width < 0 || update.rect.Height < 0)
 			{
 				return;
 			}
@@ -257,8 +258,8 @@ namespace App.Drawing
 			refresh.map = (PageNavigator)GetOwner(GetFirstItem(Parent));
 			PointCollection points = (PointCollection)GetPrimaryItem(GetDispatcher());
 			refresh.rect = GetBounds(points);
-			// An empty or inverted region returns before any session action or redraw.
-			if (refresh.rect.Width <= 0 || refresh.rect.Height <= 0)
+			// An inverted region returns before any session action or redraw.
+			if (refresh.rect.Width < 0 || refresh.rect.Height < 0)
 			{
 				return;
 			}

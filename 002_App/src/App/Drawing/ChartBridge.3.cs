@@ -21,7 +21,7 @@ namespace App.Drawing
 			b.rect = GetBounds (c);
 			// An empty or inverted selection has nothing to lay out, so the method stops before
 			// any work is queued on the session.
-			if (b.rect.Width<=0 || b.rect.Height<=0)
+			if (b.rect.Width<0 || b.rect.Height<0)
 				return;
 
 			((ProjectWorkspace.ProjectSession)GetNextItem(Parent)).ExecuteAction (
