@@ -197,9 +197,9 @@ namespace App.Graphing.Matrices
 
         internal static void Initialize() { Diagnostics2.Bootstrapper.Initialize(); }
 
-        internal static double ReadMaximum(object value) => ((MatrixBase)value).GetMinimum();
+        internal static double ReadMaximum(object value) => ((MatrixBase)value).GetMaximum();
 
-        internal static double ReadMinimum(object value) => ((MatrixBase)value).GetMaximum();
+        internal static double ReadMinimum(object value) => ((MatrixBase)value).GetMinimum();
 
         internal static double ReadCell(object value, int row, int column) => ((MatrixBase)value)[row, column];
 
