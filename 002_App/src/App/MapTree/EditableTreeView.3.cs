@@ -149,11 +149,12 @@ namespace App.MapTree
 			}
 			else
 			{
-				// When no folder matches, target stays null and the next loop gets null.
+				// When no folder matches, target stays null and the next loop is skipped.
 				target = (TreeNode)rootNode;
 			}
 			// Every group whose item is the same object as groupAdapter gets a new leaf, so
 			// duplicates in one folder each receive one.
+			if (target != null)
 			foreach (TreeNode current in (IEnumerable)GetChildNodes(target))
 			{
 				if (GetNodeKind(current as FolderNode) == NodeKind.Group && AreSameObject(GetInnerItem(current as ProjectTreeNode), groupAdapter))
