@@ -12,8 +12,9 @@ namespace App.MapTree {
             if(!reuse) {
                 this.cancelHandler = new ComboSelectionDialog.SelectionDialog(this);
             }
-            // The edit handler is subscribed on every load, including when the dialog is reused,
-            // so each load adds another subscription to the same dialog.
+            // ProcessEditRequest drops the subscription once it has run, so the edit handler is
+            // subscribed on every load, after dropping one that a cancelled load left.
+            ExecuteHandler(this.cancelHandler);
             SubscribeClickHandler(this.cancelHandler, new ComboSelectionDialog.SelectionDialog.SelectionHandler(ProcessEditRequest));
             ShowControl(this.cancelHandler);
         }
@@ -131,20 +132,23 @@ namespace App.MapTree {
                 this.hoverExpandTimer = new SelectionDialog.SelectionForm();
             }
             dlg.toEdit = (DocumentModel.DocumentNode)GetInnerItem(GetSelectedNode(this) as App.Navigation.ProjectTreeNode);
-            // The rename handler belongs to the new rename context, so every add click attaches a
-            // further handler to the reused form.
+            // The form is shared with Add (CommitLabelChange stays subscribed after its run), so its
+            // handlers are dropped before this rename context's handler is attached.
+            RefreshState(this.hoverExpandTimer);
             AddChangeHandler(this.hoverExpandTimer, new SelectionDialog.SelectionForm.ItemSelectedHandler(dlg.RenameGroup));
             SetNamedState(this.hoverExpandTimer, GetEntryName(dlg.toEdit), GetCurrentState(dlg.toEdit));
         }
         void HandleRefresh(object a, System.EventArgs b) {
-            // The node selection form is kept for reuse, and both handlers are attached again on
-            // each refresh.
+            // The node selection form is kept for reuse. ApplyEdit drops its subscription once it
+            // has run, so it is attached on every refresh after dropping one that a cancelled
+            // refresh left; ProcessNodeEdit is never dropped and is attached once.
             bool reuse = this.contextMenu != null && !GetIsDisposed(this.contextMenu);
             if(!reuse) {
                 this.contextMenu = new NodeSelection.NodeSelectionForm(this);
+                AttachRefreshHandler(this.contextMenu, new NodeSelection.NodeSelectionForm.NodeParentSelectedHandler(ProcessNodeEdit));
             }
+            NotifyChanged(this.contextMenu);
             AttachUpdateHandler(this.contextMenu, new NodeSelection.NodeSelectionForm.NodeSelectedHandler(ApplyEdit));
-            AttachRefreshHandler(this.contextMenu, new NodeSelection.NodeSelectionForm.NodeParentSelectedHandler(ProcessNodeEdit));
             ShowControl(this.contextMenu);
         }
     }
