@@ -154,7 +154,10 @@ namespace App.MapTree
             if (contextMenu2 == null || GetIsDisposed(contextMenu2))
                 contextMenu2 = new PasswordForm();
             SetText(contextMenu2, StringTable.GetFormatName(46030));
-            // The submitted text is passed to SetNodeLabel to rename the selected entry.
+            // The form is shared with New folder: its handler and an earlier one of ours are
+            // dropped, and the submitted text is passed to SetNodeLabel to rename the entry.
+            RemoveStatusHandler(contextMenu2, new PasswordForm.PasswordSubmitHandler(BeginEdit));
+            RemoveStatusHandler(contextMenu2, new PasswordForm.PasswordSubmitHandler(SetNodeLabel));
             AddStatusHandler(contextMenu2, new PasswordForm.PasswordSubmitHandler(SetNodeLabel));
             SetStatus(contextMenu2, GetName(GetNextValue2(GetSelectedNode(this) as ContextTreeNode)));
         }
@@ -204,13 +207,13 @@ namespace App.MapTree
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnDisposeRequested(object sender, EventArgs e)
         {
-            // The submit handler is attached only when the form is created, so a reused form does
-            // not get the handler again.
+            // The form is shared with Rename: its handler and an earlier one of ours are dropped
+            // before BeginEdit is attached.
             if (contextMenu2 == null || GetIsDisposed(contextMenu2))
-            {
                 contextMenu2 = new PasswordForm();
-                AddStatusHandler(contextMenu2, new PasswordForm.PasswordSubmitHandler(BeginEdit));
-            }
+            RemoveStatusHandler(contextMenu2, new PasswordForm.PasswordSubmitHandler(SetNodeLabel));
+            RemoveStatusHandler(contextMenu2, new PasswordForm.PasswordSubmitHandler(BeginEdit));
+            AddStatusHandler(contextMenu2, new PasswordForm.PasswordSubmitHandler(BeginEdit));
             ClearStatus(contextMenu2);
         }
     }

@@ -168,6 +168,8 @@ namespace App.MapTree {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void AddStatusHandler(object a, object b) => ((PasswordForm)a).Submitted += (PasswordForm.PasswordSubmitHandler)b;
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void RemoveStatusHandler(object a, object b) => ((PasswordForm)a).Submitted -= (PasswordForm.PasswordSubmitHandler)b;
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetStatus(object a, object b) => ((PasswordForm)a).SetPasswordText((string)b);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void RefreshState(object a) => ((SelectionForm)a).ClearSelectionHandler();
