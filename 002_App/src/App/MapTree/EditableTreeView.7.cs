@@ -103,7 +103,14 @@ namespace App.MapTree
             int end = GetSizeValue(GetFinalValue(state.Target));
             // If the selected group has a first child, that child's range replaces the provider's
             // default range for the settings window.
-            IElement first = (IElement)GetChildAt(state.Group, 0);
+            IElement first = null;
+            try
+            {
+                first = (IElement)GetChildAt(state.Group, 0);
+            }
+            catch (ArgumentOutOfRangeException)
+            {
+            }
             if (first != null)
             {
                 start = GetSizeValue(GetNextItem(first as PageNavigator));

@@ -342,9 +342,17 @@ namespace App.MapTree
 
             var projectNode = (object)targetNode as App.Navigation.ProjectTreeNode;
 
-            // Reads child 0 without checking the count, so a project item with no children fails
-            // here.
-            string targetName = (string)GetInnerNode(GetChildAt(GetInnerItem(projectNode), 0));
+            // Reads child 0; a project item with no children has nothing to match, so the drop is
+            // ignored.
+            string targetName;
+            try
+            {
+                targetName = (string)GetInnerNode(GetChildAt(GetInnerItem(projectNode), 0));
+            }
+            catch (ArgumentOutOfRangeException)
+            {
+                return;
+            }
 
             if (AreStringsEqual(draggedName, targetName))
             {
