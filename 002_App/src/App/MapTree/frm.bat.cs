@@ -118,12 +118,15 @@ namespace App.MapTree
                                 // dropped, so a reference with only one non-empty part has no
                                 // index 1.
                                 var url = (string[])SplitText(info.Reference, new string[] { Localization3.StringTable.GetFormatName(46138) }, StringSplitOptions.RemoveEmptyEntries);
-                                callback.TargetName = url[1];
-                                fold = (Items.NodeCollection)FindByName(Owner.dataSource, url[0]);
+                                if (url.Length > 1)
+                                {
+                                    callback.TargetName = url[1];
+                                    fold = (Items.NodeCollection)FindByName(Owner.dataSource, url[0]);
+                                }
                             }
                             // Takes the first child whose name matches the callback's TargetName.
                             // When none matches, nothing is added to the group.
-                            var item = ((IEnumerable)GetChildren(fold)).Cast<DocumentModel.DocumentNode>().FirstOrDefault(callback.MatchesName);
+                            var item = fold == null ? null : ((IEnumerable)GetChildren(fold)).Cast<DocumentModel.DocumentNode>().FirstOrDefault(callback.MatchesName);
                             if (IsNodeNotNull(item, null)) Owner.AddNodeToGroup(groupNode, fold, item);
                             break;
                         case SollaBexUi.TunerForm.ViewMode.Text:
