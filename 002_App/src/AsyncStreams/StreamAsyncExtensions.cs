@@ -96,7 +96,8 @@ namespace AsyncStreams
             {
                 timer.Dispose();
                 completionSource.TrySetException(new System.TimeoutException());
-            }, null, timeout, int.MaxValue);
+            }, null, System.Threading.Timeout.Infinite, int.MaxValue);
+            timer.Change(timeout, int.MaxValue);
             // Whichever of the timer and the continuation runs first decides the result; the later
             // Try call finds the task already completed and does nothing.
             task.ContinueWith(delegate (System.Threading.Tasks.Task<T> res)
@@ -109,8 +110,12 @@ namespace AsyncStreams
                     completionSource.TrySetException(res.Exception);
                     return;
                 }
-                // A canceled task reaches this line, and reading Result then throws from inside
-                // the continuation instead of completing the returned task.
+                // A canceled task cancels the returned task rather than reading Result.
+                if (res.IsCanceled)
+                {
+                    completionSource.TrySetCanceled();
+                    return;
+                }
                 completionSource.TrySetResult(res.Result);
             });
             return completionSource.Task;
