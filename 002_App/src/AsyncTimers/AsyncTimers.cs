@@ -31,7 +31,9 @@ public static Task DelayCore(int millisecondsDelay, CancellationToken cancellati
         state.Completion = new TaskCompletionSource<int>();
         // A period of -1 makes the timer fire once. The timer is kept on the state object so the
         // callback can dispose it.
-        state.timer = new Timer(new TimerCallback(state.OnTimerElapsed), null, millisecondsDelay, -1);
+        state.timer = new Timer(new TimerCallback(state.OnTimerElapsed), null, Timeout.Infinite, -1);
+        state.timer.Change(millisecondsDelay, -1);
+        cancellationToken.Register(() => { state.timer.Dispose(); state.Completion.TrySetCanceled(); });
         return state.Completion.Task;
 }
 [MethodImpl(MethodImplOptions.NoInlining)]
@@ -74,7 +76,7 @@ internal static object StartFactoryTask(object a, object b)=>((TaskFactory)a).St
 private sealed partial class DelayState {public TaskCompletionSource<int> Completion;public Timer timer;
 [MethodImpl(MethodImplOptions.NoInlining)]
 public DelayState(){ EnsureLoaded();RegisterInstance(this); }[MethodImpl(MethodImplOptions.NoInlining)]
-public void OnTimerElapsed(object param0){DisposeTimer(timer);Completion.SetResult(0);}
+public void OnTimerElapsed(object param0){DisposeTimer(timer);Completion.TrySetResult(0);}
 
 [MethodImpl(MethodImplOptions.NoInlining)]
  internal static void EnsureLoaded(){Diagnostics2.Bootstrapper.Initialize();}
