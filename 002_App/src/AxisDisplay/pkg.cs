@@ -86,7 +86,7 @@ namespace AxisDisplay
 				// shows 12.5 as "12.50".
 				d.NumberDecimalDigits = ((AxisData)this.axisData).Format.Precision;
 				d.NumberDecimalSeparator = Localization3.StringTable.GetFormatName(188128);
-				return (string)Convert.ToString(e, d);
+				return (string)e.ToString("F", d);
 			}
 		}
 	}
