@@ -30,7 +30,7 @@ public class AxisSelector : Axes.AxisWrapper
 		{
 			// Axis label is index times factor plus offset, e.g. index 3, factor 0.5, offset 10
 			// gives 11.5, shown with Precision decimals.
-			return Convert.ToString((double)(index * ((AxisData)this.axisData).Format.Factor + ((AxisData)this.axisData).Format.Offset), new System.Globalization.NumberFormatInfo
+			return ((double)(index * ((AxisData)this.axisData).Format.Factor + ((AxisData)this.axisData).Format.Offset)).ToString("F", new System.Globalization.NumberFormatInfo
 			{
 				NumberDecimalDigits = ((AxisData)this.axisData).Format.Precision,
 				NumberDecimalSeparator = Localization3.StringTable.GetFormatName(188792)
