@@ -43,9 +43,9 @@ namespace BinaryCodec
             }
 
             // Index 0 holds the width byte, so it is skipped. The remaining bytes are folded in
-            // most-significant first.
+            // least-significant first.
             for (int i = 1; i < buffer.Value.Length; ++i) {
-                this.flags = (this.flags << 8) + buffer.Value[i];
+                this.flags |= buffer.Value[i] << (8 * (i - 1));
             }
         }
 
