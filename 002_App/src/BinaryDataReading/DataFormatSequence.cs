@@ -187,9 +187,9 @@ namespace BinaryDataReading
                     position = 0;
                 else
                     position += sequence.format.NumBytes;
-                // Stops once the start offset reaches the buffer size. Once it has run past the
+                // Stops once a whole element no longer fits in the buffer. Once it has run past the
                 // end, further calls keep returning false.
-                if (position >= sequence.buffer.Size) return false;
+                if (position + sequence.format.NumBytes > sequence.buffer.Size) return false;
                 Current = sequence.ReadValue(position);
                 return true;
             }
