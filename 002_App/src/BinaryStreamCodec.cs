@@ -419,13 +419,20 @@ public static class BinaryStreamCodec
    }
 
    /// <summary>
-   /// Any count other than the full buffer length is treated as an error.
+   /// Reads until the buffer is full. An end of stream before that is treated as an error.
    /// </summary>
    public static void ReadFully(object stream, object buffer)
    {
-      if (((Stream)stream).Read((byte[])buffer, 0, ((Array)buffer).Length) != ((Array)buffer).Length)
+      int offset = 0;
+      int length = ((Array)buffer).Length;
+      while (offset < length)
       {
-         throw new Configuration2.ConfigurationException();
+         int read = ((Stream)stream).Read((byte[])buffer, offset, length - offset);
+         if (read <= 0)
+         {
+            throw new Configuration2.ConfigurationException();
+         }
+         offset += read;
       }
    }
 }
