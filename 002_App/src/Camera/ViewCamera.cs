@@ -46,6 +46,7 @@ namespace Camera
             {
                 azimuth = value % 6.2831855f;
             }
+            UpdateView();
         }
 
         public float GetElevation()
