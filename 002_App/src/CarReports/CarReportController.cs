@@ -199,7 +199,8 @@ namespace CarReports
         public void OnSaveRequested( IClickable sender )
         {
             PrepareSaveDialog();
-            // A FileOk handler is added each time the dialog is prepared for a save.
+            // The FileOk handler is removed and added again each time, so it is registered once.
+            GetSaveDialog().FileOk -= new CancelEventHandler( OnSaveFileOk );
             AddFileOkHandler( GetSaveDialog(),new CancelEventHandler( OnSaveFileOk ) );
             ShowDialog3( GetSaveDialog() );
         }
