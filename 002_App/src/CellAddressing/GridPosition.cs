@@ -81,7 +81,9 @@ namespace CellAddressing
         /// </summary>
         public override bool Equals(object a)
 		{
-			// The cast throws for null or any other type instead of returning false.
+			// Null or any other type is never equal.
+			if (!(a is GridPosition))
+				return false;
 			return EqualsPosition((GridPosition)a);
 		}
         

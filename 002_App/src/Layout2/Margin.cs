@@ -195,7 +195,7 @@ namespace Layout2
 		/// <returns>Whether the other object is equal to the current object.</returns>
 		public override bool Equals(object a)
 		{
-			return CompareTo(a)==0;
+			return a is Margin && CompareTo(a)==0;
 		}
 
 		/// <summary>
@@ -217,8 +217,8 @@ namespace Layout2
 			if(a==null)
 				return 1;
 
-			// A non-null object of another type throws rather than comparing unequal, so Equals
-			// throws for such objects too.
+			// A non-null object of another type throws rather than comparing unequal; Equals
+			// answers false for such objects before it compares.
 			if(!(a is Margin))
 				throw new ArgumentException(StringTable.GetFormatName(219676));
 
