@@ -161,10 +161,10 @@ namespace Charting
             endCell.Y = 0;
          }
 
-         // The new offset is the start cell's linear index times the per-cell byte count from
+         // The new offset is the earlier cell's linear index times the per-cell byte count from
          // FormatAdapter. Example: 16 columns, start cell (3, 2), 2 bytes per cell gives
          // AddressOffset + (2*16+3)*2 = AddressOffset + 70.
-         int newOffset = AddressOffset + (startCell.Y * GetElementSize(AxisX) + startCell.X) * GetCountValue(FormatAdapter);
+         int newOffset = AddressOffset + Math.Min(startCell.Y * GetElementSize(AxisX) + startCell.X, endCell.Y * GetElementSize(AxisX) + endCell.X) * GetCountValue(FormatAdapter);
          int startIndex = startCell.Y * GetElementSize(AxisX) + startCell.X;
          int endIndex = endCell.Y * GetElementSize(AxisX) + endCell.X;
          // Taking the absolute value lets the drag run in either direction; the span is measured
