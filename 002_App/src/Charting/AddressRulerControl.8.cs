@@ -68,9 +68,10 @@ namespace Charting
             index--;
             if (index < 0)
             {
-                // At this point index is -1, so the offset moves by one cell's count times minus
-                // one and is announced to the context listener before the cursor is recomputed.
-                AddressOffset -= index * GetCountValue(FormatAdapter);
+                // The offset moves back by one cell's count and is announced to the context
+                // listener before the cursor is set on the first cell.
+                AddressOffset -= GetCountValue(FormatAdapter);
+                index = 0;
                 if (context != null)
                     RaiseEventHandler(context, this, null);
             }
@@ -86,14 +87,15 @@ namespace Charting
         {
             int index = cursorPosition.Y * GetElementSize(AxisX) + cursorPosition.X;
             index++;
-            // Scrolling happens only once the incremented index passes the product of both axis
-            // sizes. With 4 by 2 cells, the cursor at row 1, column 3 gives index 8, which does
-            // not scroll, and the next press gives 9, which moves the offset by one count.
-            if (index > GetElementSize(AxisX) * GetElementSize(AxisY))
+            // Scrolling happens once the incremented index reaches the product of both axis
+            // sizes. With 4 by 2 cells, the cursor at row 1, column 3 gives index 8, which moves
+            // the offset by one count and keeps the cursor on the last cell.
+            if (index >= GetElementSize(AxisX) * GetElementSize(AxisY))
             {
                 // The excess past the last cell, times the count per cell, is added to the address
                 // offset.
-                AddressOffset += (index - GetElementSize(AxisX) * GetElementSize(AxisY)) * GetCountValue(FormatAdapter);
+                AddressOffset += (index - GetElementSize(AxisX) * GetElementSize(AxisY) + 1) * GetCountValue(FormatAdapter);
+                index = GetElementSize(AxisX) * GetElementSize(AxisY) - 1;
                 if (context != null)
                     RaiseEventHandler(context, this, null);
             }
