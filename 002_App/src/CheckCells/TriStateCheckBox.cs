@@ -17,8 +17,8 @@ namespace CheckCells
             base.Model.AddPage(new ValidationRules.ValidationRule());
             base.Subscribe((Controls.Events.ComponentBase)Input.Controls.ClickableInputControl.Instance);
             base.Subscribe((Controls.Events.ComponentBase)InvalidatingCells.InvalidatingCell.Instance);
-            // The editor is typed to bool to match the yes/no values of the check box.
-            base.SetController(new Editors.ValueEditorControl(typeof(bool)));
+            // The editor is typed to bool? to match the yes/no/indeterminate values of the check box.
+            base.SetController(new Editors.ValueEditorControl(typeof(bool?)));
             base.GetController().SetFormatter(0);
 
             SetLabel(label);
