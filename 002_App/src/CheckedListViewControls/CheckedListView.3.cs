@@ -112,8 +112,8 @@ namespace CheckedListViewControls
                 foreach (var ancestor in ancestors)
                 {
                     // An ancestor's column gets a full-height line only when that ancestor is
-                    // neither a last sibling nor expanded.
-                    if (!(ancestor.IsLastSibling() || ancestor.IsExpanded()))
+                    // not a last sibling.
+                    if (!ancestor.IsLastSibling())
                     {
                         int lineX = rectangle.Left + rectangle.Width / 2;
                         graphics.DrawLine(pen, lineX, top, lineX, rectangle.Bottom);
@@ -135,7 +135,7 @@ namespace CheckedListViewControls
                     else
                         graphics.DrawLine(pen, x, top, x, lineCenter);
                 }
-                else if (!item.IsLastSibling() && !item.IsExpanded())
+                else if (!item.IsLastSibling())
                 {
                     graphics.DrawLine(pen, x, lineCenter, x, rectangle.Bottom);
                 }
