@@ -106,8 +106,9 @@ namespace CheckedListViewControls {
             }
 
             // When no child has a check state, or the model has no children at all, the parent is
-            // still given a state and is set to Indeterminate rather than left as it was.
-            base.SetObjectCheckedness(model, state ?? CheckState.Indeterminate);
+            // left as it was.
+            if (!state.HasValue) return;
+            base.SetObjectCheckedness(model, state.Value);
         }
 
         #endregion
