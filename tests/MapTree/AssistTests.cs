@@ -67,13 +67,13 @@ namespace Tests.MapTree
 			var assists = Assists(Open(), store);
 
 			store.Add("resetconfirmation=");
-			Assert.Equal(new[] { "resetpluginconfirm=", "resetconfirmation=" }, store.Search("reset"));
+			Assert.Equal(new[] { "resetconfirmation=", "resetpluginconfirm=" }, store.Search("reset"));
 			assists.ReleaseAll();
 
 			var reopened = new AutocompleteStore(new PrefixNameComparer());
 			reopened.Init(folder);
 			Assert.Contains("resetconfirmation=", reopened.GetNames());
-			Assert.Equal(new[] { "resetpluginconfirm=", "resetconfirmation=" }, reopened.Search("reset"));
+			Assert.Equal(new[] { "resetconfirmation=", "resetpluginconfirm=" }, reopened.Search("reset"));
 		}
 	}
 }

@@ -56,8 +56,8 @@ namespace ChildSources
         {
             // Which entries match is decided entirely by the supplied comparer.
             var data = list.Entries.Where(el => helpEnabled.AreEqual(enteredText, el.Name)).ToList();
-            // Sorts ascending by usage count, so the least used matches come first in the result.
-            data.Sort((a, b) => a.CountOfUsage.CompareTo(b.CountOfUsage));
+            // Sorts descending by usage count, so the most used matches come first in the result.
+            data.Sort((a, b) => b.CountOfUsage.CompareTo(a.CountOfUsage));
             return data.ConvertAll<string>((el) => el.Name).ToArray();
         }
 
