@@ -122,8 +122,9 @@ namespace Contexts2
 				return -1;
 			}
 
-			// Only the source length bounds the scan, and the target is read at the same indices.
-			for (int index = 0; index < GetLength(GetSource()); index++)
+			// The shorter length bounds the scan, and a length mismatch counts as a difference at its end.
+			int length = System.Math.Min(GetLength(GetSource()), GetLength(GetTarget()));
+			for (int index = 0; index < length; index++)
 			{
 				if (ReadAt(GetSource(), index) != ReadAt(GetTarget(), index))
 				{
@@ -131,7 +132,7 @@ namespace Contexts2
 				}
 			}
 
-			return -1;
+			return GetLength(GetSource()) != GetLength(GetTarget()) ? length : -1;
 		}
 
 		public int FindLastMatch()
