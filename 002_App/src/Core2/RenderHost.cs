@@ -116,12 +116,13 @@ namespace Core2
 				PresentationInterval = PresentInterval.Default
 			};
 
+			if (direct3d != null)
 			try
 			{
 				GetDeviceCaps2(direct3d, 0, DeviceType.Hardware);
 				// Four-sample antialiasing is switched on only when the adapter supports it for
 				// the current desktop format in windowed mode; otherwise it stays at None. If
-				// Direct3D creation failed above, the display mode is still the default value.
+				// Direct3D creation failed above, these queries are skipped.
 				if (CheckMultisampleType(direct3d,
 						0,
 						DeviceType.Hardware,
