@@ -133,8 +133,8 @@ namespace DataSetXmlSerialization
             {
                 // Without readSchema the stored schema only goes into a scratch DataSet that
                 // describes the stream, and the target keeps its own tables and columns. With
-                // readSchema it is merged into the target, so source and target become the same
-                // object.
+                // readSchema it is also merged into the target, while the scratch DataSet still
+                // describes the stream.
                 if (!readSchema)
                 {
                     source = new DataSet();
@@ -142,8 +142,10 @@ namespace DataSetXmlSerialization
                 }
                 else
                 {
+                    source = new DataSet();
+                    ReadXmlSchemaFromStream(source, schemaStream);
+                    SeekStream(schemaStream, 0L, SeekOrigin.Begin);
                     ReadXmlSchemaFromStream(dataSet, schemaStream);
-                    source = (DataSet)dataSet;
                 }
             }
             finally
