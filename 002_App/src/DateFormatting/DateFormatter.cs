@@ -37,8 +37,9 @@ namespace DateFormatting
             else
             {
                 // Dropped date parts become 1, not 0, because the DateTime constructor rejects a
-                // zero year, month or day.
-                year = 1;
+                // zero year, month or day. A dropped year becomes 4, a leap year, so that
+                // February 29 remains a valid key when Month and Day are kept.
+                year = 4;
             }
 
             if (Options.HasFlag(DateParts.Month))
