@@ -44,7 +44,7 @@ namespace Design.Converters
 			if (typeof(String).IsAssignableFrom(ValueType))
 				return AllowsEditing;
 			if (converter == null)
-				return AllowsEditing;
+				return false;
 			if (!AllowsEditing)
 				return false;
 			if (!converter.CanConvertFrom(typeof(String)))
