@@ -52,7 +52,7 @@ namespace DeviationMetrics
 			deviation = Math.Sqrt(deviation);
 			// The root-mean-square value is scaled by the reference table's range, so 2.5 over a
 			// range of 50 gives 5.
-			deviation = deviation / (ga.GetMinimum() - ga.GetMaximum()) * 100d;
+			deviation = deviation / (ga.GetMaximum() - ga.GetMinimum()) * 100d;
 			
 			return deviation;
 		}
