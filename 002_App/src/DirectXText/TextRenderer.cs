@@ -32,6 +32,8 @@ namespace DirectXText
             if (this.Font != null)
             {
                 this.Font.OnLostDevice();
+                this.Font.Dispose();
+                this.Font = null;
             }
             base.Reset();
             // Render states are set again here because a device reset restores their defaults.
@@ -126,26 +128,38 @@ namespace DirectXText
             // This is a single mip level in the managed pool, with 4 bytes per pixel in A8R8G8B8.
             Texture texture = new Texture(this.GetDevice(), bitmap.Width, bitmap.Height, 1, Usage.None, Format.A8R8G8B8, Pool.Managed);
             Surface surface = texture.GetSurfaceLevel(0);
-            SlimDX.DataRectangle data = surface.LockRectangle(LockFlags.None);
-            // Iterate through each pixel in the image.
-            for (int y = 0; y < bitmap.Height; y++)
+            try
             {
-                for (int x = 0; x < bitmap.Width; x++)
+                SlimDX.DataRectangle data = surface.LockRectangle(LockFlags.None);
+                try
                 {
-                    System.Drawing.Color pixel = bitmap.GetPixel(x, y);
-                    // On a little-endian machine the ToArgb bytes come out as B, G, R, A, which is
-                    // the memory order of A8R8G8B8.
-                    byte[] pixelValue = BitConverter.GetBytes(pixel.ToArgb());
+                    // Iterate through each pixel in the image.
+                    for (int y = 0; y < bitmap.Height; y++)
+                    {
+                        for (int x = 0; x < bitmap.Width; x++)
+                        {
+                            System.Drawing.Color pixel = bitmap.GetPixel(x, y);
+                            // On a little-endian machine the ToArgb bytes come out as B, G, R, A, which is
+                            // the memory order of A8R8G8B8.
+                            byte[] pixelValue = BitConverter.GetBytes(pixel.ToArgb());
 
-                    // Rows are found with Pitch because it can be wider than Width * 4. For
-                    // example, with a pitch of 64, pixel (3, 2) starts at 2 * 64 + 3 * 4 = 140.
-                    data.Data.Seek(y * data.Pitch + x * 4, SeekOrigin.Begin);
-                    data.Data.Write(pixelValue, 0, 4);
+                            // Rows are found with Pitch because it can be wider than Width * 4. For
+                            // example, with a pitch of 64, pixel (3, 2) starts at 2 * 64 + 3 * 4 = 140.
+                            data.Data.Seek(y * data.Pitch + x * 4, SeekOrigin.Begin);
+                            data.Data.Write(pixelValue, 0, 4);
+                        }
+                    }
+                }
+                finally
+                {
+                    // Unlock the surface.
+                    surface.UnlockRectangle();
                 }
             }
-
-            // Unlock the surface.
-            surface.UnlockRectangle();
+            finally
+            {
+                surface.Dispose();
+            }
             return texture;
         }
 
