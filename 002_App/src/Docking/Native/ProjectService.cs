@@ -69,53 +69,58 @@ namespace Docking.Native
             }
 
             Connection.ShowProjectWindow("データベースを検査中", 0);
-
-            PageCache workspace = workingCopyFactory.Create(null);
-            // The dump entry must be created first. Its returned id feeds the diff entry, so these
-            // calls cannot be reordered.
-            workspace.Execute(catalog =>
+            try
             {
-                var dump = new DumpData(new DumpBinFileSerializer(filename));
-                Guid dumpId = catalog.CreateEntry(dump);
-                catalog.CreateEntry(new ProjectInfo());
+                PageCache workspace = workingCopyFactory.Create(null);
+                // The dump entry must be created first. Its returned id feeds the diff entry, so these
+                // calls cannot be reordered.
+                workspace.Execute(catalog =>
+                {
+                    var dump = new DumpData(new DumpBinFileSerializer(filename));
+                    Guid dumpId = catalog.CreateEntry(dump);
+                    catalog.CreateEntry(new ProjectInfo());
 
-                var meta = new MapTreeNode();
-                meta.IsRoot = true;
-                meta.IsGroup = false;
-                meta.IsMap = false;
-                meta.Name = "Root";
+                    var meta = new MapTreeNode();
+                    meta.IsRoot = true;
+                    meta.IsGroup = false;
+                    meta.IsMap = false;
+                    meta.Name = "Root";
 
-                catalog.CreateEntry(new DumpDiffData(dump, dumpId));
-                // The root node's guid is only known once the catalog has stored it, so it is
-                // assigned from the CreateEntry result.
-                meta.NodeGuid = catalog.CreateEntry(meta);
-            });
+                    catalog.CreateEntry(new DumpDiffData(dump, dumpId));
+                    // The root node's guid is only known once the catalog has stored it, so it is
+                    // assigned from the CreateEntry result.
+                    meta.NodeGuid = catalog.CreateEntry(meta);
+                });
 
-            Connection.UpdateViewModel(20, "データベースの初期化");
+                Connection.UpdateViewModel(20, "データベースの初期化");
 
-            // The server project is created before anything is written to disk, because its id
-            // names the local repository folder.
-            ProjectDto project = await Connection.CreateProjectAsync();
+                // The server project is created before anything is written to disk, because its id
+                // names the local repository folder.
+                ProjectDto project = await Connection.CreateProjectAsync();
 
-            var dataDir = Path.Combine(dataDirectory, project.Id.ToString());
-            Connection.UpdateViewModel(50, StringTable.GetFormatName(5096));
+                var dataDir = Path.Combine(dataDirectory, project.Id.ToString());
+                Connection.UpdateViewModel(50, StringTable.GetFormatName(5096));
 
-            // The new repository starts from the in-memory workspace built above, not from files
-            // on disk.
-            GitRepository rep = GitRepository.Create(dataDir, workspace.AsDictionary());
+                // The new repository starts from the in-memory workspace built above, not from files
+                // on disk.
+                GitRepository rep = GitRepository.Create(dataDir, workspace.AsDictionary());
 
-            //ask for update
-            Connection.UpdateViewModel(80, "更新情報");
+                //ask for update
+                Connection.UpdateViewModel(80, "更新情報");
 
-            // The push runs before Progress is replaced. If it throws, the previous session stays
-            // current.
-            await rep.PushAllAsync(GetProjectUrl(project.Id));
-            // The back end makes the project's branch from the pushed master; the fetch brings it
-            // here, where the session commits to it.
-            await rep.FetchAsync(GetProjectUrl(project.Id), null);
+                // The push runs before Progress is replaced. If it throws, the previous session stays
+                // current.
+                await rep.PushAllAsync(GetProjectUrl(project.Id));
+                // The back end makes the project's branch from the pushed master; the fetch brings it
+                // here, where the session commits to it.
+                await rep.FetchAsync(GetProjectUrl(project.Id), null);
 
-            Progress = new ProjectSession(this, workspace, rep, project);
-            Connection.HideProjectWindow();
+                Progress = new ProjectSession(this, workspace, rep, project);
+            }
+            finally
+            {
+                Connection.HideProjectWindow();
+            }
 
             return (ProjectPresenter)Progress.BuildProjectState();
         }
@@ -123,35 +128,40 @@ namespace Docking.Native
         public ProjectPresenter CopyProject(ProjectDto a)
         {
             Connection.ShowProjectWindow(StringTable.GetFormatName(4530), 10);
-
-            var dataDir = Path.Combine(dataDirectory, a.Id.ToString());
-
-            GitRepository rep;
-            // An existing folder for this id is reopened, so only missing history is fetched.
-            // Otherwise an empty repository is created first.
-            if (Directory.Exists(dataDir))
+            try
             {
-                rep = new GitRepository(dataDir);
+                var dataDir = Path.Combine(dataDirectory, a.Id.ToString());
+
+                GitRepository rep;
+                // An existing folder for this id is reopened, so only missing history is fetched.
+                // Otherwise an empty repository is created first.
+                if (Directory.Exists(dataDir))
+                {
+                    rep = new GitRepository(dataDir);
+                }
+                else
+                {
+                    rep = GitRepository.Create(dataDir, workingCopyFactory.Create(null).AsDictionary());
+                }
+
+                Connection.UpdateViewModel(32, "ビューを読み込み中");
+
+                // This blocks the calling thread until the fetch finishes, unlike the async load path.
+                rep.FetchAsync(GetProjectUrl(a.Id), null).Wait();
+
+                // This takes the first commit of that branch's history and rebuilds the workspace from
+                // its files.
+                GitCommit project = ((GitRef)rep.GetBranches()["Projects.fossil"]).CommitHistory().FirstOrDefault();
+
+                Connection.UpdateViewModel(80, StringTable.GetFormatName(4650));
+
+                PageCache workspace = workingCopyFactory.Create(project.ReadFiles());
+                Progress = new ProjectSession(this, workspace, rep, a);
             }
-            else
+            finally
             {
-                rep = GitRepository.Create(dataDir, workingCopyFactory.Create(null).AsDictionary());
+                Connection.HideProjectWindow();
             }
-
-            Connection.UpdateViewModel(32, "ビューを読み込み中");
-
-            // This blocks the calling thread until the fetch finishes, unlike the async load path.
-            rep.FetchAsync(GetProjectUrl(a.Id), null).Wait();
-
-            // This takes the first commit of that branch's history and rebuilds the workspace from
-            // its files.
-            GitCommit project = ((GitRef)rep.GetBranches()["Projects.fossil"]).CommitHistory().FirstOrDefault();
-
-            Connection.UpdateViewModel(80, StringTable.GetFormatName(4650));
-
-            PageCache workspace = workingCopyFactory.Create(project.ReadFiles());
-            Progress = new ProjectSession(this, workspace, rep, a);
-            Connection.HideProjectWindow();
 
             return (ProjectPresenter)Progress.BuildProjectState();
         }
@@ -163,8 +173,14 @@ namespace Docking.Native
         public async Task RunWithProgressAsync(string title, Func<Action<int, string>, Task> action)
         {
             Connection.ShowProjectWindow(title, 0);
-            await action(Connection.UpdateViewModel);
-            Connection.HideProjectWindow();
+            try
+            {
+                await action(Connection.UpdateViewModel);
+            }
+            finally
+            {
+                Connection.HideProjectWindow();
+            }
         }
 
         public async Task DeleteProjectAsync(int id)
@@ -224,11 +240,17 @@ namespace Docking.Native
                 Connection.ShowProjectWindow(StringTable.GetFormatName(5306), 0);
             }
 
-            GetProjectsResponse response = await Connection.GetProjectsAsync();
-
-            if (form)
+            GetProjectsResponse response;
+            try
             {
-                Connection.HideProjectWindow();
+                response = await Connection.GetProjectsAsync();
+            }
+            finally
+            {
+                if (form)
+                {
+                    Connection.HideProjectWindow();
+                }
             }
 
             return response;
