@@ -48,6 +48,7 @@ namespace DocumentSaving
         public void SetWrapper(Axis a)
         {
             WriteWrapper(GetState(), Unwrap(a));
+            wrapper = a;
         }
 
         public override PageNavigator GetNavigator()
