@@ -409,40 +409,47 @@ namespace DumpDiffView
 
             pattern = null;
             SelectionResult kind = ((LoginForm)findForm).GetSelectedKind();
-            switch (kind)
+            try
             {
-                case SelectionResult.Decimal:
-                case SelectionResult.Hexadecimal:
-                    text = ((string)((LoginForm)findForm).GetInputText()).Trim();
-                    if (text.IndexOf(' ') <= 0)
-                    {
-                        pattern = new double[1];
-                        if (kind == SelectionResult.Hexadecimal)
+                switch (kind)
+                {
+                    case SelectionResult.Decimal:
+                    case SelectionResult.Hexadecimal:
+                        text = ((string)((LoginForm)findForm).GetInputText()).Trim();
+                        if (text.IndexOf(' ') <= 0)
                         {
-                            pattern[0] = Convert.ToInt32(text, 16);
-                        }
-                        else
-                        {
-                            pattern[0] = Convert.ToDouble(text);
-                        }
-                    }
-                    else
-                    {
-                        parts = text.Split(new char[] { ' ' });
-                        pattern = new double[parts.Length];
-                        for (int index = 0; index < parts.Length; index++)
-                        {
+                            pattern = new double[1];
                             if (kind == SelectionResult.Hexadecimal)
                             {
-                                pattern[index] = Convert.ToInt32(parts[index], 16);
+                                pattern[0] = Convert.ToInt32(text, 16);
                             }
                             else
                             {
-                                pattern[index] = Convert.ToDouble(parts[index]);
+                                pattern[0] = Convert.ToDouble(text);
                             }
                         }
-                    }
-                    break;
+                        else
+                        {
+                            parts = text.Split(new char[] { ' ' });
+                            pattern = new double[parts.Length];
+                            for (int index = 0; index < parts.Length; index++)
+                            {
+                                if (kind == SelectionResult.Hexadecimal)
+                                {
+                                    pattern[index] = Convert.ToInt32(parts[index], 16);
+                                }
+                                else
+                                {
+                                    pattern[index] = Convert.ToDouble(parts[index]);
+                                }
+                            }
+                        }
+                        break;
+                }
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException || ex is ArgumentException)
+            {
+                return;
             }
 
             // Any other search kind leaves pattern null, and the search does nothing.
@@ -519,40 +526,47 @@ namespace DumpDiffView
 
             pattern = null;
             SelectionResult kind = ((LoginForm)findForm).GetSelectedKind();
-            switch (kind)
+            try
             {
-                case SelectionResult.Decimal:
-                case SelectionResult.Hexadecimal:
-                    text = ((string)((LoginForm)findForm).GetInputText()).Trim();
-                    if (text.IndexOf(' ') <= 0)
-                    {
-                        pattern = new double[1];
-                        if (kind == SelectionResult.Hexadecimal)
+                switch (kind)
+                {
+                    case SelectionResult.Decimal:
+                    case SelectionResult.Hexadecimal:
+                        text = ((string)((LoginForm)findForm).GetInputText()).Trim();
+                        if (text.IndexOf(' ') <= 0)
                         {
-                            pattern[0] = Convert.ToInt32(text, 16);
-                        }
-                        else
-                        {
-                            pattern[0] = Convert.ToDouble(text);
-                        }
-                    }
-                    else
-                    {
-                        parts = text.Split(new char[] { ' ' });
-                        pattern = new double[parts.Length];
-                        for (int index = 0; index < parts.Length; index++)
-                        {
+                            pattern = new double[1];
                             if (kind == SelectionResult.Hexadecimal)
                             {
-                                pattern[index] = Convert.ToInt32(parts[index], 16);
+                                pattern[0] = Convert.ToInt32(text, 16);
                             }
                             else
                             {
-                                pattern[index] = Convert.ToDouble(parts[index]);
+                                pattern[0] = Convert.ToDouble(text);
                             }
                         }
-                    }
-                    break;
+                        else
+                        {
+                            parts = text.Split(new char[] { ' ' });
+                            pattern = new double[parts.Length];
+                            for (int index = 0; index < parts.Length; index++)
+                            {
+                                if (kind == SelectionResult.Hexadecimal)
+                                {
+                                    pattern[index] = Convert.ToInt32(parts[index], 16);
+                                }
+                                else
+                                {
+                                    pattern[index] = Convert.ToDouble(parts[index]);
+                                }
+                            }
+                        }
+                        break;
+                }
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException || ex is ArgumentException)
+            {
+                return;
             }
 
             if (pattern == null || pattern.Length == 0)
