@@ -55,7 +55,7 @@ namespace Elements2
 			// Assumes every linked entity is a MapEntity; any other entity type makes this cast
 			// throw.
 			MapEntity map = (MapEntity) ((DocumentLink) item).GetEntity();
-			if (((AxisWrapper) map.GetXAxis()).GetSize() != Columns && ((AxisWrapper) map.GetYAxis()).GetSize() != Rows)
+			if (((AxisWrapper) map.GetXAxis()).GetSize() != Columns || ((AxisWrapper) map.GetYAxis()).GetSize() != Rows)
 			{
 				throw new InvalidDataException(StringTable.GetFormatName(188624));
 			}
