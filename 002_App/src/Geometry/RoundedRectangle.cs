@@ -36,7 +36,7 @@ namespace Geometry
             }
             set
             {
-                if (_roundCornerRatio > 1 || _roundCornerRatio < 0)
+                if (value > 1 || value < 0)
                 {
                     throw new ApplicationException("值域必须在[0-1]以内");
                 }
