@@ -189,7 +189,8 @@ namespace GitMirror
 				lock (syncLock)
 				{
 					var git = new NGit.Api.Git(repository);
-					var remoteBranches = GetRemoteBranches(git, remote);
+					var remoteBranches = git.LsRemote().SetRemote(remote).SetCredentialsProvider(new NetworkCredentialsProvider(credentials)).
+						Call().Select(GetName).Where(IsHeadsRef).ToList();
 					// Only the remote's refs/heads entries, as reported by ls-remote just before,
 					// are requested; with no remote heads the refspec list is empty.
 					var result = git.Fetch().SetRemote(remote).SetRefSpecs(remoteBranches.Select(x => new NGit.Transport.RefSpec(x)).ToList()).
@@ -226,10 +227,10 @@ namespace GitMirror
 					git.Push().SetRemote(remote).SetForce(true).SetPushAll().Call();
 
 					// Compares after the push-all: names still on the remote but absent locally
-					// are treated as deleted here. Master is excluded from GetBranches, so a
-					// remote master is always in this list.
+					// are treated as deleted here. Master is excluded from GetBranches, so it is
+					// kept out of this list explicitly.
 					var removedBranches = new List<string>(GetRemoteBranches(git, remote).Except(
-						this.GetBranches().Select(x => x.GetRefName()))); //Remove branches that the remote has but we don't have. These branches were deleted.
+						this.GetBranches().Select(x => x.GetRefName()).Concat(new[] { "refs/heads/master" }))); //Remove branches that the remote has but we don't have. These branches were deleted.
 
 					if (removedBranches.Count != 0)
 						git.Push().SetRemote(remote).

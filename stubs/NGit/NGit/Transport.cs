@@ -177,6 +177,12 @@ namespace NGit.Api
             return this;
         }
 
+        public LsRemoteCommand SetCredentialsProvider(CredentialsProvider provider)
+        {
+            SetCredentials(provider);
+            return this;
+        }
+
         public ICollection<Ref> Call()
         {
             return ListRemote();
