@@ -296,14 +296,14 @@ namespace GridControls {
             // ------------------------------------------------
             newRowPositionsList = this.GetViewRowIndices(false);
             // This uses the same fallback as the large increment: first the rows on display, then
-            // the rows worked out from the bottom row, and -1 when both are empty.
-            if (GetListCount(newRowPositionsList) == 0) {
+            // the rows worked out from the bottom row, and -1 when neither holds a scrollable row.
+            if (GetListCount(newRowPositionsList) <= this.ComputeFirstVisibleColumn()) {
                 newRowPositionsList = this.GetViewRowIndices(true);
 
                 // ------------------------------------------------
                 // If no row positions then nothing to do
                 // ------------------------------------------------
-                if (GetListCount(newRowPositionsList) == 0) {
+                if (GetListCount(newRowPositionsList) <= this.ComputeFirstVisibleColumn()) {
                     return -1;
                 }
             }
