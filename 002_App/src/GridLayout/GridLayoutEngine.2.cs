@@ -228,7 +228,7 @@ namespace GridLayout
 
                 GridItem item = (GridItem)GetItemAt(grid, tC[i].Start);
                 int span = item.ColumnSpan - garbColumn;
-                if (span > 1 || item.ColumnSpan > 1)
+                if (span > 1 || item.RowSpan > 1)
                 {
                     item.ColumnSpan = span;
                 }
