@@ -148,8 +148,9 @@ namespace GridModel {
 				}
 				this.columnSpan = columnSpan;
 				this.rowSpan = rowSpan;
-				// A 1x1 result or a detached cell changes only the fields and makes no sheet call.
-				if (this.grid != null && !(this.columnSpan == 1 && this.rowSpan == 1)) {
+				// A detached cell, or a 1x1 result for a cell that did not span before, changes only
+				// the fields and makes no sheet call.
+				if (this.grid != null && (wasSpanning || !(this.columnSpan == 1 && this.rowSpan == 1))) {
 					if (!wasSpanning) {
 						this.Grid.AddSpan(this.Row.GetIndex(), this.Column.GetRowCount(), this);
 					}
