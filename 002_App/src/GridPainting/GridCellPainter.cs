@@ -62,6 +62,7 @@ namespace GridPainting
 						ExcludeFromRegion(region, cellRectangle);
 					}
 					FillRegionWith(GetTargetGraphics(GetGraphics(a)), backBrush, region);
+					region.Dispose();
 					// The border is drawn only around the range holding the active cell, or around
 					// the sole range when there is just one.
 					if (!range.ContainsPosition(GetCellIndex(cellHost)) && GetCount(ranges) != 1)

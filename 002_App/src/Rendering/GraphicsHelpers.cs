@@ -24,7 +24,10 @@ namespace Rendering
             int penWidth = checked((int)GetPenWidth(pen));
             var innerBounds = new Rectangle(checked(shape.Bounds.X + penWidth / 2), checked(shape.Bounds.Y + penWidth / 2), checked(shape.Bounds.Width - penWidth), checked(shape.Bounds.Height - penWidth));
             var innerShape = new RoundedRectangle(innerBounds, shape.RadiusRatio);
-            DrawGraphicsPath(graphics, pen, innerShape.CreatePath());
+            using (GraphicsPath path = innerShape.CreatePath())
+            {
+                DrawGraphicsPath(graphics, pen, path);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -36,7 +39,11 @@ namespace Rendering
             var innerBounds = new Rectangle(shape.Bounds.X, shape.Bounds.Y, checked(shape.Bounds.Width - 1), checked(shape.Bounds.Height - 1));
             var innerShape = new RoundedRectangle(innerBounds, shape.RadiusRatio);
 
-            FillRegionWithBrush(graphics, brush, new Region(innerShape.CreatePath()));
+            using (GraphicsPath path = innerShape.CreatePath())
+            using (Region region = new Region(path))
+            {
+                FillRegionWithBrush(graphics, brush, region);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
