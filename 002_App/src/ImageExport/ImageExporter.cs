@@ -72,7 +72,7 @@ public partial class ImageExporter : IExporter
         // name at a level is replaced by a fixed folder piece rather than a blank segment.
         if (IsEmpty(GetEcuBrand(project)))
         {
-            d = (string) Concat2(_outputDirectory, GetFormatName(26634));
+            d = (string) Concat2(d, GetFormatName(26634));
             if (!DirectoryExists(d))
             {
                 EnsureDirectory(d);
@@ -81,8 +81,8 @@ public partial class ImageExporter : IExporter
         else
         {
             // From here on the paths are built on d, which holds the car-brand folder or its
-            // fallback. When the ECU brand is empty, d is instead rebuilt from the root output
-            // directory, so any car-brand folder is dropped from the path.
+            // fallback. When the ECU brand is empty, the fallback piece is likewise appended to d,
+            // so the car-brand folder stays in the path.
             if (!DirectoryExists(Concat3(d, GetFormatName(26616), GetEcuBrand(project))))
             {
                 EnsureDirectory(Concat3(d, GetFormatName(26622), GetEcuBrand(project)));
