@@ -115,8 +115,8 @@ namespace Matrices
             {
                 for (int column = 0; column < a.Columns; column++)
                 {
-                    // Each element becomes x + x*b. For example, x = 2 and b = 3 gives 8.
-                    result[row, column] = result[row, column] + result[row, column] * b[row, column];
+                    // Each element becomes x*b. For example, x = 2 and b = 3 gives 6.
+                    result[row, column] = result[row, column] * b[row, column];
                 }
             }
             return result;
