@@ -367,20 +367,19 @@ namespace Tests.MapTree
 				var cells = Enumerable.Range(0x100, 12);
 
 				// Values, each one undoable step: every value of the map set to the format's
-				// maximum, to the map's own smallest and largest value (the matrix's GetMaximum
-				// and GetMinimum, which return those), to the format's minimum, and copied back
-				// from the source dump.
+				// maximum, to the map's own largest and smallest value, to the format's minimum,
+				// and copied back from the source dump.
 				Editor.UpToADockedPanel(() => item("S38526", "S38350").PerformClick());
 				Assert.All(cells, address => Assert.Equal(255, target(address)));
 				Assert.Equal(0, target(0x100 + 12));
 				undo();
 				Assert.Equal(1, target(0x100));
 				Editor.UpToADockedPanel(() => item("S38526", "S38310").PerformClick());
-				Assert.All(cells, address => Assert.Equal(1, target(address)));
+				Assert.All(cells, address => Assert.Equal(12, target(address)));
 				undo();
 				Assert.Equal(2, target(0x101));
 				Editor.UpToADockedPanel(() => item("S38526", "S38270").PerformClick());
-				Assert.All(cells, address => Assert.Equal(12, target(address)));
+				Assert.All(cells, address => Assert.Equal(1, target(address)));
 				Editor.UpToADockedPanel(() => item("S38526", "S38242").PerformClick());
 				Assert.All(cells, address => Assert.Equal(0, target(address)));
 				Editor.UpToADockedPanel(() => item("S38526", "S38378").PerformClick());

@@ -73,7 +73,7 @@ namespace Matrices2
 
 			for (count = 0; count < GetRows(); count++)
                 for (index = 0; index < Columns; index++)
-                    if (minimum < this[count, index])
+                    if (minimum > this[count, index])
                         minimum = this[count, index];
 
 			return minimum;
@@ -86,7 +86,7 @@ namespace Matrices2
 
 			for (count = 0; count < GetRows(); count++)
                 for (index = 0; index < Columns; index++)
-                    if (maximum > this[count, index])
+                    if (maximum < this[count, index])
 						maximum = this[count, index];
 
 			return maximum;
