@@ -231,6 +231,7 @@ namespace Models2
             }
             if (Text == null)
             {
+                DrawIcon();
                 return;
             }
 
