@@ -65,11 +65,17 @@ namespace ModuleSelection
 			{
 				button.Enabled = false;
 			});
-			await op();
-			(from x in this.Controls.OfType<Button>() select x).ToList().ForEach(delegate(Button button)
+			try
 			{
-				button.Enabled = true;
-			});
+				await op();
+			}
+			finally
+			{
+				(from x in this.Controls.OfType<Button>() select x).ToList().ForEach(delegate(Button button)
+				{
+					button.Enabled = true;
+				});
+			}
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		Task MergeSelectedModuleAsync()
@@ -84,8 +90,15 @@ namespace ModuleSelection
 			{
 				// Every button, Cancel included, stays disabled until the merge task completes, so
 				// the dialog cannot be closed mid-merge through them. If the merge throws, the
-				// buttons are never re-enabled and the close below is skipped.
-				await this.RunWithButtonsDisabled(this.MergeSelectedModuleAsync);
+				// error is shown and the dialog still closes.
+				try
+				{
+					await this.RunWithButtonsDisabled(this.MergeSelectedModuleAsync);
+				}
+				catch (Exception ex)
+				{
+					MessageBox.Show(this, ex.Message);
+				}
 			}
 			this.DialogResult = DialogResult.Cancel;
 			this.Close();
