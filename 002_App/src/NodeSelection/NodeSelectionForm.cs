@@ -63,7 +63,8 @@ namespace NodeSelection
                     }
                 }
             }
-            targetComboBox.SelectedIndex = 0;
+            if (targetComboBox.Items.Count > 0)
+                targetComboBox.SelectedIndex = 0;
         }
 
         private void OnFormLoad(object sender, EventArgs e)
