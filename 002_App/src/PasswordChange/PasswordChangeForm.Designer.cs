@@ -47,6 +47,12 @@ namespace PasswordChange
 
 		private async void OkButtonClick(object sender, EventArgs e)
 		{
+			if (this.newPasswordTextBox.Text != this.confirmPasswordTextBox.Text)
+			{
+				this.ValidateConfirmation();
+				this.confirmPasswordTextBox.Focus();
+				return;
+			}
 			bool succeeded = await this.gateway.Client.SendAsync<bool>(new ChangePasswordRequestDto(this.currentPasswordTextBox.Text, this.newPasswordTextBox.Text));
 			if (succeeded)
 			{
