@@ -385,9 +385,9 @@ namespace ProgressBarControls
             // otherwise, so the unfilled part follows the state.
             DrawText(a, shadowBrush, GetValueRectangle(), GetTextPadding(), CornerRounding.All);
 
-            // A percent of zero or less would give a fill of zero width, so the fill brush is
-            // neither created nor drawn.
-            minValue = GetCurrentValue() <= 0;
+            // A percent of zero or less, or a percent too small for a narrow track, would give a
+            // fill of zero width, so the fill brush is neither created nor drawn.
+            minValue = GetCurrentValue() <= 0 || GetProgressRectangle().Width <= 0;
             if (!minValue)
             {
                 brushBack = new  LinearGradientBrush(GetProgressRectangle(), barStartColor, barEndColor, LinearGradientMode.Vertical);
@@ -416,6 +416,7 @@ namespace ProgressBarControls
             // shared Brushes class and is not disposed here.
             DisposeBrush(bgBrush);
             DisposeBrush(brushFore);
+            a.Dispose();
         }
 
         Rectangle GetBackgroundRectangle()
