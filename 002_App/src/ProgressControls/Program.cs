@@ -190,8 +190,8 @@ public partial class GradientProgressBar : Panel
 	{
 		// Every layer is drawn into an off-screen bitmap of the control's full size and copied to
 		// the screen in one step at the end, so the partial layers never appear on screen.
-		Bitmap bitmap = new Bitmap(GetControlWidth(this), GetControlHeight(this));
-		Graphics g = (Graphics)CreateGraphicsFromImage(bitmap);
+		using Bitmap bitmap = new Bitmap(GetControlWidth(this), GetControlHeight(this));
+		using Graphics g = (Graphics)CreateGraphicsFromImage(bitmap);
 		// The whole background uses the FillStart/FillEnd pair in a vertical gradient from the top
 		// edge to the bottom edge.
 		System.Drawing.Drawing2D.LinearGradientBrush brush = new System.Drawing.Drawing2D.LinearGradientBrush(new Point(0, 0), new Point(0, GetControlHeight(this)), GetFillStartColor(), GetFillEndColor());
@@ -227,10 +227,9 @@ public partial class GradientProgressBar : Panel
 	protected string GetPercentText()
 	{
 		// This is the percent per unit of Value. For example, with Minimum 0 and Maximum 100 the
-		// factor is 1, so Value 10 gives 10. The result scales Value itself, not Value minus
-		// Minimum.
+		// factor is 1, so Value 10 gives 10. The result scales Value minus Minimum.
 		float num = 100f / (float)(GetMaximum() - GetMinimum());
-		return (string)FormatString(Localization3.StringTable.GetFormatName(666), (object)(num * (float)Value));
+		return (string)FormatString(Localization3.StringTable.GetFormatName(666), (object)(num * (float)(Value - GetMinimum())));
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -242,7 +241,7 @@ public partial class GradientProgressBar : Panel
 		int num = GetControlWidth(this) - 2;
 		float num2 = (float)num / (float)(GetMaximum() - GetMinimum());
 		// Casting to int truncates toward zero, so a bar of 19.9 pixels is drawn as 19.
-		return (int)(num2 * (float)Value);
+		return (int)(num2 * (float)(Value - GetMinimum()));
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
