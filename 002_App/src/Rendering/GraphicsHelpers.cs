@@ -445,10 +445,10 @@ namespace Rendering
             // buffer.
             if (data != null && ((Array)data).Length != 0)
             {
-                using (var stream = new MemoryStream((byte[])data))
-                {
-                    image = (Image)LoadImageFromStream(stream);
-                }
+                // The stream stays open for the life of the image, because GDI+ may read from it
+                // again when the image is drawn or saved.
+                var stream = new MemoryStream((byte[])data);
+                image = (Image)LoadImageFromStream(stream);
             }
             else
             {
