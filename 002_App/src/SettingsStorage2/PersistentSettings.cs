@@ -357,6 +357,12 @@ namespace SettingsStorage2
 					{
 						candidate = (string)ToUpperCase(candidate);
 					}
+					else
+					{
+						// StringDictionary stores its keys lower-cased with the invariant culture,
+						// so the candidate is brought to the same form.
+						candidate = candidate.ToLowerInvariant();
+					}
 					if (AreEqual(name, candidate))
 					{
 						// The value is looked up with the key after it may have been uppercased.
