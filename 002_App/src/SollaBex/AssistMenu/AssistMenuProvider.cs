@@ -164,7 +164,7 @@ namespace SollaBex.AssistMenu
             // The range comes from the map's stored values, read through its format over the Y by
             // X axis area at its address.
             DenseMatrix matrix = sequence.CreateCursor(map.Address, map.GetYAxis().GetSize(), map.GetXAxis().GetSize());
-            return new Tuple<double, double>(matrix.GetMaximum(), matrix.GetMinimum());
+            return new Tuple<double, double>(matrix.GetMinimum(), matrix.GetMaximum());
         }
 
         /// <summary>
@@ -197,7 +197,11 @@ namespace SollaBex.AssistMenu
         private void ApplySigned(MapEntity map, bool val)
         {
             ((DataFormat)map.GetFormat()).Signed = val;
-            MapDataProvider mda = (MapDataProvider)map;
+            MapDataProvider mda = map as MapDataProvider;
+            if (mda == null)
+            {
+                return;
+            }
             mda.Minimum = ((DataFormat)map.GetFormat()).Minimum;
             mda.Maximum = ((DataFormat)map.GetFormat()).Maximum;
         }
