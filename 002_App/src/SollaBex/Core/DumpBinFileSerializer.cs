@@ -91,6 +91,7 @@ namespace SollaBex.Core
 			}
 			catch (IOException)
 			{
+				throw;
 			}
 			finally
 			{
