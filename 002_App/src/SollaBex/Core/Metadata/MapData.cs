@@ -82,7 +82,7 @@ namespace SollaBex.Core.Metadata
             this.Address = other.Address;
             this.Name = other.Name;
             this.Units = other.Units;
-            // Inverse is not copied, so a copy always starts with Inverse false.
+            this.Inverse = other.Inverse;
             this.SwapAxis = other.SwapAxis;
             this.System = other.System;
         }
