@@ -38,6 +38,7 @@ namespace TaskExtensions2
 				e.WriteErrorLog();
 				MessageBox.Show(StringTable.GetFormatName(6922), "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				ErrorReporter.UHYLJksFBb();
+				return false;
 			}
 			return true;
 		}
