@@ -195,7 +195,7 @@ namespace TerrainViewer
                 cell.Row = this.HeightMap.GetRowCount() - 1;
             }
 
-            cell.SetWeight(this.GetHeightAt(cell.Column, cell.Row));
+            cell.SetWeight(this.GetHeightAt(cell.Column * cellWidth, cell.Row * cellDepth));
             cell.SetEnabled(true);
             return cell;
         }
