@@ -99,6 +99,11 @@ namespace ToolTipWrapper
 
     private Font font;
 
+    private IntPtr fontHandle;
+
+    [DllImport("gdi32.dll", EntryPoint = "DeleteObject")]
+    private static extern bool DeleteFontObject(IntPtr hObject);
+
     private Hashtable settings;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -271,6 +276,10 @@ namespace ToolTipWrapper
         // Each change creates a new GDI font handle and passes it to the window.
         IntPtr hfont = font.ToHfont();
         NativeMethods.SendMessageWithHandle(Handle, WM_SETFONT, hfont, 0);
+        // The window now uses the new handle, so the one it held before is released.
+        if (fontHandle != IntPtr.Zero)
+          DeleteFontObject(fontHandle);
+        fontHandle = hfont;
       }
     }
 
