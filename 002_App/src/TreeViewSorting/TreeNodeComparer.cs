@@ -35,12 +35,15 @@ namespace TreeViewSorting
             if (!b3)
             {
                 // Any negative value means a sorts before b; the size carries no meaning. If both
-                // are system directories, each call ranks the first argument first, so their
-                // relative order is not consistent.
+                // are system directories, they are ordered by Name.
+                if (GetNodeType((object)treeNode2 as FolderNode) == NodeKind.NodeKind.Directory && IsSystem(GetHandle((object)treeNode2 as ContextTreeNode)))
+                {
+                    return CompareNames(GetName(treeNode), GetName(treeNode2));
+                }
                 return -10000;
             }
 
-            // Reached only when a is not a system directory; b being one still puts a first.
+            // Reached only when a is not a system directory; b being one puts b first.
             if (GetNodeType((object)treeNode2 as FolderNode) == NodeKind.NodeKind.Directory)
             {
                 b3 = !IsSystem(GetHandle((object)treeNode2 as ContextTreeNode));
@@ -51,7 +54,7 @@ namespace TreeViewSorting
             }
             if (!b3)
             {
-                return -10000;
+                return 10000;
             }
 
             return CompareNames(GetName(treeNode), GetName(treeNode2));
