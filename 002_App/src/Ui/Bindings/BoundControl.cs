@@ -268,6 +268,8 @@ namespace Ui.Bindings
 
         private void OnTextChanged(TextChangedArgs args)
         {
+            if (!Enabled)
+                return;
             (controlled as DeviceRecord).SetName(args.Text);
             if (ObjectChanged != null)
             {
@@ -277,6 +279,8 @@ namespace Ui.Bindings
 
         private void OnNameChanged(TextChangedArgs args)
         {
+            if (!Enabled)
+                return;
             (controlled as DeviceRecord).Name = args.Text;
             if (ObjectChanged != null)
             {
@@ -286,6 +290,8 @@ namespace Ui.Bindings
 
         private void OnSecondarySwitchChanged(ICheckable sender)
         {
+            if (!Enabled)
+                return;
             (controlled as DeviceRecord).SetEnabled(sender.Checked);
             if (ObjectChanged != null)
             {
@@ -295,6 +301,8 @@ namespace Ui.Bindings
 
         private void OnAddressChanged(IRangeValue sender)
         {
+            if (!Enabled)
+                return;
             (controlled as DeviceRecord).Address = (int)sender.CurrentValue;
             if (ObjectChanged != null)
             {
