@@ -80,6 +80,7 @@ this.ResumeLayout(false);
 				if (_validator == value) return;
 				if (_validator != null) _validator.Changed -= new EventHandler(OnValidatorChanged);
 				_validator = value;
+				_value = null;
 				if (_validator != null) _validator.Changed += new EventHandler(OnValidatorChanged);
 
 				ApplyValidatorRules();
