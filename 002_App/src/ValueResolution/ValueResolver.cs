@@ -13,10 +13,9 @@ namespace ValueResolution
 
 		private readonly TIn input;
 		/// <summary>
-		/// Keyed by result value: two rules yielding the same value throw on Add, and a null
-		/// reference-type value cannot be a key.
+		/// Rules in the order added, each pairing a result value with its condition.
 		/// </summary>
-		private readonly Dictionary<TOut, Func<TIn, bool>> rules;
+		private readonly List<KeyValuePair<TOut, Func<TIn, bool>>> rules;
 		private TOut defaultResult;
 		private Action<TIn> defaultAction;
 
@@ -27,7 +26,7 @@ namespace ValueResolution
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ValueResolver(TIn input)
 		{
-			this.rules = new Dictionary<TOut, Func<TIn, bool>>();
+			this.rules = new List<KeyValuePair<TOut, Func<TIn, bool>>>();
 			this.input = input;
 			this.defaultResult = default(TOut);
 		}
@@ -40,7 +39,7 @@ namespace ValueResolution
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ValueResolver<TIn, TOut> AddRule(Func<TIn, bool> func, TOut res)
 		{
-			this.rules.Add(res, func);
+			this.rules.Add(new KeyValuePair<TOut, Func<TIn, bool>>(res, func));
 			return this;
 		}
 
@@ -66,7 +65,7 @@ namespace ValueResolution
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public TOut Resolve()
 		{
-			// Enumeration order of the dictionary decides which of several matching rules wins.
+			// The first matching rule, in the order added, wins.
 			foreach(var dic in this.rules)
 			{
 				if(dic.Value(this.input))
