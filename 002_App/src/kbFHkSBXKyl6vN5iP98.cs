@@ -35,7 +35,7 @@ public Color LightColor {get {return lightColor;}set {lightColor =value;Invalida
 /// Swapping width and height turns a 140x2 horizontal divider into a 2x140 vertical one; the size
 /// change then re-runs the thickness fix for the new orientation.
 /// </summary>
-public LineOrientation Orientation {get {return orientation;}set {orientation =value;this.Size =new System .Drawing .Size (this.Height ,this.Width );Invalidate ();}}
+public LineOrientation Orientation {get {return orientation;}set {if (orientation ==value )return ;orientation =value;this.Size =new System .Drawing .Size (this.Height ,this.Width );Invalidate ();}}
 #endregion 
 #endregion 
 #region 	keep divider thickness on resize
