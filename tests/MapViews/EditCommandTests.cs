@@ -152,6 +152,11 @@ namespace Tests.MapViews
 				SelectBlock(editor, new Point(2, 0), new Point(3, 1));
 				Command(editor, "fillState");
 				Assert.Equal(new double[,] { { 100, 101, 105, 106 }, { 104, 105, 104, 110 }, { 104, 104, 110, 111 } }, Cells(editor));
+
+				// A fill of one row takes the row's first value too.
+				SelectBlock(editor, new Point(0, 2), new Point(3, 2));
+				Command(editor, "panelCache");
+				Assert.Equal(new double[,] { { 100, 101, 105, 106 }, { 104, 105, 104, 110 }, { 104, 104, 104, 104 } }, Cells(editor));
 			}
 		}
 	}

@@ -157,6 +157,27 @@ namespace Tests.MapViews
 		}
 
 		[Fact]
+		public void TheArrowKeysAtTheEndsOfThe2DViewMoveItsAddressByOneCell()
+		{
+			using (Views views = Open())
+			{
+				// Outside edit mode, Left on the first cell moves the view one cell back and
+				// Right on the last one cell forward; the cursor stays on the end cell.
+				AddressRulerControl ruler = views.Ruler;
+				ruler.EditMode = false;
+				Call(ruler, "OnMouseClick", Mouse(MouseButtons.Left, CellInRuler(ruler, 0, 0)));
+				Call(ruler, "OnKeyDown", new KeyEventArgs(Keys.Left));
+				Assert.Equal(Address - 1, ruler.AddressOffset);
+				Assert.Equal(new Point(0, 0), ruler.CurrentCursorPosition);
+
+				Call(ruler, "OnMouseClick", Mouse(MouseButtons.Left, CellInRuler(ruler, 3, 2)));
+				Call(ruler, "OnKeyDown", new KeyEventArgs(Keys.Right));
+				Assert.Equal(Address, ruler.AddressOffset);
+				Assert.Equal(new Point(3, 2), ruler.CurrentCursorPosition);
+			}
+		}
+
+		[Fact]
 		public void SelectingCellsInOneViewSelectsThemInTheOthers()
 		{
 			using (Views views = Open())
