@@ -137,6 +137,15 @@ namespace Tests.MapTree
 				Drop(tree, Node(tree, "timing"), Node(tree, "folder"));
 				Assert.Equal("folder", Record(model, "timing").Parent.Name);
 				Assert.Equal("folder(boost timing) group(right)", Shape(tree.Nodes[0].Nodes));
+
+				// The folder's menu: Rename asks for the name in the same prompt; the folder is
+				// renamed and no other folder is made.
+				tree.SelectedNode = Node(tree, "folder");
+				Click(tree, "searchBuffer");
+				prompt = (PasswordDialog.PasswordForm)Editor.Get(tree, "contextMenu2");
+				((TextBox)Editor.Get(prompt, "passwordTextBox")).Text = "renamed";
+				((Button)Editor.Get(prompt, "okButton")).PerformClick();
+				Assert.Equal(new[] { "renamed" }, model.Maps.GetNonSystemNodes().Select(folder => folder.Name));
 			}
 		}
 
@@ -428,6 +437,25 @@ namespace Tests.MapTree
 				// Binding: the map becomes a group of bound maps.
 				Editor.UpToADockedPanel(() => item("S38192", "S38004").PerformClick());
 				Assert.IsType<Elements2.BoundItem>(entity("boost").Parent);
+			}
+		}
+
+		[Fact]
+		public void TheMapMenuTurnsAMapOfOneValueSigned()
+		{
+			// A map of one value (1 by 1) is kept as a single value, not as a table with a range.
+			using (var editor = new Editor(new byte[4096], new[] { Series("one", 0x100, 1, 1) }, new MapData[0]))
+			{
+				Editor.UpToADockedPanel(() => editor.Presenter.AttachTo(editor.Presenter.Controlled));
+				var p = editor.Presenter;
+				var extensions = new MenuHotkeys.IExtension[] { new GroupMenu.ColoredGroupMenu(p, new PowerAnalysis.GroupAnalyzer(p, new DeviationMetrics.DeviationCalculator(p))), new SollaBex.MapMenus.MapMenu(p), new FolderMenus.FolderMenuBuilder(p), new RenameMenu.SimpleHotkeyPlugin(p), new SollaBex.Menus.ParameterMenu(p), new SollaBex.AssistMenu.AssistMenuProvider(p) };
+				var menu = new ExtensionMenus.ExtensionMenu(extensions, p, editor.Ruler.GetHandler());
+				// The map as the project's document holds it (its records hand out a table's copy).
+				Func<Addressing.MapEntity> one = () => p.Controlled.Project.Document.OfType<Addressing.MapEntity>().Single();
+				menu.ShowMenu(one(), new Point(10, 10));
+				var format = (ToolStripDropDownItem)((ContextMenuStrip)Editor.Get(menu, "menu")).Items.Cast<ToolStripItem>().First(i => i.Text == "S38714");
+				Editor.UpToADockedPanel(() => format.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Signed").PerformClick());
+				Assert.True(((DataFormat)one().GetFormat()).Signed);
 			}
 		}
 
