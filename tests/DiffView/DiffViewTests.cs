@@ -91,6 +91,11 @@ namespace Tests.DiffView
 			Assert.Equal(0x100, controller.Address.Value);
 			Find(controller, "A1 C3", hexadecimal: true, fromCursor: false, backward: false);
 			Assert.Equal(0x100, controller.Address.Value);
+
+			// A box that doesn't parse finds nothing and moves nothing.
+			Find(controller, "", hexadecimal: true, fromCursor: false, backward: false);
+			Find(controller, "x", hexadecimal: false, fromCursor: true, backward: true);
+			Assert.Equal(0x100, controller.Address.Value);
 		}
 
 		[Fact]

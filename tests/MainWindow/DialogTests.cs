@@ -183,5 +183,41 @@ namespace Tests.MainWindow
 			}
 			Await(async () => { await StandInBackEnd.NewGateway().LoginAsync(new NetworkCredential(login, "new-secret")); return true; });
 		}
+
+		[Fact]
+		public void AConfirmationThatDiffersSendsNoChange()
+		{
+			string login = StandInBackEnd.NewLogin();
+			var gateway = Await(() => StandInBackEnd.SignedInAsync(login, "old-secret"));
+			using (var window = new AsyncSnapshotHost(new ProjectService(gateway), null))
+			{
+				var captions = new List<string>();
+				PasswordChangeForm dialog = null;
+				Action<string, string> enter = (old, confirm) =>
+				{
+					Find(dialog, "Xwti6J7kchVYjQp47L1").Text = old;
+					Find(dialog, "UdhsNag1GPoIWY4s9Q3").Text = "new-secret";
+					Find(dialog, "TLrflAgLmDv3uJNWJgr").Text = confirm;
+					((Button)Find(dialog, "YvbqrJfujWn2u6j5HF4")).PerformClick();
+				};
+				Modal(() => MenuItem(window, "Change password...").PerformClick(), form =>
+				{
+					if (form is PasswordChangeForm)
+					{
+						dialog = (PasswordChangeForm)form;
+						// The right old password with a differing confirmation, then a wrong old one:
+						// only the second reaches the server, and is refused.
+						enter("old-secret", "other-secret");
+						enter("not-it", "new-secret");
+						return;
+					}
+					captions.Add(form.Text);
+					form.DialogResult = DialogResult.OK;
+					dialog.BeginInvoke(new Action(dialog.Close));
+				});
+				Assert.Equal(new[] { "S40116" }, captions);
+			}
+			Await(async () => { await StandInBackEnd.NewGateway().LoginAsync(new NetworkCredential(login, "old-secret")); return true; });
+		}
 	}
 }
