@@ -11,7 +11,7 @@ namespace GitRefs
     {
         /// <summary>
         /// Strips a fixed prefix from the full ref name. GetRefName returns the full form, which
-        /// the ref lookups below need. The prefix, hidden in the first commit, is a setting.
+        /// the ref lookups below need. The prefix is a setting (BranchRefPrefix).
         /// </summary>
         public string Name { get { return name.Replace(System.Configuration.ConfigurationManager.AppSettings["BranchRefPrefix"], ""); } }
 

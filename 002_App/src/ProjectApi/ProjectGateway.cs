@@ -30,8 +30,7 @@ namespace ProjectApi
         public ProjectGateway()
         {
             // The back end's address (hidden string 39200) comes from the program's App.config,
-            // read from the file for each gateway. The first commit took hidden string 39258
-            // instead when StartupController.skipUpdateCheck (always false) was set.
+            // read from the file for each gateway.
             Client = new Client(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["BackEndAddress"].Value, null, false);
             proggressForm = new StatusSplashForm();
         }

@@ -253,7 +253,7 @@ namespace ProjectWorkspace
         {
             if (string.IsNullOrEmpty(description))
                 description = DateTime.Now.ToString();
-            // The project's branch, hidden in the first commit, is a setting.
+            // The project's branch is a setting (ProjectBranch).
             ((GitRef)((GitRepository)_repository).GetBranches()[System.Configuration.ConfigurationManager.AppSettings["ProjectBranch"]]).Commit(description, ((PageCache)_workingCopy).AsDictionary());
             ((ProjectDto)_project).SerializedProjectInfo = ProjectInfo2.Serialize(((DocumentModel2)GetPresenter().Project).GetProjectView().GetProject()).ToString();
 
@@ -278,9 +278,8 @@ namespace ProjectWorkspace
                 await ((ProjectService)_projectService).UploadProjectCopyAsync((GitRepository)_repository, (ProjectDto)_project);
 
                 // The newest commit on the project's branch after the server round-trip; First
-                // throws if that branch has no commits. The branches, hidden in the first commit,
-                // are settings: the project's branch, and the branch the server hands its result
-                // back on.
+                // throws if that branch has no commits. The branches are settings: the
+                // project's branch, and the branch the server hands its result back on.
                 var lastRev = ((GitRef)((GitRepository)_repository).GetBranches()[System.Configuration.ConfigurationManager.AppSettings["ProjectBranch"]]).CommitHistory().First();
 
                 // Guards the reset below: if the latest commit is not in the result branch's
