@@ -4,7 +4,7 @@ using App.Injection2;
 using LoginFlow;
 
 /// <summary>
-/// The program's start (missing in the first commit): the dependency-injection kernel gives the
+/// The program's start: the dependency-injection kernel gives the
 /// StartupController, which the splash runs when it is shown (update check, sign-in, subscription
 /// check, project list, main window).
 /// </summary>

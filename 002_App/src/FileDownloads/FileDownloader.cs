@@ -8,7 +8,7 @@ namespace FileDownloads
     using Async.Loading;
 
     /// <summary>
-    /// The update check of the start (missing in the first commit): asks the back end
+    /// The update check of the start: asks the back end
     /// (BackEndAddress in the program's App.config) for the newest version, compares it with the
     /// running one, and on request fetches that version's package into the temp folder, reporting
     /// the percentage as it goes.

@@ -1,6 +1,6 @@
 namespace Core.Lifecycle
 {
-    // [Marker] in the first commit: the mark that has the kernel bind every implementer.
+    // The kernel binds every implementer.
     [global::App.Injection.Attributes.AutoBind]
     public interface SolutionMenuBase
     {
