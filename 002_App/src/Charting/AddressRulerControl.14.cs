@@ -68,7 +68,7 @@ namespace Charting
 
 		private void SelectCells(Point start, Point end) => SelectPointsInRange(start, end);
 
-		// Base-class calls that the decompiled parts route through helpers.
+		// Base-class calls that the other parts route through helpers.
 		private void RaiseDoubleClick(object a, EventArgs e) => base.OnDoubleClick(e);
 		private void RaiseGotFocus(object a, EventArgs e) => base.OnGotFocus(e);
 		private void RaiseLostFocus(object a, EventArgs e) => base.OnLostFocus(e);

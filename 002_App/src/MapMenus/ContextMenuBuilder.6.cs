@@ -29,9 +29,9 @@ using VehicleDiagnostics;
 
 namespace MapMenus
 {
-    // The map context menu's missing pieces: the menu's build and close, the click handlers the
-    // first commit lost, and the member-access helpers its parts call. The menu is shown only
-    // through ShowAt, which nothing in the tree calls; the map views close it (ChartBridge).
+    // The map context menu's build and close, its click handlers, and the member-access helpers
+    // its parts call. The menu is shown only through ShowAt, which nothing in the tree calls;
+    // the map views close it (ChartBridge).
     public partial class ContextMenuBuilder
     {
         /// <summary>The map exporter the tools entry and a rename hand the map to; none is set.</summary>

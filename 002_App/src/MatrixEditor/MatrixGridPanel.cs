@@ -22,9 +22,8 @@ namespace MatrixEditor
 	/// each cell the map's value there (the modified dump's, or the original's when there is no
 	/// modified one), coloured where it differs from the original. Selected cells are kept in step
 	/// with the other views through Selection and SelectionChanged; in edit mode a typed value is
-	/// written into ModifierMatrix and handed on through DragEdit. Built on a plain DataGridView
-	/// until the grid library the tree holds in part compiles. The menu items are filled into the
-	/// main window's command groups, which act on them.
+	/// written into ModifierMatrix and handed on through DragEdit. Built on a plain DataGridView.
+	/// The menu items are filled into the main window's command groups, which act on them.
 	/// </summary>
 	public class MatrixGridPanel : UserControl, ControlEntry
 	{

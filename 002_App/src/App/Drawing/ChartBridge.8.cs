@@ -49,7 +49,7 @@ using DragRegistry = DragEditing.ControlRegistry2;
 namespace App.Drawing
 {
 	/// <summary>
-	/// What the other parts use but no part declares: the presenter of the selected map
+	/// Members the other parts use: the presenter of the selected map
 	/// (cacheKey), the selection the edit commands act on (cachedRegion), the ObjectChanged event
 	/// and its cached empty handler, the other names of the registries and of the refresh, the
 	/// closures of the edit commands, and the helpers that reach the editor presenter, the tree

@@ -20,8 +20,8 @@ using XHRoNJC3ufZtoC6EFSV;
 
 namespace App.DynamicBinding
 {
-    // The window's closures and the state machines its parts start but the first commit lacks
-    // (or holds without their fields or MoveNext).
+    // The window's closures and the state machines its parts start, with their fields and
+    // MoveNext.
     public partial class AsyncSnapshotHost
     {
         /// <summary>

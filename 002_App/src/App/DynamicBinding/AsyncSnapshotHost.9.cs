@@ -23,7 +23,7 @@ namespace App.DynamicBinding
     // The main window's constructor, its controls (InitializeComponent) and its docking area.
     public partial class AsyncSnapshotHost
     {
-        // Controls the first commit's parts name without declaring them.
+        // Controls the other parts use by these names; InitializeComponent below makes them.
         private object MCUKOenBuf;
         private object L5QKRmWONT;
         private object OTID0ci50P;

@@ -19,8 +19,8 @@ namespace App.MapSettings
         /// enabled flag, its column and row counts, the value type (float, byte, word, long, with
         /// a signed box for the whole types), factor, offset, decimals, signed and reciprocal,
         /// the displayed minimum and maximum, and where the map goes in the tree: into a folder,
-        /// into a group of bound maps of its size, or into a new group of a chosen kind. The
-        /// captions the first commit hides are left empty, except where the define-map dialog
+        /// into a group of bound maps of its size, or into a new group of a chosen kind. Captions
+        /// whose text is hidden are left empty, except where the define-map dialog
         /// (SollaBexUi.TunerForm) holds the same caption.
         /// </summary>
         private void InitializeComponent()

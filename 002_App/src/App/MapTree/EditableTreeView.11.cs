@@ -25,7 +25,7 @@ namespace App.MapTree
     using Xml.Nodes;
 
     /// <summary>
-    /// The tree's member-access helpers that the other parts call and no part held: each casts
+    /// The tree's member-access helpers that the other parts call: each casts
     /// its object arguments to the type it works on and reads, writes or calls one member.
     /// </summary>
     public partial class EditableTreeView
