@@ -9,7 +9,8 @@ public enum ErrorCode
     Kean2english,
 
     // The map-list panel's read error (PageEditor.LoadDocument). The catalog fills no key of
-    // this name; which of the keys above it stands for the first commit does not show.
+    // this name; which of the keys above it stands for is hidden with the texts, so the choice
+    // here is a guess.
     FileAccessError = Kean,
 }
 
@@ -42,7 +43,8 @@ public enum LookupKey
     ItemHint = Type,
 
     // The map tree's captions, named so by ProjectTreeNode. The catalog fills no key of these
-    // names; each stands for one of the keys above, which one the first commit does not show.
+    // names; each stands for one of the keys above, which one is hidden with the texts, so the
+    // choice here is a guess.
     NameCaption = Global,
     FolderCaption = Targets,
     ItemCaption = Type,
@@ -67,8 +69,8 @@ public enum InfoCode
     OapStarlanceTSC,
     OapExpeditionary,
 
-    // The map tree's root caption (EditableTreeView); which key it is the first commit does not
-    // show.
+    // The map tree's root caption (EditableTreeView); the key it stands for is hidden with the
+    // texts, so the choice here is a guess.
     Root = OapImperial,
 }
 
@@ -94,16 +96,16 @@ namespace Enumerations
         InformationEditWarning,
 
         // The map tree's questions and the rename dialog's warning, named so by their callers
-        // (the tree also asks for the fourth key by its number). Which of the keys above each is,
-        // the first commit does not show.
+        // (the tree also asks for the fourth key by its number). Which of the keys above each
+        // stands for is hidden with the texts, so the choice here is a guess.
         DeleteConfirm = Armor,
         EditConfirm = Character,
         RemoveConfirm = Nation,
         EmptyName = Natural,
 
         // The editor presenter's questions (delete and save a slot, load the compare dump, nothing
-        // to load), named so by DocumentPresenter; which keys they are the first commit does not
-        // show either.
+        // to load), named so by DocumentPresenter; which keys they stand for is hidden with the
+        // texts too, so the choice here is a guess.
         SlotDeleteConfirm = Substitute,
         SlotSaveConfirm = Acacia,
         LoadConfirm = All,
