@@ -166,8 +166,6 @@ namespace GridControls
           InvokeRowsStretchToFit(this.Rows);
         }
       }
-      // Passing false to EndUpdate is kept as written; this method gives no sign of what the flag
-      // selects.
       this.EndUpdate(false);
     }
 
