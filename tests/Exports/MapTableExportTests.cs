@@ -21,7 +21,7 @@ namespace Tests.Exports
 	/// <summary>
 	/// A map's table exported: as delimited text and as a picture through the grid library (the
 	/// map's values in a sheet, one row per Y-axis value, as the table view shows them), and as
-	/// the map's raw bytes through the raw-map exporter. Nothing in the tree yet fills a sheet
+	/// the map's raw bytes through the raw-map exporter. Nothing in the program fills a sheet
 	/// from a map (the table view is a plain DataGridView), so the test fills it.
 	/// </summary>
 	public class MapTableExportTests

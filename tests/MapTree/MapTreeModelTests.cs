@@ -9,9 +9,9 @@ using static Tests.MapTree.MapTreeProject;
 namespace Tests.MapTree
 {
 	/// <summary>
-	/// What the map tree's commands do to the project's map tree, through the calls they make
-	/// (EditableTreeView cannot be built yet: it holds the editor presenter, which waits on the
-	/// main window).
+	/// What the map tree's commands do to the project's map tree, through the calls they make,
+	/// without an EditableTreeView (it holds the editor presenter, which waits on the main window;
+	/// TreeTests runs the tree inside the main window).
 	/// </summary>
 	public class MapTreeModelTests
 	{
