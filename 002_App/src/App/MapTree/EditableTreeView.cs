@@ -14,8 +14,8 @@ namespace App.MapTree
         // TVM_SETEXTENDEDSTYLE and TVS_EX_DOUBLEBUFFER
         private const int TvmSetExtendedStyle = 4396;
         /// <summary>
-        /// Bit value of the native double-buffer extended style; line 133 passes the literal 4, so
-        /// both places must change together.
+        /// Bit value of the native double-buffer extended style; OnHandleCreated passes it as both
+        /// mask and style.
         /// </summary>
         private const int DoubleBufferStyle = 4;
         private object dataSource;
@@ -140,7 +140,7 @@ namespace App.MapTree
             // leaves the tree's other extended styles alone. This must run when the native handle
             // exists, so it is sent here rather than in the constructor; a recreated handle gets
             // the style again.
-            SendMessage(GetHandle(this), TvmSetExtendedStyle, ToIntPtr(4), ToIntPtr(4));
+            SendMessage(GetHandle(this), TvmSetExtendedStyle, ToIntPtr(DoubleBufferStyle), ToIntPtr(DoubleBufferStyle));
             RaiseHandleCreated(this, a);
         }
 
