@@ -164,8 +164,8 @@ namespace FileBuffers
         {
             System.IO.FileStream b = null;
 
-            // Any exception is swallowed. On failure after line 143, length and data already
-            // describe the new size while path keeps its old value and Loaded is not raised.
+            // Any exception is swallowed. On a failure once the array is made, length and data
+            // already describe the new size while path keeps its old value and Loaded is not raised.
             try
             {
                 b = new System.IO.FileStream(a, System.IO.FileMode.Open);
