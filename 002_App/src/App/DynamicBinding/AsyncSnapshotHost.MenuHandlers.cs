@@ -162,8 +162,8 @@ namespace App.DynamicBinding
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        // Its state machine loads the solutions catalog, as LoadCatalogAsync (.7) does, which
-        // callers use.
+        // Its state machine loads the solutions catalog, as LoadCatalogAsync (.AsyncHandlers)
+        // does, which callers use.
         public Task LoadCatalogStateAsync()
         {
             // Callers await the returned task; it completes only when the state machine finishes,

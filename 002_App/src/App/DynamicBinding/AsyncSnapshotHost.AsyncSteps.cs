@@ -162,7 +162,7 @@ namespace App.DynamicBinding
             }
         }
 
-        /// <summary>The open-project click's fields (its MoveNext is in .6).</summary>
+        /// <summary>The open-project click's fields (its MoveNext is in .StateMachines).</summary>
         private partial struct ClickStateMachine
         {
             public int State;
