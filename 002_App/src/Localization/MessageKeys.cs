@@ -31,7 +31,7 @@ public enum LookupKey
     ResetButton,
     ExitMessageButton,
     CancelButton,
-    // The 2D view's tooltip captions (AddressRulerControl.5/.6) under the keys above; which
+    // The 2D view's tooltip captions (AddressRulerControl.Tooltips/.Labels) under the keys above; which
     // caption stands for which key is hidden with the texts, so the order here is a guess.
     Address = Actions,
     Value = AI,
