@@ -51,14 +51,14 @@ public void SetStyleFlags (global::dy8glM8DxJvgeXtWI9d.RestoreFlags flags)
 {
 this.styleFlags = flags;
 }
-private global::AS8XrF80x2RU1uUGuoh.DockFlags dockFlags;
+private global::WindowSaveOptions.DockFlags dockFlags;
 [global::System.Runtime.CompilerServices.MethodImpl (global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-public global::AS8XrF80x2RU1uUGuoh.DockFlags GetDockFlags ()
+public global::WindowSaveOptions.DockFlags GetDockFlags ()
 {
 return this.dockFlags;
 }
 [global::System.Runtime.CompilerServices.MethodImpl (global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-public void SetDockFlags (global::AS8XrF80x2RU1uUGuoh.DockFlags flags)
+public void SetDockFlags (global::WindowSaveOptions.DockFlags flags)
 {
 this.dockFlags = flags;
 }
@@ -171,7 +171,7 @@ if (control is global::System.Windows.Forms.Form) {
 global::System.Windows.Forms.Form form = (global::System.Windows.Forms.Form)control;
 // The MDI rule applies only when the MdiChild flag is set and the form really sits in an MDI
 // parent; otherwise the form's own state is stored.
-if ((this.dockFlags & global::AS8XrF80x2RU1uUGuoh.DockFlags.MdiChild) == global::AS8XrF80x2RU1uUGuoh.DockFlags.MdiChild && IsMdiChild (form)) {
+if ((this.dockFlags & global::WindowSaveOptions.DockFlags.MdiChild) == global::WindowSaveOptions.DockFlags.MdiChild && IsMdiChild (form)) {
 // When the active MDI child is maximised every sibling is shown maximised too, so this child
 // records Maximized even if its own state reads otherwise.
 if (GetActiveMdiChild (GetMdiParent (form)) != null && GetWindowState (GetActiveMdiChild (GetMdiParent (form))) == global::System.Windows.Forms.FormWindowState.Maximized)

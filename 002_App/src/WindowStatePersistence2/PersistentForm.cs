@@ -96,7 +96,7 @@ namespace WindowStatePersistence2
 		/// Save flags
 		/// </summary>
 		[Description("Save flags")]
-		public virtual AS8XrF80x2RU1uUGuoh.DockFlags SaveOptions
+		public virtual WindowSaveOptions.DockFlags SaveOptions
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get { return _config.GetDockFlags(); }

@@ -1,4 +1,4 @@
-namespace AS8XrF80x2RU1uUGuoh
+namespace WindowSaveOptions
 {
     /// <summary>How WindowStatePersistence.PersistentForm.Save reads a window's state.</summary>
     [System.Flags]
