@@ -188,7 +188,7 @@ namespace Tests.MainWindow
 				Wire(bridge, setter, manager, handler);
 				manager.SetLabel(StringTable.GetFormatName(text));
 			}
-			Set(bridge, "pendingState", new AiTabJqa0kyiXD3wQHo.SplitLayout());
+			Set(bridge, "pendingState", new SplitLayouts.SplitLayout());
 			foreach (var (setter, handler) in new[] { ("SetCopyEvent", "ShowTooltip"), ("SetCutEvent", "PaintHighlight"), ("SetSelectAllEvent", "PaintSelection"),
 				("SetUndoEvent", "PaintBackground"), ("Paste", "PaintFrame"), ("SetRedoEvent", "InitializeOverlay"), ("SetFindEvent", "RefreshBounds"), ("SetDeleteEvent", "RecalculateLayout") })
 				Wire(bridge, setter, new Controls2.ControlGroup(), handler);

@@ -28,13 +28,13 @@ namespace LayoutBuilders
         /// </summary>
         public override event EventHandler LayoutChanged;
 
-        public override AiTabJqa0kyiXD3wQHo.SplitLayout CurrentLayout
+        public override SplitLayouts.SplitLayout CurrentLayout
         {
             get
             {
                 // A new object is built on every read, so changing it never alters this panel's
                 // layout.
-                return new AiTabJqa0kyiXD3wQHo.SplitLayout(true, true, true);
+                return new SplitLayouts.SplitLayout(true, true, true);
             }
         }
 

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using AiTabJqa0kyiXD3wQHo;
+using SplitLayouts;
 using Layout.Contracts;
 using Ui.Layouts;
 namespace LayoutControls {
@@ -35,7 +35,7 @@ public abstract partial class LayoutPanelBase : System.Windows.Forms.Panel, ILay
     /// the header, body and footer.
     /// </summary>
     public abstract event System.EventHandler LayoutChanged;
-    public abstract AiTabJqa0kyiXD3wQHo.SplitLayout CurrentLayout {
+    public abstract SplitLayouts.SplitLayout CurrentLayout {
         get;
     }
     public abstract global::Ui.Layouts.ILayoutKind Type {

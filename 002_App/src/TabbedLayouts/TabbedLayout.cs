@@ -72,21 +72,21 @@ namespace TabbedLayouts
 			AddControl(GetControls(footerPage), GetFooterControl());
 		}
 
-        public override AiTabJqa0kyiXD3wQHo.SplitLayout CurrentLayout 
+        public override SplitLayouts.SplitLayout CurrentLayout 
 		{
         	get
         	{
             	// Starts from the header case (true, false, false); the body tab gives (false,
             	// true, false), and any other selection, including the footer or none, gives
             	// (false, false, true).
-            	AiTabJqa0kyiXD3wQHo.SplitLayout layout = 
-                    new AiTabJqa0kyiXD3wQHo.SplitLayout(true, false, false);
+            	SplitLayouts.SplitLayout layout = 
+                    new SplitLayouts.SplitLayout(true, false, false);
 	            if (GetSelectedTab(tabControl) != headerPage)
 	            {
 	                if (GetSelectedTab(tabControl) != bodyPage)
-	                    layout = new AiTabJqa0kyiXD3wQHo.SplitLayout(false, false, true);
+	                    layout = new SplitLayouts.SplitLayout(false, false, true);
 	                else 
-	                    layout = new AiTabJqa0kyiXD3wQHo.SplitLayout(false, true, false);
+	                    layout = new SplitLayouts.SplitLayout(false, true, false);
 	            }
 	            return layout;
         	}

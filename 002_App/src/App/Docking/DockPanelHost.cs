@@ -3,7 +3,7 @@ using global::Controls.Checkable;
 
 namespace App.Docking
 {
-    public partial class DockPanelHost : Controllers.IController<AiTabJqa0kyiXD3wQHo.SplitLayout>
+    public partial class DockPanelHost : Controllers.IController<SplitLayouts.SplitLayout>
     {
         /// <summary>
         /// Holds the value exposed as Controlled; it is set by AttachTo and replaced on every
@@ -43,15 +43,15 @@ namespace App.Docking
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void AttachTo(AiTabJqa0kyiXD3wQHo.SplitLayout layout)
+        public void AttachTo(SplitLayouts.SplitLayout layout)
         {
             controlled = layout;
         }
 
-        public AiTabJqa0kyiXD3wQHo.SplitLayout Controlled
+        public SplitLayouts.SplitLayout Controlled
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return (AiTabJqa0kyiXD3wQHo.SplitLayout)controlled; }
+            get { return (SplitLayouts.SplitLayout)controlled; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

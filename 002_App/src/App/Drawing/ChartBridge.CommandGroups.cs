@@ -189,7 +189,7 @@ namespace App.Drawing
 			GetCopyEvent().Action += ShowTooltip;
 			// Created between the copy and cut events; the constructor's order of steps is
 			// otherwise one control per command.
-			pendingState = new AiTabJqa0kyiXD3wQHo.SplitLayout();
+			pendingState = new SplitLayouts.SplitLayout();
 			SetCutEvent(new EventGroup());
 			GetCutEvent().Action += PaintHighlight;
 			SetSelectAllEvent(new EventGroup());

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using AiTabJqa0kyiXD3wQHo;
+using SplitLayouts;
 using App.Docking;
 using App.Graphing;
 using App.Graphing.Addressing;

@@ -5,7 +5,7 @@ using App.Graphing.Bindings;
 using App.Graphing.Data;
 using Contexts;
 using MapMenus;
-using AiTabJqa0kyiXD3wQHo;
+using SplitLayouts;
 using EgbYPC5dLTrmSKmlZ7o;
 using MapAccess;
 using global::Selection;

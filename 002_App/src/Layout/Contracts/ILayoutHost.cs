@@ -1,4 +1,4 @@
-using AiTabJqa0kyiXD3wQHo;
+using SplitLayouts;
 using Ui.Layouts;
 using System;
 namespace Layout.Contracts

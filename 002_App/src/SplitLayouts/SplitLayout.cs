@@ -1,4 +1,4 @@
-namespace AiTabJqa0kyiXD3wQHo
+namespace SplitLayouts
 {
     public class SplitLayout
     {
