@@ -1,4 +1,4 @@
-namespace EAPsJNoPWygiUu8D3nv {
+namespace CurrentGridRanges {
     public partial class FirstRowResolver : global::Services.Scripting.GridRangeBase {
         public FirstRowResolver() {
             InitializeBase();

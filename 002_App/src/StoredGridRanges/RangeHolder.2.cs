@@ -1,4 +1,4 @@
-namespace BVhlSbo4RNXS6a55rgX {
+namespace StoredGridRanges {
     public partial class RangeHolder {
         public RangeModel.TextRange ResolveRange(GridControls.GridBase2 grid) => GetCurrentRange(grid);
     }

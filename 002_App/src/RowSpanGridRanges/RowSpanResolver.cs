@@ -1,4 +1,4 @@
-namespace Lq93DNoH4t3mf8Jkmix {
+namespace RowSpanGridRanges {
     public partial class RowSpanResolver : global::Services.Scripting.GridRangeBase {
         public RowSpanResolver() {
             InitializeBase();

@@ -1,4 +1,4 @@
-namespace BVhlSbo4RNXS6a55rgX {
+namespace StoredGridRanges {
     public partial class RangeHolder : global::Services.Scripting.GridRangeBase {
         private RangeModel.TextRange range;
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
