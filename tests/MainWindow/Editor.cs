@@ -18,7 +18,7 @@ using Deferred;
 using Dragging;
 using DocumentViewer;
 using DumpDiffView;
-using EgbYPC5dLTrmSKmlZ7o;
+using MapViewKeys;
 using EntityMapping;
 using InputPrompts;
 using Lifecycle;

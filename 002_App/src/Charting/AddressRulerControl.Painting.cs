@@ -7,7 +7,7 @@ using global::Selection;
 using Mapping.Offsets;
 using App.Graphing.Selections;
 using YIurf7qAClkGr16w2V9;
-using EgbYPC5dLTrmSKmlZ7o;
+using MapViewKeys;
 using Items3;
 using Ra33jmW4HTUiEKenrZ;
 using App.Graphing.Formatting;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using App.Delegates;
-using EgbYPC5dLTrmSKmlZ7o;
+using MapViewKeys;
 using Ra33jmW4HTUiEKenrZ;
 using V4fakRRxjxrQXuW7B32;
 using Mapping.Offsets;

@@ -3,7 +3,7 @@ using App.Delegates;
 using V4fakRRxjxrQXuW7B32;
 using App.Graphing.Matrices;
 using Yfjqyiz25uU9NbKByn;
-using EgbYPC5dLTrmSKmlZ7o;
+using MapViewKeys;
 using Ra33jmW4HTUiEKenrZ;
 using Ui.EditEvents;
 

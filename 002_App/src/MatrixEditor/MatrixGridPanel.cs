@@ -9,7 +9,7 @@ using App.Graphing.Selections;
 using Contexts;
 using DiffViewer;
 using Docking.Items;
-using EgbYPC5dLTrmSKmlZ7o;
+using MapViewKeys;
 using Events.Picking;
 using Items3;
 using MapCallbacks;

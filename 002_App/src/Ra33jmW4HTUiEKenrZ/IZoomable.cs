@@ -1,4 +1,4 @@
-using EgbYPC5dLTrmSKmlZ7o;
+using MapViewKeys;
 
 namespace Ra33jmW4HTUiEKenrZ
 {

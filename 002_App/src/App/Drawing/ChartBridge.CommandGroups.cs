@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using EgbYPC5dLTrmSKmlZ7o;
+using MapViewKeys;
 using App.Graphing;
 using App.Graphing.Bindings;
 using App.Graphing.Data;

@@ -35,17 +35,17 @@ namespace App.Drawing
 		{
 			// Each panel is updated only if it is present in the control map, so a viewer missing
 			// some panels still gets settings for the rest.
-			bool b=controls[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid]==null;
+			bool b=controls[MapViewKeys.ControlKey.MatrixGrid]==null;
 			if(!b)
-				SetDataSource((object)controls[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid] as global::MatrixEditor.MatrixGridPanel, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.DiffColors] as DiffViewer.DiffColorSettings);
+				SetDataSource((object)controls[MapViewKeys.ControlKey.MatrixGrid] as global::MatrixEditor.MatrixGridPanel, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.DiffColors] as DiffViewer.DiffColorSettings);
 			
-			b=controls[EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler]==null;
+			b=controls[MapViewKeys.ControlKey.AddressRuler]==null;
 			if(!b)
-				ApplyStyle((object)controls[EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler] as Charting.AddressRulerControl, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.GridColors] as App.Grid5.GridColorScheme);
+				ApplyStyle((object)controls[MapViewKeys.ControlKey.AddressRuler] as Charting.AddressRulerControl, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.GridColors] as App.Grid5.GridColorScheme);
 
-			b=controls[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixEditor]==null;
+			b=controls[MapViewKeys.ControlKey.MatrixEditor]==null;
 			if(!b)
-				Initialize((object)controls[EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixEditor] as App.Graphing.Plotting.MatrixEditor, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.GraphStyle] as App.Graphing.Styling.ViewerSettings);
+				Initialize((object)controls[MapViewKeys.ControlKey.MatrixEditor] as App.Graphing.Plotting.MatrixEditor, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.GraphStyle] as App.Graphing.Styling.ViewerSettings);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -31,7 +31,7 @@ using DialogControls;
 using DocumentViewer;
 using Dragging;
 using DumpDiffView;
-using EgbYPC5dLTrmSKmlZ7o;
+using MapViewKeys;
 using FileBuffers;
 using Items3;
 using MapCallbacks;

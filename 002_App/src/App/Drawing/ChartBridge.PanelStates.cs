@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using App.Graphing.Bindings;
-using EgbYPC5dLTrmSKmlZ7o;
+using MapViewKeys;
 
 namespace App.Drawing
 {

@@ -6,7 +6,7 @@ using App.Graphing.Data;
 using Contexts;
 using MapMenus;
 using SplitLayouts;
-using EgbYPC5dLTrmSKmlZ7o;
+using MapViewKeys;
 using MapAccess;
 using global::Selection;
 using l0JlBtq73w91ym2jOYT;

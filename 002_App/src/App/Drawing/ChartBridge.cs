@@ -8,7 +8,7 @@ using Charting;
 using Addressing;
 using DocumentViewer;
 using DumpDiffView;
-using EgbYPC5dLTrmSKmlZ7o;
+using MapViewKeys;
 using Contexts;
 using MapMenus;
 using App.Graphing.Data;

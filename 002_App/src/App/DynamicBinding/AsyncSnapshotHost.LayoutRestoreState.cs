@@ -91,9 +91,9 @@ namespace App.DynamicBinding
 						// the chart binding below follows them.
 						this.owner.RunLayoutSteps();
 						this.GetPresenter().Document = new global::App.Drawing.ChartBridge(global::App.Injection.Resolution.ResolutionExtensions.Get<global::App.Graphing.GraphForm>(this.container, new global::IMetadataAttribute[0]), global::App.Injection.Resolution.ResolutionExtensions.Get<global::Dragging.ICanvas>(this.container, new global::IMetadataAttribute[0]));
-						((global::App.Drawing.ChartBridge)this.GetPresenter().Document).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixGrid, (global::ControlEntry)this.owner.tabStripModel);
-						((global::App.Drawing.ChartBridge)this.GetPresenter().Document).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.AddressRuler, (global::ControlEntry)this.owner.pinnedPanelModel);
-						((global::App.Drawing.ChartBridge)this.GetPresenter().Document).BindControl(global::EgbYPC5dLTrmSKmlZ7o.ControlKey.MatrixEditor, (global::ControlEntry)this.owner.gridModel);
+						((global::App.Drawing.ChartBridge)this.GetPresenter().Document).BindControl(global::MapViewKeys.ControlKey.MatrixGrid, (global::ControlEntry)this.owner.tabStripModel);
+						((global::App.Drawing.ChartBridge)this.GetPresenter().Document).BindControl(global::MapViewKeys.ControlKey.AddressRuler, (global::ControlEntry)this.owner.pinnedPanelModel);
+						((global::App.Drawing.ChartBridge)this.GetPresenter().Document).BindControl(global::MapViewKeys.ControlKey.MatrixEditor, (global::ControlEntry)this.owner.gridModel);
 						// Panels are refreshed only after all three chart controls are bound to
 						// the document.
 						this.owner.RefreshPanels();

@@ -4,7 +4,7 @@ namespace App.Controls.Selection
     using System.Collections.Generic;
     using App.Delegates;
     using App.Graphing.Selections;
-    using EgbYPC5dLTrmSKmlZ7o;
+    using MapViewKeys;
     using Events.Picking;
     using global::Selection;
     using Ra33jmW4HTUiEKenrZ;

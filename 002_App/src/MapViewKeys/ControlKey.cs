@@ -1,4 +1,4 @@
-namespace EgbYPC5dLTrmSKmlZ7o
+namespace MapViewKeys
 {
 	/// <summary>
 	/// The three views of the selected map that the chart bridge keeps in step: the table, the 2D
