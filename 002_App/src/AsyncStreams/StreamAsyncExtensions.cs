@@ -5,7 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
 using AsyncTimers;
-using Kw4cC1CBkamaySZSvQF;
+using AwaiterFactories;
 using Localization3;
 
 namespace AsyncStreams

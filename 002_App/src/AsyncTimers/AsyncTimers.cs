@@ -6,8 +6,8 @@ using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.Collections.Generic;
 using iC0yLLtlrKMMZWikm0J;
-using Kw4cC1CBkamaySZSvQF;
-using XHRoNJC3ufZtoC6EFSV;
+using AwaiterFactories;
+using AsyncVoidBuilders;
 namespace AsyncTimers {
 public static partial class TaskDelay {
 [MethodImpl(MethodImplOptions.NoInlining)]

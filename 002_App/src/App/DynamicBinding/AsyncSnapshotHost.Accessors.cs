@@ -170,9 +170,9 @@ namespace App.DynamicBinding
         [MethodImpl(MethodImplOptions.NoInlining)] internal static void InvokeStartup() => Environment.Exit(0);
 
         // The builders of the hand-written state machines.
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static UXNFCBC6GxM6tHrK9NO.AsyncTaskBuilder e9qCjVyGmtjPJucs6qN() => UXNFCBC6GxM6tHrK9NO.AsyncTaskBuilder.Create();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static UXNFCBC6GxM6tHrK9NO.AsyncTaskBuilder CreateTaskBuilder() => UXNFCBC6GxM6tHrK9NO.AsyncTaskBuilder.Create();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static XHRoNJC3ufZtoC6EFSV.AsyncVoidBuilder CreateDefaultState() => XHRoNJC3ufZtoC6EFSV.AsyncVoidBuilder.Create();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static AsyncTaskBuilders.AsyncTaskBuilder e9qCjVyGmtjPJucs6qN() => AsyncTaskBuilders.AsyncTaskBuilder.Create();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static AsyncTaskBuilders.AsyncTaskBuilder CreateTaskBuilder() => AsyncTaskBuilders.AsyncTaskBuilder.Create();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static AsyncVoidBuilders.AsyncVoidBuilder CreateDefaultState() => AsyncVoidBuilders.AsyncVoidBuilder.Create();
 
         // The project opening waits for the window's start to have run (ShowProject).
         [MethodImpl(MethodImplOptions.NoInlining)] private System.Threading.Tasks.Task GetWorkflowTask() => A8m3zHstee();

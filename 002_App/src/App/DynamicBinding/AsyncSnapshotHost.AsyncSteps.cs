@@ -11,12 +11,12 @@ using Docking.Native;
 using Highlighting;
 using ImageControls;
 using iC0yLLtlrKMMZWikm0J;
-using Kw4cC1CBkamaySZSvQF;
+using AwaiterFactories;
 using ListBrowser;
 using SollaBex.HttpApi.Projects;
-using UXNFCBC6GxM6tHrK9NO;
+using AsyncTaskBuilders;
 using WsAFvCrdByZte09jJ0;
-using XHRoNJC3ufZtoC6EFSV;
+using AsyncVoidBuilders;
 
 namespace App.DynamicBinding
 {

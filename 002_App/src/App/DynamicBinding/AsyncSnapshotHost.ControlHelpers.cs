@@ -17,7 +17,7 @@ namespace App.DynamicBinding
             /// suspension.
             /// </summary>
             public int state;
-            public UXNFCBC6GxM6tHrK9NO.AsyncTaskBuilder builder;
+            public AsyncTaskBuilders.AsyncTaskBuilder builder;
             public AsyncSnapshotHost owner;
             public App.Injection.Kernels.IKernel container;
             /// <summary>

@@ -51,7 +51,7 @@ namespace App.DynamicBinding
 							// The awaited project-information call is started only after every
 							// event hook and control registration above, so handlers are in place
 							// before any result can arrive.
-							awaiter = global::Kw4cC1CBkamaySZSvQF.AwaiterFactory.ToValueAwaiter<global::ProjectInfoMapping.DocumentHost>(((global::ProjectLoading.ProjectLoader)this.owner.loadLock).GetProjectInfosAsync());
+							awaiter = global::AwaiterFactories.AwaiterFactory.ToValueAwaiter<global::ProjectInfoMapping.DocumentHost>(((global::ProjectLoading.ProjectLoader)this.owner.loadLock).GetProjectInfosAsync());
 							// When the result is already available, execution falls straight
 							// through to the continuation without suspending, so the code below
 							// runs synchronously in that case.

@@ -7,8 +7,8 @@ using SollaBex.HttpApi.Projects;
 using System;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using UXNFCBC6GxM6tHrK9NO;
-using XHRoNJC3ufZtoC6EFSV;
+using AsyncTaskBuilders;
+using AsyncVoidBuilders;
 
 namespace App.DynamicBinding
 {

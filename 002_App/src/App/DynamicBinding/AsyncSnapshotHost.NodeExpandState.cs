@@ -4,9 +4,9 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Docking.Contracts;
 using Docking.Handles;
-using XHRoNJC3ufZtoC6EFSV;
+using AsyncVoidBuilders;
 using iC0yLLtlrKMMZWikm0J;
-using Kw4cC1CBkamaySZSvQF;
+using AwaiterFactories;
 
 namespace App.DynamicBinding
 {

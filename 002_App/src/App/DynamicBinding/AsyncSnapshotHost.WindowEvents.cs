@@ -143,7 +143,7 @@ namespace App.DynamicBinding
         }
 
         [DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining)]
-        [Kot427Cgqa51E0TBWf9.AsyncStateMachine(typeof(AsyncWorkState))]
+        [StateMachineAttributes.AsyncStateMachine(typeof(AsyncWorkState))]
         private Task A8m3zHstee()
         {
             // The state starts at -1, meaning the method has not started. Start runs the body at
@@ -152,7 +152,7 @@ namespace App.DynamicBinding
             stateMachine.owner = this;
             stateMachine.builder = e9qCjVyGmtjPJucs6qN();
             stateMachine.state = -1;
-            UXNFCBC6GxM6tHrK9NO.AsyncTaskBuilder builder = stateMachine.builder;
+            AsyncTaskBuilders.AsyncTaskBuilder builder = stateMachine.builder;
             builder.yE0Udyk21js<AsyncWorkState>(ref stateMachine);
             return stateMachine.builder.iuKUd23xTf5();
         }
@@ -280,7 +280,7 @@ namespace App.DynamicBinding
         }
 
         [DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining)]
-        [Kot427Cgqa51E0TBWf9.AsyncStateMachine(typeof(FormEventStateMachine))]
+        [StateMachineAttributes.AsyncStateMachine(typeof(FormEventStateMachine))]
         private void OnHostCommandAsync(object sender, EventArgs e)
         {
             // The sender and args are copied into the state machine so the body can use them after
@@ -291,7 +291,7 @@ namespace App.DynamicBinding
             stateMachine.args = e;
             stateMachine.builder = CreateDefaultState();
             stateMachine.state = -1;
-            XHRoNJC3ufZtoC6EFSV.AsyncVoidBuilder builder = stateMachine.builder;
+            AsyncVoidBuilders.AsyncVoidBuilder builder = stateMachine.builder;
             builder.HfMUxKLqeFG<FormEventStateMachine>(ref stateMachine);
         }
     }

@@ -4,7 +4,7 @@ using Charting;
 using DocumentViewer;
 using MatrixEditor;
 using App.Injection.Kernels;
-using UXNFCBC6GxM6tHrK9NO;
+using AsyncTaskBuilders;
 using Data.Refresh;
 
 namespace App.DynamicBinding

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 
-namespace Kot427Cgqa51E0TBWf9
+namespace StateMachineAttributes
 {
 	/// <summary>
 	/// Marks a method whose body starts the given hand-written state machine.

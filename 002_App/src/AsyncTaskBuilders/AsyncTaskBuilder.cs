@@ -2,7 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
-namespace UXNFCBC6GxM6tHrK9NO
+namespace AsyncTaskBuilders
 {
 	/// <summary>
 	/// Builder of the hand-written state machines that return a Task: a thin wrapper of

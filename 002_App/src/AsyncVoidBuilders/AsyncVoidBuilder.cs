@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 
-namespace XHRoNJC3ufZtoC6EFSV
+namespace AsyncVoidBuilders
 {
 	/// <summary>
 	/// Builder of the hand-written state machines that return nothing: a thin wrapper of

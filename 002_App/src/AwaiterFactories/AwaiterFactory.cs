@@ -2,7 +2,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using iC0yLLtlrKMMZWikm0J;
 
-namespace Kw4cC1CBkamaySZSvQF
+namespace AwaiterFactories
 {
 	/// <summary>
 	/// Gives the awaiters that the hand-written state machines wait on.
