@@ -147,7 +147,7 @@ namespace Tests.MapViews
 				Assert.Equal(new[] { "10", "20", "30", "40" }, grid.Columns.Cast<DataGridViewColumn>().Select(column => column.HeaderText));
 				Assert.Equal("3", grid.Rows[2].HeaderCell.Value);
 
-				RZ4k6CvtwiVECXNuGR2.ControlInvokerBase cursor = views.Ruler.GetHandler();
+				DumpViewCursors.ControlInvokerBase cursor = views.Ruler.GetHandler();
 				Assert.Equal(Address, cursor.BaseOffset);
 				// Outside edit mode a click moves the cursor; the address shown is the cell's.
 				views.Ruler.EditMode = false;

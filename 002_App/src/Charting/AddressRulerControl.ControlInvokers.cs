@@ -2,7 +2,7 @@ using Addressing;
 using App.Graphing.Addressing;
 using App.Graphing.Data;
 using App.Graphing.Formatting;
-using RZ4k6CvtwiVECXNuGR2;
+using DumpViewCursors;
 
 namespace Charting {
     public partial class AddressRulerControl {

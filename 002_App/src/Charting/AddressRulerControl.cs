@@ -21,7 +21,7 @@ using YIurf7qAClkGr16w2V9;
 using Ra33jmW4HTUiEKenrZ;
 using Rendering.Contracts;
 using Items3;
-using RZ4k6CvtwiVECXNuGR2;
+using DumpViewCursors;
 
 namespace Charting
 {

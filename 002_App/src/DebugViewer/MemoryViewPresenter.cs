@@ -3,7 +3,7 @@ using App.Graphing.Addressing;
 using App.Graphing.Data;
 using DocumentViewer;
 using Dragging;
-using RZ4k6CvtwiVECXNuGR2;
+using DumpViewCursors;
 using Persistence.Snapshots;
 
 namespace DebugViewer

@@ -10,7 +10,7 @@ using ContextMenus2;
 using Docking.Hotkeys;
 using DocumentViewer;
 using Dragging;
-using RZ4k6CvtwiVECXNuGR2;
+using DumpViewCursors;
 
 namespace ExtensionMenus
 {

@@ -29,7 +29,7 @@ using SollaBex.MapMenus;
 using SollaBex.Menus;
 using Core.Lifecycle;
 using RenameMenu;
-using RZ4k6CvtwiVECXNuGR2;
+using DumpViewCursors;
 using Persistence.Snapshots;
 using Detector = Detection.IDetector;
 using WsAFvCrdByZte09jJ0;

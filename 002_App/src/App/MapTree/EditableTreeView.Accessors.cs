@@ -174,7 +174,7 @@ namespace App.MapTree
         // Handlers.
         internal static void RaiseEvent(object a, object b, object c) => ((EventHandler)a)(b, (EventArgs)c);
         internal static void InvokeHandler(object a, object b) => ((NodeEvents.NodeEventHandler)a)((PageNavigator)b);
-        internal static void RefreshItem(object a) => ((RZ4k6CvtwiVECXNuGR2.ControlInvokerBase)a).Reset();
+        internal static void RefreshItem(object a) => ((DumpViewCursors.ControlInvokerBase)a).Reset();
         internal static void CommitItem(object a) => ((SollaBexUi.TunerForm)a).Close();
 
         /// <summary>

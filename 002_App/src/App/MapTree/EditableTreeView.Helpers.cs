@@ -20,7 +20,7 @@ namespace App.MapTree {
 	using Items;
 	using XmjGYRiJHNJxeTTB2Pa;
 	using App.Graphing.Addressing;
-	using RZ4k6CvtwiVECXNuGR2;
+	using DumpViewCursors;
 	using Documents;
 	using Contexts2;
 	using FileBuffers;

@@ -86,7 +86,7 @@ namespace App.MapTree
                     TargetItem.PendingPage.SetSize(rows);
                     // The data format is copied from the editor's current item and wrapped in a
                     // fresh adapter, so later edits in the editor do not touch the map's format.
-                    AssignItem(TargetItem, new App.Graphing.Formatting.DataFormatAdapter(new SollaBex.Core.Metadata.DataFormat((SollaBex.Core.Metadata.DataFormat)GetItemValue(((RZ4k6CvtwiVECXNuGR2.ControlInvokerBase)editor.GetHandler()).CurrentState))));
+                    AssignItem(TargetItem, new App.Graphing.Formatting.DataFormatAdapter(new SollaBex.Core.Metadata.DataFormat((SollaBex.Core.Metadata.DataFormat)GetItemValue(((DumpViewCursors.ControlInvokerBase)editor.GetHandler()).CurrentState))));
                     // The client size takes the new column and row counts.
                     Owner.clientSize.Width = cols;
                     Owner.clientSize.Height = rows;

@@ -2,7 +2,7 @@ using Addressing;
 using App.Graphing.Addressing;
 using App.Graphing.Formatting;
 
-namespace RZ4k6CvtwiVECXNuGR2
+namespace DumpViewCursors
 {
 	/// <summary>
 	/// The 2D view's cursor and item service that other parts get from the container
