@@ -8,7 +8,7 @@ using System.Xml.XPath;
 
 namespace Charting
 {
-    using Yfjqyiz25uU9NbKByn;
+    using DragEditableViews;
     using App.Graphing.Matrices;
     using DeviceMessages;
     using global::Selection;
@@ -17,8 +17,8 @@ namespace Charting
     using MenuRendering;
     using Mapping.Offsets;
     using Theming;
-    using Ra33jmW4HTUiEKenrZ;
-    using YIurf7qAClkGr16w2V9;
+    using KeyedMapViews;
+    using ColorSchemedViews;
     using Rendering.Contracts;
 
     public partial class AddressRulerControl : UserControl, DraggableControl, IRenderable, ControlEntry, Control2, IColorScheme, IZoomable, IAxisBound

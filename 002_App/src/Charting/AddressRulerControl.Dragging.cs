@@ -5,11 +5,11 @@ namespace Charting {
     using System.Collections.Generic;
     using System.Drawing;
     using System.Windows.Forms;
-    using Yfjqyiz25uU9NbKByn;
+    using DragEditableViews;
     using global::Selection;
     using Mapping.Offsets;
-    using YIurf7qAClkGr16w2V9;
-    using Ra33jmW4HTUiEKenrZ;
+    using ColorSchemedViews;
+    using KeyedMapViews;
     using Rendering.Contracts;
     using l0JlBtq73w91ym2jOYT;
 

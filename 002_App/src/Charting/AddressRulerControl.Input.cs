@@ -7,11 +7,11 @@ using Addressing;
 using global::Selection;
 using App.Graphing.Matrices;
 using Contexts;
-using Yfjqyiz25uU9NbKByn;
+using DragEditableViews;
 using App.Graphing.Formatting;
-using YIurf7qAClkGr16w2V9;
+using ColorSchemedViews;
 using Mapping.Offsets;
-using Ra33jmW4HTUiEKenrZ;
+using KeyedMapViews;
 using Rendering.Contracts;
 #pragma warning disable CS0108
 namespace Charting

@@ -8,11 +8,11 @@ using QuadRendering;
 using Rendering5;
 using Sprites;
 using Geometry5;
-using Yfjqyiz25uU9NbKByn;
+using DragEditableViews;
 using global::Selection;
 using Mapping.Offsets;
-using YIurf7qAClkGr16w2V9;
-using Ra33jmW4HTUiEKenrZ;
+using ColorSchemedViews;
+using KeyedMapViews;
 using Rendering.Contracts;
 using Localization3;
 

@@ -2,19 +2,19 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using App.Graphing.Matrices;
-using Yfjqyiz25uU9NbKByn;
+using DragEditableViews;
 using global::Selection;
 using Mapping.Offsets;
 using App.Graphing.Selections;
-using YIurf7qAClkGr16w2V9;
+using ColorSchemedViews;
 using MapViewKeys;
 using Items3;
-using Ra33jmW4HTUiEKenrZ;
+using KeyedMapViews;
 using App.Graphing.Formatting;
 using GradientRendering;
 namespace Charting
 {
-    public partial class AddressRulerControl : UserControl, DraggableControl, IRenderable, ControlEntry, global::Mapping.Offsets.Control2, YIurf7qAClkGr16w2V9.IColorScheme, Ra33jmW4HTUiEKenrZ.IZoomable, global::Rendering.Contracts.IAxisBound
+    public partial class AddressRulerControl : UserControl, DraggableControl, IRenderable, ControlEntry, global::Mapping.Offsets.Control2, ColorSchemedViews.IColorScheme, KeyedMapViews.IZoomable, global::Rendering.Contracts.IAxisBound
     {
 
         public MatrixWrapper ModifierMatrix

@@ -12,7 +12,7 @@ using Contexts;
 
 namespace Charting
 {
-   public partial class AddressRulerControl : UserControl, global::Rendering.Contracts.IAxisBound, Ra33jmW4HTUiEKenrZ.IZoomable, YIurf7qAClkGr16w2V9.IColorScheme, global::Mapping.Offsets.Control2, global::ControlEntry, global::Selection.IRenderable, Yfjqyiz25uU9NbKByn.DraggableControl
+   public partial class AddressRulerControl : UserControl, global::Rendering.Contracts.IAxisBound, KeyedMapViews.IZoomable, ColorSchemedViews.IColorScheme, global::Mapping.Offsets.Control2, global::ControlEntry, global::Selection.IRenderable, DragEditableViews.DraggableControl
    {
       [MethodImpl(MethodImplOptions.NoInlining)]
       static AddressRulerControl()

@@ -10,9 +10,9 @@ using Text.Rendering;
 
 namespace Charting
 {
-	public partial class AddressRulerControl : UserControl, Yfjqyiz25uU9NbKByn.DraggableControl, global::Selection.IRenderable,
-		global::ControlEntry, global::Mapping.Offsets.Control2, YIurf7qAClkGr16w2V9.IColorScheme,
-		Ra33jmW4HTUiEKenrZ.IZoomable, global::Rendering.Contracts.IAxisBound
+	public partial class AddressRulerControl : UserControl, DragEditableViews.DraggableControl, global::Selection.IRenderable,
+		global::ControlEntry, global::Mapping.Offsets.Control2, ColorSchemedViews.IColorScheme,
+		KeyedMapViews.IZoomable, global::Rendering.Contracts.IAxisBound
 	{
 		/// <summary>
 		/// Builds the hover tooltip for the cell under the cursor: address, value, and with

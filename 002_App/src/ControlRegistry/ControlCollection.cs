@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using App.Delegates;
 using MapViewKeys;
-using Ra33jmW4HTUiEKenrZ;
+using KeyedMapViews;
 using V4fakRRxjxrQXuW7B32;
 using Mapping.Offsets;
 namespace ControlRegistry

@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using App.Delegates;
 using V4fakRRxjxrQXuW7B32;
 using App.Graphing.Matrices;
-using Yfjqyiz25uU9NbKByn;
+using DragEditableViews;
 using MapViewKeys;
-using Ra33jmW4HTUiEKenrZ;
+using KeyedMapViews;
 using Ui.EditEvents;
 
 namespace DragEditing

@@ -1,7 +1,7 @@
 namespace Selection
 {
     using App.Graphing.Selections;
-    using Ra33jmW4HTUiEKenrZ;
+    using KeyedMapViews;
     using Events.Picking;
 
     public interface IRenderable : IZoomable

@@ -11,7 +11,7 @@ using MapAccess;
 using global::Selection;
 using l0JlBtq73w91ym2jOYT;
 using Mapping.Offsets;
-using Yfjqyiz25uU9NbKByn;
+using DragEditableViews;
 
   namespace App.Drawing
 {

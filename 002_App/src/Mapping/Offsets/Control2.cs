@@ -1,6 +1,6 @@
 namespace Mapping.Offsets
 {
-    public interface Control2 : global::Rendering.Contracts.IAxisBound, global::Ra33jmW4HTUiEKenrZ.IZoomable
+    public interface Control2 : global::Rendering.Contracts.IAxisBound, global::KeyedMapViews.IZoomable
     {
         int AddressOffset { get; set; }
         event System.EventHandler OffsetChanged;

@@ -7,7 +7,7 @@ namespace App.Controls.Selection
     using MapViewKeys;
     using Events.Picking;
     using global::Selection;
-    using Ra33jmW4HTUiEKenrZ;
+    using KeyedMapViews;
     using V4fakRRxjxrQXuW7B32;
 
     /// <summary>

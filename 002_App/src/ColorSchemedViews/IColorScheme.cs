@@ -1,4 +1,4 @@
-namespace YIurf7qAClkGr16w2V9
+namespace ColorSchemedViews
 {
 	/// <summary>
 	/// A map view that takes its colours from an options scheme. Nothing is called through it; each

@@ -1,6 +1,6 @@
 using Ui.EditEvents;
 
-namespace Yfjqyiz25uU9NbKByn
+namespace DragEditableViews
 {
 	/// <summary>
 	/// A map view whose values can be edited by dragging; DragEdit hands on the edited matrix.

@@ -1,6 +1,6 @@
 using MapViewKeys;
 
-namespace Ra33jmW4HTUiEKenrZ
+namespace KeyedMapViews
 {
 	/// <summary>
 	/// A map view that tells which of the three views it is; registries key their views by it.
