@@ -1,7 +1,7 @@
 using System.IO;
 using System.Runtime.CompilerServices;
 using Localization3;
-using S1Z7g2N7QpsqlwKWVZ1;
+using FolderCertificateStores;
 
 namespace CertificateStores
 {

@@ -1,4 +1,4 @@
-namespace S1Z7g2N7QpsqlwKWVZ1
+namespace FolderCertificateStores
 {
 	/// <summary>
 	/// A certificate store kept as a folder of files. CertificateStores.CertificateStoreSet opens
