@@ -1,6 +1,6 @@
 using System.Security.Cryptography.X509Certificates;
 
-namespace U69c5xNU0MC1pByG0Fs
+namespace DistinguishedNames
 {
 	public static class ValueHelper
 	{
