@@ -4,7 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using TextRenderer = DirectXText.TextRenderer;
-using S2ab2ojxcFp9qpVfRAU;
+using RenderJobs;
 using SlimDX;
 using Xunit;
 

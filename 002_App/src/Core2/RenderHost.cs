@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using SlimDX.Direct3D9;
 using SlimDX;
-using S2ab2ojxcFp9qpVfRAU;
+using RenderJobs;
 
 namespace Core2
 {

@@ -8,7 +8,7 @@ namespace Direct3DOverlay {
     /// Panel drawn in screen space between Location (top-left) and Anchor; the size is recomputed
     /// from those two points on every Render call.
     /// </summary>
-    public class TextOverlay2 : S2ab2ojxcFp9qpVfRAU.IRenderable, IDisposable {
+    public class TextOverlay2 : RenderJobs.IRenderable, IDisposable {
         private Device device;
 
         private SlimDX.Direct3D9.Font d3dFont;

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using SlimDX;
-using S2ab2ojxcFp9qpVfRAU;
+using RenderJobs;
 
 namespace Models2
 {

@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 using VertexData2;
 using SlimDX;
 using SlimDX.Direct3D9;
-using S2ab2ojxcFp9qpVfRAU;
+using RenderJobs;
 
 namespace QuadRendering
 {

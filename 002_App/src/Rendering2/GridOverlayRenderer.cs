@@ -5,7 +5,7 @@ using SlimDX;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
-using S2ab2ojxcFp9qpVfRAU;
+using RenderJobs;
 using Items3;
 
 namespace Rendering2

@@ -6,7 +6,7 @@ namespace Rendering5 {
     using System.Drawing;
     using System.Runtime.CompilerServices;
     using VertexData2;
-    using S2ab2ojxcFp9qpVfRAU;
+    using RenderJobs;
 
     /// <summary>
     ///     Renders a line strip of screen-space colored vertices.

@@ -4,7 +4,7 @@ using System.Drawing;
 using SlimDX;
 using SlimDX.Direct3D9;
 using VertexData2;
-using S2ab2ojxcFp9qpVfRAU;
+using RenderJobs;
 
 namespace Shaders
 {

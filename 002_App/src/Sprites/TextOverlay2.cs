@@ -3,7 +3,7 @@ using System.Drawing;
 using SlimDX;
 using SlimDX.Direct3D9;
 using DirectXText;
-using S2ab2ojxcFp9qpVfRAU;
+using RenderJobs;
 
 namespace Sprites
 {

@@ -7,7 +7,7 @@ namespace TerrainViewer
     using Camera;
     using Core2;
     using Rendering3;
-    using S2ab2ojxcFp9qpVfRAU;
+    using RenderJobs;
     using SlimDX;
     using SlimDX.Direct3D9;
     using Styles;

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using System.Drawing;
 
 using VertexData2;
-using S2ab2ojxcFp9qpVfRAU;
+using RenderJobs;
 
 namespace TextOverlay
 {

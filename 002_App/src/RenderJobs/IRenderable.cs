@@ -1,4 +1,4 @@
-namespace S2ab2ojxcFp9qpVfRAU
+namespace RenderJobs
 {
     /// <summary>
     /// A job in Core2.RenderHost's render queue: drawn once by RenderFrame, which then disposes it.
