@@ -1,6 +1,6 @@
 using Presentation.Widgets;
 
-namespace T7Jobi7hx8FowtmcLxk {
+namespace LabelWidgets {
 	public class LabelView : WidgetBase {
 		/// <summary>
 		/// Runs the shared bootstrap after the base constructor has finished.
