@@ -294,12 +294,12 @@ namespace DocumentModel
             return null;
         }
 
-        public TtsiCV3b7aSEPqg4KFE.ElementType Type
+        public MapTreeElementKinds.ElementType Type
         {
             get
             {
                 // Every node reports the same fixed element kind, whatever its contents are.
-                return (TtsiCV3b7aSEPqg4KFE.ElementType)1;
+                return (MapTreeElementKinds.ElementType)1;
             }
         }
 

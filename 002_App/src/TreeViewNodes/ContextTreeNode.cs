@@ -7,7 +7,7 @@ namespace TreeViewNodes {
     using App.Navigation;
     using Xml.Nodes;
     using XmjGYRiJHNJxeTTB2Pa;
-    using TtsiCV3b7aSEPqg4KFE;
+    using MapTreeElementKinds;
     using DocumentModel;
     using Items;
     using NodeKind;

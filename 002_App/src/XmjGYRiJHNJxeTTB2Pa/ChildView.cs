@@ -9,6 +9,6 @@ namespace XmjGYRiJHNJxeTTB2Pa
 
         string Name { get; }
 
-        TtsiCV3b7aSEPqg4KFE.ElementType Type { get; }
+        MapTreeElementKinds.ElementType Type { get; }
     }
 }

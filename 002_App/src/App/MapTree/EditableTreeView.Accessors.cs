@@ -129,7 +129,7 @@ namespace App.MapTree
         internal static object GetItemAt(object a, int b) => ((TreeSynchronizer)a).GetNodeAt(b);
         internal static int GetSize(object a) => ((NodeCollection)a).CountNodes();
         internal static object GetViewAt(object a, int b) => ((NodeCollection)a)[b];
-        internal static TtsiCV3b7aSEPqg4KFE.ElementType GetNodeType(object a) => ((ChildView)a).Type;
+        internal static MapTreeElementKinds.ElementType GetNodeType(object a) => ((ChildView)a).Type;
         internal static object GetValue(object a) => ((DataRecord)a).GetNavigator();
         internal static object GetName(object a) => ((NodeCollection)a).Name;
         internal static void SetName(object a, object b) => ((NodeCollection)a).Name = (string)b;

@@ -19,7 +19,7 @@ using Indexing;
 using Localization2;
 using Localization3;
 using MapAccess;
-using TtsiCV3b7aSEPqg4KFE;
+using MapTreeElementKinds;
 using XmjGYRiJHNJxeTTB2Pa;
 using Xml.Nodes;
 

@@ -20,7 +20,7 @@ using ParentRefs;
 using MapViewModels;
 using NodeTrees;
 using Items3;
-using TtsiCV3b7aSEPqg4KFE;
+using MapTreeElementKinds;
 using Wrappers2;
 using XmjGYRiJHNJxeTTB2Pa;
 

@@ -1,4 +1,4 @@
-namespace TtsiCV3b7aSEPqg4KFE
+namespace MapTreeElementKinds
 {
     /// <summary>
     /// The kind of an entry of the map tree: a map (record) or a folder of bound maps.
