@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using V4fakRRxjxrQXuW7B32;
+using SyncedControlGroups;
 using App.Delegates;
 using Controls.Checkable;
 using Visibility;

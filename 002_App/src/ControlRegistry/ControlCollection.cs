@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using App.Delegates;
 using MapViewKeys;
 using KeyedMapViews;
-using V4fakRRxjxrQXuW7B32;
+using SyncedControlGroups;
 using Mapping.Offsets;
 namespace ControlRegistry
 {

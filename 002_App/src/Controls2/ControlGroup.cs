@@ -1,7 +1,7 @@
 using System;
 
 using System.Collections.Generic;
-using V4fakRRxjxrQXuW7B32;
+using SyncedControlGroups;
 using WsAFvCrdByZte09jJ0;
 
 namespace Controls2

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using App.Delegates;
-using V4fakRRxjxrQXuW7B32;
+using SyncedControlGroups;
 using App.Dialogs;
 using WsAFvCrdByZte09jJ0;
 using Ui.Dialogs;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using App.Delegates;
-using V4fakRRxjxrQXuW7B32;
+using SyncedControlGroups;
 using App.Graphing.Matrices;
 using DragEditableViews;
 using MapViewKeys;

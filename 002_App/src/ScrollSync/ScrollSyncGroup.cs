@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Controls.Numeric;
-using V4fakRRxjxrQXuW7B32;
+using SyncedControlGroups;
 using App.Scrolling;
 using App.Delegates;
 

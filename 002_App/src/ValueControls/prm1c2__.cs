@@ -11,7 +11,7 @@ using Visibility;
 
 namespace ValueControls
 {
-    public class ValueControlGroup : V4fakRRxjxrQXuW7B32.ControlListBase<IRangeValue>
+    public class ValueControlGroup : SyncedControlGroups.ControlListBase<IRangeValue>
     {
         private List<IRangeValue> controls;
         private bool updating;

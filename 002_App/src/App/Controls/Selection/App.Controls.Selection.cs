@@ -8,7 +8,7 @@ namespace App.Controls.Selection
     using Events.Picking;
     using global::Selection;
     using KeyedMapViews;
-    using V4fakRRxjxrQXuW7B32;
+    using SyncedControlGroups;
 
     /// <summary>
     /// Holds at most one control per kind, keyed by the IZoomable Type of each control, and keeps

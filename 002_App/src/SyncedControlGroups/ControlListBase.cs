@@ -1,6 +1,6 @@
 using App.Delegates;
 
-namespace V4fakRRxjxrQXuW7B32
+namespace SyncedControlGroups
 {
 	/// <summary>
 	/// A group of controls kept in step, which raises Action with the member that changed.
