@@ -2,7 +2,7 @@ using App.Grid.Rows;
 using Columns;
 using Cells;
 
-namespace Wkn8FyfiBaoJJ01B0bT
+namespace ListCellEvents
 {
     /// <summary>
     /// Adds a sequence number, column and cell to the row event data.
