@@ -6,7 +6,7 @@ using ControlGroups;
 using Docking.Items;
 using RepeatGradientButtons;
 using Visibility;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 using Xunit;
 
 namespace Tests.Controls

@@ -18,7 +18,7 @@ using ScrollSync;
 using SollaBex.Core.Metadata;
 using SollaBex.Mod.Installer;
 using SpinnerControls;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 using static Tests.DataModel.TestProject;
 
 namespace Tests.DiffView

@@ -30,7 +30,7 @@ using SollaBex.Core;
 using SollaBex.Core.Metadata;
 using SollaBex.HttpApi.Projects;
 using SollaBex.Mod.Installer;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 
 namespace Tests.MainWindow
 {

@@ -6,7 +6,7 @@ namespace Attachments
     using CarReports;
     using FileBuffers;
     using SollaBex.Mod.Installer;
-    using WsAFvCrdByZte09jJ0;
+    using ClickableControls;
     using App.Delegates;
     using Controls2;
 

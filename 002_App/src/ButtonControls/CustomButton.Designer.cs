@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Visibility;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 
 namespace ButtonControls
 {

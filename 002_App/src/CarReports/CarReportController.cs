@@ -13,7 +13,7 @@ using Localization3;
 using SollaBex2;
 using ProjectData;
 using VehicleDiagnostics;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 namespace CarReports
 {
 

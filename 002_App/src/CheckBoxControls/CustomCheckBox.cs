@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Controls.Checkable;
 using Visibility;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 
 namespace CheckBoxControls
 {

@@ -2,7 +2,7 @@ using System;
 
 using System.Collections.Generic;
 using SyncedControlGroups;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 
 namespace Controls2
 {

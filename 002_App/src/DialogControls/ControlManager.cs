@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using App.Delegates;
 using SyncedControlGroups;
 using App.Dialogs;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 using Ui.Dialogs;
 
 namespace DialogControls

@@ -18,7 +18,7 @@ namespace DockableFormMenu
                 // activate the last form.
                 FentaNia.DockableForm dockableForm = form.Value;
                 var group = new Controls2.ControlGroup();
-                group.Action += new App.Delegates.SenderEventHandler<WsAFvCrdByZte09jJ0.IClickable>(delegate(WsAFvCrdByZte09jJ0.IClickable clickable)
+                group.Action += new App.Delegates.SenderEventHandler<ClickableControls.IClickable>(delegate(ClickableControls.IClickable clickable)
                 {
                     dockableForm.Activate();
                 });

@@ -11,7 +11,7 @@ using App.Options;
 using AssistHost;
 using Controls.Checkable;
 using ChildSources;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 using Lifecycle;
 using ControlGroups;
 using Controls2;

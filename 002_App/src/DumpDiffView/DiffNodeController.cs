@@ -48,7 +48,7 @@ using gtWugIiGfLjZgck570E;
 using Controls.Numeric;
 using Items3;
 using SollaBex.Mod.Installer;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 
 namespace DumpDiffView
 {

@@ -12,7 +12,7 @@ using DocumentViewer;
 using Actions.Contracts;
 using Collections.Ranges;
 using Persistence.Snapshots;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 
 namespace Eventing
 {

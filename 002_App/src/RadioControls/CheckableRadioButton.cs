@@ -2,7 +2,7 @@ namespace RadioControls
 {
     using System.Windows.Forms;
     using Controls.Checkable;
-    using WsAFvCrdByZte09jJ0;
+    using ClickableControls;
 
     /// <summary>
     /// A radio button that control groups can drive: its own Checked, CheckedChanged, Click,

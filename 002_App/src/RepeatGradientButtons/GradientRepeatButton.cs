@@ -6,7 +6,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 using Visibility;
 using Controls.Checkable;
 using m2lg8QFSOJC9Qh8ui5;

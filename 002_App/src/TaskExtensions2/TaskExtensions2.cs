@@ -8,7 +8,7 @@ using ArrayMatrices;
 using Visibility;
 using Localization3;
 using Matrices2;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 
 namespace TaskExtensions2
 {

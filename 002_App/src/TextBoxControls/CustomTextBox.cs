@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
 using Visibility;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 namespace TextBoxControls
 {
     public partial class CustomTextBox : TextBox, TextChangedArgs, IClickable, IEnableVisible

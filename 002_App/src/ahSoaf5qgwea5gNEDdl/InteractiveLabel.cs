@@ -18,7 +18,7 @@ namespace ahSoaf5qgwea5gNEDdl
 	/// Each interface member forwards to the inherited Label member, so state and events are shared
 	/// with normal WinForms use.
 	/// </summary>
-	public class InteractiveLabel : System.Windows.Forms.Label, WsAFvCrdByZte09jJ0.IClickable, Visibility.IEnableVisible
+	public class InteractiveLabel : System.Windows.Forms.Label, ClickableControls.IClickable, Visibility.IEnableVisible
 	{
 		public InteractiveLabel()
 		{
@@ -26,7 +26,7 @@ namespace ahSoaf5qgwea5gNEDdl
 			this.AutoSize = true;
 			ForeColor = Color.Gainsboro;
 		}
-		event System.EventHandler WsAFvCrdByZte09jJ0.IClickable.Click
+		event System.EventHandler ClickableControls.IClickable.Click
 		{
 			add
 			{

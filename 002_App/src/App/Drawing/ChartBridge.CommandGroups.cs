@@ -7,7 +7,7 @@ using App.Graphing.Bindings;
 using App.Graphing.Data;
 using App.Graphing.Formatting;
 using App.Graphing.Selections;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 using Dragging;
 
 using ControlGroups;

@@ -8,7 +8,7 @@ namespace App.Drawing
 	public partial class ChartBridge: Controllers.IController<App.Graphing.Bindings.MapPresenter>
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		void InitializeOverlay (WsAFvCrdByZte09jJ0.IClickable a)
+		void InitializeOverlay (ClickableControls.IClickable a)
 		{
 			ChartBridge.LayoutState b;
 			
@@ -49,7 +49,7 @@ namespace App.Drawing
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		void PaintFrame (WsAFvCrdByZte09jJ0.IClickable a)
+		void PaintFrame (ClickableControls.IClickable a)
 		{
 			ChartBridge.PaintState b;
 			
@@ -81,7 +81,7 @@ namespace App.Drawing
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		void PaintBackground (WsAFvCrdByZte09jJ0.IClickable a)
+		void PaintBackground (ClickableControls.IClickable a)
 		{
 			Rectangle b=GetBounds (GetPrimaryItem (GetDispatcher ()));
 			ArrayMatrices.ArrayMatrix c=(ArrayMatrices.ArrayMatrix)ComputeLayout (GetValue (GetContent (cacheKey)), b.Y, b.X, b.Height+1, b.Width+1);
@@ -89,7 +89,7 @@ namespace App.Drawing
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		void PaintSelection (WsAFvCrdByZte09jJ0.IClickable a)
+		void PaintSelection (ClickableControls.IClickable a)
 		{
 			Rectangle b=GetBounds (GetPrimaryItem (GetDispatcher ()));
 			ArrayMatrices.ArrayMatrix d=(ArrayMatrices.ArrayMatrix)ComputeLayout (GetValue (GetContent (cacheKey)), b.Y, b.X, b.Height+1, b.Width+1);
@@ -102,7 +102,7 @@ namespace App.Drawing
 		}
 	
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		void PaintHighlight (WsAFvCrdByZte09jJ0.IClickable a)
+		void PaintHighlight (ClickableControls.IClickable a)
 		{
 			Rectangle b=GetBounds (GetPrimaryItem (GetDispatcher ()));
 			ArrayMatrices.ArrayMatrix d=(ArrayMatrices.ArrayMatrix)ComputeLayout (GetValue (GetContent (cacheKey)), b.Y, b.X, b.Height+1, b.Width+1);
@@ -112,7 +112,7 @@ namespace App.Drawing
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		void ShowTooltip (WsAFvCrdByZte09jJ0.IClickable a)
+		void ShowTooltip (ClickableControls.IClickable a)
 		{
 			bool b = IsVisible (GetControlled (Parent));
 			// With the controlled view hidden, pending work is flushed and nothing new is queued.
@@ -163,7 +163,7 @@ namespace App.Drawing
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		void ApplyFormattedValue (WsAFvCrdByZte09jJ0.IClickable a)
+		void ApplyFormattedValue (ClickableControls.IClickable a)
 		{
 			string c;
 			ChartBridge.BoolProbes probes;

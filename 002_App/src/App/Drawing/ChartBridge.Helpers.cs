@@ -40,7 +40,7 @@ using Mapping.Offsets;
 using KeyedMapViews;
 using Ui.Bindings;
 using ValueEncoding2;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 using DragEditableViews;
 using yoAcXY3IldtxvF9X0hN;
 using SelectionRegistry = App.Controls.Selection.ControlRegistry2;

@@ -8,7 +8,7 @@ using App.Graphing.Formatting;
 using App.Graphing.ProjectModels;
 using App.Graphing.Selections;
 using Contexts2;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 using Localization3;
 using ProjectWorkspace;
 using ValueEncoding2;

@@ -27,7 +27,7 @@ using ScrollSync;
 using SollaBex.Mod.Installer;
 using Ui.Bindings;
 using ValueControls;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 using EventGroup = Controls2.ControlGroup;
 using TextGroup = uVEw3rX4fuE8JaHjr6v.ControlGroup;
 

@@ -15,7 +15,7 @@ using AwaiterFactories;
 using ListBrowser;
 using SollaBex.HttpApi.Projects;
 using AsyncTaskBuilders;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 using AsyncVoidBuilders;
 
 namespace App.DynamicBinding

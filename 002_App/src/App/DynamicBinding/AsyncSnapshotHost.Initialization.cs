@@ -32,7 +32,7 @@ using RenameMenu;
 using DumpViewCursors;
 using Persistence.Snapshots;
 using Detector = Detection.IDetector;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 
 namespace App.DynamicBinding
 {

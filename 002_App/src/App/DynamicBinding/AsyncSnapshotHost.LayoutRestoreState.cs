@@ -35,14 +35,14 @@ namespace App.DynamicBinding
 							this.GetPresenter().Model = new global::SollaBex.Mod.Installer.MapDocumentNode();
 							((global::App.Pages.PageEditor)this.GetNode().Maps).SetModel((global::App.MapTree.EditableTreeView)this.owner.shadowState);
 							((global::App.Pages.PageEditor)this.GetNode().Maps).ObjectChanged += new global::System.EventHandler(this.owner.OnWorkspaceChanged);
-							((global::Controls2.ControlGroup)this.GetNode().GetExportAction()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.vectorState);
-							((global::Controls2.ControlGroup)this.GetNode().GetExportAction()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.gestureState);
+							((global::Controls2.ControlGroup)this.GetNode().GetExportAction()).AddControl((global::ClickableControls.IClickable)this.owner.vectorState);
+							((global::Controls2.ControlGroup)this.GetNode().GetExportAction()).AddControl((global::ClickableControls.IClickable)this.owner.gestureState);
 							((global::uVEw3rX4fuE8JaHjr6v.ControlGroup)((global::CarReports.CarReportController)((global::Attachments.AttachableBehavior)this.GetNode().Storage).GetLeftAttachment()).GetEditor()).AddControl((global::TextChangedArgs)this.owner.sidebarState);
 							((global::uVEw3rX4fuE8JaHjr6v.ControlGroup)((global::CarReports.CarReportController)((global::Attachments.AttachableBehavior)this.GetNode().Storage).GetRightAttachment()).GetEditor()).AddControl((global::TextChangedArgs)this.owner.menuState);
-							((global::Controls2.ControlGroup)this.GetNode().GetValidateAction()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.clipState);
-							((global::Controls2.ControlGroup)this.GetNode().GetImportAction()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.maskState);
-							((global::Controls2.ControlGroup)this.GetNode().GetClearAction()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.keyboardState);
-							((global::Controls2.ControlGroup)this.GetNode().GetClearAction()).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.gaugeState);
+							((global::Controls2.ControlGroup)this.GetNode().GetValidateAction()).AddControl((global::ClickableControls.IClickable)this.owner.clipState);
+							((global::Controls2.ControlGroup)this.GetNode().GetImportAction()).AddControl((global::ClickableControls.IClickable)this.owner.maskState);
+							((global::Controls2.ControlGroup)this.GetNode().GetClearAction()).AddControl((global::ClickableControls.IClickable)this.owner.keyboardState);
+							((global::Controls2.ControlGroup)this.GetNode().GetClearAction()).AddControl((global::ClickableControls.IClickable)this.owner.gaugeState);
 
 							// The model captured here is the node created on the line before; it
 							// is kept across the await because the presenter's model could differ
@@ -97,24 +97,24 @@ namespace App.DynamicBinding
 						// Panels are refreshed only after all three chart controls are bound to
 						// the document.
 						this.owner.RefreshPanels();
-						((global::DialogControls.ControlManager)this.GetPresenter().Outline).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.ribbonState);
+						((global::DialogControls.ControlManager)this.GetPresenter().Outline).AddControl((global::ClickableControls.IClickable)this.owner.ribbonState);
 						// The gradient panels are handed to the presenter before the command
 						// groups that follow register their controls.
 						this.GetPresenter().ContentPanel = (global::GradientPanels.GradientPanel)this.owner.WvmKIgemO3;
-						((global::Controls2.ControlGroup)this.GetPresenter().DeleteCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.recordState);
-						((global::Controls2.ControlGroup)this.GetPresenter().SaveCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.entryState);
+						((global::Controls2.ControlGroup)this.GetPresenter().DeleteCommand).AddControl((global::ClickableControls.IClickable)this.owner.recordState);
+						((global::Controls2.ControlGroup)this.GetPresenter().SaveCommand).AddControl((global::ClickableControls.IClickable)this.owner.entryState);
 						this.GetPresenter().SidePanel = (global::GradientPanels.GradientPanel)this.owner.titleState;
-						((global::Controls2.ControlGroup)this.GetPresenter().PrintCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.labelState);
-						((global::Controls2.ControlGroup)this.GetPresenter().BookmarkCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.fontState);
-						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.textState);
-						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.cursorState);
-						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)((global::MatrixEditor.MatrixGridPanel)this.owner.tabStripModel).helpMenuItem);
-						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)((global::Charting.AddressRulerControl)this.owner.pinnedPanelModel).QuitItem);
-						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)((global::App.Graphing.Plotting.MatrixEditor)this.owner.gridModel).iLOqEQWaqh);
-						((global::Controls2.ControlGroup)GetUndo(this.owner.dockPanel)).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.anchorHostState);
-						((global::Controls2.ControlGroup)GetUndo(this.owner.dockPanel)).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.surfaceState);
-						((global::Controls2.ControlGroup)GetRedo(this.owner.dockPanel)).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.autoHideHostState);
-						((global::Controls2.ControlGroup)GetRedo(this.owner.dockPanel)).AddControl((global::WsAFvCrdByZte09jJ0.IClickable)this.owner.aVA5kSuiqr);
+						((global::Controls2.ControlGroup)this.GetPresenter().PrintCommand).AddControl((global::ClickableControls.IClickable)this.owner.labelState);
+						((global::Controls2.ControlGroup)this.GetPresenter().BookmarkCommand).AddControl((global::ClickableControls.IClickable)this.owner.fontState);
+						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::ClickableControls.IClickable)this.owner.textState);
+						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::ClickableControls.IClickable)this.owner.cursorState);
+						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::ClickableControls.IClickable)((global::MatrixEditor.MatrixGridPanel)this.owner.tabStripModel).helpMenuItem);
+						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::ClickableControls.IClickable)((global::Charting.AddressRulerControl)this.owner.pinnedPanelModel).QuitItem);
+						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::ClickableControls.IClickable)((global::App.Graphing.Plotting.MatrixEditor)this.owner.gridModel).iLOqEQWaqh);
+						((global::Controls2.ControlGroup)GetUndo(this.owner.dockPanel)).AddControl((global::ClickableControls.IClickable)this.owner.anchorHostState);
+						((global::Controls2.ControlGroup)GetUndo(this.owner.dockPanel)).AddControl((global::ClickableControls.IClickable)this.owner.surfaceState);
+						((global::Controls2.ControlGroup)GetRedo(this.owner.dockPanel)).AddControl((global::ClickableControls.IClickable)this.owner.autoHideHostState);
+						((global::Controls2.ControlGroup)GetRedo(this.owner.dockPanel)).AddControl((global::ClickableControls.IClickable)this.owner.aVA5kSuiqr);
 					}
 				}
 				catch (global::System.Exception exception)

@@ -111,7 +111,7 @@ namespace App.DynamicBinding
                 FormActivatorClosure closure = new FormActivatorClosure();
                 closure.form = form;
                 ControlGroup CheckboxPanel = new ControlGroup();
-                CheckboxPanel.Action += new SenderEventHandler<WsAFvCrdByZte09jJ0.IClickable>(closure.ActivateForm);
+                CheckboxPanel.Action += new SenderEventHandler<ClickableControls.IClickable>(closure.ActivateForm);
                 CheckableMenuItem item = new CheckableMenuItem();
                 item.Text = closure.form.Text;
                 // The item text is drawn light grey, (224, 224, 224), the same shade as the tab

@@ -36,7 +36,7 @@ using ParentRefs;
 using SollaBex.Maps;
 using SollaBex2;
 using Text.Rendering;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 using FormCollection = Data.Refresh.FormCollection;
 
 namespace App.Pages {

@@ -18,7 +18,7 @@ namespace Docking.Items
 	/// Every interface member forwards to the inherited ToolStripMenuItem member, so interface
 	/// callers and WinForms share one state and one set of events.
 	/// </summary>
-	public class CheckableMenuItem : System.Windows.Forms.ToolStripMenuItem, WsAFvCrdByZte09jJ0.IClickable, global::Controls.Checkable.ICheckable, Visibility.IEnableVisible
+	public class CheckableMenuItem : System.Windows.Forms.ToolStripMenuItem, ClickableControls.IClickable, global::Controls.Checkable.ICheckable, Visibility.IEnableVisible
 	{
 		public CheckableMenuItem()
 		{
@@ -31,7 +31,7 @@ namespace Docking.Items
 		/// Handlers added through the interface go on the base Click event and can be removed the
 		/// same way.
 		/// </summary>
-		event System.EventHandler WsAFvCrdByZte09jJ0.IClickable.Click
+		event System.EventHandler ClickableControls.IClickable.Click
 		{
 			add
 			{

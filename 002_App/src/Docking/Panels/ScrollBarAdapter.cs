@@ -8,7 +8,7 @@ using Controls2;
 using Controls.Numeric;
 using Controls.Checkable;
 using Visibility;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 namespace Docking.Panels {
     	public partial class ScrollBarAdapter : IScrollBar,IRangeValue,IEnableVisible
     	{

@@ -31,7 +31,7 @@ using TextInputDialogs;
 using VehicleDiagnostics;
 using Content;
 using uVEw3rX4fuE8JaHjr6v;
-using WsAFvCrdByZte09jJ0;
+using ClickableControls;
 using Detector = Detection.IDetector;
 
 namespace SollaBex.Mod.Installer

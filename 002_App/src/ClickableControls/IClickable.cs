@@ -1,7 +1,7 @@
 using System;
 using Visibility;
 
-namespace WsAFvCrdByZte09jJ0
+namespace ClickableControls
 {
 	/// <summary>
 	/// A control that can be clicked, enabled and shown or hidden, as a control group drives it.
