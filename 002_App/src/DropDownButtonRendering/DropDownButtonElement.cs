@@ -8,7 +8,7 @@ using Measuring;
 using GraphicsScopes;
 using GraphicsScopes;
 
-namespace a7dKdOadHsApU9a1dEe
+namespace DropDownButtonRendering
 {
 	[Serializable]
 	public partial class DropDownButtonElement : App.Rendering.StyledElementBase
