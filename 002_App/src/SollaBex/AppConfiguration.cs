@@ -45,7 +45,7 @@ namespace SollaBex
             // With no file, the login name and theme stay null until first set.
             if (File.Exists(path))
             {
-                d6IPQ7EG2mfk3K6khH2.ConfigurationSerializer serializer = new d6IPQ7EG2mfk3K6khH2.ConfigurationSerializer();
+                JsonSerialization.ConfigurationSerializer serializer = new JsonSerialization.ConfigurationSerializer();
                 serializer.awjU6tZAZyL(new StringReader(File.ReadAllText(path)), (object)this);
             }
             // Set only after loading, so saves start from here on.
@@ -61,7 +61,7 @@ namespace SollaBex
             // The whole configuration is written into memory first, then written to the file in
             // one call.
             StringWriter textWriter1 = new StringWriter();
-            new d6IPQ7EG2mfk3K6khH2.ConfigurationSerializer().K1jU6aU62jX(textWriter1, this);
+            new JsonSerialization.ConfigurationSerializer().K1jU6aU62jX(textWriter1, this);
             // Creates the settings folder on first save so the write does not fail when it is
             // missing.
             Directory.CreateDirectory(Path.GetDirectoryName((string)this._path));

@@ -2,7 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Runtime.CompilerServices;
-using d6IPQ7EG2mfk3K6khH2;
+using JsonSerialization;
 using Newtonsoft.Json;
 
 namespace Serialization.Bridge

@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using SollaBex.HttpApi.Infrastructure;
-using d6IPQ7EG2mfk3K6khH2;
+using JsonSerialization;
 
 namespace SollaBex.HttpApi
 {

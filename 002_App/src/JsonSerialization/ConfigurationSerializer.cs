@@ -1,7 +1,7 @@
 // The embedded JSON serializer's classes, under the names and member names their callers use
 // (Client, AppConfiguration, ObjectSerializer), handing on to the Newtonsoft.Json 13.0.4 and
 // Newtonsoft.Json.Bson 1.0.2 packages.
-namespace d6IPQ7EG2mfk3K6khH2
+namespace JsonSerialization
 {
     using System;
     using System.IO;

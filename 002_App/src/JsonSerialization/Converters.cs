@@ -1,6 +1,6 @@
 // The converters Client and ObjectSerializer add to the embedded JSON serializer; they hand on to
 // the Newtonsoft.Json 13.0.4 package.
-namespace d6IPQ7EG2mfk3K6khH2
+namespace JsonSerialization
 {
     using System;
     using Newtonsoft.Json;
