@@ -1,11 +1,11 @@
-namespace aLBYEEoQoeUC6pny1VG {
-    public partial class OffsetResolver : global::Services.Scripting.GridRangeBase {
-        public OffsetResolver() {
+namespace NonHeaderColumnRanges {
+    public partial class ColumnSpanResolver : global::Services.Scripting.GridRangeBase {
+        public ColumnSpanResolver() {
             InitializeBase();
             InitializeInstance(this);
         }
         public RangeModel.TextRange ResolveRange(GridControls.GridBase2 grid) {
-            return grid.Columns.Count < grid.TopRow ? RangeModel.TextRange.Empty : new RangeModel.TextRange(0, 0, checked(grid.Rows.Count - 1), grid.TopRow);
+            return checked(grid.Columns.Count < grid.TopRow ? RangeModel.TextRange.Empty : new RangeModel.TextRange(0, grid.TopRow, grid.Rows.Count - 1, grid.Columns.Count - 1));
         }
         internal static void InitializeBase() {
             Diagnostics2.Bootstrapper.Initialize();

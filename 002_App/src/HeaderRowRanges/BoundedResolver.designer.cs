@@ -1,11 +1,11 @@
-namespace nkLOxpoi0xnkiTKsDj6 {
-    public partial class ColumnSpanResolver : global::Services.Scripting.GridRangeBase {
-        public ColumnSpanResolver() {
+namespace HeaderRowRanges {
+    public partial class BoundedResolver : global::Services.Scripting.GridRangeBase {
+        public BoundedResolver() {
             InitializeBase();
             InitializeInstance(this);
         }
         public RangeModel.TextRange ResolveRange(GridControls.GridBase2 grid) {
-            return checked(grid.Columns.Count < grid.TopRow ? RangeModel.TextRange.Empty : new RangeModel.TextRange(0, grid.TopRow, grid.Rows.Count - 1, grid.Columns.Count - 1));
+            return grid.Rows.Count < grid.LeftColumn ? RangeModel.TextRange.Empty : new RangeModel.TextRange(0, 0, grid.LeftColumn, checked(grid.Columns.Count - 1));
         }
         internal static void InitializeBase() {
             Diagnostics2.Bootstrapper.Initialize();
