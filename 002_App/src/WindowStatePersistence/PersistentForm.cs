@@ -40,14 +40,14 @@ public void SetSavedWindowState (global::System.Windows.Forms.FormWindowState st
 {
 this.savedWindowState = state;
 }
-private global::dy8glM8DxJvgeXtWI9d.RestoreFlags styleFlags;
+private global::WindowRestoreOptions.RestoreFlags styleFlags;
 [global::System.Runtime.CompilerServices.MethodImpl (global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-public global::dy8glM8DxJvgeXtWI9d.RestoreFlags GetStyleFlags ()
+public global::WindowRestoreOptions.RestoreFlags GetStyleFlags ()
 {
 return this.styleFlags;
 }
 [global::System.Runtime.CompilerServices.MethodImpl (global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-public void SetStyleFlags (global::dy8glM8DxJvgeXtWI9d.RestoreFlags flags)
+public void SetStyleFlags (global::WindowRestoreOptions.RestoreFlags flags)
 {
 this.styleFlags = flags;
 }
@@ -198,21 +198,21 @@ public virtual void Load (global::System.Windows.Forms.Control control)
 LoadTarget (this);
 // State is restored only if enabled, the control is a Form and a state was saved; Minimized needs
 // its own flag so the window does not start hidden by default.
-if ((this.GetStyleFlags () & global::dy8glM8DxJvgeXtWI9d.RestoreFlags.WindowState) == global::dy8glM8DxJvgeXtWI9d.RestoreFlags.WindowState
+if ((this.GetStyleFlags () & global::WindowRestoreOptions.RestoreFlags.WindowState) == global::WindowRestoreOptions.RestoreFlags.WindowState
 && control is global::System.Windows.Forms.Form
 && this.GetSavedWindowState () != (global::System.Windows.Forms.FormWindowState)(-1)
 && (this.GetSavedWindowState () != global::System.Windows.Forms.FormWindowState.Minimized
-|| (this.GetStyleFlags () & global::dy8glM8DxJvgeXtWI9d.RestoreFlags.Minimized) == global::dy8glM8DxJvgeXtWI9d.RestoreFlags.Minimized))
+|| (this.GetStyleFlags () & global::WindowRestoreOptions.RestoreFlags.Minimized) == global::WindowRestoreOptions.RestoreFlags.Minimized))
 SetWindowState ((global::System.Windows.Forms.Form)control, this.GetSavedWindowState ());
 // Nothing else is applied to a form left minimised, so its stored bounds are not pushed onto the
 // minimised window.
 if (control is global::System.Windows.Forms.Form && GetWindowState ((global::System.Windows.Forms.Form)control) == global::System.Windows.Forms.FormWindowState.Minimized)
 return;
 // Only X is tested for the unsaved mark, because ResetToDefaults always sets X and Y together.
-if ((this.GetStyleFlags () & global::dy8glM8DxJvgeXtWI9d.RestoreFlags.Location) == global::dy8glM8DxJvgeXtWI9d.RestoreFlags.Location && this.Location.X != int.MinValue)
+if ((this.GetStyleFlags () & global::WindowRestoreOptions.RestoreFlags.Location) == global::WindowRestoreOptions.RestoreFlags.Location && this.Location.X != int.MinValue)
 SetLocation (control, this.Location);
 // Width alone stands for the whole size, since both parts are reset together.
-if ((this.GetStyleFlags () & global::dy8glM8DxJvgeXtWI9d.RestoreFlags.Size) == global::dy8glM8DxJvgeXtWI9d.RestoreFlags.Size && this.GetSavedSize ().Width != int.MinValue)
+if ((this.GetStyleFlags () & global::WindowRestoreOptions.RestoreFlags.Size) == global::WindowRestoreOptions.RestoreFlags.Size && this.GetSavedSize ().Width != int.MinValue)
 SetSize (control, this.GetSavedSize ());
 }
 }

@@ -44,7 +44,7 @@ namespace WindowStatePersistence2
 			}
 			FileName = strFileName;
 			// Restore options start at the enum's zero value until set.
-			RestoreOptions = default(dy8glM8DxJvgeXtWI9d.RestoreFlags);
+			RestoreOptions = default(WindowRestoreOptions.RestoreFlags);
 		}
 		
 		/// <summary>
@@ -84,7 +84,7 @@ namespace WindowStatePersistence2
 		/// Restore flags
 		/// </summary>
 		[Description("Restore flags")]
-		public virtual dy8glM8DxJvgeXtWI9d.RestoreFlags RestoreOptions
+		public virtual WindowRestoreOptions.RestoreFlags RestoreOptions
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get { return _config.GetStyleFlags(); }

@@ -1,4 +1,4 @@
-namespace dy8glM8DxJvgeXtWI9d
+namespace WindowRestoreOptions
 {
     /// <summary>What WindowStatePersistence.PersistentForm.Load applies to a window.</summary>
     [System.Flags]
