@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using RangeModel;
 
-namespace gJWtgf2lJrN7kCiNacO
+namespace PathCompression
 {
 	/// <summary>Compress a set of paths through the grid which are all compatible</summary>
 	public class PathCompressor
