@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.Collections.Generic;
-using iC0yLLtlrKMMZWikm0J;
+using ResultAwaiters;
 using AwaiterFactories;
 using AsyncVoidBuilders;
 namespace AsyncTimers {

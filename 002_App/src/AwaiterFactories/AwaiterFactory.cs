@@ -1,6 +1,6 @@
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using iC0yLLtlrKMMZWikm0J;
+using ResultAwaiters;
 
 namespace AwaiterFactories
 {

@@ -10,7 +10,7 @@ using Docking.Handles;
 using Docking.Native;
 using Highlighting;
 using ImageControls;
-using iC0yLLtlrKMMZWikm0J;
+using ResultAwaiters;
 using AwaiterFactories;
 using ListBrowser;
 using SollaBex.HttpApi.Projects;

@@ -24,7 +24,7 @@ namespace App.DynamicBinding
             /// Holds the awaiter for a pending DocumentHost result while the state machine is
             /// suspended, so the result can be read once it resumes.
             /// </summary>
-            private iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::ProjectInfoMapping.DocumentHost> pendingAwaiter;
+            private ResultAwaiters.ValueAwaiter<global::ProjectInfoMapping.DocumentHost> pendingAwaiter;
             private object pendingState;
         }
 

@@ -7,7 +7,7 @@ namespace App.DynamicBinding
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			void global::System.Runtime.CompilerServices.IAsyncStateMachine.MoveNext()
 			{
-				global::iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::ProjectInfoMapping.DocumentHost> awaiter;
+				global::ResultAwaiters.ValueAwaiter<global::ProjectInfoMapping.DocumentHost> awaiter;
 				object node;
 				try
 				{
@@ -23,7 +23,7 @@ namespace App.DynamicBinding
 							node = (global::SollaBex.Mod.Installer.MapDocumentNode)this.pendingState;
 							this.pendingState = null;
 							awaiter = this.pendingAwaiter;
-							this.pendingAwaiter = default(global::iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::ProjectInfoMapping.DocumentHost>);
+							this.pendingAwaiter = default(global::ResultAwaiters.ValueAwaiter<global::ProjectInfoMapping.DocumentHost>);
 							// State -1 marks the machine as running, so the continuation is not
 							// taken twice.
 							this.state = -1;
@@ -65,7 +65,7 @@ namespace App.DynamicBinding
 								this.pendingAwaiter = awaiter;
 								// After scheduling the continuation, return at once; nothing below
 								// may run until the builder calls back into this method.
-								this.builder.GdtUdIeYnEm<global::iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::ProjectInfoMapping.DocumentHost>, global::App.DynamicBinding.AsyncSnapshotHost.LayoutRestoreState>(ref awaiter, ref this);
+								this.builder.GdtUdIeYnEm<global::ResultAwaiters.ValueAwaiter<global::ProjectInfoMapping.DocumentHost>, global::App.DynamicBinding.AsyncSnapshotHost.LayoutRestoreState>(ref awaiter, ref this);
 								return;
 							}
 						}
@@ -75,7 +75,7 @@ namespace App.DynamicBinding
 						global::ProjectInfoMapping.DocumentHost host = awaiter.SQlUxXpw5hn();
 						// Clear the awaiter once its result is read so the completed load is not
 						// held by this struct.
-						awaiter = default(global::iC0yLLtlrKMMZWikm0J.ValueAwaiter<global::ProjectInfoMapping.DocumentHost>);
+						awaiter = default(global::ResultAwaiters.ValueAwaiter<global::ProjectInfoMapping.DocumentHost>);
 						((global::SollaBex.Mod.Installer.MapDocumentNode)node).SetHost(host);
 
 						// Fresh input forms are created on every restore rather than reused, so no

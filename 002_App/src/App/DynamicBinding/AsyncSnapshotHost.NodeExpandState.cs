@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using Docking.Contracts;
 using Docking.Handles;
 using AsyncVoidBuilders;
-using iC0yLLtlrKMMZWikm0J;
+using ResultAwaiters;
 using AwaiterFactories;
 
 namespace App.DynamicBinding

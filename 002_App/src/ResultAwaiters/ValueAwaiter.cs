@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 
-namespace iC0yLLtlrKMMZWikm0J
+namespace ResultAwaiters
 {
 	/// <summary>
 	/// Awaiter of a task with a result: a thin wrapper of TaskAwaiter under the member names its
