@@ -11,7 +11,7 @@ namespace Charting {
     using ColorSchemedViews;
     using KeyedMapViews;
     using Rendering.Contracts;
-    using l0JlBtq73w91ym2jOYT;
+    using SpanPlacement;
 
     public partial class AddressRulerControl : UserControl, DraggableControl, IRenderable, ControlEntry, Control2, IColorScheme, IZoomable, IAxisBound {
         /// <summary>

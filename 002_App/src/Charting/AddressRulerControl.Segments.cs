@@ -5,7 +5,7 @@ using App.Graphing.Matrices;
 using Contexts;
 using DeviceMessages;
 using Direct3DOverlay;
-using l0JlBtq73w91ym2jOYT;
+using SpanPlacement;
 using ParentRefs;
 using SlimDX;
 

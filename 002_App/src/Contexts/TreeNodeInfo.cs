@@ -1,10 +1,10 @@
-using l0JlBtq73w91ym2jOYT;
+using SpanPlacement;
 using System;
 using System.Windows.Forms;
 using App.Graphing.Data;
 namespace Contexts {
 public struct TreeNodeInfo {
-    public l0JlBtq73w91ym2jOYT.DrawPhase Key;
+    public SpanPlacement.DrawPhase Key;
     public int Index;
     public int Level;
     public string DisplayName;
@@ -14,7 +14,7 @@ public struct TreeNodeInfo {
     /// <summary>
     /// Clearing the whole struct first lets the fields not passed here start as null or zero.
     /// </summary>
-    public TreeNodeInfo(l0JlBtq73w91ym2jOYT.DrawPhase key, int index, int level) {
+    public TreeNodeInfo(SpanPlacement.DrawPhase key, int index, int level) {
         this = default (TreeNodeInfo);
         Key = key;
         Index = index;

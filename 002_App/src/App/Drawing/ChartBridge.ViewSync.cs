@@ -9,7 +9,7 @@ using SplitLayouts;
 using MapViewKeys;
 using MapAccess;
 using global::Selection;
-using l0JlBtq73w91ym2jOYT;
+using SpanPlacement;
 using Mapping.Offsets;
 using DragEditableViews;
 

@@ -1,4 +1,4 @@
-namespace l0JlBtq73w91ym2jOYT
+namespace SpanPlacement
 {
 	/// <summary>
 	/// How a map's span lies in the 2D view's visible range. The 2D view names them Range (inside),
