@@ -238,7 +238,7 @@ namespace LoginDialogApp
             SetSize(cancelButton, new Size(75, 23));
             SetTabIndex(cancelButton, 6);
             SetText(cancelButton, Localization3.StringTable.GetFormatName(40614));
-            SetStyledCheckState(cancelButton, default(m2lg8QFSOJC9Qh8ui5.DisplayMode2));
+            SetStyledCheckState(cancelButton, default(ButtonImageDisplay.DisplayMode2));
             SetStyledText(cancelButton, null);
             SetVisualStyleBackColor(cancelButton, true);
             AddClickHandler(cancelButton, new EventHandler(OnCancelButtonClick));
@@ -266,7 +266,7 @@ namespace LoginDialogApp
             SetSize(okButton, new Size(75, 23));
             SetTabIndex(okButton, 8);
             SetText(okButton, Localization3.StringTable.GetFormatName(40646));
-            SetStyledCheckState(okButton, default(m2lg8QFSOJC9Qh8ui5.DisplayMode2));
+            SetStyledCheckState(okButton, default(ButtonImageDisplay.DisplayMode2));
             SetStyledText(okButton, null);
             SetVisualStyleBackColor(okButton, true);
             AddClickHandler(okButton, new EventHandler(OnOkButtonClick));
@@ -487,7 +487,7 @@ namespace LoginDialogApp
         internal static void SetStyledIndex(object button, int value) => ((RepeatGradientButtons.GradientRepeatButton)button).RepeatInterval = value;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetStyledCheckState(object button, m2lg8QFSOJC9Qh8ui5.DisplayMode2 mode) => ((RepeatGradientButtons.GradientRepeatButton)button).SetImageAlignment(mode);
+        internal static void SetStyledCheckState(object button, ButtonImageDisplay.DisplayMode2 mode) => ((RepeatGradientButtons.GradientRepeatButton)button).SetImageAlignment(mode);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetStyledText(object button, object text) => ((RepeatGradientButtons.GradientRepeatButton)button).SetTag((string)text);

@@ -188,7 +188,7 @@ namespace LoginForms {
 			LoginForm.SetSize(this.cancelButton, new Size(75, 23));
 			LoginForm.SetTabIndex(this.cancelButton, 6);
 			LoginForm.SetText(this.cancelButton, Localization3.StringTable.GetFormatName(8750));
-			LoginForm.SetPadding(this.cancelButton, default(m2lg8QFSOJC9Qh8ui5.DisplayMode2));
+			LoginForm.SetPadding(this.cancelButton, default(ButtonImageDisplay.DisplayMode2));
 			LoginForm.SetCaption(this.cancelButton, null);
 			LoginForm.SetUseVisualStyleBackColor(this.cancelButton, true);
 			// okButton
@@ -213,7 +213,7 @@ namespace LoginForms {
 			LoginForm.SetSize(this.okButton, new Size(75, 23));
 			LoginForm.SetTabIndex(this.okButton, 5);
 			LoginForm.SetText(this.okButton, Localization3.StringTable.GetFormatName(8782));
-			LoginForm.SetPadding(this.okButton, default(m2lg8QFSOJC9Qh8ui5.DisplayMode2));
+			LoginForm.SetPadding(this.okButton, default(ButtonImageDisplay.DisplayMode2));
 			LoginForm.SetCaption(this.okButton, null);
 			LoginForm.SetUseVisualStyleBackColor(this.okButton, true);
 			// passwordTextBox
@@ -487,7 +487,7 @@ namespace LoginForms {
 			((RepeatGradientButtons.GradientRepeatButton)(button)).RepeatInterval = value;
 		}
 
-		internal static void SetPadding(object button, m2lg8QFSOJC9Qh8ui5.DisplayMode2 mode) {
+		internal static void SetPadding(object button, ButtonImageDisplay.DisplayMode2 mode) {
 			((RepeatGradientButtons.GradientRepeatButton)(button)).SetImageAlignment(mode);
 		}
 

@@ -7,7 +7,7 @@ using SollaBex.HttpApi.User;
 using RepeatGradientButtons;
 using TextBoxControls;
 using ProjectApi;
-using m2lg8QFSOJC9Qh8ui5;
+using ButtonImageDisplay;
 
 namespace PasswordChange
 {

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using ClickableControls;
 using Visibility;
 using Controls.Checkable;
-using m2lg8QFSOJC9Qh8ui5;
+using ButtonImageDisplay;
 
 namespace RepeatGradientButtons
 {

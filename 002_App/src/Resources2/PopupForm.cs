@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using SollaBex.Properties;
 using RepeatGradientButtons;
-using m2lg8QFSOJC9Qh8ui5;
+using ButtonImageDisplay;
 
 namespace Resources2
 {

@@ -289,7 +289,7 @@ namespace ScrollDialogs
             SetControlSize(okButton, new System.Drawing.Size(71, 52));
             SetTabIndex(okButton, 1);
             SetControlText(okButton, Localization3.StringTable.GetFormatName(26358));
-            ApplyMode(okButton, default(m2lg8QFSOJC9Qh8ui5.DisplayMode2));
+            ApplyMode(okButton, default(ButtonImageDisplay.DisplayMode2));
             SetItemText(okButton, null);
             SetUseVisualStyle(okButton, true);
             AddClickHandler(okButton, new EventHandler(OnOkClick));
@@ -313,7 +313,7 @@ namespace ScrollDialogs
             SetControlSize(cancelButton, new System.Drawing.Size(71, 52));
             SetTabIndex(cancelButton, 2);
             SetControlText(cancelButton, Localization3.StringTable.GetFormatName(26410));
-            ApplyMode(cancelButton, default(m2lg8QFSOJC9Qh8ui5.DisplayMode2));
+            ApplyMode(cancelButton, default(ButtonImageDisplay.DisplayMode2));
             SetItemText(cancelButton, null);
             SetUseVisualStyle(cancelButton, true);
             AddClickHandler(cancelButton, new EventHandler(OnCancelClick));
@@ -605,7 +605,7 @@ namespace ScrollDialogs
     internal static void SetButtonImage(object a, object b) => ((ButtonBase) a).Image = (Image) b;
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    internal static void ApplyMode(object a, m2lg8QFSOJC9Qh8ui5.DisplayMode2 b) => ((RepeatGradientButtons.GradientRepeatButton) a).SetImageAlignment(b);
+    internal static void ApplyMode(object a, ButtonImageDisplay.DisplayMode2 b) => ((RepeatGradientButtons.GradientRepeatButton) a).SetImageAlignment(b);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     internal static void SetItemText(object a, object b) => ((RepeatGradientButtons.GradientRepeatButton) a).SetTag((string) b);

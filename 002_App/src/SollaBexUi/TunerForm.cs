@@ -11,7 +11,7 @@ using App.Renaming;
 using AssistHost;
 using Charting;
 using CheckBoxControls;
-using m2lg8QFSOJC9Qh8ui5;
+using ButtonImageDisplay;
 using DocumentModel;
 using FileBuffers;
 using Items;

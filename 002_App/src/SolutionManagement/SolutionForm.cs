@@ -1,6 +1,6 @@
 using Columns;
 using Localization3;
-using m2lg8QFSOJC9Qh8ui5;
+using ButtonImageDisplay;
 using Platform;
 using SollaBex.Core;
 using SollaBex.HttpApi.Paid;

@@ -218,7 +218,7 @@ namespace TextInputDialogs
             okButton.Size = new Size(75, 23);
             okButton.TabIndex = 11;
             okButton.Text = "OK";
-            okButton.SetImageAlignment(m2lg8QFSOJC9Qh8ui5.DisplayMode2.None);
+            okButton.SetImageAlignment(ButtonImageDisplay.DisplayMode2.None);
             okButton.UseVisualStyleBackColor = true;
             BindClick(okButton, new EventHandler(OnOkClick));
 
@@ -241,7 +241,7 @@ namespace TextInputDialogs
             cancelButton.Size = new Size(75, 23);
             cancelButton.TabIndex = 12;
             cancelButton.Text = "Cancel";
-            cancelButton.SetImageAlignment(m2lg8QFSOJC9Qh8ui5.DisplayMode2.None);
+            cancelButton.SetImageAlignment(ButtonImageDisplay.DisplayMode2.None);
             cancelButton.UseVisualStyleBackColor = true;
             BindClick(cancelButton, new EventHandler(OnCancelClick));
 

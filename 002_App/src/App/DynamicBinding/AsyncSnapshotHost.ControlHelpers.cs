@@ -120,7 +120,7 @@ namespace App.DynamicBinding
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static internal  void AddEntry(object a, m2lg8QFSOJC9Qh8ui5.DisplayMode2 b)
+        static internal  void AddEntry(object a, ButtonImageDisplay.DisplayMode2 b)
         {
             ((global::RepeatGradientButtons.GradientRepeatButton)a).SetImageAlignment(b);
         }

@@ -1,4 +1,4 @@
-namespace m2lg8QFSOJC9Qh8ui5
+namespace ButtonImageDisplay
 {
 	/// <summary>
 	/// How a gradient button shows its image: the zero value (None, also named Default) draws none.
