@@ -46,7 +46,7 @@ namespace Tests.Infrastructure
 			dynamic expando = new ExpandoObject();
 			expando.Count = 3;
 			Assert.Equal(3, Get(expando, "Count"));
-			Assert.Same(pW2dc6O6OdYkX8yFfEJ.MemberExpressionVisitor.ErrorResult, Get(expando, "Missing"));
+			Assert.Same(DynamicMemberFallbacks.MemberExpressionVisitor.ErrorResult, Get(expando, "Missing"));
 		}
 
 		[Fact]

@@ -1,7 +1,7 @@
 using System.Dynamic;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
-using pW2dc6O6OdYkX8yFfEJ;
+using DynamicMemberFallbacks;
 
 namespace DynamicGetMembers
 {

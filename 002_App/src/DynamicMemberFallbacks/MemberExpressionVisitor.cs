@@ -1,6 +1,6 @@
 using System.Linq.Expressions;
 
-namespace pW2dc6O6OdYkX8yFfEJ
+namespace DynamicMemberFallbacks
 {
 	/// <summary>
 	/// Rewrites a binder's result so that a member the target lacks yields ErrorResult instead of
