@@ -194,7 +194,7 @@ namespace Tests.MainWindow
 				Wire(bridge, setter, new Controls2.ControlGroup(), handler);
 			Set(bridge, "checkGroup", new ControlGroups.CheckGroup());
 			foreach (string field in new[] { "firstSharedGroup", "secondSharedGroup", "thirdSharedGroup", "fourthSharedGroup" })
-				Set(bridge, field, new uVEw3rX4fuE8JaHjr6v.ControlGroup());
+				Set(bridge, field, new LinkedTextControls.ControlGroup());
 			bridge.Deactivate();
 			Set(bridge, "canvas", Menu);
 			return bridge;

@@ -31,7 +31,7 @@ namespace CarReports
 
         private Controls2.ControlGroup menuButton;
 
-        private uVEw3rX4fuE8JaHjr6v.ControlGroup editor;
+        private LinkedTextControls.ControlGroup editor;
 
         private SaveFileDialog saveDialog;
 
@@ -49,7 +49,7 @@ namespace CarReports
             GetToolbarButton().Action += OnOpenRequested;
             SetMenuButton( new Controls2.ControlGroup() );
             GetMenuButton().Action += OnSaveRequested;
-            SetEditor( new uVEw3rX4fuE8JaHjr6v.ControlGroup() );
+            SetEditor( new LinkedTextControls.ControlGroup() );
         }
 
         public bool Enabled
@@ -122,13 +122,13 @@ namespace CarReports
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public uVEw3rX4fuE8JaHjr6v.ControlGroup GetEditor()
+        public LinkedTextControls.ControlGroup GetEditor()
         {
             return editor;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void SetEditor( uVEw3rX4fuE8JaHjr6v.ControlGroup value )
+        private void SetEditor( LinkedTextControls.ControlGroup value )
         {
             editor = value;
         }
@@ -432,7 +432,7 @@ namespace CarReports
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetText( object a,object b )
         {
-            ( ( uVEw3rX4fuE8JaHjr6v.ControlGroup )a ).Text = ( string )b;
+            ( ( LinkedTextControls.ControlGroup )a ).Text = ( string )b;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -57,14 +57,14 @@ namespace SettingsDialogs {
       // The binding takes the relay only after all its state groups have their controls, so the
       // controller it receives is already wired to the radios and the released check box.
       binding.SetController(relay);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetAmountLabel()).AddControl((global::TextChangedArgs)rightAmountTextBox);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetTotalLabel()).AddControl((global::TextChangedArgs)rightTotalTextBox);
+      ((LinkedTextControls.ControlGroup)binding.GetAmountLabel()).AddControl((global::TextChangedArgs)rightAmountTextBox);
+      ((LinkedTextControls.ControlGroup)binding.GetTotalLabel()).AddControl((global::TextChangedArgs)rightTotalTextBox);
       ((CheckGroup)binding.Signed).AddControl((global::Controls.Checkable.ICheckable)rightSignedCheckBox);
       ((CheckGroup)binding.Reciprocal).AddControl((global::Controls.Checkable.ICheckable)rightReciprocalCheckBox);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetCodeLabel()).AddControl((global::TextChangedArgs)rightCodeTextBox);
+      ((LinkedTextControls.ControlGroup)binding.GetCodeLabel()).AddControl((global::TextChangedArgs)rightCodeTextBox);
       ((CheckGroup)node.GetSecondarySwitch()).AddControl((global::Controls.Checkable.ICheckable)rightSecondaryCheckBox);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)node.GetValueLabel()).AddControl((global::TextChangedArgs)rightValueTextBox);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)node.GetText()).AddControl((global::TextChangedArgs)rightCaptionTextBox);
+      ((LinkedTextControls.ControlGroup)node.GetValueLabel()).AddControl((global::TextChangedArgs)rightValueTextBox);
+      ((LinkedTextControls.ControlGroup)node.GetText()).AddControl((global::TextChangedArgs)rightCaptionTextBox);
     }
 
     /// <summary>
@@ -89,14 +89,14 @@ namespace SettingsDialogs {
       ((CheckGroup)relay.ReadReleased()).AddControl((global::Controls.Checkable.ICheckable)leftReleasedCheckBox);
       var binding = (ToggleBinding)node.GetObservable();
       binding.SetController(relay);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetAmountLabel()).AddControl((global::TextChangedArgs)leftAmountTextBox);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetTotalLabel()).AddControl((global::TextChangedArgs)leftTotalTextBox);
+      ((LinkedTextControls.ControlGroup)binding.GetAmountLabel()).AddControl((global::TextChangedArgs)leftAmountTextBox);
+      ((LinkedTextControls.ControlGroup)binding.GetTotalLabel()).AddControl((global::TextChangedArgs)leftTotalTextBox);
       ((CheckGroup)binding.Signed).AddControl((global::Controls.Checkable.ICheckable)leftSignedCheckBox);
       ((CheckGroup)binding.Reciprocal).AddControl((global::Controls.Checkable.ICheckable)leftReciprocalCheckBox);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)binding.GetCodeLabel()).AddControl((global::TextChangedArgs)leftCodeTextBox);
+      ((LinkedTextControls.ControlGroup)binding.GetCodeLabel()).AddControl((global::TextChangedArgs)leftCodeTextBox);
       ((CheckGroup)node.GetSecondarySwitch()).AddControl((global::Controls.Checkable.ICheckable)leftSecondaryCheckBox);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)node.GetValueLabel()).AddControl((global::TextChangedArgs)leftValueTextBox);
-      ((uVEw3rX4fuE8JaHjr6v.ControlGroup)node.GetText()).AddControl((global::TextChangedArgs)leftCaptionTextBox);
+      ((LinkedTextControls.ControlGroup)node.GetValueLabel()).AddControl((global::TextChangedArgs)leftValueTextBox);
+      ((LinkedTextControls.ControlGroup)node.GetText()).AddControl((global::TextChangedArgs)leftCaptionTextBox);
     }
 
     /// <summary>

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using uVEw3rX4fuE8JaHjr6v;
+using LinkedTextControls;
 
 namespace VehicleDiagnostics
 {

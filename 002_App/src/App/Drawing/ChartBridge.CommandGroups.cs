@@ -19,7 +19,7 @@ using ProjectWorkspace;
 using ValueEncoding2;
 
 using EventGroup = Controls2.ControlGroup;
-using OffsetGroup = uVEw3rX4fuE8JaHjr6v.ControlGroup;
+using OffsetGroup = LinkedTextControls.ControlGroup;
 using SelectionRegistry = App.Controls.Selection.ControlRegistry2;
 using DragRegistry = DragEditing.ControlRegistry2;
 

@@ -81,13 +81,13 @@ namespace App.Drawing
 
 		private global::Controls2.ControlGroup fifthGroup;
 
-		private uVEw3rX4fuE8JaHjr6v.ControlGroup firstSharedGroup;
+		private LinkedTextControls.ControlGroup firstSharedGroup;
 
-		private uVEw3rX4fuE8JaHjr6v.ControlGroup secondSharedGroup;
+		private LinkedTextControls.ControlGroup secondSharedGroup;
 
-		private uVEw3rX4fuE8JaHjr6v.ControlGroup thirdSharedGroup;
+		private LinkedTextControls.ControlGroup thirdSharedGroup;
 
-		private uVEw3rX4fuE8JaHjr6v.ControlGroup fourthSharedGroup;
+		private LinkedTextControls.ControlGroup fourthSharedGroup;
 
 		private global::Controls2.ControlGroup sixthGroup;
 

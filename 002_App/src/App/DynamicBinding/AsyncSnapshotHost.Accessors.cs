@@ -29,7 +29,7 @@ using Ui.Bindings;
 using ValueControls;
 using ClickableControls;
 using EventGroup = Controls2.ControlGroup;
-using TextGroup = uVEw3rX4fuE8JaHjr6v.ControlGroup;
+using TextGroup = LinkedTextControls.ControlGroup;
 
 namespace App.DynamicBinding
 {

@@ -37,8 +37,8 @@ namespace App.DynamicBinding
 							((global::App.Pages.PageEditor)this.GetNode().Maps).ObjectChanged += new global::System.EventHandler(this.owner.OnWorkspaceChanged);
 							((global::Controls2.ControlGroup)this.GetNode().GetExportAction()).AddControl((global::ClickableControls.IClickable)this.owner.vectorState);
 							((global::Controls2.ControlGroup)this.GetNode().GetExportAction()).AddControl((global::ClickableControls.IClickable)this.owner.gestureState);
-							((global::uVEw3rX4fuE8JaHjr6v.ControlGroup)((global::CarReports.CarReportController)((global::Attachments.AttachableBehavior)this.GetNode().Storage).GetLeftAttachment()).GetEditor()).AddControl((global::TextChangedArgs)this.owner.sidebarState);
-							((global::uVEw3rX4fuE8JaHjr6v.ControlGroup)((global::CarReports.CarReportController)((global::Attachments.AttachableBehavior)this.GetNode().Storage).GetRightAttachment()).GetEditor()).AddControl((global::TextChangedArgs)this.owner.menuState);
+							((global::LinkedTextControls.ControlGroup)((global::CarReports.CarReportController)((global::Attachments.AttachableBehavior)this.GetNode().Storage).GetLeftAttachment()).GetEditor()).AddControl((global::TextChangedArgs)this.owner.sidebarState);
+							((global::LinkedTextControls.ControlGroup)((global::CarReports.CarReportController)((global::Attachments.AttachableBehavior)this.GetNode().Storage).GetRightAttachment()).GetEditor()).AddControl((global::TextChangedArgs)this.owner.menuState);
 							((global::Controls2.ControlGroup)this.GetNode().GetValidateAction()).AddControl((global::ClickableControls.IClickable)this.owner.clipState);
 							((global::Controls2.ControlGroup)this.GetNode().GetImportAction()).AddControl((global::ClickableControls.IClickable)this.owner.maskState);
 							((global::Controls2.ControlGroup)this.GetNode().GetClearAction()).AddControl((global::ClickableControls.IClickable)this.owner.keyboardState);

@@ -14,7 +14,7 @@ using Automation.Switching;
 using ControlGroups;
 using CacheMode;
 using Localization3;
-using uVEw3rX4fuE8JaHjr6v;
+using LinkedTextControls;
 
 namespace App.Toggling
 {

@@ -17,7 +17,7 @@ using DumpDiffView;
 using FileBuffers;
 using GridBinding;
 using ScrollSync;
-using uVEw3rX4fuE8JaHjr6v;
+using LinkedTextControls;
 using Controls.Numeric;
 using SollaBex.Mod.Installer;
 using ValueControls;

@@ -30,7 +30,7 @@ using ProjectWorkspace;
 using TextInputDialogs;
 using VehicleDiagnostics;
 using Content;
-using uVEw3rX4fuE8JaHjr6v;
+using LinkedTextControls;
 using ClickableControls;
 using Detector = Detection.IDetector;
 

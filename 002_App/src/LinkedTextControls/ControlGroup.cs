@@ -5,7 +5,7 @@ using App.Delegates;
 using Controls.Checkable;
 using Visibility;
 
-namespace uVEw3rX4fuE8JaHjr6v
+namespace LinkedTextControls
 {
     public class ControlGroup : ControlListBase<TextChangedArgs>
     {
