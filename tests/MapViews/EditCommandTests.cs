@@ -140,7 +140,7 @@ namespace Tests.MapViews
 				SelectBlock(editor, new Point(1, 1), new Point(2, 2));
 				table.copyValuesMenuItem.PerformClick();
 				var copied = (ClipboardTransfer.ClipboardPayload)Clipboard.GetData(Localization3.StringTable.GetFormatName(205316));
-				Assert.Equal(yoAcXY3IldtxvF9X0hN.ChunkKind.Background, copied.Format);
+				Assert.Equal(PasteModes.ChunkKind.Background, copied.Format);
 				Assert.Equal(new double[,] { { 105, 106 }, { 104, 110 } }, Tests.DataModel.TestProject.Values((App.Graphing.Matrices.MatrixWrapper)copied.Data));
 
 				// The Edit menu's paste puts the copied block into the selected cells (the payload

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using App.Graphing.Matrices;
-using yoAcXY3IldtxvF9X0hN;
+using PasteModes;
 using ArrayMatrices;
 using Matrices2;
 

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 using ClipboardTransfer;
-using yoAcXY3IldtxvF9X0hN;
+using PasteModes;
 using App.Graphing.Matrices;
 using Localization3;
 

@@ -6,6 +6,6 @@ namespace ClipboardTransfer
     public class ClipboardPayload
     {
         public object Data;
-        public yoAcXY3IldtxvF9X0hN.ChunkKind Format;
+        public PasteModes.ChunkKind Format;
     }
 }

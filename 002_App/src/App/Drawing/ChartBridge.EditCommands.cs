@@ -85,7 +85,7 @@ namespace App.Drawing
 		{
 			Rectangle b=GetBounds (GetPrimaryItem (GetDispatcher ()));
 			ArrayMatrices.ArrayMatrix c=(ArrayMatrices.ArrayMatrix)ComputeLayout (GetValue (GetContent (cacheKey)), b.Y, b.X, b.Height+1, b.Width+1);
-			SetOwner (yoAcXY3IldtxvF9X0hN.ChunkKind.Background, c);
+			SetOwner (PasteModes.ChunkKind.Background, c);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -98,7 +98,7 @@ namespace App.Drawing
 			// Remainder here and Subtract in the highlight pass, so both results match in size and
 			// origin.
 			Matrices2.MatrixBase f=(Matrices2.MatrixBase)Remainder (d, e);
-			SetOwner (yoAcXY3IldtxvF9X0hN.ChunkKind.Selection, GetCount (f));
+			SetOwner (PasteModes.ChunkKind.Selection, GetCount (f));
 		}
 	
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -108,7 +108,7 @@ namespace App.Drawing
 			ArrayMatrices.ArrayMatrix d=(ArrayMatrices.ArrayMatrix)ComputeLayout (GetValue (GetContent (cacheKey)), b.Y, b.X, b.Height+1, b.Width+1);
 			ArrayMatrices.ArrayMatrix e=(ArrayMatrices.ArrayMatrix)ComputeLayout (GetValue (GetElement (cacheKey)), b.Y, b.X, b.Height+1, b.Width+1);
 			Matrices2.MatrixBase f=(Matrices2.MatrixBase)Subtract (d, e);
-			SetOwner (yoAcXY3IldtxvF9X0hN.ChunkKind.Highlight, GetCount (f));
+			SetOwner (PasteModes.ChunkKind.Highlight, GetCount (f));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -42,7 +42,7 @@ using Ui.Bindings;
 using ValueEncoding2;
 using ClickableControls;
 using DragEditableViews;
-using yoAcXY3IldtxvF9X0hN;
+using PasteModes;
 using SelectionRegistry = App.Controls.Selection.ControlRegistry2;
 using DragRegistry = DragEditing.ControlRegistry2;
 

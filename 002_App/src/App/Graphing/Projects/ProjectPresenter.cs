@@ -5,7 +5,7 @@ using App.Graphing.ProjectModels;
 using ClipboardOperations;
 using Contexts2;
 using Documents;
-using yoAcXY3IldtxvF9X0hN;
+using PasteModes;
 namespace App.Graphing.Projects
 {
 	/// <summary>

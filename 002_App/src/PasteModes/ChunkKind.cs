@@ -1,4 +1,4 @@
-namespace yoAcXY3IldtxvF9X0hN
+namespace PasteModes
 {
     /// <summary>
     /// How copied map values are pasted: in place of the target's values, added to them, or as a
