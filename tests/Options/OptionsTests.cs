@@ -12,7 +12,7 @@ using Localization3;
 using Persistence.Storage;
 using SollaBex2;
 using Xunit;
-using zu7RTy3RC4leQOA8205;
+using IniFiles;
 
 namespace Tests.Options
 {

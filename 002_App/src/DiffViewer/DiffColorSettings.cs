@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using SollaBex2;
-using zu7RTy3RC4leQOA8205;
+using IniFiles;
 
 namespace DiffViewer
 {

@@ -2,7 +2,7 @@ using Persistence.Storage;
 using Localization;
 using Ui.Layouts;
 using Text.Rendering;
-using zu7RTy3RC4leQOA8205;
+using IniFiles;
 using System.Runtime.CompilerServices;
 
 namespace Localization2;

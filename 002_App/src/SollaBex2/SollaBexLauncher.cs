@@ -11,7 +11,7 @@ namespace SollaBex2
         public const string ApplicationName = "SollaBex";
         public static readonly object VersionString;
         private static AppDataStorage.PathSettings currentHost;
-        private static global::zu7RTy3RC4leQOA8205.IniFile currentOptions;
+        private static global::IniFiles.IniFile currentOptions;
 
         private static Dictionary<Indexing.ResourceIndex, global::Persistence.Storage.IPersistable> optionsByKind;
 
@@ -25,14 +25,14 @@ namespace SollaBex2
             currentHost = (AppDataStorage.PathSettings)value;
         }
 
-        public static global::zu7RTy3RC4leQOA8205.IniFile GetCurrentOptions()
+        public static global::IniFiles.IniFile GetCurrentOptions()
         {
             return currentOptions;
         }
 
         private static void SetCurrentOptions(Object value)
         {
-            currentOptions = (global::zu7RTy3RC4leQOA8205.IniFile)value;
+            currentOptions = (global::IniFiles.IniFile)value;
         }
 
         public static Dictionary<Indexing.ResourceIndex, global::Persistence.Storage.IPersistable> GetOptionsByKind()
@@ -57,7 +57,7 @@ namespace SollaBex2
             SetCurrentHost(new AppDataStorage.PathSettings());
             // The INI file and the existence check in InitializeStores both use the data path, so
             // the host must be set first.
-            SetCurrentOptions(new global::zu7RTy3RC4leQOA8205.IniFile(GetCurrentHost().GetDataPath()));
+            SetCurrentOptions(new global::IniFiles.IniFile(GetCurrentHost().GetDataPath()));
 
             InitializeStores();
 

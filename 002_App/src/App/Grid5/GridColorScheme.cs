@@ -1,4 +1,4 @@
-using zu7RTy3RC4leQOA8205;
+using IniFiles;
 using Persistence.Storage;
 using Localization3;
 using SollaBex2;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Drawing;
 using Persistence.Storage;
-using zu7RTy3RC4leQOA8205;
+using IniFiles;
 using Localization3;
 using SollaBex2;
 using System.Drawing.Drawing2D;

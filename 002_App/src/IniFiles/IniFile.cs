@@ -2,7 +2,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text;
 
-namespace zu7RTy3RC4leQOA8205;
+namespace IniFiles;
 
 public partial class IniFile
 {
