@@ -5,7 +5,7 @@ using App.Graphing.Matrices;
 using App.Graphing.ProjectModels;
 using App.History;
 using DumpDiffBytes;
-using EMGh7s5WsXDcME64uEQ;
+using RevisionSnapshots;
 using GitBlobs;
 using SollaBex.Core;
 using SollaBex.Core.Metadata;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using App.History;
-using EMGh7s5WsXDcME64uEQ;
+using RevisionSnapshots;
 using GitBlobs;
 using Xunit;
 

@@ -27,7 +27,7 @@ using Localization3;
 using Payloads;
 using ProjectInfos;
 using Reporting;
-using EMGh7s5WsXDcME64uEQ;
+using RevisionSnapshots;
 
 namespace ProjectWorkspace
 {

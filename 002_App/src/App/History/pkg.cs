@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using EMGh7s5WsXDcME64uEQ;
+using RevisionSnapshots;
 using GitBlobs;
 using Models3;
 
@@ -115,7 +115,7 @@ namespace Models3
     }
 }
 
-namespace EMGh7s5WsXDcME64uEQ
+namespace RevisionSnapshots
 {
     public class RevisionMap
     {
