@@ -1,6 +1,6 @@
 using System;
 using MenuHotkeys;
-using MUViUmkE3k4PNmLPWuB;
+using MapHotkeyHandlers;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;

@@ -18,7 +18,7 @@ using SollaBex.Mod.Installer;
 using MenuHotkeys;
 using Elements2;
 using Localization3;
-using MUViUmkE3k4PNmLPWuB;
+using MapHotkeyHandlers;
 using ParentRefs;
 using SollaBex.MapMenus;
 using SollaBex.Properties;

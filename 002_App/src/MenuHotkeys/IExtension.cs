@@ -5,7 +5,7 @@ namespace MenuHotkeys
     using System.Windows.Forms;
     using Addressing;
     using Docking.Hotkeys;
-    using MUViUmkE3k4PNmLPWuB;
+    using MapHotkeyHandlers;
 
     public interface IExtension
     {

@@ -10,7 +10,7 @@ using MenuHotkeys;
 using Elements2;
 using Localization3;
 using Matrices;
-using MUViUmkE3k4PNmLPWuB;
+using MapHotkeyHandlers;
 using Nodes;
 using SollaBex.Core.Metadata;
 using SollaBex.Menus;

@@ -75,7 +75,7 @@ namespace SollaBex.MapMenus
             documentPresenter.RefreshTree();
         }
 
-        public void Initialize(Action<KeyCombination, MUViUmkE3k4PNmLPWuB.MapEntityCallback> registerHotkey)
+        public void Initialize(Action<KeyCombination, MapHotkeyHandlers.MapEntityCallback> registerHotkey)
         {
             // Alt+G opens the same three choices that the context menu lists.
             registerHotkey(new KeyCombination(Keys.Alt, Keys.G), ShowMapMenu);

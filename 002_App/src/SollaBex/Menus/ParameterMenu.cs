@@ -15,7 +15,7 @@ using MenuHotkeys;
 using GroupMenu;
 using Localization3;
 using Matrices;
-using MUViUmkE3k4PNmLPWuB;
+using MapHotkeyHandlers;
 using SollaBex.Core.Metadata;
 using SollaBex.Properties;
 using ValueEncoding;

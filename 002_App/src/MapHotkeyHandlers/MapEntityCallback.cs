@@ -1,4 +1,4 @@
-namespace MUViUmkE3k4PNmLPWuB
+namespace MapHotkeyHandlers
 {
     using Addressing;
 
