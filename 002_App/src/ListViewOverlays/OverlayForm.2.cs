@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace MyHBuXg2vKaQpXjLpCc
+namespace ListViewOverlays
 {
     internal partial class OverlayForm
     {

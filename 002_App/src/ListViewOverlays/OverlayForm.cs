@@ -11,7 +11,7 @@ using System.Windows.Forms.Layout;
 using App.Rendering2;
 using Platform;
 
-namespace MyHBuXg2vKaQpXjLpCc
+namespace ListViewOverlays
 {
     internal partial class OverlayForm : Form
     {
