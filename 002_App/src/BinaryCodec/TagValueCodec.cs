@@ -19,11 +19,11 @@ namespace BinaryCodec
             Diagnostics2.Bootstrapper.Initialize();
         }
 
-        public UuwCWXpOoECpO8dHQfR.TagFlags Flags
+        public CertificateKeyUsage.TagFlags Flags
         {
             get
             {
-                return (UuwCWXpOoECpO8dHQfR.TagFlags)this.flags;
+                return (CertificateKeyUsage.TagFlags)this.flags;
             }
             set
             {
@@ -92,7 +92,7 @@ namespace BinaryCodec
         /// <summary>
         /// True only when every bit of flag is set. A zero flag is always true.
         /// </summary>
-        public bool HasFlag(UuwCWXpOoECpO8dHQfR.TagFlags flag)
+        public bool HasFlag(CertificateKeyUsage.TagFlags flag)
         {
             int value = Convert.ToInt32(flag, CultureInfo.InvariantCulture);
             return (value & this.flags) == value;
@@ -102,46 +102,46 @@ namespace BinaryCodec
         {
             StringBuilder text = new StringBuilder();
 
-            if (this.HasFlag((UuwCWXpOoECpO8dHQfR.TagFlags)128)) {
+            if (this.HasFlag((CertificateKeyUsage.TagFlags)128)) {
                 text.Append(Localization3.StringTable.GetFormatName(77186));
             }
 
-            if (this.HasFlag((UuwCWXpOoECpO8dHQfR.TagFlags)64)) {
+            if (this.HasFlag((CertificateKeyUsage.TagFlags)64)) {
                 if (text.Length > 0) text.Append(Localization3.StringTable.GetFormatName(77224));
                 text.Append(Localization3.StringTable.GetFormatName(77234));
             }
 
-            if (this.HasFlag((UuwCWXpOoECpO8dHQfR.TagFlags)32)) {
+            if (this.HasFlag((CertificateKeyUsage.TagFlags)32)) {
                 if (text.Length > 0) text.Append(Localization3.StringTable.GetFormatName(77268));
                 text.Append(Localization3.StringTable.GetFormatName(77278));
             }
 
-            if (this.HasFlag((UuwCWXpOoECpO8dHQfR.TagFlags)16)) {
+            if (this.HasFlag((CertificateKeyUsage.TagFlags)16)) {
                 if (text.Length > 0) text.Append(Localization3.StringTable.GetFormatName(77314));
                 text.Append(Localization3.StringTable.GetFormatName(77324));
             }
 
-            if (this.HasFlag((UuwCWXpOoECpO8dHQfR.TagFlags)8)) {
+            if (this.HasFlag((CertificateKeyUsage.TagFlags)8)) {
                 if (text.Length > 0) text.Append(Localization3.StringTable.GetFormatName(77362));
                 text.Append(Localization3.StringTable.GetFormatName(77372));
             }
 
-            if (this.HasFlag((UuwCWXpOoECpO8dHQfR.TagFlags)4)) {
+            if (this.HasFlag((CertificateKeyUsage.TagFlags)4)) {
                 if (text.Length > 0) text.Append(Localization3.StringTable.GetFormatName(77402));
                 text.Append(Localization3.StringTable.GetFormatName(77412));
             }
 
-            if (this.HasFlag((UuwCWXpOoECpO8dHQfR.TagFlags)2)) {
+            if (this.HasFlag((CertificateKeyUsage.TagFlags)2)) {
                 if (text.Length > 0) text.Append(Localization3.StringTable.GetFormatName(77454));
                 text.Append(Localization3.StringTable.GetFormatName(77464));
             }
 
-            if (this.HasFlag((UuwCWXpOoECpO8dHQfR.TagFlags)1)) {
+            if (this.HasFlag((CertificateKeyUsage.TagFlags)1)) {
                 if (text.Length > 0) text.Append(Localization3.StringTable.GetFormatName(77490));
                 text.Append(Localization3.StringTable.GetFormatName(77500));
             }
 
-            if (this.HasFlag((UuwCWXpOoECpO8dHQfR.TagFlags)2048)) {
+            if (this.HasFlag((CertificateKeyUsage.TagFlags)2048)) {
                 if (text.Length > 0) text.Append(Localization3.StringTable.GetFormatName(77532));
                 text.Append(Localization3.StringTable.GetFormatName(77542));
             }

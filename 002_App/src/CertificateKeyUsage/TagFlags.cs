@@ -1,4 +1,4 @@
-namespace UuwCWXpOoECpO8dHQfR
+namespace CertificateKeyUsage
 {
 	/// <summary>
 	/// The bits of a certificate's key-usage section. BinaryCodec.TagValueCodec reads and tests
