@@ -10,7 +10,7 @@ namespace SettingsDialogs2
         private System.ComponentModel.Container components;
         private System.Windows.Forms.Control anchorControl;
         private System.Windows.Forms.Control hostControl;
-        private XmSunxwwPAQUSwFyq0y.ShortcutFlags shortcutFlags;
+        private DialogShortcuts.ShortcutFlags shortcutFlags;
         private bool isOpen;
         private EventHandler confirmedHandler;
         private EventHandler dismissedHandler;
@@ -22,7 +22,7 @@ namespace SettingsDialogs2
             components = null;
             anchorControl = null;
             hostControl = null;
-            shortcutFlags = XmSunxwwPAQUSwFyq0y.ShortcutFlags.EscCausesCancel | XmSunxwwPAQUSwFyq0y.ShortcutFlags.EnterCausesOk;
+            shortcutFlags = DialogShortcuts.ShortcutFlags.EscCausesCancel | DialogShortcuts.ShortcutFlags.EnterCausesOk;
             isOpen = false;
             PrepareForm(this);
             InitializeComponent();
@@ -155,12 +155,12 @@ namespace SettingsDialogs2
         {
             // Both checks fall through to the base handler, so the key is still processed after
             // dismissal.
-            if ((shortcutFlags & XmSunxwwPAQUSwFyq0y.ShortcutFlags.EscCausesCancel) == XmSunxwwPAQUSwFyq0y.ShortcutFlags.EscCausesCancel && keyData == System.Windows.Forms.Keys.Escape)
+            if ((shortcutFlags & DialogShortcuts.ShortcutFlags.EscCausesCancel) == DialogShortcuts.ShortcutFlags.EscCausesCancel && keyData == System.Windows.Forms.Keys.Escape)
             {
                 DialogResult = System.Windows.Forms.DialogResult.Cancel;
                 Dismiss();
             }
-            if ((shortcutFlags & XmSunxwwPAQUSwFyq0y.ShortcutFlags.EnterCausesOk) == XmSunxwwPAQUSwFyq0y.ShortcutFlags.EnterCausesOk && keyData == System.Windows.Forms.Keys.Return)
+            if ((shortcutFlags & DialogShortcuts.ShortcutFlags.EnterCausesOk) == DialogShortcuts.ShortcutFlags.EnterCausesOk && keyData == System.Windows.Forms.Keys.Return)
             {
                 DialogResult = System.Windows.Forms.DialogResult.OK;
                 Dismiss();
@@ -168,12 +168,12 @@ namespace SettingsDialogs2
             return base.ProcessCmdKey(ref msg, keyData);
         }
 
-        public XmSunxwwPAQUSwFyq0y.ShortcutFlags GetShortcutFlags()
+        public DialogShortcuts.ShortcutFlags GetShortcutFlags()
         {
             return this.shortcutFlags;
         }
 
-        public void SetShortcutFlags(XmSunxwwPAQUSwFyq0y.ShortcutFlags flags)
+        public void SetShortcutFlags(DialogShortcuts.ShortcutFlags flags)
         {
             this.shortcutFlags = flags;
         }

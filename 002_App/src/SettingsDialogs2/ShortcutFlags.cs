@@ -1,6 +1,6 @@
 using System;
 
-namespace XmSunxwwPAQUSwFyq0y
+namespace DialogShortcuts
 {
     /// <summary>The keys that close SettingsDialog2 (its ProcessCmdKey): Escape as Cancel, Enter as OK.</summary>
     [Flags]
