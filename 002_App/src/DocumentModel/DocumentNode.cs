@@ -6,7 +6,7 @@ namespace DocumentModel
     using System.IO;
     using System.Collections;
     using System.Runtime.CompilerServices;
-    public partial class DocumentNode : XmjGYRiJHNJxeTTB2Pa.ChildView, IEquatable<DocumentNode>
+    public partial class DocumentNode : MapTreeEntries.ChildView, IEquatable<DocumentNode>
     {
         private Contexts2.ObjectLink context;
         private Documents.EntityCollection document;

@@ -13,7 +13,7 @@ using Nodes;
 using NodeTrees;
 using ParentRefs;
 using SollaBex.Core.Metadata;
-using XmjGYRiJHNJxeTTB2Pa;
+using MapTreeEntries;
 
 namespace Items
 {

@@ -1,6 +1,6 @@
 namespace ListEditing
 {
-    using XmjGYRiJHNJxeTTB2Pa;
+    using MapTreeEntries;
     using Items;
 
     public interface IEditableList

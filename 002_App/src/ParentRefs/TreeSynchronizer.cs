@@ -13,7 +13,7 @@ using ElementSets;
 using Items;
 using Model2;
 using NodeTrees;
-using XmjGYRiJHNJxeTTB2Pa;
+using MapTreeEntries;
 
 namespace ParentRefs {
 	public class TreeSynchronizer:NodeCollection {

@@ -6,7 +6,7 @@ namespace TreeViewNodes {
     using App.MapTree;
     using App.Navigation;
     using Xml.Nodes;
-    using XmjGYRiJHNJxeTTB2Pa;
+    using MapTreeEntries;
     using MapTreeElementKinds;
     using DocumentModel;
     using Items;

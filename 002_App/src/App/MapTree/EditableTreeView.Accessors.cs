@@ -21,7 +21,7 @@ namespace App.MapTree
     using Text.Rendering;
     using TreeViewNodes;
     using TreeViewNodes2;
-    using XmjGYRiJHNJxeTTB2Pa;
+    using MapTreeEntries;
     using Xml.Nodes;
 
     /// <summary>

@@ -18,7 +18,7 @@ namespace App.MapTree {
 	using App.Graphing.ProjectModels;
 	using DocumentModel;
 	using Items;
-	using XmjGYRiJHNJxeTTB2Pa;
+	using MapTreeEntries;
 	using App.Graphing.Addressing;
 	using DumpViewCursors;
 	using Documents;

@@ -20,7 +20,7 @@ using Localization2;
 using Localization3;
 using MapAccess;
 using MapTreeElementKinds;
-using XmjGYRiJHNJxeTTB2Pa;
+using MapTreeEntries;
 using Xml.Nodes;
 
 namespace App.MapTree

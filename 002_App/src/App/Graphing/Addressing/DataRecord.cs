@@ -22,7 +22,7 @@ using NodeTrees;
 using Items3;
 using MapTreeElementKinds;
 using Wrappers2;
-using XmjGYRiJHNJxeTTB2Pa;
+using MapTreeEntries;
 
 namespace App.Graphing.Addressing
 {

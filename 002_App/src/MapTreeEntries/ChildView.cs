@@ -1,4 +1,4 @@
-namespace XmjGYRiJHNJxeTTB2Pa
+namespace MapTreeEntries
 {
     /// <summary>
     /// An entry of the map tree as its folders list it: a map record or a folder node.
