@@ -206,10 +206,10 @@ namespace ScrollDialogs
         private void InitializeComponent()
         {
             panel = new GradientPanels.GradientPanel();
-            titleLabel = new ahSoaf5qgwea5gNEDdl.InteractiveLabel();
+            titleLabel = new InteractiveLabels.InteractiveLabel();
             trackBar = new System.Windows.Forms.TrackBar();
             valueSpinner = new SpinnerControls.NumericSpinner();
-            rangeLabel = new ahSoaf5qgwea5gNEDdl.InteractiveLabel();
+            rangeLabel = new InteractiveLabels.InteractiveLabel();
             okButton = new RepeatGradientButtons.GradientRepeatButton();
             cancelButton = new RepeatGradientButtons.GradientRepeatButton();
             SuspendControlLayout(panel);

@@ -1,7 +1,7 @@
 using MenuRendering;
 using Theming;
 using ToolStripRendering;
-using ahSoaf5qgwea5gNEDdl;
+using InteractiveLabels;
 using ContextMenus2;
 using Docking.Items;
 using Menus3;

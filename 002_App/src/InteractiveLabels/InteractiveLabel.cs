@@ -1,7 +1,7 @@
 using MenuRendering;
 using Theming;
 using ToolStripRendering;
-using ahSoaf5qgwea5gNEDdl;
+using InteractiveLabels;
 using ContextMenus2;
 using Docking.Items;
 using Menus3;
@@ -12,7 +12,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace ahSoaf5qgwea5gNEDdl
+namespace InteractiveLabels
 {
 	/// <summary>
 	/// Each interface member forwards to the inherited Label member, so state and events are shared
