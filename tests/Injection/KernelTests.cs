@@ -52,7 +52,7 @@ namespace Tests.Injection
 		/// </summary>
 		private static BindingBuilder CreateKernel()
 		{
-			BindingBuilder kernel = new BindingBuilder(new InjectionSettings(), new djXvSEIpNrv0KtXYUfG.IPlugin[0]);
+			BindingBuilder kernel = new BindingBuilder(new InjectionSettings(), new InjectionModules.IPlugin[0]);
 			kernel.Components.RemoveAll<IBindingResolver>();
 			kernel.Components.Add<IBindingResolver, ServiceResolver>();
 			return kernel;

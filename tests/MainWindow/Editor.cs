@@ -141,7 +141,7 @@ namespace Tests.MainWindow
 		/// <summary>The editor's search (Ctrl+T) as the program's kernel binds it (ServiceLocator).</summary>
 		private IKernel SearchKernel()
 		{
-			var kernel = new BindingBuilder(new App.Injection.Defaults.InjectionSettings(), new djXvSEIpNrv0KtXYUfG.IPlugin[0]);
+			var kernel = new BindingBuilder(new App.Injection.Defaults.InjectionSettings(), new InjectionModules.IPlugin[0]);
 			kernel.Components.RemoveAll<App.Binding.IBindingResolver>();
 			kernel.Components.Add<App.Binding.IBindingResolver, Resolution2.ServiceResolver>();
 			kernel.Bind<DocumentPresenter>().ToMethod(context => Presenter);

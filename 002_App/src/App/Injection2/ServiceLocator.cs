@@ -72,7 +72,7 @@ namespace App.Injection2
 
        private static IKernel CreateKernel()
         {
-            BindingBuilder kernel = new BindingBuilder(new InjectionSettings(), new djXvSEIpNrv0KtXYUfG.IPlugin[0]);
+            BindingBuilder kernel = new BindingBuilder(new InjectionSettings(), new InjectionModules.IPlugin[0]);
             // The default binding resolver is removed before the custom one is added, so only the
             // custom resolver is registered.
             kernel.Components.RemoveAll<IBindingResolver>();

@@ -25,11 +25,11 @@ namespace App.Injection.Kernels
         /// </summary>
         private readonly Dictionary<Tuple<ServiceHolder, object>, object> scopedInstances = new Dictionary<Tuple<ServiceHolder, object>, object>();
 
-        public BindingBuilder(IInjectionSettings settings, params djXvSEIpNrv0KtXYUfG.IPlugin[] modules)
+        public BindingBuilder(IInjectionSettings settings, params InjectionModules.IPlugin[] modules)
         {
             Settings = settings;
             Components = new ComponentContainer { Kernel = this };
-            foreach (djXvSEIpNrv0KtXYUfG.IPlugin module in modules)
+            foreach (InjectionModules.IPlugin module in modules)
             {
                 module.OnLoad(this);
             }

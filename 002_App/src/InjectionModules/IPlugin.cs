@@ -1,6 +1,6 @@
 using Plugins.Kernel;
 using App.Injection.Kernels;
-namespace djXvSEIpNrv0KtXYUfG
+namespace InjectionModules
 {
 	public interface IPlugin : IKernelHolder
 	{
