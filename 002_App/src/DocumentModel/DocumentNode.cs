@@ -124,7 +124,7 @@ namespace DocumentModel
         public DocumentNode(Lists3.IElement a, Documents.EntityCollection b)
         {
             quWhLRpEoxfdjbZUJddv(this);
-            gtWugIiGfLjZgck570E.MapRecordAdapter c = (object)a as gtWugIiGfLjZgck570E.MapRecordAdapter;
+            MapRecordAdapters.MapRecordAdapter c = (object)a as MapRecordAdapters.MapRecordAdapter;
             // The stored item wraps the parent node of the element's inner handle, not the element
             // itself, and binds it to the given collection.
             this.SetItem(new Elements2.BoundItem((Nodes.DocumentLink)GetReferenceTarget(GetItemIdentity(c)), b));
@@ -142,7 +142,7 @@ namespace DocumentModel
         /// </summary>
         public bool TryAddElement(Lists3.IElement a)
         {
-            gtWugIiGfLjZgck570E.MapRecordAdapter element = (object)a as gtWugIiGfLjZgck570E.MapRecordAdapter;
+            MapRecordAdapters.MapRecordAdapter element = (object)a as MapRecordAdapters.MapRecordAdapter;
             // The document is assigned before the link is created, so the element and its new link
             // refer to the same collection.
             SetItemDocument(element, this.Document);
@@ -172,7 +172,7 @@ namespace DocumentModel
 
         public void RemoveElement(Lists3.IElement a)
         {
-            RemoveFromCollection(this.GetItem(), GetItemValueOf((object)a as gtWugIiGfLjZgck570E.MapRecordAdapter));
+            RemoveFromCollection(this.GetItem(), GetItemValueOf((object)a as MapRecordAdapters.MapRecordAdapter));
         }
 
         public string Name
@@ -201,7 +201,7 @@ namespace DocumentModel
             for (e = 0; e < this.GetCount(); e++) {
                 // Each child is resolved again through FindElement, so the count and the positions
                 // must refer to the same DocumentLink ordering.
-                SetItemName((object)this.FindElement(e) as gtWugIiGfLjZgck570E.MapRecordAdapter, this.Name);
+                SetItemName((object)this.FindElement(e) as MapRecordAdapters.MapRecordAdapter, this.Name);
             }
         }
 

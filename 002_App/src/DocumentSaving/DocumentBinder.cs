@@ -6,7 +6,7 @@ using Addressing;
 using Axes;
 using Documents;
 using Items3;
-using gtWugIiGfLjZgck570E;
+using MapRecordAdapters;
 
 namespace DocumentSaving
 {

@@ -44,7 +44,7 @@ using TreeViewLeaves;
 using TreeViewNodes2;
 using Ui.Bindings;
 using ValueControls;
-using gtWugIiGfLjZgck570E;
+using MapRecordAdapters;
 using Controls.Numeric;
 using Items3;
 using SollaBex.Mod.Installer;

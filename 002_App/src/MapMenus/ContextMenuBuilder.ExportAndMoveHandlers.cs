@@ -13,7 +13,7 @@ namespace MapMenus {
     using DocumentViewer;
     using SollaBex.Mod.Installer;
     using FileBuffers;
-    using gtWugIiGfLjZgck570E;
+    using MapRecordAdapters;
     using Exporting;
     using Items;
     using Localization3;

@@ -186,7 +186,7 @@ namespace MapMenus
         internal static int GetAddress(object a) => ((DataRecord)a).Address;
         internal static object GetLinkedObject(object a) => ((DataRecord)a).GetFormatCode();
         internal static bool IsSigned(object a) => ((DataFormatAdapter)a).Signed;
-        internal static object GetSource(object a) => ((gtWugIiGfLjZgck570E.MapRecordAdapter)a).ResolveDocument();
+        internal static object GetSource(object a) => ((MapRecordAdapters.MapRecordAdapter)a).ResolveDocument();
         internal static object GetItemList(object a) => ((PageNavigator)a).Page;
         internal static object GetValues(object a) => ((PageNavigator)a).PendingPage;
         internal static int GetSize(object a) => ((Items3.Axis)a).Size;

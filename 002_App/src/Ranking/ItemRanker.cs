@@ -6,7 +6,7 @@ using App.Graphing.Addressing;
 using App.Graphing.Data;
 using DocumentModel;
 using FileBuffers;
-using gtWugIiGfLjZgck570E;
+using MapRecordAdapters;
 using Lifecycle;
 using Lists3;
 using NamingAttributes;

@@ -389,13 +389,13 @@ namespace ScrollDialogs
     internal static void AddLoadHandler(object a, object b) => ((Form) a).Load += (EventHandler) b;
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    internal static double ReadSourceValue(object a) => ((gtWugIiGfLjZgck570E.MapRecordAdapter) a).GetScale();
+    internal static double ReadSourceValue(object a) => ((MapRecordAdapters.MapRecordAdapter) a).GetScale();
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     internal static void SetMinimumLong(object a, long b) => ((SpinnerControls.NumericSpinner) a).Minimum = b;
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    internal static double ReadSourceTotal(object a) => ((gtWugIiGfLjZgck570E.MapRecordAdapter) a).GetOffset();
+    internal static double ReadSourceTotal(object a) => ((MapRecordAdapters.MapRecordAdapter) a).GetOffset();
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     internal static void SetMaximumLong(object a, long b) => ((SpinnerControls.NumericSpinner) a).Maximum = b;

@@ -16,7 +16,7 @@ using App.Graphing.Selections;
 using App.MapTree;
 using App.Toggling;
 using SollaBex.Mod.Installer;
-using gtWugIiGfLjZgck570E;
+using MapRecordAdapters;
 using App.Pages;
 using Addressing;
 using App.Addressing;

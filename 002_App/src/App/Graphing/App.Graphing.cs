@@ -12,7 +12,7 @@ using App.Graphing.Plotting;
 using App.Graphing.ProjectModels;
 using App.Graphing.Projects;
 using App.Graphing.Styling;
-using gtWugIiGfLjZgck570E;
+using MapRecordAdapters;
 using Localization3;
 using Items3;
 namespace App.Graphing

@@ -5,7 +5,7 @@ using App.Renaming;
 using ChildSources;
 using App.Graphing.Addressing;
 using Items3;
-using gtWugIiGfLjZgck570E;
+using MapRecordAdapters;
 using App.Graphing.Formatting;
 using CacheMode;
 using Xml.Nodes;

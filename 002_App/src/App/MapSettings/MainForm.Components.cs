@@ -5,7 +5,7 @@ namespace App.MapSettings
     using System.Windows.Forms;
     using App.Graphing.Formatting;
     using CacheMode;
-    using gtWugIiGfLjZgck570E;
+    using MapRecordAdapters;
     using Items;
     using Localization3;
     using ParentRefs;

@@ -10,7 +10,7 @@ namespace App.MapTree {
 	using Enumerations;
 	using TreeViewNodes;
 	using SettingsDialog;
-	using gtWugIiGfLjZgck570E;
+	using MapRecordAdapters;
 	using App.Graphing.Data;
 	using App.Graphing.Projects;
 	using Text.Rendering;

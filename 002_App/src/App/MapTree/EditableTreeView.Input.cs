@@ -149,7 +149,7 @@ namespace App.MapTree {
 			} else if (GetNodeKind(GetSelectedNode(this) as FolderNode) == NodeKind.Project) {
 				// A project node takes its drop target from the first entry of its inner item, so
 				// that item needs at least one child.
-				SetDropTarget((App.Graphing.Data.PageNavigator)GetValue(GetChildAt(GetInnerItem(GetSelectedNode(this) as App.Navigation.ProjectTreeNode), 0) as gtWugIiGfLjZgck570E.MapRecordAdapter));
+				SetDropTarget((App.Graphing.Data.PageNavigator)GetValue(GetChildAt(GetInnerItem(GetSelectedNode(this) as App.Navigation.ProjectTreeNode), 0) as MapRecordAdapters.MapRecordAdapter));
 			}
 			// The hover node follows the selection whatever its kind.
 			SetHoverNode((TreeNode)GetSelectedNode(this));

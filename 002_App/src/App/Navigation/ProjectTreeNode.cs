@@ -216,7 +216,7 @@ namespace App.Navigation {
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool RegisterChild(object a, object b) => ((DocumentNode)a).TryAddElement((IElement)b);
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void AttachItem(object a, object b) => ((gtWugIiGfLjZgck570E.MapRecordAdapter)a).AssignDocument((DocumentNode)b);
+        internal static void AttachItem(object a, object b) => ((MapRecordAdapters.MapRecordAdapter)a).AssignDocument((DocumentNode)b);
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetChildCount(object a) => ((DocumentNode)a).GetCount();
     }

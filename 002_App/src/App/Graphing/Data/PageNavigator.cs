@@ -10,7 +10,7 @@ using DeviceMessages;
 using App.Graphing.Matrices;
 using AxisDisplay;
 using Items3;
-using gtWugIiGfLjZgck570E;
+using MapRecordAdapters;
 using FileBuffers;
 using App.Graphing.Formatting;
 using App.Graphing.Addressing;

@@ -13,7 +13,7 @@ using Matrices2;
 using Model2;
 using Nodes;
 
-namespace gtWugIiGfLjZgck570E
+namespace MapRecordAdapters
 {
     /// <summary>
     /// Adapts an untyped source object to the record interface; every member casts it to
