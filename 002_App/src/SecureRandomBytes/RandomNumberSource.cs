@@ -1,6 +1,6 @@
 using System.Security.Cryptography;
 
-namespace jYiF6HmhYtMXlmdavAG
+namespace SecureRandomBytes
 {
 	/// <summary>
 	/// Cryptographically strong random bytes, as key generation asks for them.
