@@ -1,11 +1,11 @@
-using nfDPMifE3dVqIbMGfwu;
+using GridCaptionBases;
 
 namespace App.Grid.Captions
 {
     /// <summary>
     /// Only adds a caption string, which is null until SetCaption is called.
     /// </summary>
-    public class CaptionOption : Bp0245fULo9D3D9Y04B
+    public class CaptionOption : CaptionOptionBase
     {
         string caption;
         public string GetCaption()
