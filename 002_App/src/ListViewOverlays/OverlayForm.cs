@@ -118,7 +118,7 @@ namespace ListViewOverlays
             AddDisposedHandler(target, new EventHandler(HandleTargetDisposed));
             AddLocationChangedHandler(target, new EventHandler(HandleTargetLocationChanged));
             AddSizeChangedHandler(target, new EventHandler(HandleTargetSizeChanged));
-            O2pS5WtbV6jPfqvJxZBD(target, new EventHandler(HandleTargetVisibleChanged));
+            AddVisibleChangedHandler(target, new EventHandler(HandleTargetVisibleChanged));
             AddParentChangedHandler(target, new EventHandler(HandleParentChanged));
             // If UnbindHandlers has just run, ancestors is null and a fresh list is created.
             // Otherwise the list is reused and new entries are appended to it.
@@ -140,7 +140,7 @@ namespace ListViewOverlays
                 TabControl tabControl = ancestor as TabControl;
                 if (tabControl != null)
                 {
-                    X5YmI3tbydnmlDjtuOS2(tabControl, new TabControlEventHandler(HandleTabSelected));
+                    AddTabSelectedHandler(tabControl, new TabControlEventHandler(HandleTabSelected));
                 }
             }
             // Making the list's form the owner keeps the overlay above that form in z-order, and
@@ -243,7 +243,7 @@ namespace ListViewOverlays
                 RemoveDisposedHandler(target, new EventHandler(HandleTargetDisposed));
                 RemoveLocationChangedHandler(target, new EventHandler(HandleTargetLocationChanged));
                 RemoveSizeChangedHandler(target, new EventHandler(HandleTargetSizeChanged));
-                UKRf8dtb1vLCcx7QTva7(target, new EventHandler(HandleTargetVisibleChanged));
+                RemoveVisibleChangedHandler(target, new EventHandler(HandleTargetVisibleChanged));
                 RemoveParentChangedHandler(target, new EventHandler(HandleParentChanged));
                 // Each field is cleared after its handlers are removed, so a second call, for
                 // example from Dispose after a target was disposed, does nothing.
