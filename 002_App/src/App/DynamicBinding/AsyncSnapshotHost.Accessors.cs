@@ -39,11 +39,11 @@ namespace App.DynamicBinding
     public partial class AsyncSnapshotHost
     {
         // The editor presenter and what it holds.
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object cvqL58yQiCSOglnpl70(object a) => ((DocumentPresenter)a).Document;
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object RFeFst5SW2cAmM7qXGi(object a) => ((DocumentPresenter)a).Canvas;
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object N3UcqTyuGeh9Nq4S20J(object a) => ((DocumentPresenter)a).Model;
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object qJUvdR5XeJu4x46mml7(object a) => ((DocumentPresenter)a).ScrollState;
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object VSBGO452fGQGhmX1WOQ(object a) => ((DocumentPresenter)a).ZoomCommand;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetDocument(object a) => ((DocumentPresenter)a).Document;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetCanvas(object a) => ((DocumentPresenter)a).Canvas;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetModel(object a) => ((DocumentPresenter)a).Model;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetDocumentScrollState(object a) => ((DocumentPresenter)a).ScrollState;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetZoomCommand(object a) => ((DocumentPresenter)a).ZoomCommand;
         [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetUndo(object a) => ((DocumentPresenter)a).Undo;
         [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetRedo(object a) => ((DocumentPresenter)a).Redo;
         [MethodImpl(MethodImplOptions.NoInlining)] internal static object InvokeGetValue(object a) => ((DocumentPresenter)a).History;
@@ -52,28 +52,28 @@ namespace App.DynamicBinding
         [MethodImpl(MethodImplOptions.NoInlining)] internal static void InvokeRefresh(object a) => ((DocumentPresenter)a).CloseLoader();
 
         // The map view bridge: its three typed-value commands, its command groups, its layout.
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object WQcaqxy31JLiNwYy1tC(object a) => ((ChartBridge)a).GetPrimaryStyle();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object iBAoMayUXtEg95IBqjN(object a) => ((ChartBridge)a).GetSecondaryStyle();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object z4mODDymp1h2Eu41bbo(object a) => ((ChartBridge)a).GetTertiaryStyle();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object M9S5Beyk87IJ6KEKnlx(object a) => ((ChartBridge)a).GetCopyEvent();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object S3D7uqynSgu2ajKrwV5(object a) => ((ChartBridge)a).GetEventSourceValue();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object Yk3S0fy8w0GId0AQt1s(object a) => ((ChartBridge)a).GetCutEvent();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object zucEX6yA7rniavVsjwR(object a) => ((ChartBridge)a).GetSelectAllEvent();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object XXudGsylVaYnNkLEcoM(object a) => ((ChartBridge)a).GetUndoEvent();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object aWPYYYys2vc8D1ued2S(object a) => ((ChartBridge)a).Paste;
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object zcHbR5yB7GRWVU96mLb(object a) => ((ChartBridge)a).GetSelectionRange();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object zMyCsV50JWriSpCrADq(object a) => ((ChartBridge)a).GetCaretPosition();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object hNNO8G5ZbC0KBbEqpT9(object a) => ((ChartBridge)a).GetScrollOffset();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object qJfACE5OQJleviXCfDg(object a) => ((ChartBridge)a).GetViewport();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object FX6HYI5iE76f2ubFbyS(object a) => ((ChartBridge)a).GetRedoEvent();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object Cg7g1j5tih4O9NWNK3D(object a) => ((ChartBridge)a).GetFindEvent();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object L5uH3C5p4bhI9BefkwZ(object a) => ((ChartBridge)a).GetDeleteEvent();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static void K3jXcn57Vc7HuhBARxn(object a) => ((ChartBridge)a).BuildLayout();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object uG3elq5J2ICadK8wvNt(object a) => ((ChartBridge)a).Layout;
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static void q4ycMR54jBh08yblwWE(object a, object b) => ((DockPanelHost)a).SetDockPanel((Panel)b);
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object V0vOKG593Rsf3kPX9DG(object a) => ((DockPanelHost)a).GetPanelState();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object sWAfa25MS0TWJc5KAQY(object a) => ((DockPanelHost)a).GetToggleState();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static void qatMQF5hb0oFYD3Wvph(object a) => ((DockPanelHost)a).Synchronize();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetPrimaryStyle(object a) => ((ChartBridge)a).GetPrimaryStyle();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetSecondaryStyle(object a) => ((ChartBridge)a).GetSecondaryStyle();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetTertiaryStyle(object a) => ((ChartBridge)a).GetTertiaryStyle();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetCopyEvent(object a) => ((ChartBridge)a).GetCopyEvent();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetEventSourceValue(object a) => ((ChartBridge)a).GetEventSourceValue();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetCutEvent(object a) => ((ChartBridge)a).GetCutEvent();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetSelectAllEvent(object a) => ((ChartBridge)a).GetSelectAllEvent();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetUndoEvent(object a) => ((ChartBridge)a).GetUndoEvent();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetPaste(object a) => ((ChartBridge)a).Paste;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetSelectionRange(object a) => ((ChartBridge)a).GetSelectionRange();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetCaretPosition(object a) => ((ChartBridge)a).GetCaretPosition();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetScrollOffset(object a) => ((ChartBridge)a).GetScrollOffset();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetViewport(object a) => ((ChartBridge)a).GetViewport();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetRedoEvent(object a) => ((ChartBridge)a).GetRedoEvent();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetFindEvent(object a) => ((ChartBridge)a).GetFindEvent();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetDeleteEvent(object a) => ((ChartBridge)a).GetDeleteEvent();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void BuildLayout(object a) => ((ChartBridge)a).BuildLayout();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetLayout(object a) => ((ChartBridge)a).Layout;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void SetDockPanel(object a, object b) => ((DockPanelHost)a).SetDockPanel((Panel)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetPanelState(object a) => ((DockPanelHost)a).GetPanelState();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetToggleState(object a) => ((DockPanelHost)a).GetToggleState();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void SynchronizeDockPanel(object a) => ((DockPanelHost)a).Synchronize();
 
         // The page controller (DiffNodeController), its format binding and page-size bindings.
         [MethodImpl(MethodImplOptions.NoInlining)] internal static object si0fk65gwPAB88KmHt6(object a) => ((DiffNodeController)a).FormatBinding;

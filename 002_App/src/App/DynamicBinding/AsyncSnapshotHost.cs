@@ -238,7 +238,7 @@ namespace App.DynamicBinding
             // The cast throws InvalidCastException if the chain over dockPanel yields anything
             // other than a FormCollection. A null dockPanel fails here, before anything is
             // published.
-            locals.blocks = ((FormCollection) cqTOg0yYxUdUF8p9gef(cp6FVJybOSxr30X4tSE(N3UcqTyuGeh9Nq4S20J(this.dockPanel)))).EnumerateItems();
+            locals.blocks = ((FormCollection) cqTOg0yYxUdUF8p9gef(cp6FVJybOSxr30X4tSE(GetModel(this.dockPanel)))).EnumerateItems();
             // Only the PublishBlocks delegate and its context go to this call together with
             // rightDock. The context keeps this form alive until the action has run.
             f8HVGlyThGqCO6ROD1h(locals.module.rightDock, new Action(locals.PublishBlocks));
@@ -257,69 +257,69 @@ namespace App.DynamicBinding
             // already hold a MatrixGridPanel, an AddressRulerControl and a MatrixEditor. Calling
             // this before those fields are set, or with other types, throws partway through and
             // leaves earlier containers already filled.
-            vn84fAyrTQld13QUwjl(WQcaqxy31JLiNwYy1tC(cvqL58yQiCSOglnpl70(this.dockPanel)), this.badgeState);
-            vn84fAyrTQld13QUwjl(WQcaqxy31JLiNwYy1tC(cvqL58yQiCSOglnpl70(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).printMenuItem);
-            vn84fAyrTQld13QUwjl(WQcaqxy31JLiNwYy1tC(cvqL58yQiCSOglnpl70(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).PrintItem);
-            vn84fAyrTQld13QUwjl(WQcaqxy31JLiNwYy1tC(cvqL58yQiCSOglnpl70(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).WVgq4EGyn6);
-            vn84fAyrTQld13QUwjl(WQcaqxy31JLiNwYy1tC(cvqL58yQiCSOglnpl70(this.dockPanel)), this.iconSetState);
+            vn84fAyrTQld13QUwjl(GetPrimaryStyle(GetDocument(this.dockPanel)), this.badgeState);
+            vn84fAyrTQld13QUwjl(GetPrimaryStyle(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).printMenuItem);
+            vn84fAyrTQld13QUwjl(GetPrimaryStyle(GetDocument(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).PrintItem);
+            vn84fAyrTQld13QUwjl(GetPrimaryStyle(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).WVgq4EGyn6);
+            vn84fAyrTQld13QUwjl(GetPrimaryStyle(GetDocument(this.dockPanel)), this.iconSetState);
             // Each group of five ends with a single call of a different kind that takes a target
             // field (panelTarget here, formTarget and contentTarget below). Keep it after the
             // items of its group.
-            YUSXhCyR86GgaeIpmOD(WQcaqxy31JLiNwYy1tC(cvqL58yQiCSOglnpl70(this.dockPanel)), this.panelTarget);
-            vn84fAyrTQld13QUwjl(iBAoMayUXtEg95IBqjN(cvqL58yQiCSOglnpl70(this.dockPanel)), this.watermarkState);
-            vn84fAyrTQld13QUwjl(iBAoMayUXtEg95IBqjN(cvqL58yQiCSOglnpl70(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).exportMenuItem);
-            vn84fAyrTQld13QUwjl(iBAoMayUXtEg95IBqjN(cvqL58yQiCSOglnpl70(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).RefreshItem);
-            vn84fAyrTQld13QUwjl(iBAoMayUXtEg95IBqjN(cvqL58yQiCSOglnpl70(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).iSwqgmiSLv);
-            vn84fAyrTQld13QUwjl(iBAoMayUXtEg95IBqjN(cvqL58yQiCSOglnpl70(this.dockPanel)), this.styleState);
-            YUSXhCyR86GgaeIpmOD(iBAoMayUXtEg95IBqjN(cvqL58yQiCSOglnpl70(this.dockPanel)), this.formTarget);
-            vn84fAyrTQld13QUwjl(z4mODDymp1h2Eu41bbo(cvqL58yQiCSOglnpl70(this.dockPanel)), this.flyoutState);
-            vn84fAyrTQld13QUwjl(z4mODDymp1h2Eu41bbo(cvqL58yQiCSOglnpl70(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).pasteMenuItem);
-            vn84fAyrTQld13QUwjl(z4mODDymp1h2Eu41bbo(cvqL58yQiCSOglnpl70(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).ExportItem);
-            vn84fAyrTQld13QUwjl(z4mODDymp1h2Eu41bbo(cvqL58yQiCSOglnpl70(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).JLxqNoS02S);
-            vn84fAyrTQld13QUwjl(z4mODDymp1h2Eu41bbo(cvqL58yQiCSOglnpl70(this.dockPanel)), this.resourceState);
-            YUSXhCyR86GgaeIpmOD(z4mODDymp1h2Eu41bbo(cvqL58yQiCSOglnpl70(this.dockPanel)), this.contentTarget);
+            YUSXhCyR86GgaeIpmOD(GetPrimaryStyle(GetDocument(this.dockPanel)), this.panelTarget);
+            vn84fAyrTQld13QUwjl(GetSecondaryStyle(GetDocument(this.dockPanel)), this.watermarkState);
+            vn84fAyrTQld13QUwjl(GetSecondaryStyle(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).exportMenuItem);
+            vn84fAyrTQld13QUwjl(GetSecondaryStyle(GetDocument(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).RefreshItem);
+            vn84fAyrTQld13QUwjl(GetSecondaryStyle(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).iSwqgmiSLv);
+            vn84fAyrTQld13QUwjl(GetSecondaryStyle(GetDocument(this.dockPanel)), this.styleState);
+            YUSXhCyR86GgaeIpmOD(GetSecondaryStyle(GetDocument(this.dockPanel)), this.formTarget);
+            vn84fAyrTQld13QUwjl(GetTertiaryStyle(GetDocument(this.dockPanel)), this.flyoutState);
+            vn84fAyrTQld13QUwjl(GetTertiaryStyle(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).pasteMenuItem);
+            vn84fAyrTQld13QUwjl(GetTertiaryStyle(GetDocument(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).ExportItem);
+            vn84fAyrTQld13QUwjl(GetTertiaryStyle(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).JLxqNoS02S);
+            vn84fAyrTQld13QUwjl(GetTertiaryStyle(GetDocument(this.dockPanel)), this.resourceState);
+            YUSXhCyR86GgaeIpmOD(GetTertiaryStyle(GetDocument(this.dockPanel)), this.contentTarget);
             // From here the items are handed to a different call, and the later groups carry only
             // some of the three panel models.
-            x5jCkHy1mByDSoaFqqo(M9S5Beyk87IJ6KEKnlx(cvqL58yQiCSOglnpl70(this.dockPanel)), this.popupState);
-            x5jCkHy1mByDSoaFqqo(M9S5Beyk87IJ6KEKnlx(cvqL58yQiCSOglnpl70(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).undoMenuItem);
-            x5jCkHy1mByDSoaFqqo(M9S5Beyk87IJ6KEKnlx(cvqL58yQiCSOglnpl70(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).UnderlineItem);
-            x5jCkHy1mByDSoaFqqo(M9S5Beyk87IJ6KEKnlx(cvqL58yQiCSOglnpl70(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).QXHqcGh86q);
-            x5jCkHy1mByDSoaFqqo(M9S5Beyk87IJ6KEKnlx(cvqL58yQiCSOglnpl70(this.dockPanel)), this.assetState);
-            ImvQRpyo6ZKwDOMrKNg(S3D7uqynSgu2ajKrwV5(cvqL58yQiCSOglnpl70(this.dockPanel)), this.sourceState);
-            x5jCkHy1mByDSoaFqqo(Yk3S0fy8w0GId0AQt1s(cvqL58yQiCSOglnpl70(this.dockPanel)), this.markerState);
-            x5jCkHy1mByDSoaFqqo(Yk3S0fy8w0GId0AQt1s(cvqL58yQiCSOglnpl70(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).formatMenuItem);
-            x5jCkHy1mByDSoaFqqo(zucEX6yA7rniavVsjwR(cvqL58yQiCSOglnpl70(this.dockPanel)), this.outlineState);
-            x5jCkHy1mByDSoaFqqo(zucEX6yA7rniavVsjwR(cvqL58yQiCSOglnpl70(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).precisionMenuItem);
-            x5jCkHy1mByDSoaFqqo(XXudGsylVaYnNkLEcoM(cvqL58yQiCSOglnpl70(this.dockPanel)), this.hatchState);
-            x5jCkHy1mByDSoaFqqo(XXudGsylVaYnNkLEcoM(cvqL58yQiCSOglnpl70(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).copyValuesMenuItem);
-            x5jCkHy1mByDSoaFqqo(aWPYYYys2vc8D1ued2S(cvqL58yQiCSOglnpl70(this.dockPanel)), this.fillState);
-            x5jCkHy1mByDSoaFqqo(aWPYYYys2vc8D1ued2S(cvqL58yQiCSOglnpl70(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).pasteValuesMenuItem);
+            x5jCkHy1mByDSoaFqqo(GetCopyEvent(GetDocument(this.dockPanel)), this.popupState);
+            x5jCkHy1mByDSoaFqqo(GetCopyEvent(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).undoMenuItem);
+            x5jCkHy1mByDSoaFqqo(GetCopyEvent(GetDocument(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).UnderlineItem);
+            x5jCkHy1mByDSoaFqqo(GetCopyEvent(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).QXHqcGh86q);
+            x5jCkHy1mByDSoaFqqo(GetCopyEvent(GetDocument(this.dockPanel)), this.assetState);
+            ImvQRpyo6ZKwDOMrKNg(GetEventSourceValue(GetDocument(this.dockPanel)), this.sourceState);
+            x5jCkHy1mByDSoaFqqo(GetCutEvent(GetDocument(this.dockPanel)), this.markerState);
+            x5jCkHy1mByDSoaFqqo(GetCutEvent(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).formatMenuItem);
+            x5jCkHy1mByDSoaFqqo(GetSelectAllEvent(GetDocument(this.dockPanel)), this.outlineState);
+            x5jCkHy1mByDSoaFqqo(GetSelectAllEvent(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).precisionMenuItem);
+            x5jCkHy1mByDSoaFqqo(GetUndoEvent(GetDocument(this.dockPanel)), this.hatchState);
+            x5jCkHy1mByDSoaFqqo(GetUndoEvent(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).copyValuesMenuItem);
+            x5jCkHy1mByDSoaFqqo(GetPaste(GetDocument(this.dockPanel)), this.fillState);
+            x5jCkHy1mByDSoaFqqo(GetPaste(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).pasteValuesMenuItem);
             // Each of these containers receives exactly one state field.
-            hq5IvkyzjEdI1xckGDl(zcHbR5yB7GRWVU96mLb(cvqL58yQiCSOglnpl70(this.dockPanel)), this.tabHostState);
-            hq5IvkyzjEdI1xckGDl(zMyCsV50JWriSpCrADq(cvqL58yQiCSOglnpl70(this.dockPanel)), this.toolBarState);
-            hq5IvkyzjEdI1xckGDl(hNNO8G5ZbC0KBbEqpT9(cvqL58yQiCSOglnpl70(this.dockPanel)), this.ribbonHostState);
-            hq5IvkyzjEdI1xckGDl(qJfACE5OQJleviXCfDg(cvqL58yQiCSOglnpl70(this.dockPanel)), this.menuBarState);
-            x5jCkHy1mByDSoaFqqo(FX6HYI5iE76f2ubFbyS(cvqL58yQiCSOglnpl70(this.dockPanel)), this.shellState);
-            x5jCkHy1mByDSoaFqqo(Cg7g1j5tih4O9NWNK3D(cvqL58yQiCSOglnpl70(this.dockPanel)), this.panelCache);
-            x5jCkHy1mByDSoaFqqo(L5uH3C5p4bhI9BefkwZ(cvqL58yQiCSOglnpl70(this.dockPanel)), this.commandTarget);
+            hq5IvkyzjEdI1xckGDl(GetSelectionRange(GetDocument(this.dockPanel)), this.tabHostState);
+            hq5IvkyzjEdI1xckGDl(GetCaretPosition(GetDocument(this.dockPanel)), this.toolBarState);
+            hq5IvkyzjEdI1xckGDl(GetScrollOffset(GetDocument(this.dockPanel)), this.ribbonHostState);
+            hq5IvkyzjEdI1xckGDl(GetViewport(GetDocument(this.dockPanel)), this.menuBarState);
+            x5jCkHy1mByDSoaFqqo(GetRedoEvent(GetDocument(this.dockPanel)), this.shellState);
+            x5jCkHy1mByDSoaFqqo(GetFindEvent(GetDocument(this.dockPanel)), this.panelCache);
+            x5jCkHy1mByDSoaFqqo(GetDeleteEvent(GetDocument(this.dockPanel)), this.commandTarget);
             // These items go to a container reached from dockPanel directly, without going through
             // the chain used above.
-            ImvQRpyo6ZKwDOMrKNg(qJUvdR5XeJu4x46mml7(this.dockPanel), ((MatrixGridPanel) this.tabStripModel).cutMenuItem);
-            ImvQRpyo6ZKwDOMrKNg(qJUvdR5XeJu4x46mml7(this.dockPanel), ((AddressRulerControl) this.pinnedPanelModel).EditItem);
-            ImvQRpyo6ZKwDOMrKNg(qJUvdR5XeJu4x46mml7(this.dockPanel), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).D2nqnFqLQo);
-            ImvQRpyo6ZKwDOMrKNg(qJUvdR5XeJu4x46mml7(this.dockPanel), this.overlayState);
-            ImvQRpyo6ZKwDOMrKNg(qJUvdR5XeJu4x46mml7(this.dockPanel), this.imageState);
-            x5jCkHy1mByDSoaFqqo(VSBGO452fGQGhmX1WOQ(this.dockPanel), this.lineState);
-            x5jCkHy1mByDSoaFqqo(VSBGO452fGQGhmX1WOQ(this.dockPanel), this.stackState);
+            ImvQRpyo6ZKwDOMrKNg(GetDocumentScrollState(this.dockPanel), ((MatrixGridPanel) this.tabStripModel).cutMenuItem);
+            ImvQRpyo6ZKwDOMrKNg(GetDocumentScrollState(this.dockPanel), ((AddressRulerControl) this.pinnedPanelModel).EditItem);
+            ImvQRpyo6ZKwDOMrKNg(GetDocumentScrollState(this.dockPanel), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).D2nqnFqLQo);
+            ImvQRpyo6ZKwDOMrKNg(GetDocumentScrollState(this.dockPanel), this.overlayState);
+            ImvQRpyo6ZKwDOMrKNg(GetDocumentScrollState(this.dockPanel), this.imageState);
+            x5jCkHy1mByDSoaFqqo(GetZoomCommand(this.dockPanel), this.lineState);
+            x5jCkHy1mByDSoaFqqo(GetZoomCommand(this.dockPanel), this.stackState);
             // This call on the dockPanel chain takes no item and comes between the item placement
             // above and the titlePrefix and hiddenTarget steps below. Keep it in that position.
-            K3jXcn57Vc7HuhBARxn(cvqL58yQiCSOglnpl70(this.dockPanel));
-            q4ycMR54jBh08yblwWE(uG3elq5J2ICadK8wvNt(cvqL58yQiCSOglnpl70(this.dockPanel)), this.titlePrefix);
-            ImvQRpyo6ZKwDOMrKNg(V0vOKG593Rsf3kPX9DG(uG3elq5J2ICadK8wvNt(cvqL58yQiCSOglnpl70(this.dockPanel))), this.hiddenTarget);
-            ImvQRpyo6ZKwDOMrKNg(sWAfa25MS0TWJc5KAQY(uG3elq5J2ICadK8wvNt(cvqL58yQiCSOglnpl70(this.dockPanel))), this.valueState);
+            BuildLayout(GetDocument(this.dockPanel));
+            SetDockPanel(GetLayout(GetDocument(this.dockPanel)), this.titlePrefix);
+            ImvQRpyo6ZKwDOMrKNg(GetPanelState(GetLayout(GetDocument(this.dockPanel))), this.hiddenTarget);
+            ImvQRpyo6ZKwDOMrKNg(GetToggleState(GetLayout(GetDocument(this.dockPanel))), this.valueState);
             // The same sub-container that received titlePrefix, hiddenTarget and valueState is
             // passed to this final call last, after all of its items are in place.
-            qatMQF5hb0oFYD3Wvph(uG3elq5J2ICadK8wvNt(cvqL58yQiCSOglnpl70(this.dockPanel)));
+            SynchronizeDockPanel(GetLayout(GetDocument(this.dockPanel)));
         }
     }
 }
