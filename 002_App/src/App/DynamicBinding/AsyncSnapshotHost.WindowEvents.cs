@@ -24,28 +24,28 @@ namespace App.DynamicBinding
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RunLayoutSteps()
         {
-            hq5IvkyzjEdI1xckGDl(JvoU4h5K9To91EIh6I7(si0fk65gwPAB88KmHt6(GetCanvas(this.dockPanel))), this.sideBar);
-            hq5IvkyzjEdI1xckGDl(DjnxY75jfGyqGLoYFAP(si0fk65gwPAB88KmHt6(GetCanvas(this.dockPanel))), this.captionState);
-            hq5IvkyzjEdI1xckGDl(aDCOYO5cEjR1DC3nhFS(si0fk65gwPAB88KmHt6(GetCanvas(this.dockPanel))), this.resizeState);
-            ImvQRpyo6ZKwDOMrKNg(nSBMgO5dwLuVgDYHwJj(si0fk65gwPAB88KmHt6(GetCanvas(this.dockPanel))), this.bottomSplitter);
-            ImvQRpyo6ZKwDOMrKNg(nSBMgO5dwLuVgDYHwJj(si0fk65gwPAB88KmHt6(GetCanvas(this.dockPanel))), this.linkState);
-            ImvQRpyo6ZKwDOMrKNg(kbo6tl5qUP7gMFEgnIW(si0fk65gwPAB88KmHt6(GetCanvas(this.dockPanel))), this.dropState);
-            ImvQRpyo6ZKwDOMrKNg(kbo6tl5qUP7gMFEgnIW(si0fk65gwPAB88KmHt6(GetCanvas(this.dockPanel))), this.MCUKOenBuf);
+            hq5IvkyzjEdI1xckGDl(GetAmountLabel(GetFormatBinding(GetCanvas(this.dockPanel))), this.sideBar);
+            hq5IvkyzjEdI1xckGDl(GetTotalLabel(GetFormatBinding(GetCanvas(this.dockPanel))), this.captionState);
+            hq5IvkyzjEdI1xckGDl(GetCodeLabel(GetFormatBinding(GetCanvas(this.dockPanel))), this.resizeState);
+            ImvQRpyo6ZKwDOMrKNg(GetSigned(GetFormatBinding(GetCanvas(this.dockPanel))), this.bottomSplitter);
+            ImvQRpyo6ZKwDOMrKNg(GetSigned(GetFormatBinding(GetCanvas(this.dockPanel))), this.linkState);
+            ImvQRpyo6ZKwDOMrKNg(GetReciprocal(GetFormatBinding(GetCanvas(this.dockPanel))), this.dropState);
+            ImvQRpyo6ZKwDOMrKNg(GetReciprocal(GetFormatBinding(GetCanvas(this.dockPanel))), this.MCUKOenBuf);
 
             // This switch is built and attached to the dock panel before its own collections are
             // filled, so the five pairs below go onto an object the panel already holds.
             RelaySwitch relaySwitch = new RelaySwitch();
-            JS3mHD5EKHwv4W6iDHt(si0fk65gwPAB88KmHt6(GetCanvas(this.dockPanel)), relaySwitch);
-            ImvQRpyo6ZKwDOMrKNg(iWvhsW5WXsiiEjAUSxa(relaySwitch), this.anchorState);
-            ImvQRpyo6ZKwDOMrKNg(iWvhsW5WXsiiEjAUSxa(relaySwitch), this.hostState);
-            ImvQRpyo6ZKwDOMrKNg(rnPtCv56DBb8yuBC6Yf(relaySwitch), this.autoHideState);
-            ImvQRpyo6ZKwDOMrKNg(rnPtCv56DBb8yuBC6Yf(relaySwitch), this.adapterState);
-            ImvQRpyo6ZKwDOMrKNg(DWjXMr5ClbYI2AJjujm(relaySwitch), this.contextState);
-            ImvQRpyo6ZKwDOMrKNg(DWjXMr5ClbYI2AJjujm(relaySwitch), this.proxyState);
-            ImvQRpyo6ZKwDOMrKNg(lmR3Tu5PbdNvWF52aZE(relaySwitch), this.focusState);
-            ImvQRpyo6ZKwDOMrKNg(lmR3Tu5PbdNvWF52aZE(relaySwitch), this.bridgeState);
-            ImvQRpyo6ZKwDOMrKNg(exYHhI5wgqxlxh0TGEU(relaySwitch), this.rightSplitter);
-            ImvQRpyo6ZKwDOMrKNg(exYHhI5wgqxlxh0TGEU(relaySwitch), this.closeButton);
+            SetController(GetFormatBinding(GetCanvas(this.dockPanel)), relaySwitch);
+            ImvQRpyo6ZKwDOMrKNg(ReadOpened(relaySwitch), this.anchorState);
+            ImvQRpyo6ZKwDOMrKNg(ReadOpened(relaySwitch), this.hostState);
+            ImvQRpyo6ZKwDOMrKNg(ReadClosed(relaySwitch), this.autoHideState);
+            ImvQRpyo6ZKwDOMrKNg(ReadClosed(relaySwitch), this.adapterState);
+            ImvQRpyo6ZKwDOMrKNg(ReadAutomatic(relaySwitch), this.contextState);
+            ImvQRpyo6ZKwDOMrKNg(ReadAutomatic(relaySwitch), this.proxyState);
+            ImvQRpyo6ZKwDOMrKNg(ReadEnergized(relaySwitch), this.focusState);
+            ImvQRpyo6ZKwDOMrKNg(ReadEnergized(relaySwitch), this.bridgeState);
+            ImvQRpyo6ZKwDOMrKNg(ReadReleased(relaySwitch), this.rightSplitter);
+            ImvQRpyo6ZKwDOMrKNg(ReadReleased(relaySwitch), this.closeButton);
 
             // The adapter is configured first and attached to the dock panel last, so every
             // setting below is in place before the panel holds it.
@@ -57,31 +57,31 @@ namespace App.DynamicBinding
             x5jCkHy1mByDSoaFqqo(uCNtiy5atOgk7SwKrN6(scrollAdapter), this.nodeState);
             Nxke0J5VBZfVswuckmn(scrollAdapter, this.docRegion);
             ev812X5DIErEFfe7Zy9(scrollAdapter, this.dragOverlay);
-            M7VxEI5yZTtwPCHt7ki(scrollAdapter, QFoDbq5eAorA4PBUVXd(si0fk65gwPAB88KmHt6(GetCanvas(this.dockPanel))));
+            M7VxEI5yZTtwPCHt7ki(scrollAdapter, GetToggleControlled(GetFormatBinding(GetCanvas(this.dockPanel))));
             ImvQRpyo6ZKwDOMrKNg(tfOBF455XisuSTG0ZYV(scrollAdapter), this.dockAnchor);
-            zXU73i5FpsIJ8mrqCPJ(HbYZaN5H1paAK9MWdC5(GetCanvas(this.dockPanel)), scrollAdapter);
+            zXU73i5FpsIJ8mrqCPJ(GetAddress(GetCanvas(this.dockPanel)), scrollAdapter);
 
             // These steps come after the adapter is added to the same collection, so the right
             // dock follows the adapter there.
-            zXU73i5FpsIJ8mrqCPJ(HbYZaN5H1paAK9MWdC5(GetCanvas(this.dockPanel)), this.rightDock);
-            zXU73i5FpsIJ8mrqCPJ(gqHhC25vFW8ga4iglAE(GetCanvas(this.dockPanel)), this.redoState);
-            zXU73i5FpsIJ8mrqCPJ(uxdRXK5xK3S3nGLH79q(GetCanvas(this.dockPanel)), this.autoHideStrip);
+            zXU73i5FpsIJ8mrqCPJ(GetAddress(GetCanvas(this.dockPanel)), this.rightDock);
+            zXU73i5FpsIJ8mrqCPJ(GetScaleScroll(GetCanvas(this.dockPanel)), this.redoState);
+            zXU73i5FpsIJ8mrqCPJ(GetOffsetScroll(GetCanvas(this.dockPanel)), this.autoHideStrip);
             // The drag overlay and the content host are each set on a different sub-object of the
             // dock panel. Both values take the same call, so swapping the two lines swaps their
             // targets.
-            U2pRii5G1VHb3egNCZ8(dPF5Gc5LyeeBq5RGvGS(esUjOH5IWP7CXVZDH2n(GetCanvas(this.dockPanel))), this.dragOverlay);
-            U2pRii5G1VHb3egNCZ8(dPF5Gc5LyeeBq5RGvGS(IPTo935ulRw6QpN0mwL(GetCanvas(this.dockPanel))), this.contentHost);
-            ImvQRpyo6ZKwDOMrKNg(v8oOKo5b00dRuvkTL7b(esUjOH5IWP7CXVZDH2n(GetCanvas(this.dockPanel))), this.activeTab);
-            ImvQRpyo6ZKwDOMrKNg(v8oOKo5b00dRuvkTL7b(IPTo935ulRw6QpN0mwL(GetCanvas(this.dockPanel))), this.poolState);
-            x5jCkHy1mByDSoaFqqo(q7a4Rj5YQliBXjsxn0b(GetCanvas(this.dockPanel)), this.indexState);
-            ImvQRpyo6ZKwDOMrKNg(PyiOcr5T4IlWc9n5n95(GetCanvas(this.dockPanel)), this.iconPath);
-            x5jCkHy1mByDSoaFqqo(qPNKdA5Q2Upo2lssnAa(GetCanvas(this.dockPanel)), this.cacheState);
-            x5jCkHy1mByDSoaFqqo(VkZHKo53hOqth2r2oXs(GetCanvas(this.dockPanel)), this.previewPane);
-            x5jCkHy1mByDSoaFqqo(BvVSPU5rtNW0qJZ4HAF(GetCanvas(this.dockPanel)), this.frameState);
-            x5jCkHy1mByDSoaFqqo(vusgdX5RacjhG2J3jdX(GetCanvas(this.dockPanel)), this.cellState);
-            x5jCkHy1mByDSoaFqqo(N0HBfx5UsWowcGYOIqr(GetCanvas(this.dockPanel)), this.columnState);
-            x5jCkHy1mByDSoaFqqo(TGf7bJ5miYr8SxDVenH(GetCanvas(this.dockPanel)), this.leftDock);
-            x5jCkHy1mByDSoaFqqo(uYohPp5ks0bIsQELL11(GetCanvas(this.dockPanel)), this.floatingPane);
+            U2pRii5G1VHb3egNCZ8(GetCounter(GetPageControl(GetCanvas(this.dockPanel))), this.dragOverlay);
+            U2pRii5G1VHb3egNCZ8(GetCounter(GetPendingPageControl(GetCanvas(this.dockPanel))), this.contentHost);
+            ImvQRpyo6ZKwDOMrKNg(GetPrimarySwitch(GetPageControl(GetCanvas(this.dockPanel))), this.activeTab);
+            ImvQRpyo6ZKwDOMrKNg(GetPrimarySwitch(GetPendingPageControl(GetCanvas(this.dockPanel))), this.poolState);
+            x5jCkHy1mByDSoaFqqo(GetAutoScaleButton(GetCanvas(this.dockPanel)), this.indexState);
+            ImvQRpyo6ZKwDOMrKNg(GetChecks(GetCanvas(this.dockPanel)), this.iconPath);
+            x5jCkHy1mByDSoaFqqo(GetSettingsButton(GetCanvas(this.dockPanel)), this.cacheState);
+            x5jCkHy1mByDSoaFqqo(GetFirstDiffButton(GetCanvas(this.dockPanel)), this.previewPane);
+            x5jCkHy1mByDSoaFqqo(GetLastDiffButton(GetCanvas(this.dockPanel)), this.frameState);
+            x5jCkHy1mByDSoaFqqo(GetNextDiffButton(GetCanvas(this.dockPanel)), this.cellState);
+            x5jCkHy1mByDSoaFqqo(GetPreviousDiffButton(GetCanvas(this.dockPanel)), this.columnState);
+            x5jCkHy1mByDSoaFqqo(GetFindButton(GetCanvas(this.dockPanel)), this.leftDock);
+            x5jCkHy1mByDSoaFqqo(GetSaveButton(GetCanvas(this.dockPanel)), this.floatingPane);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
