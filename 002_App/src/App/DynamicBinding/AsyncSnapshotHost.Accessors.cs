@@ -108,17 +108,17 @@ namespace App.DynamicBinding
         [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetPrimarySwitch(object a) => ((BoundControl)a).GetPrimarySwitch();
 
         // The address scroll adapter.
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static void WM1G5O5fNhAMxLr9ffk(object a, object b) => ((ScrollBarAdapter)a).SetRange((IScrollBar)b);
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object DSCHne5NSkP2ZTnvIJK(object a) => ((ScrollBarAdapter)a).GetDecrementButton();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object uCNtiy5atOgk7SwKrN6(object a) => ((ScrollBarAdapter)a).GetIncrementButton();
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static void Nxke0J5VBZfVswuckmn(object a, object b) => ((ScrollBarAdapter)a).SetValue((IRangeValue)b);
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static void ev812X5DIErEFfe7Zy9(object a, object b) => ((ScrollBarAdapter)a).SetThumb((IRangeValue)b);
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static void M7VxEI5yZTtwPCHt7ki(object a, object b) => ((ScrollBarAdapter)a).SetScrollStep((DataFormatAdapter)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void SetRange(object a, object b) => ((ScrollBarAdapter)a).SetRange((IScrollBar)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetDecrementButton(object a) => ((ScrollBarAdapter)a).GetDecrementButton();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetIncrementButton(object a) => ((ScrollBarAdapter)a).GetIncrementButton();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void SetValue(object a, object b) => ((ScrollBarAdapter)a).SetValue((IRangeValue)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void SetThumb(object a, object b) => ((ScrollBarAdapter)a).SetThumb((IRangeValue)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void SetScrollStep(object a, object b) => ((ScrollBarAdapter)a).SetScrollStep((DataFormatAdapter)b);
         [MethodImpl(MethodImplOptions.NoInlining)] internal static object tfOBF455XisuSTG0ZYV(object a) => ((ScrollBarAdapter)a).GetCheckGroup();
 
         // The map document node and its map list.
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object cp6FVJybOSxr30X4tSE(object a) => ((MapDocumentNode)a).Maps;
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object cqTOg0yYxUdUF8p9gef(object a) => ((PageEditor)a).GetViewUpdater();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetMaps(object a) => ((MapDocumentNode)a).Maps;
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetViewUpdater(object a) => ((PageEditor)a).GetViewUpdater();
         [MethodImpl(MethodImplOptions.NoInlining)] internal static void InvokeFlush(object a) => ((MapDocumentNode)a).ImportDumpFile();
 
         // Adders: a control into a group of its kind.

@@ -50,14 +50,14 @@ namespace App.DynamicBinding
             // The adapter is configured first and attached to the dock panel last, so every
             // setting below is in place before the panel holds it.
             ScrollBarAdapter scrollAdapter = new ScrollBarAdapter();
-            WM1G5O5fNhAMxLr9ffk(scrollAdapter, this.clipboardState);
-            x5jCkHy1mByDSoaFqqo(DSCHne5NSkP2ZTnvIJK(scrollAdapter), this.gridState);
-            x5jCkHy1mByDSoaFqqo(DSCHne5NSkP2ZTnvIJK(scrollAdapter), this.contentPane);
-            x5jCkHy1mByDSoaFqqo(uCNtiy5atOgk7SwKrN6(scrollAdapter), this.footerHost);
-            x5jCkHy1mByDSoaFqqo(uCNtiy5atOgk7SwKrN6(scrollAdapter), this.nodeState);
-            Nxke0J5VBZfVswuckmn(scrollAdapter, this.docRegion);
-            ev812X5DIErEFfe7Zy9(scrollAdapter, this.dragOverlay);
-            M7VxEI5yZTtwPCHt7ki(scrollAdapter, GetToggleControlled(GetFormatBinding(GetCanvas(this.dockPanel))));
+            SetRange(scrollAdapter, this.clipboardState);
+            x5jCkHy1mByDSoaFqqo(GetDecrementButton(scrollAdapter), this.gridState);
+            x5jCkHy1mByDSoaFqqo(GetDecrementButton(scrollAdapter), this.contentPane);
+            x5jCkHy1mByDSoaFqqo(GetIncrementButton(scrollAdapter), this.footerHost);
+            x5jCkHy1mByDSoaFqqo(GetIncrementButton(scrollAdapter), this.nodeState);
+            SetValue(scrollAdapter, this.docRegion);
+            SetThumb(scrollAdapter, this.dragOverlay);
+            SetScrollStep(scrollAdapter, GetToggleControlled(GetFormatBinding(GetCanvas(this.dockPanel))));
             ImvQRpyo6ZKwDOMrKNg(tfOBF455XisuSTG0ZYV(scrollAdapter), this.dockAnchor);
             zXU73i5FpsIJ8mrqCPJ(GetAddress(GetCanvas(this.dockPanel)), scrollAdapter);
 

@@ -238,7 +238,7 @@ namespace App.DynamicBinding
             // The cast throws InvalidCastException if the chain over dockPanel yields anything
             // other than a FormCollection. A null dockPanel fails here, before anything is
             // published.
-            locals.blocks = ((FormCollection) cqTOg0yYxUdUF8p9gef(cp6FVJybOSxr30X4tSE(GetModel(this.dockPanel)))).EnumerateItems();
+            locals.blocks = ((FormCollection) GetViewUpdater(GetMaps(GetModel(this.dockPanel)))).EnumerateItems();
             // Only the PublishBlocks delegate and its context go to this call together with
             // rightDock. The context keeps this form alive until the action has run.
             f8HVGlyThGqCO6ROD1h(locals.module.rightDock, new Action(locals.PublishBlocks));
