@@ -122,13 +122,13 @@ namespace App.DynamicBinding
         [MethodImpl(MethodImplOptions.NoInlining)] internal static void InvokeFlush(object a) => ((MapDocumentNode)a).ImportDumpFile();
 
         // Adders: a control into a group of its kind.
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static void vn84fAyrTQld13QUwjl(object a, object b) => ((ControlManager)a).AddControl((IClickable)b);
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static void YUSXhCyR86GgaeIpmOD(object a, object b) => ((ControlManager)a).SetDialog((App.Dialogs.IDialog)b);
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static void x5jCkHy1mByDSoaFqqo(object a, object b) => ((EventGroup)a).AddControl((IClickable)b);
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static void ImvQRpyo6ZKwDOMrKNg(object a, object b) => ((CheckGroup)a).AddControl((ICheckable)b);
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static void hq5IvkyzjEdI1xckGDl(object a, object b) => ((TextGroup)a).AddControl((TextChangedArgs)b);
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static void zXU73i5FpsIJ8mrqCPJ(object a, object b) => ((ScrollSyncGroup)a).AddControl((IScrollBar)b);
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static void U2pRii5G1VHb3egNCZ8(object a, object b) => ((ValueControlGroup)a).AddControl((IRangeValue)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void AddClickableToManager(object a, object b) => ((ControlManager)a).AddControl((IClickable)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void SetManagerDialog(object a, object b) => ((ControlManager)a).SetDialog((App.Dialogs.IDialog)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void AddClickableToGroup(object a, object b) => ((EventGroup)a).AddControl((IClickable)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void AddCheckable(object a, object b) => ((CheckGroup)a).AddControl((ICheckable)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void AddTextControl(object a, object b) => ((TextGroup)a).AddControl((TextChangedArgs)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void AddScrollBar(object a, object b) => ((ScrollSyncGroup)a).AddControl((IScrollBar)b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void AddRangeValue(object a, object b) => ((ValueControlGroup)a).AddControl((IRangeValue)b);
 
         // The hotkey groups of the navigation target (EventRelay).
         [MethodImpl(MethodImplOptions.NoInlining)] internal static EventGroup GetFirstItem(object a) => ((global::Collections.Ranges.IHotkeyTarget)a).First;
@@ -155,7 +155,7 @@ namespace App.DynamicBinding
         [MethodImpl(MethodImplOptions.NoInlining)] internal static int GetControlHeight(object a) => ((Control)a).Height;
         [MethodImpl(MethodImplOptions.NoInlining)] internal static IntPtr GetControlHandle(object a) => ((Control)a).Handle;
         [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetSelectedTab(object a) => ((TabControl)a).SelectedTab;
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static void f8HVGlyThGqCO6ROD1h(object a, Action b) => ((Control)a).BeginInvoke(b);
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static void BeginInvokeAction(object a, Action b) => ((Control)a).BeginInvoke(b);
         [MethodImpl(MethodImplOptions.NoInlining)] internal static void SetToolTipTitle(object a, string b) => ((ToolTip)a).ToolTipTitle = b;
         [MethodImpl(MethodImplOptions.NoInlining)] internal static void ShowToolTip(object a, string text, IWin32Window window, int x, int y, int duration) => ((ToolTip)a).Show(text, window, x, y, duration);
         [MethodImpl(MethodImplOptions.NoInlining)] internal static bool GetChecked(object a) => ((ICheckable)a).Checked;
@@ -170,7 +170,7 @@ namespace App.DynamicBinding
         [MethodImpl(MethodImplOptions.NoInlining)] internal static void InvokeStartup() => Environment.Exit(0);
 
         // The builders of the hand-written state machines.
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static AsyncTaskBuilders.AsyncTaskBuilder e9qCjVyGmtjPJucs6qN() => AsyncTaskBuilders.AsyncTaskBuilder.Create();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static AsyncTaskBuilders.AsyncTaskBuilder CreateStartupTaskBuilder() => AsyncTaskBuilders.AsyncTaskBuilder.Create();
         [MethodImpl(MethodImplOptions.NoInlining)] internal static AsyncTaskBuilders.AsyncTaskBuilder CreateTaskBuilder() => AsyncTaskBuilders.AsyncTaskBuilder.Create();
         [MethodImpl(MethodImplOptions.NoInlining)] internal static AsyncVoidBuilders.AsyncVoidBuilder CreateDefaultState() => AsyncVoidBuilders.AsyncVoidBuilder.Create();
 

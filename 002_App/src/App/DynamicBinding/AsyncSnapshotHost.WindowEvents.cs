@@ -24,74 +24,74 @@ namespace App.DynamicBinding
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RunLayoutSteps()
         {
-            hq5IvkyzjEdI1xckGDl(GetAmountLabel(GetFormatBinding(GetCanvas(this.dockPanel))), this.sideBar);
-            hq5IvkyzjEdI1xckGDl(GetTotalLabel(GetFormatBinding(GetCanvas(this.dockPanel))), this.captionState);
-            hq5IvkyzjEdI1xckGDl(GetCodeLabel(GetFormatBinding(GetCanvas(this.dockPanel))), this.resizeState);
-            ImvQRpyo6ZKwDOMrKNg(GetSigned(GetFormatBinding(GetCanvas(this.dockPanel))), this.bottomSplitter);
-            ImvQRpyo6ZKwDOMrKNg(GetSigned(GetFormatBinding(GetCanvas(this.dockPanel))), this.linkState);
-            ImvQRpyo6ZKwDOMrKNg(GetReciprocal(GetFormatBinding(GetCanvas(this.dockPanel))), this.dropState);
-            ImvQRpyo6ZKwDOMrKNg(GetReciprocal(GetFormatBinding(GetCanvas(this.dockPanel))), this.MCUKOenBuf);
+            AddTextControl(GetAmountLabel(GetFormatBinding(GetCanvas(this.dockPanel))), this.sideBar);
+            AddTextControl(GetTotalLabel(GetFormatBinding(GetCanvas(this.dockPanel))), this.captionState);
+            AddTextControl(GetCodeLabel(GetFormatBinding(GetCanvas(this.dockPanel))), this.resizeState);
+            AddCheckable(GetSigned(GetFormatBinding(GetCanvas(this.dockPanel))), this.bottomSplitter);
+            AddCheckable(GetSigned(GetFormatBinding(GetCanvas(this.dockPanel))), this.linkState);
+            AddCheckable(GetReciprocal(GetFormatBinding(GetCanvas(this.dockPanel))), this.dropState);
+            AddCheckable(GetReciprocal(GetFormatBinding(GetCanvas(this.dockPanel))), this.MCUKOenBuf);
 
             // This switch is built and attached to the dock panel before its own collections are
             // filled, so the five pairs below go onto an object the panel already holds.
             RelaySwitch relaySwitch = new RelaySwitch();
             SetController(GetFormatBinding(GetCanvas(this.dockPanel)), relaySwitch);
-            ImvQRpyo6ZKwDOMrKNg(ReadOpened(relaySwitch), this.anchorState);
-            ImvQRpyo6ZKwDOMrKNg(ReadOpened(relaySwitch), this.hostState);
-            ImvQRpyo6ZKwDOMrKNg(ReadClosed(relaySwitch), this.autoHideState);
-            ImvQRpyo6ZKwDOMrKNg(ReadClosed(relaySwitch), this.adapterState);
-            ImvQRpyo6ZKwDOMrKNg(ReadAutomatic(relaySwitch), this.contextState);
-            ImvQRpyo6ZKwDOMrKNg(ReadAutomatic(relaySwitch), this.proxyState);
-            ImvQRpyo6ZKwDOMrKNg(ReadEnergized(relaySwitch), this.focusState);
-            ImvQRpyo6ZKwDOMrKNg(ReadEnergized(relaySwitch), this.bridgeState);
-            ImvQRpyo6ZKwDOMrKNg(ReadReleased(relaySwitch), this.rightSplitter);
-            ImvQRpyo6ZKwDOMrKNg(ReadReleased(relaySwitch), this.closeButton);
+            AddCheckable(ReadOpened(relaySwitch), this.anchorState);
+            AddCheckable(ReadOpened(relaySwitch), this.hostState);
+            AddCheckable(ReadClosed(relaySwitch), this.autoHideState);
+            AddCheckable(ReadClosed(relaySwitch), this.adapterState);
+            AddCheckable(ReadAutomatic(relaySwitch), this.contextState);
+            AddCheckable(ReadAutomatic(relaySwitch), this.proxyState);
+            AddCheckable(ReadEnergized(relaySwitch), this.focusState);
+            AddCheckable(ReadEnergized(relaySwitch), this.bridgeState);
+            AddCheckable(ReadReleased(relaySwitch), this.rightSplitter);
+            AddCheckable(ReadReleased(relaySwitch), this.closeButton);
 
             // The adapter is configured first and attached to the dock panel last, so every
             // setting below is in place before the panel holds it.
             ScrollBarAdapter scrollAdapter = new ScrollBarAdapter();
             SetRange(scrollAdapter, this.clipboardState);
-            x5jCkHy1mByDSoaFqqo(GetDecrementButton(scrollAdapter), this.gridState);
-            x5jCkHy1mByDSoaFqqo(GetDecrementButton(scrollAdapter), this.contentPane);
-            x5jCkHy1mByDSoaFqqo(GetIncrementButton(scrollAdapter), this.footerHost);
-            x5jCkHy1mByDSoaFqqo(GetIncrementButton(scrollAdapter), this.nodeState);
+            AddClickableToGroup(GetDecrementButton(scrollAdapter), this.gridState);
+            AddClickableToGroup(GetDecrementButton(scrollAdapter), this.contentPane);
+            AddClickableToGroup(GetIncrementButton(scrollAdapter), this.footerHost);
+            AddClickableToGroup(GetIncrementButton(scrollAdapter), this.nodeState);
             SetValue(scrollAdapter, this.docRegion);
             SetThumb(scrollAdapter, this.dragOverlay);
             SetScrollStep(scrollAdapter, GetToggleControlled(GetFormatBinding(GetCanvas(this.dockPanel))));
-            ImvQRpyo6ZKwDOMrKNg(tfOBF455XisuSTG0ZYV(scrollAdapter), this.dockAnchor);
-            zXU73i5FpsIJ8mrqCPJ(GetAddress(GetCanvas(this.dockPanel)), scrollAdapter);
+            AddCheckable(tfOBF455XisuSTG0ZYV(scrollAdapter), this.dockAnchor);
+            AddScrollBar(GetAddress(GetCanvas(this.dockPanel)), scrollAdapter);
 
             // These steps come after the adapter is added to the same collection, so the right
             // dock follows the adapter there.
-            zXU73i5FpsIJ8mrqCPJ(GetAddress(GetCanvas(this.dockPanel)), this.rightDock);
-            zXU73i5FpsIJ8mrqCPJ(GetScaleScroll(GetCanvas(this.dockPanel)), this.redoState);
-            zXU73i5FpsIJ8mrqCPJ(GetOffsetScroll(GetCanvas(this.dockPanel)), this.autoHideStrip);
+            AddScrollBar(GetAddress(GetCanvas(this.dockPanel)), this.rightDock);
+            AddScrollBar(GetScaleScroll(GetCanvas(this.dockPanel)), this.redoState);
+            AddScrollBar(GetOffsetScroll(GetCanvas(this.dockPanel)), this.autoHideStrip);
             // The drag overlay and the content host are each set on a different sub-object of the
             // dock panel. Both values take the same call, so swapping the two lines swaps their
             // targets.
-            U2pRii5G1VHb3egNCZ8(GetCounter(GetPageControl(GetCanvas(this.dockPanel))), this.dragOverlay);
-            U2pRii5G1VHb3egNCZ8(GetCounter(GetPendingPageControl(GetCanvas(this.dockPanel))), this.contentHost);
-            ImvQRpyo6ZKwDOMrKNg(GetPrimarySwitch(GetPageControl(GetCanvas(this.dockPanel))), this.activeTab);
-            ImvQRpyo6ZKwDOMrKNg(GetPrimarySwitch(GetPendingPageControl(GetCanvas(this.dockPanel))), this.poolState);
-            x5jCkHy1mByDSoaFqqo(GetAutoScaleButton(GetCanvas(this.dockPanel)), this.indexState);
-            ImvQRpyo6ZKwDOMrKNg(GetChecks(GetCanvas(this.dockPanel)), this.iconPath);
-            x5jCkHy1mByDSoaFqqo(GetSettingsButton(GetCanvas(this.dockPanel)), this.cacheState);
-            x5jCkHy1mByDSoaFqqo(GetFirstDiffButton(GetCanvas(this.dockPanel)), this.previewPane);
-            x5jCkHy1mByDSoaFqqo(GetLastDiffButton(GetCanvas(this.dockPanel)), this.frameState);
-            x5jCkHy1mByDSoaFqqo(GetNextDiffButton(GetCanvas(this.dockPanel)), this.cellState);
-            x5jCkHy1mByDSoaFqqo(GetPreviousDiffButton(GetCanvas(this.dockPanel)), this.columnState);
-            x5jCkHy1mByDSoaFqqo(GetFindButton(GetCanvas(this.dockPanel)), this.leftDock);
-            x5jCkHy1mByDSoaFqqo(GetSaveButton(GetCanvas(this.dockPanel)), this.floatingPane);
+            AddRangeValue(GetCounter(GetPageControl(GetCanvas(this.dockPanel))), this.dragOverlay);
+            AddRangeValue(GetCounter(GetPendingPageControl(GetCanvas(this.dockPanel))), this.contentHost);
+            AddCheckable(GetPrimarySwitch(GetPageControl(GetCanvas(this.dockPanel))), this.activeTab);
+            AddCheckable(GetPrimarySwitch(GetPendingPageControl(GetCanvas(this.dockPanel))), this.poolState);
+            AddClickableToGroup(GetAutoScaleButton(GetCanvas(this.dockPanel)), this.indexState);
+            AddCheckable(GetChecks(GetCanvas(this.dockPanel)), this.iconPath);
+            AddClickableToGroup(GetSettingsButton(GetCanvas(this.dockPanel)), this.cacheState);
+            AddClickableToGroup(GetFirstDiffButton(GetCanvas(this.dockPanel)), this.previewPane);
+            AddClickableToGroup(GetLastDiffButton(GetCanvas(this.dockPanel)), this.frameState);
+            AddClickableToGroup(GetNextDiffButton(GetCanvas(this.dockPanel)), this.cellState);
+            AddClickableToGroup(GetPreviousDiffButton(GetCanvas(this.dockPanel)), this.columnState);
+            AddClickableToGroup(GetFindButton(GetCanvas(this.dockPanel)), this.leftDock);
+            AddClickableToGroup(GetSaveButton(GetCanvas(this.dockPanel)), this.floatingPane);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RegisterHotkeys(global::Collections.Ranges.IHotkeyTarget mainForm)
         {
-            x5jCkHy1mByDSoaFqqo(GetFirstItem(mainForm), this.firstTarget);
-            x5jCkHy1mByDSoaFqqo(InvokeAdvance(mainForm), this.easingState);
-            x5jCkHy1mByDSoaFqqo(InvokeReset(mainForm), this.durationState);
-            x5jCkHy1mByDSoaFqqo(GetLastItem(mainForm), this.delayState);
-            x5jCkHy1mByDSoaFqqo(InvokeFinish(mainForm), this.loopState);
+            AddClickableToGroup(GetFirstItem(mainForm), this.firstTarget);
+            AddClickableToGroup(InvokeAdvance(mainForm), this.easingState);
+            AddClickableToGroup(InvokeReset(mainForm), this.durationState);
+            AddClickableToGroup(GetLastItem(mainForm), this.delayState);
+            AddClickableToGroup(InvokeFinish(mainForm), this.loopState);
             // Home, End, Next and Prior use Keys.None as the modifier, so they fire only with no
             // modifier held. Finishing needs Alt+Enter, so a plain Enter is left free for the
             // focused control.
@@ -150,7 +150,7 @@ namespace App.DynamicBinding
             // once, up to its first await, and the returned Task completes when the body does.
             AsyncWorkState stateMachine = default(AsyncWorkState);
             stateMachine.owner = this;
-            stateMachine.builder = e9qCjVyGmtjPJucs6qN();
+            stateMachine.builder = CreateStartupTaskBuilder();
             stateMachine.state = -1;
             AsyncTaskBuilders.AsyncTaskBuilder builder = stateMachine.builder;
             builder.yE0Udyk21js<AsyncWorkState>(ref stateMachine);

@@ -216,7 +216,7 @@ namespace App.DynamicBinding
             // not in a local.
             locals.owner = this;
             locals.container = container;
-            locals.builder = e9qCjVyGmtjPJucs6qN();
+            locals.builder = CreateStartupTaskBuilder();
             locals.state = -1;
             // The builder is read into a local before the start call, because that call takes the
             // state object by reference and works on the copy held in locals.
@@ -241,7 +241,7 @@ namespace App.DynamicBinding
             locals.blocks = ((FormCollection) GetViewUpdater(GetMaps(GetModel(this.dockPanel)))).EnumerateItems();
             // Only the PublishBlocks delegate and its context go to this call together with
             // rightDock. The context keeps this form alive until the action has run.
-            f8HVGlyThGqCO6ROD1h(locals.module.rightDock, new Action(locals.PublishBlocks));
+            BeginInvokeAction(locals.module.rightDock, new Action(locals.PublishBlocks));
         }
 
         /// <summary>
@@ -257,66 +257,66 @@ namespace App.DynamicBinding
             // already hold a MatrixGridPanel, an AddressRulerControl and a MatrixEditor. Calling
             // this before those fields are set, or with other types, throws partway through and
             // leaves earlier containers already filled.
-            vn84fAyrTQld13QUwjl(GetPrimaryStyle(GetDocument(this.dockPanel)), this.badgeState);
-            vn84fAyrTQld13QUwjl(GetPrimaryStyle(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).printMenuItem);
-            vn84fAyrTQld13QUwjl(GetPrimaryStyle(GetDocument(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).PrintItem);
-            vn84fAyrTQld13QUwjl(GetPrimaryStyle(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).WVgq4EGyn6);
-            vn84fAyrTQld13QUwjl(GetPrimaryStyle(GetDocument(this.dockPanel)), this.iconSetState);
+            AddClickableToManager(GetPrimaryStyle(GetDocument(this.dockPanel)), this.badgeState);
+            AddClickableToManager(GetPrimaryStyle(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).printMenuItem);
+            AddClickableToManager(GetPrimaryStyle(GetDocument(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).PrintItem);
+            AddClickableToManager(GetPrimaryStyle(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).WVgq4EGyn6);
+            AddClickableToManager(GetPrimaryStyle(GetDocument(this.dockPanel)), this.iconSetState);
             // Each group of five ends with a single call of a different kind that takes a target
             // field (panelTarget here, formTarget and contentTarget below). Keep it after the
             // items of its group.
-            YUSXhCyR86GgaeIpmOD(GetPrimaryStyle(GetDocument(this.dockPanel)), this.panelTarget);
-            vn84fAyrTQld13QUwjl(GetSecondaryStyle(GetDocument(this.dockPanel)), this.watermarkState);
-            vn84fAyrTQld13QUwjl(GetSecondaryStyle(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).exportMenuItem);
-            vn84fAyrTQld13QUwjl(GetSecondaryStyle(GetDocument(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).RefreshItem);
-            vn84fAyrTQld13QUwjl(GetSecondaryStyle(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).iSwqgmiSLv);
-            vn84fAyrTQld13QUwjl(GetSecondaryStyle(GetDocument(this.dockPanel)), this.styleState);
-            YUSXhCyR86GgaeIpmOD(GetSecondaryStyle(GetDocument(this.dockPanel)), this.formTarget);
-            vn84fAyrTQld13QUwjl(GetTertiaryStyle(GetDocument(this.dockPanel)), this.flyoutState);
-            vn84fAyrTQld13QUwjl(GetTertiaryStyle(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).pasteMenuItem);
-            vn84fAyrTQld13QUwjl(GetTertiaryStyle(GetDocument(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).ExportItem);
-            vn84fAyrTQld13QUwjl(GetTertiaryStyle(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).JLxqNoS02S);
-            vn84fAyrTQld13QUwjl(GetTertiaryStyle(GetDocument(this.dockPanel)), this.resourceState);
-            YUSXhCyR86GgaeIpmOD(GetTertiaryStyle(GetDocument(this.dockPanel)), this.contentTarget);
+            SetManagerDialog(GetPrimaryStyle(GetDocument(this.dockPanel)), this.panelTarget);
+            AddClickableToManager(GetSecondaryStyle(GetDocument(this.dockPanel)), this.watermarkState);
+            AddClickableToManager(GetSecondaryStyle(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).exportMenuItem);
+            AddClickableToManager(GetSecondaryStyle(GetDocument(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).RefreshItem);
+            AddClickableToManager(GetSecondaryStyle(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).iSwqgmiSLv);
+            AddClickableToManager(GetSecondaryStyle(GetDocument(this.dockPanel)), this.styleState);
+            SetManagerDialog(GetSecondaryStyle(GetDocument(this.dockPanel)), this.formTarget);
+            AddClickableToManager(GetTertiaryStyle(GetDocument(this.dockPanel)), this.flyoutState);
+            AddClickableToManager(GetTertiaryStyle(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).pasteMenuItem);
+            AddClickableToManager(GetTertiaryStyle(GetDocument(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).ExportItem);
+            AddClickableToManager(GetTertiaryStyle(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).JLxqNoS02S);
+            AddClickableToManager(GetTertiaryStyle(GetDocument(this.dockPanel)), this.resourceState);
+            SetManagerDialog(GetTertiaryStyle(GetDocument(this.dockPanel)), this.contentTarget);
             // From here the items are handed to a different call, and the later groups carry only
             // some of the three panel models.
-            x5jCkHy1mByDSoaFqqo(GetCopyEvent(GetDocument(this.dockPanel)), this.popupState);
-            x5jCkHy1mByDSoaFqqo(GetCopyEvent(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).undoMenuItem);
-            x5jCkHy1mByDSoaFqqo(GetCopyEvent(GetDocument(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).UnderlineItem);
-            x5jCkHy1mByDSoaFqqo(GetCopyEvent(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).QXHqcGh86q);
-            x5jCkHy1mByDSoaFqqo(GetCopyEvent(GetDocument(this.dockPanel)), this.assetState);
-            ImvQRpyo6ZKwDOMrKNg(GetEventSourceValue(GetDocument(this.dockPanel)), this.sourceState);
-            x5jCkHy1mByDSoaFqqo(GetCutEvent(GetDocument(this.dockPanel)), this.markerState);
-            x5jCkHy1mByDSoaFqqo(GetCutEvent(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).formatMenuItem);
-            x5jCkHy1mByDSoaFqqo(GetSelectAllEvent(GetDocument(this.dockPanel)), this.outlineState);
-            x5jCkHy1mByDSoaFqqo(GetSelectAllEvent(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).precisionMenuItem);
-            x5jCkHy1mByDSoaFqqo(GetUndoEvent(GetDocument(this.dockPanel)), this.hatchState);
-            x5jCkHy1mByDSoaFqqo(GetUndoEvent(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).copyValuesMenuItem);
-            x5jCkHy1mByDSoaFqqo(GetPaste(GetDocument(this.dockPanel)), this.fillState);
-            x5jCkHy1mByDSoaFqqo(GetPaste(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).pasteValuesMenuItem);
+            AddClickableToGroup(GetCopyEvent(GetDocument(this.dockPanel)), this.popupState);
+            AddClickableToGroup(GetCopyEvent(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).undoMenuItem);
+            AddClickableToGroup(GetCopyEvent(GetDocument(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).UnderlineItem);
+            AddClickableToGroup(GetCopyEvent(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).QXHqcGh86q);
+            AddClickableToGroup(GetCopyEvent(GetDocument(this.dockPanel)), this.assetState);
+            AddCheckable(GetEventSourceValue(GetDocument(this.dockPanel)), this.sourceState);
+            AddClickableToGroup(GetCutEvent(GetDocument(this.dockPanel)), this.markerState);
+            AddClickableToGroup(GetCutEvent(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).formatMenuItem);
+            AddClickableToGroup(GetSelectAllEvent(GetDocument(this.dockPanel)), this.outlineState);
+            AddClickableToGroup(GetSelectAllEvent(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).precisionMenuItem);
+            AddClickableToGroup(GetUndoEvent(GetDocument(this.dockPanel)), this.hatchState);
+            AddClickableToGroup(GetUndoEvent(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).copyValuesMenuItem);
+            AddClickableToGroup(GetPaste(GetDocument(this.dockPanel)), this.fillState);
+            AddClickableToGroup(GetPaste(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).pasteValuesMenuItem);
             // Each of these containers receives exactly one state field.
-            hq5IvkyzjEdI1xckGDl(GetSelectionRange(GetDocument(this.dockPanel)), this.tabHostState);
-            hq5IvkyzjEdI1xckGDl(GetCaretPosition(GetDocument(this.dockPanel)), this.toolBarState);
-            hq5IvkyzjEdI1xckGDl(GetScrollOffset(GetDocument(this.dockPanel)), this.ribbonHostState);
-            hq5IvkyzjEdI1xckGDl(GetViewport(GetDocument(this.dockPanel)), this.menuBarState);
-            x5jCkHy1mByDSoaFqqo(GetRedoEvent(GetDocument(this.dockPanel)), this.shellState);
-            x5jCkHy1mByDSoaFqqo(GetFindEvent(GetDocument(this.dockPanel)), this.panelCache);
-            x5jCkHy1mByDSoaFqqo(GetDeleteEvent(GetDocument(this.dockPanel)), this.commandTarget);
+            AddTextControl(GetSelectionRange(GetDocument(this.dockPanel)), this.tabHostState);
+            AddTextControl(GetCaretPosition(GetDocument(this.dockPanel)), this.toolBarState);
+            AddTextControl(GetScrollOffset(GetDocument(this.dockPanel)), this.ribbonHostState);
+            AddTextControl(GetViewport(GetDocument(this.dockPanel)), this.menuBarState);
+            AddClickableToGroup(GetRedoEvent(GetDocument(this.dockPanel)), this.shellState);
+            AddClickableToGroup(GetFindEvent(GetDocument(this.dockPanel)), this.panelCache);
+            AddClickableToGroup(GetDeleteEvent(GetDocument(this.dockPanel)), this.commandTarget);
             // These items go to a container reached from dockPanel directly, without going through
             // the chain used above.
-            ImvQRpyo6ZKwDOMrKNg(GetDocumentScrollState(this.dockPanel), ((MatrixGridPanel) this.tabStripModel).cutMenuItem);
-            ImvQRpyo6ZKwDOMrKNg(GetDocumentScrollState(this.dockPanel), ((AddressRulerControl) this.pinnedPanelModel).EditItem);
-            ImvQRpyo6ZKwDOMrKNg(GetDocumentScrollState(this.dockPanel), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).D2nqnFqLQo);
-            ImvQRpyo6ZKwDOMrKNg(GetDocumentScrollState(this.dockPanel), this.overlayState);
-            ImvQRpyo6ZKwDOMrKNg(GetDocumentScrollState(this.dockPanel), this.imageState);
-            x5jCkHy1mByDSoaFqqo(GetZoomCommand(this.dockPanel), this.lineState);
-            x5jCkHy1mByDSoaFqqo(GetZoomCommand(this.dockPanel), this.stackState);
+            AddCheckable(GetDocumentScrollState(this.dockPanel), ((MatrixGridPanel) this.tabStripModel).cutMenuItem);
+            AddCheckable(GetDocumentScrollState(this.dockPanel), ((AddressRulerControl) this.pinnedPanelModel).EditItem);
+            AddCheckable(GetDocumentScrollState(this.dockPanel), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).D2nqnFqLQo);
+            AddCheckable(GetDocumentScrollState(this.dockPanel), this.overlayState);
+            AddCheckable(GetDocumentScrollState(this.dockPanel), this.imageState);
+            AddClickableToGroup(GetZoomCommand(this.dockPanel), this.lineState);
+            AddClickableToGroup(GetZoomCommand(this.dockPanel), this.stackState);
             // This call on the dockPanel chain takes no item and comes between the item placement
             // above and the titlePrefix and hiddenTarget steps below. Keep it in that position.
             BuildLayout(GetDocument(this.dockPanel));
             SetDockPanel(GetLayout(GetDocument(this.dockPanel)), this.titlePrefix);
-            ImvQRpyo6ZKwDOMrKNg(GetPanelState(GetLayout(GetDocument(this.dockPanel))), this.hiddenTarget);
-            ImvQRpyo6ZKwDOMrKNg(GetToggleState(GetLayout(GetDocument(this.dockPanel))), this.valueState);
+            AddCheckable(GetPanelState(GetLayout(GetDocument(this.dockPanel))), this.hiddenTarget);
+            AddCheckable(GetToggleState(GetLayout(GetDocument(this.dockPanel))), this.valueState);
             // The same sub-container that received titlePrefix, hiddenTarget and valueState is
             // passed to this final call last, after all of its items are in place.
             SynchronizeDockPanel(GetLayout(GetDocument(this.dockPanel)));
