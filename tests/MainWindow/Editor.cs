@@ -123,7 +123,7 @@ namespace Tests.MainWindow
 			Call(Window, "RefreshPanels");
 			// The window's items the layout restore puts into the editor's and the node's groups.
 			Presenter.Outline.AddControl((IClickable)Get(Window, "ribbonState"));
-			Presenter.ContentPanel = (GradientPanels.GradientPanel)Get(Window, "WvmKIgemO3");
+			Presenter.ContentPanel = (GradientPanels.GradientPanel)Get(Window, "slotPanel");
 			Presenter.DeleteCommand.AddControl((IClickable)Get(Window, "recordState"));
 			Presenter.SaveCommand.AddControl((IClickable)Get(Window, "entryState"));
 			Presenter.SidePanel = (GradientPanels.GradientPanel)Get(Window, "titleState");
@@ -133,7 +133,7 @@ namespace Tests.MainWindow
 				Presenter.SaveAsCommand.AddControl((IClickable)Get(Window, item));
 			foreach (string item in new[] { "anchorHostState", "surfaceState" })
 				Presenter.Undo.AddControl((IClickable)Get(Window, item));
-			foreach (string item in new[] { "autoHideHostState", "aVA5kSuiqr" })
+			foreach (string item in new[] { "autoHideHostState", "redoToolItem" })
 				Presenter.Redo.AddControl((IClickable)Get(Window, item));
 			Window.Show();
 		}

@@ -186,7 +186,7 @@ namespace Tests.MainWindow
 				editor.Session.ExecuteAction(() => editor.Presenter.Controlled.Project.GetActions().GetTarget()[0x201] = 77, "edit");
 				var rec = Record(editor.Presenter.Controlled.Project, "left");
 				editor.Canvas.ApplyChange(rec, true);
-				var slot = (Control)Editor.Get(editor.Window, "WvmKIgemO3");
+				var slot = (Control)Editor.Get(editor.Window, "slotPanel");
 				Assert.True(slot.Visible);
 				var asked = new List<string>();
 				Action<Form> yes = box => { asked.Add(box.Text); box.DialogResult = DialogResult.Yes; };

@@ -27,8 +27,8 @@ namespace App.DynamicBinding
         private object MCUKOenBuf;
         private object L5QKRmWONT;
         private object OTID0ci50P;
-        private object WvmKIgemO3;
-        private object aVA5kSuiqr;
+        private object slotPanel;
+        private object redoToolItem;
 
         // The window's frame: menus, tool strip, the document panel the docking area hosts, the
         // page panel, and the docking area once the window is loaded.
@@ -178,7 +178,7 @@ namespace App.DynamicBinding
             toolBar.Items.Add((ToolStripItem)(gaugeState = NewItem("Detect")));
             toolBar.Items.Add(new ToolStripSeparator());
             toolBar.Items.Add((ToolStripItem)(surfaceState = NewItem("Undo")));
-            toolBar.Items.Add((ToolStripItem)(aVA5kSuiqr = NewItem("Redo")));
+            toolBar.Items.Add((ToolStripItem)(redoToolItem = NewItem("Redo")));
             toolBar.Items.Add((ToolStripItem)(iconSetState = NewItem("+")));
             toolBar.Items.Add((ToolStripItem)(styleState = NewItem("*")));
             toolBar.Items.Add((ToolStripItem)(resourceState = NewItem("=")));
@@ -258,7 +258,7 @@ namespace App.DynamicBinding
             FlowLayoutPanel slotButtons = new FlowLayoutPanel { Dock = DockStyle.Fill };
             slotButtons.Controls.AddRange(new Control[] { (Control)recordState, (Control)entryState });
             slot.Controls.Add(slotButtons);
-            WvmKIgemO3 = slot;
+            slotPanel = slot;
 
             // The tab control with the map views (placed in their panel by the layout) and the
             // address scroll bar with the maps' ranges.

@@ -100,7 +100,7 @@ namespace App.DynamicBinding
 						((global::DialogControls.ControlManager)this.GetPresenter().Outline).AddControl((global::ClickableControls.IClickable)this.owner.ribbonState);
 						// The gradient panels are handed to the presenter before the command
 						// groups that follow register their controls.
-						this.GetPresenter().ContentPanel = (global::GradientPanels.GradientPanel)this.owner.WvmKIgemO3;
+						this.GetPresenter().ContentPanel = (global::GradientPanels.GradientPanel)this.owner.slotPanel;
 						((global::Controls2.ControlGroup)this.GetPresenter().DeleteCommand).AddControl((global::ClickableControls.IClickable)this.owner.recordState);
 						((global::Controls2.ControlGroup)this.GetPresenter().SaveCommand).AddControl((global::ClickableControls.IClickable)this.owner.entryState);
 						this.GetPresenter().SidePanel = (global::GradientPanels.GradientPanel)this.owner.titleState;
@@ -114,7 +114,7 @@ namespace App.DynamicBinding
 						((global::Controls2.ControlGroup)GetUndo(this.owner.dockPanel)).AddControl((global::ClickableControls.IClickable)this.owner.anchorHostState);
 						((global::Controls2.ControlGroup)GetUndo(this.owner.dockPanel)).AddControl((global::ClickableControls.IClickable)this.owner.surfaceState);
 						((global::Controls2.ControlGroup)GetRedo(this.owner.dockPanel)).AddControl((global::ClickableControls.IClickable)this.owner.autoHideHostState);
-						((global::Controls2.ControlGroup)GetRedo(this.owner.dockPanel)).AddControl((global::ClickableControls.IClickable)this.owner.aVA5kSuiqr);
+						((global::Controls2.ControlGroup)GetRedo(this.owner.dockPanel)).AddControl((global::ClickableControls.IClickable)this.owner.redoToolItem);
 					}
 				}
 				catch (global::System.Exception exception)

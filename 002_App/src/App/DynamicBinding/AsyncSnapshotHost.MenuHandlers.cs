@@ -40,19 +40,19 @@ namespace App.DynamicBinding
         {
             // A hidden entry is skipped entirely, so neither the parent node nor the tab page node
             // is rebuilt for it.
-            if (!GetVisible(WvmKIgemO3))
+            if (!GetVisible(slotPanel))
             {
                 return;
             }
 
             // The entry is inserted under its parent node only when it has a parent; it is always
             // added to the tab page node afterwards.
-            if (GetParent(WvmKIgemO3) != null)
+            if (GetParent(slotPanel) != null)
             {
-                InvokeInsert(CreateNode(GetParent(WvmKIgemO3)), WvmKIgemO3);
+                InvokeInsert(CreateNode(GetParent(slotPanel)), slotPanel);
             }
 
-            InvokeAdd(CreateNode(GetTabPage()), WvmKIgemO3);
+            InvokeAdd(CreateNode(GetTabPage()), slotPanel);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -60,17 +60,17 @@ namespace App.DynamicBinding
         {
             // Same refresh as RefreshTreeNode, run when a tab is selected so the tree tracks the
             // newly shown page.
-            if (!GetVisible(WvmKIgemO3))
+            if (!GetVisible(slotPanel))
             {
                 return;
             }
 
-            if (GetParent(WvmKIgemO3) != null)
+            if (GetParent(slotPanel) != null)
             {
-                InvokeInsert(CreateNode(GetParent(WvmKIgemO3)), WvmKIgemO3);
+                InvokeInsert(CreateNode(GetParent(slotPanel)), slotPanel);
             }
 
-            InvokeAdd(CreateNode(GetTabPage()), WvmKIgemO3);
+            InvokeAdd(CreateNode(GetTabPage()), slotPanel);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
