@@ -110,7 +110,7 @@ namespace App.DynamicBinding
 						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::ClickableControls.IClickable)this.owner.cursorState);
 						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::ClickableControls.IClickable)((global::MatrixEditor.MatrixGridPanel)this.owner.tabStripModel).helpMenuItem);
 						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::ClickableControls.IClickable)((global::Charting.AddressRulerControl)this.owner.pinnedPanelModel).QuitItem);
-						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::ClickableControls.IClickable)((global::App.Graphing.Plotting.MatrixEditor)this.owner.gridModel).iLOqEQWaqh);
+						((global::Controls2.ControlGroup)this.GetPresenter().SaveAsCommand).AddControl((global::ClickableControls.IClickable)((global::App.Graphing.Plotting.MatrixEditor)this.owner.gridModel).QuitItem);
 						((global::Controls2.ControlGroup)GetUndo(this.owner.dockPanel)).AddControl((global::ClickableControls.IClickable)this.owner.anchorHostState);
 						((global::Controls2.ControlGroup)GetUndo(this.owner.dockPanel)).AddControl((global::ClickableControls.IClickable)this.owner.surfaceState);
 						((global::Controls2.ControlGroup)GetRedo(this.owner.dockPanel)).AddControl((global::ClickableControls.IClickable)this.owner.autoHideHostState);

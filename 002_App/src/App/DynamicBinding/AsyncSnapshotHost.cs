@@ -260,7 +260,7 @@ namespace App.DynamicBinding
             AddClickableToManager(GetPrimaryStyle(GetDocument(this.dockPanel)), this.badgeState);
             AddClickableToManager(GetPrimaryStyle(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).printMenuItem);
             AddClickableToManager(GetPrimaryStyle(GetDocument(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).PrintItem);
-            AddClickableToManager(GetPrimaryStyle(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).WVgq4EGyn6);
+            AddClickableToManager(GetPrimaryStyle(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).PrintItem);
             AddClickableToManager(GetPrimaryStyle(GetDocument(this.dockPanel)), this.iconSetState);
             // Each group of five ends with a single call of a different kind that takes a target
             // field (panelTarget here, formTarget and contentTarget below). Keep it after the
@@ -275,7 +275,7 @@ namespace App.DynamicBinding
             AddClickableToManager(GetTertiaryStyle(GetDocument(this.dockPanel)), this.flyoutState);
             AddClickableToManager(GetTertiaryStyle(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).pasteMenuItem);
             AddClickableToManager(GetTertiaryStyle(GetDocument(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).ExportItem);
-            AddClickableToManager(GetTertiaryStyle(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).JLxqNoS02S);
+            AddClickableToManager(GetTertiaryStyle(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).ExportItem);
             AddClickableToManager(GetTertiaryStyle(GetDocument(this.dockPanel)), this.resourceState);
             SetManagerDialog(GetTertiaryStyle(GetDocument(this.dockPanel)), this.contentTarget);
             // From here the items are handed to a different call, and the later groups carry only
@@ -283,7 +283,7 @@ namespace App.DynamicBinding
             AddClickableToGroup(GetCopyEvent(GetDocument(this.dockPanel)), this.popupState);
             AddClickableToGroup(GetCopyEvent(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).undoMenuItem);
             AddClickableToGroup(GetCopyEvent(GetDocument(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).UnderlineItem);
-            AddClickableToGroup(GetCopyEvent(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).QXHqcGh86q);
+            AddClickableToGroup(GetCopyEvent(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).UnderlineItem);
             AddClickableToGroup(GetCopyEvent(GetDocument(this.dockPanel)), this.assetState);
             AddCheckable(GetEventSourceValue(GetDocument(this.dockPanel)), this.sourceState);
             AddClickableToGroup(GetCutEvent(GetDocument(this.dockPanel)), this.markerState);
@@ -306,7 +306,7 @@ namespace App.DynamicBinding
             // the chain used above.
             AddCheckable(GetDocumentScrollState(this.dockPanel), ((MatrixGridPanel) this.tabStripModel).cutMenuItem);
             AddCheckable(GetDocumentScrollState(this.dockPanel), ((AddressRulerControl) this.pinnedPanelModel).EditItem);
-            AddCheckable(GetDocumentScrollState(this.dockPanel), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).D2nqnFqLQo);
+            AddCheckable(GetDocumentScrollState(this.dockPanel), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).EditItem);
             AddCheckable(GetDocumentScrollState(this.dockPanel), this.overlayState);
             AddCheckable(GetDocumentScrollState(this.dockPanel), this.imageState);
             AddClickableToGroup(GetZoomCommand(this.dockPanel), this.lineState);

@@ -42,30 +42,30 @@ namespace App.Graphing.Plotting
 		private bool pressed;
 		private bool dragged;
 
-		public CheckableMenuItem WVgq4EGyn6;
+		public CheckableMenuItem PrintItem;
 		public CheckableMenuItem iSwqgmiSLv;
-		public CheckableMenuItem JLxqNoS02S;
-		public CheckableMenuItem QXHqcGh86q;
-		public CheckableMenuItem D2nqnFqLQo;
-		public CheckableMenuItem iLOqEQWaqh;
+		public CheckableMenuItem ExportItem;
+		public CheckableMenuItem UnderlineItem;
+		public CheckableMenuItem EditItem;
+		public CheckableMenuItem QuitItem;
 
 		public MatrixEditor()
 		{
 			SetStyle(ControlStyles.Opaque | ControlStyles.AllPaintingInWmPaint | ControlStyles.Selectable, true);
-			WVgq4EGyn6 = new CheckableMenuItem();
+			PrintItem = new CheckableMenuItem();
 			iSwqgmiSLv = new CheckableMenuItem();
-			JLxqNoS02S = new CheckableMenuItem();
-			QXHqcGh86q = new CheckableMenuItem();
-			D2nqnFqLQo = new CheckableMenuItem();
-			iLOqEQWaqh = new CheckableMenuItem();
+			ExportItem = new CheckableMenuItem();
+			UnderlineItem = new CheckableMenuItem();
+			EditItem = new CheckableMenuItem();
+			QuitItem = new CheckableMenuItem();
 			// The edit toggle and the disabled last item match the 2D view's menu.
-			D2nqnFqLQo.CheckOnClick = true;
-			iLOqEQWaqh.Enabled = false;
+			EditItem.CheckOnClick = true;
+			QuitItem.Enabled = false;
 			ContextMenuStrip = new ContextMenuStrip();
 			ContextMenuStrip.Items.AddRange(new ToolStripItem[]
 			{
-				D2nqnFqLQo, new ToolStripSeparator(), iSwqgmiSLv, WVgq4EGyn6, JLxqNoS02S, QXHqcGh86q,
-				new ToolStripSeparator(), iLOqEQWaqh
+				EditItem, new ToolStripSeparator(), iSwqgmiSLv, PrintItem, ExportItem, UnderlineItem,
+				new ToolStripSeparator(), QuitItem
 			});
 			scene = new SceneRenderer(this);
 			ViewCamera camera = scene.GetModel();
