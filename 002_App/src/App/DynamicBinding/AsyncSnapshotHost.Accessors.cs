@@ -114,7 +114,7 @@ namespace App.DynamicBinding
         [MethodImpl(MethodImplOptions.NoInlining)] internal static void SetValue(object a, object b) => ((ScrollBarAdapter)a).SetValue((IRangeValue)b);
         [MethodImpl(MethodImplOptions.NoInlining)] internal static void SetThumb(object a, object b) => ((ScrollBarAdapter)a).SetThumb((IRangeValue)b);
         [MethodImpl(MethodImplOptions.NoInlining)] internal static void SetScrollStep(object a, object b) => ((ScrollBarAdapter)a).SetScrollStep((DataFormatAdapter)b);
-        [MethodImpl(MethodImplOptions.NoInlining)] internal static object tfOBF455XisuSTG0ZYV(object a) => ((ScrollBarAdapter)a).GetCheckGroup();
+        [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetScrollCheckGroup(object a) => ((ScrollBarAdapter)a).GetCheckGroup();
 
         // The map document node and its map list.
         [MethodImpl(MethodImplOptions.NoInlining)] internal static object GetMaps(object a) => ((MapDocumentNode)a).Maps;
@@ -175,6 +175,6 @@ namespace App.DynamicBinding
         [MethodImpl(MethodImplOptions.NoInlining)] internal static AsyncVoidBuilders.AsyncVoidBuilder CreateDefaultState() => AsyncVoidBuilders.AsyncVoidBuilder.Create();
 
         // The project opening waits for the window's start to have run (ShowProject).
-        [MethodImpl(MethodImplOptions.NoInlining)] private System.Threading.Tasks.Task GetWorkflowTask() => A8m3zHstee();
+        [MethodImpl(MethodImplOptions.NoInlining)] private System.Threading.Tasks.Task GetWorkflowTask() => RunWorkflowAsync();
     }
 }

@@ -24,9 +24,9 @@ namespace App.DynamicBinding
     public partial class AsyncSnapshotHost
     {
         // Controls the other parts use by these names; InitializeComponent below makes them.
-        private object MCUKOenBuf;
-        private object L5QKRmWONT;
-        private object OTID0ci50P;
+        private object reciprocalItem;
+        private object layoutTabs;
+        private object balloonToolTip;
         private object slotPanel;
         private object redoToolItem;
 
@@ -97,7 +97,7 @@ namespace App.DynamicBinding
             Color back = Color.FromArgb(40, 40, 40);
             Color fore = Color.FromArgb(224, 224, 224);
             disposable = new Container();
-            OTID0ci50P = new ToolTip((IContainer)disposable) { IsBalloon = true };
+            balloonToolTip = new ToolTip((IContainer)disposable) { IsBalloon = true };
             SuspendLayout();
 
             // Menus. Their items go into the editor's command groups when the layout is restored.
@@ -161,7 +161,7 @@ namespace App.DynamicBinding
             navigate.DropDownItems.Add((ToolStripItem)(nodeState = NewItem("Step forward")));
 
             format.DropDownItems.Add((ToolStripItem)(linkState = NewCheckable("Signed")));
-            format.DropDownItems.Add((ToolStripItem)(MCUKOenBuf = NewCheckable("Reciprocal")));
+            format.DropDownItems.Add((ToolStripItem)(reciprocalItem = NewCheckable("Reciprocal")));
             format.DropDownItems.Add(new ToolStripSeparator());
             format.DropDownItems.Add((ToolStripItem)(hostState = NewCheckable("Byte")));
             format.DropDownItems.Add((ToolStripItem)(adapterState = NewCheckable("Word")));
@@ -274,7 +274,7 @@ namespace App.DynamicBinding
             tabs.TabPages.Add(views);
             tabs.Selected += OnTabSelected;
             tabs.HandleCreated += ConfigureTabControl;
-            L5QKRmWONT = tabs;
+            layoutTabs = tabs;
 
             // The status panel: the two dumps' names and the map view's readouts.
             FlowLayoutPanel status = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 28, BackColor = back, ForeColor = fore };

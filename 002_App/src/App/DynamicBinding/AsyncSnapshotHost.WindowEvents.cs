@@ -30,7 +30,7 @@ namespace App.DynamicBinding
             AddCheckable(GetSigned(GetFormatBinding(GetCanvas(this.dockPanel))), this.bottomSplitter);
             AddCheckable(GetSigned(GetFormatBinding(GetCanvas(this.dockPanel))), this.linkState);
             AddCheckable(GetReciprocal(GetFormatBinding(GetCanvas(this.dockPanel))), this.dropState);
-            AddCheckable(GetReciprocal(GetFormatBinding(GetCanvas(this.dockPanel))), this.MCUKOenBuf);
+            AddCheckable(GetReciprocal(GetFormatBinding(GetCanvas(this.dockPanel))), this.reciprocalItem);
 
             // This switch is built and attached to the dock panel before its own collections are
             // filled, so the five pairs below go onto an object the panel already holds.
@@ -58,7 +58,7 @@ namespace App.DynamicBinding
             SetValue(scrollAdapter, this.docRegion);
             SetThumb(scrollAdapter, this.dragOverlay);
             SetScrollStep(scrollAdapter, GetToggleControlled(GetFormatBinding(GetCanvas(this.dockPanel))));
-            AddCheckable(tfOBF455XisuSTG0ZYV(scrollAdapter), this.dockAnchor);
+            AddCheckable(GetScrollCheckGroup(scrollAdapter), this.dockAnchor);
             AddScrollBar(GetAddress(GetCanvas(this.dockPanel)), scrollAdapter);
 
             // These steps come after the adapter is added to the same collection, so the right
@@ -130,21 +130,21 @@ namespace App.DynamicBinding
         public TabPage GetTabPage()
         {
             // This cast throws InvalidCastException if the selected tab is not a TabPage.
-            return (TabPage) GetSelectedTab(this.L5QKRmWONT);
+            return (TabPage) GetSelectedTab(this.layoutTabs);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ShowMessage(int time, string title, string message)
         {
-            SetToolTipTitle(this.OTID0ci50P, title);
+            SetToolTipTitle(this.balloonToolTip, title);
             // For example, if the two heights are 24 and 25, the tip is drawn at (10, 49) relative
             // to this form.
-            ShowToolTip(this.OTID0ci50P, message, this, 10, (GetControlHeight(this.titlePrefix) + GetControlHeight(this.layerState)), time);
+            ShowToolTip(this.balloonToolTip, message, this, 10, (GetControlHeight(this.titlePrefix) + GetControlHeight(this.layerState)), time);
         }
 
         [DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining)]
         [StateMachineAttributes.AsyncStateMachine(typeof(AsyncWorkState))]
-        private Task A8m3zHstee()
+        private Task RunWorkflowAsync()
         {
             // The state starts at -1, meaning the method has not started. Start runs the body at
             // once, up to its first await, and the returned Task completes when the body does.
@@ -160,7 +160,7 @@ namespace App.DynamicBinding
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ConfigureTabControl(object sender, EventArgs e)
         {
-            Selralin.cTabControl cTabControl = new Selralin.cTabControl(GetControlHandle(this.L5QKRmWONT));
+            Selralin.cTabControl cTabControl = new Selralin.cTabControl(GetControlHandle(this.layoutTabs));
             cTabControl.TabBorderColor = MakeColorFromRgb(0x5c, 0x5c, 0x5c);
             cTabControl.TabDrawingStyle = TabRenderStyle.Custom;
             // The focused tab is orange (255, 125, 50). The selected tab is a lighter orange (255,
