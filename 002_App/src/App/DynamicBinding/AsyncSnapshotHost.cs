@@ -269,7 +269,7 @@ namespace App.DynamicBinding
             AddClickableToManager(GetSecondaryStyle(GetDocument(this.dockPanel)), this.watermarkState);
             AddClickableToManager(GetSecondaryStyle(GetDocument(this.dockPanel)), ((MatrixGridPanel) this.tabStripModel).exportMenuItem);
             AddClickableToManager(GetSecondaryStyle(GetDocument(this.dockPanel)), ((AddressRulerControl) this.pinnedPanelModel).RefreshItem);
-            AddClickableToManager(GetSecondaryStyle(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).iSwqgmiSLv);
+            AddClickableToManager(GetSecondaryStyle(GetDocument(this.dockPanel)), ((App.Graphing.Plotting.MatrixEditor) this.gridModel).RefreshItem);
             AddClickableToManager(GetSecondaryStyle(GetDocument(this.dockPanel)), this.styleState);
             SetManagerDialog(GetSecondaryStyle(GetDocument(this.dockPanel)), this.formTarget);
             AddClickableToManager(GetTertiaryStyle(GetDocument(this.dockPanel)), this.flyoutState);

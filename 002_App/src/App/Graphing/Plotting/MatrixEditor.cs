@@ -43,7 +43,7 @@ namespace App.Graphing.Plotting
 		private bool dragged;
 
 		public CheckableMenuItem PrintItem;
-		public CheckableMenuItem iSwqgmiSLv;
+		public CheckableMenuItem RefreshItem;
 		public CheckableMenuItem ExportItem;
 		public CheckableMenuItem UnderlineItem;
 		public CheckableMenuItem EditItem;
@@ -53,7 +53,7 @@ namespace App.Graphing.Plotting
 		{
 			SetStyle(ControlStyles.Opaque | ControlStyles.AllPaintingInWmPaint | ControlStyles.Selectable, true);
 			PrintItem = new CheckableMenuItem();
-			iSwqgmiSLv = new CheckableMenuItem();
+			RefreshItem = new CheckableMenuItem();
 			ExportItem = new CheckableMenuItem();
 			UnderlineItem = new CheckableMenuItem();
 			EditItem = new CheckableMenuItem();
@@ -64,7 +64,7 @@ namespace App.Graphing.Plotting
 			ContextMenuStrip = new ContextMenuStrip();
 			ContextMenuStrip.Items.AddRange(new ToolStripItem[]
 			{
-				EditItem, new ToolStripSeparator(), iSwqgmiSLv, PrintItem, ExportItem, UnderlineItem,
+				EditItem, new ToolStripSeparator(), RefreshItem, PrintItem, ExportItem, UnderlineItem,
 				new ToolStripSeparator(), QuitItem
 			});
 			scene = new SceneRenderer(this);
