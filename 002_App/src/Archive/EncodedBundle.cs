@@ -30,7 +30,7 @@ namespace Archive
 				nameList = new ArrayList();
 				foreach (String name in names)
 				{
-					((Encoding2.ByteBuffer)data).UxZUvzw0d7a(new Encoding2.ByteBuffer((byte)129, (byte[])new System.Text.ASCIIEncoding().GetBytes(name)));
+					((Encoding2.ByteBuffer)data).AddChild(new Encoding2.ByteBuffer((byte)129, (byte[])new System.Text.ASCIIEncoding().GetBytes(name)));
 					((ArrayList)nameList).Add(name);
 				}
 			}
@@ -39,7 +39,7 @@ namespace Archive
 				labelList = new ArrayList();
 				foreach (String label in labels)
 				{
-					((Encoding2.ByteBuffer)data).UxZUvzw0d7a(new Encoding2.ByteBuffer((byte)130, (byte[])new System.Text.ASCIIEncoding().GetBytes(label)));
+					((Encoding2.ByteBuffer)data).AddChild(new Encoding2.ByteBuffer((byte)130, (byte[])new System.Text.ASCIIEncoding().GetBytes(label)));
 					((ArrayList)labelList).Add(label);
 				}
 			}
@@ -54,7 +54,7 @@ namespace Archive
 					{
 						address[i] = byte.Parse(parts[i]);
 					}
-					((Encoding2.ByteBuffer)data).UxZUvzw0d7a(new Encoding2.ByteBuffer((byte)135, address));
+					((Encoding2.ByteBuffer)data).AddChild(new Encoding2.ByteBuffer((byte)135, address));
 					((ArrayList)extraList).Add(extra);
 				}
 			}
@@ -63,7 +63,7 @@ namespace Archive
 				keyList = new ArrayList();
 				foreach (String key in keys)
 				{
-					((Encoding2.ByteBuffer)data).UxZUvzw0d7a(new Encoding2.ByteBuffer((byte)134, (byte[])new System.Text.ASCIIEncoding().GetBytes(key)));
+					((Encoding2.ByteBuffer)data).AddChild(new Encoding2.ByteBuffer((byte)134, (byte[])new System.Text.ASCIIEncoding().GetBytes(key)));
 					((ArrayList)keyList).Add(key);
 				}
 			}
@@ -77,9 +77,9 @@ namespace Archive
 			int index = 0;
 			// Entries are decoded in buffer order; an unknown tag is skipped without error, and
 			// index still advances.
-			while (index < buffer.IICUnQjEtIA())
+			while (index < buffer.GetChildCount())
 			{
-				byte tag = ((Encoding2.ByteBuffer)buffer[index]).uUtUnnfUtHZ();
+				byte tag = ((Encoding2.ByteBuffer)buffer[index]).GetTag();
 				switch (tag)
 				{
 				case (byte)129:
@@ -187,7 +187,7 @@ namespace Archive
 		/// Serializes the block built by the array constructor.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public byte[] GetData() => (byte[])((Encoding2.ByteBuffer)data).kL7gZopKVhe();
+		public byte[] GetData() => (byte[])((Encoding2.ByteBuffer)data).Encode();
 
 		#endregion
 

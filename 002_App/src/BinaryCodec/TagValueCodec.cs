@@ -38,7 +38,7 @@ namespace BinaryCodec
             Encoding2.ByteBuffer buffer = new Encoding2.ByteBuffer(q2RUekalQCf.Value);
 
             // Only a buffer whose tag reads as 3 is accepted, matching the tag that Encode writes.
-            if (buffer.uUtUnnfUtHZ() != 3) {
+            if (buffer.GetTag() != 3) {
                 throw new ArgumentException(Localization3.StringTable.GetFormatName(77130));
             }
 
@@ -59,7 +59,7 @@ namespace BinaryCodec
             // Zero has no set bit to measure, so it is written as a fixed width byte of 7 and one
             // zero value byte.
             if (bits == 0) {
-                q2RUekalQCf.UxZUvzw0d7a(new Encoding2.ByteBuffer((byte)3, new byte[] { 7, 0 }));
+                q2RUekalQCf.AddChild(new Encoding2.ByteBuffer((byte)3, new byte[] { 7, 0 }));
                 return;
             }
 
@@ -76,7 +76,7 @@ namespace BinaryCodec
 
             // This test uses the full int rather than the truncated bits.
             if (this.flags <= 255) {
-                q2RUekalQCf.UxZUvzw0d7a(new Encoding2.ByteBuffer((byte)3, new byte[] { width, (byte)this.flags }));
+                q2RUekalQCf.AddChild(new Encoding2.ByteBuffer((byte)3, new byte[] { width, (byte)this.flags }));
                 return;
             }
 
@@ -86,7 +86,7 @@ namespace BinaryCodec
             width -= 8;
 
             // The value bytes are written low byte first.
-            q2RUekalQCf.UxZUvzw0d7a(new Encoding2.ByteBuffer((byte)3, new byte[] { width, (byte)this.flags, (byte)(this.flags >> 8) }));
+            q2RUekalQCf.AddChild(new Encoding2.ByteBuffer((byte)3, new byte[] { width, (byte)this.flags, (byte)(this.flags >> 8) }));
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace DistinguishedNames
 		/// </summary>
 		public static string rg0UDdqdYHO(object node)
 		{
-			return new X500DistinguishedName(((Encoding2.ByteBuffer)node).kL7gZopKVhe()).Name;
+			return new X500DistinguishedName(((Encoding2.ByteBuffer)node).Encode()).Name;
 		}
 	}
 }

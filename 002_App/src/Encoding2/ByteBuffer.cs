@@ -53,7 +53,7 @@ namespace Encoding2
 				MemoryStream stream = new MemoryStream();
 				foreach (ByteBuffer child in children)
 				{
-					byte[] encoded = child.kL7gZopKVhe();
+					byte[] encoded = child.Encode();
 					stream.Write(encoded, 0, encoded.Length);
 				}
 				return stream.ToArray();
@@ -76,19 +76,19 @@ namespace Encoding2
 		}
 
 		/// <summary>The tag byte.</summary>
-		public byte uUtUnnfUtHZ()
+		public byte GetTag()
 		{
 			return tag;
 		}
 
 		/// <summary>The number of child nodes.</summary>
-		public int IICUnQjEtIA()
+		public int GetChildCount()
 		{
 			return children == null ? 0 : children.Count;
 		}
 
 		/// <summary>Appends a child node and returns it.</summary>
-		public ByteBuffer UxZUvzw0d7a(ByteBuffer child)
+		public ByteBuffer AddChild(ByteBuffer child)
 		{
 			if (child == null)
 				throw new ArgumentNullException("child");
@@ -100,7 +100,7 @@ namespace Encoding2
 		}
 
 		/// <summary>The whole node encoded: tag, length, content.</summary>
-		public byte[] kL7gZopKVhe()
+		public byte[] Encode()
 		{
 			byte[] value = Value ?? new byte[0];
 			MemoryStream stream = new MemoryStream();

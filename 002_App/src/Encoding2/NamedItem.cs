@@ -19,11 +19,11 @@ namespace Encoding2
 		{
 			if (buffer == null)
 				throw new ArgumentNullException("buffer");
-			if (buffer.uUtUnnfUtHZ() != 0x30 || buffer.IICUnQjEtIA() < 2)
+			if (buffer.GetTag() != 0x30 || buffer.GetChildCount() < 2)
 				throw new ArgumentException("A named section is a SEQUENCE of a name and a value.");
 			oid = ValueConverter.aaVUn5Ps08N(buffer[0]);
 			int index = 1;
-			if (buffer.IICUnQjEtIA() > 2 && buffer[1].uUtUnnfUtHZ() == 1)
+			if (buffer.GetChildCount() > 2 && buffer[1].GetTag() == 1)
 			{
 				byte[] flag = buffer[1].Value;
 				critical = flag != null && flag.Length > 0 && flag[0] != 0;
@@ -56,10 +56,10 @@ namespace Encoding2
 		{
 			WriteEntries();
 			ByteBuffer sequence = new ByteBuffer((byte)0x30);
-			sequence.UxZUvzw0d7a(ValueConverter.h4UUnD2uA48(oid));
+			sequence.AddChild(ValueConverter.h4UUnD2uA48(oid));
 			if (critical)
-				sequence.UxZUvzw0d7a(new ByteBuffer((byte)1, new byte[] { 0xFF }));
-			sequence.UxZUvzw0d7a(q2RUekalQCf ?? new ByteBuffer((byte)4));
+				sequence.AddChild(new ByteBuffer((byte)1, new byte[] { 0xFF }));
+			sequence.AddChild(q2RUekalQCf ?? new ByteBuffer((byte)4));
 			return sequence;
 		}
 

@@ -137,7 +137,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Byte GetByteValue(System.Object buffer)
         {
-            return ((Encoding2.ByteBuffer)buffer).uUtUnnfUtHZ();
+            return ((Encoding2.ByteBuffer)buffer).GetTag();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -157,7 +157,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Int32 GetValueLength(System.Object buffer)
         {
-            return ((Encoding2.ByteBuffer)buffer).IICUnQjEtIA();
+            return ((Encoding2.ByteBuffer)buffer).GetChildCount();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -396,7 +396,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object CombineValues(System.Object first, System.Object second)
         {
-            return ((Encoding2.ByteBuffer)first).UxZUvzw0d7a((Encoding2.ByteBuffer)second);
+            return ((Encoding2.ByteBuffer)first).AddChild((Encoding2.ByteBuffer)second);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -483,7 +483,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetSignature(System.Object buffer)
         {
-            return ((Encoding2.ByteBuffer)buffer).kL7gZopKVhe();
+            return ((Encoding2.ByteBuffer)buffer).Encode();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -170,9 +170,9 @@ namespace App.Collections
             {
                 Encoding2.NamedItem item;
                 item = (Encoding2.NamedItem)this.InnerList[i];
-                buffer.UxZUvzw0d7a(item.eEpUeigOm2E());
+                buffer.AddChild(item.eEpUeigOm2E());
             }
-            return (byte[])buffer.kL7gZopKVhe();
+            return (byte[])buffer.Encode();
         }
     }
 }

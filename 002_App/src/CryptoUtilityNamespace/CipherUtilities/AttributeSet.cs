@@ -31,10 +31,10 @@ namespace CryptoUtilityNamespace.CipherUtilities
 		{
 			if (node == null)
 				throw new ArgumentNullException("node");
-			if (node.uUtUnnfUtHZ() != 0x30 || node.IICUnQjEtIA() < 1)
+			if (node.GetTag() != 0x30 || node.GetChildCount() < 1)
 				throw new ArgumentException("A content node is a SEQUENCE that starts with its type.");
 			contentType = ValueConverter.aaVUn5Ps08N(node[0]);
-			content = node.IICUnQjEtIA() > 1 ? node[1] : new ByteBuffer((byte)0xA0);
+			content = node.GetChildCount() > 1 ? node[1] : new ByteBuffer((byte)0xA0);
 		}
 
 		/// <summary>The [0] content node.</summary>
@@ -64,9 +64,9 @@ namespace CryptoUtilityNamespace.CipherUtilities
 		public ByteBuffer jsGUTQo0vQZ()
 		{
 			ByteBuffer node = new ByteBuffer((byte)0x30);
-			node.UxZUvzw0d7a(ValueConverter.h4UUnD2uA48(contentType));
-			if (content != null && (content.IICUnQjEtIA() > 0 || content.Value != null))
-				node.UxZUvzw0d7a(content);
+			node.AddChild(ValueConverter.h4UUnD2uA48(contentType));
+			if (content != null && (content.GetChildCount() > 0 || content.Value != null))
+				node.AddChild(content);
 			return node;
 		}
 	}

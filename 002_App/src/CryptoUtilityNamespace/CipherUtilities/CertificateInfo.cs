@@ -16,14 +16,14 @@ namespace CryptoUtilityNamespace.CipherUtilities
 		{
 			if (node == null)
 				throw new ArgumentNullException("node");
-			if (node.uUtUnnfUtHZ() != 0x30 || node.IICUnQjEtIA() < 2)
+			if (node.GetTag() != 0x30 || node.GetChildCount() < 2)
 				throw new ArgumentException("Encrypted content is a SEQUENCE of a version and the content.");
 			ByteBuffer info = node[1];
-			if (info.uUtUnnfUtHZ() != 0x30 || info.IICUnQjEtIA() < 2)
+			if (info.GetTag() != 0x30 || info.GetChildCount() < 2)
 				throw new ArgumentException("The encrypted content info is incomplete.");
 			algorithm = info[1];
 			// The encrypted bytes are optional; without them nothing was encrypted.
-			encryptedContent = info.IICUnQjEtIA() > 2 ? info[2].Value : new byte[0];
+			encryptedContent = info.GetChildCount() > 2 ? info[2].Value : new byte[0];
 		}
 
 		/// <summary>The AlgorithmIdentifier node: SEQUENCE { OBJECT IDENTIFIER, parameters }.</summary>

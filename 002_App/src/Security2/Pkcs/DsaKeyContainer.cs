@@ -22,10 +22,10 @@ namespace Security2.Pkcs
 			if (data == null)
 				throw new ArgumentNullException("data");
 			ByteBuffer node = new ByteBuffer(data);
-			if (node.uUtUnnfUtHZ() != 0x30 || node.IICUnQjEtIA() < 3)
+			if (node.GetTag() != 0x30 || node.GetChildCount() < 3)
 				throw new CryptographicException("The private key info is not a SEQUENCE of version, algorithm and key.");
 			ByteBuffer algorithmNode = node[1];
-			if (algorithmNode.IICUnQjEtIA() > 0)
+			if (algorithmNode.GetChildCount() > 0)
 				algorithm = ValueConverter.aaVUn5Ps08N(algorithmNode[0]);
 			PrivateKey = node[2].Value;
 		}
@@ -43,20 +43,20 @@ namespace Security2.Pkcs
 		public byte[] Gh1UczyJH5u()
 		{
 			ByteBuffer algorithmNode = new ByteBuffer((byte)0x30);
-			algorithmNode.UxZUvzw0d7a(ValueConverter.h4UUnD2uA48(algorithm));
-			algorithmNode.UxZUvzw0d7a(new ByteBuffer((byte)5));
+			algorithmNode.AddChild(ValueConverter.h4UUnD2uA48(algorithm));
+			algorithmNode.AddChild(new ByteBuffer((byte)5));
 			ByteBuffer node = new ByteBuffer((byte)0x30);
-			node.UxZUvzw0d7a(new ByteBuffer((byte)2, new byte[] { 0 }));
-			node.UxZUvzw0d7a(algorithmNode);
-			node.UxZUvzw0d7a(new ByteBuffer((byte)4, PrivateKey));
-			return node.kL7gZopKVhe();
+			node.AddChild(new ByteBuffer((byte)2, new byte[] { 0 }));
+			node.AddChild(algorithmNode);
+			node.AddChild(new ByteBuffer((byte)4, PrivateKey));
+			return node.Encode();
 		}
 
 		/// <summary>A DSA key from the private value (an encoded INTEGER) and the given domain parameters.</summary>
 		public static object FWgUtQAYD15(object privateKey, DSAParameters parameters)
 		{
 			ByteBuffer node = new ByteBuffer((byte[])privateKey);
-			if (node.uUtUnnfUtHZ() != 2)
+			if (node.GetTag() != 2)
 				throw new CryptographicException("A DSA private key is an INTEGER.");
 			parameters.X = Unsigned(node.Value, 0);
 			DSA dsa = DSA.Create();
@@ -68,7 +68,7 @@ namespace Security2.Pkcs
 		public static object RGvUtBPvt8i(object privateKey)
 		{
 			ByteBuffer node = new ByteBuffer((byte[])privateKey);
-			if (node.uUtUnnfUtHZ() != 0x30 || node.IICUnQjEtIA() < 9)
+			if (node.GetTag() != 0x30 || node.GetChildCount() < 9)
 				throw new CryptographicException("An RSA private key is a SEQUENCE of nine integers.");
 			RSAParameters parameters = new RSAParameters();
 			parameters.Modulus = Unsigned(node[1].Value, 0);
@@ -92,17 +92,17 @@ namespace Security2.Pkcs
 		{
 			RSAParameters p = ((RSA)rsa).ExportParameters(true);
 			ByteBuffer node = new ByteBuffer((byte)0x30);
-			node.UxZUvzw0d7a(new ByteBuffer((byte)2, new byte[] { 0 }));
+			node.AddChild(new ByteBuffer((byte)2, new byte[] { 0 }));
 			foreach (byte[] value in new[] { p.Modulus, p.Exponent, p.D, p.P, p.Q, p.DP, p.DQ, p.InverseQ })
-				node.UxZUvzw0d7a(new ByteBuffer((byte)2, Signed(value)));
-			return node.kL7gZopKVhe();
+				node.AddChild(new ByteBuffer((byte)2, Signed(value)));
+			return node.Encode();
 		}
 
 		/// <summary>A DSA key's private value encoded as an INTEGER.</summary>
 		public static object fv8Utvu8IC8(object dsa)
 		{
 			DSAParameters p = ((DSA)dsa).ExportParameters(true);
-			return new ByteBuffer((byte)2, Signed(p.X)).kL7gZopKVhe();
+			return new ByteBuffer((byte)2, Signed(p.X)).Encode();
 		}
 
 		// An INTEGER's bytes without sign padding, left-filled with zeros to at least size bytes.

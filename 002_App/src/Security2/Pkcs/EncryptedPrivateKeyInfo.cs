@@ -24,10 +24,10 @@ namespace Security2.Pkcs
 			if (data == null)
 				throw new ArgumentNullException("data");
 			ByteBuffer node = new ByteBuffer(data);
-			if (node.uUtUnnfUtHZ() != 0x30 || node.IICUnQjEtIA() < 2)
+			if (node.GetTag() != 0x30 || node.GetChildCount() < 2)
 				throw new CryptographicException("The encrypted key is not a SEQUENCE of algorithm and data.");
 			ByteBuffer algorithmNode = node[0];
-			if (algorithmNode.IICUnQjEtIA() < 2 || algorithmNode[1].IICUnQjEtIA() < 2)
+			if (algorithmNode.GetChildCount() < 2 || algorithmNode[1].GetChildCount() < 2)
 				throw new CryptographicException("The encrypted key has no salt or iteration count.");
 			algorithm = ValueConverter.aaVUn5Ps08N(algorithmNode[0]);
 			salt = algorithmNode[1][0].Value;
@@ -69,15 +69,15 @@ namespace Security2.Pkcs
 		public byte[] x2XUt5Qiw5Y()
 		{
 			ByteBuffer parameters = new ByteBuffer((byte)0x30);
-			parameters.UxZUvzw0d7a(new ByteBuffer((byte)4, salt ?? new byte[0]));
-			parameters.UxZUvzw0d7a(ValueConverter.JH1Un354TlS(IterationCount));
+			parameters.AddChild(new ByteBuffer((byte)4, salt ?? new byte[0]));
+			parameters.AddChild(ValueConverter.JH1Un354TlS(IterationCount));
 			ByteBuffer algorithmNode = new ByteBuffer((byte)0x30);
-			algorithmNode.UxZUvzw0d7a(ValueConverter.h4UUnD2uA48(algorithm));
-			algorithmNode.UxZUvzw0d7a(parameters);
+			algorithmNode.AddChild(ValueConverter.h4UUnD2uA48(algorithm));
+			algorithmNode.AddChild(parameters);
 			ByteBuffer node = new ByteBuffer((byte)0x30);
-			node.UxZUvzw0d7a(algorithmNode);
-			node.UxZUvzw0d7a(new ByteBuffer((byte)4, encryptedData));
-			return node.kL7gZopKVhe();
+			node.AddChild(algorithmNode);
+			node.AddChild(new ByteBuffer((byte)4, encryptedData));
+			return node.Encode();
 		}
 	}
 }

@@ -169,7 +169,7 @@ namespace Serialization.Lists
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static byte ReadByte(object buffer)
         {
-            return ((ByteBuffer)buffer).uUtUnnfUtHZ();
+            return ((ByteBuffer)buffer).GetTag();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -193,7 +193,7 @@ namespace Serialization.Lists
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static int GetCount(object buffer)
         {
-            return ((ByteBuffer)buffer).IICUnQjEtIA();
+            return ((ByteBuffer)buffer).GetChildCount();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -217,7 +217,7 @@ namespace Serialization.Lists
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object AppendBuffer(object target, object value)
         {
-            return ((ByteBuffer)target).UxZUvzw0d7a((ByteBuffer)value);
+            return ((ByteBuffer)target).AddChild((ByteBuffer)value);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -107,7 +107,7 @@ namespace Serialization.Tables
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static byte ReadByte(object buffer)
         {
-            return ((ByteBuffer)buffer).uUtUnnfUtHZ();
+            return ((ByteBuffer)buffer).GetTag();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -131,7 +131,7 @@ namespace Serialization.Tables
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static int GetCount(object buffer)
         {
-            return ((ByteBuffer)buffer).IICUnQjEtIA();
+            return ((ByteBuffer)buffer).GetChildCount();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
