@@ -21,7 +21,7 @@ namespace Encoding2
 				throw new ArgumentNullException("buffer");
 			if (buffer.GetTag() != 0x30 || buffer.GetChildCount() < 2)
 				throw new ArgumentException("A named section is a SEQUENCE of a name and a value.");
-			oid = ValueConverter.aaVUn5Ps08N(buffer[0]);
+			oid = ValueConverter.DecodeOid(buffer[0]);
 			int index = 1;
 			if (buffer.GetChildCount() > 2 && buffer[1].GetTag() == 1)
 			{
@@ -56,7 +56,7 @@ namespace Encoding2
 		{
 			WriteEntries();
 			ByteBuffer sequence = new ByteBuffer((byte)0x30);
-			sequence.AddChild(ValueConverter.h4UUnD2uA48(oid));
+			sequence.AddChild(ValueConverter.EncodeOid(oid));
 			if (critical)
 				sequence.AddChild(new ByteBuffer((byte)1, new byte[] { 0xFF }));
 			sequence.AddChild(q2RUekalQCf ?? new ByteBuffer((byte)4));

@@ -11,7 +11,7 @@ namespace Encoding2
 	public static class ValueConverter
 	{
 		/// <summary>The dotted text of an OBJECT IDENTIFIER node, such as "1.2.840.113549.1.7.1".</summary>
-		public static string aaVUn5Ps08N(object node)
+		public static string DecodeOid(object node)
 		{
 			ByteBuffer buffer = (ByteBuffer)node;
 			if (buffer == null)
@@ -44,7 +44,7 @@ namespace Encoding2
 		}
 
 		/// <summary>An OBJECT IDENTIFIER node from its dotted text; text that is not dotted numbers throws FormatException.</summary>
-		public static ByteBuffer h4UUnD2uA48(object oid)
+		public static ByteBuffer EncodeOid(object oid)
 		{
 			string text = (string)oid;
 			if (text == null)
@@ -65,7 +65,7 @@ namespace Encoding2
 		}
 
 		/// <summary>The value of an INTEGER node of at most four bytes, read as a signed big-endian number.</summary>
-		public static int qIQUnK0vV06(object node)
+		public static int DecodeInteger(object node)
 		{
 			ByteBuffer buffer = (ByteBuffer)node;
 			if (buffer == null)

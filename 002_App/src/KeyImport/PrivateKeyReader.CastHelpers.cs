@@ -163,13 +163,13 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object WrapAsObject(System.Object value)
         {
-            return Encoding2.ValueConverter.aaVUn5Ps08N(value);
+            return Encoding2.ValueConverter.DecodeOid(value);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Int32 GetLength(System.Object value)
         {
-            return Encoding2.ValueConverter.qIQUnK0vV06(value);
+            return Encoding2.ValueConverter.DecodeInteger(value);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -390,7 +390,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object ToBinaryObject(System.Object value)
         {
-            return Encoding2.ValueConverter.h4UUnD2uA48(value);
+            return Encoding2.ValueConverter.EncodeOid(value);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -33,7 +33,7 @@ namespace CryptoUtilityNamespace.CipherUtilities
 				throw new ArgumentNullException("node");
 			if (node.GetTag() != 0x30 || node.GetChildCount() < 1)
 				throw new ArgumentException("A content node is a SEQUENCE that starts with its type.");
-			contentType = ValueConverter.aaVUn5Ps08N(node[0]);
+			contentType = ValueConverter.DecodeOid(node[0]);
 			content = node.GetChildCount() > 1 ? node[1] : new ByteBuffer((byte)0xA0);
 		}
 
@@ -64,7 +64,7 @@ namespace CryptoUtilityNamespace.CipherUtilities
 		public ByteBuffer jsGUTQo0vQZ()
 		{
 			ByteBuffer node = new ByteBuffer((byte)0x30);
-			node.AddChild(ValueConverter.h4UUnD2uA48(contentType));
+			node.AddChild(ValueConverter.EncodeOid(contentType));
 			if (content != null && (content.GetChildCount() > 0 || content.Value != null))
 				node.AddChild(content);
 			return node;

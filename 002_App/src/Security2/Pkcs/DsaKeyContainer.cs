@@ -26,7 +26,7 @@ namespace Security2.Pkcs
 				throw new CryptographicException("The private key info is not a SEQUENCE of version, algorithm and key.");
 			ByteBuffer algorithmNode = node[1];
 			if (algorithmNode.GetChildCount() > 0)
-				algorithm = ValueConverter.aaVUn5Ps08N(algorithmNode[0]);
+				algorithm = ValueConverter.DecodeOid(algorithmNode[0]);
 			PrivateKey = node[2].Value;
 		}
 
@@ -43,7 +43,7 @@ namespace Security2.Pkcs
 		public byte[] Gh1UczyJH5u()
 		{
 			ByteBuffer algorithmNode = new ByteBuffer((byte)0x30);
-			algorithmNode.AddChild(ValueConverter.h4UUnD2uA48(algorithm));
+			algorithmNode.AddChild(ValueConverter.EncodeOid(algorithm));
 			algorithmNode.AddChild(new ByteBuffer((byte)5));
 			ByteBuffer node = new ByteBuffer((byte)0x30);
 			node.AddChild(new ByteBuffer((byte)2, new byte[] { 0 }));

@@ -29,9 +29,9 @@ namespace Security2.Pkcs
 			ByteBuffer algorithmNode = node[0];
 			if (algorithmNode.GetChildCount() < 2 || algorithmNode[1].GetChildCount() < 2)
 				throw new CryptographicException("The encrypted key has no salt or iteration count.");
-			algorithm = ValueConverter.aaVUn5Ps08N(algorithmNode[0]);
+			algorithm = ValueConverter.DecodeOid(algorithmNode[0]);
 			salt = algorithmNode[1][0].Value;
-			IterationCount = ValueConverter.qIQUnK0vV06(algorithmNode[1][1]);
+			IterationCount = ValueConverter.DecodeInteger(algorithmNode[1][1]);
 			encryptedData = node[1].Value;
 		}
 
@@ -72,7 +72,7 @@ namespace Security2.Pkcs
 			parameters.AddChild(new ByteBuffer((byte)4, salt ?? new byte[0]));
 			parameters.AddChild(ValueConverter.JH1Un354TlS(IterationCount));
 			ByteBuffer algorithmNode = new ByteBuffer((byte)0x30);
-			algorithmNode.AddChild(ValueConverter.h4UUnD2uA48(algorithm));
+			algorithmNode.AddChild(ValueConverter.EncodeOid(algorithm));
 			algorithmNode.AddChild(parameters);
 			ByteBuffer node = new ByteBuffer((byte)0x30);
 			node.AddChild(algorithmNode);

@@ -181,7 +181,7 @@ namespace Serialization.Lists
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ToObject(object value)
         {
-            return ValueConverter.aaVUn5Ps08N(value);
+            return ValueConverter.DecodeOid(value);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -211,7 +211,7 @@ namespace Serialization.Lists
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object CastItem(object value)
         {
-            return ValueConverter.h4UUnD2uA48(value);
+            return ValueConverter.EncodeOid(value);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -119,7 +119,7 @@ namespace Serialization.Tables
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ToObject(object value)
         {
-            return ValueConverter.aaVUn5Ps08N(value);
+            return ValueConverter.DecodeOid(value);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
