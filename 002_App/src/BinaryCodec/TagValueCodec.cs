@@ -35,7 +35,7 @@ namespace BinaryCodec
 
         protected override void ReadEntries()
         {
-            Encoding2.ByteBuffer buffer = new Encoding2.ByteBuffer(q2RUekalQCf.Value);
+            Encoding2.ByteBuffer buffer = new Encoding2.ByteBuffer(valueNode.Value);
 
             // Only a buffer whose tag reads as 3 is accepted, matching the tag that Encode writes.
             if (buffer.GetTag() != 3) {
@@ -51,7 +51,7 @@ namespace BinaryCodec
 
         protected override void WriteEntries()
         {
-            q2RUekalQCf = new Encoding2.ByteBuffer((byte)4);
+            valueNode = new Encoding2.ByteBuffer((byte)4);
 
             // Only the low 16 bits are encoded; higher bits of flags are dropped here.
             ushort bits = (ushort)this.flags;
@@ -59,7 +59,7 @@ namespace BinaryCodec
             // Zero has no set bit to measure, so it is written as a fixed width byte of 7 and one
             // zero value byte.
             if (bits == 0) {
-                q2RUekalQCf.AddChild(new Encoding2.ByteBuffer((byte)3, new byte[] { 7, 0 }));
+                valueNode.AddChild(new Encoding2.ByteBuffer((byte)3, new byte[] { 7, 0 }));
                 return;
             }
 
@@ -76,7 +76,7 @@ namespace BinaryCodec
 
             // This test uses the full int rather than the truncated bits.
             if (this.flags <= 255) {
-                q2RUekalQCf.AddChild(new Encoding2.ByteBuffer((byte)3, new byte[] { width, (byte)this.flags }));
+                valueNode.AddChild(new Encoding2.ByteBuffer((byte)3, new byte[] { width, (byte)this.flags }));
                 return;
             }
 
@@ -86,7 +86,7 @@ namespace BinaryCodec
             width -= 8;
 
             // The value bytes are written low byte first.
-            q2RUekalQCf.AddChild(new Encoding2.ByteBuffer((byte)3, new byte[] { width, (byte)this.flags, (byte)(this.flags >> 8) }));
+            valueNode.AddChild(new Encoding2.ByteBuffer((byte)3, new byte[] { width, (byte)this.flags, (byte)(this.flags >> 8) }));
         }
 
         /// <summary>

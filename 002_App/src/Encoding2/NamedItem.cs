@@ -13,7 +13,7 @@ namespace Encoding2
 		private bool critical;
 
 		/// <summary>The OCTET STRING node that holds the section's own encoding.</summary>
-		protected ByteBuffer q2RUekalQCf;
+		protected ByteBuffer valueNode;
 
 		protected NamedItem(ByteBuffer buffer)
 		{
@@ -29,7 +29,7 @@ namespace Encoding2
 				critical = flag != null && flag.Length > 0 && flag[0] != 0;
 				index = 2;
 			}
-			q2RUekalQCf = buffer[index];
+			valueNode = buffer[index];
 			ReadEntries();
 		}
 
@@ -39,27 +39,27 @@ namespace Encoding2
 				throw new ArgumentNullException("other");
 			oid = other.oid;
 			critical = other.critical;
-			q2RUekalQCf = other.q2RUekalQCf;
+			valueNode = other.valueNode;
 			ReadEntries();
 		}
 
 		public abstract string Name { get; }
 
 		/// <summary>The section's object identifier, as dotted text.</summary>
-		public string HKKUegEY0Ui()
+		public string GetOid()
 		{
 			return oid;
 		}
 
 		/// <summary>The section encoded, after its entries are written back into the value.</summary>
-		public ByteBuffer eEpUeigOm2E()
+		public ByteBuffer GetNode()
 		{
 			WriteEntries();
 			ByteBuffer sequence = new ByteBuffer((byte)0x30);
 			sequence.AddChild(ValueConverter.EncodeOid(oid));
 			if (critical)
 				sequence.AddChild(new ByteBuffer((byte)1, new byte[] { 0xFF }));
-			sequence.AddChild(q2RUekalQCf ?? new ByteBuffer((byte)4));
+			sequence.AddChild(valueNode ?? new ByteBuffer((byte)4));
 			return sequence;
 		}
 

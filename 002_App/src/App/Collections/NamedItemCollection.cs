@@ -112,7 +112,7 @@ namespace App.Collections
                     // Names are compared with string equality, which is ordinal and
                     // case-sensitive. The first match wins, so with duplicate names only the
                     // earliest item can be found or removed by name.
-                    if (current.HKKUegEY0Ui() == name)
+                    if (current.GetOid() == name)
                         return i;
                 }
 
@@ -170,7 +170,7 @@ namespace App.Collections
             {
                 Encoding2.NamedItem item;
                 item = (Encoding2.NamedItem)this.InnerList[i];
-                buffer.AddChild(item.eEpUeigOm2E());
+                buffer.AddChild(item.GetNode());
             }
             return (byte[])buffer.Encode();
         }

@@ -51,7 +51,7 @@ namespace Serialization.Lists
             list = new ArrayList();
             // Parses a copy built from the stored value bytes rather than the stored buffer
             // itself.
-            ByteBuffer buffer = new ByteBuffer((byte[])GetValue(q2RUekalQCf));
+            ByteBuffer buffer = new ByteBuffer((byte[])GetValue(valueNode));
             // The outer element must carry tag byte 48. Any other tag is rejected with
             // ArgumentException before anything is added.
             if (ReadByte(buffer) != 48)
@@ -93,8 +93,8 @@ namespace Serialization.Lists
             }
             // The stored value is replaced with a new buffer of tag 4 that wraps the sequence. The
             // previous encoding is dropped, not merged.
-            q2RUekalQCf = new ByteBuffer((byte)4);
-            AppendBuffer(q2RUekalQCf, sequence);
+            valueNode = new ByteBuffer((byte)4);
+            AppendBuffer(valueNode, sequence);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override string ToString()

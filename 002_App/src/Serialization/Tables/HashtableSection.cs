@@ -40,7 +40,7 @@ namespace Serialization.Tables
             // A fresh table on every read, so reading twice does not trigger duplicate-key
             // failures from the earlier read.
             table = new Hashtable();
-            ByteBuffer buffer = new ByteBuffer((byte[])GetValue(q2RUekalQCf));
+            ByteBuffer buffer = new ByteBuffer((byte[])GetValue(valueNode));
             // The outer element must carry tag byte 48. Any other tag is rejected with
             // ArgumentException.
             if (ReadByte(buffer) != 48)
