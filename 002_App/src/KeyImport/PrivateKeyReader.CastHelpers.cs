@@ -119,7 +119,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetCertificateData(System.Object attributes)
         {
-            return ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).Q0eUTni2I2s();
+            return ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).GetContent();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -143,7 +143,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetKeyParameters(System.Object attributes)
         {
-            return ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).TkNUTin3JvD();
+            return ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).GetContentType();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -444,13 +444,13 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetCertificateName(System.Object attributes, System.Object name)
         {
-            ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).XdYUTqHbQn8((System.String)name);
+            ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).SetContentType((System.String)name);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetCertificateName(System.Object attributes)
         {
-            return ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).jsGUTQo0vQZ();
+            return ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).GetNode();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -489,7 +489,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void AddCertificate(System.Object attributes, System.Object buffer)
         {
-            ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).ikNUTT0n31r((Encoding2.ByteBuffer)buffer);
+            ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).SetContent((Encoding2.ByteBuffer)buffer);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -38,30 +38,30 @@ namespace CryptoUtilityNamespace.CipherUtilities
 		}
 
 		/// <summary>The [0] content node.</summary>
-		public ByteBuffer Q0eUTni2I2s()
+		public ByteBuffer GetContent()
 		{
 			return content;
 		}
 
 		/// <summary>Replaces the [0] content node.</summary>
-		public void ikNUTT0n31r(ByteBuffer value)
+		public void SetContent(ByteBuffer value)
 		{
 			content = value;
 		}
 
 		/// <summary>The content type, as dotted text.</summary>
-		public string TkNUTin3JvD()
+		public string GetContentType()
 		{
 			return contentType;
 		}
 
-		public void XdYUTqHbQn8(string value)
+		public void SetContentType(string value)
 		{
 			contentType = value;
 		}
 
 		/// <summary>The whole node; an empty content is left out.</summary>
-		public ByteBuffer jsGUTQo0vQZ()
+		public ByteBuffer GetNode()
 		{
 			ByteBuffer node = new ByteBuffer((byte)0x30);
 			node.AddChild(ValueConverter.EncodeOid(contentType));
