@@ -105,7 +105,7 @@ namespace Archive
 					{
 						if (valueList == null)
 							valueList = new ArrayList();
-						((ArrayList)valueList).Add(DistinguishedNames.ValueHelper.rg0UDdqdYHO(((Encoding2.ByteBuffer)buffer[index])[0]));
+						((ArrayList)valueList).Add(DistinguishedNames.ValueHelper.FormatName(((Encoding2.ByteBuffer)buffer[index])[0]));
 						break;
 					}
 				case (byte)135:

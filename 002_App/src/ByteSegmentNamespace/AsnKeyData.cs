@@ -45,7 +45,7 @@ namespace ByteSegmentNamespace
 		}
 
 		/// <summary>The encoded public key.</summary>
-		public byte[] QQmUk5blFd8()
+		public byte[] GetPublicKey()
 		{
 			return certificate.GetPublicKey();
 		}

@@ -292,7 +292,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetPublicKey(System.Object certificate)
         {
-            return ((CryptoUtilityNamespace.CipherUtilities.CertificateInfo)certificate).OB9UTeCSkjZ();
+            return ((CryptoUtilityNamespace.CipherUtilities.CertificateInfo)certificate).GetEncryptedContent();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -322,7 +322,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetEncodedData(System.Object keyData)
         {
-            return ((ByteSegmentNamespace.AsnKeyData)keyData).QQmUk5blFd8();
+            return ((ByteSegmentNamespace.AsnKeyData)keyData).GetPublicKey();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

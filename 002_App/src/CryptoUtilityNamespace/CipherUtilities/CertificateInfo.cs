@@ -33,7 +33,7 @@ namespace CryptoUtilityNamespace.CipherUtilities
 		}
 
 		/// <summary>The encrypted bytes.</summary>
-		public byte[] OB9UTeCSkjZ()
+		public byte[] GetEncryptedContent()
 		{
 			return encryptedContent;
 		}
