@@ -27,7 +27,7 @@ namespace App.Drawing
 			((ProjectWorkspace.ProjectSession)GetNextItem(Parent)).ExecuteAction (
 				new Action (b.agw), 
 				Localization3.StringTable.GetFormatName(37694), false, false);
-			this.J5nSUnWafa ();
+			this.RedrawViews ();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -77,7 +77,7 @@ namespace App.Drawing
 				Localization3.StringTable.GetFormatName(37756), false, false);
 			// Selection is validated only after the paint action has been queued.
 			this.ValidateSelection ();
-			this.J5nSUnWafa ();
+			this.RedrawViews ();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -121,11 +121,11 @@ namespace App.Drawing
 				return;
 			}
 				
-			string d = (string)FormatText (Localization3.StringTable.GetFormatName(37780), T68Vc0Zhxjlf9j81uf0b(GetOwner(GetFirstItem(Parent))));
+			string d = (string)FormatText (Localization3.StringTable.GetFormatName(37780), GetMapName(GetOwner(GetFirstItem(Parent))));
 			((ProjectWorkspace.ProjectSession)GetNextItem(Parent)).ExecuteAction (
 				new Action (QueueRefresh), d, false, false);
 			this.ValidateSelection ();
-			this.J5nSUnWafa ();
+			this.RedrawViews ();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -176,11 +176,11 @@ namespace App.Drawing
 			// The value is kept on the probes object so the queued action sees the same number
 			// that went into the action's label.
 			probes.val=(double)GetItems (this.GetTertiaryStyle());
-			c = (string)FormatMessage (Localization3.StringTable.GetFormatName(37836), T68Vc0Zhxjlf9j81uf0b(GetOwner(GetFirstItem(Parent))), (object)probes.val);
+			c = (string)FormatMessage (Localization3.StringTable.GetFormatName(37836), GetMapName(GetOwner(GetFirstItem(Parent))), (object)probes.val);
 			((ProjectWorkspace.ProjectSession)GetNextItem(Parent)).ExecuteAction (
 				new Action (probes.aha), c, false, false);
 			this.ValidateSelection ();
-			this.J5nSUnWafa ();
+			this.RedrawViews ();
 		}
 	}
 }

@@ -88,7 +88,7 @@ namespace App.Drawing
 				sizeChangedHandler(this, EventArgs.Empty);
 		}
 
-		public void J5nSUnWafa() => Redraw();
+		public void RedrawViews() => Redraw();
 
 		public void RefreshView() => Redraw();
 
@@ -317,7 +317,7 @@ namespace App.Drawing
 		internal static object GetLabel(object a) => ((DataRecord)a).GetFormatCode();
 		internal static object GetSelectedItem(object a) => ((PageNavigator)a).Page;
 		internal static string GetName(object a) => ((DataRecord)a).Name;
-		internal static string T68Vc0Zhxjlf9j81uf0b(object a) => ((DataRecord)a).Name;
+		internal static string GetMapName(object a) => ((DataRecord)a).Name;
 		internal static string ReadCurrent(object a) => ((DataRecord)a).GetTitle();
 		internal static double GetOffset(object a) => ((MapRecordAdapter)a).GetScale();
 		internal static double GetScale(object a) => ((MapRecordAdapter)a).GetOffset();

@@ -241,7 +241,7 @@ namespace App.Drawing
 		{
 			// The flag is cleared before the following call runs.
 			SetIsActive(false);
-			J5nSUnWafa();
+			RedrawViews();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -371,7 +371,7 @@ namespace App.Drawing
 			AddTreeNode(GetFirstItem(Parent), info.Node);
 			RefreshState(Parent);
 			Deactivate();
-			J5nSUnWafa();
+			RedrawViews();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
