@@ -27,7 +27,7 @@ namespace Tests.ListView
 			var list = new ModuleListViewBase();
 			name = new ListColumn { Text = "Name", oBHBw0Q2KI9 = "Name" };
 			size = new ListColumn { Text = "Size" };
-			size.XDnBwdPR3iT = new RowValueGetter(row => ((Part)row).Size);
+			size.ValueGetter = new RowValueGetter(row => ((Part)row).Size);
 			owner = new ListColumn { Text = "Owner", AspectName = "Owner.Name" };
 			list.AllColumns.AddRange(new[] { name, size, owner });
 			list.Columns.AddRange(new ColumnHeader[] { name, size, owner });

@@ -37,7 +37,7 @@ namespace ColumnFormatting
 
         public virtual object GetValue(object value)
         {
-            return Column.MnBBwAwm8bs(value);
+            return Column.GetCellValue(value);
         }
 
         public virtual ClusterRecord CreateClusterKey(object value)

@@ -40,21 +40,21 @@ namespace Columns
         public string AspectName { get { return oBHBw0Q2KI9; } set { oBHBw0Q2KI9 = value; } }
 
         /// <summary>Reads the cell value from the row's object; it takes the aspect name's place.</summary>
-        public RowValueGetter XDnBwdPR3iT { get; set; }
+        public RowValueGetter ValueGetter { get; set; }
 
-        public RowValueGetter AspectGetter { get { return XDnBwdPR3iT; } set { XDnBwdPR3iT = value; } }
+        public RowValueGetter AspectGetter { get { return ValueGetter; } set { ValueGetter = value; } }
 
         /// <summary>Gives the image of a row's cell: an image index, key or image.</summary>
-        public ColumnFilter F6jBbv9Okub { get; set; }
+        public ColumnFilter ImageGetter { get; set; }
 
         /// <summary>Whether a click on the header sorts the rows by this column.</summary>
-        public bool iVABsnc7lsO { get; set; } = true;
+        public bool IsSortable { get; set; } = true;
 
-        public bool Sortable { get { return iVABsnc7lsO; } set { iVABsnc7lsO = value; } }
+        public bool Sortable { get { return IsSortable; } set { IsSortable = value; } }
 
         public new int Width { get { return base.Width; } set { base.Width = value; } }
 
-        public int UkWBs8U2JtA { get { return Width; } set { Width = value; } }
+        public int ColumnWidth { get { return Width; } set { Width = value; } }
 
         public HorizontalAlignment sfaBLVvnmcv { get; set; }
 
@@ -82,10 +82,10 @@ namespace Columns
         }
 
         /// <summary>The cell value of this row's object.</summary>
-        public object MnBBwAwm8bs(object rowObject)
+        public object GetCellValue(object rowObject)
         {
-            if (XDnBwdPR3iT != null)
-                return XDnBwdPR3iT(rowObject);
+            if (ValueGetter != null)
+                return ValueGetter(rowObject);
             if (aspectResolver != null && rowObject != null)
                 return aspectResolver.GetValue(rowObject);
             return null;
@@ -93,13 +93,13 @@ namespace Columns
 
         public object GetValue(object rowObject)
         {
-            return MnBBwAwm8bs(rowObject);
+            return GetCellValue(rowObject);
         }
 
         /// <summary>The cell text of this row's object; a missing value gives empty text.</summary>
         public string GetStringValue(object rowObject)
         {
-            object value = MnBBwAwm8bs(rowObject);
+            object value = GetCellValue(rowObject);
             return value == null ? "" : value.ToString();
         }
 
@@ -112,7 +112,7 @@ namespace Columns
         /// <summary>The image the image getter gives for this row's object, or null.</summary>
         public object GetImage(object rowObject)
         {
-            return F6jBbv9Okub == null ? null : F6jBbv9Okub(rowObject);
+            return ImageGetter == null ? null : ImageGetter(rowObject);
         }
     }
 }

@@ -21,7 +21,7 @@ namespace DateFormatting
             int second = 0;
 
             // Values that are not DateTime yield a null group key.
-            DateTime? date = Column.MnBBwAwm8bs(value) as DateTime?;
+            DateTime? date = Column.GetCellValue(value) as DateTime?;
 
             if (!date.HasValue)
             {

@@ -147,7 +147,7 @@ namespace ItemSortComparers
 
                 static object ReadValue(object listColumn, object key)
                 {
-                        return ((ListColumn)listColumn).MnBBwAwm8bs(key);
+                        return ((ListColumn)listColumn).GetCellValue(key);
                 }
 
                 static int InvokeCompare(object target, object left, object right)
@@ -341,7 +341,7 @@ namespace ObjectSortComparers
 
                 static object ReadValue(object listColumn, object item)
                 {
-                        return ((ListColumn)listColumn).MnBBwAwm8bs(item);
+                        return ((ListColumn)listColumn).GetCellValue(item);
                 }
 
                 static int InvokeCompare(object target, object left, object right)

@@ -28,7 +28,7 @@ namespace ObjectListForms
     /// These helpers cast their object arguments to the expected type, so a wrong type throws
     /// InvalidCastException at the call site instead of at compile time.
     /// </summary>
-    internal static void SetColumnFormatter(object a, object b) => ((ListColumn)a).XDnBwdPR3iT = (RowValueGetter)b;
+    internal static void SetColumnFormatter(object a, object b) => ((ListColumn)a).ValueGetter = (RowValueGetter)b;
     internal static object GetSelectedObject(object a) => ((ObjectListView)a).SelectedObject;
     internal static int GetAddress(object a) => ((MapTreeNodeItem)a).Address;
     internal static void DisposeObject(object a) => ((System.IDisposable)a).Dispose();
@@ -57,8 +57,8 @@ namespace ObjectListForms
     internal static void SetVirtualMode(object a, bool b) => ((System.Windows.Forms.ListView)a).VirtualMode = b;
     internal static void AddSelectionChangedHandler(object a, object b) => ((ObjectListView)a).dA6BugAPD9g += (System.EventHandler)b;
     internal static void SetHeaderText(object a, object b) => ((System.Windows.Forms.ColumnHeader)a).Text = (string)b;
-    internal static void SetWidth(object a, int b) => ((ListColumn)a).UkWBs8U2JtA = b;
-    internal static void SetSortable(object a, bool b) => ((ListColumn)a).iVABsnc7lsO = b;
+    internal static void SetWidth(object a, int b) => ((ListColumn)a).ColumnWidth = b;
+    internal static void SetSortable(object a, bool b) => ((ListColumn)a).IsSortable = b;
     internal static void SetAutoScaleDimensions(object a, System.Drawing.SizeF b) => ((System.Windows.Forms.ContainerControl)a).AutoScaleDimensions = b;
     internal static void SetAutoScaleMode(object a, System.Windows.Forms.AutoScaleMode b) => ((System.Windows.Forms.ContainerControl)a).AutoScaleMode = b;
     internal static void SetClientSize(object a, System.Drawing.Size b) => ((System.Windows.Forms.Control)a).ClientSize = b;

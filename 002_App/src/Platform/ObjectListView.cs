@@ -175,7 +175,7 @@ namespace Platform
             for (int i = 0; i < count; i++)
             {
                 ListColumn column = Columns[i] as ListColumn;
-                object value = column == null ? null : column.MnBBwAwm8bs(model);
+                object value = column == null ? null : column.GetCellValue(model);
                 string text = value == null ? "" : value.ToString();
                 if (i == 0)
                     item.Text = text;
@@ -392,7 +392,7 @@ namespace Platform
         {
             base.OnColumnClick(e);
             ListColumn column = GetColumn(e.Column);
-            if (column == null || !column.iVABsnc7lsO)
+            if (column == null || !column.IsSortable)
                 return;
             SortOrder order = column == primarySortColumn && primarySortOrder == SortOrder.Ascending
                 ? SortOrder.Descending

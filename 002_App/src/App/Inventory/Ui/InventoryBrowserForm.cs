@@ -45,7 +45,7 @@ namespace App.Inventory.Ui
 		{
 			this.InitializeComponent();
 			this.itemListView.UseFiltering = true;
-			this.iconColumn.F6jBbv9Okub = new ColumnFilter(this.GetItemImage);
+			this.iconColumn.ImageGetter = new ColumnFilter(this.GetItemImage);
 		}
 
 		public void AdjustHeight()
@@ -250,17 +250,17 @@ namespace App.Inventory.Ui
 			this.itemListView.MouseDown += new MouseEventHandler(this.OnItemListViewMouseDown);
 			this.iconColumn.qFKBLUbwhk5(null);
 			this.iconColumn.Text = "";
-			this.iconColumn.UkWBs8U2JtA = 35;
+			this.iconColumn.ColumnWidth = 35;
 			this.nameColumn.oBHBw0Q2KI9 = StringTable.GetFormatName(6368);
 			this.nameColumn.qFKBLUbwhk5(null);
 			this.nameColumn.Text = StringTable.GetFormatName(6380);
-			this.nameColumn.UkWBs8U2JtA = 250;
+			this.nameColumn.ColumnWidth = 250;
 			this.detailColumn.oBHBw0Q2KI9 = StringTable.GetFormatName(6392);
 			this.detailColumn.qFKBLUbwhk5(null);
 			this.detailColumn.sfaBLVvnmcv = HorizontalAlignment.Right;
 			this.detailColumn.Text = StringTable.GetFormatName(6404);
 			this.detailColumn.TextAlign = HorizontalAlignment.Right;
-			this.detailColumn.UkWBs8U2JtA = 80;
+			this.detailColumn.ColumnWidth = 80;
 			this.searchLabel.AutoSize = true;
 			this.searchLabel.BackColor = Color.Transparent;
 			this.searchLabel.ForeColor = Color.FromArgb(224, 224, 224);
