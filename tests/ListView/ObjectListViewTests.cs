@@ -118,7 +118,7 @@ namespace Tests.ListView
 			var list = MakeList(out _, out _, out _);
 			list.SetObjects(new[] { Engine, Valve, Gear });
 			int changes = 0;
-			list.dA6BugAPD9g += (s, e) => changes++;
+			list.SelectionChanged += (s, e) => changes++;
 
 			list.SelectedIndex = 2;
 

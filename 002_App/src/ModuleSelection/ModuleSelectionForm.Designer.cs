@@ -155,7 +155,7 @@ namespace ModuleSelection
 		Button cancelButton;
 		Button button1;
 		Button button2;
-		internal static void AddSelectionChangedHandler(object a, object b) => ((ObjectListView)a).dA6BugAPD9g += (EventHandler)b;
+		internal static void AddSelectionChangedHandler(object a, object b) => ((ObjectListView)a).SelectionChanged += (EventHandler)b;
 		internal static void AddClickHandler(object a, object b) => ((Control)a).Click += (EventHandler)b;
 		internal static void AddLoadHandler(object a, object b) => ((Form)a).Load += (EventHandler)b;
 	}

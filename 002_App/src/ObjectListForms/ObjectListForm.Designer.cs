@@ -55,7 +55,7 @@ namespace ObjectListForms
     internal static void SetDeferredFlag(object a, bool b) => ((ObjectListView)a).vJ9BfBwDhyS = b;
     internal static void SetView(object a, System.Windows.Forms.View b) => ((ObjectListView)a).View = b;
     internal static void SetVirtualMode(object a, bool b) => ((System.Windows.Forms.ListView)a).VirtualMode = b;
-    internal static void AddSelectionChangedHandler(object a, object b) => ((ObjectListView)a).dA6BugAPD9g += (System.EventHandler)b;
+    internal static void AddSelectionChangedHandler(object a, object b) => ((ObjectListView)a).SelectionChanged += (System.EventHandler)b;
     internal static void SetHeaderText(object a, object b) => ((System.Windows.Forms.ColumnHeader)a).Text = (string)b;
     internal static void SetWidth(object a, int b) => ((ListColumn)a).ColumnWidth = b;
     internal static void SetSortable(object a, bool b) => ((ListColumn)a).IsSortable = b;

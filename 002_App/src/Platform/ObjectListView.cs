@@ -38,7 +38,7 @@ namespace Platform
         }
 
         /// <summary>Raised once the selected rows have changed.</summary>
-        public event EventHandler dA6BugAPD9g;
+        public event EventHandler SelectionChanged;
 
         public List<ListColumn> AllColumns { get { return allColumns; } }
 
@@ -59,7 +59,7 @@ namespace Platform
         public Color SelectedColumnTint { get; set; } = Color.Empty;
 
         /// <summary>Whether the highlight colours above replace the system ones.</summary>
-        public bool YKOBZytlW1X { get; set; }
+        public bool UseCustomSelectionColors { get; set; }
 
         public bool MNTBZC38uOr { get; set; }
 
@@ -513,7 +513,7 @@ namespace Platform
 
         protected virtual void OnSelectionChanged(EventArgs e)
         {
-            EventHandler handler = dA6BugAPD9g;
+            EventHandler handler = SelectionChanged;
             if (handler != null)
                 handler(this, e);
         }

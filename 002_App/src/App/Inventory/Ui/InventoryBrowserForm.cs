@@ -241,7 +241,7 @@ namespace App.Inventory.Ui
 			this.itemListView.UnfocusedHighlightBackgroundColor = Color.FromArgb(0, 64, 0);
 			this.itemListView.UnfocusedHighlightForegroundColor = Color.FromArgb(224, 224, 224);
 			this.itemListView.UseCompatibleStateImageBehavior = false;
-			this.itemListView.YKOBZytlW1X = true;
+			this.itemListView.UseCustomSelectionColors = true;
 			this.itemListView.UseFiltering = true;
 			this.itemListView.View = View.Details;
 			this.itemListView.VirtualMode = true;
