@@ -349,7 +349,7 @@ namespace CellEvents
         internal static bool IsLocked(object editor) => ((ValueEditorControl)editor).GetIsActive();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetDataSource(object grid) => ((GridBase2)grid).uHvQRzZI3uG;
+        internal static object GetDataSource(object grid) => ((GridBase2)grid).SelectionHost;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool TryBeginEdit(object host, GridPosition position, bool value) => ((CellHosting.CellHost)host).Focus(position, value);

@@ -53,7 +53,7 @@ namespace GridControls
             ForwardKeyDown(this, e);
             // The current cell is captured on key down and reused by OnKeyUp and OnKeyPress, so
             // those two act on the cell that received the key down.
-            activeCell = InvokeGetCurrentCell(uHvQRzZI3uG);
+            activeCell = InvokeGetCurrentCell(SelectionHost);
             if (!activeCell.IsEmpty())
             {
                 global::Controls.Views.GridCell cell = FindCell(activeCell);
@@ -132,7 +132,7 @@ namespace GridControls
             ForwardEnter(this, e);
             // Entering the control starts editing only when EditOnEnter is set, the dirty flag is
             // true and no cell is current yet.
-            if ((GetEditingControl(uHvQRzZI3uG) & global::EditingOptions.EditingControl.EditOnEnter) != global::EditingOptions.EditingControl.EditOnEnter)
+            if ((GetEditingControl(SelectionHost) & global::EditingOptions.EditingControl.EditOnEnter) != global::EditingOptions.EditingControl.EditOnEnter)
             {
                 return;
             }
@@ -140,12 +140,12 @@ namespace GridControls
             {
                 return;
             }
-            CellAddressing.GridPosition current = InvokeGetCurrentCell(uHvQRzZI3uG);
+            CellAddressing.GridPosition current = InvokeGetCurrentCell(SelectionHost);
             if (!current.IsEmpty())
             {
                 return;
             }
-            ApplyEditingState(uHvQRzZI3uG, false);
+            ApplyEditingState(SelectionHost, false);
         }
 
 
@@ -153,14 +153,14 @@ namespace GridControls
         protected override void OnValidated(System.EventArgs e)
         {
             ForwardValidated(this, e);
-            if ((GetEditingControl(uHvQRzZI3uG) & global::EditingOptions.EditingControl.EndEditOnValidated) == global::EditingOptions.EditingControl.EndEditOnValidated)
+            if ((GetEditingControl(SelectionHost) & global::EditingOptions.EditingControl.EndEditOnValidated) == global::EditingOptions.EditingControl.EndEditOnValidated)
             {
                 // Ending the edit passes an empty position, so no cell is made current afterwards.
-                ProcessCellEdit(uHvQRzZI3uG, CellAddressing.GridPosition.Empty, false);
+                ProcessCellEdit(SelectionHost, CellAddressing.GridPosition.Empty, false);
             }
-            if ((GetEditingControl(uHvQRzZI3uG) & global::EditingOptions.EditingControl.SelectOnValidated) == global::EditingOptions.EditingControl.SelectOnValidated)
+            if ((GetEditingControl(SelectionHost) & global::EditingOptions.EditingControl.SelectOnValidated) == global::EditingOptions.EditingControl.SelectOnValidated)
             {
-                SetSelectionFlag(uHvQRzZI3uG, true);
+                SetSelectionFlag(SelectionHost, true);
             }
         }
 

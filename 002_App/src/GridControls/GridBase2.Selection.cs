@@ -93,7 +93,7 @@ namespace GridControls
         }
 
         // The other parts and the cells name the selection in several ways.
-        public CellHost uHvQRzZI3uG => selection;
+        public CellHost SelectionHost => selection;
         public CellHost Host => selection;
         public CellHost Source => selection;
         public CellHost CurrentHost => selection;

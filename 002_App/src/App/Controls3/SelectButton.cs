@@ -14,7 +14,7 @@ namespace App.Controls3
             base.OnClick(cell, e);
 
             // Both casts throw InvalidCastException if the grid or host is another type.
-            var tviChildren = (CellHost)((GridBase2)cell.Grid).uHvQRzZI3uG;
+            var tviChildren = (CellHost)((GridBase2)cell.Grid).SelectionHost;
             tviChildren.SetRowSelected(cell.Position.GetRow(), true);
     	}
     }

@@ -86,7 +86,7 @@ namespace Input.Controls {
 		private void ApplyToSelection(CellEvents.CellReference cell, bool value) {
 			// Only applied to the grid's current range after this cell has changed and the control
 			// reports ready; a failure on this cell stops before any other cell is touched.
-			System.Collections.Generic.List<CellAddressing.GridPosition> positions = (System.Collections.Generic.List<CellAddressing.GridPosition>)((global::Ranges.RangeSet)((global::CellHosting.CellHost)((GridControls.GridBase2)cell.Grid).uHvQRzZI3uG).Clone()).GetCellsPositions();
+			System.Collections.Generic.List<CellAddressing.GridPosition> positions = (System.Collections.Generic.List<CellAddressing.GridPosition>)((global::Ranges.RangeSet)((global::CellHosting.CellHost)((GridControls.GridBase2)cell.Grid).SelectionHost).Clone()).GetCellsPositions();
 			foreach (CellAddressing.GridPosition position in positions) {
 				global::Controls.Views.GridCell other = (global::Controls.Views.GridCell)((GridControls.GridBase2)cell.Grid).FindCell(position);
 				// This reference comparison skips a cell that is this control instance, and null

@@ -43,7 +43,7 @@ namespace App.Grid.Handlers
         
         internal static object GetRowValue(object grid)
         {
-			return ((GridControls.GridBase2)grid).uHvQRzZI3uG;
+			return ((GridControls.GridBase2)grid).SelectionHost;
         }
         
         internal static bool ValidateColumn(object host, int column)
