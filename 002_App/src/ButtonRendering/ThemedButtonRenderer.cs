@@ -90,7 +90,7 @@ namespace ButtonRendering {
 			}
 			// Themed content bounds are rounded to whole pixels, so fractional input loses
 			// precision; for example, a bounds width of 10.6 becomes 11.
-			return CreateRenderer (GetElement ()).GetBackgroundContentRectangle (context.hiL8l7Yb6DE (), Rectangle.Round (bounds));
+			return CreateRenderer (GetElement ()).GetBackgroundContentRectangle (context.GetGraphics (), Rectangle.Round (bounds));
 		}
 		[MethodImpl (MethodImplOptions.NoInlining)]
 		public override SizeF GetBackgroundExtent (MeasureContext context, SizeF size)
@@ -101,7 +101,7 @@ namespace ButtonRendering {
 				// The requested size is rounded up before the theme adds its borders, so a width
 				// of 10.2 is measured as 11.
 				Rectangle contentBounds = new Rectangle (new Point (0, 0), Size.Ceiling (size));
-				size = CreateRenderer (GetElement ()).GetBackgroundExtent (context.hiL8l7Yb6DE (), contentBounds).Size;
+				size = CreateRenderer (GetElement ()).GetBackgroundExtent (context.GetGraphics (), contentBounds).Size;
 			}
 			// The base extent is applied last, on top of either the classic or themed result.
 			return base.GetBackgroundExtent (context, size);

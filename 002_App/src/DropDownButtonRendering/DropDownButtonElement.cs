@@ -159,7 +159,7 @@ namespace DropDownButtonRendering
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetMeasureTarget(object context) {
-			return ((MeasureContext)context).hiL8l7Yb6DE();
+			return ((MeasureContext)context).GetGraphics();
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Size GetPartSizeOf(object renderer, object deviceContext, ThemeSizeType sizeType) {

@@ -32,7 +32,7 @@ namespace Measuring
 
         public Graphics Graphics() => graphics;
 
-        public Graphics hiL8l7Yb6DE() => graphics;
+        public Graphics GetGraphics() => graphics;
 
         public IDeviceContext GetDeviceContext() => graphics;
 

@@ -184,7 +184,7 @@ namespace TextControls {
 		}
 		
 		internal static object GetMeasureGraphics(object context) {
-			return ((global::Measuring.MeasureContext)(context)).hiL8l7Yb6DE();
+			return ((global::Measuring.MeasureContext)(context)).GetGraphics();
 		}
 		
 		internal static SizeF MeasureTextWithSize(object graphics, object value, object font, SizeF layoutArea) {

@@ -193,7 +193,7 @@ namespace TextDrawing2
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		internal static object GetLayoutDeviceContext(object a) => ((global::Measuring.MeasureContext)a).hiL8l7Yb6DE();
+		internal static object GetLayoutDeviceContext(object a) => ((global::Measuring.MeasureContext)a).GetGraphics();
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		internal static global::System.Drawing.Size MeasureTextSize(object a, object b, object c, global::System.Drawing.Size d, global::System.Windows.Forms.TextFormatFlags e)

@@ -94,7 +94,7 @@ namespace VisualStyleButtons
 
             if (Application.RenderWithVisualStyles && System.Windows.Forms.VisualStyles.VisualStyleRenderer.IsElementDefined(this.ResolveElement()))
             {
-                return (RectangleF)CreateRenderer(this.ResolveElement()).GetBackgroundContentRectangle((IDeviceContext)area.hiL8l7Yb6DE(), Rectangle.Round(bounds));
+                return (RectangleF)CreateRenderer(this.ResolveElement()).GetBackgroundContentRectangle((IDeviceContext)area.GetGraphics(), Rectangle.Round(bounds));
             }
             else
             {
@@ -115,7 +115,7 @@ namespace VisualStyleButtons
                 // and nothing is clipped.
                 Rectangle test = new Rectangle(new Point(0, 0), Size.Ceiling(boundingSize));
 
-                Rectangle rect = CreateRenderer(this.ResolveElement()).GetBackgroundExtent((IDeviceContext)area.hiL8l7Yb6DE(), test);
+                Rectangle rect = CreateRenderer(this.ResolveElement()).GetBackgroundExtent((IDeviceContext)area.GetGraphics(), test);
                 boundingSize = rect.Size;
             }
 

@@ -183,7 +183,7 @@ namespace TextControls.Styled {
 		}
 		
 		internal static object GetMeasureSource(object context) {
-			return ((global::Measuring.MeasureContext)(context)).hiL8l7Yb6DE();
+			return ((global::Measuring.MeasureContext)(context)).GetGraphics();
 		}
 		
 		internal static SizeF MeasureTextFormatted(object graphics, object value, object font, SizeF layoutArea, object format) {
