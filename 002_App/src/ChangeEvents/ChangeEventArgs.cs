@@ -33,8 +33,8 @@ namespace ChangeEvents
             kind = value;
         }
         public System.Type GetDesiredType() => GetValueType();
-        public System.Type pRE80ZJSpMp() => GetValueType();
-        public ChangeTracking.ChangeKind Bg480m2KwKf() => GetKind();
+        public System.Type GetTargetType() => GetValueType();
+        public ChangeTracking.ChangeKind GetStatus() => GetKind();
         public void SetStatus(ChangeTracking.ChangeKind value) => SetKind(value);
     }
 }

@@ -152,7 +152,7 @@ namespace ValueConversion
             ApplyValueConversion(args);
             // ApplyValueConversion already throws on Failed. This second check covers overrides
             // that return without throwing.
-            if (args.Bg480m2KwKf() == ChangeKind.Failed)
+            if (args.GetStatus() == ChangeKind.Failed)
             {
                 throw new StringArrayJoiner(TargetTypeName, FormatForDisplay(args.Value));
             }
@@ -173,7 +173,7 @@ namespace ValueConversion
             }
             ChangeEvents.ChangeEventArgs args = new ChangeEvents.ChangeEventArgs(value, type);
             ApplyValueToObjectConversion(args);
-            if (args.Bg480m2KwKf() == ChangeKind.Failed)
+            if (args.GetStatus() == ChangeKind.Failed)
             {
                 throw new StringArrayJoiner(type.Name, FormatForDisplay(args.Value));
             }
@@ -183,7 +183,7 @@ namespace ValueConversion
             }
             // A non-null result has to be assignable to the type the args report. Null results are
             // returned without that check.
-            if (!args.pRE80ZJSpMp().IsAssignableFrom(args.Value.GetType()))
+            if (!args.GetTargetType().IsAssignableFrom(args.Value.GetType()))
             {
                 throw new StringArrayJoiner(type.Name, FormatForDisplay(args.Value));
             }
@@ -231,7 +231,7 @@ namespace ValueConversion
         {
             ChangeEvents.ChangeEventArgs args = new ChangeEvents.ChangeEventArgs(value, typeof(string));
             ApplyValueToDisplayConversion(args);
-            if (args.Bg480m2KwKf() == ChangeKind.Failed)
+            if (args.GetStatus() == ChangeKind.Failed)
             {
                 throw new StringArrayJoiner(Localization3.StringTable.GetFormatName(207262), FormatForDisplay(args.Value));
             }
@@ -297,11 +297,11 @@ namespace ValueConversion
             {
                 ((Conversion.Events.ConversionHandler)convertingObjectToValue)(this, args);
             }
-            if (args.Bg480m2KwKf() == ChangeKind.Failed)
+            if (args.GetStatus() == ChangeKind.Failed)
             {
-                throw new StringArrayJoiner(args.pRE80ZJSpMp().Name, FormatForDisplay(args.Value));
+                throw new StringArrayJoiner(args.GetTargetType().Name, FormatForDisplay(args.Value));
             }
-            if (args.Bg480m2KwKf() == ChangeKind.Handled)
+            if (args.GetStatus() == ChangeKind.Handled)
             {
                 return;
             }
@@ -324,9 +324,9 @@ namespace ValueConversion
             {
                 ((Conversion.Events.ConversionHandler)convertingValueToObject)(this, args);
             }
-            if (args.Bg480m2KwKf() == ChangeKind.Failed)
+            if (args.GetStatus() == ChangeKind.Failed)
             {
-                throw new StringArrayJoiner(args.pRE80ZJSpMp().Name, FormatForDisplay(args.Value));
+                throw new StringArrayJoiner(args.GetTargetType().Name, FormatForDisplay(args.Value));
             }
         }
 
@@ -336,11 +336,11 @@ namespace ValueConversion
             {
                 ((Conversion.Events.ConversionHandler)convertingValueToDisplayString)(this, args);
             }
-            if (args.Bg480m2KwKf() == ChangeKind.Failed)
+            if (args.GetStatus() == ChangeKind.Failed)
             {
                 throw new StringArrayJoiner(Localization3.StringTable.GetFormatName(207326), FormatForDisplay(args.Value));
             }
-            if (args.Bg480m2KwKf() == ChangeKind.Handled)
+            if (args.GetStatus() == ChangeKind.Handled)
             {
                 return;
             }
