@@ -134,7 +134,7 @@ namespace Tests.MainWindow
 				var controller = editor.Ruler.GetHandler();
 				var navigation = new Eventing.EventRelay(new DebugViewer.MemoryViewPresenter(controller, new Documents2.ProjectDocuments(editor.Presenter), editor.Menu, editor.Presenter));
 				Editor.Call(editor.Window, "RegisterHotkeys", navigation);
-				Func<string> current = () => controller.mqNg7IHQNme()?.Name;
+				Func<string> current = () => controller.GetActiveItem()?.Name;
 				Action<Keys> press = key => Editor.UpToADockedPanel(() =>
 				{
 					Message down = Message.Create(editor.Window.Handle, 0x0100, (IntPtr)(int)key, IntPtr.Zero);

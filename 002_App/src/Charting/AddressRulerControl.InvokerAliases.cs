@@ -16,9 +16,9 @@ namespace Charting
 
 			public MapEntity GetSelectedEntity() => ActiveItem;
 
-			public MapEntity mqNg7IHQNme() => ActiveItem;
+			public MapEntity GetActiveItem() => ActiveItem;
 
-			public void fwGg7f6UuXy(MapEntity entity) => ActiveItem = entity;
+			public void SetActiveItem(MapEntity entity) => ActiveItem = entity;
 		}
 	}
 }

@@ -28,10 +28,10 @@ namespace DebugViewer
         
         public void UpdatePointerState() {
             // With no current entry there is nothing to point at, so the canvas is left as it is.
-            if (this.controller.mqNg7IHQNme() == null)
+            if (this.controller.GetActiveItem() == null)
                 return;
             
-            this.canvas.Show(this.controller.mqNg7IHQNme(), null);
+            this.canvas.Show(this.controller.GetActiveItem(), null);
         }
         
         public void SelectLowestAddressEntry() {
@@ -43,7 +43,7 @@ namespace DebugViewer
             
             // The entry is made current before the views are updated, and all three views read
             // from the same document.
-            this.controller.fwGg7f6UuXy(a);
+            this.controller.SetActiveItem(a);
             
             this.documentPresenter.Canvas.SetAddressValue(DataRecord.Create(a, this.documentPresenter.Model.Controlled.Document));
 
@@ -53,7 +53,7 @@ namespace DebugViewer
         }
         
         public void SelectNextEntry() {
-            var current = this.controller.mqNg7IHQNme();
+            var current = this.controller.GetActiveItem();
             
             // Next and previous step relative to the current entry; without one they do nothing
             // rather than picking a start.
@@ -67,7 +67,7 @@ namespace DebugViewer
             if (a == null)
                 return;
             
-            this.controller.fwGg7f6UuXy(a);
+            this.controller.SetActiveItem(a);
                         
             this.documentPresenter.Canvas.SetAddressValue(DataRecord.Create(a, this.documentPresenter.Model.Controlled.Document));
 
@@ -77,7 +77,7 @@ namespace DebugViewer
         }
         
         public void SelectPreviousEntry() {
-            var current = this.controller.mqNg7IHQNme();
+            var current = this.controller.GetActiveItem();
             
             if (current == null)
                 return;
@@ -89,7 +89,7 @@ namespace DebugViewer
             if (a == null)
                 return;
             
-            this.controller.fwGg7f6UuXy(a);
+            this.controller.SetActiveItem(a);
                         
             this.documentPresenter.Canvas.SetAddressValue(DataRecord.Create(a, this.documentPresenter.Model.Controlled.Document));
 
@@ -104,7 +104,7 @@ namespace DebugViewer
             if (a == null)
                 return;
             
-            this.controller.fwGg7f6UuXy(a);
+            this.controller.SetActiveItem(a);
                         
             this.documentPresenter.Canvas.SetAddressValue(DataRecord.Create(a, this.documentPresenter.Model.Controlled.Document));
 

@@ -22,7 +22,7 @@ namespace DumpViewCursors
 		DataFormatAdapter GetItem();
 		void AttachRecord(DataRecord record);
 		MapEntity GetSelectedEntity();
-		MapEntity mqNg7IHQNme();
-		void fwGg7f6UuXy(MapEntity entity);
+		MapEntity GetActiveItem();
+		void SetActiveItem(MapEntity entity);
 	}
 }
