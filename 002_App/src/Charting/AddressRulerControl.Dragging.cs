@@ -103,15 +103,15 @@ namespace Charting {
                 switch (map.Key) {
                     case DrawPhase.Range:
                         int start = map.Level;
-                        // The end is inclusive, so a map covers MA8P1AZoal + 1 cells.
-                        int end = start + map.MA8P1AZoal;
+                        // The end is inclusive, so a map covers EndOffset + 1 cells.
+                        int end = start + map.EndOffset;
                         if (index >= start && index <= end) {
                             hasHighlight = true;
                             selectedItem = map;
                         }
                         break;
                     case DrawPhase.Leading:
-                        if (index <= map.MA8P1AZoal) {
+                        if (index <= map.EndOffset) {
                             hasHighlight = true;
                             selectedItem = map;
                         }

@@ -24,6 +24,6 @@ public struct TreeNodeInfo {
     /// The 2D view's names for Index: the number of cells the map covers in the view.
     /// </summary>
     public int Length => Index;
-    public int MA8P1AZoal => Index;
+    public int EndOffset => Index;
 }
 }
