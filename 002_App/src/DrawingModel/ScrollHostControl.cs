@@ -142,7 +142,7 @@ namespace DrawingModel
         /// <summary>
         /// Holds back the scroll bar update until the matching hvE8zqmg2oK.
         /// </summary>
-        public void wVL8zPW4YxP()
+        public void SuspendScrollBars()
         {
             layoutSuspendCount++;
         }
@@ -162,7 +162,7 @@ namespace DrawingModel
         /// <summary>
         /// Sets the rows and columns a page scroll moves and updates the scroll bars.
         /// </summary>
-        public void Jfo8zQ18uGF(int rows, int columns)
+        public void SetPageSize(int rows, int columns)
         {
             rowPage = Math.Max(1, rows);
             columnPage = Math.Max(1, columns);

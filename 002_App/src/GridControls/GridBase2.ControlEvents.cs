@@ -199,9 +199,9 @@ namespace GridControls
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void RefreshRows()
         {
-            // Calls to wVL8zPW4YxP and hvE8zqmg2oK bracket each layout pass here, in OnResize and
+            // Calls to SuspendScrollBars and hvE8zqmg2oK bracket each layout pass here, in OnResize and
             // in ResetLayout.
-            wVL8zPW4YxP();
+            SuspendScrollBars();
             IEnumerator<ControlItems.ControlItem> enumerator = ((ControlSync.SyncedControls)dataSourceValue).GetEnumerator();
             try
             {
@@ -272,7 +272,7 @@ namespace GridControls
         protected override void OnResize(System.EventArgs e)
         {
             ForwardResize(this, e);
-            this.wVL8zPW4YxP();
+            this.SuspendScrollBars();
             // The scroll range is recalculated before the columns are refitted, so the fit uses
             // the current range.
             this.CalculateScrollRange();
@@ -283,7 +283,7 @@ namespace GridControls
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void ResetLayout()
         {
-            this.wVL8zPW4YxP();
+            this.SuspendScrollBars();
             this.CalculateScrollRange();
             RecalculateLayout(this);
             ResetInternalState(this);
@@ -299,7 +299,7 @@ namespace GridControls
             // on overflow instead of wrapping.
             int rowMaximum = ComputeMaximum(checked(GetListCount(GetViewRowIndices(false)) - ComputeFirstVisibleColumn()), 1);
             int columnMaximum = ComputeMaximum(checked(GetListCount(GetViewColumnIndices(false)) - ComputeLastVisibleColumn()), 1);
-            Jfo8zQ18uGF(rowMaximum, columnMaximum);
+            SetPageSize(rowMaximum, columnMaximum);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

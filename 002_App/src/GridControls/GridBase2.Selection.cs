@@ -293,7 +293,7 @@ namespace GridControls
         public void BeginUpdate()
         {
             SuspendLayout();
-            wVL8zPW4YxP();
+            SuspendScrollBars();
         }
 
         public void EndUpdate(bool update)
