@@ -47,13 +47,13 @@ namespace Elements
         }
         
         /// <summary>
-        /// Only Vj4QUv67KSp is tested here, so this view has just two states, Outside and Inside.
+        /// Only MouseCell is tested here, so this view has just two states, Outside and Inside.
         /// Host must be non-null when this runs.
         /// </summary>
         protected virtual void PrepareElements(CellEvents.CellReference reference)
         {
             RangeModel.TextRange range = reference.GetCellRange();
-            if ((range.ContainsPosition(((GridControls.GridBase2)(reference.Grid)).Vj4QUv67KSp) 
+            if ((range.ContainsPosition(((GridControls.GridBase2)(reference.Grid)).MouseCell) 
                         == false))
             {
                 this.Host.Style = global::ButtonState2.Outside;

@@ -122,7 +122,7 @@ namespace GridControls
         /// The cell under the mouse, or Empty.
         /// </summary>
         [Browsable(false)]
-        public GridPosition Vj4QUv67KSp => mouseCell;
+        public GridPosition MouseCell => mouseCell;
 
         [Browsable(false)]
         public GridPosition AnchorPosition => mouseCell;

@@ -38,7 +38,7 @@ namespace Views
         
         /// <summary>
         /// Sets Host.Style from where the grid's positions fall in this cell's range, checking
-        /// xWvQU88ReBR before Vj4QUv67KSp. Host must be set before this runs, or the style
+        /// xWvQU88ReBR before MouseCell. Host must be set before this runs, or the style
         /// assignment throws.
         /// </summary>
         protected override void PrepareView(CellEvents.CellReference reference)
@@ -46,12 +46,12 @@ namespace Views
             base.PrepareView(reference);
             RangeModel.TextRange range = reference.GetCellRange();
             // Outside only when the range holds neither position, Partial when it holds
-            // Vj4QUv67KSp but not xWvQU88ReBR, Inside whenever it holds xWvQU88ReBR.
+            // MouseCell but not xWvQU88ReBR, Inside whenever it holds xWvQU88ReBR.
             if ((range.ContainsPosition(((GridControls.GridBase2)(reference.Grid)).xWvQU88ReBR) 
                         == false))
             {
                 range = reference.GetCellRange();
-                if ((range.ContainsPosition(((GridControls.GridBase2)(reference.Grid)).Vj4QUv67KSp) 
+                if ((range.ContainsPosition(((GridControls.GridBase2)(reference.Grid)).MouseCell) 
                             == false))
                 {
                     this.Host.Style = global::ButtonStyle.Outside;
