@@ -17,18 +17,18 @@ namespace Elements
 
         public bool Collapsed { get; set; }
 
-        public IComparable aCM8892u0Tb()
+        public IComparable GetSortValue()
         {
             return SortValue;
         }
 
-        public string XLe884u92Zt()
+        public string GetHeader()
         {
             return Header;
         }
 
         /// <summary>Whether the group is collapsed.</summary>
-        public bool r3l8BXrXmyB()
+        public bool IsCollapsed()
         {
             return Collapsed;
         }

@@ -220,7 +220,7 @@ namespace TextSortComparers
 
                 static object GetSortKey(object element)
                 {
-                        return ((Element)element).aCM8892u0Tb();
+                        return ((Element)element).GetSortValue();
                 }
 
                 static int CompareComparable(object left, object right)
@@ -230,7 +230,7 @@ namespace TextSortComparers
 
                 static object GetDisplayText(object element)
                 {
-                        return ((Element)element).XLe884u92Zt();
+                        return ((Element)element).GetHeader();
                 }
 
                 static int CompareStrings(object left, object right, System.StringComparison comparison)

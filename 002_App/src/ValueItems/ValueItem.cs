@@ -20,6 +20,6 @@ public class ValueItem : ListItemBase
 	public bool IsElementValid()
 	{
 		// Calls through GetElement, so this throws if the stored element is null.
-		return GetElement().r3l8BXrXmyB();
+		return GetElement().IsCollapsed();
 	}
 }
