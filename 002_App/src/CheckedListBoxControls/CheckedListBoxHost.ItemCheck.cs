@@ -8,7 +8,7 @@ namespace CheckedListBoxControls
 	/// </summary>
 	public partial class CheckedListBoxHost
 	{
-		private ItemCheckEventHandler M688UuYdWxC;
+		private ItemCheckEventHandler itemCheckHandler;
 
 		public CheckedListBoxHost() : base(new CheckedListBox())
 		{
@@ -16,8 +16,8 @@ namespace CheckedListBoxControls
 
 		public event ItemCheckEventHandler ItemCheck
 		{
-			add { M688UuYdWxC += value; }
-			remove { M688UuYdWxC -= value; }
+			add { itemCheckHandler += value; }
+			remove { itemCheckHandler -= value; }
 		}
 	}
 }

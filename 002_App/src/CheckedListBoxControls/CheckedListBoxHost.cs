@@ -124,7 +124,7 @@ namespace CheckedListBoxControls
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void HandleItemCheck(object sender, ItemCheckEventArgs e)
 		{
-			ItemCheckEventHandler handler = (ItemCheckEventHandler)M688UuYdWxC;
+			ItemCheckEventHandler handler = (ItemCheckEventHandler)itemCheckHandler;
 			if (handler == null)
 			{
 				return;
