@@ -70,22 +70,22 @@ namespace CheckedListViewControls
         public LayoutStrategy ItemLayout { get; private set; }
 
         /// <summary>Tells whether an object has children.</summary>
-        public virtual HeaderStyle LLWgadijr2L
+        public virtual HeaderStyle CanExpandGetter
         {
             get { return (HeaderStyle)GetWrappedObject(checkHandler); }
             set { SetWrappedItem(checkHandler, value); }
         }
 
         /// <summary>Gives the children of an object.</summary>
-        public virtual CellStyle NWUgaucEEdZ
+        public virtual CellStyle ChildrenGetter
         {
             get { return (CellStyle)GetWrappedList(checkHandler); }
             set { SetWrappedStates(checkHandler, value); }
         }
 
-        public HeaderStyle HeaderFormat { get { return LLWgadijr2L; } set { LLWgadijr2L = value; } }
+        public HeaderStyle HeaderFormat { get { return CanExpandGetter; } set { CanExpandGetter = value; } }
 
-        public CellStyle CellFormat { get { return NWUgaucEEdZ; } set { NWUgaucEEdZ = value; } }
+        public CellStyle CellFormat { get { return ChildrenGetter; } set { ChildrenGetter = value; } }
 
         /// <summary>The objects of the top rows.</summary>
         public virtual IEnumerable wGggaQDanXD

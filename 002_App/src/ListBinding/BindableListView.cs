@@ -288,12 +288,12 @@ namespace ListBinding
 
         internal static void SetItemState(object a, object b)
         {
-            ((CheckedListViewControls.CheckedListView)(a)).LLWgadijr2L = ((CheckedListViewControls.CheckedListView.HeaderStyle)(b));
+            ((CheckedListViewControls.CheckedListView)(a)).CanExpandGetter = ((CheckedListViewControls.CheckedListView.HeaderStyle)(b));
         }
 
         internal static void SetChangeKind(object a, object b)
         {
-            ((CheckedListViewControls.CheckedListView)(a)).NWUgaucEEdZ = ((CheckedListViewControls.CheckedListView.CellStyle)(b));
+            ((CheckedListViewControls.CheckedListView)(a)).ChildrenGetter = ((CheckedListViewControls.CheckedListView.CellStyle)(b));
         }
 
         /// <summary>
