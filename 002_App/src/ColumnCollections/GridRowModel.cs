@@ -121,7 +121,7 @@ namespace ColumnCollections
 		{
 			// Index of the first scrolled row is the scroll offset plus the frozen row count; for
 			// example an offset of 5 with 2 frozen rows gives row 7.
-			int row = checked(Grid.w8BgCtky0cK.Y + Grid.LeftColumn);
+			int row = checked(Grid.ScrollOffset.Y + Grid.LeftColumn);
 			if (!(row < Count)) return null; else return row;
 		}
 
@@ -131,7 +131,7 @@ namespace ColumnCollections
 			int? first = GetFirstRowBelowViewport();
 			if (!first.HasValue) return null; else
 			{
-				Rectangle bounds = Grid.lVLQR4OoZsm();
+				Rectangle bounds = Grid.GetVisibleArea();
 				int bottom = GetRowTop(first.Value);
 				int row = first.Value;
 				// Returns the first row whose bottom reaches or passes the viewport bottom, so a
@@ -567,7 +567,7 @@ namespace ColumnCollections
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		internal static Rectangle GetViewportBounds(object control)
 		{
-			return ((ScrollHostControl)control).BtC8zfcl7AQ();
+			return ((ScrollHostControl)control).GetScrollArea();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

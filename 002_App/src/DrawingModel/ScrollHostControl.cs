@@ -47,7 +47,7 @@ namespace DrawingModel
             }
         }
 
-        public Point w8BgCtky0cK => ScrollPosition;
+        public Point ScrollOffset => ScrollPosition;
 
         /// <summary>
         /// Keeps the view at the first rows and columns, with no scroll bars.
@@ -81,9 +81,9 @@ namespace DrawingModel
 
         public Rectangle GetScrollableViewport() => GetViewRectangle();
 
-        public Rectangle BtC8zfcl7AQ() => GetViewRectangle();
+        public Rectangle GetScrollArea() => GetViewRectangle();
 
-        public Rectangle lVLQR4OoZsm() => GetViewRectangle();
+        public Rectangle GetVisibleArea() => GetViewRectangle();
 
         /// <summary>
         /// How many rows must scroll away for the last ones to fit in the height; 0 when all fit.

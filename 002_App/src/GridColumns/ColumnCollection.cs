@@ -201,7 +201,7 @@ namespace GridColumns
 		{
 			// Widths are fitted only over the first and last row in view. When no row is in view,
 			// nothing changes.
-			List<int> scrollableColumnsOffsets = Grid.Rows.CollectRowsInRange( Grid.BtC8zfcl7AQ().Y, Grid.BtC8zfcl7AQ().Height, true, false );
+			List<int> scrollableColumnsOffsets = Grid.Rows.CollectRowsInRange( Grid.GetScrollArea().Y, Grid.GetScrollArea().Height, true, false );
 
 			if ( scrollableColumnsOffsets.Count <= 0 )
 				return;
