@@ -12,7 +12,7 @@ namespace DynamicBinding2
 		internal static readonly BinderFactory Instance = new BinderFactory();
 
 		/// <summary>A delegate that invokes the method (or constructor) on the target with the arguments.</summary>
-		public CallSiteDelegate<T, object> e9LgWoRcMEr<T>(MethodBase method)
+		public CallSiteDelegate<T, object> CreateMethodCall<T>(MethodBase method)
 		{
 			ConstructorInfo constructor = method as ConstructorInfo;
 			if (constructor != null)
@@ -24,7 +24,7 @@ namespace DynamicBinding2
 	internal static class SiteProvider
 	{
 		/// <summary>The factory DynamicCallSites uses.</summary>
-		public static BinderFactory EsiB40nTDSJ()
+		public static BinderFactory GetFactory()
 		{
 			return BinderFactory.Instance;
 		}
@@ -33,7 +33,7 @@ namespace DynamicBinding2
 	internal static class MessageFormatter
 	{
 		/// <summary>Formats the message with one argument under the given culture.</summary>
-		public static string TobBDr5trQD(object format, object provider, object argument)
+		public static string Format(object format, object provider, object argument)
 		{
 			return string.Format((IFormatProvider)provider, (string)format, argument);
 		}

@@ -123,7 +123,7 @@ namespace DynamicBinding2
 				// Both factories are built once and reused, so each binder request costs a
 				// delegate call rather than a reflection lookup.
 				primaryBinderFactory =
-					((BinderFactory)GetFactoryHost()).e9LgWoRcMEr<object>(primaryMethod);
+					((BinderFactory)GetFactoryHost()).CreateMethodCall<object>(primaryMethod);
 				MethodInfo secondaryMethod = ownerType.GetMethod(
 					StringTable.GetFormatName(155504),
 					new Type[]
@@ -134,7 +134,7 @@ namespace DynamicBinding2
 						infosType,
 					});
 				secondaryBinderFactory =
-					((BinderFactory)GetFactoryHost()).e9LgWoRcMEr<object>(secondaryMethod);
+					((BinderFactory)GetFactoryHost()).CreateMethodCall<object>(secondaryMethod);
 			}
 			/// <summary>
 			/// Every call returns a new binder built from the cached primary argument infos with
@@ -188,7 +188,7 @@ namespace DynamicBinding2
 			internal static object FormatErrorMessage(
 				object format, object provider, object argument)
 			{
-				return MessageFormatter.TobBDr5trQD(format, provider, argument);
+				return MessageFormatter.Format(format, provider, argument);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static void ResolveMethodInfosStep()
@@ -229,7 +229,7 @@ namespace DynamicBinding2
 			internal static object GetFactoryHost()
 			{
 				return SiteProvider.
-				EsiB40nTDSJ();
+				GetFactory();
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static void EnsureInitialized()
