@@ -5,11 +5,11 @@ namespace DynamicGetMembers
 	internal partial class GetMemberFallbackBinder
 	{
 		/// <summary>The binder whose result FallbackGetMember rewrites.</summary>
-		private readonly GetMemberBinder MDjBNYRG6hc;
+		private readonly GetMemberBinder wrappedBinder;
 
 		public GetMemberFallbackBinder(GetMemberBinder innerBinder) : base(innerBinder.Name, innerBinder.IgnoreCase)
 		{
-			MDjBNYRG6hc = innerBinder;
+			wrappedBinder = innerBinder;
 		}
 	}
 }

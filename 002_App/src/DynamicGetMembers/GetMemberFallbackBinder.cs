@@ -12,7 +12,7 @@ namespace DynamicGetMembers
 		{
 			// The inner binder builds the member access with no extra arguments; its result is the
 			// starting point for the rewrite.
-			DynamicMetaObject metaObject = ((DynamicMetaObjectBinder)MDjBNYRG6hc).Bind(target, new DynamicMetaObject[0]);
+			DynamicMetaObject metaObject = ((DynamicMetaObjectBinder)wrappedBinder).Bind(target, new DynamicMetaObject[0]);
 			MemberExpressionVisitor visitor = new MemberExpressionVisitor();
 			// Only the expression is rewritten; the original restrictions are kept so the cached
 			// rule applies to the same targets.

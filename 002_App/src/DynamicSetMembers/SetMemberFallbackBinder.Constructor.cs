@@ -5,11 +5,11 @@ namespace DynamicSetMembers
 	internal partial class SetMemberFallbackBinder
 	{
 		/// <summary>The binder whose result FallbackSetMember rewrites.</summary>
-		private readonly SetMemberBinder e2YBN94WmgZ;
+		private readonly SetMemberBinder wrappedBinder;
 
 		public SetMemberFallbackBinder(SetMemberBinder innerBinder) : base(innerBinder.Name, innerBinder.IgnoreCase)
 		{
-			e2YBN94WmgZ = innerBinder;
+			wrappedBinder = innerBinder;
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace DynamicSetMembers
 		{
 			// The value is the single argument passed, so the inner binder produces an assignment
 			// expression for it.
-			DynamicMetaObject metaObject = ((DynamicMetaObjectBinder)e2YBN94WmgZ).Bind(target, new DynamicMetaObject[] { value });
+			DynamicMetaObject metaObject = ((DynamicMetaObjectBinder)wrappedBinder).Bind(target, new DynamicMetaObject[] { value });
 			MemberExpressionVisitor visitor = new MemberExpressionVisitor();
 			Expression expression = visitor.Visit(metaObject.Expression);
 			// Restrictions come unchanged from the inner result, so the rewritten setter is reused
