@@ -7,7 +7,7 @@ namespace SecureRandomBytes
 	/// </summary>
 	internal static class RandomNumberSource
 	{
-		internal static byte[] sb7U4SKjRjU(int count)
+		internal static byte[] GetRandomBytes(int count)
 		{
 			byte[] bytes = new byte[count];
 			using (RandomNumberGenerator generator = RandomNumberGenerator.Create())

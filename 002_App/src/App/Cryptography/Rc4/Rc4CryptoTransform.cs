@@ -56,7 +56,7 @@ namespace App.Cryptography.Rc4
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void GenerateIV() { IV = new byte[0]; }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override void GenerateKey() { KeyValue = (byte[])SecureRandomBytes.RandomNumberSource.sb7U4SKjRjU(KeySizeValue >> 3); }
+        public override void GenerateKey() { KeyValue = (byte[])SecureRandomBytes.RandomNumberSource.GetRandomBytes(KeySizeValue >> 3); }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeState(byte[] key)
         {
