@@ -838,7 +838,7 @@ namespace ListViewOverlays
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetOpacityValue(object alphaSource)
         {
-            return ((AlphaSource)alphaSource).V0KgfHH3aP9();
+            return ((AlphaSource)alphaSource).GetOpacity();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

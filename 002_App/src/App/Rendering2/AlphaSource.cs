@@ -3,6 +3,6 @@ namespace App.Rendering2
     /// <summary>A painter that sets how opaque it is drawn over the list, from 0 (clear) to 255.</summary>
     public interface AlphaSource
     {
-        int V0KgfHH3aP9();
+        int GetOpacity();
     }
 }
