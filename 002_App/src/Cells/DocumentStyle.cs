@@ -18,7 +18,7 @@ namespace Cells
         }
 
         /// <summary>The value the cell shows.</summary>
-        public object FC2B0z9Dlr1()
+        public object GetModelValue()
         {
             return modelValue;
         }

@@ -50,7 +50,7 @@ namespace ListCellEvents
         /// </summary>
         public object GetCellValue()
         {
-            return GetCell() == null ? null : GetCell().FC2B0z9Dlr1();
+            return GetCell() == null ? null : GetCell().GetModelValue();
         }
     }
 }
