@@ -11,14 +11,14 @@ namespace Archive
 		public EncodedBundle()
 		{
 			Diagnostics2.Bootstrapper.Initialize();
-			BHcsrWOc9nrNw1fy4mR2(this);
+			InitializeInstance(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public EncodedBundle(String[] names, String[] labels, String[] extras, String[] keys)
 		{
 			Diagnostics2.Bootstrapper.Initialize();
-			BHcsrWOc9nrNw1fy4mR2(this);
+			InitializeInstance(this);
 			// The outer block is created with tag 48; every entry is appended to it, so GetData
 			// returns the whole sequence. Only the parameterless and array constructors are shown
 			// setting this field.
@@ -73,7 +73,7 @@ namespace Archive
 		public EncodedBundle(Encoding2.ByteBuffer buffer)
 		{
 			Diagnostics2.Bootstrapper.Initialize();
-			BHcsrWOc9nrNw1fy4mR2(this);
+			InitializeInstance(this);
 			int index = 0;
 			// Entries are decoded in buffer order; an unknown tag is skipped without error, and
 			// index still advances.
@@ -261,6 +261,6 @@ namespace Archive
 		private Object extraList;
 		private Object data;
 		#endregion
-		internal static void BHcsrWOc9nrNw1fy4mR2(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 }

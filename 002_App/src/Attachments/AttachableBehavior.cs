@@ -91,7 +91,7 @@ namespace Attachments
         public AttachableBehavior()
         {
             Diagnostics2.Bootstrapper.Initialize();
-            jaGH5aZ9Qiyw2vrxGkit(this);
+            InitializeInstance(this);
             SetEventSource(new ControlGroup());
             GetEventSource().Action += new SenderEventHandler<IClickable>(HandleSourceAction);
             // Controllers created here are not wired to the link; SetLeftAttachment and
@@ -148,7 +148,7 @@ namespace Attachments
                 changed.Invoke(this, null);
             }
         }
-        internal static void jaGH5aZ9Qiyw2vrxGkit(object a) { }
+        internal static void InitializeInstance(object a) { }
 
         public event EventHandler ObjectChanged
         {

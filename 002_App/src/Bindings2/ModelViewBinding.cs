@@ -23,7 +23,7 @@ namespace Bindings2
 			// The bootstrapper runs first, before any field or property below is touched.
 			InitializeHost();
 			controller = null;
-			lFyl4apfGysT3KArpXOB(this);
+			InitializeInstance(this);
 			// View and Model setters reject null, so the constructor gives both a non-null default
 			// before the binding is usable.
 			SetViewHelper(this, Styles2.LabelElement.Instance);
@@ -177,6 +177,6 @@ namespace Bindings2
 		{
 			return ((ModelViewBinding)source).MemberwiseClone();
 		}
-		internal static void lFyl4apfGysT3KArpXOB(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 }

@@ -30,7 +30,7 @@ namespace Children
 		public EntityContext(DumpBuffer a)
 		{
 			// Runs before the source is stored, so it cannot see the source buffer.
-			SmiX89pXGEZ5e4ISVqmq(this);
+			InitializeInstance(this);
 			source = a;
 		}
 
@@ -112,6 +112,6 @@ namespace Children
 
 		#endregion
 
-		internal static void SmiX89pXGEZ5e4ISVqmq(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 }

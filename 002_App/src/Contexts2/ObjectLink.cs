@@ -235,7 +235,7 @@ namespace Contexts2
 		{
 			// Runs before the next call in this constructor.
 			InitializeDependencies();
-			wcr8NQpqLycjh8Q44twh(this);
+			InitializeInstance(this);
 		}
 
 		/// <summary>
@@ -297,6 +297,6 @@ namespace Contexts2
 		private object target;
 		private object targetChanged;
 		private bool enabled;
-		internal static void wcr8NQpqLycjh8Q44twh(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 }

@@ -78,7 +78,7 @@ namespace Resolution2
 		public ServiceResolver()
 		{
 			InitializeState();
-			xrilENNUKPrXB0pEMsS(this);
+			InitializeInstance(this);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static bool OpaqueTrueFlag()
@@ -102,7 +102,7 @@ namespace Resolution2
 			public KernelActivator(Type type)
 			{
 				NoOp();
-				WcNylfNnySTjXHkJI4k(this);
+				InitializeInstance(this);
 				Type = type;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -145,8 +145,8 @@ namespace Resolution2
 			{
 				return false;
 			}
-			internal static void WcNylfNnySTjXHkJI4k(object a) { }
+			internal static void InitializeInstance(object a) { }
 		}
-		internal static void xrilENNUKPrXB0pEMsS(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 }

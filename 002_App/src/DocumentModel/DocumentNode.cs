@@ -123,7 +123,7 @@ namespace DocumentModel
 
         public DocumentNode(Lists3.IElement a, Documents.EntityCollection b)
         {
-            quWhLRpEoxfdjbZUJddv(this);
+            InitializeInstance(this);
             MapRecordAdapters.MapRecordAdapter c = (object)a as MapRecordAdapters.MapRecordAdapter;
             // The stored item wraps the parent node of the element's inner handle, not the element
             // itself, and binds it to the given collection.
@@ -133,7 +133,7 @@ namespace DocumentModel
 
         public DocumentNode(Elements2.BoundItem a)
         {
-            quWhLRpEoxfdjbZUJddv(this);
+            InitializeInstance(this);
             this.SetItem(a);
         }
 
@@ -465,6 +465,6 @@ namespace DocumentModel
         {
             return ((ElementSets.ContainerNode)a).Parent;
         }
-        internal static void quWhLRpEoxfdjbZUJddv(object a) { }
+        internal static void InitializeInstance(object a) { }
     }
 }

@@ -15,7 +15,7 @@ namespace DumpDiffEntities
 
 		public DumpDiffEntityFactory()
 		{
-			Y4xL2GpXjY2eAckXx2if(this);
+			InitializeInstance(this);
 		}
 
 		#endregion
@@ -45,7 +45,7 @@ namespace DumpDiffEntities
 
 		#endregion
 
-		internal static void Y4xL2GpXjY2eAckXx2if(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 
 }

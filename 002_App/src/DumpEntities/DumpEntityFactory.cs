@@ -15,7 +15,7 @@ namespace DumpEntities
 
 		public DumpEntityFactory()
 		{
-			gaamirpXEIYNY7IqpS3o(this);
+			InitializeInstance(this);
 		}
 
 		#endregion
@@ -45,6 +45,6 @@ namespace DumpEntities
 
 		#endregion
 
-		internal static void gaamirpXEIYNY7IqpS3o(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 }

@@ -28,9 +28,9 @@ namespace Payloads
     [MethodImpl(MethodImplOptions.NoInlining)]
     public ValueEventArgs(ProjectPresenter a)
     {
-      aY7H0b6Dw6L0EHyt6dC(this);
+      InitializeInstance(this);
       SetPayload(a);
     }
-      internal static void aY7H0b6Dw6L0EHyt6dC(object a) { }
+      internal static void InitializeInstance(object a) { }
   }
 }

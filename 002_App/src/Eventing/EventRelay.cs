@@ -32,7 +32,7 @@ namespace Eventing
     [MethodImpl(MethodImplOptions.NoInlining)]
     public EventRelay(PresenterBase assist)
     {
-      sNLG6K6SGVCoGtsPUi6(this);
+      InitializeInstance(this);
       presenter = assist;
 
       First = new ControlGroup();
@@ -162,7 +162,7 @@ namespace Eventing
     {
       ((PresenterBase)target).Stop();
     }
-      internal static void sNLG6K6SGVCoGtsPUi6(object a) { }
+      internal static void InitializeInstance(object a) { }
   }
 }
 
@@ -175,7 +175,7 @@ namespace Documents2
     [MethodImpl(MethodImplOptions.NoInlining)]
     public ProjectDocuments(DocumentPresenter a)
     {
-      XGE5iK6fRHDI8Fd6BOG(this);
+      InitializeInstance(this);
       presenter = a;
     }
 
@@ -187,6 +187,6 @@ namespace Documents2
           .OfType<MapEntity>()
           .ToList<MapEntity>();
     }
-      internal static void XGE5iK6fRHDI8Fd6BOG(object a) { }
+      internal static void InitializeInstance(object a) { }
   }
 }

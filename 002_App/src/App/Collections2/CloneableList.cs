@@ -22,7 +22,7 @@ namespace App.Collections2
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public CloneableList() {
 			Initialize();
-			S6QTvUXiTvP7mLAa1vt4(this);
+			InitializeInstance(this);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object CloneItem(object item) {
@@ -32,6 +32,6 @@ namespace App.Collections2
 		internal static void Initialize() {
 			Diagnostics2.Bootstrapper.Initialize();
 		}
-		internal static void S6QTvUXiTvP7mLAa1vt4(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 }

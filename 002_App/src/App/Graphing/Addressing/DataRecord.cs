@@ -67,7 +67,7 @@ namespace App.Graphing.Addressing
 		protected DataRecord(MapEntity entity)
 		{
 			// Runs before the entity is stored, so it must not depend on GetInnerHandle().
-			IeF6VWp4QhJSKgVOrf0y(this);
+			InitializeInstance(this);
 			SetInnerHandle(entity);
 		}
 
@@ -292,6 +292,6 @@ namespace App.Graphing.Addressing
 		{
 			return ((AxisWrapper)axis).GetIsSourceDump();
 		}
-		internal static void IeF6VWp4QhJSKgVOrf0y(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 }

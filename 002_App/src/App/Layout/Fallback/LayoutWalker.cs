@@ -14,7 +14,7 @@ namespace App.Layout.Fallback
         public LayoutWalker()
         {
             ResetSharedState();
-            oLtrYEXgQLZkl0NrEt88(this);
+            InitializeInstance(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -82,6 +82,6 @@ namespace App.Layout.Fallback
         {
             Diagnostics2.Bootstrapper.Initialize();
         }
-        internal static void oLtrYEXgQLZkl0NrEt88(object a) { }
+        internal static void InitializeInstance(object a) { }
     }
 }
