@@ -23,11 +23,11 @@ namespace Tests.Documents
 			ServerProject.User = form =>
 			{
 				Assert.IsType<InputDialog>(form);
-				shownName = Find(form, "QxDTYYQQPhtgEfEMSLzM").Text;
-				Find(form, "QxDTYYQQPhtgEfEMSLzM").Text = "Stage 1";
-				Find(form, "oBgEZsiKngMtingKceSp").Text = "more boost";
-				((CheckBox)Find(form, "bmWyb7k3JtBAwVl8vts3")).Checked = false;
-				((Button)Find(form, "VmiwRtXqZNBa_eCaGC9o")).PerformClick();
+				shownName = Find(form, "inputTextBox").Text;
+				Find(form, "inputTextBox").Text = "Stage 1";
+				Find(form, "codeTextBox").Text = "more boost";
+				((CheckBox)Find(form, "optionCheckBox")).Checked = false;
+				((Button)Find(form, "okButton")).PerformClick();
 			};
 			ServerProject.Run(async () => result = InputDialog.ShowInputDialog(null, "Version 3", out name, out description, out export));
 

@@ -66,10 +66,10 @@ namespace Tests.Documents
 		/// <summary>Types the version's name and description into the save-version dialog and confirms it.</summary>
 		static void SaveAs(Form form, string name, string description, bool export)
 		{
-			Find(form, "QxDTYYQQPhtgEfEMSLzM").Text = name;
-			Find(form, "oBgEZsiKngMtingKceSp").Text = description;
-			((CheckBox)Find(form, "bmWyb7k3JtBAwVl8vts3")).Checked = export;
-			((Button)Find(form, "VmiwRtXqZNBa_eCaGC9o")).PerformClick();
+			Find(form, "inputTextBox").Text = name;
+			Find(form, "codeTextBox").Text = description;
+			((CheckBox)Find(form, "optionCheckBox")).Checked = export;
+			((Button)Find(form, "okButton")).PerformClick();
 		}
 
 		/// <summary>Gives Mono's file dialog window the path and confirms it, as typing it and pressing Open or Save does.</summary>

@@ -146,7 +146,7 @@ namespace TextInputDialogs
             inputTextBox.BorderStyle = BorderStyle.FixedSingle;
             inputTextBox.ForeColor = Color.Black;
             inputTextBox.Location = new Point(83, 8);
-            inputTextBox.Name = "QxDTYYQQPhtgEfEMSLzM";
+            inputTextBox.Name = "inputTextBox";
             inputTextBox.Size = new Size(222, 21);
             inputTextBox.TabIndex = 1;
             inputTextBox.KeyDown += new KeyEventHandler(OnInputKeyDown);
@@ -163,7 +163,7 @@ namespace TextInputDialogs
             codeTextBox.ForeColor = Color.Black;
             codeTextBox.Location = new Point(6, 51);
             codeTextBox.Multiline = true;
-            codeTextBox.Name = "oBgEZsiKngMtingKceSp";
+            codeTextBox.Name = "codeTextBox";
             codeTextBox.ScrollBars = ScrollBars.Vertical;
             codeTextBox.Size = new Size(299, 148);
             codeTextBox.TabIndex = 3;
@@ -177,7 +177,7 @@ namespace TextInputDialogs
             optionCheckBox.FlatStyle = FlatStyle.Flat;
             optionCheckBox.ForeColor = Color.White;
             optionCheckBox.Location = new Point(6, 205);
-            optionCheckBox.Name = "bmWyb7k3JtBAwVl8vts3";
+            optionCheckBox.Name = "optionCheckBox";
             optionCheckBox.Size = new Size(115, 17);
             optionCheckBox.TabIndex = 4;
             optionCheckBox.Text = "as character (1.0)";
@@ -195,7 +195,7 @@ namespace TextInputDialogs
             panel.GradientUpperColor = Color.FromArgb(64, 64, 64);
             panel.GradientBottomColor = Color.FromArgb(64, 64, 64);
             panel.Location = new Point(12, 12);
-            panel.Name = "gzQ2XWBypRs2KcXcoK5v";
+            panel.Name = "panel";
             panel.Size = new Size(314, 229);
             panel.TabIndex = 6;
 
@@ -214,7 +214,7 @@ namespace TextInputDialogs
             okButton.RepeatOnHold = false;
             okButton.RepeatInterval = 100;
             okButton.Location = new Point(12, 247);
-            okButton.Name = "VmiwRtXqZNBa_eCaGC9o";
+            okButton.Name = "okButton";
             okButton.Size = new Size(75, 23);
             okButton.TabIndex = 11;
             okButton.Text = "OK";
@@ -237,7 +237,7 @@ namespace TextInputDialogs
             cancelButton.RepeatOnHold = false;
             cancelButton.RepeatInterval = 100;
             cancelButton.Location = new Point(251, 247);
-            cancelButton.Name = "AQStI4GosqE469BZNV6_";
+            cancelButton.Name = "cancelButton";
             cancelButton.Size = new Size(75, 23);
             cancelButton.TabIndex = 12;
             cancelButton.Text = "Cancel";
