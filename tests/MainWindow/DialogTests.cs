@@ -155,10 +155,10 @@ namespace Tests.MainWindow
 				bool openWhenRefused = false;
 				Action<string> enter = old =>
 				{
-					Find(dialog, "Xwti6J7kchVYjQp47L1").Text = old;
-					Find(dialog, "UdhsNag1GPoIWY4s9Q3").Text = "new-secret";
-					Find(dialog, "TLrflAgLmDv3uJNWJgr").Text = "new-secret";
-					((Button)Find(dialog, "YvbqrJfujWn2u6j5HF4")).PerformClick();
+					Find(dialog, "currentPasswordTextBox").Text = old;
+					Find(dialog, "newPasswordTextBox").Text = "new-secret";
+					Find(dialog, "confirmPasswordTextBox").Text = "new-secret";
+					((Button)Find(dialog, "okButton")).PerformClick();
 				};
 				Modal(() => MenuItem(window, "Change password...").PerformClick(), form =>
 				{
@@ -195,10 +195,10 @@ namespace Tests.MainWindow
 				PasswordChangeForm dialog = null;
 				Action<string, string> enter = (old, confirm) =>
 				{
-					Find(dialog, "Xwti6J7kchVYjQp47L1").Text = old;
-					Find(dialog, "UdhsNag1GPoIWY4s9Q3").Text = "new-secret";
-					Find(dialog, "TLrflAgLmDv3uJNWJgr").Text = confirm;
-					((Button)Find(dialog, "YvbqrJfujWn2u6j5HF4")).PerformClick();
+					Find(dialog, "currentPasswordTextBox").Text = old;
+					Find(dialog, "newPasswordTextBox").Text = "new-secret";
+					Find(dialog, "confirmPasswordTextBox").Text = confirm;
+					((Button)Find(dialog, "okButton")).PerformClick();
 				};
 				Modal(() => MenuItem(window, "Change password...").PerformClick(), form =>
 				{
