@@ -158,7 +158,7 @@ namespace GridBase
 			// The bootstrapper runs before anything else in the constructor, so derived
 			// constructors see it already initialized.
 			InitializeRuntime();
-			TikbEhpfHEIrL4SMotq6(this);
+			InitializeInstance(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -166,6 +166,6 @@ namespace GridBase
 		{
 			Diagnostics2.Bootstrapper.Initialize();
 		}
-		internal static void TikbEhpfHEIrL4SMotq6(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 }

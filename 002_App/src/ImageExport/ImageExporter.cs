@@ -25,7 +25,7 @@ public partial class ImageExporter : IExporter
         // The field is given a value before the bootstrap call and only then set to the real
         // directory. It is never null while that call runs.
         _outputDirectory = "";
-        lekEgZnuWpLuiYnI3TQ(this);
+        InitializeInstance(this);
         _outputDirectory = directory;
 
         // An output root that does not exist is rejected here, so Serialize can assume it exists
@@ -257,5 +257,5 @@ public partial class ImageExporter : IExporter
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static bool IsSigned(object a) => ((DataFormatAdapter) a).Signed;
-    internal static void lekEgZnuWpLuiYnI3TQ(object a) { }
+    internal static void InitializeInstance(object a) { }
 }

@@ -34,7 +34,7 @@ namespace Injection
             // Runs before any other setup so the runtime bootstrap is done before this instance is
             // used.
             InitializeRuntime();
-            AKI60GikGDvFr64Le9EF(this);
+            InitializeInstance(this);
             Metadata = new BindingMetadata();
             // These collections are created here and only exposed for adding or removing items, so
             // they are never null.
@@ -141,6 +141,6 @@ namespace Injection
         {
             ArgumentGuards.ThrowIfNull(value, name);
         }
-        internal static void AKI60GikGDvFr64Le9EF(object a) { }
+        internal static void InitializeInstance(object a) { }
     }
 }

@@ -25,7 +25,7 @@ namespace ItemSortComparers
                 /// <param name="order">one of <see cref="SortOrder"/> values.</param>
                 public ColumnValueComparer(ListColumn column, SortOrder order)
                 {
-                        HsQ4vPtR7TkqCHKtGbZ1(this);
+                        InitializeInstance(this);
 
                         this.column = column;
 
@@ -164,7 +164,7 @@ namespace ItemSortComparers
                 {
                         return ((System.IComparable)left).CompareTo(right);
                 }
-            internal static void HsQ4vPtR7TkqCHKtGbZ1(object a) { }
+            internal static void InitializeInstance(object a) { }
         }
 }
 namespace TextSortComparers
@@ -182,7 +182,7 @@ namespace TextSortComparers
                 /// <param name="order">one of <see cref="SortOrder"/> values.</param>
                 public ItemTextComparer(SortOrder order)
                 {
-                        B8q40HtRjypjan3y0OVj(this);
+                        InitializeInstance(this);
 
                         this.order = order;
                 }
@@ -237,7 +237,7 @@ namespace TextSortComparers
                 {
                         return System.String.Compare((System.String)left, (System.String)right, comparison);
                 }
-            internal static void B8q40HtRjypjan3y0OVj(object a) { }
+            internal static void InitializeInstance(object a) { }
         }
 }
 namespace ObjectSortComparers
@@ -251,7 +251,7 @@ namespace ObjectSortComparers
 
         	public ObjectColumnComparer(ListColumn column, SortOrder order)
                 {
-                        ynuntatRPHTyT89OQhaY(this);
+                        InitializeInstance(this);
 
                         this.column = column;
 
@@ -358,6 +358,6 @@ namespace ObjectSortComparers
                 {
                         return ((System.IComparable)left).CompareTo(right);
                 }
-            internal static void ynuntatRPHTyT89OQhaY(object a) { }
+            internal static void InitializeInstance(object a) { }
         }
 }

@@ -633,7 +633,7 @@ namespace KeyImport
                 // Both calls run before any field is set by a caller. Keep this order, because the
                 // second call receives the new instance.
                 aZd4jTOJvFEpNW1p71a9();
-                s16fJeOJx0SrQHF8fdsy(this);
+                InitializeInstance(this);
             }
             
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -675,7 +675,7 @@ namespace KeyImport
                 // Whether the result is a copy of the stored salt depends on that helper.
                 return (System.Byte[])TevBklOJIqfI6Y0yariv(this.salt);
             }
-            internal static void s16fJeOJx0SrQHF8fdsy(object a) { }
+            internal static void InitializeInstance(object a) { }
         }
     }
 }

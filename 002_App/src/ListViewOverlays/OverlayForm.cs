@@ -37,7 +37,7 @@ namespace ListViewOverlays
         public OverlayForm()
         {
             InitializeRuntime();
-            dKhi9ntbtnmQTrUZkkkE(this);
+            InitializeInstance(this);
             SetName(this, Localization3.StringTable.GetFormatName(180664));
             SetText(this, Localization3.StringTable.GetFormatName(180696));
             SetClientSize(this, new Size(0, 0));
@@ -846,6 +846,6 @@ namespace ListViewOverlays
         {
             return (IntPtr)value;
         }
-        internal static void dKhi9ntbtnmQTrUZkkkE(object a) { }
+        internal static void InitializeInstance(object a) { }
     }
 }

@@ -22,7 +22,7 @@ namespace MapEntities
 
 		public MapDataEntityFactory()
 		{
-			f73oj3pXDWsBojGS2SL7(this);
+			InitializeInstance(this);
 		}
 
 		#endregion
@@ -59,6 +59,6 @@ namespace MapEntities
 
 		#endregion
 
-		internal static void f73oj3pXDWsBojGS2SL7(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 }

@@ -15,7 +15,7 @@ namespace MapTreeEntities
 
 		public MapTreeNodeEntityFactory()
 		{
-			EToCNApXfg2gW77R5P18(this);
+			InitializeInstance(this);
 		}
 
 		#endregion
@@ -45,6 +45,6 @@ namespace MapTreeEntities
 
 		#endregion
 
-		internal static void EToCNApXfg2gW77R5P18(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 }

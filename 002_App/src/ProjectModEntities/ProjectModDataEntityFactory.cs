@@ -14,7 +14,7 @@ namespace ProjectModEntities
 
 		public ProjectModDataEntityFactory()
 		{
-			xLIX1lpXHNhVyyinMQ0x(this);
+			InitializeInstance(this);
 		}
 
 		#endregion
@@ -43,6 +43,6 @@ namespace ProjectModEntities
 
 		#endregion
 
-		internal static void xLIX1lpXHNhVyyinMQ0x(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 }

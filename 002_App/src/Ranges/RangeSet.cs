@@ -19,7 +19,7 @@ namespace Ranges {
             _ranges = new RangeList();
             _firstColumn = 0;
             _lastColumn = 0;
-            eGqvT0pRznf9CJoSG7K5(this);
+            InitializeInstance(this);
         }
 
         private void SortRanges() => _ranges.Sort(new global::Grid.Sorting.Comparers.SpanComparer());
@@ -178,6 +178,6 @@ namespace Ranges {
         }
 
         internal static void PrepareTracer() => Diagnostics2.Bootstrapper.Initialize();
-        internal static void eGqvT0pRznf9CJoSG7K5(object a) { }
+        internal static void InitializeInstance(object a) { }
     }
 }

@@ -18,7 +18,7 @@ namespace SelectionDialog
             InitializeApplication();
             // components is cleared before the controls are built; Dispose tests it for null.
             this.components = null;
-            lZ0NOIZawQS9pCVPvIEM(this);
+            InitializeInstance(this);
             this.InitializeComponent();
         }
 
@@ -594,6 +594,6 @@ namespace SelectionDialog
         public delegate void ItemSelectedHandler(string name, Actions.ItemKind type);
 
         public event ItemSelectedHandler ItemSelected;
-        internal static void lZ0NOIZawQS9pCVPvIEM(object a) { }
+        internal static void InitializeInstance(object a) { }
     }
 }

@@ -21,7 +21,7 @@ namespace StatusSplash
             // Runs before InitializeComponent so setup is done before any StringTable lookup.
             Bootstrapper.Initialize();
             this.components = null;
-            PL9T7jZ6YlwBq8KsUsPK(this);
+            InitializeInstance(this);
             this.InitializeComponent();
             // The designer lays out the panel at 446 px wide; fixing Size, MaximumSize and
             // MinimumSize to 350x25 stops layout or autoscaling from resizing the form.
@@ -114,6 +114,6 @@ namespace StatusSplash
             this.panel.ResumeLayout(false);
             this.ResumeLayout(false);
         }
-        internal static void PL9T7jZ6YlwBq8KsUsPK(object a) { }
+        internal static void InitializeInstance(object a) { }
     }
 }

@@ -14,7 +14,7 @@ namespace Grid.Collections
 		{
 			// Initialization runs before the setup call on this instance.
 			EnsureInitialized();
-			IQQVUfpvyTlsWbwJrZ26(this);
+			InitializeInstance(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -34,6 +34,6 @@ namespace Grid.Collections
 		{
 			return false;
 		}
-		internal static void IQQVUfpvyTlsWbwJrZ26(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 }

@@ -12,7 +12,7 @@ namespace Grid.Filtering
 
 		public RowFilterHost(GridCell cell)
 		{
-			Dk8RNaX0153wxs5bQaDw(this);
+			InitializeInstance(this);
 			owner = cell;
 		}
 
@@ -47,6 +47,6 @@ namespace Grid.Filtering
 		}
 
 		public delegate bool RowFilterCallback(GridPropertyDescriptor column, int gridRow, object itemRow);
-		internal static void Dk8RNaX0153wxs5bQaDw(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 }

@@ -15,7 +15,7 @@ namespace Grid.PropertyBinding
 	{
 		public ColumnPropertyBinder()
 		{
-			XoFBaQX0KcuUNldt0VtE(this);
+			InitializeInstance(this);
 		}
 
 		public object GetValue(CellReference a)
@@ -125,6 +125,6 @@ namespace Grid.PropertyBinding
 		{
 			((InteractiveItemList)list).OnValueChanged(cell, (EventArgs)args);
 		}
-		internal static void XoFBaQX0KcuUNldt0VtE(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 }

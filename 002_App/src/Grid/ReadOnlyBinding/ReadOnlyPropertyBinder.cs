@@ -10,7 +10,7 @@ namespace Grid.ReadOnlyBinding
 	{
 		public ReadOnlyPropertyBinder()
 		{
-			MXS1AuX0y682dyZeUckR(this);
+			InitializeInstance(this);
 		}
 
 		/// <summary>
@@ -57,6 +57,6 @@ namespace Grid.ReadOnlyBinding
 		{
 			return ((GridRowModel)rows).Count;
 		}
-		internal static void MXS1AuX0y682dyZeUckR(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 }

@@ -30,7 +30,7 @@ namespace Hashing.Constants
         private Sha256Constants()
         {
             EnsureInitialized();
-            A0m3BsOXzb3SqOwwN2XR(this);
+            InitializeInstance(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -38,7 +38,7 @@ namespace Hashing.Constants
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InitializeArrayFromField(object array, RuntimeFieldHandle fieldHandle) => RuntimeHelpers.InitializeArray((Array)array, fieldHandle);
-        internal static void A0m3BsOXzb3SqOwwN2XR(object a) { }
+        internal static void InitializeInstance(object a) { }
     }
 }
 
@@ -289,7 +289,7 @@ namespace Hashing
         public CryptoHashBase()
         {
             EnsureStaticState();
-            o5AmttO2tMI6uMv3wvaE(this);
+            InitializeInstance(this);
             // This must match the 28 bytes that HashFinal returns.
             HashSizeValue = 224;
         }
@@ -318,6 +318,6 @@ namespace Hashing
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object CreateFromName(object name) => CryptoConfig.CreateFromName((string)name);
-        internal static void o5AmttO2tMI6uMv3wvaE(object a) { }
+        internal static void InitializeInstance(object a) { }
     }
 }

@@ -33,7 +33,7 @@ namespace Grid.Sorting.Comparers
 		public SpanComparer()
 		{
 			EnsureInitialized();
-			wsDhaqpvatWlf5n3BkRY(this);
+			InitializeInstance(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -53,6 +53,6 @@ namespace Grid.Sorting.Comparers
 		{
 			global::Diagnostics2.Bootstrapper.Initialize();
 		}
-		internal static void wsDhaqpvatWlf5n3BkRY(object a) { }
+		internal static void InitializeInstance(object a) { }
 	}
 }
