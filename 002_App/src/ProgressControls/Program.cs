@@ -5,23 +5,23 @@ namespace ProgressControls;
 
 public partial class GradientProgressBar : Panel
 {
-	private int sYF8VoUmME;
+	private int currentValue;
 
-	private Color WWt81eEm18;
+	private Color borderColor;
 
-	private Color JYJ8IEqmuG;
+	private Color fillStartColor;
 
 	private Color aLx8r4Pcbe;
 
-	private Color o5K8jUH0kC;
+	private Color backStartColor;
 
-	private Color nFk8XdSbf1;
+	private Color backEndColor;
 
 	private int KrI8GuFSRE;
 
 	private int gsW8ytuTwu;
 
-	private string FcO82mDdna;
+	private string caption;
 
 	private string XSv86CTNDU;
 
@@ -30,25 +30,25 @@ public partial class GradientProgressBar : Panel
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public Color GetBorderColor()
 	{
-		return WWt81eEm18;
+		return borderColor;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void SetBorderColor(Color a)
 	{
-		WWt81eEm18 = a;
+		borderColor = a;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public Color GetFillStartColor()
 	{
-		return JYJ8IEqmuG;
+		return fillStartColor;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void SetFillStartColor(Color a)
 	{
-		JYJ8IEqmuG = a;
+		fillStartColor = a;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -66,25 +66,25 @@ public partial class GradientProgressBar : Panel
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public Color GetBackStartColor()
 	{
-		return o5K8jUH0kC;
+		return backStartColor;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void SetBackStartColor(Color a)
 	{
-		o5K8jUH0kC = a;
+		backStartColor = a;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public Color GetBackEndColor()
 	{
-		return nFk8XdSbf1;
+		return backEndColor;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void SetBackEndColor(Color a)
 	{
-		nFk8XdSbf1 = a;
+		backEndColor = a;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -118,25 +118,25 @@ public partial class GradientProgressBar : Panel
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		get
 		{
-			return sYF8VoUmME;
+			return currentValue;
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		set
 		{
-			sYF8VoUmME = value;
+			currentValue = value;
 		}
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public string GetCaption()
 	{
-		return FcO82mDdna;
+		return caption;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void SetCaption(string a)
 	{
-		FcO82mDdna = a;
+		caption = a;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
