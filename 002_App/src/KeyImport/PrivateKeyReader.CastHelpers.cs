@@ -50,7 +50,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object CopyKeyMaterial(System.Object container)
         {
-            return Security2.Pkcs.DsaKeyContainer.RGvUtBPvt8i(container);
+            return Security2.Pkcs.DsaKeyContainer.DecodeRsa(container);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -342,13 +342,13 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetKeyName(System.Object container, System.Object name)
         {
-            ((Security2.Pkcs.DsaKeyContainer)container).qpQUtPHE64M((System.String)name);
+            ((Security2.Pkcs.DsaKeyContainer)container).SetAlgorithm((System.String)name);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object ParseKey(System.Object data)
         {
-            return Security2.Pkcs.DsaKeyContainer.wCIUt8sk9cq(data);
+            return Security2.Pkcs.DsaKeyContainer.EncodeRsa(data);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -360,7 +360,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object LoadKey(System.Object data)
         {
-            return Security2.Pkcs.DsaKeyContainer.fv8Utvu8IC8(data);
+            return Security2.Pkcs.DsaKeyContainer.EncodeDsa(data);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -378,7 +378,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetKeyMaterial(System.Object container)
         {
-            return ((Security2.Pkcs.DsaKeyContainer)container).Gh1UczyJH5u();
+            return ((Security2.Pkcs.DsaKeyContainer)container).GetBytes();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -34,13 +34,13 @@ namespace Security2.Pkcs
 		public byte[] PrivateKey { get; set; }
 
 		/// <summary>Sets the key algorithm's object identifier.</summary>
-		public void qpQUtPHE64M(string value)
+		public void SetAlgorithm(string value)
 		{
 			algorithm = value;
 		}
 
 		/// <summary>The whole private key info encoded.</summary>
-		public byte[] Gh1UczyJH5u()
+		public byte[] GetBytes()
 		{
 			ByteBuffer algorithmNode = new ByteBuffer((byte)0x30);
 			algorithmNode.AddChild(ValueConverter.EncodeOid(algorithm));
@@ -65,7 +65,7 @@ namespace Security2.Pkcs
 		}
 
 		/// <summary>An RSA key from an encoded RSAPrivateKey: SEQUENCE { version, n, e, d, p, q, dp, dq, qinv }.</summary>
-		public static object RGvUtBPvt8i(object privateKey)
+		public static object DecodeRsa(object privateKey)
 		{
 			ByteBuffer node = new ByteBuffer((byte[])privateKey);
 			if (node.GetTag() != 0x30 || node.GetChildCount() < 9)
@@ -88,7 +88,7 @@ namespace Security2.Pkcs
 		}
 
 		/// <summary>An RSA key (with its private part) encoded as RSAPrivateKey.</summary>
-		public static object wCIUt8sk9cq(object rsa)
+		public static object EncodeRsa(object rsa)
 		{
 			RSAParameters p = ((RSA)rsa).ExportParameters(true);
 			ByteBuffer node = new ByteBuffer((byte)0x30);
@@ -99,7 +99,7 @@ namespace Security2.Pkcs
 		}
 
 		/// <summary>A DSA key's private value encoded as an INTEGER.</summary>
-		public static object fv8Utvu8IC8(object dsa)
+		public static object EncodeDsa(object dsa)
 		{
 			DSAParameters p = ((DSA)dsa).ExportParameters(true);
 			return new ByteBuffer((byte)2, Signed(p.X)).Encode();
