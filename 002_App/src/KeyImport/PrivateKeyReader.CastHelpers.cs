@@ -65,13 +65,13 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetDerivedBytes(System.Object keyInfo)
         {
-            return ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).HmiUte1QaFA();
+            return ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).GetAlgorithm();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetSecretBytes(System.Object keyInfo)
         {
-            return ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).z6gUtp6ME7v();
+            return ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).GetEncryptedData();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -366,7 +366,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetEncryptedKeyName(System.Object keyInfo, System.Object name)
         {
-            ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).FG4UtabS3qx((System.String)name);
+            ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).SetAlgorithm((System.String)name);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -384,7 +384,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetSecretBytes(System.Object keyInfo, System.Object secret)
         {
-            ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).NXvUtMZhUMo((System.Byte[])secret);
+            ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).SetEncryptedData((System.Byte[])secret);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -402,7 +402,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetSecretKey(System.Object keyInfo)
         {
-            return ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).x2XUt5Qiw5Y();
+            return ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).GetBytes();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -38,23 +38,23 @@ namespace Security2.Pkcs
 		public int IterationCount { get; set; }
 
 		/// <summary>The encryption algorithm's object identifier.</summary>
-		public string HmiUte1QaFA()
+		public string GetAlgorithm()
 		{
 			return algorithm;
 		}
 
-		public void FG4UtabS3qx(string value)
+		public void SetAlgorithm(string value)
 		{
 			algorithm = value;
 		}
 
 		/// <summary>The encrypted bytes.</summary>
-		public byte[] z6gUtp6ME7v()
+		public byte[] GetEncryptedData()
 		{
 			return encryptedData;
 		}
 
-		public void NXvUtMZhUMo(byte[] value)
+		public void SetEncryptedData(byte[] value)
 		{
 			encryptedData = value;
 		}
@@ -66,7 +66,7 @@ namespace Security2.Pkcs
 		}
 
 		/// <summary>The whole structure encoded.</summary>
-		public byte[] x2XUt5Qiw5Y()
+		public byte[] GetBytes()
 		{
 			ByteBuffer parameters = new ByteBuffer((byte)0x30);
 			parameters.AddChild(new ByteBuffer((byte)4, salt ?? new byte[0]));
