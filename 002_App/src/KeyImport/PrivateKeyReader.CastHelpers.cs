@@ -233,7 +233,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetRandomBytes(System.Object state, System.Int32 length)
         {
-            return ((PrivateKeyReader.DerivationState)state).pqOUD3wh5D8(length);
+            return ((PrivateKeyReader.DerivationState)state).DeriveIv(length);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -605,7 +605,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object ToObject(System.Object value)
         {
-            return eIBU3ZNl9nI(value);
+            return ReadAllBytes(value);
         }
 
         public partial class DerivationState
@@ -632,7 +632,7 @@ namespace KeyImport
             {
                 // Both calls run before any field is set by a caller. Keep this order, because the
                 // second call receives the new instance.
-                aZd4jTOJvFEpNW1p71a9();
+                Initialize();
                 InitializeInstance(this);
             }
             
@@ -673,7 +673,7 @@ namespace KeyImport
             {
                 // The salt goes through a conversion helper rather than being returned directly.
                 // Whether the result is a copy of the stored salt depends on that helper.
-                return (System.Byte[])TevBklOJIqfI6Y0yariv(this.salt);
+                return (System.Byte[])CloneArray(this.salt);
             }
             internal static void InitializeInstance(object a) { }
         }

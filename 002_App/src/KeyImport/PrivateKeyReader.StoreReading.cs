@@ -318,7 +318,7 @@ namespace KeyImport
 		}
 
 		/// <summary>The whole content of a file.</summary>
-		internal static object eIBU3ZNl9nI(object path)
+		internal static object ReadAllBytes(object path)
 		{
 			object stream = OpenFileForRead(path);
 			try
@@ -432,12 +432,12 @@ namespace KeyImport
 
 		public partial class DerivationState
 		{
-			internal static void aZd4jTOJvFEpNW1p71a9()
+			internal static void Initialize()
 			{
 			}
 
 			/// <summary>A copy of an array, or null.</summary>
-			internal static object TevBklOJIqfI6Y0yariv(object value)
+			internal static object CloneArray(object value)
 			{
 				return value == null ? null : ((Array)value).Clone();
 			}
@@ -445,13 +445,13 @@ namespace KeyImport
 			/// <summary>Sets the salt.</summary>
 			public void MRBUDMNiYuS(byte[] value)
 			{
-				salt = TevBklOJIqfI6Y0yariv(value);
+				salt = CloneArray(value);
 			}
 
 			/// <summary>Sets the password bytes (big-endian UTF-16 with its terminator).</summary>
 			public void cUXUDOaJ11T(byte[] value)
 			{
-				extraState = TevBklOJIqfI6Y0yariv(value);
+				extraState = CloneArray(value);
 			}
 
 			/// <summary>Cipher key bytes.</summary>
@@ -461,7 +461,7 @@ namespace KeyImport
 			}
 
 			/// <summary>Cipher IV bytes.</summary>
-			public byte[] pqOUD3wh5D8(int length)
+			public byte[] DeriveIv(int length)
 			{
 				return Derive(2, length);
 			}
