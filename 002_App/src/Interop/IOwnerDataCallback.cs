@@ -13,9 +13,9 @@ namespace Interop
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     internal interface IOwnerDataCallback
     {
-        void GetItem(int itemIndex, out NativeMethods.IvX6eLPSy8kJJGZvUob position);
+        void GetItem(int itemIndex, out NativeMethods.NativePoint position);
 
-        void SetItem(int itemIndex, NativeMethods.IvX6eLPSy8kJJGZvUob position);
+        void SetItem(int itemIndex, NativeMethods.NativePoint position);
 
         void LookupIndex(int groupIndex, int n, out int itemIndex);
 
@@ -23,14 +23,14 @@ namespace Interop
 
         void GetVirtualRecordCount(int itemIndex, out int occurrenceCount);
 
-        void CopyRegion(NativeMethods.tsg8oHPHZucoJMyR02i from, NativeMethods.tsg8oHPHZucoJMyR02i to);
+        void CopyRegion(NativeMethods.LvItemIndex from, NativeMethods.LvItemIndex to);
     }
 
     internal static partial class NativeMethods
     {
         /// <summary>A point (POINT).</summary>
         [StructLayout(LayoutKind.Sequential)]
-        public struct IvX6eLPSy8kJJGZvUob
+        public struct NativePoint
         {
             public int X;
             public int Y;
@@ -38,10 +38,10 @@ namespace Interop
 
         /// <summary>A row of a list view shown in groups (LVITEMINDEX): its index and its group's.</summary>
         [StructLayout(LayoutKind.Sequential)]
-        public struct tsg8oHPHZucoJMyR02i
+        public struct LvItemIndex
         {
-            public int erB84aJmjM5;
-            public int vO284ebvXiP;
+            public int Group;
+            public int Item;
         }
     }
 }

@@ -22,14 +22,14 @@ namespace Wrappers
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void GetItem(int itemIndex, out Interop.NativeMethods.IvX6eLPSy8kJJGZvUob color)
+        public void GetItem(int itemIndex, out Interop.NativeMethods.NativePoint color)
         {
             // Reading item colors is not supported; callers must not rely on this method.
             throw new NotSupportedException();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void SetItem(int itemIndex, Interop.NativeMethods.IvX6eLPSy8kJJGZvUob color)
+        public void SetItem(int itemIndex, Interop.NativeMethods.NativePoint color)
         {
             // Setting item colors is likewise rejected with an exception.
             throw new NotSupportedException();
@@ -59,11 +59,11 @@ namespace Wrappers
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void CopyRegion(Interop.NativeMethods.tsg8oHPHZucoJMyR02i newOrder, Interop.NativeMethods.tsg8oHPHZucoJMyR02i oldOrder)
+        public void CopyRegion(Interop.NativeMethods.LvItemIndex newOrder, Interop.NativeMethods.LvItemIndex oldOrder)
         {
             // Both orders are unpacked into their two fields and forwarded in new-then-old order;
             // swapping the pairs would change which order the source applies.
-            ApplyRegion(((Platform.CheckedListBase)_list).stoBH9hrxKC, newOrder.erB84aJmjM5, newOrder.vO284ebvXiP, oldOrder.erB84aJmjM5, oldOrder.vO284ebvXiP);
+            ApplyRegion(((Platform.CheckedListBase)_list).stoBH9hrxKC, newOrder.Group, newOrder.Item, oldOrder.Group, oldOrder.Item);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
