@@ -8,14 +8,14 @@ namespace Platform
     {
         int CJNgHVh25F0(Elements.Element group, int n);
 
-        int nrYgHU2rTHI(int itemIndex);
+        int GetGroup(int itemIndex);
 
-        void kL6gHOANQaH(int fromGroup, int fromIndex, int toGroup, int toIndex);
+        void CacheHint(int fromGroup, int fromIndex, int toGroup, int toIndex);
     }
 
     public partial class CheckedListBase
     {
         /// <summary>The groups of the rows, when they are shown in groups.</summary>
-        public IVirtualGroups stoBH9hrxKC { get; set; }
+        public IVirtualGroups VirtualGroups { get; set; }
     }
 }

@@ -40,14 +40,14 @@ namespace Wrappers
         {
             // The field is cast to two different list types, so the object passed to the
             // constructor must be usable as both.
-            value = MeasureItem(((Platform.CheckedListBase)_list).stoBH9hrxKC, ((Platform.ObjectListView)_list).a7JBZhdn8cU[itemIndex], record);
+            value = MeasureItem(((Platform.CheckedListBase)_list).VirtualGroups, ((Platform.ObjectListView)_list).a7JBZhdn8cU[itemIndex], record);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void ReadCount(int itemIndex, int record, out int virtualIndex)
         {
             // The item's own index is passed on; the record argument is not used here.
-            virtualIndex = CountItems(((Platform.CheckedListBase)_list).stoBH9hrxKC, itemIndex);
+            virtualIndex = CountItems(((Platform.CheckedListBase)_list).VirtualGroups, itemIndex);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -63,7 +63,7 @@ namespace Wrappers
         {
             // Both orders are unpacked into their two fields and forwarded in new-then-old order;
             // swapping the pairs would change which order the source applies.
-            ApplyRegion(((Platform.CheckedListBase)_list).stoBH9hrxKC, newOrder.Group, newOrder.Item, oldOrder.Group, oldOrder.Item);
+            ApplyRegion(((Platform.CheckedListBase)_list).VirtualGroups, newOrder.Group, newOrder.Item, oldOrder.Group, oldOrder.Item);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -75,13 +75,13 @@ namespace Wrappers
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static int CountItems(object source, int itemIndex)
         {
-            return ((Platform.IVirtualGroups)source).nrYgHU2rTHI(itemIndex);
+            return ((Platform.IVirtualGroups)source).GetGroup(itemIndex);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void ApplyRegion(object source, int newFirst, int newSecond, int oldFirst, int oldSecond)
         {
-            ((Platform.IVirtualGroups)source).kL6gHOANQaH(newFirst, newSecond, oldFirst, oldSecond);
+            ((Platform.IVirtualGroups)source).CacheHint(newFirst, newSecond, oldFirst, oldSecond);
         }
     }
 }
