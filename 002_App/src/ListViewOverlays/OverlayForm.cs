@@ -778,7 +778,7 @@ namespace ListViewOverlays
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static TextRenderingHint GetTextRenderingHint()
         {
-            return ObjectListView.pR0BpzQDo59();
+            return ObjectListView.GetTextRenderingHint();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -790,7 +790,7 @@ namespace ListViewOverlays
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static SmoothingMode GetSmoothingMode()
         {
-            return ObjectListView.V91Bpym5BgT();
+            return ObjectListView.GetSmoothingMode();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -832,7 +832,7 @@ namespace ListViewOverlays
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetTargetAlpha(object listView)
         {
-            return ((ObjectListView)listView).eUbBZohebOW;
+            return ((ObjectListView)listView).OverlayTransparency;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

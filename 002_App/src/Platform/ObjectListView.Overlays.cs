@@ -11,15 +11,15 @@ namespace Platform
         private static SmoothingMode smoothingMode = SmoothingMode.HighQuality;
 
         /// <summary>How text is drawn over the lists (overlays).</summary>
-        public static TextRenderingHint pR0BpzQDo59() => textRenderingHint;
+        public static TextRenderingHint GetTextRenderingHint() => textRenderingHint;
 
         /// <summary>How lines are drawn over the lists (overlays).</summary>
-        public static SmoothingMode V91Bpym5BgT() => smoothingMode;
+        public static SmoothingMode GetSmoothingMode() => smoothingMode;
 
         /// <summary>How opaque overlays are drawn over this list, from 0 (clear) to 255.</summary>
-        public int eUbBZohebOW { get; set; } = 128;
+        public int OverlayTransparency { get; set; } = 128;
 
         /// <summary>The groups the rows are shown in, in order.</summary>
-        public IList<Element> a7JBZhdn8cU { get; } = new List<Element>();
+        public IList<Element> RowGroups { get; } = new List<Element>();
     }
 }

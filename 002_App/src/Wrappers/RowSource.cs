@@ -40,7 +40,7 @@ namespace Wrappers
         {
             // The field is cast to two different list types, so the object passed to the
             // constructor must be usable as both.
-            value = MeasureItem(((Platform.CheckedListBase)_list).VirtualGroups, ((Platform.ObjectListView)_list).a7JBZhdn8cU[itemIndex], record);
+            value = MeasureItem(((Platform.CheckedListBase)_list).VirtualGroups, ((Platform.ObjectListView)_list).RowGroups[itemIndex], record);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
