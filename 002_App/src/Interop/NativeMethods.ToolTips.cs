@@ -35,13 +35,13 @@ namespace Interop
         private static extern bool SetWindowPos(IntPtr hWnd, IntPtr after, int x, int y, int width, int height, int flags);
 
         /// <summary>Shows the window without taking the focus.</summary>
-        public static void aiA8TNV0Lku(object window)
+        public static void ShowWithoutActivate(object window)
         {
             ShowWindow(((IWin32Window)window).Handle, SW_SHOWNOACTIVATE);
         }
 
         /// <summary>Puts the window above every window that is not topmost, keeping its place and size.</summary>
-        public static bool QsT8TgEAXCw(object window)
+        public static bool MakeTopMost(object window)
         {
             return SetWindowPos(((IWin32Window)window).Handle, HWND_TOPMOST, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE | SWP_NOACTIVATE);
         }

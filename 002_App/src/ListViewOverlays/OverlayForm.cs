@@ -574,7 +574,7 @@ namespace ListViewOverlays
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ConfigureWindow(object form)
         {
-            Interop.NativeMethods.aiA8TNV0Lku(form);
+            Interop.NativeMethods.ShowWithoutActivate(form);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -658,7 +658,7 @@ namespace ListViewOverlays
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool CheckWindowState(object form)
         {
-            return Interop.NativeMethods.QsT8TgEAXCw(form);
+            return Interop.NativeMethods.MakeTopMost(form);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
