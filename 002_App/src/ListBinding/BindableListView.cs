@@ -161,7 +161,7 @@ namespace ListBinding
         /// </summary>
         protected override void ChangePosition(int a)
         {
-            object item = GetListItemAt(ReadCurrencyList(this.IdaBl1QceRc()), a);
+            object item = GetListItemAt(ReadCurrencyList(this.GetCurrencyManager()), a);
             object parent = this.FindParent(item);
 
             // A loop of parent keys that never reaches a present ancestor or a null parent key
@@ -182,7 +182,7 @@ namespace ListBinding
         /// </summary>
         private IEnumerable GetRootItems()
         {
-            foreach (object item in (IEnumerable)ReadCurrencyList(this.IdaBl1QceRc()))
+            foreach (object item in (IEnumerable)ReadCurrencyList(this.GetCurrencyManager()))
             {
                 if (ObjectEquals(this.DataSource, this.GetParentKey(item)))
                 {
@@ -203,7 +203,7 @@ namespace ListBinding
                 return false;
             }
 
-            foreach (object item in (IEnumerable)ReadCurrencyList(this.IdaBl1QceRc()))
+            foreach (object item in (IEnumerable)ReadCurrencyList(this.GetCurrencyManager()))
             {
                 if (ObjectEquals(key, this.GetParentKey(item)))
                 {
@@ -226,7 +226,7 @@ namespace ListBinding
                 yield break;
             }
 
-            foreach (object item in (IEnumerable)ReadCurrencyList(this.IdaBl1QceRc()))
+            foreach (object item in (IEnumerable)ReadCurrencyList(this.GetCurrencyManager()))
             {
                 if (ObjectEquals(key, this.GetParentKey(item)))
                 {
@@ -247,7 +247,7 @@ namespace ListBinding
                 return null;
             }
 
-            foreach (object item in (IEnumerable)ReadCurrencyList(this.IdaBl1QceRc()))
+            foreach (object item in (IEnumerable)ReadCurrencyList(this.GetCurrencyManager()))
             {
                 if (ObjectEquals(parentKey, this.GetKey(item)))
                 {

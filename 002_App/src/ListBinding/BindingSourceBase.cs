@@ -48,7 +48,7 @@ namespace ListBinding
         public ObjectListView ListView => listView;
 
         /// <summary>The currency manager of the shown source, or null.</summary>
-        protected CurrencyManager IdaBl1QceRc() => currencyManager;
+        protected CurrencyManager GetCurrencyManager() => currencyManager;
 
         private void Rebind()
         {
