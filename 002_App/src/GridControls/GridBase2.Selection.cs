@@ -131,7 +131,7 @@ namespace GridControls
         /// The cell the left button went down on while it is held, or Empty.
         /// </summary>
         [Browsable(false)]
-        public GridPosition xWvQU88ReBR => ActiveCell;
+        public GridPosition PressedCell => ActiveCell;
 
         /// <summary>
         /// The cell the left button went down on (the start of a drag selection), or Empty.

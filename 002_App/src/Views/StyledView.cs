@@ -38,7 +38,7 @@ namespace Views
         
         /// <summary>
         /// Sets Host.Style from where the grid's positions fall in this cell's range, checking
-        /// xWvQU88ReBR before MouseCell. Host must be set before this runs, or the style
+        /// PressedCell before MouseCell. Host must be set before this runs, or the style
         /// assignment throws.
         /// </summary>
         protected override void PrepareView(CellEvents.CellReference reference)
@@ -46,8 +46,8 @@ namespace Views
             base.PrepareView(reference);
             RangeModel.TextRange range = reference.GetCellRange();
             // Outside only when the range holds neither position, Partial when it holds
-            // MouseCell but not xWvQU88ReBR, Inside whenever it holds xWvQU88ReBR.
-            if ((range.ContainsPosition(((GridControls.GridBase2)(reference.Grid)).xWvQU88ReBR) 
+            // MouseCell but not PressedCell, Inside whenever it holds PressedCell.
+            if ((range.ContainsPosition(((GridControls.GridBase2)(reference.Grid)).PressedCell) 
                         == false))
             {
                 range = reference.GetCellRange();
