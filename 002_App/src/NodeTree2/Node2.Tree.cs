@@ -28,7 +28,7 @@ namespace NodeTree2
 		}
 
 		/// <summary>The next sibling, or null for the last child or a node without a parent.</summary>
-		internal Node2 ROjUCWhV8hf()
+		internal Node2 GetNextSibling()
 		{
 			if (Parent == null)
 				return null;
@@ -96,7 +96,7 @@ namespace NodeTree2
 				else if (state != 1)
 					return false;
 				state = -1;
-				cursor = cursor.ROjUCWhV8hf();
+				cursor = cursor.GetNextSibling();
 				if (cursor == null)
 					return false;
 				current = cursor;

@@ -78,7 +78,7 @@ namespace NodeTree2
 					break;
 				case 1:
 					state = -1;
-					cursor = cursor.ROjUCWhV8hf();
+					cursor = cursor.GetNextSibling();
 					break;
 				default:
 					return false;
