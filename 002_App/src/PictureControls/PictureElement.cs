@@ -44,7 +44,7 @@ namespace PictureControls
       {
         // Not visible: draw a copy of the image on the white background. The copy is a new image
         // owned by this method, so it is disposed below while Value stays untouched.
-        image = (Image) Rendering.GraphicsHelpers.FKZ8lOrD0bM((object) this.Value, PictureElement.GetBackgroundColor());
+        image = (Image) Rendering.GraphicsHelpers.DrawOnBackground((object) this.Value, PictureElement.GetBackgroundColor());
         try
         {
           // The copy is drawn into the unrounded float bounds. The visible branch rounds first, so
@@ -119,7 +119,7 @@ namespace PictureControls
     }
     internal static object ApplyBackground(object image, Color color)
     {
-      return (object) Rendering.GraphicsHelpers.FKZ8lOrD0bM(image, color);
+      return (object) Rendering.GraphicsHelpers.DrawOnBackground(image, color);
     }
     internal static void DrawPictureInBounds(object graphics, object image, RectangleF rectangle)
     {

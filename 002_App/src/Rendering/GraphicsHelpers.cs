@@ -635,7 +635,7 @@ namespace Rendering
         /// <summary>
         /// A new image of the same size: the colour with the image drawn over it.
         /// </summary>
-        public static Image FKZ8lOrD0bM(object image, Color color)
+        public static Image DrawOnBackground(object image, Color color)
         {
             Image source = (Image)image;
             Bitmap result = new Bitmap(source.Width, source.Height);
