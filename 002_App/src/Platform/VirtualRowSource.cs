@@ -24,14 +24,14 @@ namespace Platform
 		/// <summary>The first row from first to last whose text in the column starts with the text, or -1.</summary>
 		public virtual int Evaluate(string text, int first, int last, ListColumn column)
 		{
-			return kfO8RFU1qRG(text, first, last, column, this);
+			return FindRowStartingWith(text, first, last, column, this);
 		}
 
 		/// <summary>
 		/// Walks the rows from first to last (backwards when last comes first) and gives the first
 		/// whose text in the column starts with the text, ignoring case; -1 when none does.
 		/// </summary>
-		public static int kfO8RFU1qRG(string text, int first, int last, ListColumn column, VirtualRowSource source)
+		public static int FindRowStartingWith(string text, int first, int last, ListColumn column, VirtualRowSource source)
 		{
 			int step = first <= last ? 1 : -1;
 			for (int row = first; step > 0 ? row <= last : row >= last; row += step)

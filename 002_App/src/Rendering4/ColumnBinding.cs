@@ -35,7 +35,7 @@ namespace Rendering4
         {
             // Searching is handed to the base type's shared routine with this column, so matching
             // follows GetValue and the getter.
-            return Platform.VirtualRowSource.kfO8RFU1qRG(searchString, startIndex, searchFlags, searchColumns, this);
+            return Platform.VirtualRowSource.FindRowStartingWith(searchString, startIndex, searchFlags, searchColumns, this);
         }
     }
 }
