@@ -18,7 +18,7 @@ namespace Tests.Infrastructure
 
 			public string Location { get; }
 
-			public string yXxBT9HEuxe() => Id ?? Location;
+			public string GetKey() => Id ?? Location;
 		}
 
 		[Fact]

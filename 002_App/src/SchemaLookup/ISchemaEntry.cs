@@ -7,6 +7,6 @@ namespace SchemaLookup
 		string Location { get; }
 
 		/// <summary>The key that stands for this entry in a SchemaNode's Id.</summary>
-		string yXxBT9HEuxe();
+		string GetKey();
 	}
 }

@@ -63,7 +63,7 @@ namespace SchemaTree
         public static string ComputeId(IEnumerable<ISchemaEntry> schemata)
         {
             var a = "_";
-            return string.Join(a, schemata.Select(s => (string)s.yXxBT9HEuxe()).OrderBy(key => key, StringComparer.Ordinal).ToArray());
+            return string.Join(a, schemata.Select(s => (string)s.GetKey()).OrderBy(key => key, StringComparer.Ordinal).ToArray());
         }
     }
 }
