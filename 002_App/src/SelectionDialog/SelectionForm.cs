@@ -220,7 +220,7 @@ namespace SelectionDialog
             SetTabIndex(this.cancelButton, 3);
             SetText(this.cancelButton, Localization3.StringTable.GetFormatName(42536));
             SetUseVisualStyleBackColor(this.cancelButton, true);
-            fwYIPXZVOU4Bu8jOGQZH(this.cancelButton, new EventHandler(this.cancelButton_Click));
+            AddClickHandler(this.cancelButton, new EventHandler(this.cancelButton_Click));
             SetFlatStyle(this.okButton, FlatStyle.Flat);
             SetForeColor(this.okButton, CreateColor(224, 224, 224));
             SetLocation(this.okButton, new Point(15, 188));
@@ -229,7 +229,7 @@ namespace SelectionDialog
             SetTabIndex(this.okButton, 4);
             SetText(this.okButton, Localization3.StringTable.GetFormatName(42570));
             SetUseVisualStyleBackColor(this.okButton, true);
-            fwYIPXZVOU4Bu8jOGQZH(this.okButton, new EventHandler(this.okButton_Click));
+            AddClickHandler(this.okButton, new EventHandler(this.okButton_Click));
             SetAcceptButton(this, this.okButton);
             SetAutoScaleDimensions(this, new SizeF(6f, 13f));
             SetAutoScaleMode(this, AutoScaleMode.Font);
@@ -247,7 +247,7 @@ namespace SelectionDialog
             SetControlName(this, Localization3.StringTable.GetFormatName(42594));
             SetStartPosition(this, FormStartPosition.CenterScreen);
             SetText(this, Localization3.StringTable.GetFormatName(42628));
-            Du7GEnZVhXum8Yjsof4Y(this, new EventHandler(this.SelectionForm_Load));
+            AddLoadHandler(this, new EventHandler(this.SelectionForm_Load));
             ResumeGroupLayout(this.kindGroupBox, false);
             ResumeFormLayout(this, false);
             PerformFormLayout(this);
