@@ -17,10 +17,10 @@ namespace JsonSerialization
         public void SetTypeDescriptor(TypeDescriptor2 descriptor) => ContractResolver = descriptor;
 
         /// <summary>Populate: fills an existing object from JSON text.</summary>
-        public void awjU6tZAZyL(TextReader reader, object target) => Populate(reader, target);
+        public void PopulateFrom(TextReader reader, object target) => Populate(reader, target);
 
         /// <summary>Serialize to JSON text.</summary>
-        public void K1jU6aU62jX(TextWriter writer, object value) => Serialize(writer, value);
+        public void SerializeTo(TextWriter writer, object value) => Serialize(writer, value);
 
         public void Serialize(OutputWriter writer, object value) => base.Serialize((JsonWriter)writer, value);
 

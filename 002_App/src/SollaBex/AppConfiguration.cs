@@ -46,7 +46,7 @@ namespace SollaBex
             if (File.Exists(path))
             {
                 JsonSerialization.ConfigurationSerializer serializer = new JsonSerialization.ConfigurationSerializer();
-                serializer.awjU6tZAZyL(new StringReader(File.ReadAllText(path)), (object)this);
+                serializer.PopulateFrom(new StringReader(File.ReadAllText(path)), (object)this);
             }
             // Set only after loading, so saves start from here on.
             this._initialized = true;
@@ -61,7 +61,7 @@ namespace SollaBex
             // The whole configuration is written into memory first, then written to the file in
             // one call.
             StringWriter textWriter1 = new StringWriter();
-            new JsonSerialization.ConfigurationSerializer().K1jU6aU62jX(textWriter1, this);
+            new JsonSerialization.ConfigurationSerializer().SerializeTo(textWriter1, this);
             // Creates the settings folder on first save so the write does not fail when it is
             // missing.
             Directory.CreateDirectory(Path.GetDirectoryName((string)this._path));
