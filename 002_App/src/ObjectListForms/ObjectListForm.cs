@@ -50,7 +50,7 @@ namespace ObjectListForms
       if(GetRecordValue(item) == null){ return StringTable.GetFormatName(24042); }
       // The container path is computed before the parent type is checked, so it is built even when
       // an archive entry parent means it goes unused.
-      string path = TaskExtensions2.TaskExtensions2.gJiEW2Cme4<ContainerNode, string>(GetParent(GetRecordValue(item)), GetContainerName);
+      string path = TaskExtensions2.TaskExtensions2.SelectAs<ContainerNode, string>(GetParent(GetRecordValue(item)), GetContainerName);
       // Under an archive entry only the record's own name is shown; under a bound item only the
       // container path is shown.
       if(GetParent(GetRecordValue(item)) is ArchiveEntry){ return GetHierarchyName(GetRecordValue(item)); }

@@ -126,7 +126,7 @@ namespace TaskExtensions2
 			return ret;
 		}
 		/// <summary>The selector applied to the value when it is a T; default(R) otherwise, null included.</summary>
-		public static R gJiEW2Cme4<T, R>(this object value, Func<T, R> selector)
+		public static R SelectAs<T, R>(this object value, Func<T, R> selector)
 		{
 			return value is T ? selector((T)value) : default(R);
 		}
