@@ -33,7 +33,7 @@ namespace PathCompression
 					// The set is changed only after both loops have been left, so no enumeration
 					// over it continues after the change.
 					candidates.Remove(overlapping);
-					candidates.M9g8Iis9JYU(remainder);
+					candidates.AddAll(remainder);
 					return true;
 				}
 			}

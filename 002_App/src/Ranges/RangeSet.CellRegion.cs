@@ -67,7 +67,7 @@ namespace Ranges
             return true;
         }
 
-        public void M9g8Iis9JYU(RangeSet other)
+        public void AddAll(RangeSet other)
         {
             if (other == null)
             {
