@@ -44,7 +44,7 @@ namespace ModuleSelection
 			this.listView2.AllColumns.Add(this.columnHeader2);
 			this.listView2.AllColumns.Add(this.columnHeader3);
 			this.listView2.AllowColumnReorder = true;
-			this.listView2.LUfBONoVNZb = Color.FromArgb(255, 240, 240);
+			this.listView2.AlternateRowBackColorValue = Color.FromArgb(255, 240, 240);
 			this.listView2.BackColor = Color.White;
 			this.listView2.View = View.Details;
 			this.listView2.Columns.AddRange(new ColumnHeader[] { this.columnHeader1, this.columnHeader2, this.columnHeader3 });

@@ -36,7 +36,7 @@ namespace ObjectListForms
     internal static void BeginComponentInit(object a) => ((System.ComponentModel.ISupportInitialize)a).BeginInit();
     internal static void SuspendControlLayout(object a) => ((System.Windows.Forms.Control)a).SuspendLayout();
     internal static System.Drawing.Color MakeColor(int a, int b, int c) => System.Drawing.Color.FromArgb(a, b, c);
-    internal static void SetBackColor(object a, System.Drawing.Color b) => ((ObjectListView)a).LUfBONoVNZb = b;
+    internal static void SetBackColor(object a, System.Drawing.Color b) => ((ObjectListView)a).AlternateRowBackColorValue = b;
     internal static object GetColumns(object a) => ((ObjectListView)a).Columns;
     internal static void AddColumns(object a, object b) => ((System.Windows.Forms.ListView.ColumnHeaderCollection)a).AddRange((System.Windows.Forms.ColumnHeader[])b);
     internal static object GetDefaultCursor() => System.Windows.Forms.Cursors.Default;

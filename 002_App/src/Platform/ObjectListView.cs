@@ -44,9 +44,9 @@ namespace Platform
 
         public bool UseAlternatingBackColors { get; set; }
 
-        public Color LUfBONoVNZb { get; set; } = Color.Empty;
+        public Color AlternateRowBackColorValue { get; set; } = Color.Empty;
 
-        public Color AlternateRowBackColor { get { return LUfBONoVNZb; } set { LUfBONoVNZb = value; } }
+        public Color AlternateRowBackColor { get { return AlternateRowBackColorValue; } set { AlternateRowBackColorValue = value; } }
 
         public Color HighlightBackgroundColor { get; set; } = Color.Empty;
 
@@ -192,8 +192,8 @@ namespace Platform
             }
             if (CheckBoxes)
                 item.Checked = GetCheckState(model) == CheckState.Checked;
-            if (UseAlternatingBackColors && View == View.Details && itemIndexIsOdd(item, model) && !LUfBONoVNZb.IsEmpty)
-                item.BackColor = LUfBONoVNZb;
+            if (UseAlternatingBackColors && View == View.Details && itemIndexIsOdd(item, model) && !AlternateRowBackColorValue.IsEmpty)
+                item.BackColor = AlternateRowBackColorValue;
         }
 
         private bool itemIndexIsOdd(CellData item, object model)
