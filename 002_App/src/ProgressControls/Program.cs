@@ -11,21 +11,21 @@ public partial class GradientProgressBar : Panel
 
 	private Color fillStartColor;
 
-	private Color aLx8r4Pcbe;
+	private Color fillEndColor;
 
 	private Color backStartColor;
 
 	private Color backEndColor;
 
-	private int KrI8GuFSRE;
+	private int maximum;
 
-	private int gsW8ytuTwu;
+	private int minimum;
 
 	private string caption;
 
-	private string XSv86CTNDU;
+	private string description;
 
-	private Font Fq08zbGf2y;
+	private Font textFont;
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public Color GetBorderColor()
@@ -54,13 +54,13 @@ public partial class GradientProgressBar : Panel
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public Color GetFillEndColor()
 	{
-		return aLx8r4Pcbe;
+		return fillEndColor;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void SetFillEndColor(Color a)
 	{
-		aLx8r4Pcbe = a;
+		fillEndColor = a;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -90,25 +90,25 @@ public partial class GradientProgressBar : Panel
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public int GetMaximum()
 	{
-		return KrI8GuFSRE;
+		return maximum;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void SetMaximum(int a)
 	{
-		KrI8GuFSRE = a;
+		maximum = a;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public int GetMinimum()
 	{
-		return gsW8ytuTwu;
+		return minimum;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void SetMinimum(int a)
 	{
-		gsW8ytuTwu = a;
+		minimum = a;
 	}
 
 	public int Value
@@ -142,25 +142,25 @@ public partial class GradientProgressBar : Panel
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public string GetDescription()
 	{
-		return XSv86CTNDU;
+		return description;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void SetDescription(string a)
 	{
-		XSv86CTNDU = a;
+		description = a;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public Font GetTextFont()
 	{
-		return Fq08zbGf2y;
+		return textFont;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void SetTextFont(Font a)
 	{
-		Fq08zbGf2y = a;
+		textFont = a;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
