@@ -153,7 +153,7 @@ namespace TextInputDialogs
 
             codeLabel.AutoSize = true;
             codeLabel.Location = new Point(3, 35);
-            codeLabel.Name = "ErighKSMQvxOUonrvZSW";
+            codeLabel.Name = "codeLabel";
             codeLabel.Size = new Size(64, 13);
             codeLabel.TabIndex = 2;
             codeLabel.Text = "Enter code:";
