@@ -192,13 +192,13 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetSaltBytes(System.Object state, System.Object salt)
         {
-            ((PrivateKeyReader.DerivationState)state).MRBUDMNiYuS((System.Byte[])salt);
+            ((PrivateKeyReader.DerivationState)state).SetSalt((System.Byte[])salt);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetPasswordBytes(System.Object state, System.Object password)
         {
-            ((PrivateKeyReader.DerivationState)state).cUXUDOaJ11T((System.Byte[])password);
+            ((PrivateKeyReader.DerivationState)state).SetPasswordBytes((System.Byte[])password);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -245,7 +245,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetKeyBytes(System.Object state, System.Int32 length)
         {
-            return ((PrivateKeyReader.DerivationState)state).QOLUDDdIKxv(length);
+            return ((PrivateKeyReader.DerivationState)state).DeriveCipherKey(length);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -465,7 +465,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetPseudoRandomBytes(System.Object state, System.Int32 length)
         {
-            return ((PrivateKeyReader.DerivationState)state).jEkUDkpADUI(length);
+            return ((PrivateKeyReader.DerivationState)state).DeriveMacKey(length);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

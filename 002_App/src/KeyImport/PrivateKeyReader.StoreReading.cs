@@ -443,19 +443,19 @@ namespace KeyImport
 			}
 
 			/// <summary>Sets the salt.</summary>
-			public void MRBUDMNiYuS(byte[] value)
+			public void SetSalt(byte[] value)
 			{
 				salt = CloneArray(value);
 			}
 
 			/// <summary>Sets the password bytes (big-endian UTF-16 with its terminator).</summary>
-			public void cUXUDOaJ11T(byte[] value)
+			public void SetPasswordBytes(byte[] value)
 			{
 				extraState = CloneArray(value);
 			}
 
 			/// <summary>Cipher key bytes.</summary>
-			public byte[] QOLUDDdIKxv(int length)
+			public byte[] DeriveCipherKey(int length)
 			{
 				return Derive(1, length);
 			}
@@ -467,7 +467,7 @@ namespace KeyImport
 			}
 
 			/// <summary>Integrity-code key bytes.</summary>
-			public byte[] jEkUDkpADUI(int length)
+			public byte[] DeriveMacKey(int length)
 			{
 				return Derive(3, length);
 			}
