@@ -36,7 +36,7 @@ namespace KeyImport
         {
             // The DSAParameters struct is passed by value. Changes the callee makes to its fields
             // do not reach the caller's copy.
-            return Security2.Pkcs.DsaKeyContainer.FWgUtQAYD15(container, parameters);
+            return Security2.Pkcs.DsaKeyContainer.DecodeDsa(container, parameters);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -53,7 +53,7 @@ namespace Security2.Pkcs
 		}
 
 		/// <summary>A DSA key from the private value (an encoded INTEGER) and the given domain parameters.</summary>
-		public static object FWgUtQAYD15(object privateKey, DSAParameters parameters)
+		public static object DecodeDsa(object privateKey, DSAParameters parameters)
 		{
 			ByteBuffer node = new ByteBuffer((byte[])privateKey);
 			if (node.GetTag() != 2)
