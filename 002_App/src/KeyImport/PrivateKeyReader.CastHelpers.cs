@@ -83,7 +83,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetSalt(System.Object keyInfo)
         {
-            return ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).gUYUtA68MTU();
+            return ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).GetSalt();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -60,7 +60,7 @@ namespace Security2.Pkcs
 		}
 
 		/// <summary>The salt the key was derived with.</summary>
-		public byte[] gUYUtA68MTU()
+		public byte[] GetSalt()
 		{
 			return salt;
 		}
