@@ -80,7 +80,7 @@ namespace Encoding2
 		}
 
 		/// <summary>An INTEGER node holding value in the fewest bytes.</summary>
-		public static ByteBuffer JH1Un354TlS(int value)
+		public static ByteBuffer EncodeInteger(int value)
 		{
 			byte[] bytes = { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value };
 			int start = 0;

@@ -501,7 +501,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object CreateBuffer(System.Int32 size)
         {
-            return Encoding2.ValueConverter.JH1Un354TlS(size);
+            return Encoding2.ValueConverter.EncodeInteger(size);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

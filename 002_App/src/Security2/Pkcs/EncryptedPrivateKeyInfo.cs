@@ -70,7 +70,7 @@ namespace Security2.Pkcs
 		{
 			ByteBuffer parameters = new ByteBuffer((byte)0x30);
 			parameters.AddChild(new ByteBuffer((byte)4, salt ?? new byte[0]));
-			parameters.AddChild(ValueConverter.JH1Un354TlS(IterationCount));
+			parameters.AddChild(ValueConverter.EncodeInteger(IterationCount));
 			ByteBuffer algorithmNode = new ByteBuffer((byte)0x30);
 			algorithmNode.AddChild(ValueConverter.EncodeOid(algorithm));
 			algorithmNode.AddChild(parameters);
