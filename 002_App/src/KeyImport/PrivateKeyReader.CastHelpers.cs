@@ -286,7 +286,7 @@ namespace KeyImport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.Object GetEncodedKey(System.Object certificate)
         {
-            return ((CryptoUtilityNamespace.CipherUtilities.CertificateInfo)certificate).WifUTKFaejP();
+            return ((CryptoUtilityNamespace.CipherUtilities.CertificateInfo)certificate).GetAlgorithm();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -27,7 +27,7 @@ namespace CryptoUtilityNamespace.CipherUtilities
 		}
 
 		/// <summary>The AlgorithmIdentifier node: SEQUENCE { OBJECT IDENTIFIER, parameters }.</summary>
-		public ByteBuffer WifUTKFaejP()
+		public ByteBuffer GetAlgorithm()
 		{
 			return algorithm;
 		}
