@@ -63,7 +63,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object GetDerivedBytes(System.Object keyInfo)
+        internal static System.Object GetEncryptionAlgorithm(System.Object keyInfo)
         {
             return ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).GetAlgorithm();
         }
@@ -284,13 +284,13 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object GetEncodedKey(System.Object certificate)
+        internal static System.Object GetContentAlgorithm(System.Object certificate)
         {
             return ((CryptoUtilityNamespace.CipherUtilities.CertificateInfo)certificate).GetAlgorithm();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object GetPublicKey(System.Object certificate)
+        internal static System.Object GetEncryptedContent(System.Object certificate)
         {
             return ((CryptoUtilityNamespace.CipherUtilities.CertificateInfo)certificate).GetEncryptedContent();
         }

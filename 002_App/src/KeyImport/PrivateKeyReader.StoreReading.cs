@@ -65,9 +65,9 @@ namespace KeyImport
 				else if (StringEquals(type, EncryptedDataContentOid))
 				{
 					CertificateInfo encrypted = new CertificateInfo(inner);
-					ByteBuffer algorithm = (ByteBuffer)GetEncodedKey(encrypted);
+					ByteBuffer algorithm = (ByteBuffer)GetContentAlgorithm(encrypted);
 					ByteBuffer parameters = (ByteBuffer)GetElement(algorithm, 1);
-					byte[] decrypted = DecryptBytes((string)WrapAsObject(GetElement(algorithm, 0)), (byte[])GetPublicKey(encrypted), GetLength(GetElement(parameters, 1)), (byte[])GetBinaryValue(GetElement(parameters, 0)));
+					byte[] decrypted = DecryptBytes((string)WrapAsObject(GetElement(algorithm, 0)), (byte[])GetEncryptedContent(encrypted), GetLength(GetElement(parameters, 1)), (byte[])GetBinaryValue(GetElement(parameters, 0)));
 					ReadSafeContents(decrypted);
 					ClearArray(decrypted, 0, decrypted.Length);
 				}
@@ -161,7 +161,7 @@ namespace KeyImport
 				else if (StringEquals(type, ShroudedKeyBagOid))
 				{
 					EncryptedPrivateKeyInfo info = new EncryptedPrivateKeyInfo(value);
-					byte[] decrypted = DecryptBytes((string)GetDerivedBytes(info), (byte[])GetSecretBytes(info), GetIterationCount(info), (byte[])GetSalt(info));
+					byte[] decrypted = DecryptBytes((string)GetEncryptionAlgorithm(info), (byte[])GetSecretBytes(info), GetIterationCount(info), (byte[])GetSalt(info));
 					AddKey(new DsaKeyContainer(decrypted));
 					ClearArray(decrypted, 0, decrypted.Length);
 				}
