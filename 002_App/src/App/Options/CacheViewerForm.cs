@@ -104,17 +104,17 @@ namespace App.Options
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PickColor10_Click(object sender, EventArgs e)
         {
-            SetColorDialogColor(colorDialog, GetControlBackColor(KaA8OGFnHAF));
+            SetColorDialogColor(colorDialog, GetControlBackColor(swatch10));
             ShowCommonDialog(colorDialog, this);
-            SetControlBackColor(KaA8OGFnHAF, GetColorDialogColor(colorDialog));
+            SetControlBackColor(swatch10, GetColorDialogColor(colorDialog));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PickColor17_Click(object sender, EventArgs e)
         {
-            SetColorDialogColor(colorDialog, GetControlBackColor(Sa78ZN2AC3W));
+            SetColorDialogColor(colorDialog, GetControlBackColor(swatch17));
             ShowCommonDialog(colorDialog, this);
-            SetControlBackColor(Sa78ZN2AC3W, GetColorDialogColor(colorDialog));
+            SetControlBackColor(swatch17, GetColorDialogColor(colorDialog));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -136,9 +136,9 @@ namespace App.Options
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PickColor14_Click(object sender, EventArgs e)
         {
-            SetColorDialogColor(colorDialog, GetControlBackColor(Ue88ZTQFGrE));
+            SetColorDialogColor(colorDialog, GetControlBackColor(swatch14));
             ShowCommonDialog(colorDialog, this);
-            SetControlBackColor(Ue88ZTQFGrE, GetColorDialogColor(colorDialog));
+            SetControlBackColor(swatch14, GetColorDialogColor(colorDialog));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
