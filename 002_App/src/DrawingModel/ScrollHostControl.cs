@@ -140,14 +140,14 @@ namespace DrawingModel
         }
 
         /// <summary>
-        /// Holds back the scroll bar update until the matching hvE8zqmg2oK.
+        /// Holds back the scroll bar update until the matching ResumeScrollBars.
         /// </summary>
         public void SuspendScrollBars()
         {
             layoutSuspendCount++;
         }
 
-        public void hvE8zqmg2oK(bool update)
+        public void ResumeScrollBars(bool update)
         {
             if (layoutSuspendCount > 0)
             {

@@ -199,7 +199,7 @@ namespace GridControls
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void RefreshRows()
         {
-            // Calls to SuspendScrollBars and hvE8zqmg2oK bracket each layout pass here, in OnResize and
+            // Calls to SuspendScrollBars and ResumeScrollBars bracket each layout pass here, in OnResize and
             // in ResetLayout.
             SuspendScrollBars();
             IEnumerator<ControlItems.ControlItem> enumerator = ((ControlSync.SyncedControls)dataSourceValue).GetEnumerator();
@@ -236,7 +236,7 @@ namespace GridControls
                     DisposeItem(enumerator);
                 }
             }
-            hvE8zqmg2oK(false);
+            ResumeScrollBars(false);
         }
 
 
@@ -277,7 +277,7 @@ namespace GridControls
             // the current range.
             this.CalculateScrollRange();
             this.AdjustColumnWidths();
-            this.hvE8zqmg2oK(true);
+            this.ResumeScrollBars(true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -287,7 +287,7 @@ namespace GridControls
             this.CalculateScrollRange();
             RecalculateLayout(this);
             ResetInternalState(this);
-            this.hvE8zqmg2oK(true);
+            this.ResumeScrollBars(true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -298,7 +298,7 @@ namespace GridControls
 
         public void EndUpdate(bool update)
         {
-            hvE8zqmg2oK(update);
+            ResumeScrollBars(update);
             ResumeLayout(update);
         }
 
