@@ -234,7 +234,7 @@ namespace GridControls
         /// <summary>
         /// The cells of an area of the grid in view; Visible covers all four areas.
         /// </summary>
-        public TextRange A84QRqICOPW(CellBounds area)
+        public TextRange GetAreaRange(CellBounds area)
         {
             if (area != CellBounds.Visible)
             {
@@ -333,7 +333,7 @@ namespace GridControls
                     PaintArea(scope, areas[i]);
                     e.Graphics.Restore(state);
                 }
-                TextRange visible = A84QRqICOPW(CellBounds.Visible);
+                TextRange visible = GetAreaRange(CellBounds.Visible);
                 if (!visible.IsEmpty())
                 {
                     foreach (RuleBase rule in GetDataSource())

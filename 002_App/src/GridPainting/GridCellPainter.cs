@@ -119,7 +119,7 @@ namespace GridPainting
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static RangeModel.TextRange GetCellBounds(object a, global::CellLayout.CellBounds b)
 		{
-			return ((GridControls.GridBase2)a).A84QRqICOPW(b);
+			return ((GridControls.GridBase2)a).GetAreaRange(b);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
