@@ -6,7 +6,7 @@ namespace Platform
     /// </summary>
     public interface IVirtualGroups
     {
-        int CJNgHVh25F0(Elements.Element group, int n);
+        int GetGroupMember(Elements.Element group, int n);
 
         int GetGroup(int itemIndex);
 

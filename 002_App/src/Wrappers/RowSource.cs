@@ -69,7 +69,7 @@ namespace Wrappers
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static int MeasureItem(object source, object element, int record)
         {
-            return ((Platform.IVirtualGroups)source).CJNgHVh25F0((Elements.Element)element, record);
+            return ((Platform.IVirtualGroups)source).GetGroupMember((Elements.Element)element, record);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
