@@ -40,14 +40,14 @@ namespace Wrappers
         {
             // The field is cast to two different list types, so the object passed to the
             // constructor must be usable as both.
-            value = MeasureItem(((Platform.CheckedListBase)_list).VirtualGroups, ((Platform.ObjectListView)_list).RowGroups[itemIndex], record);
+            value = GetGroupMember(((Platform.CheckedListBase)_list).VirtualGroups, ((Platform.ObjectListView)_list).RowGroups[itemIndex], record);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void ReadCount(int itemIndex, int record, out int virtualIndex)
         {
             // The item's own index is passed on; the record argument is not used here.
-            virtualIndex = CountItems(((Platform.CheckedListBase)_list).VirtualGroups, itemIndex);
+            virtualIndex = GetGroup(((Platform.CheckedListBase)_list).VirtualGroups, itemIndex);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -67,13 +67,13 @@ namespace Wrappers
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static int MeasureItem(object source, object element, int record)
+        internal static int GetGroupMember(object source, object element, int record)
         {
             return ((Platform.IVirtualGroups)source).GetGroupMember((Elements.Element)element, record);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static int CountItems(object source, int itemIndex)
+        internal static int GetGroup(object source, int itemIndex)
         {
             return ((Platform.IVirtualGroups)source).GetGroup(itemIndex);
         }
