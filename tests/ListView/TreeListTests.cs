@@ -35,7 +35,7 @@ namespace Tests.ListView
 			var form = new Form();
 			form.Controls.Add(tree);
 			Assert.NotEqual(System.IntPtr.Zero, tree.Handle);
-			tree.wGggaQDanXD = new[] { Engine, Wheel };
+			tree.Roots = new[] { Engine, Wheel };
 			return tree;
 		}
 
@@ -108,7 +108,7 @@ namespace Tests.ListView
 			var form = new Form();
 			form.Controls.Add(tree);
 			Assert.NotEqual(System.IntPtr.Zero, tree.Handle);
-			tree.wGggaQDanXD = new[] { Engine, Wheel };
+			tree.Roots = new[] { Engine, Wheel };
 			var row = tree.Items[0].Bounds;
 			int y = row.Y + row.Height / 2;
 

@@ -10,7 +10,7 @@ namespace CheckedListViewControls
         {
             if (!preserveState)
                 CollapseAll();
-            wGggaQDanXD = wGggaQDanXD;
+            Roots = Roots;
         }
     }
 }

@@ -88,7 +88,7 @@ namespace CheckedListViewControls
         public CellStyle CellFormat { get { return ChildrenGetter; } set { ChildrenGetter = value; } }
 
         /// <summary>The objects of the top rows.</summary>
-        public virtual IEnumerable wGggaQDanXD
+        public virtual IEnumerable Roots
         {
             get { return (IEnumerable)GetWrappedItems(checkHandler); }
             set

@@ -331,7 +331,7 @@ namespace ListBinding
 
         internal static void SetControllerDataSource(object a, object b)
         {
-            ((CheckedListViewControls.CheckedListView)(a)).wGggaQDanXD = ((IEnumerable)(b));
+            ((CheckedListViewControls.CheckedListView)(a)).Roots = ((IEnumerable)(b));
         }
 
         internal static bool ReadIsSuspended(object a)
