@@ -6,7 +6,7 @@ namespace CheckedListViewControls
         /// Shows the tree again from its roots, fetching the children anew; the rows open before
         /// stay open, or with preserveState false all rows start closed.
         /// </summary>
-        public virtual void hcsgaYjGBIR(bool preserveState)
+        public virtual void RebuildAll(bool preserveState)
         {
             if (!preserveState)
                 CollapseAll();

@@ -326,7 +326,7 @@ namespace ListBinding
 
         internal static void SetControllerSuspended(object a, bool b)
         {
-            ((CheckedListViewControls.CheckedListView)(a)).hcsgaYjGBIR(b);
+            ((CheckedListViewControls.CheckedListView)(a)).RebuildAll(b);
         }
 
         internal static void SetControllerDataSource(object a, object b)
