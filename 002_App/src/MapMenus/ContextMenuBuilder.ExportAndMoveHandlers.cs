@@ -103,10 +103,10 @@ namespace MapMenus {
             public TreeNodeInfo map;
             public void OnSerialize(object sender, EventArgs args) {
                 // With no serializer set the menu action silently does nothing.
-                if (Owner.HNguaeSeeV == null) {
+                if (Owner.exporter == null) {
                     return;
                 }
-                SerializeItem(Owner.HNguaeSeeV, map.Kind, GetSerializedItem(GetOwnerStorage(GetTargetItems(Owner.container))), GetSerializer(GetItemSource(GetItemStorage(GetTargetItems(Owner.container)))));
+                SerializeItem(Owner.exporter, map.Kind, GetSerializedItem(GetOwnerStorage(GetTargetItems(Owner.container))), GetSerializer(GetItemSource(GetItemStorage(GetTargetItems(Owner.container)))));
             }
             internal static object GetTargetItems(object a) => ((DocumentPresenter)a).Model;
             internal static object GetOwnerStorage(object a) => ((MapDocumentNode)a).GetEcuSession();

@@ -35,7 +35,7 @@ namespace MapMenus
     public partial class ContextMenuBuilder
     {
         /// <summary>The map exporter the tools entry and a rename hand the map to; none is set.</summary>
-        private IExporter HNguaeSeeV;
+        private IExporter exporter;
 
         /// <summary>Builds the menu for the map under the pointer and gives it to the popup button.</summary>
         private void InitializeMenu(TreeNodeInfo node)

@@ -53,9 +53,9 @@ namespace MapMenus {
 			ResetState ( GetFirstNode ( container ) );
 			ClearNodes ( container );
 			( ( AssistManager ) GetLabel ( container ) ).GetAssist<NameMapper> ().LoadNames ( null );
-			if ( HNguaeSeeV != null )
+			if ( exporter != null )
 			{
-				Serialize2 ( HNguaeSeeV, handlers.Document.Kind, GetControlledSource ( GetInitialValue ( GetSubject ( container ) ) ), GetControlledTarget ( GetPayload ( GetStorage ( GetSubject ( container ) ) ) ) );
+				Serialize2 ( exporter, handlers.Document.Kind, GetControlledSource ( GetInitialValue ( GetSubject ( container ) ) ), GetControlledTarget ( GetPayload ( GetStorage ( GetSubject ( container ) ) ) ) );
 			}
 			// The node passed in is returned; it is not replaced.
 			return handlers.Document;
