@@ -55,7 +55,7 @@ namespace Tests.ListView
 			Assert.Equal("3", valve.SubItems[1].Text);
 			Assert.Equal("engine", valve.SubItems[2].Text);
 			Assert.Equal("", list.Items[0].SubItems[2].Text);
-			Assert.Same(Valve, list.GetItem(1).cLYB0wSO9VN());
+			Assert.Same(Valve, list.GetItem(1).GetRowObject());
 		}
 
 		[Fact]

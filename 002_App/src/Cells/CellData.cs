@@ -23,7 +23,7 @@ namespace Cells
         }
 
         /// <summary>The object shown in this row.</summary>
-        public object cLYB0wSO9VN()
+        public object GetRowObject()
         {
             return rowObject;
         }

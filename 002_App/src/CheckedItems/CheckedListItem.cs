@@ -39,7 +39,7 @@ public class CheckedListItem : ListItemBase
 	{
 		// Casts the stored node to CellData first, so this throws if the node is not CellData and
 		// fails on a null node.
-		return ((CellData)node).cLYB0wSO9VN();
+		return ((CellData)node).GetRowObject();
 	}
 
 	[CompilerGenerated]

@@ -66,7 +66,7 @@ namespace HitTesting
         public object GetSource()
         {
             CellData item = Item;
-            return item == null ? null : item.cLYB0wSO9VN();
+            return item == null ? null : item.GetRowObject();
         }
     }
 }

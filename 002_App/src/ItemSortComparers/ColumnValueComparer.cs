@@ -142,7 +142,7 @@ namespace ItemSortComparers
 
                 static object GetSortKey(object cell)
                 {
-                        return ((CellData)cell).cLYB0wSO9VN();
+                        return ((CellData)cell).GetRowObject();
                 }
 
                 static object ReadValue(object listColumn, object key)

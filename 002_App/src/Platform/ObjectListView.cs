@@ -643,7 +643,7 @@ namespace Platform
         protected override void OnDrawSubItem(DrawListViewSubItemEventArgs e)
         {
             ListColumn column = e.ColumnIndex < Columns.Count ? GetColumn(e.ColumnIndex) : null;
-            object model = e.Item is CellData ? ((CellData)e.Item).cLYB0wSO9VN() : null;
+            object model = e.Item is CellData ? ((CellData)e.Item).GetRowObject() : null;
             if (column == null || column.Renderer == null || !column.Renderer.RenderSubItem(e, e.Graphics, e.Bounds, model))
                 e.DrawDefault = true;
             base.OnDrawSubItem(e);

@@ -40,7 +40,7 @@ namespace App.Grid.Rows
         {
             get
             {
-                return Item.cLYB0wSO9VN();
+                return Item.GetRowObject();
             }
         }
         /// <summary>

@@ -70,7 +70,7 @@ namespace App.Rendering.Decorations
         public virtual Rectangle GetEditRectangle(Graphics g, Rectangle cellBounds, CellData item, int subItemIndex, Size preferredSize)
         {
             Document = item;
-            ItemKey = item == null ? null : item.cLYB0wSO9VN();
+            ItemKey = item == null ? null : item.GetRowObject();
             CellBounds = cellBounds;
             return HandleGetEditRectangle(g, cellBounds, item, subItemIndex, preferredSize);
         }
