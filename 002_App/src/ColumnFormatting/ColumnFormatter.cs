@@ -47,7 +47,7 @@ namespace ColumnFormatting
 
         public virtual string FormatCluster(ClusterRecord record)
         {
-            string text = (string)Column.IiiBwpVNlEK(record.ClusterKey);
+            string text = (string)Column.GetGroupTitle(record.ClusterKey);
 
             // A null caption and an empty caption are handled separately; if DefaultText is itself
             // empty, FallbackText still replaces it.

@@ -104,7 +104,7 @@ namespace Columns
         }
 
         /// <summary>The caption of one of this column's group keys: the key as text; no key gives null.</summary>
-        public string IiiBwpVNlEK(object key)
+        public string GetGroupTitle(object key)
         {
             return key == null ? null : key.ToString();
         }
