@@ -77,7 +77,7 @@ namespace DateTimeCellEditors
 			return Picker().Value;
 		}
 
-		protected override void InsertCharacter(char AKBvZRxkk)
+		protected override void InsertCharacter(char character)
 		{
 		}
 		public DateTimeCellEditor() : base(typeof(DateTime))
