@@ -13,7 +13,7 @@ namespace KeyImport {
         private ByteBuffer EncodeDictionary(byte[] content, IDictionary attributes)
         {
             ByteBuffer bag = new ByteBuffer((byte)48);
-            CombineValues(bag, ToBinaryObject(Localization3.StringTable.GetFormatName(67492)));
+            CombineValues(bag, EncodeOid(Localization3.StringTable.GetFormatName(67492)));
             // Tag 128 is a primitive context-specific tag, so the content bytes go in as they are,
             // with no further wrapping.
             ByteBuffer value = new ByteBuffer((byte)128, content);
@@ -50,7 +50,7 @@ namespace KeyImport {
                     }
 
                     ByteBuffer attribute = new ByteBuffer((byte)48);
-                    CombineValues(attribute, ToBinaryObject(Localization3.StringTable.GetFormatName(67640)));
+                    CombineValues(attribute, EncodeOid(Localization3.StringTable.GetFormatName(67640)));
                     ByteBuffer values = new ByteBuffer((byte)49);
                     IEnumerator nameEnumerator = (IEnumerator)GetListEnumerator(names);
                     try
@@ -84,7 +84,7 @@ namespace KeyImport {
                     }
 
                     ByteBuffer attribute = new ByteBuffer((byte)48);
-                    CombineValues(attribute, ToBinaryObject(Localization3.StringTable.GetFormatName(67686)));
+                    CombineValues(attribute, EncodeOid(Localization3.StringTable.GetFormatName(67686)));
                     ByteBuffer values = new ByteBuffer((byte)49);
                     IEnumerator idEnumerator = (IEnumerator)GetListEnumerator(ids);
                     try
@@ -137,7 +137,7 @@ namespace KeyImport {
             // wrapper, not just its value.
             CombineValues(wrapped, GetCertificateName(certificate));
             ByteBuffer bag = new ByteBuffer((byte)48);
-            CombineValues(bag, ToBinaryObject(Localization3.StringTable.GetFormatName(67782)));
+            CombineValues(bag, EncodeOid(Localization3.StringTable.GetFormatName(67782)));
             CombineValues(bag, wrapped);
             if (attributes == null)
             {
@@ -163,7 +163,7 @@ namespace KeyImport {
                     }
 
                     ByteBuffer attribute = new ByteBuffer((byte)48);
-                    CombineValues(attribute, ToBinaryObject(Localization3.StringTable.GetFormatName(67930)));
+                    CombineValues(attribute, EncodeOid(Localization3.StringTable.GetFormatName(67930)));
                     ByteBuffer values = new ByteBuffer((byte)49);
                     IEnumerator nameEnumerator = (IEnumerator)GetListEnumerator(names);
                     try
@@ -193,7 +193,7 @@ namespace KeyImport {
                     }
 
                     ByteBuffer attribute = new ByteBuffer((byte)48);
-                    CombineValues(attribute, ToBinaryObject(Localization3.StringTable.GetFormatName(67976)));
+                    CombineValues(attribute, EncodeOid(Localization3.StringTable.GetFormatName(67976)));
                     ByteBuffer values = new ByteBuffer((byte)49);
                     IEnumerator idEnumerator = (IEnumerator)GetListEnumerator(ids);
                     try

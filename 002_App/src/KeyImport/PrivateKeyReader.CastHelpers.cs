@@ -161,13 +161,13 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object WrapAsObject(System.Object value)
+        internal static System.Object DecodeOid(System.Object value)
         {
             return Encoding2.ValueConverter.DecodeOid(value);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Int32 GetLength(System.Object value)
+        internal static System.Int32 DecodeInteger(System.Object value)
         {
             return Encoding2.ValueConverter.DecodeInteger(value);
         }
@@ -388,7 +388,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object ToBinaryObject(System.Object value)
+        internal static System.Object EncodeOid(System.Object value)
         {
             return Encoding2.ValueConverter.EncodeOid(value);
         }
@@ -499,7 +499,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object CreateBuffer(System.Int32 size)
+        internal static System.Object EncodeInteger(System.Int32 size)
         {
             return Encoding2.ValueConverter.EncodeInteger(size);
         }

@@ -202,7 +202,7 @@ namespace KeyImport {
 				FillRandomBytes(GetRandomGenerator(), salt);
 				var digest = ComputeHmacSha1Block(salt, (byte[])key, keyOffset, (byte[])GetBinaryValue(GetElementAt(GetCertificateData(contentInfo), 0)));
 				var algorithm = new Encoding2.ByteBuffer((byte)48);
-				CombineValues(algorithm, ToBinaryObject(Localization3.StringTable.GetFormatName(68502)));
+				CombineValues(algorithm, EncodeOid(Localization3.StringTable.GetFormatName(68502)));
 				// A NULL (tag 5) completes the AlgorithmIdentifier parameters.
 				CombineValues(algorithm, new Encoding2.ByteBuffer((byte)5));
 				var digestInfo = new Encoding2.ByteBuffer((byte)48);
@@ -212,7 +212,7 @@ namespace KeyImport {
 				CombineValues(macData, new Encoding2.ByteBuffer((byte)4, salt));
 				// keyOffset is passed to the HMAC and also written here as the trailing integer of
 				// MacData.
-				CombineValues(macData, CreateBuffer(keyOffset));
+				CombineValues(macData, EncodeInteger(keyOffset));
 			}
 
 			// INTEGER 3 is the PFX version.

@@ -44,7 +44,7 @@ namespace KeyImport
                         Encoding2.ByteBuffer nameNode = (Encoding2.ByteBuffer)GetChild(attribute, 0);
                         // The attribute name is the dictionary key. Each dictionary value is an
                         // ArrayList of byte arrays, one for each stored value.
-                        string name = (string)WrapAsObject(nameNode);
+                        string name = (string)DecodeOid(nameNode);
                         ArrayList expected = (ArrayList)GetDictionaryItem(a, name);
                         if (expected == null)
                         {
@@ -173,7 +173,7 @@ namespace KeyImport
                     {
                         Encoding2.ByteBuffer attribute = (Encoding2.ByteBuffer)GetChild(attributes, g);
                         Encoding2.ByteBuffer nameNode = (Encoding2.ByteBuffer)GetChild(attribute, 0);
-                        string name = (string)WrapAsObject(nameNode);
+                        string name = (string)DecodeOid(nameNode);
                         ArrayList expected = (ArrayList)GetDictionaryItem(a, name);
                         if (expected == null)
                         {
@@ -245,7 +245,7 @@ namespace KeyImport
                     {
                         Encoding2.ByteBuffer attribute = (Encoding2.ByteBuffer)GetChild(attributes, g);
                         Encoding2.ByteBuffer nameNode = (Encoding2.ByteBuffer)GetChild(attribute, 0);
-                        string name = (string)WrapAsObject(nameNode);
+                        string name = (string)DecodeOid(nameNode);
                         ArrayList expected = (ArrayList)GetDictionaryItem(a, name);
                         if (expected == null)
                         {

@@ -42,7 +42,7 @@ namespace KeyImport
 			ByteBuffer pfx = new ByteBuffer(data);
 			if (GetByteValue(pfx) != 0x30 || GetValueLength(pfx) < 2)
 				throw new ArgumentException("The data is not a PKCS#12 store.");
-			if (GetLength(GetElement(pfx, 0)) != 3)
+			if (DecodeInteger(GetElement(pfx, 0)) != 3)
 				throw new ArgumentException("Only version 3 of PKCS#12 is read.");
 			AttributeSet authSafe = new AttributeSet((ByteBuffer)GetElement(pfx, 1));
 			if (!StringEquals(GetKeyParameters(authSafe), DataContentOid))
@@ -67,7 +67,7 @@ namespace KeyImport
 					CertificateInfo encrypted = new CertificateInfo(inner);
 					ByteBuffer algorithm = (ByteBuffer)GetContentAlgorithm(encrypted);
 					ByteBuffer parameters = (ByteBuffer)GetElement(algorithm, 1);
-					byte[] decrypted = DecryptBytes((string)WrapAsObject(GetElement(algorithm, 0)), (byte[])GetEncryptedContent(encrypted), GetLength(GetElement(parameters, 1)), (byte[])GetBinaryValue(GetElement(parameters, 0)));
+					byte[] decrypted = DecryptBytes((string)DecodeOid(GetElement(algorithm, 0)), (byte[])GetEncryptedContent(encrypted), DecodeInteger(GetElement(parameters, 1)), (byte[])GetBinaryValue(GetElement(parameters, 0)));
 					ReadSafeContents(decrypted);
 					ClearArray(decrypted, 0, decrypted.Length);
 				}
@@ -131,12 +131,12 @@ namespace KeyImport
 		private void VerifyMac(ByteBuffer macData, byte[] authSafeBytes)
 		{
 			ByteBuffer digestInfo = (ByteBuffer)GetElement(macData, 0);
-			string algorithm = (string)WrapAsObject(GetElement(GetElement(digestInfo, 0), 0));
+			string algorithm = (string)DecodeOid(GetElement(GetElement(digestInfo, 0), 0));
 			if (!StringEquals(algorithm, Sha1Oid))
 				throw new NotSupportedException("The integrity code algorithm " + algorithm + " is not supported.");
 			byte[] expected = (byte[])GetBinaryValue(GetElement(digestInfo, 1));
 			byte[] salt = (byte[])GetBinaryValue(GetElement(macData, 1));
-			int iterations = GetValueLength(macData) > 2 ? GetLength(GetElement(macData, 2)) : 1;
+			int iterations = GetValueLength(macData) > 2 ? DecodeInteger(GetElement(macData, 2)) : 1;
 			byte[] actual = ComputeHmacSha1Block(salt, _password, iterations, authSafeBytes);
 			if (!BytesEqual(expected, actual))
 				throw new CryptographicException("The store's integrity code does not match: the password is wrong or the data was changed.");
@@ -152,7 +152,7 @@ namespace KeyImport
 			for (int i = 0; i < GetValueLength(bags); i++)
 			{
 				ByteBuffer bag = (ByteBuffer)GetElement(bags, i);
-				string type = (string)WrapAsObject(GetElement(bag, 0));
+				string type = (string)DecodeOid(GetElement(bag, 0));
 				byte[] value = (byte[])GetBinaryValue(GetElement(bag, 1));
 				if (StringEquals(type, KeyBagOid))
 				{
@@ -281,16 +281,16 @@ namespace KeyImport
 			byte[] encrypted = TransformBytes(true, algorithmOid, (byte[])GetSignature(bags), _iterationCount, salt);
 			ByteBuffer parameters = new ByteBuffer((byte)0x30);
 			CombineValues(parameters, new ByteBuffer((byte)4, salt));
-			CombineValues(parameters, CreateBuffer(_iterationCount));
+			CombineValues(parameters, EncodeInteger(_iterationCount));
 			ByteBuffer algorithm = new ByteBuffer((byte)0x30);
-			CombineValues(algorithm, ToBinaryObject(algorithmOid));
+			CombineValues(algorithm, EncodeOid(algorithmOid));
 			CombineValues(algorithm, parameters);
 			ByteBuffer info = new ByteBuffer((byte)0x30);
-			CombineValues(info, ToBinaryObject(DataContentOid));
+			CombineValues(info, EncodeOid(DataContentOid));
 			CombineValues(info, algorithm);
 			CombineValues(info, new ByteBuffer((byte)0x80, encrypted));
 			ByteBuffer encryptedData = new ByteBuffer((byte)0x30);
-			CombineValues(encryptedData, CreateBuffer(0));
+			CombineValues(encryptedData, EncodeInteger(0));
 			CombineValues(encryptedData, info);
 			AttributeSet content = new AttributeSet(EncryptedDataContentOid);
 			CombineValues(GetCertificateData(content), encryptedData);
