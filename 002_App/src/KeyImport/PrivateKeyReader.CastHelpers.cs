@@ -48,7 +48,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object CopyKeyMaterial(System.Object container)
+        internal static System.Object DecodeRsa(System.Object container)
         {
             return Security2.Pkcs.DsaKeyContainer.DecodeRsa(container);
         }
@@ -346,7 +346,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object ParseKey(System.Object data)
+        internal static System.Object EncodeRsa(System.Object data)
         {
             return Security2.Pkcs.DsaKeyContainer.EncodeRsa(data);
         }
@@ -358,7 +358,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object LoadKey(System.Object data)
+        internal static System.Object EncodeDsa(System.Object data)
         {
             return Security2.Pkcs.DsaKeyContainer.EncodeDsa(data);
         }

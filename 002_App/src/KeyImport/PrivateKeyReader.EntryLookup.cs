@@ -98,7 +98,7 @@ namespace KeyImport
                         }
                         else if (tag == 48)
                         {
-                            algorithm = (AsymmetricAlgorithm)CopyKeyMaterial(key);
+                            algorithm = (AsymmetricAlgorithm)DecodeRsa(key);
                         }
                         // The key bytes are wiped once the algorithm has been built from them. If
                         // an import throws, this line is skipped.
@@ -120,7 +120,7 @@ namespace KeyImport
                         }
                         else if (tag == 48)
                         {
-                            algorithm = (AsymmetricAlgorithm)CopyKeyMaterial(key);
+                            algorithm = (AsymmetricAlgorithm)DecodeRsa(key);
                         }
                         ClearArray(key, 0, key.Length);
                         // The decrypted plaintext holds the whole container, not only the key. It

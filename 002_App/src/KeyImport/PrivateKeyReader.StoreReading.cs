@@ -194,7 +194,7 @@ namespace KeyImport
 					ListAdd(_keys, ImportDsaParameters(privateKey, new DSAParameters()));
 					break;
 				case 0x30:
-					ListAdd(_keys, CopyKeyMaterial(privateKey));
+					ListAdd(_keys, DecodeRsa(privateKey));
 					break;
 			}
 			ClearArray(privateKey, 0, privateKey.Length);

@@ -132,7 +132,7 @@ namespace KeyImport
                                 _keys.Add(ImportDsaParameters(privateKey, new DSAParameters()));
                                 break;
                             case 0x30:
-                                _keys.Add(CopyKeyMaterial(privateKey));
+                                _keys.Add(DecodeRsa(privateKey));
                                 break;
                         }
                         // This runs after the switch, so key bytes with an unrecognised tag are
@@ -153,7 +153,7 @@ namespace KeyImport
                                 _keys.Add(ImportDsaParameters(privateKey, new DSAParameters()));
                                 break;
                             case 0x30:
-                                _keys.Add(CopyKeyMaterial(privateKey));
+                                _keys.Add(DecodeRsa(privateKey));
                                 break;
                         }
                         // wipe the key material once it has been imported
