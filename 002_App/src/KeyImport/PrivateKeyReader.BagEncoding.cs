@@ -240,7 +240,7 @@ namespace KeyImport {
             HMACSHA1 hmac = (HMACSHA1)CreateHmac();
             // 20 bytes matches the SHA-1 output size, so the key fills exactly one hash block's
             // worth of output.
-            SetHashKey(hmac, GetPseudoRandomBytes(state, 20));
+            SetHashKey(hmac, GetMacKeyBytes(state, 20));
             // The code covers the whole array, from 0 to data.Length. A null data throws before
             // hashing.
             return (byte[])ComputeHashBytes(hmac, data, 0, data.Length);

@@ -231,7 +231,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object GetRandomBytes(System.Object state, System.Int32 length)
+        internal static System.Object GetIvBytes(System.Object state, System.Int32 length)
         {
             return ((PrivateKeyReader.DerivationState)state).DeriveIv(length);
         }
@@ -463,7 +463,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object GetPseudoRandomBytes(System.Object state, System.Int32 length)
+        internal static System.Object GetMacKeyBytes(System.Object state, System.Int32 length)
         {
             return ((PrivateKeyReader.DerivationState)state).DeriveMacKey(length);
         }

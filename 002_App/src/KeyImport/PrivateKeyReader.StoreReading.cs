@@ -258,7 +258,7 @@ namespace KeyImport
 				SetSymmetricKey(cipher, GetKeyBytes(state, keyLength));
 				if (ivLength > 0)
 				{
-					SetIV(cipher, GetRandomBytes(state, ivLength));
+					SetIV(cipher, GetIvBytes(state, ivLength));
 					SetCipherMode(cipher, CipherMode.CBC);
 				}
 				object transform = encrypt ? GetEncryptor(cipher) : GetDecryptor(cipher);
