@@ -128,7 +128,7 @@ namespace KeyImport {
             // an OCTET STRING.
             ByteBuffer keyValue = new ByteBuffer((byte)4, (byte[])GetRawData(keyData));
             CryptoUtilityNamespace.CipherUtilities.AttributeSet certificate = new CryptoUtilityNamespace.CipherUtilities.AttributeSet();
-            SetCertificateName(certificate, Localization3.StringTable.GetFormatName(67732));
+            SetContentType(certificate, Localization3.StringTable.GetFormatName(67732));
             // The name must be set before the data is appended, so the result wrapped below
             // carries both.
             CombineValues(GetCertificateData(certificate), keyValue);

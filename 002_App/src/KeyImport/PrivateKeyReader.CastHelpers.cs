@@ -141,7 +141,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object GetKeyParameters(System.Object attributes)
+        internal static System.Object GetContentType(System.Object attributes)
         {
             return ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).GetContentType();
         }
@@ -442,7 +442,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetCertificateName(System.Object attributes, System.Object name)
+        internal static void SetContentType(System.Object attributes, System.Object name)
         {
             ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).SetContentType((System.String)name);
         }

@@ -45,7 +45,7 @@ namespace KeyImport
 			if (DecodeInteger(GetElement(pfx, 0)) != 3)
 				throw new ArgumentException("Only version 3 of PKCS#12 is read.");
 			AttributeSet authSafe = new AttributeSet((ByteBuffer)GetElement(pfx, 1));
-			if (!StringEquals(GetKeyParameters(authSafe), DataContentOid))
+			if (!StringEquals(GetContentType(authSafe), DataContentOid))
 				throw new NotSupportedException("Only stores protected by a password are read.");
 			byte[] authSafeBytes = (byte[])GetBinaryValue(GetElement(GetCertificateData(authSafe), 0));
 			if (GetValueLength(pfx) > 2)
@@ -57,7 +57,7 @@ namespace KeyImport
 			{
 				AttributeSet content = new AttributeSet((ByteBuffer)GetElement(contents, i));
 				ByteBuffer inner = (ByteBuffer)GetElement(GetCertificateData(content), 0);
-				string type = (string)GetKeyParameters(content);
+				string type = (string)GetContentType(content);
 				if (StringEquals(type, DataContentOid))
 				{
 					ReadSafeContents((byte[])GetBinaryValue(inner));
@@ -169,7 +169,7 @@ namespace KeyImport
 				{
 					// Only X.509 certificates are taken; other certificate kinds stay in the bag list.
 					AttributeSet certificate = new AttributeSet(value);
-					if (StringEquals(GetKeyParameters(certificate), X509CertificateOid))
+					if (StringEquals(GetContentType(certificate), X509CertificateOid))
 						CompareKeys(_certificates, new AsnKeyData((byte[])GetBinaryValue(GetElement(GetCertificateData(certificate), 0))));
 				}
 				else if (StringEquals(type, SecretBagOid))
