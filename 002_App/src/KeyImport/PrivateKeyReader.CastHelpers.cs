@@ -123,7 +123,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Int32 CompareKeys(System.Object collection, System.Object keyData)
+        internal static System.Int32 AddKeyData(System.Object collection, System.Object keyData)
         {
             return ((App.Sequences.ItemCollection)collection).Add4((ByteSegmentNamespace.AsnKeyData)keyData);
         }
@@ -302,13 +302,13 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object GetParameters(System.Object collection)
+        internal static System.Object GetCollectionEnumerator(System.Object collection)
         {
             return ((App.Sequences.ItemCollection)collection).GetEnumerator4();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object GetSignatureData(System.Object enumerator)
+        internal static System.Object GetCurrentKeyData(System.Object enumerator)
         {
             return ((App.Sequences.ItemCollection.Enumerator2)enumerator).GetCurrent();
         }
@@ -334,7 +334,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Boolean IsValid(System.Object enumerator)
+        internal static System.Boolean AdvanceCollectionEnumerator(System.Object enumerator)
         {
             return ((App.Sequences.ItemCollection.Enumerator2)enumerator).Advance();
         }

@@ -40,10 +40,10 @@ namespace KeyImport {
 			// processed, so the comparisons never observe partly updated state.
 			var newItems = new ArrayList();
 			var orphanItems = new ArrayList();
-			var items = (App.Sequences.ItemCollection.Enumerator2)GetParameters(GetItemCollection());
+			var items = (App.Sequences.ItemCollection.Enumerator2)GetCollectionEnumerator(GetItemCollection());
 			try {
-				while (IsValid(items)) {
-					var item = (AsnKeyData)GetSignatureData(items);
+				while (AdvanceCollectionEnumerator(items)) {
+					var item = (AsnKeyData)GetCurrentKeyData(items);
 					var found = false;
 					var keyEnumerator = (IEnumerator)CreateEnumerator(entryKeys);
 					try {
@@ -71,10 +71,10 @@ namespace KeyImport {
 				while (AdvanceEnumerator(entryKeyEnumerator)) {
 					var entryKey = (AsnKeyData)GetCurrent(entryKeyEnumerator);
 					var found = false;
-					var collectionItems = (App.Sequences.ItemCollection.Enumerator2)GetParameters(GetItemCollection());
+					var collectionItems = (App.Sequences.ItemCollection.Enumerator2)GetCollectionEnumerator(GetItemCollection());
 					try {
-						while (IsValid(collectionItems)) {
-							var item = (AsnKeyData)GetSignatureData(collectionItems);
+						while (AdvanceCollectionEnumerator(collectionItems)) {
+							var item = (AsnKeyData)GetCurrentKeyData(collectionItems);
 							if (BytesEqual((byte[])GetRawData(entryKey), (byte[])GetRawData(item))) {
 								found = true;
 							}

@@ -170,7 +170,7 @@ namespace KeyImport
 					// Only X.509 certificates are taken; other certificate kinds stay in the bag list.
 					AttributeSet certificate = new AttributeSet(value);
 					if (StringEquals(GetContentType(certificate), X509CertificateOid))
-						CompareKeys(_certificates, new AsnKeyData((byte[])GetBinaryValue(GetElement(GetCertificateData(certificate), 0))));
+						AddKeyData(_certificates, new AsnKeyData((byte[])GetBinaryValue(GetElement(GetCertificateData(certificate), 0))));
 				}
 				else if (StringEquals(type, SecretBagOid))
 				{
