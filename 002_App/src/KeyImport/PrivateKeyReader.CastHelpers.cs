@@ -481,7 +481,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object GetSignature(System.Object buffer)
+        internal static System.Object EncodeBuffer(System.Object buffer)
         {
             return ((Encoding2.ByteBuffer)buffer).Encode();
         }

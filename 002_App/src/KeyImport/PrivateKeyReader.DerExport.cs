@@ -156,7 +156,7 @@ namespace KeyImport {
 					// Key bags are DER-encoded into an OCTET STRING inside a [0] context tag
 					// (0xA0), the explicit content of a data content info.
 					var keyWrapper = new Encoding2.ByteBuffer((byte)160);
-					CombineValues(keyWrapper, new Encoding2.ByteBuffer((byte)4, (byte[])GetSignature(keyBags)));
+					CombineValues(keyWrapper, new Encoding2.ByteBuffer((byte)4, (byte[])EncodeBuffer(keyBags)));
 					var keyContent = new AttributeSet(Localization3.StringTable.GetFormatName(68308));
 					AddCertificate(keyContent, keyWrapper);
 					CombineValues(authSafe, GetCertificateName(keyContent));
@@ -186,7 +186,7 @@ namespace KeyImport {
 			// The whole authSafe becomes an OCTET STRING under another [0] wrapper. The MAC is
 			// computed over exactly these octets, taken back out as element 0 of the content
 			// info's certificate data.
-			var authSafeData = new Encoding2.ByteBuffer((byte)4, (byte[])GetSignature(authSafe));
+			var authSafeData = new Encoding2.ByteBuffer((byte)4, (byte[])EncodeBuffer(authSafe));
 			var contentWrapper = new Encoding2.ByteBuffer((byte)160);
 			CombineValues(contentWrapper, authSafeData);
 			var contentInfo = new AttributeSet(Localization3.StringTable.GetFormatName(68458));
@@ -223,7 +223,7 @@ namespace KeyImport {
 			if (GetValueLength(macData) > 0) {
 				CombineValues(result, macData);
 			}
-			return (byte[])GetSignature(result);
+			return (byte[])EncodeBuffer(result);
 		}
 	}
 }

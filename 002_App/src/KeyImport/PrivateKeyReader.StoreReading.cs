@@ -278,7 +278,7 @@ namespace KeyImport
 		{
 			byte[] salt = new byte[8];
 			FillRandomBytes(GetRandomSource(), salt);
-			byte[] encrypted = TransformBytes(true, algorithmOid, (byte[])GetSignature(bags), _iterationCount, salt);
+			byte[] encrypted = TransformBytes(true, algorithmOid, (byte[])EncodeBuffer(bags), _iterationCount, salt);
 			ByteBuffer parameters = new ByteBuffer((byte)0x30);
 			CombineValues(parameters, new ByteBuffer((byte)4, salt));
 			CombineValues(parameters, EncodeInteger(_iterationCount));
