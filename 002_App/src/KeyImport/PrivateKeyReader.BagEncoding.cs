@@ -13,11 +13,11 @@ namespace KeyImport {
         private ByteBuffer EncodeDictionary(byte[] content, IDictionary attributes)
         {
             ByteBuffer bag = new ByteBuffer((byte)48);
-            CombineValues(bag, EncodeOid(Localization3.StringTable.GetFormatName(67492)));
+            AddChild(bag, EncodeOid(Localization3.StringTable.GetFormatName(67492)));
             // Tag 128 is a primitive context-specific tag, so the content bytes go in as they are,
             // with no further wrapping.
             ByteBuffer value = new ByteBuffer((byte)128, content);
-            CombineValues(bag, value);
+            AddChild(bag, value);
             if (attributes == null)
             {
                 return bag;
@@ -50,7 +50,7 @@ namespace KeyImport {
                     }
 
                     ByteBuffer attribute = new ByteBuffer((byte)48);
-                    CombineValues(attribute, EncodeOid(Localization3.StringTable.GetFormatName(67640)));
+                    AddChild(attribute, EncodeOid(Localization3.StringTable.GetFormatName(67640)));
                     ByteBuffer values = new ByteBuffer((byte)49);
                     IEnumerator nameEnumerator = (IEnumerator)GetListEnumerator(names);
                     try
@@ -62,7 +62,7 @@ namespace KeyImport {
                             // bytes. The bytes are stored unconverted.
                             ByteBuffer item = new ByteBuffer((byte)30);
                             SetBinaryValue(item, name);
-                            CombineValues(values, item);
+                            AddChild(values, item);
                         }
                     }
                     finally
@@ -72,8 +72,8 @@ namespace KeyImport {
                         // the loop throws.
                         if ((disposable = (object)nameEnumerator as IDisposable) != null) DisposeObject(disposable);
                     }
-                    CombineValues(attribute, values);
-                    CombineValues(attributeSet, attribute);
+                    AddChild(attribute, values);
+                    AddChild(attributeSet, attribute);
                 }
                 else if (EqualStrings(key, Localization3.StringTable.GetFormatName(67594)))
                 {
@@ -84,7 +84,7 @@ namespace KeyImport {
                     }
 
                     ByteBuffer attribute = new ByteBuffer((byte)48);
-                    CombineValues(attribute, EncodeOid(Localization3.StringTable.GetFormatName(67686)));
+                    AddChild(attribute, EncodeOid(Localization3.StringTable.GetFormatName(67686)));
                     ByteBuffer values = new ByteBuffer((byte)49);
                     IEnumerator idEnumerator = (IEnumerator)GetListEnumerator(ids);
                     try
@@ -95,7 +95,7 @@ namespace KeyImport {
                             // Tag 4 is OCTET STRING, so each identifier goes in as raw bytes.
                             ByteBuffer item = new ByteBuffer((byte)4);
                             SetBinaryValue(item, id);
-                            CombineValues(values, item);
+                            AddChild(values, item);
                         }
                     }
                     finally
@@ -103,16 +103,16 @@ namespace KeyImport {
                         IDisposable disposable;
                         if ((disposable = (object)idEnumerator as IDisposable) != null) DisposeObject(disposable);
                     }
-                    CombineValues(attribute, values);
-                    CombineValues(attributeSet, attribute);
+                    AddChild(attribute, values);
+                    AddChild(attributeSet, attribute);
                 }
             }
 
             // If every attribute was skipped, the set is left off entirely. An empty SET is not
             // emitted.
-            if (GetValueLength(attributeSet) > 0)
+            if (GetChildCount(attributeSet) > 0)
             {
-                CombineValues(bag, attributeSet);
+                AddChild(bag, attributeSet);
             }
             return bag;
         }
@@ -131,14 +131,14 @@ namespace KeyImport {
             SetContentType(certificate, Localization3.StringTable.GetFormatName(67732));
             // The name must be set before the data is appended, so the result wrapped below
             // carries both.
-            CombineValues(GetCertificateData(certificate), keyValue);
+            AddChild(GetCertificateData(certificate), keyValue);
             ByteBuffer wrapped = new ByteBuffer((byte)160);
             // Explicit tagging: the complete inner structure becomes the content of the [0]
             // wrapper, not just its value.
-            CombineValues(wrapped, GetCertificateName(certificate));
+            AddChild(wrapped, GetCertificateName(certificate));
             ByteBuffer bag = new ByteBuffer((byte)48);
-            CombineValues(bag, EncodeOid(Localization3.StringTable.GetFormatName(67782)));
-            CombineValues(bag, wrapped);
+            AddChild(bag, EncodeOid(Localization3.StringTable.GetFormatName(67782)));
+            AddChild(bag, wrapped);
             if (attributes == null)
             {
                 return bag;
@@ -163,7 +163,7 @@ namespace KeyImport {
                     }
 
                     ByteBuffer attribute = new ByteBuffer((byte)48);
-                    CombineValues(attribute, EncodeOid(Localization3.StringTable.GetFormatName(67930)));
+                    AddChild(attribute, EncodeOid(Localization3.StringTable.GetFormatName(67930)));
                     ByteBuffer values = new ByteBuffer((byte)49);
                     IEnumerator nameEnumerator = (IEnumerator)GetListEnumerator(names);
                     try
@@ -173,7 +173,7 @@ namespace KeyImport {
                             byte[] name = (byte[])GetCurrent(nameEnumerator);
                             ByteBuffer item = new ByteBuffer((byte)30);
                             SetBinaryValue(item, name);
-                            CombineValues(values, item);
+                            AddChild(values, item);
                         }
                     }
                     finally
@@ -181,8 +181,8 @@ namespace KeyImport {
                         IDisposable disposable;
                         if ((disposable = (object)nameEnumerator as IDisposable) != null) DisposeObject(disposable);
                     }
-                    CombineValues(attribute, values);
-                    CombineValues(attributeSet, attribute);
+                    AddChild(attribute, values);
+                    AddChild(attributeSet, attribute);
                 }
                 else if (EqualStrings(key, Localization3.StringTable.GetFormatName(67884)))
                 {
@@ -193,7 +193,7 @@ namespace KeyImport {
                     }
 
                     ByteBuffer attribute = new ByteBuffer((byte)48);
-                    CombineValues(attribute, EncodeOid(Localization3.StringTable.GetFormatName(67976)));
+                    AddChild(attribute, EncodeOid(Localization3.StringTable.GetFormatName(67976)));
                     ByteBuffer values = new ByteBuffer((byte)49);
                     IEnumerator idEnumerator = (IEnumerator)GetListEnumerator(ids);
                     try
@@ -203,7 +203,7 @@ namespace KeyImport {
                             byte[] id = (byte[])GetCurrent(idEnumerator);
                             ByteBuffer item = new ByteBuffer((byte)4);
                             SetBinaryValue(item, id);
-                            CombineValues(values, item);
+                            AddChild(values, item);
                         }
                     }
                     finally
@@ -211,14 +211,14 @@ namespace KeyImport {
                         IDisposable disposable;
                         if ((disposable = (object)idEnumerator as IDisposable) != null) DisposeObject(disposable);
                     }
-                    CombineValues(attribute, values);
-                    CombineValues(attributeSet, attribute);
+                    AddChild(attribute, values);
+                    AddChild(attributeSet, attribute);
                 }
             }
 
-            if (GetValueLength(attributeSet) > 0)
+            if (GetChildCount(attributeSet) > 0)
             {
-                CombineValues(bag, attributeSet);
+                AddChild(bag, attributeSet);
             }
             return bag;
         }

@@ -135,7 +135,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Byte GetByteValue(System.Object buffer)
+        internal static System.Byte GetTag(System.Object buffer)
         {
             return ((Encoding2.ByteBuffer)buffer).GetTag();
         }
@@ -155,7 +155,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Int32 GetValueLength(System.Object buffer)
+        internal static System.Int32 GetChildCount(System.Object buffer)
         {
             return ((Encoding2.ByteBuffer)buffer).GetChildCount();
         }
@@ -394,7 +394,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object CombineValues(System.Object first, System.Object second)
+        internal static System.Object AddChild(System.Object first, System.Object second)
         {
             return ((Encoding2.ByteBuffer)first).AddChild((Encoding2.ByteBuffer)second);
         }

@@ -123,7 +123,7 @@ namespace KeyImport {
 					while (AdvanceEnumerator(certEnumerator)) {
 						var entry = (Attributes3.DerEntry)GetCurrent(certEnumerator);
 						if (StringsEqual(GetEntryType(entry), Localization3.StringTable.GetFormatName(68090))) {
-							CombineValues(certBags, GetEntryValue(entry));
+							AddChild(certBags, GetEntryValue(entry));
 						}
 					}
 				} finally {
@@ -132,9 +132,9 @@ namespace KeyImport {
 				}
 				// Certificate bags go through CreateContentInfo, while key bags below are wrapped
 				// directly. Keep the group order of certificates, then keys, then others.
-				if (GetValueLength(certBags) > 0) {
+				if (GetChildCount(certBags) > 0) {
 					var certContent = CreateContentInfo(certBags, Localization3.StringTable.GetFormatName(68146));
-					CombineValues(authSafe, GetCertificateName(certContent));
+					AddChild(authSafe, GetCertificateName(certContent));
 				}
 			}
 
@@ -145,21 +145,21 @@ namespace KeyImport {
 					while (AdvanceEnumerator(keyBagEnumerator)) {
 						var entry = (Attributes3.DerEntry)GetCurrent(keyBagEnumerator);
 						if (StringsEqual(GetEntryType(entry), Localization3.StringTable.GetFormatName(68196)) || StringsEqual(GetEntryType(entry), Localization3.StringTable.GetFormatName(68252))) {
-							CombineValues(keyBags, GetEntryValue(entry));
+							AddChild(keyBags, GetEntryValue(entry));
 						}
 					}
 				} finally {
 					var disposable = keyBagEnumerator as IDisposable;
 					if (disposable != null) DisposeObject(disposable);
 				}
-				if (GetValueLength(keyBags) > 0) {
+				if (GetChildCount(keyBags) > 0) {
 					// Key bags are DER-encoded into an OCTET STRING inside a [0] context tag
 					// (0xA0), the explicit content of a data content info.
 					var keyWrapper = new Encoding2.ByteBuffer((byte)160);
-					CombineValues(keyWrapper, new Encoding2.ByteBuffer((byte)4, (byte[])EncodeBuffer(keyBags)));
+					AddChild(keyWrapper, new Encoding2.ByteBuffer((byte)4, (byte[])EncodeBuffer(keyBags)));
 					var keyContent = new AttributeSet(Localization3.StringTable.GetFormatName(68308));
 					AddCertificate(keyContent, keyWrapper);
-					CombineValues(authSafe, GetCertificateName(keyContent));
+					AddChild(authSafe, GetCertificateName(keyContent));
 				}
 			}
 
@@ -170,16 +170,16 @@ namespace KeyImport {
 					while (AdvanceEnumerator(otherEnumerator)) {
 						var entry = (Attributes3.DerEntry)GetCurrent(otherEnumerator);
 						if (StringsEqual(GetEntryType(entry), Localization3.StringTable.GetFormatName(68352))) {
-							CombineValues(otherBags, GetEntryValue(entry));
+							AddChild(otherBags, GetEntryValue(entry));
 						}
 					}
 				} finally {
 					var disposable = otherEnumerator as IDisposable;
 					if (disposable != null) DisposeObject(disposable);
 				}
-				if (GetValueLength(otherBags) > 0) {
+				if (GetChildCount(otherBags) > 0) {
 					var otherContent = CreateContentInfo(otherBags, Localization3.StringTable.GetFormatName(68408));
-					CombineValues(authSafe, GetCertificateName(otherContent));
+					AddChild(authSafe, GetCertificateName(otherContent));
 				}
 			}
 
@@ -188,7 +188,7 @@ namespace KeyImport {
 			// info's certificate data.
 			var authSafeData = new Encoding2.ByteBuffer((byte)4, (byte[])EncodeBuffer(authSafe));
 			var contentWrapper = new Encoding2.ByteBuffer((byte)160);
-			CombineValues(contentWrapper, authSafeData);
+			AddChild(contentWrapper, authSafeData);
 			var contentInfo = new AttributeSet(Localization3.StringTable.GetFormatName(68458));
 			AddCertificate(contentInfo, contentWrapper);
 
@@ -202,26 +202,26 @@ namespace KeyImport {
 				FillRandomBytes(GetRandomGenerator(), salt);
 				var digest = ComputeHmacSha1Block(salt, (byte[])key, keyOffset, (byte[])GetBinaryValue(GetElementAt(GetCertificateData(contentInfo), 0)));
 				var algorithm = new Encoding2.ByteBuffer((byte)48);
-				CombineValues(algorithm, EncodeOid(Localization3.StringTable.GetFormatName(68502)));
+				AddChild(algorithm, EncodeOid(Localization3.StringTable.GetFormatName(68502)));
 				// A NULL (tag 5) completes the AlgorithmIdentifier parameters.
-				CombineValues(algorithm, new Encoding2.ByteBuffer((byte)5));
+				AddChild(algorithm, new Encoding2.ByteBuffer((byte)5));
 				var digestInfo = new Encoding2.ByteBuffer((byte)48);
-				CombineValues(digestInfo, algorithm);
-				CombineValues(digestInfo, new Encoding2.ByteBuffer((byte)4, digest));
-				CombineValues(macData, digestInfo);
-				CombineValues(macData, new Encoding2.ByteBuffer((byte)4, salt));
+				AddChild(digestInfo, algorithm);
+				AddChild(digestInfo, new Encoding2.ByteBuffer((byte)4, digest));
+				AddChild(macData, digestInfo);
+				AddChild(macData, new Encoding2.ByteBuffer((byte)4, salt));
 				// keyOffset is passed to the HMAC and also written here as the trailing integer of
 				// MacData.
-				CombineValues(macData, EncodeInteger(keyOffset));
+				AddChild(macData, EncodeInteger(keyOffset));
 			}
 
 			// INTEGER 3 is the PFX version.
 			var version = new Encoding2.ByteBuffer((byte)2, new byte[] { 3 });
 			var result = new Encoding2.ByteBuffer((byte)48);
-			CombineValues(result, version);
-			CombineValues(result, GetCertificateName(contentInfo));
-			if (GetValueLength(macData) > 0) {
-				CombineValues(result, macData);
+			AddChild(result, version);
+			AddChild(result, GetCertificateName(contentInfo));
+			if (GetChildCount(macData) > 0) {
+				AddChild(result, macData);
 			}
 			return (byte[])EncodeBuffer(result);
 		}

@@ -32,13 +32,13 @@ namespace KeyImport
                     // A bag must have exactly three children: index 1 holds the content and index
                     // 2 holds the attribute set. Any other shape is skipped, not treated as an
                     // error.
-                    if (GetValueLength(bag) != 3)
+                    if (GetChildCount(bag) != 3)
                     {
                         continue;
                     }
                     Encoding2.ByteBuffer attributes = (Encoding2.ByteBuffer)GetChild(bag, 2);
                     int matched = 0;
-                    for (int g = 0; g < GetValueLength(attributes); g++)
+                    for (int g = 0; g < GetChildCount(attributes); g++)
                     {
                         Encoding2.ByteBuffer attribute = (Encoding2.ByteBuffer)GetChild(attributes, g);
                         Encoding2.ByteBuffer nameNode = (Encoding2.ByteBuffer)GetChild(attribute, 0);
@@ -54,12 +54,12 @@ namespace KeyImport
                         // The stored and expected values are compared by position, so the same
                         // values in a different order do not match. A count mismatch leaves the
                         // attribute unmatched, which rejects the whole entry.
-                        if (GetListCount(expected) != GetValueLength(values))
+                        if (GetListCount(expected) != GetChildCount(values))
                         {
                             continue;
                         }
                         int equal = 0;
-                        for (int p = 0; p < GetValueLength(values); p++)
+                        for (int p = 0; p < GetChildCount(values); p++)
                         {
                             Encoding2.ByteBuffer value = (Encoding2.ByteBuffer)GetChild(values, p);
                             byte[] wanted = (byte[])GetListItem(expected, p);
@@ -68,7 +68,7 @@ namespace KeyImport
                                 equal++;
                             }
                         }
-                        if (equal == GetValueLength(values))
+                        if (equal == GetChildCount(values))
                         {
                             matched++;
                         }
@@ -77,7 +77,7 @@ namespace KeyImport
                     // because a skipped attribute is never counted. Dictionary names the entry
                     // lacks are not required. An entry with no attributes matches any request, so
                     // the first such entry wins.
-                    if (matched != GetValueLength(attributes))
+                    if (matched != GetChildCount(attributes))
                     {
                         continue;
                     }
@@ -163,13 +163,13 @@ namespace KeyImport
                         continue;
                     }
                     Encoding2.ByteBuffer bag = (Encoding2.ByteBuffer)GetEntryValue(entry);
-                    if (GetValueLength(bag) != 3)
+                    if (GetChildCount(bag) != 3)
                     {
                         continue;
                     }
                     Encoding2.ByteBuffer attributes = (Encoding2.ByteBuffer)GetChild(bag, 2);
                     int matched = 0;
-                    for (int g = 0; g < GetValueLength(attributes); g++)
+                    for (int g = 0; g < GetChildCount(attributes); g++)
                     {
                         Encoding2.ByteBuffer attribute = (Encoding2.ByteBuffer)GetChild(attributes, g);
                         Encoding2.ByteBuffer nameNode = (Encoding2.ByteBuffer)GetChild(attribute, 0);
@@ -180,12 +180,12 @@ namespace KeyImport
                             continue;
                         }
                         Encoding2.ByteBuffer values = (Encoding2.ByteBuffer)GetChild(attribute, 1);
-                        if (GetListCount(expected) != GetValueLength(values))
+                        if (GetListCount(expected) != GetChildCount(values))
                         {
                             continue;
                         }
                         int equal = 0;
-                        for (int p = 0; p < GetValueLength(values); p++)
+                        for (int p = 0; p < GetChildCount(values); p++)
                         {
                             Encoding2.ByteBuffer value = (Encoding2.ByteBuffer)GetChild(values, p);
                             byte[] wanted = (byte[])GetListItem(expected, p);
@@ -194,12 +194,12 @@ namespace KeyImport
                                 equal++;
                             }
                         }
-                        if (equal == GetValueLength(values))
+                        if (equal == GetChildCount(values))
                         {
                             matched++;
                         }
                     }
-                    if (matched != GetValueLength(attributes))
+                    if (matched != GetChildCount(attributes))
                     {
                         continue;
                     }
@@ -235,13 +235,13 @@ namespace KeyImport
                         continue;
                     }
                     Encoding2.ByteBuffer bag = (Encoding2.ByteBuffer)GetEntryValue(entry);
-                    if (GetValueLength(bag) != 3)
+                    if (GetChildCount(bag) != 3)
                     {
                         continue;
                     }
                     Encoding2.ByteBuffer attributes = (Encoding2.ByteBuffer)GetChild(bag, 2);
                     int matched = 0;
-                    for (int g = 0; g < GetValueLength(attributes); g++)
+                    for (int g = 0; g < GetChildCount(attributes); g++)
                     {
                         Encoding2.ByteBuffer attribute = (Encoding2.ByteBuffer)GetChild(attributes, g);
                         Encoding2.ByteBuffer nameNode = (Encoding2.ByteBuffer)GetChild(attribute, 0);
@@ -252,12 +252,12 @@ namespace KeyImport
                             continue;
                         }
                         Encoding2.ByteBuffer values = (Encoding2.ByteBuffer)GetChild(attribute, 1);
-                        if (GetListCount(expected) != GetValueLength(values))
+                        if (GetListCount(expected) != GetChildCount(values))
                         {
                             continue;
                         }
                         int equal = 0;
-                        for (int p = 0; p < GetValueLength(values); p++)
+                        for (int p = 0; p < GetChildCount(values); p++)
                         {
                             Encoding2.ByteBuffer value = (Encoding2.ByteBuffer)GetChild(values, p);
                             byte[] wanted = (byte[])GetListItem(expected, p);
@@ -266,12 +266,12 @@ namespace KeyImport
                                 equal++;
                             }
                         }
-                        if (equal == GetValueLength(values))
+                        if (equal == GetChildCount(values))
                         {
                             matched++;
                         }
                     }
-                    if (matched != GetValueLength(attributes))
+                    if (matched != GetChildCount(attributes))
                     {
                         continue;
                     }

@@ -40,7 +40,7 @@ namespace KeyImport
 			DeriveKey(password);
 			// PFX: SEQUENCE { INTEGER 3, ContentInfo authSafe, MacData (optional) }
 			ByteBuffer pfx = new ByteBuffer(data);
-			if (GetByteValue(pfx) != 0x30 || GetValueLength(pfx) < 2)
+			if (GetTag(pfx) != 0x30 || GetChildCount(pfx) < 2)
 				throw new ArgumentException("The data is not a PKCS#12 store.");
 			if (DecodeInteger(GetElement(pfx, 0)) != 3)
 				throw new ArgumentException("Only version 3 of PKCS#12 is read.");
@@ -48,12 +48,12 @@ namespace KeyImport
 			if (!StringEquals(GetContentType(authSafe), DataContentOid))
 				throw new NotSupportedException("Only stores protected by a password are read.");
 			byte[] authSafeBytes = (byte[])GetBinaryValue(GetElement(GetCertificateData(authSafe), 0));
-			if (GetValueLength(pfx) > 2)
+			if (GetChildCount(pfx) > 2)
 				VerifyMac((ByteBuffer)GetElement(pfx, 2), authSafeBytes);
 
 			// The authenticated safe is a SEQUENCE of content infos, plain or password-encrypted.
 			ByteBuffer contents = new ByteBuffer(authSafeBytes);
-			for (int i = 0; i < GetValueLength(contents); i++)
+			for (int i = 0; i < GetChildCount(contents); i++)
 			{
 				AttributeSet content = new AttributeSet((ByteBuffer)GetElement(contents, i));
 				ByteBuffer inner = (ByteBuffer)GetElement(GetCertificateData(content), 0);
@@ -136,7 +136,7 @@ namespace KeyImport
 				throw new NotSupportedException("The integrity code algorithm " + algorithm + " is not supported.");
 			byte[] expected = (byte[])GetBinaryValue(GetElement(digestInfo, 1));
 			byte[] salt = (byte[])GetBinaryValue(GetElement(macData, 1));
-			int iterations = GetValueLength(macData) > 2 ? DecodeInteger(GetElement(macData, 2)) : 1;
+			int iterations = GetChildCount(macData) > 2 ? DecodeInteger(GetElement(macData, 2)) : 1;
 			byte[] actual = ComputeHmacSha1Block(salt, _password, iterations, authSafeBytes);
 			if (!BytesEqual(expected, actual))
 				throw new CryptographicException("The store's integrity code does not match: the password is wrong or the data was changed.");
@@ -149,7 +149,7 @@ namespace KeyImport
 		private void ReadSafeContents(byte[] data)
 		{
 			ByteBuffer bags = new ByteBuffer(data);
-			for (int i = 0; i < GetValueLength(bags); i++)
+			for (int i = 0; i < GetChildCount(bags); i++)
 			{
 				ByteBuffer bag = (ByteBuffer)GetElement(bags, i);
 				string type = (string)DecodeOid(GetElement(bag, 0));
@@ -280,20 +280,20 @@ namespace KeyImport
 			FillRandomBytes(GetRandomSource(), salt);
 			byte[] encrypted = TransformBytes(true, algorithmOid, (byte[])EncodeBuffer(bags), _iterationCount, salt);
 			ByteBuffer parameters = new ByteBuffer((byte)0x30);
-			CombineValues(parameters, new ByteBuffer((byte)4, salt));
-			CombineValues(parameters, EncodeInteger(_iterationCount));
+			AddChild(parameters, new ByteBuffer((byte)4, salt));
+			AddChild(parameters, EncodeInteger(_iterationCount));
 			ByteBuffer algorithm = new ByteBuffer((byte)0x30);
-			CombineValues(algorithm, EncodeOid(algorithmOid));
-			CombineValues(algorithm, parameters);
+			AddChild(algorithm, EncodeOid(algorithmOid));
+			AddChild(algorithm, parameters);
 			ByteBuffer info = new ByteBuffer((byte)0x30);
-			CombineValues(info, EncodeOid(DataContentOid));
-			CombineValues(info, algorithm);
-			CombineValues(info, new ByteBuffer((byte)0x80, encrypted));
+			AddChild(info, EncodeOid(DataContentOid));
+			AddChild(info, algorithm);
+			AddChild(info, new ByteBuffer((byte)0x80, encrypted));
 			ByteBuffer encryptedData = new ByteBuffer((byte)0x30);
-			CombineValues(encryptedData, EncodeInteger(0));
-			CombineValues(encryptedData, info);
+			AddChild(encryptedData, EncodeInteger(0));
+			AddChild(encryptedData, info);
 			AttributeSet content = new AttributeSet(EncryptedDataContentOid);
-			CombineValues(GetCertificateData(content), encryptedData);
+			AddChild(GetCertificateData(content), encryptedData);
 			return content;
 		}
 
