@@ -69,7 +69,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object GetSecretBytes(System.Object keyInfo)
+        internal static System.Object GetEncryptedData(System.Object keyInfo)
         {
             return ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).GetEncryptedData();
         }
@@ -382,7 +382,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetSecretBytes(System.Object keyInfo, System.Object secret)
+        internal static void SetEncryptedData(System.Object keyInfo, System.Object secret)
         {
             ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).SetEncryptedData((System.Byte[])secret);
         }

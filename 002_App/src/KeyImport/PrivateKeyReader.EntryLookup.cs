@@ -110,7 +110,7 @@ namespace KeyImport
                         // The key info supplies the password-based parameters: the derived-bytes
                         // string, the secret, the iteration count and the salt. These parameters
                         // decrypt the inner key container.
-                        byte[] decrypted = DecryptBytes((string)GetEncryptionAlgorithm(info), (byte[])GetSecretBytes(info), GetIterationCount(info), (byte[])GetSalt(info));
+                        byte[] decrypted = DecryptBytes((string)GetEncryptionAlgorithm(info), (byte[])GetEncryptedData(info), GetIterationCount(info), (byte[])GetSalt(info));
                         Security2.Pkcs.DsaKeyContainer container = new Security2.Pkcs.DsaKeyContainer(decrypted);
                         byte[] key = (byte[])GetPrivateKey(container);
                         byte tag = key[0];

@@ -161,7 +161,7 @@ namespace KeyImport
 				else if (StringEquals(type, ShroudedKeyBagOid))
 				{
 					EncryptedPrivateKeyInfo info = new EncryptedPrivateKeyInfo(value);
-					byte[] decrypted = DecryptBytes((string)GetEncryptionAlgorithm(info), (byte[])GetSecretBytes(info), GetIterationCount(info), (byte[])GetSalt(info));
+					byte[] decrypted = DecryptBytes((string)GetEncryptionAlgorithm(info), (byte[])GetEncryptedData(info), GetIterationCount(info), (byte[])GetSalt(info));
 					AddKey(new DsaKeyContainer(decrypted));
 					ClearArray(decrypted, 0, decrypted.Length);
 				}

@@ -144,7 +144,7 @@ namespace KeyImport
                         var bag = (Encoding2.ByteBuffer) GetBagValue(safeBag);
                         var bagValue = (Encoding2.ByteBuffer) GetElement(bag, 1);
                         var encryptedInfo = new Security2.Pkcs.EncryptedPrivateKeyInfo((byte[]) GetBinaryValue(bagValue));
-                        var decrypted = DecryptBytes((string) GetEncryptionAlgorithm(encryptedInfo), (byte[]) GetSecretBytes(encryptedInfo), GetIterationCount(encryptedInfo), (byte[]) GetSalt(encryptedInfo));
+                        var decrypted = DecryptBytes((string) GetEncryptionAlgorithm(encryptedInfo), (byte[]) GetEncryptedData(encryptedInfo), GetIterationCount(encryptedInfo), (byte[]) GetSalt(encryptedInfo));
                         var keyInfo = new Security2.Pkcs.DsaKeyContainer(decrypted);
                         var privateKey = (byte[]) GetPrivateKey(keyInfo);
                         switch (privateKey[0])
