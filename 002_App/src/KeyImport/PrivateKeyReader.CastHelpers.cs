@@ -340,7 +340,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetKeyName(System.Object container, System.Object name)
+        internal static void SetKeyAlgorithm(System.Object container, System.Object name)
         {
             ((Security2.Pkcs.DsaKeyContainer)container).SetAlgorithm((System.String)name);
         }
@@ -364,7 +364,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetEncryptedKeyName(System.Object keyInfo, System.Object name)
+        internal static void SetEncryptionAlgorithm(System.Object keyInfo, System.Object name)
         {
             ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).SetAlgorithm((System.String)name);
         }
@@ -376,7 +376,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object GetKeyMaterial(System.Object container)
+        internal static System.Object EncodePrivateKeyInfo(System.Object container)
         {
             return ((Security2.Pkcs.DsaKeyContainer)container).GetBytes();
         }
@@ -400,7 +400,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object GetSecretKey(System.Object keyInfo)
+        internal static System.Object EncodeKeyInfo(System.Object keyInfo)
         {
             return ((Security2.Pkcs.EncryptedPrivateKeyInfo)keyInfo).GetBytes();
         }
