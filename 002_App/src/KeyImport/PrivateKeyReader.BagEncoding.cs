@@ -131,11 +131,11 @@ namespace KeyImport {
             SetContentType(certificate, Localization3.StringTable.GetFormatName(67732));
             // The name must be set before the data is appended, so the result wrapped below
             // carries both.
-            AddChild(GetCertificateData(certificate), keyValue);
+            AddChild(GetContent(certificate), keyValue);
             ByteBuffer wrapped = new ByteBuffer((byte)160);
             // Explicit tagging: the complete inner structure becomes the content of the [0]
             // wrapper, not just its value.
-            AddChild(wrapped, GetCertificateName(certificate));
+            AddChild(wrapped, GetContentNode(certificate));
             ByteBuffer bag = new ByteBuffer((byte)48);
             AddChild(bag, EncodeOid(Localization3.StringTable.GetFormatName(67782)));
             AddChild(bag, wrapped);

@@ -117,7 +117,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object GetCertificateData(System.Object attributes)
+        internal static System.Object GetContent(System.Object attributes)
         {
             return ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).GetContent();
         }
@@ -448,7 +448,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static System.Object GetCertificateName(System.Object attributes)
+        internal static System.Object GetContentNode(System.Object attributes)
         {
             return ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).GetNode();
         }
@@ -487,7 +487,7 @@ namespace KeyImport
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void AddCertificate(System.Object attributes, System.Object buffer)
+        internal static void SetContent(System.Object attributes, System.Object buffer)
         {
             ((CryptoUtilityNamespace.CipherUtilities.AttributeSet)attributes).SetContent((Encoding2.ByteBuffer)buffer);
         }

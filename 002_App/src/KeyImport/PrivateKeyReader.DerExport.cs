@@ -28,7 +28,7 @@ namespace KeyImport {
 					var bagSet = new AttributeSet((byte[])GetBinaryValue(bagValue));
 					// Takes element 0 of each matching bag's certificate data as the key used to
 					// match entries against the item collection.
-					ListAdd(entryKeys, new AsnKeyData((byte[])GetBinaryValue(GetElementAt(GetCertificateData(bagSet), 0))));
+					ListAdd(entryKeys, new AsnKeyData((byte[])GetBinaryValue(GetElementAt(GetContent(bagSet), 0))));
 				}
 			} finally {
 				var disposable = entryEnumerator as IDisposable;
@@ -134,7 +134,7 @@ namespace KeyImport {
 				// directly. Keep the group order of certificates, then keys, then others.
 				if (GetChildCount(certBags) > 0) {
 					var certContent = CreateContentInfo(certBags, Localization3.StringTable.GetFormatName(68146));
-					AddChild(authSafe, GetCertificateName(certContent));
+					AddChild(authSafe, GetContentNode(certContent));
 				}
 			}
 
@@ -158,8 +158,8 @@ namespace KeyImport {
 					var keyWrapper = new Encoding2.ByteBuffer((byte)160);
 					AddChild(keyWrapper, new Encoding2.ByteBuffer((byte)4, (byte[])EncodeBuffer(keyBags)));
 					var keyContent = new AttributeSet(Localization3.StringTable.GetFormatName(68308));
-					AddCertificate(keyContent, keyWrapper);
-					AddChild(authSafe, GetCertificateName(keyContent));
+					SetContent(keyContent, keyWrapper);
+					AddChild(authSafe, GetContentNode(keyContent));
 				}
 			}
 
@@ -179,7 +179,7 @@ namespace KeyImport {
 				}
 				if (GetChildCount(otherBags) > 0) {
 					var otherContent = CreateContentInfo(otherBags, Localization3.StringTable.GetFormatName(68408));
-					AddChild(authSafe, GetCertificateName(otherContent));
+					AddChild(authSafe, GetContentNode(otherContent));
 				}
 			}
 
@@ -190,7 +190,7 @@ namespace KeyImport {
 			var contentWrapper = new Encoding2.ByteBuffer((byte)160);
 			AddChild(contentWrapper, authSafeData);
 			var contentInfo = new AttributeSet(Localization3.StringTable.GetFormatName(68458));
-			AddCertificate(contentInfo, contentWrapper);
+			SetContent(contentInfo, contentWrapper);
 
 			var macData = new Encoding2.ByteBuffer((byte)48);
 			// With a null key no MAC is written and macData stays empty, so the final length check
@@ -200,7 +200,7 @@ namespace KeyImport {
 				// calls give different bytes for the same content.
 				var salt = new byte[20];
 				FillRandomBytes(GetRandomGenerator(), salt);
-				var digest = ComputeHmacSha1Block(salt, (byte[])key, keyOffset, (byte[])GetBinaryValue(GetElementAt(GetCertificateData(contentInfo), 0)));
+				var digest = ComputeHmacSha1Block(salt, (byte[])key, keyOffset, (byte[])GetBinaryValue(GetElementAt(GetContent(contentInfo), 0)));
 				var algorithm = new Encoding2.ByteBuffer((byte)48);
 				AddChild(algorithm, EncodeOid(Localization3.StringTable.GetFormatName(68502)));
 				// A NULL (tag 5) completes the AlgorithmIdentifier parameters.
@@ -219,7 +219,7 @@ namespace KeyImport {
 			var version = new Encoding2.ByteBuffer((byte)2, new byte[] { 3 });
 			var result = new Encoding2.ByteBuffer((byte)48);
 			AddChild(result, version);
-			AddChild(result, GetCertificateName(contentInfo));
+			AddChild(result, GetContentNode(contentInfo));
 			if (GetChildCount(macData) > 0) {
 				AddChild(result, macData);
 			}

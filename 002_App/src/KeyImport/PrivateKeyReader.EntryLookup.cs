@@ -279,7 +279,7 @@ namespace KeyImport
                     AttributeSet certificate = new AttributeSet((byte[])GetBinaryValue(content));
                     // Only child 0 of the certificate data is used. A certificate without it fails
                     // here, not in the search loop.
-                    return new AsnKeyData((byte[])GetBinaryValue(GetChild(GetCertificateData(certificate), 0)));
+                    return new AsnKeyData((byte[])GetBinaryValue(GetChild(GetContent(certificate), 0)));
                 }
             }
             finally

@@ -47,7 +47,7 @@ namespace KeyImport
 			AttributeSet authSafe = new AttributeSet((ByteBuffer)GetElement(pfx, 1));
 			if (!StringEquals(GetContentType(authSafe), DataContentOid))
 				throw new NotSupportedException("Only stores protected by a password are read.");
-			byte[] authSafeBytes = (byte[])GetBinaryValue(GetElement(GetCertificateData(authSafe), 0));
+			byte[] authSafeBytes = (byte[])GetBinaryValue(GetElement(GetContent(authSafe), 0));
 			if (GetChildCount(pfx) > 2)
 				VerifyMac((ByteBuffer)GetElement(pfx, 2), authSafeBytes);
 
@@ -56,7 +56,7 @@ namespace KeyImport
 			for (int i = 0; i < GetChildCount(contents); i++)
 			{
 				AttributeSet content = new AttributeSet((ByteBuffer)GetElement(contents, i));
-				ByteBuffer inner = (ByteBuffer)GetElement(GetCertificateData(content), 0);
+				ByteBuffer inner = (ByteBuffer)GetElement(GetContent(content), 0);
 				string type = (string)GetContentType(content);
 				if (StringEquals(type, DataContentOid))
 				{
@@ -170,7 +170,7 @@ namespace KeyImport
 					// Only X.509 certificates are taken; other certificate kinds stay in the bag list.
 					AttributeSet certificate = new AttributeSet(value);
 					if (StringEquals(GetContentType(certificate), X509CertificateOid))
-						AddKeyData(_certificates, new AsnKeyData((byte[])GetBinaryValue(GetElement(GetCertificateData(certificate), 0))));
+						AddKeyData(_certificates, new AsnKeyData((byte[])GetBinaryValue(GetElement(GetContent(certificate), 0))));
 				}
 				else if (StringEquals(type, SecretBagOid))
 				{
@@ -293,7 +293,7 @@ namespace KeyImport
 			AddChild(encryptedData, EncodeInteger(0));
 			AddChild(encryptedData, info);
 			AttributeSet content = new AttributeSet(EncryptedDataContentOid);
-			AddChild(GetCertificateData(content), encryptedData);
+			AddChild(GetContent(content), encryptedData);
 			return content;
 		}
 
@@ -312,7 +312,7 @@ namespace KeyImport
 				if (!StringEquals(GetBagOid(entry), CertBagOid))
 					continue;
 				AttributeSet bag = new AttributeSet((byte[])GetBinaryValue(GetElement(GetBagValue(entry), 1)));
-				if (BytesEqual((byte[])GetBinaryValue(GetElement(GetCertificateData(bag), 0)), (byte[])GetRawData(certificate)))
+				if (BytesEqual((byte[])GetBinaryValue(GetElement(GetContent(bag), 0)), (byte[])GetRawData(certificate)))
 					RemoveListItem(_safeBags, i);
 			}
 		}

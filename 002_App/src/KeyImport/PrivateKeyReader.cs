@@ -200,7 +200,7 @@ namespace KeyImport
                         var bag = (Encoding2.ByteBuffer) GetBagValue(safeBag);
                         var bagValue = (Encoding2.ByteBuffer) GetElement(bag, 1);
                         var content = new CryptoUtilityNamespace.CipherUtilities.AttributeSet((byte[]) GetBinaryValue(bagValue));
-                        AddKeyData(_certificates, new ByteSegmentNamespace.AsnKeyData((byte[]) GetBinaryValue(GetElement(GetCertificateData(content), 0))));
+                        AddKeyData(_certificates, new ByteSegmentNamespace.AsnKeyData((byte[]) GetBinaryValue(GetElement(GetContent(content), 0))));
                     }
                 }
                 _certificatesChanged = false;
