@@ -15,6 +15,6 @@ namespace PathSearch
 
         bool SolverBase.Matches(PageNavigator map, BufferedFile file) => TryPlan(map, file);
 
-        internal static void uociwBZesEwtptSjDciV(object a) { }
+        internal static void InitializeInstance(object a) { }
     }
 }

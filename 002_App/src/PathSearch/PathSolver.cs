@@ -68,7 +68,7 @@ namespace PathSearch
         {
             Bootstrap();
             // Runs after Bootstrap so that shared setup is done first.
-            uociwBZesEwtptSjDciV(this);
+            InitializeInstance(this);
         }
 
         public int GetStep()

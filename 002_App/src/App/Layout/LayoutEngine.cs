@@ -18,7 +18,7 @@ namespace App.Layout
         {
             ResetSharedState();
             fallback = new LayoutWalker();
-            VQwKOQXgxfDwaregkEYV(this);
+            InitializeInstance(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -152,6 +152,6 @@ namespace App.Layout
         {
             Diagnostics2.Bootstrapper.Initialize();
         }
-        internal static void VQwKOQXgxfDwaregkEYV(object a) { }
+        internal static void InitializeInstance(object a) { }
     }
 }
