@@ -416,6 +416,6 @@ namespace App.Pages {
         // The names the open project node, the presenter and the map menus call the tree view by.
         public EditableTreeView GetTreeView() => treeView;
 
-        internal EditableTreeView huQW8tmeen() => treeView;
+        internal EditableTreeView GetEditableTreeView() => treeView;
     }
 }
