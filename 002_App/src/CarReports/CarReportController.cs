@@ -253,7 +253,7 @@ namespace CarReports
                 {
                     // For a matching tag, the viewer setting decides: the prompt shows only while
                     // ShowOriginalMessage is true.
-                    skipWarning = !GetShowOriginalMessage( SollaBexLauncher.q5R8p7Hragf()[ResourceIndex.ViewerSettings] as ViewerSettings );
+                    skipWarning = !GetShowOriginalMessage( SollaBexLauncher.GetStoresByKind()[ResourceIndex.ViewerSettings] as ViewerSettings );
                 }
                 // Answering No keeps the current file and stops before the open dialog is shown.
                 // Yes, or no prompt at all, goes on to pick a new file.

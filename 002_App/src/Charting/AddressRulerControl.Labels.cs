@@ -66,8 +66,8 @@ namespace Charting
             cell = currentValue != null ? GetPoint(currentValue, 0) : SelectedCell;
             address = AddressOffset + (cell.Y * GetElementSize(AxisX) + cell.X) * GetCountValue(FormatAdapter);
 
-            text = (string)ConcatFourStrings(LookupByKey(GetDocumentLanguage(SollaBexLauncher.q5R8p7Hragf()[ResourceIndex.ViewerSettings] as ViewerSettings), LookupKey.Address), StringTable.GetFormatName(1746), FormatText(StringTable.GetFormatName(1754), address), GetNewLineText());
-            text = (string)ConcatThreeStrings(text, LookupByKey(GetDocumentLanguage(SollaBexLauncher.q5R8p7Hragf()[ResourceIndex.ViewerSettings] as ViewerSettings), LookupKey.Value), StringTable.GetFormatName(1770));
+            text = (string)ConcatFourStrings(LookupByKey(GetDocumentLanguage(SollaBexLauncher.GetStoresByKind()[ResourceIndex.ViewerSettings] as ViewerSettings), LookupKey.Address), StringTable.GetFormatName(1746), FormatText(StringTable.GetFormatName(1754), address), GetNewLineText());
+            text = (string)ConcatThreeStrings(text, LookupByKey(GetDocumentLanguage(SollaBexLauncher.GetStoresByKind()[ResourceIndex.ViewerSettings] as ViewerSettings), LookupKey.Value), StringTable.GetFormatName(1770));
             text = (string)ConcatTwoStrings(text, FormatNumber(GetMatrixCell(OriginalMatrix, cell.Y, cell.X), FormatAdapter));
 
             // Units are appended only when they are non-empty and differ from the format string
@@ -81,7 +81,7 @@ namespace Charting
                 text = (string)ConcatFourStrings(text, StringTable.GetFormatName(1784), MapUnits, StringTable.GetFormatName(1792));
             text = (string)ConcatTwoStrings(text, GetNewLineText());
 
-            text = (string)ConcatThreeStrings(text, LookupByKey(GetDocumentLanguage(SollaBexLauncher.q5R8p7Hragf()[ResourceIndex.ViewerSettings] as ViewerSettings), LookupKey.Current), StringTable.GetFormatName(1798));
+            text = (string)ConcatThreeStrings(text, LookupByKey(GetDocumentLanguage(SollaBexLauncher.GetStoresByKind()[ResourceIndex.ViewerSettings] as ViewerSettings), LookupKey.Current), StringTable.GetFormatName(1798));
             text = (string)ConcatThreeStrings(text, FormatNumber(currentScale, FormatAdapter), GetNewLineText());
 
             modified = GetMatrixCell(ModifierMatrix, cell.Y, cell.X);
@@ -91,7 +91,7 @@ namespace Charting
             // rather than an exception, since this is double arithmetic.
             change = (modified - original) / original * 100d;
 
-            text = (string)ConcatThreeStrings(text, LookupByKey(GetDocumentLanguage(SollaBexLauncher.q5R8p7Hragf()[ResourceIndex.ViewerSettings] as ViewerSettings), LookupKey.Difference), StringTable.GetFormatName(1806));
+            text = (string)ConcatThreeStrings(text, LookupByKey(GetDocumentLanguage(SollaBexLauncher.GetStoresByKind()[ResourceIndex.ViewerSettings] as ViewerSettings), LookupKey.Difference), StringTable.GetFormatName(1806));
             text = (string)ConcatThreeStrings(text, FormatDouble(change), StringTable.GetFormatName(1814));
             SetPlaceholderText(label, text);
 

@@ -19,7 +19,7 @@ namespace Diagnostics
             TraceOrigin();
             // The cast with "as" yields null if the resource is not ViewerSettings, and
             // GetLanguage then fails on the null.
-            ApplyMessage(this, LookupMessage(GetLanguage(SollaBexLauncher.q5R8p7Hragf()[ResourceIndex.Viewer] as ViewerSettings), a));
+            ApplyMessage(this, LookupMessage(GetLanguage(SollaBexLauncher.GetStoresByKind()[ResourceIndex.Viewer] as ViewerSettings), a));
         }
 
         internal static void TraceOrigin()

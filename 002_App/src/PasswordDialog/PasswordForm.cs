@@ -52,7 +52,7 @@ namespace PasswordDialog{
         // An empty text box never reaches subscribers: the user gets a warning, then the box is
         // refilled with placeholder text and selected so typing replaces it. Because the box is
         // refilled, a second OK click without typing submits that placeholder text.
-        ShowMessageBox(ReadProviderOption(GetProviderLanguage(SollaBexLauncher.q5R8p7Hragf()[(ResourceIndex)0] as ViewerSettings),(WarningCode)2),StringTable.GetFormatName(40834),MessageBoxButtons.OK,MessageBoxIcon.Exclamation);
+        ShowMessageBox(ReadProviderOption(GetProviderLanguage(SollaBexLauncher.GetStoresByKind()[(ResourceIndex)0] as ViewerSettings),(WarningCode)2),StringTable.GetFormatName(40834),MessageBoxButtons.OK,MessageBoxIcon.Exclamation);
         SetControlText(passwordTextBox,StringTable.GetFormatName(40858));
         SetSelectionStart(passwordTextBox,0);
         SetSelectionLength(passwordTextBox,GetTextLength(GetControlText(passwordTextBox)));

@@ -78,7 +78,7 @@ namespace SelectionDialog
             // whitespace-only names pass this check and reach listeners unchanged.
             if (GetTextLength(GetText(this.nameTextBox)) <= 0)
             {
-                ShowMessage(GetResource(GetLanguage(SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.Viewer] as Localization2.ViewerSettings), Enumerations.WarningCode.EmptyName), Localization3.StringTable.GetFormatName(41578), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                ShowMessage(GetResource(GetLanguage(SollaBex2.SollaBexLauncher.GetStoresByKind()[Indexing.ResourceIndex.Viewer] as Localization2.ViewerSettings), Enumerations.WarningCode.EmptyName), Localization3.StringTable.GetFormatName(41578), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 // After the warning the box is refilled with a default text and fully selected, so
                 // the next keystroke replaces it. The dialog stays open because the method returns
                 // before hiding.

@@ -46,7 +46,7 @@ namespace SollaBex2
         public static Dictionary<Indexing.ResourceIndex, global::Persistence.Storage.IPersistable> GetSettings() => optionsByKind;
         public static Dictionary<Indexing.ResourceIndex, global::Persistence.Storage.IPersistable> GetOptions() => optionsByKind;
         public static Dictionary<Indexing.ResourceIndex, global::Persistence.Storage.IPersistable> LoadSettings() => optionsByKind;
-        public static Dictionary<Indexing.ResourceIndex, global::Persistence.Storage.IPersistable> q5R8p7Hragf() => optionsByKind;
+        public static Dictionary<Indexing.ResourceIndex, global::Persistence.Storage.IPersistable> GetStoresByKind() => optionsByKind;
 
         static SollaBexLauncher()
         {

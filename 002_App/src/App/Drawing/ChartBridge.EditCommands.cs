@@ -37,15 +37,15 @@ namespace App.Drawing
 			// some panels still gets settings for the rest.
 			bool b=controls[MapViewKeys.ControlKey.MatrixGrid]==null;
 			if(!b)
-				SetDataSource((object)controls[MapViewKeys.ControlKey.MatrixGrid] as global::MatrixEditor.MatrixGridPanel, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.DiffColors] as DiffViewer.DiffColorSettings);
+				SetDataSource((object)controls[MapViewKeys.ControlKey.MatrixGrid] as global::MatrixEditor.MatrixGridPanel, (object)SollaBex2.SollaBexLauncher.GetStoresByKind()[Indexing.ResourceIndex.DiffColors] as DiffViewer.DiffColorSettings);
 			
 			b=controls[MapViewKeys.ControlKey.AddressRuler]==null;
 			if(!b)
-				ApplyStyle((object)controls[MapViewKeys.ControlKey.AddressRuler] as Charting.AddressRulerControl, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.GridColors] as App.Grid5.GridColorScheme);
+				ApplyStyle((object)controls[MapViewKeys.ControlKey.AddressRuler] as Charting.AddressRulerControl, (object)SollaBex2.SollaBexLauncher.GetStoresByKind()[Indexing.ResourceIndex.GridColors] as App.Grid5.GridColorScheme);
 
 			b=controls[MapViewKeys.ControlKey.MatrixEditor]==null;
 			if(!b)
-				Initialize((object)controls[MapViewKeys.ControlKey.MatrixEditor] as App.Graphing.Plotting.MatrixEditor, (object)SollaBex2.SollaBexLauncher.q5R8p7Hragf()[Indexing.ResourceIndex.GraphStyle] as App.Graphing.Styling.ViewerSettings);
+				Initialize((object)controls[MapViewKeys.ControlKey.MatrixEditor] as App.Graphing.Plotting.MatrixEditor, (object)SollaBex2.SollaBexLauncher.GetStoresByKind()[Indexing.ResourceIndex.GraphStyle] as App.Graphing.Styling.ViewerSettings);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -128,7 +128,7 @@ namespace App.MapTree
         {
             DialogResult result = ShowMessageBox(
                 ResolveValue(
-                    GetLanguage(SollaBexLauncher.q5R8p7Hragf()[default(ResourceIndex)] as ViewerSettings),
+                    GetLanguage(SollaBexLauncher.GetStoresByKind()[default(ResourceIndex)] as ViewerSettings),
                     (WarningCode)4),
                 StringTable.GetFormatName(46006),
                 MessageBoxButtons.YesNo,
