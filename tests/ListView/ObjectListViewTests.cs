@@ -82,7 +82,7 @@ namespace Tests.ListView
 			list.UseFiltering = true;
 			list.SetObjects(new[] { Engine, Valve, Gear, Plug });
 
-			list.AdditionalFilter = FilterBuilder.HoBBJHFRkJJ(list, new[] { "GEAR" });
+			list.AdditionalFilter = FilterBuilder.TextMatch(list, new[] { "GEAR" });
 			Assert.Equal(new object[] { Gear }, Rows(list));
 			Assert.Equal("gearbox", list.Items[0].Text);
 
@@ -90,7 +90,7 @@ namespace Tests.ListView
 			list.AdditionalFilter = FilterBuilder.Contains(list, new[] { "engine" });
 			Assert.Equal(new object[] { Engine, Valve, Plug }, Rows(list));
 
-			list.AdditionalFilter = FilterBuilder.HoBBJHFRkJJ(list, new[] { "" });
+			list.AdditionalFilter = FilterBuilder.TextMatch(list, new[] { "" });
 			Assert.Equal(4, list.GetItemCount());
 
 			list.AdditionalFilter = FilterBuilder.Contains(list, new[] { "nothing" });

@@ -17,7 +17,7 @@ namespace Platform
             return new PredicateFilter(row => RowContains(listView, row, texts));
         }
 
-        public static Filter HoBBJHFRkJJ(ObjectListView listView, string[] texts)
+        public static Filter TextMatch(ObjectListView listView, string[] texts)
         {
             return Contains(listView, texts);
         }

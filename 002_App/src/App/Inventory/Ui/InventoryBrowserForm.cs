@@ -83,7 +83,7 @@ namespace App.Inventory.Ui
 			// Any edit expands the list, including one that empties the box. The window never
 			// collapses again from typing.
 			this.isCollapsed = false;
-			this.itemListView.AdditionalFilter = FilterBuilder.HoBBJHFRkJJ(this.itemListView, new string[] { this.searchTextBox.Text });
+			this.itemListView.AdditionalFilter = FilterBuilder.TextMatch(this.itemListView, new string[] { this.searchTextBox.Text });
 			this.AdjustHeight();
 		}
 
