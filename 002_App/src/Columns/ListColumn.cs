@@ -71,7 +71,7 @@ namespace Columns
 
         public Rectangle? CellPadding { get; set; }
 
-        public void qFKBLUbwhk5(Rectangle? padding)
+        public void ApplyCellPadding(Rectangle? padding)
         {
             CellPadding = padding;
         }

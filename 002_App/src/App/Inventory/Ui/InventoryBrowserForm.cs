@@ -248,15 +248,15 @@ namespace App.Inventory.Ui
 			AddListViewHandler(this.itemListView, new EventHandler(this.OnItemListViewChanged));
 			this.itemListView.KeyDown += new KeyEventHandler(this.OnItemListViewKeyDown);
 			this.itemListView.MouseDown += new MouseEventHandler(this.OnItemListViewMouseDown);
-			this.iconColumn.qFKBLUbwhk5(null);
+			this.iconColumn.ApplyCellPadding(null);
 			this.iconColumn.Text = "";
 			this.iconColumn.ColumnWidth = 35;
 			this.nameColumn.oBHBw0Q2KI9 = StringTable.GetFormatName(6368);
-			this.nameColumn.qFKBLUbwhk5(null);
+			this.nameColumn.ApplyCellPadding(null);
 			this.nameColumn.Text = StringTable.GetFormatName(6380);
 			this.nameColumn.ColumnWidth = 250;
 			this.detailColumn.oBHBw0Q2KI9 = StringTable.GetFormatName(6392);
-			this.detailColumn.qFKBLUbwhk5(null);
+			this.detailColumn.ApplyCellPadding(null);
 			this.detailColumn.sfaBLVvnmcv = HorizontalAlignment.Right;
 			this.detailColumn.Text = StringTable.GetFormatName(6404);
 			this.detailColumn.TextAlign = HorizontalAlignment.Right;
