@@ -25,7 +25,7 @@ namespace Tests.ListView
 		private static ModuleListViewBase MakeList(out ListColumn name, out ListColumn size, out ListColumn owner)
 		{
 			var list = new ModuleListViewBase();
-			name = new ListColumn { Text = "Name", oBHBw0Q2KI9 = "Name" };
+			name = new ListColumn { Text = "Name", AspectPath = "Name" };
 			size = new ListColumn { Text = "Size" };
 			size.ValueGetter = new RowValueGetter(row => ((Part)row).Size);
 			owner = new ListColumn { Text = "Owner", AspectName = "Owner.Name" };

@@ -23,11 +23,11 @@ namespace Columns
         public ListColumn(string title, string aspectName)
         {
             Text = title;
-            oBHBw0Q2KI9 = aspectName;
+            AspectPath = aspectName;
         }
 
         /// <summary>The property path read from each row's object when there is no getter.</summary>
-        public string oBHBw0Q2KI9
+        public string AspectPath
         {
             get { return aspectName; }
             set
@@ -37,7 +37,7 @@ namespace Columns
             }
         }
 
-        public string AspectName { get { return oBHBw0Q2KI9; } set { oBHBw0Q2KI9 = value; } }
+        public string AspectName { get { return AspectPath; } set { AspectPath = value; } }
 
         /// <summary>Reads the cell value from the row's object; it takes the aspect name's place.</summary>
         public RowValueGetter ValueGetter { get; set; }

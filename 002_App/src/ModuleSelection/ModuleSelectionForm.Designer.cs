@@ -66,21 +66,21 @@ namespace ModuleSelection
 			// 
 			// columnHeader1
 			// 
-			this.columnHeader1.oBHBw0Q2KI9 = StringTable.GetFormatName(24112);
+			this.columnHeader1.AspectPath = StringTable.GetFormatName(24112);
 			this.columnHeader1.ApplyCellPadding(null);
 			this.columnHeader1.Text = StringTable.GetFormatName(24124);
 			this.columnHeader1.ColumnWidth = 150;
 			// 
 			// columnHeader2
 			// 
-			this.columnHeader2.oBHBw0Q2KI9 = StringTable.GetFormatName(24136);
+			this.columnHeader2.AspectPath = StringTable.GetFormatName(24136);
 			this.columnHeader2.ApplyCellPadding(null);
 			this.columnHeader2.Text = StringTable.GetFormatName(24154);
 			this.columnHeader2.ColumnWidth = 200;
 			// 
 			// columnHeader3
 			// 
-			this.columnHeader3.oBHBw0Q2KI9 = StringTable.GetFormatName(24172);
+			this.columnHeader3.AspectPath = StringTable.GetFormatName(24172);
 			this.columnHeader3.ApplyCellPadding(null);
 			this.columnHeader3.Text = StringTable.GetFormatName(24190);
 			this.columnHeader3.ColumnWidth = 120;

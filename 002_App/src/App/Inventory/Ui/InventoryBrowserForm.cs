@@ -251,11 +251,11 @@ namespace App.Inventory.Ui
 			this.iconColumn.ApplyCellPadding(null);
 			this.iconColumn.Text = "";
 			this.iconColumn.ColumnWidth = 35;
-			this.nameColumn.oBHBw0Q2KI9 = StringTable.GetFormatName(6368);
+			this.nameColumn.AspectPath = StringTable.GetFormatName(6368);
 			this.nameColumn.ApplyCellPadding(null);
 			this.nameColumn.Text = StringTable.GetFormatName(6380);
 			this.nameColumn.ColumnWidth = 250;
-			this.detailColumn.oBHBw0Q2KI9 = StringTable.GetFormatName(6392);
+			this.detailColumn.AspectPath = StringTable.GetFormatName(6392);
 			this.detailColumn.ApplyCellPadding(null);
 			this.detailColumn.sfaBLVvnmcv = HorizontalAlignment.Right;
 			this.detailColumn.Text = StringTable.GetFormatName(6404);
