@@ -25,10 +25,10 @@ namespace Tests.Core
 		}
 
 		[Fact]
-		public void UnreadablePathGivesNull()
+		public void AnUnreadablePathThrowsItsIOException()
 		{
 			var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "missing.bin");
-			Assert.Null(new DumpBinFileSerializer(path).LoadFromFile());
+			Assert.Throws<DirectoryNotFoundException>(() => new DumpData(new DumpBinFileSerializer(path)));
 		}
 	}
 }

@@ -38,8 +38,6 @@ namespace SollaBex.Core
 		public byte[] LoadFromFile()
 		{
 			FileStream fileStream = null;
-			// Stays null when opening or reading throws an IOException, so callers get null
-			// instead of an exception. Other exception types still propagate.
 			byte[] result = null;
 
 			try
@@ -57,6 +55,7 @@ namespace SollaBex.Core
 			}
 			catch (IOException)
 			{
+				throw;
 			}
 			finally
 			{
