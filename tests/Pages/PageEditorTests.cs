@@ -59,6 +59,18 @@ namespace Tests.Pages
 			File.Delete(file);
 		}
 
+		/// <summary>A map list that can't be written is reported, not taken for saved.</summary>
+		[Fact]
+		public void AMapListThatCannotBeWrittenIsReported()
+		{
+			var editor = Editor(new OpenProject(Dump, Dump));
+			var dialog = (System.Windows.Forms.SaveFileDialog)typeof(PageEditor).GetField("saveDialog", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+			dialog.FileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "maps.bin");
+
+			Assert.True(DiffView.Dialogs.AnswerMessageBox(System.Windows.Forms.DialogResult.OK, () =>
+				typeof(PageEditor).GetMethod("OnSaveFileOk", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { dialog, new System.ComponentModel.CancelEventArgs() })));
+		}
+
 		[Fact]
 		public void AMapSetHoldsOnlyThePagesTheProjectLacks()
 		{

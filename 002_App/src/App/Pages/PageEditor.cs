@@ -169,6 +169,7 @@ namespace App.Pages {
                     stream.Write(data, 0, data.Length);
                     stream.Close();
                 } catch (IOException) {
+                    MessageBox.Show((string)((LanguageInfo)(SollaBexLauncher.GetSettings()[ResourceIndex.Viewer] as ViewerSettings).Language).GetErrorMessage(ErrorCode.FileAccessError), StringTable.GetFormatName(30566), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             } finally {
                 if (stream != null)
@@ -373,10 +374,9 @@ namespace App.Pages {
             while (true) {
                 if (pendingMaps != null) {
                     ((MapBuilder)viewUpdater).Maps = pendingMaps;
-                    viewUpdater.Update();
-                    // Clearing after Update means a list queued while Update was running is
-                    // overwritten and never built.
+                    // Cleared before Update, so a list queued while Update runs is built next.
                     pendingMaps = null;
+                    viewUpdater.Update();
                 } else {
                     // The one-second timeout makes the loop check pendingMaps again even if a Set
                     // was missed.
