@@ -102,6 +102,40 @@ namespace Tests.MainWindow
 			}
 		}
 
+		/// <summary>
+		/// In compare mode a map of one value opens the value dialog, whose limits are the map's;
+		/// the value set there is written at the map's address.
+		/// </summary>
+		[Fact]
+		public void AOneValueMapIsEditedInTheValueDialogWithinItsLimits()
+		{
+			byte[] dump = NewDump();
+			dump[0x10] = 0xF4;
+			dump[0x11] = 0x01;
+			MapData idle = Map("idle", 0x10, 1, 1, Format(DataType.ShortHL));
+			idle.Minimum = 300;
+			idle.Maximum = 1000;
+			using (var editor = new Editor(dump, idle))
+			{
+				var shown = new List<string>();
+				WithDialogs(() => editor.Presenter.CanHandle(Record(editor.Node.Controlled, "idle")), box =>
+				{
+					if (box is ScrollDialogs.ScrollValueDialog)
+					{
+						var spinner = box.Controls.Find("S26250", true).Cast<NumericUpDown>().Single();
+						shown.Add(spinner.Minimum + ".." + spinner.Maximum + " " + spinner.Value);
+						spinner.Value = 600;
+						box.DialogResult = DialogResult.Yes;
+					}
+					else
+						box.DialogResult = DialogResult.No;
+				});
+
+				Assert.Equal(new[] { "300..1000 500" }, shown);
+				Assert.Equal(new byte[] { 0x58, 0x02 }, new[] { Target(editor, 0x10), Target(editor, 0x11) });
+			}
+		}
+
 		[Fact]
 		public void CompareModeShowsTheModifiedDumpAfterAskingToLoadTheOriginal()
 		{

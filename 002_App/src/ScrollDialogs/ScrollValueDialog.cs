@@ -75,6 +75,17 @@ namespace ScrollDialogs
             Localization3.StringTable.GetFormatName(26054)
             )
             );
+            // The track bar takes its limits first: a spinner limit that moves the spinner's value raises
+            // ValueChanged, which sets the track bar. The track bar's limits are cast to int, so the two
+            // controls only stay in sync while both limits fit in an int.
+            SetTrackMinimum(
+            trackBar,
+            (int) ReadSourceValue(item)
+            );
+            SetTrackMaximum(
+            trackBar,
+            (int) ReadSourceTotal(item)
+            );
             // The item's scale and offset become the spinner's lower and upper limits. The casts
             // truncate toward zero, so a scale of 12.7 gives a minimum of 12.
             SetMinimumLong(
@@ -84,16 +95,6 @@ namespace ScrollDialogs
             SetMaximumLong(
             valueSpinner,
             (long) ReadSourceTotal(item)
-            );
-            // The track bar gets the same limits as the spinner but cast to int. The two controls
-            // only stay in sync while both limits fit in an int.
-            SetTrackMinimum(
-            trackBar,
-            (int) ReadSourceValue(item)
-            );
-            SetTrackMaximum(
-            trackBar,
-            (int) ReadSourceTotal(item)
             );
             // About ten ticks across the range. For 0 to 255 this gives 255 / 10 = 25 in integer
             // division, the same as the designer default. Any range narrower than 10 gives 0.
