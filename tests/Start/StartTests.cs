@@ -275,7 +275,7 @@ namespace Tests.Start
             var (code, lines) = RunProgram(BackEnd, "register", login, "secret", "secret");
 
             Assert.Equal(1, code);
-            Assert.Equal(new[] { "sign-in form: S9050", "registration form: S40756", "splash: S8056", "message dialog: Good news, everyone! | S7224" },
+            Assert.Equal(new[] { "sign-in form: S9050", "registration form: S40756", "splash: S8056", "message dialog: Good news, everyone! | S7224 | OK answers OK" },
                 lines.Where(l => l != "splash: S7770" && l != "splash: S49262"));
             // The registered user signs in again; still unpaid.
             var gateway = StandInBackEnd.NewGateway();

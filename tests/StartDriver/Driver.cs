@@ -79,9 +79,11 @@ namespace StartDriver
                     ((Button)Find(form, "S40626")).PerformClick();
                     break;
                 case "MessageDialogs.MessageDialog":
-                    Say("message dialog: " + Find(form, "titleLabel").Text + " | " + Find(form, "messageLabel").Text);
-                    // The button labelled OK, which answers Cancel: the payment page is not opened.
-                    ((Button)Find(form, "okRadio")).PerformClick();
+                    Button[] buttons = Find(form, "contentPanel").Controls.OfType<Button>().ToArray();
+                    Say("message dialog: " + Find(form, "titleLabel").Text + " | " + Find(form, "messageLabel").Text
+                        + " | OK answers " + buttons.Single(b => b.Text == "OK").DialogResult);
+                    // The button labelled Cancel: the payment page is not opened.
+                    buttons.Single(b => b.Text == "Cancel").PerformClick();
                     break;
                 default:
                     // A message box: its caption and its text.

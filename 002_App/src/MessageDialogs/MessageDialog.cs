@@ -9,9 +9,8 @@ namespace MessageDialogs
     using Diagnostics2;
     
     /// <summary>
-    /// Borderless confirmation dialog: the OK-labelled button returns DialogResult.Cancel and the
-    /// Cancel-labelled button returns DialogResult.OK, so callers must test the result, not the
-    /// caption.
+    /// Borderless confirmation dialog: the green OK button returns DialogResult.OK and the red
+    /// Cancel button returns DialogResult.Cancel.
     /// </summary>
     public class MessageDialog : Form
     {
@@ -96,7 +95,7 @@ namespace MessageDialogs
             this.cancelButton.Name = "okRadio";
             this.cancelButton.Size = new Size(75, 23);
             this.cancelButton.TabIndex = 6;
-            this.cancelButton.Text = "OK";
+            this.cancelButton.Text = "Cancel";
             this.cancelButton.SetImageAlignment(0);
             this.cancelButton.SetTag(null);
             this.cancelButton.UseVisualStyleBackColor = true;
@@ -136,7 +135,7 @@ namespace MessageDialogs
             this.okButton.Name = "cancelRadio";
             this.okButton.Size = new Size(75, 23);
             this.okButton.TabIndex = 7;
-            this.okButton.Text = "Cancel";
+            this.okButton.Text = "OK";
             this.okButton.SetImageAlignment(0);
             this.okButton.SetTag(null);
             this.okButton.UseVisualStyleBackColor = true;
