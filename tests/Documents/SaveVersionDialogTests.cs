@@ -37,5 +37,29 @@ namespace Tests.Documents
 			Assert.Equal("more boost", description);
 			Assert.False(export);
 		}
+
+		/// <summary>The shared dialog shows its export box for the full dialog and not the simple one.</summary>
+		[Fact]
+		public void TheExportBoxIsOfferedOnlyByTheFullDialog()
+		{
+			var offered = new System.Collections.Generic.List<bool>();
+			foreach (bool full in new[] { false, true, false })
+			{
+				ServerProject.User = form =>
+				{
+					offered.Add(Find(form, "optionCheckBox").Enabled);
+					((Button)Find(form, "okButton")).PerformClick();
+				};
+				ServerProject.Run(async () =>
+				{
+					if (full)
+						InputDialog.ShowInputDialog(null, "Version 3", out _, out _, out _);
+					else
+						InputDialog.ShowSimpleInputDialog(null, "Version 3", out _, out _);
+				});
+			}
+
+			Assert.Equal(new[] { false, true, false }, offered);
+		}
 	}
 }

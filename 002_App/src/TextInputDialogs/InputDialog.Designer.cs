@@ -31,12 +31,12 @@ namespace TextInputDialogs
             instance.source = input;
             instance.inputTextBox.Text = (string)text;
             instance.inputTextBox.Focus();
+            instance.optionCheckBox.Enabled = true;
             DialogResult result = instance.ShowDialog();
 
             inputBoxResult = instance.inputTextBox.Text;
             inputBoxCName = instance.codeTextBox.Text;
             checkBoxChecked = instance.optionCheckBox.Checked;
-            instance.optionCheckBox.Enabled = true;
             return result;
         }
 
@@ -53,11 +53,11 @@ namespace TextInputDialogs
             instance.source = input;
             instance.inputTextBox.Text = (string)text;
             instance.inputTextBox.Focus();
+            instance.optionCheckBox.Enabled = false;
             DialogResult result = instance.ShowDialog();
 
             inputBoxResult = instance.inputTextBox.Text;
             inputBoxCName = instance.codeTextBox.Text;
-            instance.optionCheckBox.Enabled = false;
             return result;
         }
 
