@@ -97,6 +97,13 @@ namespace Tests.ListView
 			Assert.Equal(0, list.GetItemCount());
 			list.AdditionalFilter = null;
 			Assert.Equal(4, list.GetItemCount());
+
+			// Joined filters: All keeps the rows that every filter keeps, Any those that one keeps.
+			var parts = new List<Filters.Rules.Filter> { FilterBuilder.Contains(list, new[] { "engine" }), FilterBuilder.Contains(list, new[] { "v" }) };
+			list.AdditionalFilter = new AllFilters.AllFilter(parts);
+			Assert.Equal(new object[] { Valve }, Rows(list));
+			list.AdditionalFilter = new AnyFilters.AnyFilter(parts);
+			Assert.Equal(new object[] { Engine, Valve, Plug }, Rows(list));
 		}
 
 		[Fact]

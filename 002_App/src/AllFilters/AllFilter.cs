@@ -12,8 +12,8 @@ namespace AllFilters
         }
 
         /// <summary>
-        /// Returns true at the first filter that matches, so one match is enough; later filters are
-        /// not called after that.
+        /// Returns false at the first filter that fails, so every filter must match; later filters
+        /// are not called after a failure.
         /// </summary>
         public override bool Evaluate(object obj)
         {
@@ -21,12 +21,12 @@ namespace AllFilters
             foreach (var item in this.Filters)
             {
                 filter = item;
-                if (filter.Matches(obj))
+                if (filter.Matches(obj) == false)
                 {
-                    return true;
+                    return false;
                 }
             }
-            return false;
+            return true;
         }
     }
 }

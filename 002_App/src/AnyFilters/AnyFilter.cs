@@ -12,8 +12,8 @@ namespace AnyFilters
         }
 
         /// <summary>
-        /// Returns false at the first filter that fails, so every filter must match; later filters
-        /// are not called after a failure.
+        /// Returns true at the first filter that matches, so one match is enough; later filters are
+        /// not called after that.
         /// </summary>
         public override bool Evaluate(object obj)
         {
@@ -21,12 +21,12 @@ namespace AnyFilters
             foreach (var item in this.Filters)
             {
                 filter = item;
-                if (filter.Matches(obj) == false)
+                if (filter.Matches(obj))
                 {
-                    return false;
+                    return true;
                 }
             }
-            return true;
+            return false;
         }
     }
 
