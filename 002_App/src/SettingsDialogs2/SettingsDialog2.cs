@@ -210,11 +210,11 @@ namespace SettingsDialogs2
         public void Dismiss()
         {
             // Deactivate also fires after Hide and owner activation, so this guard keeps a
-            // dismissal from raising Dismissed twice.
+            // dismissal from raising Dismissed twice; it is cleared before OnDismissed for that.
             if (isOpen)
             {
-                OnDismissed(EventArgs.Empty);
                 isOpen = false;
+                OnDismissed(EventArgs.Empty);
             }
         }
 
