@@ -57,10 +57,12 @@ namespace SollaBex.Core.Metadata
 
         /// <summary>
         /// Minimum and Maximum start at the limits of a default DataFormat, so a new map's limits
-        /// match its format.
+        /// match its format; the axes start as default axes.
         /// </summary>
         public MapData()
         {
+            XAxis = new AxisData();
+            YAxis = new AxisData();
             SwapAxis = false;
             Format = new DataFormat();
             Minimum = Format.Minimum;
@@ -69,8 +71,7 @@ namespace SollaBex.Core.Metadata
 
         /// <summary>
         /// Copies the axes and the format into new objects, so changes to the copy do not reach the
-        /// source. A null XAxis, YAxis or Format on the source is passed to those constructors as
-        /// it is.
+        /// source.
         /// </summary>
         public MapData(MapData other)
         {
