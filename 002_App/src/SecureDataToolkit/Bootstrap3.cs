@@ -243,7 +243,7 @@ namespace SecureDataToolkit
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public static void GenerateXmlKeyPair(out string privateKey, out string publicKey)
 			{
-				RSACryptoServiceProvider rsaProvider = new RSACryptoServiceProvider(1024);
+				RSACryptoServiceProvider rsaProvider = new RSACryptoServiceProvider(2048);
 				privateKey = (string)ToXmlKey(rsaProvider, true);
 				publicKey = (string)ToXmlKey(rsaProvider, false);
 				ClearKey(rsaProvider);
