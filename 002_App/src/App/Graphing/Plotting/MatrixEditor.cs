@@ -190,8 +190,9 @@ namespace App.Graphing.Plotting
 			double minimum;
 			double maximum;
 			GetHeightRange(matrix, out minimum, out maximum);
-			overlay.RangeStart = minimum;
-			overlay.RangeEnd = maximum;
+			// The overlay labels its lowest level with RangeEnd, where the terrain draws the minimum.
+			overlay.RangeStart = maximum;
+			overlay.RangeEnd = minimum;
 			overlay.AxisColor = style.AxisBorderColor;
 			overlay.GridColor = style.AxisInnerColor;
 			overlay.TextColor = style.AxisTextColor;
