@@ -49,5 +49,18 @@ namespace Tests.Grid
 			Assert.Equal(3, rows[1].Elements().Count());
 			Assert.Equal("d", rows[1].Elements().ElementAt(1).Value);
 		}
+
+		[Fact]
+		public void APictureIsSavedInTheOutputFolderAndNamedUnderTheReplacement()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			var exporter = new SheetExporter(ExportFlags.None, folder, "pictures", new MemoryStream());
+			string path = exporter.GetImagePath(new System.Drawing.Bitmap(2, 2));
+
+			string file = Assert.Single(Directory.GetFiles(folder));
+			Assert.Equal(Path.Combine("pictures", Path.GetFileName(file)), path);
+			Directory.Delete(folder, true);
+		}
 	}
 }

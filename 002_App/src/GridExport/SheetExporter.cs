@@ -436,7 +436,7 @@ namespace GridExport
 
 		internal static object CreateTempFileName()
 		{
-			return Path.GetTempFileName();
+			return Path.GetFileName(Path.GetTempFileName());
 		}
 
 		internal static object ConcatStrings(object a, object b)
