@@ -26,11 +26,11 @@ namespace Tests.Infrastructure
 		[Fact]
 		public void PluginsComeFromThePluginFolderAndTheFirstThatAcceptsAFileIsChosen()
 		{
+			// The plugins lie beside the program, which is started from another folder.
 			string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 			Directory.CreateDirectory(folder);
 			string previous = Environment.CurrentDirectory;
-			// The registry names its folder Windows-style, CurrentDirectory + "\plugins".
-			string plugins = folder + @"\plugins";
+			string plugins = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins");
 			Directory.CreateDirectory(plugins);
 			File.Copy(typeof(MarkedFilePlugin).Assembly.Location, Path.Combine(plugins, "Marked.dll"));
 			try

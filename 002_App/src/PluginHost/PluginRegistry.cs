@@ -35,9 +35,9 @@ namespace PluginHost
         public void LoadPlugins()
         {
             SetPlugins(new List<Domain.Entities.IPlugin>());
-            // The folder is resolved against the current directory, not the executable's location,
-            // and a missing folder throws.
-            String[] files = Directory.GetFiles(Environment.CurrentDirectory + @"\plugins", @"*.dll");
+            // The folder is the one beside the executable, whatever the current directory; a
+            // missing folder throws.
+            String[] files = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins"), @"*.dll");
             foreach (string file in files)
             {
                 // Assembly.LoadFile loads each file by exact path into its own load context, so
