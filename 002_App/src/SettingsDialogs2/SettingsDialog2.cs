@@ -189,9 +189,6 @@ namespace SettingsDialogs2
             {
                 return;
             }
-            // isOpen is set before the checks, so after any of these exceptions it stays true and
-            // later Confirm calls return at once until Dismiss runs.
-            isOpen = true;
             if (GetHostControl() == null)
             {
                 throw new ApplicationException(Localization3.StringTable.GetFormatName(223328));
@@ -204,6 +201,8 @@ namespace SettingsDialogs2
             {
                 throw new ApplicationException(Localization3.StringTable.GetFormatName(223418));
             }
+            // Set after the checks, so a Confirm that throws leaves the popup closed.
+            isOpen = true;
             OnConfirmed(EventArgs.Empty);
         }
 
@@ -255,7 +254,7 @@ namespace SettingsDialogs2
         protected virtual void OnDismissed(System.EventArgs e)
         {
             // Owner is checked for null only in Confirm; Dismiss reaches here only while isOpen is
-            // true.
+            // true, which Confirm sets once its checks have passed.
             Owner.Activate();
             this.Hide();
             if (this.dismissedHandler != null)
