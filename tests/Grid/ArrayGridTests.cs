@@ -54,5 +54,22 @@ namespace Tests.Grid
 				Assert.Equal(new double[,] { { 2.25, 2 }, { 7, 8 } }, data);
 			}
 		}
+
+		[Fact]
+		public void ReleasingTheButtonThatStartedADragSelectionEndsIt()
+		{
+			var grid = MakeGrid(new double[,] { { 1, 2 }, { 3, 4 } });
+			using (var form = new Form())
+			{
+				form.Controls.Add(grid);
+				form.Show();
+				var selecting = new Ui.GridInteraction.SelectableGrid { PressedButtons = MouseButtons.Right };
+				var cell = new CellReference(grid, new GridPosition(1, 1));
+				selecting.OnMouseDown(cell, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
+				Assert.Same(grid, MainWindow.Editor.Get(selecting, "activeGrid"));
+				selecting.OnMouseUp(cell, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
+				Assert.Null(MainWindow.Editor.Get(selecting, "activeGrid"));
+			}
+		}
 	}
 }

@@ -85,8 +85,8 @@ namespace Ui.GridInteraction
 		{
 			base.OnMouseUp(a, b);
 
-			// Only a left-button release ends the drag; other buttons leave the timer running.
-			if (GetButton(b) == MouseButtons.Left)
+			// Releasing a button that can start a drag (one in PressedButtons) ends it.
+			if ((GetButton(b) & PressedButtons) != MouseButtons.None)
 			{
 				EndRowEdit(a.Grid);
 				StopTracking();
