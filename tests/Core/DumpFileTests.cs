@@ -29,6 +29,8 @@ namespace Tests.Core
 		{
 			var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "missing.bin");
 			Assert.Throws<DirectoryNotFoundException>(() => new DumpData(new DumpBinFileSerializer(path)));
+			// As does a dump slot's file opened there.
+			Assert.Throws<DirectoryNotFoundException>(() => new FileBuffers.BufferedFile(path));
 		}
 	}
 }

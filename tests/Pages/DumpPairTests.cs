@@ -106,6 +106,28 @@ namespace Tests.Pages
 			}
 		}
 
+		/// <summary>
+		/// In the main window: the right slot holds the project's modified dump as opened, which its
+		/// save writes; a place that can't be written shows the file-access error.
+		/// </summary>
+		[Fact]
+		public void TheProjectsModifiedDumpIsSavedFromTheRightSlot()
+		{
+			byte[] dump = Enumerable.Range(0, 0x1000).Select(index => (byte)(index * 3)).ToArray();
+			using (var editor = new Editor(dump, MapTree.TreeTests.Series("map", 0x100, 4, 3)))
+			{
+				CarReportController right = editor.Node.Storage.GetRightAttachment();
+				string saved = TempFile("modified");
+				Assert.True(DiffView.Dialogs.AnswerFileDialog(saved, () => right.GetMenuButton().RaiseAction()));
+				Assert.Equal(dump, File.ReadAllBytes(saved));
+				File.Delete(saved);
+
+				right.GetSaveDialog().FileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "modified.bin");
+				Assert.True(DiffView.Dialogs.AnswerMessageBox(DialogResult.OK, () => typeof(CarReportController).GetMethod("OnSaveFileOk",
+					System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(right, new object[] { null, new System.ComponentModel.CancelEventArgs() })));
+			}
+		}
+
 		[Fact]
 		public void ReplacingTheOriginalAsksFirst()
 		{

@@ -219,8 +219,16 @@ namespace CarReports
                 return;
             }
             // The file is saved under the chosen name, and the editor then shows the path that the
-            // file reports.
-            SetName( controlled,GetFileName( GetSaveDialog() ) );
+            // file reports; a file that can't be written shows the file-access error instead.
+            try
+            {
+                SetName( controlled,GetFileName( GetSaveDialog() ) );
+            }
+            catch( Exception exception ) when( exception is System.IO.IOException || exception is UnauthorizedAccessException )
+            {
+                ShowMessage( ( ( Text.Rendering.LanguageInfo )( SollaBexLauncher.GetSettings()[ResourceIndex.Viewer] as ViewerSettings ).Language ).GetErrorMessage( ErrorCode.FileAccessError ),StringTable.GetFormatName( 30566 ),MessageBoxButtons.OK,MessageBoxIcon.Hand );
+                return;
+            }
             SetText( GetEditor(),GetName( controlled ) );
         }
 

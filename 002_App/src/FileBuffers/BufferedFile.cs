@@ -99,7 +99,7 @@ namespace FileBuffers
         }
 
         /// <summary>
-        /// Here data stays null and length 0, so Save writes an empty file and Dispose returns
+        /// Here data stays null and length 0, so Save writes the buffer's bytes and Dispose returns
         /// early.
         /// </summary>
         public BufferedFile(ByteBuffer a)
@@ -164,7 +164,7 @@ namespace FileBuffers
         {
             System.IO.FileStream b = null;
 
-            // Any exception is swallowed. On a failure once the array is made, length and data
+            // An exception reaches the caller. On a failure once the array is made, length and data
             // already describe the new size while path keeps its old value and Loaded is not raised.
             try
             {
@@ -184,6 +184,7 @@ namespace FileBuffers
             }
             catch (System.Exception)
             {
+                throw;
             }
             finally
             {
@@ -199,14 +200,15 @@ namespace FileBuffers
         {
             System.IO.FileStream b = null;
 
-            // Errors are swallowed, so the caller cannot detect a failed save; only path and Saved
-            // show success, and neither changes on failure.
+            // Errors reach the caller; path and Saved change only on success.
             try
             {
+                // A file over a buffer (data null) writes the buffer's bytes.
+                byte[] bytes = data ?? System.Linq.Enumerable.ToArray((ByteBuffer) buffer);
                 // FileMode.Create truncates an existing file, so a failed write can leave it empty
                 // or partial.
                 b = new System.IO.FileStream(a, System.IO.FileMode.Create);
-                WriteStream(b, data, 0, length);
+                WriteStream(b, bytes, 0, bytes.Length);
                 CloseStream(b);
                 SetPath(a);
                 if (Saved != null)
@@ -214,7 +216,7 @@ namespace FileBuffers
             }
             catch (System.Exception)
             {
-                // A save hatalarından etkilenmemesini garantiliyelim
+                throw;
             }
             finally
             {
